@@ -1,0 +1,1 @@
+internal enum ItemFaoBaoJingHua_UiType { ItemFaoBaoJingHua_UiType_0, ItemFaoBaoJingHua_UiType_1, ItemFaoBaoJingHua_UiType_2 }

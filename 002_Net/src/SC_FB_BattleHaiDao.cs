@@ -1,0 +1,67 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Pirate fight result: id, win flag, then the base and extra reward lists, each with a count
+/// prefix.
+/// </summary>
+class SC_FB_BattleHaiDao : ISerializePacket
+	{
+		internal SC_FB_BattleHaiDao() : base(2422)
+		{
+		}
+        internal SC_FB_BattleHaiDao(GaldevioPacket r)
+            : base(2422)
+		{this.Deserialize(r);
+		}
+
+		internal override void Serialize(GaldevioPacket w)
+		{
+			w.Write(this.haidaoId);
+			w.Write(this.win);
+			w.Write((uint)this.BaseReward.Count);
+			foreach (OneReward current in this.BaseReward)
+			{
+				current.Serialize(w);
+			}
+			// ExReward must follow BaseReward; the two lists have the same element type, so
+			// swapping them would go undetected.
+			w.Write((uint)this.ExReward.Count);
+			foreach (OneReward current2 in this.ExReward)
+			{
+				current2.Serialize(w);
+			}
+		}
+
+		internal override void Deserialize(GaldevioPacket r)
+		{
+			this.haidaoId = r.ReadString();
+			this.win = r.ReadBool();
+			uint num = r.ReadUInt();
+			uint num2 = 0u;
+			while (num2 < num)
+			{
+				OneReward oneReward = new OneReward();
+				oneReward.Deserialize(r);
+				this.BaseReward.Add(oneReward);
+				num2 += 1u;
+			}
+			uint num3 = r.ReadUInt();
+			num2 = 0u;
+			while (num2 < num3)
+			{
+				OneReward oneReward2 = new OneReward();
+				oneReward2.Deserialize(r);
+				this.ExReward.Add(oneReward2);
+				num2 += 1u;
+			}
+		}
+	
+		internal string haidaoId = "";
+
+		internal bool win;
+
+		internal List<OneReward> BaseReward = new List<OneReward>();
+
+		internal List<OneReward> ExReward = new List<OneReward>();
+	}

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Fight status: ten scalars, then four counted lists in the order left, right, zhanbao, winSort.
+/// </summary>
+class SC_FB_GetFightInfo : ISerializePacket
+
+	{
+		internal SC_FB_GetFightInfo() : base(2410)
+		{
+		}
+        internal SC_FB_GetFightInfo(GaldevioPacket r)
+            : base(2410)
+		{this.Deserialize(r);
+		}
+
+		internal override void Serialize(GaldevioPacket w)
+		{
+			w.Write(this.leftHp);
+			w.Write(this.rightHp);
+			w.Write(this.leftPos);
+			w.Write(this.rightPos);
+			w.Write(this.leftMAXHp);
+			w.Write(this.rightMAXHp);
+			// The faction names are strings and sit between uint fields; their encoding length is
+			// left to GaldevioPacket.
+			w.Write(this.leftfacName);
+			w.Write(this.rightfacName);
+			w.Write(this.leftfaciconid);
+			w.Write(this.rightfaciconid);
+			// Every list carries its own uint count ahead of its entries, so an empty side writes
+			// a zero count and no entries.
+			w.Write((uint)this.leftList.Count);
+			foreach (FB_PlayerBattleInfo current in this.leftList)
+			{
+				current.Serialize(w);
+			}
+			w.Write((uint)this.RightList.Count);
+			foreach (FB_PlayerBattleInfo current2 in this.RightList)
+			{
+				current2.Serialize(w);
+			}
+			w.Write((uint)this.zhaobaoList.Count);
+			foreach (ZhanBaoInfo current3 in this.zhaobaoList)
+			{
+				current3.Serialize(w);
+			}
+			w.Write((uint)this.winSort.Count);
+			foreach (FB_winSortData current4 in this.winSort)
+			{
+				current4.Serialize(w);
+			}
+		}
+
+		/// <summary>
+		/// Reads mirror Serialize one for one; a change in either method must be made in both, or
+		/// all later fields shift.
+		/// </summary>
+		internal override void Deserialize(GaldevioPacket r)
+		{
+			this.leftHp = r.ReadUInt();
+			this.rightHp = r.ReadUInt();
+			this.leftPos = r.ReadUInt();
+			this.rightPos = r.ReadUInt();
+			this.leftMAXHp = r.ReadUInt();
+			this.rightMAXHp = r.ReadUInt();
+			this.leftfacName = r.ReadString();
+			this.rightfacName = r.ReadString();
+			this.leftfaciconid = r.ReadUInt();
+			this.rightfaciconid = r.ReadUInt();
+			uint num = r.ReadUInt();
+			uint num2 = 0u;
+			while (num2 < num)
+			{
+				FB_PlayerBattleInfo fB_PlayerBattleInfo = new FB_PlayerBattleInfo();
+				fB_PlayerBattleInfo.Deserialize(r);
+				this.leftList.Add(fB_PlayerBattleInfo);
+				num2 += 1u;
+			}
+			// num2 is reset before each loop because it is shared by all four lists.
+			uint num3 = r.ReadUInt();
+			num2 = 0u;
+			while (num2 < num3)
+			{
+				FB_PlayerBattleInfo fB_PlayerBattleInfo2 = new FB_PlayerBattleInfo();
+				fB_PlayerBattleInfo2.Deserialize(r);
+				this.RightList.Add(fB_PlayerBattleInfo2);
+				num2 += 1u;
+			}
+			uint num4 = r.ReadUInt();
+			num2 = 0u;
+			while (num2 < num4)
+			{
+				ZhanBaoInfo zhanBaoInfo = new ZhanBaoInfo();
+				zhanBaoInfo.Deserialize(r);
+				this.zhaobaoList.Add(zhanBaoInfo);
+				num2 += 1u;
+			}
+			uint num5 = r.ReadUInt();
+			num2 = 0u;
+			while (num2 < num5)
+			{
+				FB_winSortData fB_winSortData = new FB_winSortData();
+				fB_winSortData.Deserialize(r);
+				this.winSort.Add(fB_winSortData);
+				num2 += 1u;
+			}
+		}
+	
+
+		internal uint leftHp;
+
+		internal uint rightHp;
+
+		internal uint leftPos;
+
+		internal uint rightPos;
+
+		internal uint leftMAXHp;
+
+		internal uint rightMAXHp;
+
+		/// <summary>
+		/// Strings default to empty rather than null, so Serialize works on a new instance.
+		/// </summary>
+		internal string leftfacName = "";
+
+		internal string rightfacName = "";
+
+		internal uint leftfaciconid;
+
+		internal uint rightfaciconid;
+
+		internal List<FB_PlayerBattleInfo> leftList = new List<FB_PlayerBattleInfo>();
+
+		internal List<FB_PlayerBattleInfo> RightList = new List<FB_PlayerBattleInfo>();
+
+		internal List<ZhanBaoInfo> zhaobaoList = new List<ZhanBaoInfo>();
+
+		internal List<FB_winSortData> winSort = new List<FB_winSortData>();
+	}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+/// <summary>
+/// Reply to a create request, holding an error code and then a counted list of guilds.
+/// </summary>
+internal class SC_FactionCreateRet : ISerializePacket
+{
+	internal uint errorcode;
+
+	internal List<OneFaction> faclist = new List<OneFaction>();
+
+	internal SC_FactionCreateRet() : base(2307)
+	{
+	}
+
+	internal SC_FactionCreateRet(GaldevioPacket r) : base(2307)
+	{
+		this.Deserialize(r);
+	}
+
+	internal override void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.errorcode);
+		w.Write((uint)this.faclist.Count);
+		foreach (OneFaction current in this.faclist)
+		{
+			current.Serialize(w);
+		}
+	}
+
+	internal override void Deserialize(GaldevioPacket r)
+	{
+		this.errorcode = r.ReadUInt();
+		// A count of zero reads no entries, and the list keeps whatever it held before.
+		uint num = r.ReadUInt();
+		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		{
+			OneFaction oneFaction = new OneFaction();
+			oneFaction.Deserialize(r);
+			this.faclist.Add(oneFaction);
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+/// <summary>
+/// Reply with two guild lists, each written as a uint count followed by that many entries.
+/// </summary>
+internal class SC_FactionGetListRet : ISerializePacket
+{
+	internal uint errorcode;
+	internal List<OneFaction> faclist = new List<OneFaction>();
+	internal List<OneFaction> fachadlist = new List<OneFaction>();
+
+	internal SC_FactionGetListRet() : base(2305)
+	{
+	}
+
+	internal SC_FactionGetListRet(GaldevioPacket r) : base(2305)
+	{
+		this.Deserialize(r);
+	}
+
+	internal override void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.errorcode);
+		w.Write((uint)this.faclist.Count);
+		foreach (OneFaction current in this.faclist)
+		{
+			current.Serialize(w);
+		}
+		// The second count follows the last entry of the first list, so the two lists must stay in
+		// this order.
+		w.Write((uint)this.fachadlist.Count);
+		foreach (OneFaction current2 in this.fachadlist)
+		{
+			current2.Serialize(w);
+		}
+	}
+
+	internal override void Deserialize(GaldevioPacket r)
+	{
+		this.errorcode = r.ReadUInt();
+		// The count comes straight from the stream; a count of zero leaves the list empty, and
+		// each entry reads its own fields.
+		uint num = r.ReadUInt();
+		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		{
+			OneFaction oneFaction = new OneFaction();
+			oneFaction.Deserialize(r);
+			this.faclist.Add(oneFaction);
+		}
+		uint num3 = r.ReadUInt();
+		for (uint num4 = 0u; num4 < num3; num4 += 1u)
+		{
+			OneFaction oneFaction2 = new OneFaction();
+			oneFaction2.Deserialize(r);
+			this.fachadlist.Add(oneFaction2);
+		}
+	}
+}

@@ -1,0 +1,32 @@
+/// <summary>
+/// Echoes the member id and operate code after the error code.
+/// </summary>
+internal class SC_FactionOperateMemRet : ISerializePacket
+{
+	internal uint errorcode;
+	internal string memid = "";
+	internal uint operate;
+
+	internal SC_FactionOperateMemRet() : base(2320)
+	{
+	}
+
+	internal SC_FactionOperateMemRet(GaldevioPacket r) : base(2320)
+	{
+		this.Deserialize(r);
+	}
+
+	internal override void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.errorcode);
+		w.Write(this.memid);
+		w.Write((uint)this.operate);
+	}
+
+	internal override void Deserialize(GaldevioPacket r)
+	{
+		this.errorcode = r.ReadUInt();
+		this.memid = r.ReadString();
+		this.operate = r.ReadUInt();
+	}
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+/// <summary>
+/// Search reply with an error code and a counted list of matching guilds.
+/// </summary>
+internal class SC_FactionSearchOneRet : ISerializePacket
+{
+	internal uint errorcode;
+
+	internal List<OneFaction> faclist = new List<OneFaction>();
+
+	internal SC_FactionSearchOneRet() : base(2316)
+	{
+	}
+
+	internal SC_FactionSearchOneRet(GaldevioPacket r) : base(2316)
+	{
+		this.Deserialize(r);
+	}
+
+	internal override void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.errorcode);
+		w.Write((uint)this.faclist.Count);
+		foreach (OneFaction current in this.faclist)
+		{
+			current.Serialize(w);
+		}
+	}
+
+	internal override void Deserialize(GaldevioPacket r)
+	{
+		this.errorcode = r.ReadUInt();
+		// Entries are appended, so reusing an instance adds to any earlier results.
+		uint num = r.ReadUInt();
+		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		{
+			OneFaction oneFaction = new OneFaction();
+			oneFaction.Deserialize(r);
+			this.faclist.Add(oneFaction);
+		}
+	}
+}

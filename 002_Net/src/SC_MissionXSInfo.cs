@@ -1,0 +1,39 @@
+    using System;
+using System.Collections.Generic;
+
+internal class SC_MissionXSInfo : ISerializePacket
+{
+    internal uint freetime;
+    internal List<XSTaskInfo> tasklist = new List<XSTaskInfo>();
+
+    internal SC_MissionXSInfo() : base(0x1106)
+    {
+    }
+
+    internal SC_MissionXSInfo(GaldevioPacket r) : base(0x1106)
+    {
+        this.Deserialize(r);
+    }
+
+    internal override void Serialize(GaldevioPacket w)
+    {
+        w.Write(this.freetime);
+        w.Write((uint) this.tasklist.Count);
+        foreach (XSTaskInfo info in this.tasklist)
+        {
+            info.Serialize(w);
+        }
+    }
+
+    internal override void Deserialize(GaldevioPacket r)
+    {
+        this.freetime = r.ReadUInt();
+        uint num = r.ReadUInt();
+        for (uint i = 0; i < num; i = (uint) (i + 1))
+        {
+            XSTaskInfo item = new XSTaskInfo();
+            item.Deserialize(r);
+            this.tasklist.Add(item);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+internal enum UIEStarXunLuoTimeType { UIEStarXunLuoTimeType_1, UIEStarXunLuoTimeType_2, UIEStarXunLuoTimeType_3 }

@@ -1,0 +1,1 @@
+internal enum UIEnergyType { UIEnergyType_0, UIEnergyType_sp, UIEnergyType_rl }

@@ -1,0 +1,1 @@
+internal enum YueESignInType { ESignInType_no, ESignInType_nomal, ESignInType_highe }

@@ -1,0 +1,148 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
+{
+	private UIPanel m_uiPanel = null;
+
+	private UIList m_listReward = null;
+
+	private UIText m_txtMyScore = null;
+
+	private float m_fSlider = 0f;
+
+	protected override void OnCreate()
+	{
+		m_uiPanel = UIManager.CreatePanel("ui/uistar_wars_achieve.xml");
+		m_uiPanel.SetCallBack("btn_close", OnClickClose);
+		m_listReward = (UIList)m_uiPanel.GetObject("list_rewards", UIObject.UIObjectType.List);
+		m_txtMyScore = (UIText)m_uiPanel.GetObject("txt_my_score", UIObject.UIObjectType.Text);
+		// The displayed score is the sum of the fixed and mobile bounty. Thresholds are compared
+		// against m_HighestBounty instead.
+		m_txtMyScore.SetText(StringManager.GetString("STAR_WARS_MY_SCORE") + ":" + (StarWarsManager.m_FixBounty + StarWarsManager.m_MobileBounty));
+		ShowAchieve();
+	}
+
+	protected override void OnDestroy()
+	{
+		m_uiPanel.Destroy();
+	}
+
+	internal override void OnUpdate()
+	{
+	}
+
+	private void OnClickClose()
+	{
+		IGameUI<UIStarWarsAchieve>.Close();
+	}
+
+	internal void ShowAchieve()
+	{
+		m_listReward.Clear();
+		for (int i = 0; i < StarWarsManager.m_ListAchieve.Count; i++)
+		{
+			SubmitArenaAchievementItem submitArenaAchievementItem = StarWarsManager.m_ListAchieve[i];
+			// The reward table is keyed by the achievement's Bounty threshold; a missing key hides
+			// both reward slots.
+			StarWarsConfig.AchieveReward achieveReward = (StarWarsConfig.AchieveReward)StarWarsConfig.m_listAchieveRewards[submitArenaAchievementItem.Bounty];
+			UIList.Element element = m_listReward.AddLine(0);
+			UIText uIText = (UIText)element.m_Collection.GetObject("txt_desc", UIObject.UIObjectType.Text);
+			UIText uIText2 = (UIText)element.m_Collection.GetObject("txt_get", UIObject.UIObjectType.Text);
+			UIButton uIButton = (UIButton)element.m_Collection.GetObject("btn_get", UIObject.UIObjectType.Button);
+			UIIcon[] array = new UIIcon[2]
+			{
+				(UIIcon)element.m_Collection.GetObject("icon_item0", UIObject.UIObjectType.Icon),
+				(UIIcon)element.m_Collection.GetObject("icon_item1", UIObject.UIObjectType.Icon)
+			};
+			UIText[] array2 = new UIText[2]
+			{
+				(UIText)element.m_Collection.GetObject("txt_count0", UIObject.UIObjectType.Text),
+				(UIText)element.m_Collection.GetObject("txt_count1", UIObject.UIObjectType.Text)
+			};
+			uIText.SetText(string.Format(StringManager.GetString("STAR_WARS_ACHIEVE_DESC"), "(" + StarWarsManager.m_HighestBounty + "/" + submitArenaAchievementItem.Bounty + ")"));
+			// A reward that is already received takes priority over one that is claimable; a row
+			// that is neither hides its button.
+			bool flag = StarWarsManager.m_HighestBounty >= submitArenaAchievementItem.Bounty;
+			if (submitArenaAchievementItem.Receive)
+			{
+				uIText2.SetText(StringManager.GetString("MISSION_GET3"));
+				uIButton.SetState(2);
+			}
+			else if (flag)
+			{
+				// The bounty is copied into a local so each button's delegate keeps its own
+				// threshold.
+				uint uBounty = submitArenaAchievementItem.Bounty;
+				uIText2.SetText(StringManager.GetString("MISSION_GET2"));
+				uIButton.m_pCallBack = delegate
+				{
+					OnGetAchieveReward(uBounty);
+				};
+			}
+			else
+			{
+				uIText2.SetText(StringManager.GetString("SINGIN_8"));
+				uIButton.SetVisible(false);
+			}
+			if (achieveReward != null)
+			{
+				string strRewards = achieveReward.m_strRewards;
+				char[] anyOf = new char[1] { ';' };
+				string[] array3 = strRewards.Split(anyOf);
+				// Rewards are parsed from strings of the form type-id-count separated by ';'; only
+				// the first two are shown, matching the two icon slots.
+				for (int j = 0; j < array3.Length && j < 2; j++)
+				{
+					string[] array4 = array3[j].Split('-');
+					uint num = uint.Parse(array4[0]);
+					uint rewardDefineID = uint.Parse(array4[1]);
+					uint count = uint.Parse(array4[2]);
+					Item.Config itemInfo = RewardManager.GetRewardItem((RewardManager.ERewardType)num, rewardDefineID);
+					if (itemInfo != null)
+					{
+						array[j].LoadItem(itemInfo);
+						array[j].m_pCallBack = delegate
+						{
+							OnClickItem(itemInfo, (int)count);
+						};
+						array2[j].SetText("x" + count);
+					}
+					else
+					{
+						array[j].SetVisible(false);
+						array2[j].SetVisible(false);
+					}
+				}
+			}
+			else
+			{
+				for (int k = 0; k < 2; k++)
+				{
+					array[k].SetVisible(false);
+					array2[k].SetVisible(false);
+				}
+			}
+		}
+		m_listReward.AdjustSize();
+		// The scroll position saved at claim time is restored, so the list does not jump back to
+		// the top when it is rebuilt.
+		m_listReward.m_Scroll.SetSlider(m_fSlider, 0f);
+	}
+
+	private void OnGetAchieveReward(uint uBounty)
+	{
+		Network.Send(new C2S_GetSubmitArenaReward
+		{
+			Bounty = uBounty
+		});
+		// The scroll position is saved when the reward request is sent and applied on the next
+		// ShowAchieve.
+		m_fSlider = m_listReward.m_Scroll.m_fSlider;
+	}
+
+	private void OnClickItem(Item.Config itemInfo, int nCount)
+	{
+		IGameUI<UIItemInfo>.Instance(true).showItemInfoLayer(itemInfo, nCount, 0);
+	}
+}
