@@ -812,6 +812,56 @@ public class Launcher : MonoBehaviour
         }
     }
 
+    void Update ( )
+    {
+        if ( m_eLauncherState == ELauncherState.RenderLogo )
+        {
+            m_fLogoTime += Time.deltaTime ;
+            if ( m_fLogoTime > 2.0f )
+            {
+                RealStart ( ) ;
+            }
+            return ;
+        }
+
+        m_Render.UpdateRenderRect ( ) ;
+
+        if ( m_Render.m_bClickedOK )
+        {
+            m_Render.m_bClickedOK = false ;
+            switch ( m_eLauncherState )
+            {
+                case ELauncherState.EnsureUpdate :
+                    m_bEnsured = true ;
+                    DownloadFromFileList ( ) ;
+                    break ;
+                case ELauncherState.EnsureOBB :
+                    m_eLauncherState = ELauncherState.DownloadingOBB ;
+                    break ;
+                case ELauncherState.EnsureUpdateInstaller :
+                    PlatformCaller.CallPlatform ( "OpenURL" , m_strUpdateURL ) ;
+                    break ;
+                case ELauncherState.Error :
+                    if ( m_Downloading == null )
+                    {
+                        RealStart ( ) ;
+                    }
+                    else
+                    {
+                        StartDownloadVersion ( ) ;
+                    }
+                    break ;
+            }
+        }
+
+        if ( m_eLauncherState >= ELauncherState.DownloadingVersionURL1 && m_eLauncherState <= ELauncherState.DownloadingFile )
+        {
+            UpdateDownloading ( ) ;
+        }
+
+        UpdateInitUpdate ( ) ;
+    }
+
     void OnGUI ( )
     {
         if ( m_eLauncherState == ELauncherState.RenderLogo )

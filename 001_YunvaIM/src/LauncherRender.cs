@@ -83,6 +83,26 @@ public class LauncherRender
 
 	}
 
+	/// <summary>
+	/// The layout is 1280 units wide, so the height follows the screen's aspect. The UI atlas and the
+	/// font's own texture are drawn with vertex colours.
+	/// </summary>
+	public void Init()
+	{
+		m_fScreenHeight = m_fScreenWidth * Screen.height / Screen.width;
+		m_MeshUI = new Mesh();
+		m_MeshUI.MarkDynamic();
+		m_MeshFont = new Mesh();
+		m_MeshFont.MarkDynamic();
+		m_TextureUI = (Texture)Resources.Load("launcher", typeof(Texture));
+		m_TextureFont = Launcher.m_Font.material.mainTexture;
+		m_MaterialUI = new Material(Shader.Find("Unlit/Transparent"));
+		m_MaterialUI.mainTexture = m_TextureUI;
+		m_MaterialFont = new Material(Shader.Find("GUI/Text Shader"));
+		m_MaterialFont.mainTexture = m_TextureFont;
+		m_bUpdateMesh = true;
+	}
+
 	public void Destroy()
 	{
 		m_TextureUI = null;

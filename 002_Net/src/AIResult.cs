@@ -351,8 +351,8 @@ internal static class AIResult
             case SkillConfig.ResultType.RemoveBuff:
                 {
                     // Removes only the buffs whose target type matches how the attacker relates to
-                    // the target: Enemy buffs for another camp, Self buffs for the same camp.
-                    SkillConfig.SkillTargetType targetType = (target.m_nCamp != attacker.m_nCamp) ? SkillConfig.SkillTargetType.Enemy : SkillConfig.SkillTargetType.Self;
+                    // the target: Enemy buffs for another camp, Team buffs for the same camp.
+                    SkillConfig.SkillTargetType targetType = (target.m_nCamp != attacker.m_nCamp) ? SkillConfig.SkillTargetType.Enemy : SkillConfig.SkillTargetType.Team;
                     // Walking backwards lets RemoveBuff(i) take entries out without skipping the
                     // ones after them.
                     for (int i = target.m_ListBuff.Count - 1; i >= 0; i--)

@@ -12,7 +12,7 @@ class ActionFreeze : IAction
     {
         // Plays the stun clip only when the render config is loaded; otherwise the reset does
         // nothing.
-        AvatarBase _base = m_ObjectOwner.m_ObjectRender;
+        ObjectRender _base = m_ObjectOwner.m_ObjectRender;
         if (_base.m_RenderConfig != null)
         {
             _base.PlayAnim("xuanyun", 0.3f, 0.0f);

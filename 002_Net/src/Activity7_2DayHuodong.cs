@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DataType;
 using Protocol;
 using Logic;
-using Task = Logic.Task;
 
 /// <summary>
 /// 7天活动

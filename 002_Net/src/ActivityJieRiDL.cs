@@ -354,7 +354,7 @@ class ActivityJieRiDL : IGameUI<ActivityJieRiDL>
         // Keep this row's rewards until the server answers. OnUpdateGetAward shows them only if
         // the claim succeeds.
         m_get_reward = ActivityManage.m_SpecialLogin_Data.list[index_Btn].reward;
-        Cmd.CS_GetSpecialLoginReward data = new CS_GetSpecialLoginReward();
+        CS_GetSpecialLoginReward data = new CS_GetSpecialLoginReward();
 
         data.avtid = (uint)ActivityManage.m_SpecialLogin_Data.avtid;
         data.id = (uint)ActivityManage.m_SpecialLogin_Data.list[index_Btn].id;

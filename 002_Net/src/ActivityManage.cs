@@ -4,6 +4,25 @@ using UnityEngine;
 
 internal static class ActivityManage
 {
+	/// <summary>
+	/// State of a day of the holiday login (SpecialLoginData.bottonType): 1 not yet, 2 claimable,
+	/// 3 claimed, 4 missed.
+	/// </summary>
+	internal enum bottonType_Enum
+	{
+		BOTTON_TYPE_NO_GET = 1,
+		BOTTON_TYPE_GETING = 2,
+		BOTTON_TYPE_GET_OVER = 3,
+		BOTTON_TYPE_NOT_GET = 4,
+	}
+	/// <summary>
+	/// m_onlineGift_Type: 1 the gift can be taken (countdown over), 2 counting down.
+	/// </summary>
+	internal enum OnlineGift_State
+	{
+		CanGet_InCountDown = 1,
+		CanGet_OutCountDown = 2,
+	}
 	internal class ActiveDHConfig
 	{
 		internal uint m_id;

@@ -612,7 +612,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                         // The byte cast wraps at 256. Both counters move together, so a made-up
                         // day counts as both reached and claimed.
                         ActivityManage.m_signInlist[i].alreaydtimes = (byte)(ActivityManage.m_signInlist[i].alreaydtimes + 1);
-                        ActivityManage.m_signInBuqianNum = ActivityManage.m_signInBuqianNum - 1;
+                        ActivityManage.m_signInBuqianNum = (byte)(ActivityManage.m_signInBuqianNum - 1);
                         ActivityManage.m_signInlist[i].curtimes = (byte)(ActivityManage.m_signInlist[i].curtimes + 1);
                         break;
                     }

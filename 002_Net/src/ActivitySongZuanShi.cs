@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using GameDll;
-using Mono.Xml;
 
 /// <summary>
 /// Panel for the day-based gift event. Rows come from config/FifteenWan.csv, and each row's claim

@@ -58,7 +58,7 @@ static class AnimalsKuaFuBossManage
     static void ShowTips()
     {
         TipsInfo tipsInfo = new TipsInfo();
-        tipsInfo.m_channel = (ushort)Protocol.CHAT_CHANNEL.CC_SYSYTEM;
+        tipsInfo.m_channel = (byte)Protocol.CHAT_CHANNEL.CC_SYSYTEM;
         tipsInfo.m_Content = StringManager.GetString("WORLD_BOSS_BEGING_TIPS");
         tipsInfo.m_showTime = 0;
 

@@ -337,7 +337,7 @@ internal static class AudioManager
     /// Cached instances are searched first, then live one-shots. A new one-shot is created only
     /// when neither has the name. Returns null when the name is not audio or effects are disabled.
     /// </summary>
-    internal static IRenderInstance Play(string strFileName, bool bVoice)
+    internal static IRenderInstance Play(string strFileName, bool bVoice = false)
     {
         if (ResourceManager.GetResourceType(strFileName) != ResourceManager.EResourceType.Audio || !ConfigManager.m_UserData.m_bEnableAudio)
         {

@@ -6,6 +6,13 @@ using UnityEngine;
 /// </summary>
 class BagMain : IGameUI<BagMain>
 {
+    /// <summary>
+    /// Line templates of the bag list: 0 is the grid line of four items.
+    /// </summary>
+    internal enum LIST_LEVEL
+    {
+        NORMAL = 0,
+    }
     internal UIPanel m_uiPanel = null;
     internal UIList m_List = null;
     internal UIText m_TextItemCount = null;

@@ -100,12 +100,12 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 			// UserData on the background image holds the pick state: 0 means not picked and 1
 			// means picked. OnImageClickSell and sellBack read and write it.
 			uiimage.m_UserData = 0;
-			uiimage.m_pCallBack = delegate(object obj)
+			uiimage.m_pCallBack = delegate()
 			{
 				this.OnImageClickSell(element1, idx, item);
 			};
 			this.SetTitle(element1, num2, item.m_Config, item.m_Config.m_strName);
-			this.SetIcon(element1, num2, item.m_Config, delegate(object obj)
+			this.SetIcon(element1, num2, item.m_Config, delegate()
 			{
 				this.OnImageClickSell(element1, idx, item);
 			}, item);
@@ -551,7 +551,7 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 			string strEmpty = "";
 			uibutton.Load("bag_qushangcheng", "bag_qushangcheng", "bag_qushangcheng");
 			uibutton2.Load("bag_qusuiluan", "bag_qusuiluan", "bag_qusuiluan");
-			uibutton.m_pCallBack = delegate(object obj)
+			uibutton.m_pCallBack = delegate()
 			{
 				this.gotoShop(40018u);
 			};

@@ -1,4 +1,3 @@
-using Network;
 
 internal class BattleBottom : IGameUI<BattleBottom>
 {

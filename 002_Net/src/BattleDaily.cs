@@ -204,7 +204,7 @@ internal class BattleDaily : IGameUI<BattleDaily>
 
         // needTili and index are copied into the closure, so each button keeps its own stage and
         // cost.
-        btn.m_pCallBack = delegate(object obj)
+        btn.m_pCallBack = delegate()
         {
             OnBtnClickFight(needTili, index);
         };
@@ -276,7 +276,7 @@ internal class BattleDaily : IGameUI<BattleDaily>
             }
             // render  battle btn icons
             redDot.SetVisible(false);
-            battle_btn.m_pCallBack = delegate(object obj)
+            battle_btn.m_pCallBack = delegate()
             {
                 OnChooseBattle(idx, true);
             };

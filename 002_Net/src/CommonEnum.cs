@@ -25,4 +25,26 @@ internal enum COMDATA_ENUM
 	slxy_reset,
 	level_reward,
 }
+/// <summary>
+/// Result code of the top-up ranking claim (SC_topCharge_GetEnc.errorcode); 0 is success, as in
+/// the other activity replies.
+/// </summary>
+internal enum TOPCHARGE_RANK
+{
+	SUCCEED = 0,
+}
+/// <summary>
+/// Third field of a commodity's link ("type-value-skip"): which screen the bag's "use" jumps to.
+/// No code or table here gives the numbers, so they run from 1 in the order BagProcessCommodity
+/// tests them.
+/// </summary>
+internal enum SKIPTOOURSIDE_TYPE
+{
+	partnerLevel = 1,
+	partnerquality,
+	partnerskill,
+	partnerequip,
+	partner_jiebanwu,
+	qilingstone,
+}
 }

@@ -1,18 +1,19 @@
-#region AnimalsAwards
 /// <summary>
-/// One reward tier: the merit needed and the reward item string.
+/// Shared game values: partner factions (the camp numbers of GameCommon.GetCamp) and the
+/// qualities that have their own name plate.
 /// </summary>
-internal class animalsAwardsInfo
+internal static class Config
 {
-       internal uint m_needGongXun;
-       internal string m_awardsItem;
+    internal enum eFaction
+    {
+        SENG = 1,
+        XIAN = 2,
+        MO = 3
+    }
+
+    internal enum eQuality
+    {
+        SAD = 5,   // orange
+        RED = 6
+    }
 }
-/// <summary>
-/// Reward tiers grouped under one id.
-/// </summary>
-internal class animalsAwardsConfig
-{
-    internal uint m_id;
-    internal animalsAwardsInfo[] m_awardsConfig = null;
-}
-#endregion

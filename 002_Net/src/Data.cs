@@ -153,25 +153,25 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 		switch (m_curUI)
 		{
 		case DressUI.ChangeFashionDress:
-			if (IGameUI<UIChangeFashionDress>.Instance(isCreate: false) != null)
+			if (IGameUI<UIChangeFashionDress>.Instance(false) != null)
 			{
 				IGameUI<UIChangeFashionDress>.Close();
 			}
 			break;
 		case DressUI.DressBook:
-			if (IGameUI<UIDressBook>.Instance(isCreate: false) != null)
+			if (IGameUI<UIDressBook>.Instance(false) != null)
 			{
 				IGameUI<UIDressBook>.Close();
 			}
 			break;
 		case DressUI.DressQianghua:
-			if (IGameUI<UIDressQiangHua>.Instance(isCreate: false) != null)
+			if (IGameUI<UIDressQiangHua>.Instance(false) != null)
 			{
 				IGameUI<UIDressQiangHua>.Close();
 			}
 			break;
 		case DressUI.DressChongzhu:
-			if (IGameUI<UIDressChongZhu>.Instance(isCreate: false) != null)
+			if (IGameUI<UIDressChongZhu>.Instance(false) != null)
 			{
 				IGameUI<UIDressChongZhu>.Close();
 			}
@@ -187,7 +187,7 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 			m_tujianBtn.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
 			m_qianghua.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
 			m_chongzhu.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
-			if (IGameUI<UIChangeFashionDress>.Instance(isCreate: false) == null)
+			if (IGameUI<UIChangeFashionDress>.Instance(false) == null)
 			{
 				IGameUI<UIChangeFashionDress>.Instance();
 			}
@@ -197,7 +197,7 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 			m_tujianBtn.Load("nc_youcebutton1", "nc_youcebutton1", "nc_youcebutton1");
 			m_qianghua.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
 			m_chongzhu.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
-			if (IGameUI<UIDressBook>.Instance(isCreate: false) == null)
+			if (IGameUI<UIDressBook>.Instance(false) == null)
 			{
 				IGameUI<UIDressBook>.Instance();
 			}
@@ -207,7 +207,7 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 			m_tujianBtn.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
 			m_qianghua.Load("nc_youcebutton1", "nc_youcebutton1", "nc_youcebutton1");
 			m_chongzhu.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
-			if (IGameUI<UIDressQiangHua>.Instance(isCreate: false) == null)
+			if (IGameUI<UIDressQiangHua>.Instance(false) == null)
 			{
 				IGameUI<UIDressQiangHua>.Instance();
 			}
@@ -217,7 +217,7 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 			m_tujianBtn.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
 			m_qianghua.Load("nc_youcebutton0", "nc_youcebutton0", "nc_youcebutton0");
 			m_chongzhu.Load("nc_youcebutton1", "nc_youcebutton1", "nc_youcebutton1");
-			if (IGameUI<UIDressChongZhu>.Instance(isCreate: false) == null)
+			if (IGameUI<UIDressChongZhu>.Instance(false) == null)
 			{
 				IGameUI<UIDressChongZhu>.Instance();
 			}
@@ -237,25 +237,25 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 		switch (m_curUI)
 		{
 		case DressUI.ChangeFashionDress:
-			if (IGameUI<UIChangeFashionDress>.Instance(isCreate: false) != null)
+			if (IGameUI<UIChangeFashionDress>.Instance(false) != null)
 			{
 				IGameUI<UIChangeFashionDress>.Close();
 			}
 			break;
 		case DressUI.DressBook:
-			if (IGameUI<UIDressBook>.Instance(isCreate: false) != null)
+			if (IGameUI<UIDressBook>.Instance(false) != null)
 			{
 				IGameUI<UIDressBook>.Close();
 			}
 			break;
 		case DressUI.DressQianghua:
-			if (IGameUI<UIDressQiangHua>.Instance(isCreate: false) != null)
+			if (IGameUI<UIDressQiangHua>.Instance(false) != null)
 			{
 				IGameUI<UIDressQiangHua>.Close();
 			}
 			break;
 		case DressUI.DressChongzhu:
-			if (IGameUI<UIDressChongZhu>.Instance(isCreate: false) != null)
+			if (IGameUI<UIDressChongZhu>.Instance(false) != null)
 			{
 				IGameUI<UIDressChongZhu>.Close();
 			}
@@ -263,6 +263,6 @@ internal class UIDressBtnTab : IGameUI<UIDressBtnTab>
 		}
 		IGameUI<UIDressBtnTabBg>.Close();
 		// Closed last and immediately, after the page and the background are gone.
-		IGameUI<UIDressBtnTab>.Close(immediately: true);
+		IGameUI<UIDressBtnTab>.Close();
 	}
 }

@@ -769,6 +769,17 @@ using System.Collections.Generic;
     /// </summary>
     class stMissionCDInfo
     {
+        /// <summary>
+        /// Row states of the mission screen: State 1 (in progress) shows as TODO when the mission
+        /// has a go-to target, 2 is ready to collect and 3 collected.
+        /// </summary>
+        internal enum MissionState
+        {
+            TODO = 0,
+            CAN_GET = 2,
+            DONE = 3,
+        }
+
         internal uint Type;
         internal uint DefineID;
         internal byte State;

@@ -367,7 +367,7 @@ static class EffectManager
         }
         return PlayEffect(uID, bindObject.m_Position, bindObject.m_Position, bindObject.m_ObjectID, bindObject.m_ObjectID, fDelayTime, fSpeed, fAdjustTime, bBattleEffect);
     }
-    internal static uint PlayEffect(uint uID, Vector3 vStartPos, Vector3 vEndPos, string uStartPosBindObjectID, string uEndPosBindObjectID, float fDelayTime = 0.0f, float fSpeed = 1.0f, float fAdjustTime = 0.0f, bool bBattleEffect = false)
+    internal static uint PlayEffect(uint uID, Vector3 vStartPos, Vector3 vEndPos, string uStartPosBindObjectID = null, string uEndPosBindObjectID = null, float fDelayTime = 0.0f, float fSpeed = 1.0f, float fAdjustTime = 0.0f, bool bBattleEffect = false)
     {
         EffectConfig config = GetConfig(uID);
         if (config == null)

@@ -24,6 +24,12 @@ static class FormationManager
         gridle,
         atkfabao,
         deffabao,
+        Energy1,
+        Energy2,
+        Energy3,
+        Energy4,
+        Energy5,
+        Energy6,
     }
 
     internal class FormationPosData

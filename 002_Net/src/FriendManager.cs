@@ -341,7 +341,7 @@ internal static class FriendManager
         return null;
     }
 
-    internal static List<FriendOne> GetFriendGroup(int nGroupType)
+    internal static List<FriendOne> GetFriendGroup(uint nGroupType)
     {
         List<FriendOne> friendList = new List<FriendOne>();
         for (int i = 0; i < m_FriendList.Count; i++)

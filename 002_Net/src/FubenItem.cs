@@ -241,7 +241,7 @@ class FubenItem : IGameUI<FubenItem>
     {
         if (m_StageItem != null)
         {
-            Cross.CS_GetCheckPointBox packet = new Cross.CS_GetCheckPointBox();
+            CS_GetCheckPointBox packet = new CS_GetCheckPointBox();
             packet.DefineID = m_StageItem.m_Owner.m_uID;
             packet.Type = (byte)m_StageItem.m_Owner.m_Parent.m_NodeType;
             Network.Send(packet);
@@ -262,7 +262,7 @@ class FubenItem : IGameUI<FubenItem>
         }
         else if (m_StarItem != null)
         {
-            Cross.CS_DupStarEnc packet = new Cross.CS_DupStarEnc();
+            CS_DupStarEnc packet = new CS_DupStarEnc();
             packet.DefineID = m_StarItem.m_uID;
             packet.Type = (byte)m_StarItem.m_NodeType;
             packet.Star = m_uChapterItemStar;

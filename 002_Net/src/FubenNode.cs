@@ -890,7 +890,7 @@ internal static class FubenNode
 		{
 			return;
 		}
-		Duplicate.Stage stage = chapter.m_ListStage[0];
+		Duplicate.Stage stage = (Duplicate.Stage)chapter.m_ListStage[0];
 		Vector2 uI = chapter.m_vUI;
 		uI.y += chapter.m_vTexSize.y + 10f;
 		UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);

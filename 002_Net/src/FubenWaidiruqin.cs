@@ -842,3 +842,67 @@ class FubenFightJump : IGameUI<FubenFightJump>
     private UIObject3D m_Head3D;
     internal static bool m_DupFightJump_Bool = false;
 }
+
+/// <summary>
+/// The foreign invaders of the hard chapters: one row per invader the server reported
+/// (WaidiruqinManage.m_FoeInfoData) with its configured name and stamina cost; a row's challenge
+/// button opens FubenWaidiTiaozhan over this panel.
+/// </summary>
+class FubenWaidiruqin : IGameUI<FubenWaidiruqin>
+{
+	internal UIPanel m_uiPanel = null;
+	private UIList m_listFoe = null;
+
+	protected override void OnCreate()
+	{
+		m_uiPanel = UIManager.CreatePanel("ui/fuben_waidiruqin.xml");
+		m_uiPanel.SetCallBack("button_close", OnButtonClose);
+		m_listFoe = (UIList)m_uiPanel.GetObject("list_foe", UIObject.UIObjectType.List);
+		ShowFoeList();
+	}
+
+	protected override void OnDestroy()
+	{
+		m_uiPanel.Destroy();
+	}
+
+	internal void ShowFoeList()
+	{
+		m_listFoe.Clear();
+		if (WaidiruqinManage.m_FoeInfoData == null)
+		{
+			return;
+		}
+		for (int i = 0; i < WaidiruqinManage.m_FoeInfoData.Count; i++)
+		{
+			DupFoeInfo foe = WaidiruqinManage.m_FoeInfoData[i];
+			WaidiruqinManage.WaidiConfig config = null;
+			for (int j = 0; j < WaidiruqinManage.m_listWaidiConfig.Count; j++)
+			{
+				if (WaidiruqinManage.m_listWaidiConfig[j].m_defineid == foe.FoeID)
+				{
+					config = WaidiruqinManage.m_listWaidiConfig[j];
+					break;
+				}
+			}
+			if (config == null)
+			{
+				continue;
+			}
+			UIList.Element e = m_listFoe.AddLine(0);
+			UIText name = (UIText)e.m_Collection.GetObject("text_name", UIObject.UIObjectType.Text);
+			name.SetText(GameCommon.GetQualityColor(config.m_color) + config.m_name);
+			UIText tili = (UIText)e.m_Collection.GetObject("text_tili", UIObject.UIObjectType.Text);
+			tili.SetText(config.m_tili.ToString());
+			UIButton button = (UIButton)e.m_Collection.GetObject("button_challenge", UIObject.UIObjectType.Button);
+			button.m_pCallBack = delegate() { IGameUI<FubenWaidiTiaozhan>.Instance(true).showWaidiView(foe, config); };
+		}
+		m_listFoe.AdjustSize();
+	}
+
+	void OnButtonClose()
+	{
+		IGameUI<FubenWaidiTiaozhan>.Close(false);
+		IGameUI<FubenWaidiruqin>.Close(false);
+	}
+}

@@ -4,6 +4,24 @@ using Protocol;
 
 static class GameCommon
 {
+    /// <summary>
+    /// Commodity ids the partner checks use: guwu xianli (UIPartnerGuWu's item), bloodline wash
+    /// (UIPartnerXueMai's item) and the advance medicine (UIPartnerAdvanced's item).
+    /// </summary>
+    internal enum SPECIAL_ITEMID
+    {
+        SPECIAL_ITEMID_XIANLI = 40043,
+        SPECIAL_ITEMID_XUEMAIXIWANG = 40012,
+        SPECIAL_ITEMID_XIAMACHUAN = 40005,
+    }
+    /// <summary>
+    /// UI effect ids (uieffect.csv) named by the code: UI_AN_10 is the reward pop-up's background
+    /// effect (97, as UIGetRewardsForShow loads it).
+    /// </summary>
+    internal enum EC_3d_effect : uint
+    {
+        UI_AN_10 = 97,
+    }
     internal static void Init()
     {
 

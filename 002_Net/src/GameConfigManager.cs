@@ -986,6 +986,17 @@ internal class BiographyConfig
 {
 	internal class ManualBase
 	{
+		/// <summary>
+		/// m_complteType values, as UIZhuanji reads them: 1 nothing to pass, 2 a main-line stage
+		/// (章节), 3 an elite stage (关卡), 4 a player level.
+		/// </summary>
+		internal enum BiographyComplteType
+		{
+			PASS_INSTRUCTION = 1,
+			PASS_STORY = 2,
+			PASS_ELITE = 3,
+			PASS_PLAYERLEVEL = 4,
+		}
 		public uint m_nDefineID;
 
 		public uint m_type;

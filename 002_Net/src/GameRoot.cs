@@ -196,7 +196,7 @@ static class GameRoot
     /// Logging is skipped on iOS only. m_strPlatformMessage is cleared so that a message received
     /// during the call can be told apart from an older one.
     /// </summary>
-    static public string CallPlatform(string strMethodName, string strParameter)
+    static public string CallPlatform(string strMethodName, string strParameter = null)
     {
         if (Application.platform != RuntimePlatform.IPhonePlayer)
         {

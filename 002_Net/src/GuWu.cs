@@ -1,4 +1,4 @@
-using PD;
+using static PD;
 using System;
 using System.Collections.Generic;
 

@@ -518,7 +518,7 @@ static class GuideManager
     /// Switches the active list to every pending step with this id. Asking for the id already shown
     /// does nothing and returns true; id 0 clears the list and closes the guide.
     /// </summary>
-    internal static bool StartGuideList(uint uID, bool bAutoComplete = false)
+    internal static bool StartGuideList(uint uID = 0, bool bAutoComplete = false)
     {
         // Set before the early return, so a repeated call still updates the auto-complete mode.
         m_bAutoComplete = bAutoComplete;
@@ -994,7 +994,7 @@ static class GuideManager
     /// Closes the current step, or only the named one when a name is given. Final steps report
     /// completion to the mission code; some named steps also complete a fixed id on close.
     /// </summary>
-    internal static void CloseGuide(string strName)
+    internal static void CloseGuide(string strName = null)
     {
         if (m_Guide == null)
             return;

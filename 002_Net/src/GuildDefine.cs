@@ -7,6 +7,9 @@ internal enum EGlobal_Module
     ShareAndInvit		= 1,//临时兼容客户端5星好评用
     FaceBookSetCenter = 2,//FB设置中心
     RobEnergyAchievement = 3,//活动中心-抢精力冲榜活动
+    ANGEL_STAR = 4,
+    ANSWER = 5,
+    BIOGRAPHY = 6,
 }
 internal enum EItemGetWayUiType{
     EItemGetWayUiType_1=1,
@@ -78,6 +81,12 @@ internal enum EModule {
     JDXLPUB = 28, // 2021/02/22 guid表屏蔽过场动画是否跳过
     fabaored  = 29, // 2021/11/07 法宝侧边栏红点
     BackBuy = 30,//时间商店回归返利
+    /// <summary>
+    /// Open-limit ids that ItemFabaoDetail gates through this enum: treasure refine (33, the same
+    /// as OpenLimit.OpenType.E_OPEN_FABAO_JINGLIAN) and treasure essence (53, E_OPEN_FABAO_JINGHUA).
+    /// </summary>
+    item_jinglian = 33,
+    kaiguangbaowu = 53,
     /// <summary>
     /// HaiWai is 10000, far outside the 1 to 30 range of the other modules.
     /// </summary>

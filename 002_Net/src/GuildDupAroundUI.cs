@@ -162,7 +162,7 @@ internal class GuildDupAroundUI : IGameUI<GuildDupAroundUI>
         // Seconds since server midnight, e.g. 13:30:00 gives 48600, leaving 37800 until reset.
         int nowTimeS = ts.Seconds + ts.Minutes * 60 + ts.Hours * 3600;
         int shengyuS = 24 * 3600 - nowTimeS;
-        GuildConfig.GuildDupData nextDupData = GuildConfig.GetDupData(GuildManager.m_dupBaseInfo.findupid + 1);
+        GuildConfig.GuildDupData nextDupData = GuildConfig.GetDupData((uint)(GuildManager.m_dupBaseInfo.findupid + 1));
         int nexttongguan;
         int nowtongguan;
         // If the next chapter does not exist or needs a higher guild level, the labels stay one

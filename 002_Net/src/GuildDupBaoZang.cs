@@ -351,7 +351,7 @@ class GuildDupBaoZang : IGameUI<GuildDupBaoZang>
             string num = "x" + oneAward[2];
             Item.Config rewardItem = getRewardItemAndSetNum(rewardMsg);
             string zhongxu = GameCommon.GetQualityColor(rewardItem.m_uQuality) + rewardItem.m_strName + "#C";
-            string text = GameCommon.GetQualityColor(list[i].playername, (int)list[i].color) + StringManager.GetString("GUILD_BZTIP") + zhongxu + num;
+            string text = GameCommon.GetQualityColor(list[i].playername, list[i].color) + StringManager.GetString("GUILD_BZTIP") + zhongxu + num;
             btnText.SetText(text);
         }
         m_getInfoList.AdjustSize();

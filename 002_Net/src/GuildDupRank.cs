@@ -26,7 +26,7 @@ class GuildDupRank : IGameUI<GuildDupRank>
         m_uiPanel.Destroy();
     }
 
-    internal void ShowList(Protocol.SC_FactionGetHurtRankRet msg)
+    internal void ShowList(SC_FactionGetHurtRankRet msg)
     {
         // HurtRankOnOne comes back in display order; rows are added in that order and the first
         // three get medal icons.

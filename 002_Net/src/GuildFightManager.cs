@@ -5,6 +5,14 @@ using UnityEngine;
 
 internal static class GuildFightManager
 {
+    // Stages of SC_FB_GetBaseInfo.battleType that the fighting screen tells apart: 2 is the wait before the
+    // battle (countdown to its start), 3 is the battle once the wait is over.
+    internal enum GuildFightState
+    {
+        ZhanBao = 2,
+        TimeEnd = 3,
+    }
+
     /// <summary>
     /// Set only when a fight-info update arrives while the fighting screen is open; nothing in this
     /// class clears it.

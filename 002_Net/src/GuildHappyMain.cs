@@ -54,7 +54,7 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
         else if (!OpenLimit.GetOpen(0x65))
         {
             string str2 = StringManager.GetString("GUILD_NEWTIP5");
-            int nOpenLevel = OpenLimit.GetOpenLimit(0x65).m_nOpenLevel;
+            int nOpenLevel = (int)OpenLimit.GetOpenLimit(0x65).m_nOpenLevel;
             str2 = string.Format(str2, nOpenLevel);
             TipsManage.ShowTips(str2, 2f, false);
         }

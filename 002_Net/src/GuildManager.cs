@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using GameFramework;
-using Network;
 
 /// <summary>
 /// Keeps the client copy of the player's guild state and routes each guild server reply to the open
@@ -80,6 +79,22 @@ internal static class GuildManager
         OperateTypeCount = 5,
     }
 
+    // Member positions as the request list names them (same numbers as PositionType).
+    internal enum FACTION_POSITION
+    {
+        POSITION_MASTER = 1,
+        POSITION_OFFICER = 2,
+        POSITION_MEMBER = 3,
+        POSITION_APPROVE = 4,
+    }
+
+    // Operate codes for accepting or refusing an applicant (SC_FactionOperateMemRet.GuildOperateType).
+    internal enum FACTION_SEPARATE_OPERATE
+    {
+        SEPARATE_AGREE = 2,
+        SEPARATE_REFUSE = 7,
+    }
+
     //*************************** Static ***********************
 
    
@@ -114,65 +129,65 @@ internal static class GuildManager
     internal static void Init()
     {
         //第一阶段
-        Network.Network.Register((int)sglsMessageType.FACTION_GET_LIST_RET, new Network.Network.NetworkMessageCallBack(OnFactionGetListRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_CREATE_RET, new Network.Network.NetworkMessageCallBack(OnFactionCreateRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_SEARCH_ONE_RET, new Network.Network.NetworkMessageCallBack(OnFactionSearchOneRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_GETMEMBERLIST_RET, new Network.Network.NetworkMessageCallBack(OnFactionGetMemberList));
-        Network.Network.Register((int)sglsMessageType.FACTION_OPERATEMEM_RET, new Network.Network.NetworkMessageCallBack(OnFactionOperateMemRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_PROCLAMATION_RET, new Network.Network.NetworkMessageCallBack(OnFactionProclamationRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_BASEINFO, new Network.Network.NetworkMessageCallBack(OnFactionBaseInfo));
-        Network.Network.Register((int)sglsMessageType.FACTION_ICONCHANGE_RET, new Network.Network.NetworkMessageCallBack(OnFactionIconChangeRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_TANHE_RET, new Network.Network.NetworkMessageCallBack(OnFactionTanheRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_TANHE_OK, new Network.Network.NetworkMessageCallBack(OnFactionTanheOk));
-        Network.Network.Register((int)sglsMessageType.FACTION_BASEINFO_SYNC, new Network.Network.NetworkMessageCallBack(OnFactionBaseInfoSync));
-        Network.Network.Register((int)sglsMessageType.FACTION_MEMPOST_SYNC, new Network.Network.NetworkMessageCallBack(OnFactionMemPosSync));
+        Network.Register((int)sglsMessageType.FACTION_GET_LIST_RET, new Network.NetworkMessageCallBack(OnFactionGetListRet));
+        Network.Register((int)sglsMessageType.FACTION_CREATE_RET, new Network.NetworkMessageCallBack(OnFactionCreateRet));
+        Network.Register((int)sglsMessageType.FACTION_SEARCH_ONE_RET, new Network.NetworkMessageCallBack(OnFactionSearchOneRet));
+        Network.Register((int)sglsMessageType.FACTION_GETMEMBERLIST_RET, new Network.NetworkMessageCallBack(OnFactionGetMemberList));
+        Network.Register((int)sglsMessageType.FACTION_OPERATEMEM_RET, new Network.NetworkMessageCallBack(OnFactionOperateMemRet));
+        Network.Register((int)sglsMessageType.FACTION_PROCLAMATION_RET, new Network.NetworkMessageCallBack(OnFactionProclamationRet));
+        Network.Register((int)sglsMessageType.FACTION_BASEINFO, new Network.NetworkMessageCallBack(OnFactionBaseInfo));
+        Network.Register((int)sglsMessageType.FACTION_ICONCHANGE_RET, new Network.NetworkMessageCallBack(OnFactionIconChangeRet));
+        Network.Register((int)sglsMessageType.FACTION_TANHE_RET, new Network.NetworkMessageCallBack(OnFactionTanheRet));
+        Network.Register((int)sglsMessageType.FACTION_TANHE_OK, new Network.NetworkMessageCallBack(OnFactionTanheOk));
+        Network.Register((int)sglsMessageType.FACTION_BASEINFO_SYNC, new Network.NetworkMessageCallBack(OnFactionBaseInfoSync));
+        Network.Register((int)sglsMessageType.FACTION_MEMPOST_SYNC, new Network.NetworkMessageCallBack(OnFactionMemPosSync));
         // 第三阶段 
-        Network.Network.Register((int)sglsMessageType.FACTION_GET_PRAYBASE_INFO_RET, new Network.Network.NetworkMessageCallBack(OnFactionGetPrayBaseInfoRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_START_PRAY_RET, new Network.Network.NetworkMessageCallBack(OnFactionStartPrayRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_OPEN_PRAYBOX_RET, new Network.Network.NetworkMessageCallBack(OnFactionOpenPrayBoxRet));
+        Network.Register((int)sglsMessageType.FACTION_GET_PRAYBASE_INFO_RET, new Network.NetworkMessageCallBack(OnFactionGetPrayBaseInfoRet));
+        Network.Register((int)sglsMessageType.FACTION_START_PRAY_RET, new Network.NetworkMessageCallBack(OnFactionStartPrayRet));
+        Network.Register((int)sglsMessageType.FACTION_OPEN_PRAYBOX_RET, new Network.NetworkMessageCallBack(OnFactionOpenPrayBoxRet));
         // 第四  五阶段
-        Network.Network.Register((int)sglsMessageType.FACTION_GET_DUPBASE_INFO_RET, new Network.Network.NetworkMessageCallBack(OnFactionGetDupBaseInfoRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_SET_DUPID_RET, new Network.Network.NetworkMessageCallBack(OnFactionDupSetDupIdRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_START_ATK_RET, new Network.Network.NetworkMessageCallBack(OnFactionDupStartAtkRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_GET_TGJL_RET, new Network.Network.NetworkMessageCallBack(OnFactionDupGetTGJLRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_OPENBOX_RET, new Network.Network.NetworkMessageCallBack(OnFactionDupOpenBoxRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_BUYATKCOUNT_RET, new Network.Network.NetworkMessageCallBack(OnFactionDupBuyAtkCountRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_GETHURTRANK_RET, new Network.Network.NetworkMessageCallBack(OnFactionGetHurtRankRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_SYNC, new Network.Network.NetworkMessageCallBack(OnFactionDupSync));
-        Network.Network.Register((int)sglsMessageType.FACTION_DUP_SYNCBOXINFO, new Network.Network.NetworkMessageCallBack(OnFactionDupSyncBoxInfo));
+        Network.Register((int)sglsMessageType.FACTION_GET_DUPBASE_INFO_RET, new Network.NetworkMessageCallBack(OnFactionGetDupBaseInfoRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_SET_DUPID_RET, new Network.NetworkMessageCallBack(OnFactionDupSetDupIdRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_START_ATK_RET, new Network.NetworkMessageCallBack(OnFactionDupStartAtkRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_GET_TGJL_RET, new Network.NetworkMessageCallBack(OnFactionDupGetTGJLRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_OPENBOX_RET, new Network.NetworkMessageCallBack(OnFactionDupOpenBoxRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_BUYATKCOUNT_RET, new Network.NetworkMessageCallBack(OnFactionDupBuyAtkCountRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_GETHURTRANK_RET, new Network.NetworkMessageCallBack(OnFactionGetHurtRankRet));
+        Network.Register((int)sglsMessageType.FACTION_DUP_SYNC, new Network.NetworkMessageCallBack(OnFactionDupSync));
+        Network.Register((int)sglsMessageType.FACTION_DUP_SYNCBOXINFO, new Network.NetworkMessageCallBack(OnFactionDupSyncBoxInfo));
 
         
-        Network.Network.Register((int)sglsMessageType.FACTION_DELETE_RET, new Network.Network.NetworkMessageCallBack(OnFactionDeleteRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_SYN_ADDMEM, new Network.Network.NetworkMessageCallBack(OnFactionSynAddMem));
+        Network.Register((int)sglsMessageType.FACTION_DELETE_RET, new Network.NetworkMessageCallBack(OnFactionDeleteRet));
+        Network.Register((int)sglsMessageType.FACTION_SYN_ADDMEM, new Network.NetworkMessageCallBack(OnFactionSynAddMem));
 
         //仙盟技能
-        Network.Network.Register((int)sglsMessageType.FACTION_SKILL_OPEN_RET, new Network.Network.NetworkMessageCallBack(OnFactionSkillOpenRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_SKILL_SYN_OPEN, new Network.Network.NetworkMessageCallBack(OnFactionSkillSynOpen));
-        Network.Network.Register((int)sglsMessageType.FACTION_SKILL_STUDY_RET, new Network.Network.NetworkMessageCallBack(OnFactionSkillStudyRet));
+        Network.Register((int)sglsMessageType.FACTION_SKILL_OPEN_RET, new Network.NetworkMessageCallBack(OnFactionSkillOpenRet));
+        Network.Register((int)sglsMessageType.FACTION_SKILL_SYN_OPEN, new Network.NetworkMessageCallBack(OnFactionSkillSynOpen));
+        Network.Register((int)sglsMessageType.FACTION_SKILL_STUDY_RET, new Network.NetworkMessageCallBack(OnFactionSkillStudyRet));
 
-        Network.Network.Register((int)sglsMessageType.FACTION_INVITE_OPERATE_RET, new Network.Network.NetworkMessageCallBack(OnGetInviteRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_INVITE_RET, new Network.Network.NetworkMessageCallBack(OnFactionInviteRet));
+        Network.Register((int)sglsMessageType.FACTION_INVITE_OPERATE_RET, new Network.NetworkMessageCallBack(OnGetInviteRet));
+        Network.Register((int)sglsMessageType.FACTION_INVITE_RET, new Network.NetworkMessageCallBack(OnFactionInviteRet));
 
         //  仙盟武梁祠
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_TIME, new Network.Network.NetworkMessageCallBack(OnWenWuTime));
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_QUESION, new Network.Network.NetworkMessageCallBack(OnWenWuQuesion));
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_QUESION_RE, new Network.Network.NetworkMessageCallBack(OnWenWuQuesionRe));
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_SENDDATA, new Network.Network.NetworkMessageCallBack(OnWenWuBossSendData));
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_UPDATE, new Network.Network.NetworkMessageCallBack(OnWenWuBossUpdate));
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_BATTLE, new Network.Network.NetworkMessageCallBack(OnWenWuBossBattle));
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_BUYATTR, new Network.Network.NetworkMessageCallBack(OnWenWuBossBuyAttr));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_TIME, new Network.NetworkMessageCallBack(OnWenWuTime));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_QUESION, new Network.NetworkMessageCallBack(OnWenWuQuesion));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_QUESION_RE, new Network.NetworkMessageCallBack(OnWenWuQuesionRe));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_SENDDATA, new Network.NetworkMessageCallBack(OnWenWuBossSendData));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_UPDATE, new Network.NetworkMessageCallBack(OnWenWuBossUpdate));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_BATTLE, new Network.NetworkMessageCallBack(OnWenWuBossBattle));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_BUYATTR, new Network.NetworkMessageCallBack(OnWenWuBossBuyAttr));
 
-        Network.Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_GETSORT, new Network.Network.NetworkMessageCallBack(OnWenWuBossGetSort));
+        Network.Register((int)sglsMessageType.FACTION_WENWU_BOSS_GETSORT, new Network.NetworkMessageCallBack(OnWenWuBossGetSort));
 
         //  仙盟义捐
-        Network.Network.Register((int)sglsMessageType.FACTION_DONATE_OPEN_RET, new Network.Network.NetworkMessageCallBack(OnDonateOpenRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DONATE_APPLY_RET, new Network.Network.NetworkMessageCallBack(OnDonateApplyRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DONATE_OTHER_RET, new Network.Network.NetworkMessageCallBack(OnDonateOtherRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DONATE_LOG_RET, new Network.Network.NetworkMessageCallBack(OnDonateLogRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DONATE_RECEIVE_RET, new Network.Network.NetworkMessageCallBack(OnDonateReceiveRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_DONATE_UPDATEONE, new Network.Network.NetworkMessageCallBack(OnDonateUpdateOne));
-        Network.Network.Register((int)sglsMessageType.FACTION_STUDY_ONESKILL_RET, new Network.Network.NetworkMessageCallBack(OnStudyOneSkillRet));
-        Network.Network.Register((int)sglsMessageType.FACTION_SKILL_ADDENERGY_RET, new Network.Network.NetworkMessageCallBack(OnSkillAddEnergyRet));
+        Network.Register((int)sglsMessageType.FACTION_DONATE_OPEN_RET, new Network.NetworkMessageCallBack(OnDonateOpenRet));
+        Network.Register((int)sglsMessageType.FACTION_DONATE_APPLY_RET, new Network.NetworkMessageCallBack(OnDonateApplyRet));
+        Network.Register((int)sglsMessageType.FACTION_DONATE_OTHER_RET, new Network.NetworkMessageCallBack(OnDonateOtherRet));
+        Network.Register((int)sglsMessageType.FACTION_DONATE_LOG_RET, new Network.NetworkMessageCallBack(OnDonateLogRet));
+        Network.Register((int)sglsMessageType.FACTION_DONATE_RECEIVE_RET, new Network.NetworkMessageCallBack(OnDonateReceiveRet));
+        Network.Register((int)sglsMessageType.FACTION_DONATE_UPDATEONE, new Network.NetworkMessageCallBack(OnDonateUpdateOne));
+        Network.Register((int)sglsMessageType.FACTION_STUDY_ONESKILL_RET, new Network.NetworkMessageCallBack(OnStudyOneSkillRet));
+        Network.Register((int)sglsMessageType.FACTION_SKILL_ADDENERGY_RET, new Network.NetworkMessageCallBack(OnSkillAddEnergyRet));
 
         GuildFightManager.Init();
     }
@@ -219,19 +234,19 @@ internal static class GuildManager
     internal static void OpenWulueUI()
     {
         CS_WenWuBossSendData csWenWuBossSendData = new CS_WenWuBossSendData();
-        Network.Network.Send(csWenWuBossSendData);
+        Network.Send(csWenWuBossSendData);
     }
 
     internal static void OpenRankUI()
     {
         CS_WenWuBoss_GetSort csWenWuBossGetSort = new CS_WenWuBoss_GetSort();
-        Network.Network.Send(csWenWuBossGetSort);
+        Network.Send(csWenWuBossGetSort);
     }
 
     internal static void OpenDonateUI()
     {
         CS_FactionDonateOpen cs = new CS_FactionDonateOpen();
-        Network.Network.Send(cs);
+        Network.Send(cs);
     }
 
     /// <summary>
@@ -1400,7 +1415,7 @@ internal static class GuildManager
         CS_FactionInviteOperate cs = new CS_FactionInviteOperate();
         cs.emailid = strMailID ;
         cs.op = (byte)uOP ;
-        Network.Network.Send(cs);
+        Network.Send(cs);
     }
     static void OnGetInviteRet(GaldevioPacket p)
     {

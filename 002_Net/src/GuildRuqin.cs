@@ -97,7 +97,7 @@ class GuildRuqin : IGameUI<GuildRuqin>
         string[] rewards = enc.Split(';');
         for (int i = 0; i < rewards.Length; i++)
         {
-            UIList.Element ele = m_rewardList.AddLine(0, bVisible: true);
+            UIList.Element ele = m_rewardList.AddLine(0);
 
             UIIcon rewardIcon = (UIIcon)ele.m_Collection.GetObject("eicon", UIObject.UIObjectType.Icon);
             UIText rewardName = (UIText)ele.m_Collection.GetObject("name", UIObject.UIObjectType.Text);

@@ -417,7 +417,7 @@ internal class GuildSkillLW : IGameUI<GuildSkillLW>
 				uint id1 = skillData.m_defineid;
 				// The learn cap is the guild's opened level, not the config maximum. It is 0 when
 				// the guild has not opened the skill, and isOpen then blocks the request.
-				uint maxLv = skillOpen != null ? skillOpen.skillLevel : 0;
+				uint maxLv = skillOpen != null ? skillOpen.skillLevel : 0u;
 				bool isOpen = false;
                 if (skillOpen != null)
                     isOpen = true;

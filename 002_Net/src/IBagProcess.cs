@@ -321,7 +321,7 @@ abstract class IBagProcess
         }
     }
 
-    internal void SetSuiPianImage(UIList.Element element, int nObjectIndex,bool isShow)
+    internal void SetSuiPianImage(UIList.Element element, int nObjectIndex,bool isShow = false)
     {
         UIImage image = (UIImage)element.m_Collection.GetObject("uibag_suipian" + nObjectIndex, UIObject.UIObjectType.Image);
         if(image != null)

@@ -62,7 +62,7 @@ abstract class IGameUI<T> : IGameUIController where T : IGameUI<T>, new()
         return m_Instance;
     }
 
-    internal static T Instance(bool bCreateInstance)
+    internal static T Instance(bool bCreateInstance = true)
     {
         // With false, this only looks up the instance and returns null when the screen is not
         // open; callers test for null before using it.

@@ -84,6 +84,15 @@ internal class Item
 		return m_Item[uID] as Item.Config;
 	}
 
+	/// <summary>
+	/// Quality values for GameCommon.GetQualityColor; the same numbers as ColorType.
+	/// </summary>
+	internal enum QualityType
+	{
+		Quality_White = ColorType.White,
+		Quality_Green = ColorType.Green,
+		Quality_Orange = ColorType.Orange,
+	}
 	internal enum ColorType
 	{
 		White = 1,
@@ -193,7 +202,7 @@ internal class Item
 	}
 
 	//ÍêÕûµÄÊôÐÔ·½Ê½£¨³¤ÔÆ£©
-	internal static string GetAttributeDesc(ItemAttribute[] attr, ItemAttribute[] add1, uint uAdd1Level, ItemAttribute[] add2, uint uAdd2Level,int nAttrNum = -1)
+	internal static string GetAttributeDesc(ItemAttribute[] attr, ItemAttribute[] add1, uint uAdd1Level, ItemAttribute[] add2 = null, uint uAdd2Level = 0,int nAttrNum = -1)
 	{
 		string value = "";
 
@@ -255,7 +264,7 @@ internal class Item
 		return value;
 	}
 
-	internal static List<AttrTemp> GetAttributeListDesc(ItemAttribute[] attr, ItemAttribute[] add1, uint uAdd1Level, ItemAttribute[] add2, uint uAdd2Level)
+	internal static List<AttrTemp> GetAttributeListDesc(ItemAttribute[] attr, ItemAttribute[] add1, uint uAdd1Level, ItemAttribute[] add2 = null, uint uAdd2Level = 0)
 	{
 		List<AttrTemp> tmpList = new List<AttrTemp>();
 		int nTempCount = 0;

@@ -671,10 +671,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         if (m_bTableSound)
         {
         }
-        m_qianHua.SetState((uint)UIButton.BtnState.BS_CHECK);
-        m_jiangLian.SetState((uint)UIButton.BtnState.BS_NORMAL);
-        m_shengXing.SetState((uint)UIButton.BtnState.BS_NORMAL);
-        m_shuXing.SetState((uint)UIButton.BtnState.BS_NORMAL);
+        m_qianHua.SetState((int)UIButton.BtnState.BS_CHECK);
+        m_jiangLian.SetState((int)UIButton.BtnState.BS_NORMAL);
+        m_shengXing.SetState((int)UIButton.BtnState.BS_NORMAL);
+        m_shuXing.SetState((int)UIButton.BtnState.BS_NORMAL);
 
         if (m_Item != null)
         {
@@ -697,10 +697,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
 
         if (m_Item != null)
         {
-            m_qianHua.SetState((uint)UIButton.BtnState.BS_NORMAL);
-            m_jiangLian.SetState((uint)UIButton.BtnState.BS_CHECK);
-            m_shengXing.SetState((uint)UIButton.BtnState.BS_NORMAL);
-            m_shuXing.SetState((uint)UIButton.BtnState.BS_NORMAL);
+            m_qianHua.SetState((int)UIButton.BtnState.BS_NORMAL);
+            m_jiangLian.SetState((int)UIButton.BtnState.BS_CHECK);
+            m_shengXing.SetState((int)UIButton.BtnState.BS_NORMAL);
+            m_shuXing.SetState((int)UIButton.BtnState.BS_NORMAL);
 
             showEuipInfo();
         }
@@ -720,9 +720,9 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
 
         if (OpenLimit.TipsLevelOrVipInsufficient((uint)OpenLimit.OPEN_TYPE.BAG_AUTO_UPSTAR_SKILL))
         {
-            m_qianHua.SetState((uint)UIButton.BtnState.BS_NORMAL);
-            m_jiangLian.SetState((uint)UIButton.BtnState.BS_NORMAL);
-            m_shengXing.SetState((uint)UIButton.BtnState.BS_CHECK);
+            m_qianHua.SetState((int)UIButton.BtnState.BS_NORMAL);
+            m_jiangLian.SetState((int)UIButton.BtnState.BS_NORMAL);
+            m_shengXing.SetState((int)UIButton.BtnState.BS_CHECK);
 
             if (m_Item != null)
             {
@@ -1470,10 +1470,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         m_yinDao_1.LoadUIEffect(36, 0.0f);
         m_addIcon.m_pCallBack = iconOnClick;
 
-        m_qianHua.SetState((uint)UIButton.BtnState.BS_NORMAL);
-        m_jiangLian.SetState((uint)UIButton.BtnState.BS_CHECK);
-        m_shengXing.SetState((uint)UIButton.BtnState.BS_NORMAL);
-        m_shuXing.SetState((uint)UIButton.BtnState.BS_NORMAL);
+        m_qianHua.SetState((int)UIButton.BtnState.BS_NORMAL);
+        m_jiangLian.SetState((int)UIButton.BtnState.BS_CHECK);
+        m_shengXing.SetState((int)UIButton.BtnState.BS_NORMAL);
+        m_shuXing.SetState((int)UIButton.BtnState.BS_NORMAL);
 
         m_zouQie.SetVisible(false);
         m_nameBackImage1.SetVisible(false);

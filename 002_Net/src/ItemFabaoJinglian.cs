@@ -64,7 +64,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 	protected override void OnCreate()
 	{
 		GameUIManager.skipByEquipAndEnergyExcludeMain(ESkipType.ESkipType_2, true);
-		this.m_uiPanel = UIManager.CreatePanel("ui/uifabaojinglian.xml", -1f, -1f);
+		this.m_uiPanel = UIManager.CreatePanel("ui/uifabaojinglian.xml");
 		UIButton uIButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
 		if (uIButton != null)
 		{
@@ -870,7 +870,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 	/// Opens this screen for an artifact and resumes the bobbing animation at the given phase. A
 	/// null item leaves the panel unchanged and skips the animation restore.
 	/// </summary>
-	internal void setData(RoleItem.FabaoItem item, float addTime, bool isUp)
+	internal void setData(RoleItem.FabaoItem item, float addTime = 0f, bool isUp = true)
 	{
 		this.m_Item = item;
 		if (this.m_Item == null)

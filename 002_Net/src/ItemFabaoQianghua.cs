@@ -1342,7 +1342,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
         OnButtonQianghuaUi();
     }
 
-    internal void setData(RoleItem.FabaoItem item, float addTime, bool isUp)
+    internal void setData(RoleItem.FabaoItem item, float addTime = 0f, bool isUp = true)
     {
         m_Item = item;
         if (m_Item == null)

@@ -254,7 +254,7 @@ class ItemFabaoQianghuaSelect : IGameUI<ItemFabaoQianghuaSelect>
             int nCol = i % m_nColCount;
             if (nCol == 0)
             {
-                ele = m_List.AddLine(btnLine: false, bVisible: true);
+                ele = m_List.AddLine(0);
             }
             // Copied per iteration so each callback captures its own index rather than the shared
             // loop variable.

@@ -18,7 +18,7 @@ internal static partial class JewelryStoreManage
                 JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(sC_MaidKnead.index);
                 if (jewelryShiNvSeverData != null)
                 {
-                    jewelryShiNvSeverData.m_kead.times += 1u;
+                    jewelryShiNvSeverData.m_kead.times += 1;
                 }
                 // Tip text built from icon markup tags followed by the gained experience and bound
                 // gold.

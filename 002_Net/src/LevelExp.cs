@@ -8,6 +8,14 @@ class LevelExp
     internal static System.Collections.Hashtable m_PartnerLevelExp = new System.Collections.Hashtable();
     internal static uint m_nMaxLevel = 0;
 
+    /// <summary>
+    /// Column of the experience table: Null (0) is the role's own column, as callers pass 0.
+    /// </summary>
+    internal enum ERaceType
+    {
+        Null = 0,
+    }
+
     internal class LevelExpItem
     {
         public int m_level = 0;                                       //等级

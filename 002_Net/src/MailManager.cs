@@ -13,6 +13,14 @@ static class MailManager
         E_SYS = 1,			//系统邮件
         E_BATTLE = 2,		//战斗邮件
         E_SOCIAL = 3,		//社交邮件
+        E_PUBLIC = 1,       //mailtype 1-5: system mails
+        E_NEW_OPEN = 5,
+        E_FIGHT_ZHANBAO = 6, //mailtype 6-10: battle reports (6 arena, 7 energy)
+        E_FIGHT_NVWANG = 10,
+        E_LEAGUETASK = 11,   //mailtype 11-15: social mails
+        E_SHIELD_PLAYER = 12, //a player's mail, answered with the reply button
+        E_INVITE_JUNTUAN = 13, //a guild invitation
+        E_SPORTS_LIVE = 15,
     }
     internal enum MailEventType
     {

@@ -1358,9 +1358,9 @@ internal class MainTop : IGameUI<MainTop>
             uint uEquipCount = 0;
 
             RoleItem.EquipItem qhItem = null;
-            // This walks the formation positions from weapon to decoration3 in enum order. An
+            // This walks the formation positions from weapon to gridle in enum order. An
             // empty guid string means an empty slot.
-            for (FormationManager.FormationPosType formType = FormationManager.FormationPosType.weapon; formType <= FormationManager.FormationPosType.decoration3; formType++)
+            for (FormationManager.FormationPosType formType = FormationManager.FormationPosType.weapon; formType <= FormationManager.FormationPosType.gridle; formType++)
             {
                 string strGuid = FormationManager.m_FormationDataList[iFrom].GetPosData(formType);
                 if (strGuid != "")
@@ -1393,7 +1393,7 @@ internal class MainTop : IGameUI<MainTop>
         {
             uint uEquipCount = 0;
 
-            for (FormationManager.FormationPosType formType = FormationManager.FormationPosType.weapon; formType <= FormationManager.FormationPosType.decoration3; formType++)
+            for (FormationManager.FormationPosType formType = FormationManager.FormationPosType.weapon; formType <= FormationManager.FormationPosType.gridle; formType++)
             {
                 string strGuid = FormationManager.m_FormationDataList[iFrom].GetPosData(formType);
                 if (strGuid != "")

@@ -46,6 +46,11 @@ static class Network
 		internal bool m_bTried;
 	};
 	internal static List<ConnectIP> m_ListServer = new List<ConnectIP>();
+	//--------------------------------------------
+	internal enum CLIENT_ARENA_STAR_MESSAGE
+	{
+		SC_STAR_OCCUPYITEM = (int)Wanfa_GaldevioPackt.Wanfa_SC_GainJinDi,
+	};
 	//-----------------------------------------------------------------
 	private static Socket m_Socket = null;
 	private static Queue<GaldevioPacket> m_RecvQueue = new Queue<GaldevioPacket>();
@@ -91,6 +96,10 @@ static class Network
 	internal static void Register(int msg, NetworkMessageCallBack callback)
 	{
 		m_MessageCallback[msg] = callback;
+	}
+	internal static void Register(uint msg, NetworkMessageCallBack callback)
+	{
+		Register((int)msg, callback);
 	}
 	//--------------------------------------------	
 	internal static void UnRegister(int msg)

@@ -73,7 +73,7 @@ internal class UIBeStrong : IGameUI<UIBeStrong> {
                  && ModuleManager.GetModuleState(EModule.ZhenFa) == false)
                 continue;
 
-            UIList.Element element = m_btnList.AddLine(0, resizeParent: false);
+            UIList.Element element = m_btnList.AddLine(0, false);
             UIButton btn = element.m_Collection.GetObject("leftbtn") as UIButton;
             UIText text = element.m_Collection.GetObject("lefttext") as UIText;
             UIImage image = element.m_Collection.GetObject("lefticon") as UIImage;
@@ -116,7 +116,7 @@ internal class UIBeStrong : IGameUI<UIBeStrong> {
         m_btnList.AdjustSize();
     }
 
-    internal void OnClickLeftBtn(uint idx, float slider = 0f) {
+    internal void OnClickLeftBtn(uint idx = 1, float slider = 0f) {
         // Clicking the already-selected type does nothing, including ignoring the slider.
         // m_lastIdx starts at 0 so the first real click always goes through.
         if (m_lastIdx == idx) {

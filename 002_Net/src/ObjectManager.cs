@@ -141,7 +141,7 @@ class ObjectManager
             SceneObject obj = m_GameObjects[i];
 
             if (obj.m_Type != ObjectType.NPC
-                && obj.m_ObjectRender.Raycast(ray, out rayhit))
+                && obj.m_ObjectRender.Raycast(ray, ref rayhit))
             {
                 if (rayhit.distance < minDistance)
                 {
@@ -164,7 +164,7 @@ class ObjectManager
             SceneObject obj = m_GameObjects[i];
 
             if (obj.m_Type == ObjectType.NPC
-                && obj.m_ObjectRender.Raycast(ray, out rayhit))
+                && obj.m_ObjectRender.Raycast(ray, ref rayhit))
             {
                 if (rayhit.distance < minDistance)
                 {

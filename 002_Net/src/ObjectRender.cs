@@ -115,7 +115,7 @@ class ObjectRender
                                 m_EffectInstance.Destroy();
                             }
                             bool bOffscreen = m_Owner.m_Type == ObjectManager.ObjectType.Fighter;
-                            m_EffectInstance = ResourceManager.CreateInstance(strEffectName, m_RenderInstance, bOffscreen: bOffscreen, bAsyncLoad:true);
+                            m_EffectInstance = ResourceManager.CreateInstance(strEffectName, m_RenderInstance, bLoadDirect: false);
                             m_EffectInstance.SetParentGameObject(rc.m_strEffectBone);
                             // Level N reads slot N-1 of the config's position, rotation and scale
                             // arrays and level 0 reads slot 0, so each array needs at least as
@@ -162,7 +162,7 @@ class ObjectRender
                 {
                     dis = 0f;
                 }
-                m_RenderInstance = ResourceManager.CreateInstance(strFileName, m_RendererParent, bOffscreen: bOffscreen, bAsyncLoad:true, fLODDistance: dis);
+                m_RenderInstance = ResourceManager.CreateInstance(strFileName, m_RendererParent, fPRI: dis, bLoadDirect: false);
                 // A skin is applied only when the loaded instance is a skeleton; fighters are also
                 // flagged to keep updating while offscreen.
                 if (rc.m_strSkin != null && rc.m_strSkin.Length > 0 && m_RenderInstance is InstanceSkeleton)
@@ -184,7 +184,7 @@ class ObjectRender
                             strEffectName = strEffectName + m_nEffectLevel + ".prefab.fab";
                         }
 
-                        m_EffectInstance = ResourceManager.CreateInstance(strEffectName, m_RenderInstance, bOffscreen: bOffscreen, bAsyncLoad:true, fLODDistance: dis);
+                        m_EffectInstance = ResourceManager.CreateInstance(strEffectName, m_RenderInstance, fPRI: dis, bLoadDirect: false);
                         m_EffectInstance.SetParentGameObject(rc.m_strEffectBone);
                         int index = m_nEffectLevel > 0 ? m_nEffectLevel - 1 : 0;
                         m_EffectInstance.SetPosition(rc.m_vEffectPos[index]);
@@ -197,7 +197,7 @@ class ObjectRender
                 // removes it.
                 if (m_bShadowEnable && m_ShadowRenderer == null)
                 {
-                    m_ShadowRenderer = ResourceManager.CreateInstance("prefab/other/other_shadow.prefab.fab", m_RendererParent, bOffscreen: false, bAsyncLoad:true);
+                    m_ShadowRenderer = ResourceManager.CreateInstance("prefab/other/other_shadow.prefab.fab", m_RendererParent, bLoadDirect: false);
                 }
 
                 // The new model starts with default transform and animation, so the owner's stored

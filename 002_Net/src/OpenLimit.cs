@@ -11,6 +11,84 @@ internal class OpenLimit
 		public uint m_nOpenVip;
 
 		public string m_strDesc;
+
+		public int m_nOpenPartnerLimitCount;
+	}
+
+	// Names the screens give to rows of config/level_limit.csv; each value is the row's ID.
+	// IDs 101 and up: no caller names the row by number, so each has an ID of its own.
+	internal enum OPEN_TYPE
+	{
+		BAG_EQUIPEN_JINGLIAN = 18,
+		BAG_EQUIPEN_LEVEL = 49,
+		BAG_FABAO_LEVEL = 50,
+		BAG_AUTO_UPSTAR_SKILL = 54,
+		XUEMAI_TIANMING = 108,
+		BAG_AUTO_JINGLIAN_SKILL = 109
+	}
+
+	internal enum LIMITTYPE
+	{
+		HELPPOS1 = 19,
+		PARTNER_GUWU = 26,
+		HELPPOS2 = 28,
+		HELPPOS3 = 29,
+		HELPPOS4 = 30,
+		HELPPOS5 = 31,
+		HELPPOS6 = 32,
+		JIBAN = 87,
+		PARTNER_AWAKE = 92
+	}
+
+	internal enum CheckFunction
+	{
+		Fabaonengyuanjinglian = 33,
+		Fabaozhenlin = 106,
+		Fabaozhenlin2 = 107
+	}
+
+	internal enum EnterType
+	{
+		AUTO_DUPLICATE = 84,
+		AUTO_COMPLETE = 84
+	}
+
+	internal enum MessageId
+	{
+		Char2Open = 101,
+		Char3Open = 102,
+		Char4Open = 103,
+		Char5Open = 104,
+		Char6Open = 105
+	}
+
+	internal enum OpenLimitId
+	{
+		E_OPENID_ANIMALBOSS = 110,
+		E_OPENID_STRONG_ENEMY = 111
+	}
+
+	internal enum OpenType
+	{
+		E_OPEN_FABAO_JINGLIAN = 33,
+		E_OPEN_FABAO_JINGHUA = 53
+	}
+
+	internal enum LIMIT_TYPE
+	{
+		LIMIT_ARENA = 8,
+		LIMIT_SHOP_WEIMING = 14,
+		LIMIT_RELATION = 24
+	}
+
+	internal enum ENUM_OPEN
+	{
+		ENUM_OPEN_MYSTERYRIVAL = 112
+	}
+
+	internal static class E_LIMIT_TYPE
+	{
+		internal const uint OPENLIMIT_SUILUAN = 14;
 	}
 
 	internal static Hashtable m_LimitList = new Hashtable();

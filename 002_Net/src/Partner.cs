@@ -4,6 +4,14 @@ using Hashtable = System.Collections.Hashtable;
 
 internal class Partner
 {
+    /// <summary>
+    /// Index into Config.m_nOpenUse for the bloodline (血脉) function; the same index as
+    /// RolePartner.PartnerItem.OpenUseType.OpenUseType_XueMai.
+    /// </summary>
+    internal enum UseType
+    {
+        XUEMAI = 4,
+    }
     internal static void Init()
     {
         // Partner configs must be loaded before the subsystem Init calls, which may look partners

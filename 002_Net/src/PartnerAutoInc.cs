@@ -61,6 +61,14 @@ internal class PartnerAutoInc
 
 
   /// <summary>
+  /// Row ids (m_uDefineID) of config/partnerautoinc.csv that the code looks up by id; the stamina
+  /// row is taken to carry its type's number (EAutoIncType.eStrength).
+  /// </summary>
+  internal enum EIncIDType
+  {
+    tili = EAutoIncType.eStrength,
+  }
+  /// <summary>
   /// Values are the m_uType codes in the table, not ordinal positions, so they must match the data.
   /// </summary>
   internal enum EAutoIncType

@@ -132,6 +132,21 @@ internal static class RewardManager
         ///     技能点
         /// </summary>
         skillenergy = 76,
+
+        // Other names the screens use for the types above.
+        ERT_PARTNER = partner,
+        ERT_EQUIP = equip,
+        ERT_FABAO = fabao,
+        ERT_ITEM = commodity,
+        ERT_EXP = exp,
+        ERT_MONEY = unbind,
+        RewardType_Diamond = unbind,
+        Money = bind,
+        WuhunWine = jh,
+        SuiLuanJingBi = bind,
+        SuiLuanWeiMing = wm,
+        EnC_Gold = bind,
+        EnC_SilverCoin = wm,
     }
 
     /// <summary>

@@ -4,6 +4,16 @@ using UnityEngine;
 
 internal static class RoleItem
 {
+	/// <summary>
+	/// Commodity ids that stand for a currency or exp (RewardManager.GetRewardItem's fixed
+	/// entries): money is the non-bind currency (diamonds), gold the bind currency, exp the exp item.
+	/// </summary>
+	internal enum ECommodity
+	{
+		ECommodity_gold = 50001,
+		ECommodity_money = 50002,
+		ECommodity_exp = 50008,
+	}
     /// <summary>
     /// Client copies of the bag lists. They are rebuilt from server packets and emptied by Clear on
     /// logout or reset.

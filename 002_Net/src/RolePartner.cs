@@ -674,6 +674,26 @@ internal static class RolePartner
 
 	internal class PartnerItem
 	{
+		/// <summary>
+		/// Index into Partner.Config.m_nOpenUse (1 = the function is open for this partner), in the
+		/// order UIPartnerMain reads it: 1 level up, 2 advance, 3 practice, 4 bloodline, 5 guwu.
+		/// </summary>
+		internal enum OpenUseType
+		{
+			OpenUseType_UpLevel = 1,
+			OpenUseType_TuPo = 2,
+			OpenUseType_XueMai = 4,
+			OpenUseType_GuWu = 5,
+		}
+
+		/// <summary>
+		/// Kinds of guwu essence a guwu level costs (the four counts after money, xianli and
+		/// partner count in the cost string).
+		/// </summary>
+		internal enum GU_WU_TYPE
+		{
+			GU_WU_TYPE_COUNT = 4,
+		}
 		internal Partner.Config m_Config;
 
 		internal string uuid;

@@ -4,6 +4,11 @@ using System.Collections.Generic;
 /// </summary>
 internal class SC_FactionCreateRet : ISerializePacket
 {
+	internal enum GuildCreateErrorCode
+	{
+		Sucess = 0,
+	}
+
 	internal uint errorcode;
 
 	internal List<OneFaction> faclist = new List<OneFaction>();

@@ -4,6 +4,12 @@ using System.Collections.Generic;
 /// </summary>
 internal class SC_FactionGetListRet : ISerializePacket
 {
+	internal enum GetListErrCode
+	{
+		Sucess = 0,
+		NoMoreMember = 1,
+	}
+
 	internal uint errorcode;
 	internal List<OneFaction> faclist = new List<OneFaction>();
 	internal List<OneFaction> fachadlist = new List<OneFaction>();

@@ -3,6 +3,22 @@
 /// </summary>
 internal class SC_FactionOperateMemRet : ISerializePacket
 {
+	internal enum GuildOperateErrorCode
+	{
+		Sucess = 0,
+	}
+
+	// The operate codes that the member screens send (GuildMemberList, GuildRequestList).
+	internal enum GuildOperateType
+	{
+		Appoint = 1,
+		Approve = 2,
+		DisMiss = 3,
+		Remove = 5,
+		Quit = 6,
+		Refuse = 7,
+	}
+
 	internal uint errorcode;
 	internal string memid = "";
 	internal uint operate;

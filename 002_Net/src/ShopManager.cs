@@ -235,7 +235,7 @@ static class ShopManager
     /// CS_OpenStore
     /// </summary>
     /// <param name="type">1日常，2军团，4聚义厅，30神秘商店</param>
-    internal static void UpdateStore(uint type)
+    internal static void UpdateStore(uint type = 0)
     {
         // Only the low byte of type is sent, so a value above 255 is truncated.
         Network.Send(new CS_OpenStore()

@@ -535,7 +535,7 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                     // Only formation slots whose type lies strictly between weapon and faBao are
                     // considered. The first one that resolves to an owned equipment item is opened
                     // on the upgrade or refine page.
-                    if (fData.m_PosDataList[i] != null && (int)fData.m_PosDataList[i].m_type < (int)FormationManager.FormationPosType.faBao && (int)fData.m_PosDataList[i].m_type > (int)FormationManager.FormationPosType.weapon)
+                    if (fData.m_PosDataList[i] != null && (int)fData.m_PosDataList[i].m_type < (int)FormationManager.FormationPosType.atkfabao && (int)fData.m_PosDataList[i].m_type > (int)FormationManager.FormationPosType.weapon)
                     {
                         RoleItem.EquipItem equip = RoleItem.GetPlayerEquip(fData.m_PosDataList[i].m_uuid);
                         if (equip != null)
@@ -591,7 +591,7 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 {
                     // Artifact slots are those with type at or above faBao. The first owned
                     // artifact found is handed to the artifact page.
-                    if (fData.m_PosDataList[i] != null && (int)fData.m_PosDataList[i].m_type >= (int)FormationManager.FormationPosType.faBao)
+                    if (fData.m_PosDataList[i] != null && (int)fData.m_PosDataList[i].m_type >= (int)FormationManager.FormationPosType.atkfabao)
                     {
                         RoleItem.FabaoItem equip = RoleItem.GetPlayerFaBao(fData.m_PosDataList[i].m_uuid);
                         if (equip != null)

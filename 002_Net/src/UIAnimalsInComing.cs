@@ -1,4 +1,3 @@
-using Mono.Xml;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -4,7 +4,6 @@ using GameFramework;
 using GameFramework.Network;
 using GameLogic.GameCommand;
 using GameLogic.GameConfig;
-using Network;
 using UnityEngine;
 
 internal class UIBuZhen:IGameUI<UIBuZhen>
@@ -13,7 +12,7 @@ internal class UIBuZhen:IGameUI<UIBuZhen>
 
     protected override void OnCreate()
     {
-        Network.Network.Register(1810, OnGetBuZhenResult);
+        Network.Register(1810, OnGetBuZhenResult);
 
         m_uiPanel = UIManager.CreatePanel("ui/uibuzhen.xml");
         m_uiPanel.SetCallBack("btn_close",OnButtonClose);
@@ -409,12 +408,12 @@ internal class UIBuZhen:IGameUI<UIBuZhen>
             // Slots are 0-based here but the request is 1-based, so dragging from slot 0 to slot 4
             // sends curpos 1 and targetpos 5. m_nSelPos is reset at once so a second drop cannot
             // send again before the reply arrives.
-            Network.Network.Send(new CS_FormationAskBuzhen() {curpos = (byte) (m_nSelPos + 1),targetpos = (byte) (index + 1)});
+            Network.Send(new CS_FormationAskBuzhen() {curpos = (byte) (m_nSelPos + 1),targetpos = (byte) (index + 1)});
             m_nSelPos = -1;
         }
     }
     
-    private void OnGetBuZhenResult(Network.GaldevioPacket p)
+    private void OnGetBuZhenResult(GaldevioPacket p)
     {
         SC_FormationAskBuzhenRet msg = new SC_FormationAskBuzhenRet(p);
         if (msg.isok == 0)

@@ -260,7 +260,7 @@ class UIChangeEquip : IGameUI<UIChangeEquip>
 
         // FormationPosType values below treasure1 are equipment slots; treasure1 and every value
         // above it are treasure slots.
-        if (m_PosData.m_type < FormationManager.FormationPosType.treasure1)//显示装备
+        if (m_PosData.m_type < FormationManager.FormationPosType.atkfabao)//显示装备
         {
             List<RoleItem.EquipItem> EquiplistMax = new List<RoleItem.EquipItem>();
             List<RoleItem.EquipItem> EquiplistOn = new List<RoleItem.EquipItem>();

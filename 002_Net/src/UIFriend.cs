@@ -294,7 +294,7 @@ class UIFriend : IGameUI<UIFriend>
 
     // 显示好友列表
     internal void 
-    ShowFriendList(EFriendTab eTab)
+    ShowFriendList(EFriendTab eTab = EFriendTab.E_FRIEND)
     {
         // 记录
         m_eCurTab = eTab;

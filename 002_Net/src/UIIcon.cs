@@ -505,4 +505,36 @@ class UIIcon : UIObject
         m_bClickScale = bScale;
     }
 
+    // The click callback gets this icon and the user data.
+    internal void SetCallBackThree(UICallBackThreeDelegate pCallBack, object pUserData)
+    {
+        m_UserData = pUserData;
+        m_pCallBack = delegate() { pCallBack(this, pUserData); };
+    }
+
+    // The layout the icon belongs to (an info card); kept with the icon.
+    internal string m_strRes = "";
+    internal void SetRes(string strRes)
+    {
+        m_strRes = strRes;
+    }
+
+    /// <summary>
+    /// The background layer named by a render key: setting spriteName loads m_RenderBG.
+    /// </summary>
+    internal class BackGround
+    {
+        internal UIIcon m_pIcon;
+        internal string spriteName
+        {
+            get { return m_pIcon.m_RenderBG != null ? m_pIcon.m_RenderBG.m_strKey : ""; }
+            set
+            {
+                m_pIcon.m_RenderBG = UIManager.GetRenderConfig(value);
+                UIMeshBuilder.AddBuildMesh(m_pIcon.m_pOwner);
+            }
+        }
+    }
+    internal BackGround m_pBackGround { get { return new BackGround() { m_pIcon = this }; } }
+
 }

@@ -235,7 +235,7 @@ internal class UIItemBatchUse : IGameUI<UIItemBatchUse>
             UIGetRewards.RewardInfo reward = new UIGetRewards.RewardInfo();
             reward.id = id;
             reward.num = count;
-            reward.itemtype = itemtype;
+            reward.itemtype = (byte)itemtype;
             rewards.Add(reward);
             if (rewards.Count > 0)
             {

@@ -86,7 +86,7 @@ class UIItemInfo : IGameUI<UIItemInfo>
     /// fields for the listed AutoUse ids, commodity count for everything else. An AutoUse id not in
     /// the list shows 0.
     /// </summary>
-    internal void showItemInfoLayer(Item.Config item, int nCount, int ncountMax = 0)
+    internal void showItemInfoLayer(Item.Config item, int nCount = 0, int ncountMax = 0)
     {
         if (item == null)
         {

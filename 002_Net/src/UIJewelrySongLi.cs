@@ -12,6 +12,11 @@ using Games.Store;
 /// </summary>
 internal class UIJewelrySongLi : IGameUI<UIJewelrySongLi>
 {
+    static U GetUI<U>(bool bCreateInstance = true) where U : IGameUI<U>, new()
+    {
+        return IGameUI<U>.Instance(bCreateInstance);
+    }
+
     /// <summary>
     /// Records one stat label whose value changed after a gift, so OnUpdate can animate it.
     /// m_oldCount comes from the label's m_UserData before the refresh overwrites it.
@@ -462,7 +467,7 @@ internal class UIJewelrySongLi : IGameUI<UIJewelrySongLi>
         uint iCountDef=0, iCountMef=0, iCountMaxHp=0, iCountAtk=0;
         // Gets the stat values for the next level. A queued label shows "+diff" only when the
         // next-level value differs from the current one.
-        JewelryStoreManage.CalculateSongLiShuXingByLevel(shinvAllData.m_id, shinvAllData.m_gift.level + 1, out iCountDef, out iCountMef, out iCountMaxHp, out iCountAtk);
+        JewelryStoreManage.CalculateSongLiShuXingByLevel(shinvAllData.m_id, shinvAllData.m_gift.level + 1u, out iCountDef, out iCountMef, out iCountMaxHp, out iCountAtk);
 
         m_scaleText.Clear();
 
@@ -589,7 +594,7 @@ internal class UIJewelrySongLi : IGameUI<UIJewelrySongLi>
             return;
         }
         uint iCountDef=0, iCountMef = 0, iCountMaxHp = 0, iCountAtk = 0;
-        JewelryStoreManage.CalculateSongLiShuXingByLevel(szshinvdata.m_id, szshinvdata.m_gift.level + 1, out iCountDef, out iCountMef, out iCountMaxHp, out iCountAtk);
+        JewelryStoreManage.CalculateSongLiShuXingByLevel(szshinvdata.m_id, szshinvdata.m_gift.level + 1u, out iCountDef, out iCountMef, out iCountMaxHp, out iCountAtk);
 
         // The next-level preview is set here only when no animation is running, since ScaleShuXing
         // decides its visibility during the animation. The preview is hidden if any stat has no

@@ -373,7 +373,7 @@ internal class UIList : UIObject {
             m_pPushObject.OnMouseDown(state);
         }
     }
-    internal UIList.Element AddLine(int nType, bool bAdjustSize, bool bAnim = true, int nInsert = -1) {
+    internal UIList.Element AddLine(int nType = 0, bool bAdjustSize = false, bool bAnim = true, int nInsert = -1) {
         if (nType >= m_ListType.Count) {
             return null;
         }
@@ -561,7 +561,7 @@ internal class UIList : UIObject {
         }
         obj.m_UserData = basePos;
     }
-    internal void RemoveLine(UIList.Element pElement, bool bAdjustSize) {
+    internal void RemoveLine(UIList.Element pElement, bool bAdjustSize = true) {
         // The collection is destroyed even when the row was not in this list.
         m_ListElement.Remove(pElement);
         pElement.m_Collection.Destroy();
@@ -735,6 +735,9 @@ internal class UIList : UIObject {
         m_ListElement.Clear();
         UIMeshBuilder.AddBuildMesh(m_pOwner);
     }
+    internal void ResetAnim(float fSpeed) {
+        ResetAnim(fSpeed, GameRoot.m_uGameFrame + 1);
+    }
     internal void ResetAnim(float fSpeed, uint uStartFrame) {
         m_uAnimStartFrame = uStartFrame;
         m_fAnimSpeed = fSpeed;
@@ -802,6 +805,12 @@ internal class UIList : UIObject {
             } else return true;
         }
         return false;
+    }
+    // Row templates (<collect> order) of the artifact detail list (ItemFabaoDetail).
+    internal static class EElementType {
+        internal const int E_FABAO_NAME = 0;
+        internal const int E_FABAO_QIANGHUA = 1;
+        internal const int E_FABAO_JINGLIAN = 2;
     }
     internal class Element {
         internal UIImage m_BaseImg;

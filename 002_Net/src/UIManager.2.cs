@@ -424,6 +424,14 @@ class UIManager
 
 	internal	delegate	void	UICallBackDelegate();
 
+	// IDs of UI effects (UIEffectManager) named in code. No caller gives their numbers; 301 and up
+	// are free IDs.
+	internal enum eUIEffectLabel
+	{
+		Effect_zlts = 301,
+		Effect_zlxj = 302,
+	}
+
 	internal static void SetUIEvent(UIObject pSender,UICallBackDelegate callback)
 	{
 		m_uWaitFrame = 0;

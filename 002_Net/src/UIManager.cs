@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;
 using HoneyBeeNS;
-using MessageID_MS = MessageColor.MessageID;
 
 /// <summary>
 /// Hall-of-fame screen with two tabs: ranking by combat power and ranking by level. Each tab's list

@@ -455,5 +455,10 @@ class UIMoneyInfoList : IGameUI<UIMoneyInfoList>
         E_ZHAN_PAI,
         E_WENWUPAI,
         E_GUILDSKILLDIAN,
+        // Other names the screens use for the types above.
+        E_SHENJI_ZHAOMU = E_SHENGJI_ZHAOMU,
+        E_XIABI = E_SHENGJI_ZHAOMU,
+        E_ZHAOCAIFU = E_PUTONG_ZHAOMU,
+        E_YONGMONEY = E_YONGJIN,
     }
 }

@@ -25,6 +25,11 @@ internal class UIObject3D : UIObject
 
 	internal const int ClickRotate = 2;
 
+	internal enum ClickType
+	{
+		NONE = ClickDisable
+	}
+
 	/// <summary>
 	/// Seconds the press highlight lasts before the rim power is restored.
 	/// </summary>
@@ -331,7 +336,7 @@ internal class UIObject3D : UIObject
 				UIEffectManager.UIEffectConfig config = UIEffectManager.GetConfig(m_uRenderID);
 				if (config != null)
 				{
-					m_RenderInstance = ResourceManager.CreateInstance(config.m_strFileName, ResourceManager.EParentType.UIObject3D, bSelf: false, bCreateEffect: true, bSort: true, 0f, m_bLoadDirect);
+					m_RenderInstance = ResourceManager.CreateInstance(config.m_strFileName, ResourceManager.EParentType.UIObject3D, false, true, true, 0f, m_bLoadDirect);
 					m_RenderInstance.SetLayer(GetLayer());
 					m_RenderInstance.SetScale(Vector3.Scale(config.m_vScale * m_fObjectScale * m_fClickScale, m_vObjectVec));
 					m_initRotation = Quaternion.Euler(config.m_vRotate);
@@ -446,13 +451,13 @@ internal class UIObject3D : UIObject
 		if (strFileName.Contains(";"))
 		{
 			string[] array = strFileName.Split(';');
-			m_RenderInstance = ResourceManager.CreateInstance(array[0], ResourceManager.EParentType.UIObject3D, bSelf: false, bCreateEffect: false, bSort: true, 0f, m_bLoadDirect);
+			m_RenderInstance = ResourceManager.CreateInstance(array[0], ResourceManager.EParentType.UIObject3D, false, false, true, 0f, m_bLoadDirect);
 			((InstanceSkeleton)m_RenderInstance).SetSkin(array[1]);
 			m_RenderInstance.PlayAnim("daiji_zhanli", 0.3f);
 		}
 		else
 		{
-			m_RenderInstance = ResourceManager.CreateInstance(strFileName, ResourceManager.EParentType.UIObject3D, bSelf: false, bCreateEffect: false, bSort: true, 0f, m_bLoadDirect);
+			m_RenderInstance = ResourceManager.CreateInstance(strFileName, ResourceManager.EParentType.UIObject3D, false, false, true, 0f, m_bLoadDirect);
 		}
 		m_RenderInstance.SetLayer(GetLayer());
 		// Models get a 230 multiplier relative to effects. This overload has no config scale.
@@ -495,7 +500,7 @@ internal class UIObject3D : UIObject
 		}
 		else
 		{
-			m_RenderInstance = ResourceManager.CreateInstance(config.m_strFileName, ResourceManager.EParentType.UIObject3D, bSelf: false, bCreateEffect: true, bSort: true, 0f, m_bLoadDirect);
+			m_RenderInstance = ResourceManager.CreateInstance(config.m_strFileName, ResourceManager.EParentType.UIObject3D, false, true, true, 0f, m_bLoadDirect);
 			m_RenderInstance.SetLayer(GetLayer());
 			m_RenderInstance.SetScale(Vector3.Scale(config.m_vScale * m_fObjectScale * m_fClickScale, m_vObjectVec));
 			m_initRotation = Quaternion.Euler(config.m_vRotate);
@@ -528,7 +533,7 @@ internal class UIObject3D : UIObject
 			m_RenderInstance = null;
 		}
 		string strFilename = (bFighter ? config.m_strBattleFileName : config.m_strFileName);
-		m_RenderInstance = ResourceManager.CreateInstance(strFilename, ResourceManager.EParentType.UIObject3D, bSelf: false, bCreateEffect: false, bSort: true, 0f, m_bLoadDirect);
+		m_RenderInstance = ResourceManager.CreateInstance(strFilename, ResourceManager.EParentType.UIObject3D, false, false, true, 0f, m_bLoadDirect);
 		m_RenderInstance.SetLayer(GetLayer());
 		Vector3 scale = Vector3.Scale(config.m_vScale * m_fObjectScale * m_fClickScale * 230f, m_vObjectVec);
 		m_RenderInstance.SetScale(scale);
@@ -557,7 +562,7 @@ internal class UIObject3D : UIObject
 				strFilename2 += m_nEquipEffectLevel.ToString();
 				strFilename2 += ".prefab.fab";
 			}
-			m_EquipEffectInstance = ResourceManager.CreateInstance(strFilename2, m_RenderInstance, bSelf: false, bCreateEffect: false, bSort: true, 0f, m_bLoadDirect);
+			m_EquipEffectInstance = ResourceManager.CreateInstance(strFilename2, m_RenderInstance, false, false, true, 0f, m_bLoadDirect);
 			m_EquipEffectInstance.SetParentGameObject(config.m_strEffectBone);
 			int num = ((m_nEquipEffectLevel <= 0) ? 0 : (m_nEquipEffectLevel - 1));
 			m_EquipEffectInstance.SetPosition(config.m_vEffectPos[num]);
@@ -594,7 +599,7 @@ internal class UIObject3D : UIObject
 					{
 						m_EquipEffectInstance.Destroy();
 					}
-					m_EquipEffectInstance = ResourceManager.CreateInstance(text, m_RenderInstance, bSelf: false, bCreateEffect: false, bSort: true, 0f, m_bLoadDirect);
+					m_EquipEffectInstance = ResourceManager.CreateInstance(text, m_RenderInstance, false, false, true, 0f, m_bLoadDirect);
 					m_EquipEffectInstance.SetParentGameObject(config.m_strEffectBone);
 					int num = ((m_nEquipEffectLevel <= 0) ? 0 : (m_nEquipEffectLevel - 1));
 					m_EquipEffectInstance.SetPosition(config.m_vEffectPos[num]);

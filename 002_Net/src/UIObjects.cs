@@ -24,6 +24,12 @@ internal abstract class UIObject
         TypeMax
     }
 
+    // Object states passed to SetState; gray is UIButton's disabled state.
+    internal static class OBJECT_STATE
+    {
+        internal const int STATE_GRAY = UIButton.BSDisable;
+    }
+
     internal int m_myId;
     //一些辅助变量
     internal UIObject m_uFatherObj = null;//父节点指针
@@ -433,6 +439,11 @@ internal class UIObjectCollection
 		return null;
 	}
 
+	internal UIObject GetObject(string strName, int eType)
+	{
+		return GetObject(strName, (UIObject.UIObjectType)eType);
+	}
+
 	internal UIObject CloneObject(UIObject objSource, string strName = null)
 	{
 		// The clone is appended at the end, so GetObject by that name will find it before the
@@ -452,7 +463,7 @@ internal class UIObjectCollection
 		return pObject;
 	}
 
-	internal UIObject AddObject(UIObject.UIObjectType eType, string strName, UIPanel pOwner, float fDepth, int nInsert = -1)
+	internal UIObject AddObject(UIObject.UIObjectType eType, string strName, UIPanel pOwner, float fDepth = 0f, int nInsert = -1)
 	{
 		UIObject pObject = null;
 		// TypeMax or an unlisted type leaves pObject null, and the field assignments below then
@@ -617,6 +628,11 @@ internal class UIObjectCollection
 		break;
 		}
 		return pObjectBase;
+	}
+
+	internal	UIObject SetCallBack(string strName, UIManager.UICallBackDelegate callback, int eType, object pUserData = null)
+	{
+		return SetCallBack(strName, callback, (UIObject.UIObjectType)eType, pUserData);
 	}
 
 	internal	UIText SetText(string strName, string strText)

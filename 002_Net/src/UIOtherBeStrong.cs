@@ -47,7 +47,7 @@ internal class UIOtherBeStrong : IGameUI<UIOtherBeStrong>
             // its own line.
             uint gotoId = lstGetWayCommon[i].m_gotoId;
             uint itemId = lstGetWayCommon[i].m_itemId;
-            btn.m_pCallBack = delegate(object obj)
+            btn.m_pCallBack = delegate()
             {
                 OnToJump(gotoId, itemId);
             };            

@@ -666,7 +666,7 @@ class UIPanel
             m_pActiveObject.OnMouseMove(state);
     }
 
-    internal UIObject GetObject(string strName, UIObject.UIObjectType eType)
+    internal UIObject GetObject(string strName, UIObject.UIObjectType eType = UIObject.UIObjectType.TypeMax)
     {
         return m_ObjectCollection.GetObject(strName, eType);
     }

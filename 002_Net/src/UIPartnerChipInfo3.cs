@@ -258,14 +258,14 @@ class UIPartnerChipInfo3 : IGameUI<UIPartnerChipInfo3>
                     }
                 }
 
-                SkillConfig.Skill config = SkillConfig.GetSkill(m_uSkillID);
+                SkillConfig.Skill skillConfig = SkillConfig.GetSkill(m_uSkillID);
                 SkillConfig.SkillDesc desc = SkillConfig.GetSkillDesc((int)m_uSkillID, 1);
                 Partner.Config skillP = Partner.GetPartnerBySkill(m_uSkillID);
 
                 UIText txt = (UIText)m_uiPanel.GetObject("txt_heji_info", UIObject.UIObjectType.Text);
 
                 if (desc != null)
-                    txt.SetText(desc.m_strDesc + SkillConfig.GetTeamSkillPartner(config,skillP, pConfig.m_uID));
+                    txt.SetText(desc.m_strDesc + SkillConfig.GetTeamSkillPartner(skillConfig,skillP, pConfig.m_uID));
                 else
                     txt.SetText("");
 

@@ -450,7 +450,7 @@ class UIPartnerMain : IGameUI<UIPartnerMain>
     /// Copies the given list, so later changes to the caller's list do not affect this screen. A
     /// null list leaves it empty, and an unknown uuid gives index -1.
     /// </summary>
-    internal void ShowPartner(List<RolePartner.PartnerItem> listPartner, string uuid,PageType pageType)
+    internal void ShowPartner(List<RolePartner.PartnerItem> listPartner, string uuid,PageType pageType = PageType.E_INFO)
     {
         m_partnerlist.Clear();
         if (null != listPartner)

@@ -286,7 +286,7 @@ class UIQiLingMain : IGameUI<UIQiLingMain>
 					
 					ShowRightUI(data1);
 				};
-				UIQiLingMain.QiLingInfo info1 = hadList[tempIdx1];
+				QiLingInfo info1 = hadList[tempIdx1];
 
                 if (info1.cllevel != 0)
                 {
@@ -462,7 +462,7 @@ class UIQiLingMain : IGameUI<UIQiLingMain>
                     redImg2.SetVisible(QlRedManage.CheckIsCanQianghuaById(data2.m_nDefineID) || QlRedManage.CheckIsCanCuilianById(data2.m_nDefineID));
                 }
 
-				UIQiLingMain.QiLingInfo info2 = hadList[tempIdx2];
+				QiLingInfo info2 = hadList[tempIdx2];
 				
                 if (info2.cllevel != 0)
 				{

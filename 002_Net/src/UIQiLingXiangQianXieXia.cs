@@ -1,16 +1,5 @@
-using Network;
 using UnityEngine;
 using DataTable;
-
-/// <summary>
-/// Popup animation state. 0 is idle, 1 grows the panel in, and 2 shrinks it out and then closes it.
-/// </summary>
-enum XiangQian_Scale
-{
-    XiangQian_Scale_0,
-    XiangQian_Scale_1,
-    XiangQian_Scale_2
-};
 
 /// <summary>
 /// Popup for a gem set into a spirit item. It grows from the tapped icon and has a button to remove

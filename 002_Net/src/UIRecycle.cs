@@ -1,5 +1,4 @@
 using UnityEngine;
-using Network;
 using DataTable;
 using System.Collections.Generic;
 

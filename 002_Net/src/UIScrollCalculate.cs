@@ -267,7 +267,7 @@ class UIScrollCalculate
         SetSlider(m_fSliderRange * nPage, fTime);
     }//void SetPage
 
-    internal void SetSlider(float fValue, float fTime, bool bForce = false)
+    internal void SetSlider(float fValue, float fTime = 0f, bool bForce = false)
     {
         m_bForce = bForce;
         if (fTime > 0)

@@ -14,7 +14,7 @@ class UISellItemByType : IGameUI<UISellItemByType>
     private UIButton m_cancel = null;
     private List<int> m_selectType = new List<int>(); 
 
-    private Games.Item.Item.ItemType m_itemType = Games.Item.Item.ItemType.Equip;    //当前出售的item类型
+    private Item.ItemType m_itemType = Item.ItemType.Equip;    //当前出售的item类型
 
     protected override void OnCreate()
     {
@@ -48,11 +48,11 @@ class UISellItemByType : IGameUI<UISellItemByType>
     }
 
     //显示品质
-    internal void showSellUiByType(Games.Item.Item.ItemType type)
+    internal void showSellUiByType(Item.ItemType type)
     {
         m_itemType = type;
 
-        if (type == Games.Item.Item.ItemType.Equip ) 
+        if (type == Item.ItemType.Equip ) 
         {
             //装备
             UIList.Element element = m_list.AddLine(0, false, true, -1);
@@ -86,7 +86,7 @@ class UISellItemByType : IGameUI<UISellItemByType>
 
 
         }
-        else if (type == Games.Item.Item.ItemType.Partner)
+        else if (type == Item.ItemType.Partner)
         {
             //武将
             UIList.Element element = m_list.AddLine(1, false, true, -1);
@@ -181,7 +181,7 @@ class UISellItemByType : IGameUI<UISellItemByType>
             return;
         }
         
-        if (m_itemType == Games.Item.Item.ItemType.Equip)
+        if (m_itemType == Item.ItemType.Equip)
         {
             List<RoleItem.EquipItem> select_items = new List<RoleItem.EquipItem>();
             int equip_item_count = RoleItem.m_ListEquipItem.Count;
@@ -233,7 +233,7 @@ class UISellItemByType : IGameUI<UISellItemByType>
 
             IGameUI<UISellItemByType>.Close(false);
         }
-        else if (m_itemType == Games.Item.Item.ItemType.Partner)
+        else if (m_itemType == Item.ItemType.Partner)
         {
             List<RolePartner.PartnerItem> select_items = new List<RolePartner.PartnerItem>();
             foreach (RolePartner.PartnerItem item in RolePartner.m_ListPartners)

@@ -3,6 +3,13 @@ using System.Collections.Generic;
 
 internal class UIServiceWarMain : IGameUI< UIServiceWarMain>
 {
+    // Stage ids (ServiceWarConfig stage table, six rows): the first is the grand master, the sixth the master.
+    internal enum Stage
+    {
+        E_GRAND_MASTER = 1,
+        E_MASTER = 6,
+    }
+
     private UIPanel m_uiPanel = null;
     private UIText m_txtWarTime1 = null;
     private UIText m_txtWarTime2 = null;

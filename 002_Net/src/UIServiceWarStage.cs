@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.Text;
-using System.UI;
 
 class UIServiceWarStage : IGameUI<UIServiceWarStage>
 {

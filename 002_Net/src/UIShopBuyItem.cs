@@ -1,5 +1,4 @@
 using System.Text;
-using System.UI;
 using DataCollect;
 
 /// <summary>

@@ -1558,6 +1558,8 @@ class UIShopExchange : IGameUI<UIShopExchange>
         ServiceWar = 7,
         QLSD = 9,
         XYSD = 10,
+        WeiMing = SJZD,
+        JunTuan = JTSD,
     };
 
 }

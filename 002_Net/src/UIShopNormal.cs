@@ -854,6 +854,24 @@ class UIShopNormal : IGameUI<UIShopNormal>
 
 
     /// <summary>
+    /// The shop type (m_nShopType) of the two currency shops: 1 pays in coupons (YongMoney), 2 in
+    /// Canjuan.
+    /// </summary>
+    internal enum ExchangeType
+    {
+        E_COUPON = 1,
+        E_BIND = 2,
+    }
+
+    /// <summary>
+    /// ShopItem.itemtype values.
+    /// </summary>
+    internal enum ItemType
+    {
+        E_ITEM_PARTNER = 1,
+    }
+
+    /// <summary>
     /// YuanZheng and GongHui share the value 4, so the two names cannot be told apart at runtime.
     /// </summary>
     enum PrivateShopCostType

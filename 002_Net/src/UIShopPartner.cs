@@ -26,7 +26,7 @@ internal class UIShopPartner : IGameUI<UIShopPartner>
 		ListMoney.Add(UIMoneyInfoList.MoneyType.E_DIAMOND);
 		IGameUI<UIMoneyInfoList>.Instance().ShowMoneyInfo(ListMoney, 200f, 0f);
 		// Attaches the currency bar to this panel.
-		IGameUI<UIMoneyInfoList>.Instance(inIsShow: false).SetParentPanel(m_uiPanel);
+		IGameUI<UIMoneyInfoList>.Instance(false).SetParentPanel(m_uiPanel);
 	}
 
 	protected override void OnDestroy()

@@ -1,3 +1,4 @@
+using System;
 internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
 {
     protected override void OnCreate()
@@ -72,7 +73,7 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
         // Store items with a tiered price table are priced by GetShopItemTimes. All other items
         // use the flat price times the amount.
         if (m_bShopEquip) {
-            ShopItemPrice ShopTimesConfig = ShopItemPrice.GetShopTimesPrice(m_nItemID, 1);
+            ShopItemPrice.ItemPrice ShopTimesConfig = ShopItemPrice.GetShopTimesPrice(m_nItemID, 1);
             if (ShopTimesConfig != null) {
                 uint tempCostMoney = 0;
                 // 限购检测

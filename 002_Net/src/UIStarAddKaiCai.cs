@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Network;
 using UnityEngine;
 using Welrovo.Game;
 

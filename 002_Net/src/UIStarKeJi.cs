@@ -89,10 +89,10 @@ internal class UIStarKeJi : IGameUI<UIStarKeJi>
     private void ShowKeJiUiInfo()
     {
         m_keJiList.Clear();
-        StarExploitInfo info = StarManage.getStarExploitInfoByIdx(m_landId);
-        if (m_title != null&&info != null)
+        StarExploitInfo exploitInfo = StarManage.getStarExploitInfoByIdx(m_landId);
+        if (m_title != null&&exploitInfo != null)
         {
-            m_title.SetText(info.m_starName);
+            m_title.SetText(exploitInfo.m_starName);
         }
         List<StarKeJiInfo> list = StarManage.getStarKeJiInfoByIdx((uint)m_landId);
         if (list == null)

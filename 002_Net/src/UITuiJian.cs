@@ -62,7 +62,7 @@ class UITuiJian : IGameUI<UITuiJian>
                 icon1[j] = (UIIcon)e.m_Collection.GetObject("eicon1" + j.ToString(), UIObject.UIObjectType.Icon);
             }
 
-            RolePartner rp = RolePartner.GetRolePartner();
+            RolePartner.PartnerItem rp = RolePartner.GetRolePartner();
             string path = rp.m_Config.m_strIcon;
             // Slot 0 of the main row always shows the player's own character. Formation partners
             // fill slots from 1, so a formation holds at most five IDs.

@@ -38,7 +38,7 @@ internal class UITujianGetReward : IGameUI<UITujianGetReward>
 		else if (canGet)
 		{
 			UIButton btnGet = this.m_btnGet;
-			btnGet.m_pCallBack = delegate(object obj)
+			btnGet.m_pCallBack = delegate()
 			{
 				this.OnGetBoxReward(idex, numb);
 			};
@@ -75,7 +75,7 @@ internal class UITujianGetReward : IGameUI<UITujianGetReward>
 			uiicon.LoadItem(reward, true);
 			uitext2.SetText(GameCommon.GetQualityColor(reward.m_strName, reward.m_uQuality));
 			uitext.SetText("x" + num);
-			uiicon.m_pCallBack = delegate(object obj)
+			uiicon.m_pCallBack = delegate()
 			{
 				this.ShowItemInfo(reward);
 			};

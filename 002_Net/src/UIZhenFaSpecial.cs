@@ -470,10 +470,10 @@ internal class UIZhenFaSpecial : IGameUI<UIZhenFaSpecial>
 
         if (isGuWu)
         {
-            // Takes the lowest refinement across the slot types weapon through shoulder. Any empty
+            // Takes the lowest refinement across the slot types weapon through gridle. Any empty
             // slot forces 0. MaxValue means no slot was checked.
             uint bestJingLian = uint.MaxValue;
-            for (FormationManager.FormationPosType posType = FormationManager.FormationPosType.weapon; posType <= FormationManager.FormationPosType.shoulder; posType++)
+            for (FormationManager.FormationPosType posType = FormationManager.FormationPosType.weapon; posType <= FormationManager.FormationPosType.gridle; posType++)
             {
                 RoleItem.EquipItem equipItem = RoleItem.GetPlayerEquip(dataPos.GetPosData(posType));
                 if (equipItem != null)
@@ -499,7 +499,7 @@ internal class UIZhenFaSpecial : IGameUI<UIZhenFaSpecial>
         else
         {
             uint bestJingLian = uint.MaxValue;
-            for (FormationManager.FormationPosType posType = FormationManager.FormationPosType.atkfabao; posType <= FormationManager.FormationPosType.restorefabao; posType++)
+            for (FormationManager.FormationPosType posType = FormationManager.FormationPosType.atkfabao; posType <= FormationManager.FormationPosType.deffabao; posType++)
             {
                 RoleItem.FabaoItem fabaoItem = RoleItem.GetPlayerFaBao(dataPos.GetPosData(posType));
                 if (fabaoItem != null)

@@ -1,4 +1,3 @@
-using Network;
 /// <summary>
 /// Event flag and tables; the open check only reflects m_activityTime and the badge is always
 /// false.

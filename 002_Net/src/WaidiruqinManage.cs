@@ -56,7 +56,7 @@ static class WaidiruqinManage
 	public static void onUpdateWaidiInfo(GaldevioPacket p)
 	{
 		Debug.Log("onUpdateWaidiInfo");
-		Cross.SC_FoeInvasionData msg = new Cross.SC_FoeInvasionData(p);
+		SC_FoeInvasionData msg = new SC_FoeInvasionData(p);
 		if (msg != null)
 		{
 			m_FoeInfoData = msg.FoeInfoData;
@@ -77,7 +77,7 @@ static class WaidiruqinManage
 	public static void OnWaidiFightResult(GaldevioPacket p)
 	{
 		Debug.Log("OnWaidiFightResult");
-		Cross.SC_ChallengeFoeRet msg = new Cross.SC_ChallengeFoeRet(p);
+		SC_ChallengeFoeRet msg = new SC_ChallengeFoeRet(p);
 		if (msg != null)
 		{
 			// update data

@@ -8,6 +8,36 @@ using System.Collections.Generic;
 internal class ZhenFaConfig
 {
     /// <summary>
+    /// Fields of a cost entry "type-id-count": reward type, item id, count.
+    /// </summary>
+    internal enum ECondition
+    {
+        Type = 0,
+        Condition = 1,
+        Num = 2,
+    }
+
+    /// <summary>
+    /// Entries of a special effect's condition list, in its column order; max is their number.
+    /// </summary>
+    internal enum ESpecialCondition
+    {
+        condition0 = 0,
+        condition1,
+        condition2,
+        condition3,
+        condition4,
+        max,
+    }
+
+    /// <summary>
+    /// Cost entries of one level-up; as many as UIZhenFaLevelUp shows.
+    /// </summary>
+    internal enum ELevelUpLimit
+    {
+        max = 2,
+    }
+    /// <summary>
     /// All three tables are keyed by the boxed uint ID taken from the first column of each CSV row;
     /// Init fills them once and the getters only read them.
     /// </summary>

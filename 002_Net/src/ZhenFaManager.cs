@@ -308,11 +308,11 @@ static class ZhenFaManager
                 }
             }
 
-            for (FormationManager.FormationPosType type = FormationManager.FormationPosType.weapon; type <= FormationManager.FormationPosType.fabao4; ++type)
+            for (FormationManager.FormationPosType type = FormationManager.FormationPosType.weapon; type <= FormationManager.FormationPosType.deffabao; ++type)
             {
-                // Relies on the enum order weapon..before fabao1 being equipment and
-                // fabao1..fabao4 being treasures.
-                if (type < FormationManager.FormationPosType.fabao1)
+                // Relies on the enum order weapon..before atkfabao being equipment and
+                // atkfabao..deffabao being treasures.
+                if (type < FormationManager.FormationPosType.atkfabao)
                 {
                     RoleItem.EquipItem equip = RoleItem.GetPlayerEquip(FormationManager.m_FormationDataList[i].GetPosData(type));
                     if (equip != null)
@@ -389,9 +389,9 @@ static class ZhenFaManager
 
             uint equipJLMin = 0xffffffff;
             uint fabaoJLMin = 0xffffffff;
-            for (FormationManager.FormationPosType type = FormationManager.FormationPosType.weapon; type <= FormationManager.FormationPosType.fabao4; ++type)
+            for (FormationManager.FormationPosType type = FormationManager.FormationPosType.weapon; type <= FormationManager.FormationPosType.deffabao; ++type)
             {
-                if (type < FormationManager.FormationPosType.fabao1)
+                if (type < FormationManager.FormationPosType.atkfabao)
                 {
                     RoleItem.EquipItem equip = RoleItem.GetPlayerEquip(FormationManager.m_FormationDataList[i].GetPosData(type));
                     // One empty slot pins the member's minimum at 0, and later slots cannot raise

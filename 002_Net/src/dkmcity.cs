@@ -124,4 +124,5 @@ internal enum EStudyTaskType
     xltime,
     dupclean,
     xlgain,
+    story,
 }

@@ -1,9 +1,3 @@
-internal enum EEquipType
-{
-    EEquipType_Nomal,
-    EEquipType_ALL,
-    EEquipType_SP,
-}
 internal enum EFabaoType
 {
     EFabaoType_Nomal,

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using System.UI;
 using DataCollect;
 
 /// <summary>

@@ -465,7 +465,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	internal void partnerOnTask(UIList.Element element, RolePartner.PartnerItem partnerItem, int index)
 	{
-		AudioManager.Play("audio/anchu_anjian.wav.audio", loop: false);
+		AudioManager.Play("audio/anchu_anjian.wav.audio", false);
 		bool flag = true;
 		bool flag2 = false;
 		for (int i = 0; i < m_BeChsoeTaskPartner.Length; i++)
@@ -634,7 +634,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	private void cancelOnTaskPartner(int index)
 	{
-		AudioManager.Play("audio/anchu_anjian.wav.audio", loop: false);
+		AudioManager.Play("audio/anchu_anjian.wav.audio", false);
 		for (int i = 0; i < m_ListShowPartners.Count; i++)
 		{
 			if (m_BeChsoeTaskPartner[index - 1].m_showPartner.m_Config.m_uID != m_ListShowPartners[i].m_Config.m_uID)
@@ -736,9 +736,9 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 				break;
 			}
 		}
-		if (IGameUI<uiXuanShangRW>.Instance(create: false) != null)
+		if (IGameUI<uiXuanShangRW>.Instance(false) != null)
 		{
-			IGameUI<uiXuanShangRW>.Instance(create: false).refreshPage();
+			IGameUI<uiXuanShangRW>.Instance(false).refreshPage();
 		}
 		IGameUI<uiXuanShangRWDeal>.Close();
 	}

@@ -17,6 +17,80 @@ class UIButton : UIObject
     /// </summary>
     internal const int BSTypeMax = 3;
 
+    // The screens name the three states under several names; each name is one of BSNormal,
+    // BSPush or BSDisable.
+    internal static class ButtonState
+    {
+        internal const int BS_NORMAL = BSNormal;
+        internal const int BS_DISABLE = BSDisable;
+        internal const int BUTTON_NORMAL = BSNormal;
+        internal const int BUTTON_CURRENT = BSPush;
+        internal const int BUTTON_STATE_NORMAL = BSNormal;
+        internal const int BUTTON_STATE_PRESSED = BSPush;
+        internal const int BUTTON_STATE_DISABLE = BSDisable;
+        internal const int BUTTON_STATE_GRAY = BSDisable;
+        internal const int Normal = BSNormal;
+        internal const int Disable = BSDisable;
+        internal const int Disabled = BSDisable;
+    }
+    internal static class State
+    {
+        internal const int Normal = BSNormal;
+        internal const int NORMAL = BSNormal;
+        internal const int PRESSED = BSPush;
+        internal const int Disable = BSDisable;
+        internal const int Disabled = BSDisable;
+        internal const int DISABLE = BSDisable;
+        internal const int Invalid = BSDisable;
+        internal const int Hide = BSDisable;
+        internal const int Eraseticket = BSDisable;
+    }
+    internal static class BtnState
+    {
+        internal const int BS_NORMAL = BSNormal;
+        internal const int BS_CHECK = BSPush;
+        internal const int BTN_NORMAL = BSNormal;
+        internal const int BTN_GREY = BSDisable;
+        internal const int BTN_ST_NORMAL = BSNormal;
+        internal const int BTN_ST_FOCUS = BSPush;
+        internal const int Active = BSNormal;
+        internal const int Disabled = BSDisable;
+    }
+    internal static class STATE
+    {
+        internal const int ENABLE = BSNormal;
+        internal const int DISABLE = BSDisable;
+    }
+    internal static class BUTTON_STATE
+    {
+        internal const int NORMAL = BSNormal;
+        internal const int DISABLE = BSDisable;
+        internal const int STATE_NORMAL = BSNormal;
+        internal const int STATE_DISABLE = BSDisable;
+        internal const int BUTTON_STATE_NORMAL = BSNormal;
+        internal const int BUTTON_STATE_PRESSED = BSPush;
+    }
+    internal static class ENUM_BUTTON_STATE
+    {
+        internal const int FOCUSED = BSNormal;
+        internal const int DISABLED = BSDisable;
+    }
+    internal static class UIButtonState
+    {
+        internal const int BUTTON_STATE_NORMAL = BSNormal;
+        internal const int BUTTON_STATE_DISABLE = BSDisable;
+    }
+    internal static class eState
+    {
+        internal const int Normal_Float = BSNormal;
+        internal const int Disable_Float = BSDisable;
+    }
+    internal static class ButtonStatus
+    {
+        internal const int Enable = BSNormal;
+        internal const int Press = BSPush;
+    }
+
     // ←状态改变回调函数(改变Button样式)
     internal UIManager.UICallBackDelegate m_pChangeStateCallBack = null;
 
@@ -195,5 +269,11 @@ class UIButton : UIObject
         m_pRender[1] = UIManager.GetRenderConfig(strTexture2);
         m_pRender[2] = UIManager.GetRenderConfig(strTexture3);
         UIMeshBuilder.AddBuildMesh(m_pOwner);
+    }
+    // The click callback gets this button and the user data.
+    internal void SetCallBackThree(UICallBackThreeDelegate pCallBack, object pUserData)
+    {
+        m_UserData = pUserData;
+        m_pCallBack = delegate() { pCallBack(this, pUserData); };
     }
 }

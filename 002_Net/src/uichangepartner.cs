@@ -13,6 +13,13 @@ using System.Text;
 
 class UIChangePartner: IGameUI<UIChangePartner>
 {
+    /// <summary>
+    /// Callers of OpenUI by page (m_nUiFrom): 3 is the bloodline screen, which passes its own list.
+    /// </summary>
+    internal enum PartnerPageType
+    {
+        Partner_XUEMAI = 3,
+    }
     static int m_nUiFrom = -1;  // 上级界面
 
     UIPanel m_uiPanel = null;

@@ -27,6 +27,12 @@ class ShowAwardData
 }
 internal class UIGetRewards
 {
+    /// <summary>
+    /// Reward kind, the same numbers as RewardManager.ERewardType.
+    /// </summary>
+    internal enum RewardType : uint
+    {
+    }
     internal static void Init()
     {
     }

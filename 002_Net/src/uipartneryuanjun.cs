@@ -111,7 +111,7 @@ class UIPartnerYuanJun : IGameUI<UIPartnerYuanJun>
                 obj_partner.Load(partner.m_Config.m_uModelID,
                         false, 0);
                 obj_partner.UpdateEquipEffect(Partner.GetChengHaoEffectLevel(partner.tplevel, partner.m_Config.m_uID));
-                obj_partner.m_pCallBack = delegate(UIObject pSender)
+                obj_partner.m_pCallBack = delegate()
                 {
                     OnButtonHelpsPos(partner.uuid, nIndex);
                 };
@@ -145,7 +145,7 @@ class UIPartnerYuanJun : IGameUI<UIPartnerYuanJun>
                 if (RoleInfo.m_uLevel > m_uOpenLevel[i])
                 {
                     icon_add.Load("partner_help_add");
-                    icon_add.m_pCallBack = delegate(UIObject pSender)
+                    icon_add.m_pCallBack = delegate()
                     {
                         OnButtonHelpsPos("", nIndex);
                     };

@@ -552,7 +552,7 @@ internal abstract class ISingleton<T> where T : ISingleton<T>, new()
 	/// assigned, so code inside OnCreate that calls Instance gets the same object instead of
 	/// recursing.
 	/// </summary>
-	internal static T Instance(bool bCreate)
+	internal static T Instance(bool bCreate = true)
 	{
 		if (ISingleton<T>.m_Singleton == null && bCreate)
 		{

@@ -38,7 +38,7 @@ namespace EG
 
 		internal UIScrollScene()
 		{
-			this.m_eType = EG.UIObject.UIObjectType.ScrollScene;
+			this.m_eType = UIObject.UIObjectType.ScrollScene;
 			this.m_Scroll.m_Owner = this;
 		}
 

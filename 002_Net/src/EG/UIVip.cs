@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Security;
-using Network;
 
 namespace EG
 {

@@ -1,0 +1,20 @@
+internal class ArenaRewardItem
+{
+	internal uint RewardType;
+	internal uint DefineID;
+	internal uint Count;
+
+	internal void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.RewardType);
+		w.Write((uint)this.DefineID);
+		w.Write((uint)this.Count);
+	}
+
+	internal void Deserialize(GaldevioPacket r)
+	{
+		this.RewardType = r.ReadUInt();
+		this.DefineID = r.ReadUInt();
+		this.Count = r.ReadUInt();
+	}
+}

@@ -1,0 +1,26 @@
+internal class CS_FactionDupBuyAtkCount : ISerializePacket
+{
+	internal uint count;
+	internal uint unbind;
+
+	internal CS_FactionDupBuyAtkCount() : base(2350)
+	{
+	}
+
+	internal CS_FactionDupBuyAtkCount(GaldevioPacket r) : base(2350)
+	{
+		this.Deserialize(r);
+	}
+
+	internal override void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.count);
+		w.Write((uint)this.unbind);
+	}
+
+	internal override void Deserialize(GaldevioPacket r)
+	{
+		this.count = r.ReadUInt();
+		this.unbind = r.ReadUInt();
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// The player-online-state reply that UICommonChat registers for (Chat_GaldevioPackt).
+/// </summary>
+internal enum DKMSG
+{
+	SC_PLAYER_ONLINE_STATUS = (int)Chat_GaldevioPackt.Chat_SC_PlayerOnlineStatus,
+}

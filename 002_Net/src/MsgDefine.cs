@@ -1,0 +1,11 @@
+/// <summary>
+/// Divination (zhanbu) replies that uishoppartnerget2 registers for (Shop_GaldevioPackt).
+/// </summary>
+internal class MsgDefine
+{
+	internal enum GaldevioSeverMsgType
+	{
+		SC_OPENZHANBURET = (int)Shop_GaldevioPackt.Shop_SC_OpenZhanBu,
+		SC_ZHANBURET = (int)Shop_GaldevioPackt.Shop_SC_ZhanBu,
+	}
+}

@@ -1,0 +1,23 @@
+internal class OneOpenBoxInfo
+{
+	internal int boxid;
+	internal int boxgetid;
+	internal string playername = "";
+	internal uint color;
+
+	internal void Serialize(GaldevioPacket w)
+	{
+		w.Write((int)this.boxid);
+		w.Write((int)this.boxgetid);
+		w.Write((string)this.playername);
+		w.Write((uint)this.color);
+	}
+
+	internal void Deserialize(GaldevioPacket r)
+	{
+		this.boxid = r.ReadInt();
+		this.boxgetid = r.ReadInt();
+		this.playername = r.ReadString();
+		this.color = r.ReadUInt();
+	}
+}

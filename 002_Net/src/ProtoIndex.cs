@@ -1,0 +1,8 @@
+/// <summary>
+/// Activity replies that the recharge-rebate screens register for (BPNetDefine ids).
+/// </summary>
+internal enum ProtoIndex
+{
+	SC_ACTIVITIY_GETENC_RET = (int)BPNetDefine.SC_ActivityGetEncRet,
+	SC_CHONGZHIFL_GET_RET = (int)BPNetDefine.SC_ChongZhiFLGetRet,
+}

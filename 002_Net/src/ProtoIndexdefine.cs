@@ -1,0 +1,7 @@
+/// <summary>
+/// The NPC list that NpcManager registers for (City_GaldevioPackt).
+/// </summary>
+internal enum ProtoIndexdefine
+{
+	Stoc_npclist = (int)City_GaldevioPackt.City_SC_NPC,
+}

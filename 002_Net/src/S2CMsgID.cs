@@ -1,0 +1,8 @@
+/// <summary>
+/// Camp-recruit replies that UIShopCamp registers for (Shop_GaldevioPackt).
+/// </summary>
+internal enum S2CMsgID
+{
+	MsgID_ZhaoJiangZhenYingInfo = (int)Shop_GaldevioPackt.Shop_SC_ZhaoJiangZhenYingInfo,
+	MsgID_ZhaoJiangZhenYingResult = (int)Shop_GaldevioPackt.Shop_SC_ZhaoJiangZhenYing,
+}

@@ -1,0 +1,29 @@
+internal class SC_FactionStartPrayRet : ISerializePacket
+{
+	internal int errorcode;
+	internal uint praytype;
+	internal int isdouble;
+
+	internal SC_FactionStartPrayRet() : base(2337)
+	{
+	}
+
+	internal SC_FactionStartPrayRet(GaldevioPacket r) : base(2337)
+	{
+		this.Deserialize(r);
+	}
+
+	internal override void Serialize(GaldevioPacket w)
+	{
+		w.Write((int)this.errorcode);
+		w.Write((uint)this.praytype);
+		w.Write((int)this.isdouble);
+	}
+
+	internal override void Deserialize(GaldevioPacket r)
+	{
+		this.errorcode = r.ReadInt();
+		this.praytype = r.ReadUInt();
+		this.isdouble = r.ReadInt();
+	}
+}

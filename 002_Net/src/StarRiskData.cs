@@ -1,0 +1,11 @@
+internal class StarRiskData
+{
+
+	internal void Serialize(GaldevioPacket w)
+	{
+	}
+
+	internal void Deserialize(GaldevioPacket r)
+	{
+	}
+}

@@ -1,0 +1,17 @@
+internal class SubmitArenaAchievementItem
+{
+	internal uint Bounty;
+	internal bool Receive;
+
+	internal void Serialize(GaldevioPacket w)
+	{
+		w.Write((uint)this.Bounty);
+		w.Write((bool)this.Receive);
+	}
+
+	internal void Deserialize(GaldevioPacket r)
+	{
+		this.Bounty = r.ReadUInt();
+		this.Receive = r.ReadBool();
+	}
+}

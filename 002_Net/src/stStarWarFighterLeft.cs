@@ -1,0 +1,11 @@
+internal class stStarWarFighterLeft
+{
+
+	internal void Serialize(GaldevioPacket w)
+	{
+	}
+
+	internal void Deserialize(GaldevioPacket r)
+	{
+	}
+}

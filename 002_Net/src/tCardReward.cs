@@ -1,0 +1,26 @@
+/// <summary>
+/// The card-flip reward of a treasure fight (翻牌): card config id, count, and the random pick
+/// string that CardReward.GetCardRewardItemInfo decodes.
+/// </summary>
+internal class tCardReward
+{
+    internal uint defineid;
+
+    internal uint count;
+
+    internal string random = "";
+
+    internal void Serialize(GaldevioPacket w)
+    {
+        w.Write(this.defineid);
+        w.Write(this.count);
+        w.Write(this.random);
+    }
+
+    internal void Deserialize(GaldevioPacket r)
+    {
+        this.defineid = r.ReadUInt();
+        this.count = r.ReadUInt();
+        this.random = r.ReadString();
+    }
+}
