@@ -2,13 +2,6 @@ using System.Text;
 using UnityEngine;
 using DataTable;
 
-internal enum UIEStarXunLuoTimeType
-{
-    UIEStarXunLuoTimeType_NULL = 0 ,
-    UIEStarXunLuoTimeType_1 =  1 ,
-    UIEStarXunLuoTimeType_2 =  2 ,
-    UIEStarXunLuoTimeType_3 =  3
-}
 internal class UIStarXunLuoTimeType : IGameUI<UIStarXunLuoTimeType>
 {
     private UIPanel m_uiPanel = null;
@@ -154,8 +147,8 @@ internal class UIStarXunLuoTimeType : IGameUI<UIStarXunLuoTimeType>
     }
     private void OnSure()
     {
-        // Slots 0, 1 and 2 map to enum values 1, 2 and 3. Any other m_select sends nothing, but
-        // the panel still closes.
+        // Slots 0, 1 and 2 map to _1, _2 and _3 (values 0, 1 and 2). Any other m_select sends
+        // nothing, but the panel still closes.
         switch (m_select)
         {
             case 0:

@@ -77,16 +77,16 @@ namespace UnityEngine
 		public static bool isDebugBuild { get; set; }
 		static readonly object s_Lock = new object();
 
-		static void Write(LogType type, object message)
+		static void Write(LogType type, object message) { Write(type, message == null ? "Null" : message.ToString(), type == LogType.Log ? "" : Environment.StackTrace); }
+		static void Write(LogType type, string text, string stackTrace)
 		{
-			string text = message == null ? "Null" : message.ToString();
 			string prefix = type == LogType.Log ? "" : type == LogType.Warning ? "Warning: " : type == LogType.Exception ? "Exception: " : "Error: ";
 			lock (s_Lock)
-				Console.Out.WriteLine(prefix + text);
+				Console.Out.WriteLine(prefix + text + (type == LogType.Exception ? "\n" + stackTrace : ""));
 			Application.LogCallback cb = Application.s_LogCallback;
 			if (cb != null)
 			{
-				try { cb(text, type == LogType.Log ? "" : Environment.StackTrace, type); }
+				try { cb(text, stackTrace, type); }
 				catch (Exception) { }
 			}
 		}
@@ -96,8 +96,9 @@ namespace UnityEngine
 		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
 		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
-		public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
+		// Like Unity: the text is "Type: message", the stack trace the exception's own.
+		public static void LogException(Exception exception) { Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? ""); }
+		public static void LogException(Exception exception, Object context) { LogException(exception); }
 		public static void Break() { }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
