@@ -32,8 +32,9 @@ namespace com.galdevio.unitygame
 			return null;
 		}
 
-		// No HTTP-DNS: the launcher then uses url1/url2 as they are.
-		public static string GetHostIP(string host) { return null; }
+		// The HTTP-DNS answer; null (no HTTP-DNS): the launcher then uses url1/url2 as they are.
+		public static string s_HostIP;
+		public static string GetHostIP(string host) { return s_HostIP; }
 		public static string PlatformName() { return s_PlatformName; }
 		public static string PackageName() { return null; }
 		public static string AvailMemory() { return null; }
@@ -44,6 +45,7 @@ namespace com.galdevio.unitygame
 		{
 			string from = s_InstallPath + name;
 			if (!File.Exists(from)) return "false";
+			Debug.Log("AndroidClass.Extract " + name);
 			string to = s_DataPath + name;
 			Directory.CreateDirectory(Path.GetDirectoryName(to));
 			File.Copy(from, to, true);
@@ -62,6 +64,7 @@ namespace com.galdevio.unitygame
 						if (e.FullName.EndsWith("/")) continue;
 						Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(target)));
 						e.ExtractToFile(target, true);
+						Debug.Log("AndroidClass.ExtractZip " + target);
 						return "true";
 					}
 				}
@@ -79,6 +82,7 @@ namespace com.galdevio.unitygame
 			try
 			{
 				ZipFile.ExtractToDirectory(s_DataPath + "download_temp.zip", s_DataPath, true);
+				Debug.Log("AndroidClass.ExtractZipAll");
 				return "true";
 			}
 			catch (Exception e)
@@ -102,12 +106,12 @@ namespace com.galdevio.unitygame
 
 		public static string OpenURL(string url) { Debug.Log("AndroidClass.OpenURL " + url); return null; }
 
-		// Analytics and SDK notices: nothing.
+		// Analytics and SDK notices: nothing (Push and BuriedPoint are logged: they tell the launcher's steps).
 		public static string Init() { return null; }
 		public static string Clear() { return null; }
-		public static string Push(string kv) { return null; }
+		public static string Push(string kv) { Debug.Log("AndroidClass.Push " + kv); return null; }
 		public static string PostInfo() { return null; }
-		public static string BuriedPoint(string point) { return null; }
+		public static string BuriedPoint(string point) { Debug.Log("AndroidClass.BuriedPoint " + point); return null; }
 		public static string EnterServer() { return null; }
 		public static string EnterGame(string json) { return null; }
 		public static string CreateRole(string json) { return null; }

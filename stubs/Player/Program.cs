@@ -1,7 +1,7 @@
 // The start (stand-in for the Unity player): lays out the data folder, plays Unity's part (the scene and the frame loop)
 // and hosts the phone's native side (AndroidClass.cs).
 //
-//   dotnet run --project stubs/Player -- [--android] [--frames N] [--fps N] [--run DIR] [--data DIR] [--gamedll FILE] [--update-port P]
+//   dotnet run --project stubs/Player -- [--android] [--frames N] [--fps N] [--run DIR] [--data DIR] [--gamedll FILE] [--update-port P] [--tap-ok]
 //
 //   --android      Application.platform = Android (the update job); default WindowsEditor
 //   --frames N     run N frames, then quit (default: run until Application.Quit)
@@ -11,6 +11,8 @@
 //   --data DIR     the data path (default DIR/data/ of the run folder)
 //   --gamedll FILE the GameDll.dll to lay out (default: the newest 002_Net/bin/**/GameDll.dll)
 //   --update-port P  the update server's port on 127.0.0.1 (default: environment PLAYER_UPDATE_PORT, else 8080)
+//   --tap-ok       while the launcher is up, the player taps its OK button once a second (mouse 720,154): the answer to
+//                  its message boxes ("New patch available", an error's retry)
 using System;
 using System.IO;
 using System.Linq;
@@ -25,6 +27,7 @@ public class PlayerOptions
 	public string DataPath;
 	public string GameDll;
 	public int UpdatePort;
+	public bool TapOK;
 }
 
 public static class Player
@@ -45,6 +48,7 @@ public static class Player
 				case "--data": o.DataPath = args[++i]; break;
 				case "--gamedll": o.GameDll = args[++i]; break;
 				case "--update-port": o.UpdatePort = int.Parse(args[++i]); break;
+				case "--tap-ok": o.TapOK = true; break;
 				default:
 					Console.Error.WriteLine("unknown argument: " + args[i]);
 					return 2;
@@ -54,9 +58,26 @@ public static class Player
 		Setup(o);
 		CreateScene();
 		for (int n = 0; (o.Frames <= 0 || n < o.Frames) && !Application.quitRequested; n++)
+		{
+			if (o.TapOK)
+				TapOK(n % Math.Max(o.Fps, 2));
 			FrameLoop.RunFrames(1, o.Fps);
+		}
 		FrameLoop.ApplicationQuit();
 		return 0;
+	}
+
+	// A tap on the launcher's OK button: pressed for frame 0 of each second, released for frame 1.
+	static void TapOK(int frame)
+	{
+		if (frame == 0 && GameObject.Find("Launcher") != null)
+		{
+			Debug.Log("Player: tap OK");
+			Input.mousePosition = new Vector3(720, 154, 0);
+			Input.SetMouseButton(0, true);
+		}
+		else if (frame == 1)
+			Input.SetMouseButton(0, false);
 	}
 
 	// The repository root: the first folder above this program (or the current folder) holding Game.sln.
@@ -90,10 +111,16 @@ public static class Player
 		if (dll != null && File.Exists(dll))
 		{
 			File.Copy(dll, Path.Combine(target, "GameDll.dll"), true);
-			Debug.Log("Player: GameDll.dll from " + dll);
+			Debug.Log("Player: GameDll.dll from " + dll + " into " + target);
 		}
 		else
 			Debug.Log("Player: no GameDll.dll found (build 002_Net/GameDll.csproj, or give --gamedll)");
+		// The install's own version and (empty) file list: an update server with a newer version brings every file.
+		if (o.Android && File.Exists(Path.Combine(dataSrc, "version.txt")))
+		{
+			File.Copy(Path.Combine(dataSrc, "version.txt"), install + "localversion.txt", true);
+			File.WriteAllText(install + "localfilelist.txt", "");
+		}
 
 		Application.platform = o.Android ? RuntimePlatform.Android : RuntimePlatform.WindowsEditor;
 		Application.dataPath = Path.Combine(run, "Player_Data").Replace('\\', '/');
