@@ -15,10 +15,13 @@ public class GameFixture : IDisposable
 {
 	public GameServerHost Server = new GameServerHost();
 	public string DataPath;
-	public string Repo = Player.FindRepoRoot();
+	public string Repo;
 
 	public GameFixture()
 	{
+		// The Player finds the repository from the current folder (the test may be built elsewhere).
+		Directory.SetCurrentDirectory(SourceDir() + "/../..");
+		Repo = Player.FindRepoRoot();
 		FrameLoop.Reset();
 		string run = Path.Combine(Path.GetTempPath(), "game_" + Guid.NewGuid().ToString("N"));
 		Player.Setup(new PlayerOptions { RunDir = run });
@@ -42,6 +45,11 @@ public class GameFixture : IDisposable
 		Network.Shutdown();
 		Server.Stop();
 		FrameLoop.Reset();
+	}
+
+	static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string strFile = "")
+	{
+		return Path.GetDirectoryName(strFile);
 	}
 
 	// Runs frames until the condition holds; false after the frame budget.
