@@ -23,8 +23,13 @@ public sealed class GameServerHost : IDisposable
 	public Action<string> Log { get; set; } = Console.WriteLine;
 	/// <summary>The port listened on (the one picked when Start was given 0).</summary>
 	public int Port { get; private set; }
-	/// <summary>The replies in use; may be swapped while running.</summary>
-	public ServerReplies Replies { get; set; }
+	/// <summary>The replies in use; may be swapped while running (their blocks are then used from the first again).</summary>
+	public ServerReplies Replies
+	{
+		get { return m_Replies; }
+		set { lock (m_Lock) { m_Replies = value; m_BlockUses.Clear(); } }
+	}
+	ServerReplies m_Replies;
 	/// <summary>How many sent packets to log in full; longer ones are cut (0 = no limit).</summary>
 	public int LogWidth { get; set; } = 600;
 	//--------------------------------------------

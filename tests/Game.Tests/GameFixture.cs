@@ -60,7 +60,7 @@ public class GameFixture : IDisposable
 			if (cond())
 				return true;
 			FrameLoop.RunFrame();
-			Thread.Sleep(2);
+			Thread.Sleep(10);
 		}
 		return cond();
 	}
