@@ -1,7 +1,7 @@
 // The start (stand-in for the Unity player): lays out the data folder, plays Unity's part (the scene and the frame loop)
 // and hosts the phone's native side (AndroidClass.cs).
 //
-//   dotnet run --project stubs/Player -- [--android] [--frames N] [--fps N] [--run DIR] [--data DIR] [--gamedll FILE] [--update-port P] [--tap-ok]
+//   dotnet run --project stubs/Player -- [--android] [--frames N] [--fps N] [--run DIR] [--data DIR] [--gamedll FILE] [--update-port P] [--tap-ok] [--login USER]
 //
 //   --android      Application.platform = Android (the update job); default WindowsEditor
 //   --frames N     run N frames, then quit (default: run until Application.Quit)
@@ -13,6 +13,7 @@
 //   --update-port P  the update server's port on 127.0.0.1 (default: environment PLAYER_UPDATE_PORT, else 8080)
 //   --tap-ok       while the launcher is up, the player taps its OK button once a second (mouse 720,154): the answer to
 //                  its message boxes ("New patch available", an error's retry)
+//   --login USER   the player logs in on the login screens as USER (a new account creates its role with a random name)
 using System;
 using System.IO;
 using System.Linq;
@@ -28,6 +29,7 @@ public class PlayerOptions
 	public string GameDll;
 	public int UpdatePort;
 	public bool TapOK;
+	public string Login;
 }
 
 public static class Player
@@ -49,6 +51,7 @@ public static class Player
 				case "--gamedll": o.GameDll = args[++i]; break;
 				case "--update-port": o.UpdatePort = int.Parse(args[++i]); break;
 				case "--tap-ok": o.TapOK = true; break;
+				case "--login": o.Login = args[++i]; break;
 				default:
 					Console.Error.WriteLine("unknown argument: " + args[i]);
 					return 2;
@@ -57,10 +60,13 @@ public static class Player
 
 		Setup(o);
 		CreateScene();
+		AutoLogin login = o.Login != null ? new AutoLogin(o.Login) : null;
 		for (int n = 0; (o.Frames <= 0 || n < o.Frames) && !Application.quitRequested; n++)
 		{
 			if (o.TapOK)
 				TapOK(n % Math.Max(o.Fps, 2));
+			if (login != null)
+				login.Frame();
 			FrameLoop.RunFrames(1, o.Fps);
 		}
 		FrameLoop.ApplicationQuit();
