@@ -299,8 +299,7 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 
 	/// <summary>
 	/// True when a defeated fight (all HP at zero) still has a reward box this player hasn't
-	/// opened. It reads exactly four entries from duplist and openboxlist, so fewer than four
-	/// throws.
+	/// opened. It reads the three camps of duplist and openboxlist (as GuildStageDetail shows them).
 	/// </summary>
 	private bool CheckIsHavePiece(OneFactionDupInfo oneFactionDupInfo)
 	{
@@ -309,7 +308,7 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 			return false;
 		}
 		List<OneDupStruct> duplist = oneFactionDupInfo.duplist;
-		for (int i = 0; i < 4; i++)
+		for (int i = 0; i < 3; i++)
 		{
 			float num = 0f;
 			float num2 = 0f;

@@ -1,0 +1,407 @@
+using System;
+using System.Collections.Generic;
+using Xunit;
+
+// The guild jobs (jobs.md §E 48–54): from the main city's guild button to the guild's own screens,
+// with the server stand-in answering each request as it arrives.
+[Collection("Game")]
+public class GuildTests
+{
+	readonly GameFixture m_Game;
+
+	public GuildTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	// Base info of guild 7 "Dragons" (level 1), the player its master.
+	const string BASE_INFO = "SC_FactionBaseInfo facid=7 facname=Dragons facguid=g7 faclevel=1 maxMem=30 facpray=0 facxuanyan=\"We ride\" facexp=250 facmasname=Hero facmasguid=r10001 faciconid=101 myposition=1 curMemNum=1 currenergy=80 donatecfg={donatetime4=5 donatetime5=3 limitlv=1} openSkills=[] studySkills=[] NewstudySkills=[]";
+
+	// Does the action, waits for the request with this id and answers it with the packet lines.
+	ReceivedRequest Answer(int nId, Action action, string strReply)
+	{
+		int from = m_Game.Server.Received.Count;
+		action();
+		ReceivedRequest req = null;
+		bool b = m_Game.RunUntil(() => (req = m_Game.Server.WaitFor(nId, 0, from)) != null);
+		Assert.True(b, "request " + nId);
+		if (strReply != null)
+			m_Game.Server.Push(strReply);
+		return req;
+	}
+
+	// A tap on the screen where no control is (as GameFixture.Click, at a point in UI units).
+	void TapSpace(float fX, float fY)
+	{
+		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		m_Game.Frames(1);
+		UnityEngine.Input.SetMouseButton(0, true);
+		m_Game.Frames(1);
+		UnityEngine.Input.SetMouseButton(0, false);
+		m_Game.Frames(2);
+	}
+
+	// The player in no guild (or in guild 7), as a base info push leaves it.
+	void SetGuild(bool bIn)
+	{
+		m_Game.Server.Push(bIn ? BASE_INFO : "SC_FactionBaseInfo facid=0 facname=\"\" openSkills=[] studySkills=[] NewstudySkills=[]");
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_uID == (bIn ? 7u : 0u)), "base info");
+	}
+
+	// Opens the guild main screen from the main city (the player already in guild 7).
+	UIPanel OpenGuildMain()
+	{
+		SetGuild(true);
+		Answer(2323, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), BASE_INFO);
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMain>.Instance(false) != null), "guild main");
+		return GameFixture.Panel("ui/uijuntuan_main.xml");
+	}
+
+	void CloseGuildMain()
+	{
+		m_Game.Click(GameFixture.Panel("ui/uijuntuan_main.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMain>.Instance(false) == null), "guild main closed");
+		SetGuild(false);
+	}
+
+	[Fact]
+	public void CreateGuildShowsGuildMain()
+	{
+		SetGuild(false);
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=51 change=1000} ]");
+		Answer(2304, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"),
+			"SC_FactionGetListRet errorcode=0 faclist=[ {facid=3 facname=Tigers faclevel=2 facnum=12 maxMem=30 facmastername=Ann facxuanyan=Hi facicon=101} ] fachadlist=[]");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildList>.Instance(false) != null), "guild list");
+		UIPanel list = GameFixture.Panel("ui/uijuntuan_list.xml");
+		UIList rows = (UIList)list.GetObject("diffChose_list");
+		Assert.Equal("Tigers", ((UIText)rows.m_ListElement[0].m_Collection.GetObject("name")).m_strText);
+		Assert.Equal("12/30", ((UIText)rows.m_ListElement[0].m_Collection.GetObject("juntuan1")).m_strText);
+
+		m_Game.Click(list, "btn_1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildCreate>.Instance(false) != null), "create screen");
+		UIPanel create = GameFixture.Panel("ui/uijuntuan_found.xml");
+		((UIEdit)create.GetObject("shuru", UIObject.UIObjectType.Edit)).SetText("Dragons");
+		ReceivedRequest req = Answer(2306, () => m_Game.Click(create, "btn_found"), BASE_INFO + "\nSC_FactionCreateRet errorcode=0 faclist=[]");
+		Assert.Equal("Dragons", ((CS_FactionCreate)req.Packet).facname);
+		Assert.Equal(101u, ((CS_FactionCreate)req.Packet).facicon);
+
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMain>.Instance(false) != null && IGameUI<GuildCreate>.Instance(false) == null), "guild main");
+		Assert.Null(IGameUI<GuildList>.Instance(false));
+		UIPanel main = GameFixture.Panel("ui/uijuntuan_main.xml");
+		Assert.Equal("Dragons", GameFixture.Text(main, "txt_biaoti"));
+		Assert.Equal("250/1000", GameFixture.Text(main, "jt_jindu"));
+		Assert.Equal(GuildManager.PositionType.Master, GuildManager.m_Position);
+		CloseGuildMain();
+	}
+
+	[Fact]
+	public void CreateGuildNameRefusedKeepsCreateScreen()
+	{
+		SetGuild(false);
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=51 change=1000} ]");
+		Answer(2304, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), "SC_FactionGetListRet errorcode=0 faclist=[] fachadlist=[]");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildList>.Instance(false) != null), "guild list");
+		UIPanel list = GameFixture.Panel("ui/uijuntuan_list.xml");
+		m_Game.Click(list, "btn_1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildCreate>.Instance(false) != null), "create screen");
+		UIPanel create = GameFixture.Panel("ui/uijuntuan_found.xml");
+		((UIEdit)create.GetObject("shuru", UIObject.UIObjectType.Edit)).SetText("Tigers");
+		// The server refuses the name (its error code picks the tip): no guild, the create screen stays.
+		Answer(2306, () => m_Game.Click(create, "btn_found"), "SC_FactionCreateRet errorcode=2 faclist=[]");
+		Assert.True(m_Game.RunUntil(() => TipShown(StringManager.GetString("GUILD_CREATE_RET2")), 60), "refusal tip");
+		Assert.NotNull(IGameUI<GuildCreate>.Instance(false));
+		Assert.Null(IGameUI<GuildMain>.Instance(false));
+		Assert.Equal(0u, GuildManager.m_uID);
+
+		m_Game.Click(create, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildCreate>.Instance(false) == null), "create closed");
+		m_Game.Click(list, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildList>.Instance(false) == null), "list closed");
+	}
+
+	[Fact]
+	public void PrayAtThePrayerPlatform()
+	{
+		UIPanel main = OpenGuildMain();
+		ReceivedRequest open = Answer(2334, () => m_Game.Click(main, "zhanbutai"),
+			"SC_FactionGetPrayBaseInfoRet errorcode=0 faclevel=1 prayvalue=40 prayloglist=[ {prayname=Ann praytype=2 playercolor=1 isdouble=0} ]");
+		Assert.Equal(1u, ((CS_FactionGetPrayBaseInfo)open.Packet).withpraylog);
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuTai>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "prayer screen");
+		UIPanel pray = GameFixture.Panel("ui/uijuntuan_zhanbu.xml");
+		Assert.Equal("1/30", GameFixture.Text(pray, "txt_curnum"));
+		Assert.Equal("40/100", GameFixture.Text(pray, "txt_curjindu"));
+		Assert.Equal(40u, GuildManager.m_uPray);
+
+		// The first tier (1000 gold; the player holds 10000) chosen, then pray.
+		m_Game.Click(pray, "jt_chuji");
+		Assert.True(pray.GetObject("btn_zhanbu").m_bVisible);
+		ReceivedRequest req = Answer(2336, () => m_Game.Click(pray, "btn_zhanbu"), "SC_FactionStartPrayRet errorcode=0 praytype=1 isdouble=0");
+		Assert.Equal(1u, ((CS_FactionStartPray)req.Packet).praytype);
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_uHadpray == 1), "prayed");
+		Assert.Equal("2/30", GameFixture.Text(pray, "txt_curnum"));
+		Assert.True(pray.GetObject("yizhanbu0").m_bVisible);
+		Assert.False(pray.GetObject("btn_zhanbu").m_bVisible);
+
+		// Its close button goes back to the main city (the close callback is not asked for).
+		m_Game.Click(pray, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuTai>.Instance(false) == null), "prayer closed");
+		Assert.Null(IGameUI<GuildMain>.Instance(false));
+		SetGuild(false);
+	}
+
+	// The server's clock (common-data slots 1002: its Unix seconds, 1003: its date) pushed as the
+	// server sends them, today noon (the dungeon opens 10:00–22:00 server time); taken out again after
+	// the test.
+	long m_lOldDeviation;
+	void ServerClock(bool bSet)
+	{
+		if (bSet)
+		{
+			m_lOldDeviation = RoleInfo.m_serveDeviation;
+			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} {dpos=1003 dnumber=0 dstr=\"" + DateTime.Now.ToString("yyyy-MM-dd") + " 12:00:00\"} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().Hour == 12), "server clock");
+		}
+		else
+		{
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002 || d.dpos == 1003);
+			RoleInfo.m_serveDeviation = m_lOldDeviation;
+		}
+	}
+
+	const string DUP_INFO = "SC_FactionGetDupBaseInfoRet findupid=0 setdupid=1 duplist=[ {dupid=1 finished=false duplist=[ {pos1hp=300 pos1maxhp=400} {pos1hp=400 pos1maxhp=400} {pos1hp=200 pos1maxhp=400} ] openboxlist=[ {list=[]} {list=[]} {list=[]} ]} ]";
+
+	[Fact]
+	public void AttackGuildDungeonShowsResult()
+	{
+		ServerClock(true);
+		try
+		{
+			UIPanel main = OpenGuildMain();
+			Answer(2340, () => m_Game.Click(main, "juntuanfuben"), DUP_INFO);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupStageMain>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "dungeon map");
+			UIPanel around = GameFixture.Panel("ui/guild_dup_around.xml");
+			Assert.Equal("#cffb821Blackwater", GameFixture.Text(around, "stage_name"));
+			Assert.Equal("25%", GameFixture.Text(around, "progress_txt"));
+			Assert.Equal(1, GuildManager.m_dupBaseInfo.setdupid);
+
+			// The stage under attack is tapped on the map (a model in the scroll scene: picked as its tap
+			// picks it), then the first camp, then attack.
+			GuildDupStageMain map = IGameUI<GuildDupStageMain>.Instance(false);
+			map.m_Scroll.m_PushObject = map.m_Scroll.m_ListObject.Find(o => o.m_UserData is GuildStageDetail.StageDetail);
+			Assert.NotNull(map.m_Scroll.m_PushObject);
+			map.m_Scroll.m_pCallBack();
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) != null), "stage detail");
+			UIPanel detail = GameFixture.Panel("ui/guilddup_detail.xml");
+			Assert.Equal("25%", GameFixture.Text(detail, "progress_txt0"));
+			m_Game.Click(detail, "njt_jz_momeng0");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupShipInfo>.Instance(false) != null), "camp");
+			UIPanel ship = GameFixture.Panel("ui/guildshipinfo.xml");
+			Assert.Equal("300/400", GameFixture.Text(ship, "hp_txt"));
+			uint uAtk = GuildManager.m_curAtkTimes;
+			ReceivedRequest atk = Answer(2344, () => m_Game.Click(ship, "tiaozhanbtn"), "SC_FactionDupStartAtkRet errorcode=0 thehurt=120 getjtgx=15 islastatk=0");
+			Assert.Equal(1, ((CS_FactionDupStartAtk)atk.Packet).duppos);
+			Assert.Equal(1, ((CS_FactionDupStartAtk)atk.Packet).dupid);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupResult>.Instance(false) != null), "result");
+			UIPanel result = GameFixture.Panel("ui/guild_result.xml");
+			Assert.Equal("120", GameFixture.Text(result, "damage_num"));
+			Assert.Equal("15", GameFixture.Text(result, "gonxian_num"));
+			Assert.Equal(uAtk + 1, GuildManager.m_curAtkTimes);
+
+			// Back out: the result closes on a tap after two seconds, the camp by its close button, the
+			// dungeon (asking for fresh data first) by its close button, back to the guild main screen.
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			m_Game.RunUntil(() => watch.Elapsed.TotalSeconds > 2.5, 5000);
+			TapSpace(640f, 600f);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupResult>.Instance(false) == null), "result closed");
+			m_Game.Click(ship, "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupShipInfo>.Instance(false) == null), "camp closed");
+			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) == null && IGameUI<GuildDupStageMain>.Instance(false) != null), "dungeon map again");
+			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupAroundUI>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
+			CloseGuildMain();
+		}
+		finally
+		{
+			ServerClock(false);
+		}
+	}
+
+	// The server's module switches (message 841 sends the whole list): these opened on top of the
+	// login's, the login's list again after the test.
+	void OpenModules(bool bOpen, params int[] ids)
+	{
+		List<string> list = ModuleManager.m_listModule.ConvertAll(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + (m.isopen ? "true" : "false") + "}");
+		list.RemoveAll(t => Array.Exists(ids, id => t.StartsWith("{moduleEnum=" + id + " ")));
+		if (bOpen)
+			foreach (int id in ids)
+				list.Add("{moduleEnum=" + id + " isopen=true}");
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + string.Join(" ", list) + " ]");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState((EModule)ids[0]) == bOpen), "modules");
+	}
+
+	[Fact]
+	public void LearnGuildSkill()
+	{
+		OpenModules(true, (int)EModule.GUILDNEWSKILL);
+		try
+		{
+			UIPanel main = OpenGuildMain();
+			m_Game.Click(main, "juntuanjinneg");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildNewSkill>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "skill screen");
+			UIPanel skill = GameFixture.Panel("ui/uiguild_newskill.xml");
+			Assert.Equal("Iron Wall", GameFixture.Text(skill, "title_text"));
+			Assert.Equal(StringManager.GetString("GUILD_SKILLLEARN"), GameFixture.Text(skill, "lworjj_text"));
+			Assert.Equal("#c00ff00x50", GameFixture.Text(skill, "item_neednum"));
+			Assert.Equal("Defence +5%", GameFixture.Text(skill, "next_desc"));
+
+			ReceivedRequest req = Answer(2398, () => m_Game.Click(skill, "btn_lworlvup"), "SC_FactionStudyOneSkillRet errorcode=0 skillID=1 currlv=1 currenergy=30");
+			Assert.Equal(1, ((CS_FactionStudyOneSkill)req.Packet).skillID);
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_currenergy == 30), "learned");
+			Assert.Equal(1, GuildManager.GetOneFactionSkill(1).skillLevel);
+			Assert.Equal("Defence +5%", GameFixture.Text(skill, "cur_desc"));
+			Assert.Equal("Defence +10%", GameFixture.Text(skill, "next_desc"));
+			Assert.Equal(StringManager.GetString("GUILD_SKILLLLVUP"), GameFixture.Text(skill, "lworjj_text"));
+
+			m_Game.Click(skill, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildNewSkill>.Instance(false) == null), "skill screen closed");
+			SetGuild(false);
+		}
+		finally
+		{
+			OpenModules(false, (int)EModule.GUILDNEWSKILL);
+		}
+	}
+
+	// The guild's fun hub (GuildHappyMain), from the guild main screen.
+	UIPanel OpenHappyMain()
+	{
+		UIPanel main = OpenGuildMain();
+		m_Game.Click(main, "yuliu");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "guild fun hub");
+		return GameFixture.Panel("ui/uijuntuan_happymain.xml");
+	}
+
+	const string DONATE_ITEM = "ownername=Ann ownerid=r2 ownercolor=2 facpos=3 spid=40951 neednum=10 createtime=0 closetime=2000000000 applydec=\"Need blades\"";
+
+	[Fact]
+	public void DonateCardPieceToMember()
+	{
+		OpenModules(true, (int)EModule.Juanka);
+		ServerClock(true);
+		try
+		{
+			UIPanel happy = OpenHappyMain();
+			Answer(2386, () => m_Game.Click(happy, "jt_jk_btn"),
+				"SC_FactionDonateOpenRet maxApplyNum=3 curApplyNum=1 sortlist=[ {memname=Ann defineid=20001 totaldonate=9 curdonate=2 vip=1} ] donatelist=[ {" + DONATE_ITEM + " curnum=3 donateridlist=[]} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDonate>.Instance(false) != null && IGameUI<GuildHappyMain>.Instance(false) == null), "donation screen");
+			UIPanel donate = GameFixture.Panel("ui/uijuntuan_donate.xml");
+			Assert.Equal("2/3", GameFixture.Text(donate, "curapply_text"));
+			UIList rows = (UIList)donate.GetObject("donate_list");
+			Assert.Single(rows.m_ListElement);
+			UIObjectCollection row = rows.m_ListElement[0].m_Collection;
+			Assert.Equal("3/10", ((UIText)row.GetObject("curpiece_num")).m_strText);
+			Assert.Equal("Need blades", ((UIText)row.GetObject("requester_word")).m_strText);
+
+			// The player holds two pieces and gives one.
+			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40951 count=2 cretime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40951) == 2), "pieces");
+			ReceivedRequest req = Answer(2390, () => m_Game.Click(row.GetObject("btn_donate")),
+				"SC_FactionDonateOtherRet errorcode=0 donatenum=1 donatecolor=4\nSC_FactionDonateUpdateOne optype=0 donateitem={" + DONATE_ITEM + " curnum=4 donateridlist=[ {donaterid=r10001 spnum=1} ]}");
+			Assert.Equal(40951u, ((CS_FactionDonateOther)req.Packet).spid);
+			Assert.Equal("r2", ((CS_FactionDonateOther)req.Packet).targetid);
+			Assert.True(m_Game.RunUntil(() => ((UIText)rows.m_ListElement[0].m_Collection.GetObject("curpiece_num")).m_strText == "4/10"), "row updated");
+			Assert.EndsWith("1/5", ((UIText)rows.m_ListElement[0].m_Collection.GetObject("niyijz_txt")).m_strText);
+			Assert.Equal(4, GuildManager.m_factionDonateOpenRet.donatelist[0].curnum);
+
+			m_Game.Click(donate, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDonate>.Instance(false) == null), "donation closed");
+			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40951 count=0 cretime=0} ]");
+			SetGuild(false);
+		}
+		finally
+		{
+			ServerClock(false);
+			OpenModules(false, (int)EModule.Juanka);
+		}
+	}
+
+	// A tip shown (queued or on the tips screen).
+	static bool TipShown(string strTip)
+	{
+		return TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == strTip)
+			|| (IGameUI<UITipsMessage>.Instance(false) != null && IGameUI<UITipsMessage>.Instance(false).m_showString.Contains(strTip));
+	}
+
+	[Fact]
+	public void WenWuBossShowsBossAndNeedsToken()
+	{
+		OpenModules(true, (int)EModule.Wentaowulue);
+		ServerClock(true);
+		try
+		{
+			// The server says the boss battle (type 2) is on.
+			m_Game.Server.Push("SC_WenWuTime Type=2 startTime=0 endTime=2000000000");
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_wwType == 2), "boss phase");
+			UIPanel happy = OpenHappyMain();
+			Answer(2376, () => m_Game.Click(happy, "jt_ww_icon"),
+				"SC_WenWuBossSendData addAttr=10 BuyAttrCount=1 BuyAttrMax=5 BuyAttrCost=20 attrUp=5 BossHP=7500 BossName=Ogre BossLevel=3");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWuLueMain>.Instance(false) != null && IGameUI<GuildHappyMain>.Instance(false) == null), "boss screen");
+			UIPanel boss = GameFixture.Panel("ui/uijuntuan_wulue.xml");
+			Assert.Equal("75%", GameFixture.Text(boss, "hp_text"));
+			Assert.Equal("1/5", GameFixture.Text(boss, "guwu_num"));
+			Assert.Equal("10%", GameFixture.Text(boss, "total_addatk"));
+			Assert.Equal("20", GameFixture.Text(boss, "zuanshi_num"));
+
+			// Attacking the boss takes a WenWu token (item 40172); with none, only a tip.
+			int from = m_Game.Server.Received.Count;
+			m_Game.Click(boss, "bossmodel");
+			Assert.True(m_Game.RunUntil(() => TipShown(StringManager.GetString("WENWUPAI_NOTENOUGH")), 60), "no token tip");
+			Assert.Null(m_Game.Server.WaitFor(2380, 0, from));
+
+			m_Game.Click(boss, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWuLueMain>.Instance(false) == null), "boss screen closed");
+			m_Game.Server.Push("SC_WenWuTime Type=0 startTime=0 endTime=0");
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_wwType == 0), "activity reset");
+			SetGuild(false);
+		}
+		finally
+		{
+			ServerClock(false);
+			OpenModules(false, (int)EModule.Wentaowulue);
+		}
+	}
+
+	[Fact]
+	public void GuildWarShowsEnrolmentPhase()
+	{
+		OpenModules(true, (int)EModule.GUIDEFIGHT);
+		ServerClock(true);
+		try
+		{
+			UIPanel happy = OpenHappyMain();
+			// Enrolment (battle type 1) open for another hour; the guild has not enrolled a star yet.
+			Answer(2401, () => m_Game.Click(happy, "jt_jtz_icon"),
+				"SC_FB_GetBaseInfo battleType=1 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=0 tonzhi=false list=[] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null && IGameUI<GuildHappyMain>.Instance(false) == null), "guild war screen");
+			Assert.Equal(1u, GuildFightManager.m_FbBaseInfo.battleType);
+			UIPanel war = GameFixture.Panel("ui/uijt_xyzbmain.xml");
+			Assert.Equal(StringManager.GetString("GUILD_WU"), GameFixture.Text(war, "my_state"));
+			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(war, "timeend_text") ?? "").StartsWith(StringManager.GetString("GUILD_BAOMINGEND"))), "enrolment countdown");
+			// The master enrols from the stars; the notify-the-guild button is for the members.
+			Assert.False(war.GetObject("my_opbtn").m_bVisible);
+
+			// Its close button goes back to the fun hub, whose close button goes back to the guild main screen.
+			m_Game.Click(war, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
+			CloseGuildMain();
+		}
+		finally
+		{
+			ServerClock(false);
+			OpenModules(false, (int)EModule.GUIDEFIGHT);
+		}
+	}
+}
