@@ -213,7 +213,7 @@ internal static class ActivityLimitTimeToBuyManage
 				if (ActivityLimitTimeToBuyManage.m_listBuyData[i].m_id == sC_XSTG_Buy.defineid)
 				{
 					List<UIGetRewards.RewardInfo> list = new List<UIGetRewards.RewardInfo>();
-					UIGetRewards.RewardInfo item = default(UIGetRewards.RewardInfo);
+					UIGetRewards.RewardInfo item = new UIGetRewards.RewardInfo();
 					item.id = ActivityLimitTimeToBuyManage.m_listBuyData[i].m_defindeid;
 					item.num = ActivityLimitTimeToBuyManage.m_listBuyData[i].m_count;
 					item.itemtype = (byte)ActivityLimitTimeToBuyManage.m_listBuyData[i].m_type;
@@ -308,7 +308,7 @@ internal static class ActivityLimitTimeToBuyManage
 						uint defineid = ActivityLimitTimeToBuyManage.m_listReawardData[i].m_award[j].defineid;
 						uint count = ActivityLimitTimeToBuyManage.m_listReawardData[i].m_award[j].count;
 						uint rewardType = ActivityLimitTimeToBuyManage.m_listReawardData[i].m_award[j].RewardType;
-						UIGetRewards.RewardInfo item = default(UIGetRewards.RewardInfo);
+						UIGetRewards.RewardInfo item = new UIGetRewards.RewardInfo();
 						item.id = defineid;
 						item.num = count;
 						item.itemtype = (byte)rewardType;

@@ -1473,7 +1473,7 @@ internal static class ActivityManage
 		if (oneReward != null)
 		{
 			List<UIGetRewards.RewardInfo> list = new List<UIGetRewards.RewardInfo>();
-			UIGetRewards.RewardInfo item = default(UIGetRewards.RewardInfo);
+			UIGetRewards.RewardInfo item = new UIGetRewards.RewardInfo();
 			item.itemtype = (byte)oneReward.RewardType;
 			item.id = oneReward.defineid;
 			item.num = oneReward.count;

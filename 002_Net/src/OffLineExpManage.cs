@@ -14,9 +14,7 @@ static class OffLineExpManage
         SC_OfflineExp ev = new SC_OfflineExp(p);
         if (ev != null)
         {
-            // Any offline-exp packet resets the stored amount to zero; its contents are not read
-            // here.
-            m_offlineExp = 0;
+            m_offlineExp = ev.offlineexp;
         }
     }
 

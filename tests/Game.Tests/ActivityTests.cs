@@ -1,0 +1,431 @@
+using System.Linq;
+using Net;
+using Xunit;
+
+// Activities and rewards (jobs A1–A16): the activity centre and its tabs, sign-in, the event
+// screens opened from the main city, the reward centre.
+[Collection("Game")]
+public class ActivityTests
+{
+	readonly GameFixture m_Game;
+
+	// The activity list the server sends for the centre (5652 → 5648): one cumulative-recharge event
+	// (type 300, activity.csv 3001) with one tier ready to claim, and the red-envelope event (type
+	// 10000, 3002). Every test sends the same ids, as the centre only opens from the button while
+	// the set of events stays the same.
+	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]";
+
+	public ActivityTests(GameFixture game)
+	{
+		m_Game = game;
+	}
+
+	// A tap on a control of a list row.
+	void Tap(UIList list, int row, string strName)
+	{
+		UIObject obj = list.m_ListElement[row].m_Collection.GetObject(strName);
+		Assert.True(obj != null, "no control " + strName);
+		// the list scrolls back into range and rows slide in when they are added: wait until the
+		// row is inside the list and the control has come to rest
+		UIList.Element e = list.m_ListElement[row];
+		m_Game.RunUntil(() => e.m_fOffset >= -1f && e.m_fOffset + e.m_fSize <= list.m_fListSize + 1f, 300);
+		float fLast = float.NaN;
+		int nSame = 0;
+		m_Game.RunUntil(() => { nSame = obj.m_Rect.m_fLeft == fLast ? nSame + 1 : 0; fLast = obj.m_Rect.m_fLeft; return nSame >= 3 && obj.m_Rect.m_fRight <= 1280f; }, 600);
+		m_Game.Click(obj);
+	}
+
+	// MainTop "huodong": the centre opens on the server's list; the row of the given type is tapped.
+	void OpenCentre(ActivityType type)
+	{
+		m_Game.Server.Replies.Add("on 5652\n  " + ActivityList);
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnhuodong");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityButMain>.Instance(false) != null), "activity centre");
+		int row = ActivityButMain.m_BtnClickConfig_List.FindIndex(c => c.m_type == type);
+		Assert.True(row >= 0, "no tab " + type);
+		if (ActivityButMain.m_showType != type)
+			Tap((UIList)GameFixture.Panel("ui/uiactiveButMain.xml").GetObject("list_huodong", UIObject.UIObjectType.List), row, "btn_function");
+		Assert.True(type == ActivityButMain.m_showType, "tab " + type + " not shown, open: " + ActivityButMain.m_showType);
+	}
+
+	void CloseCentre()
+	{
+		m_Game.Click(GameFixture.Panel("ui/uiactiveButMainBack.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityButMain>.Instance(false) == null && IGameUI<ActivityMain>.Instance(false) == null), "centre closed");
+	}
+
+	// A1 (+ A7 cumulative recharge): the centre built from the server's list; the cumulative-recharge
+	// tab shows the tier, its claim is sent and the reply marks the tier taken; the new flag is
+	// cleared with the server.
+	[Fact]
+	public void CentreOpensFromListAndClaimsReward()
+	{
+		int from = m_Game.Server.Received.Count;
+		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=0 num=1");
+		OpenCentre(ActivityType.LeiChong);
+		Assert.NotNull(m_Game.Server.WaitFor(5673, 3000, from));
+		Assert.Equal(3001u, ActivityManage.m_ActivityDataList[0].id);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLCSL>.Instance(false) != null), "recharge tab");
+		UIPanel lcsl = GameFixture.Panel("ui/uiActivityLCSL.xml");
+		UIList list = (UIList)lcsl.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("Recharged 1/1", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_jindu")).m_strText);
+		Assert.Contains("500", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Icon_Num_1")).m_strText);
+
+		Tap(list, 0, "button_Get");
+		ReceivedRequest claim = m_Game.Server.WaitFor(5649, 3000, from);
+		Assert.NotNull(claim);
+		Assert.Contains("avtid=3001", claim.Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityDataList[0].listitem[0].left == 0), "tier taken");
+		CloseCentre();
+	}
+
+	// A2: daily sign-in: today's cell claims (796), the reply marks the day signed, and a second tap
+	// on the signed day sends nothing (it shows the item instead).
+	[Fact]
+	public void SignInOnceThenRefused()
+	{
+		m_Game.Server.Push("SC_SignData buqianNum=0 charge=0 list=[ {signtype=1 alreaydtimes=0 curtimes=1} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_signInlist.Count == 1), "sign data");
+		m_Game.Server.Replies.Add("on 796\n  SC_SignUpOk signtype=1");
+		OpenCentre(ActivityType.Daily);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivitySignIn>.Instance(false) != null), "sign-in tab");
+		UIPanel sign = GameFixture.Panel("ui/uiactivesignin.xml");
+		UIList list = (UIList)sign.GetObject("paiHangList", UIObject.UIObjectType.List);
+		Assert.EndsWith("Day 1", ((UIText)list.m_ListElement[0].m_Collection.GetObject("tianshu_0")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "icon_0");
+		ReceivedRequest req = m_Game.Server.WaitFor(796, 3000, from);
+		Assert.NotNull(req);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_signInlist[0].alreaydtimes == 1), "signed");
+
+		from = m_Game.Server.Received.Count;
+		list = (UIList)sign.GetObject("paiHangList", UIObject.UIObjectType.List);
+		Tap(list, 0, "icon_0");
+		m_Game.Frames(20);
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 796);
+		if (IGameUI<UIItemInfo>.Instance(false) != null)
+			IGameUI<UIItemInfo>.Close();
+		CloseCentre();
+	}
+
+	// The main city's bars built again, as when the player comes back from a full screen: the top
+	// bar's event buttons then follow the state the server pushed (at login they are pushed before
+	// the main city is built).
+	void ReturnToMainCity()
+	{
+		GameUIManager.mainScence(false);
+		m_Game.Frames(2);
+		GameUIManager.mainScence(true);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/main_top.xml") != null), "main city");
+	}
+
+	// A tap on an empty spot of the screen (UI units, from the top left).
+	void TapAt(float fX, float fY)
+	{
+		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		UnityEngine.FrameLoop.RunFrame();
+		UnityEngine.Input.SetMouseButton(0, true);
+		UnityEngine.FrameLoop.RunFrame();
+		UnityEngine.Input.SetMouseButton(0, false);
+		UnityEngine.FrameLoop.RunFrame();
+		UnityEngine.FrameLoop.RunFrame();
+	}
+
+	static bool Tip(string strText)
+	{
+		return (IGameUI<UITipsMessage>.Instance(false) != null && IGameUI<UITipsMessage>.Instance(false).m_showString.Contains(strText))
+			|| TipsManage.m_SystemTipsManageData.Any(t => t.m_Content == strText);
+	}
+
+	// A16: the reward centre: the pending rewards pushed (781) show the MainTop button; the list
+	// shows each reward; claiming one (782 → 783) takes it off the list; the last one closes it.
+	[Fact]
+	public void RewardCentreClaimsPendingReward()
+	{
+		m_Game.Server.Replies.Add("on 782\n  SC_EncCenterGetEncOK errcode=0 guid=$req.guid");
+		m_Game.Server.Push("SC_EncCenterList enclist=[ {guid=g1 time=$TIME name=Arena desc=\"Rank 3\" reward=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ]} {guid=g2 time=1000 name=Tower desc=\"Floor 5\" reward=[ {RewardType=51 defineid=0 count=20 extinfo=\"\"} ]} ]");
+		UIPanel top = GameFixture.Panel("ui/main_top.xml");
+		Assert.True(m_Game.RunUntil(() => RewardManager.m_AllEncList.Count == 2 && top.GetObject("btn_reward").m_bVisible), "reward button");
+		m_Game.Click(top, "btn_reward");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRewardList>.Instance(false) != null), "reward centre");
+		UIList list = (UIList)GameFixture.Panel("ui/uirewardlist.xml").GetObject("list_rewards", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Contains("Arena", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_name")).m_strText);
+		Assert.Equal("x300", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_count0")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "btn_get");
+		Assert.Contains("guid=g1", m_Game.Server.WaitFor(782, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => RewardManager.m_AllEncList.Count == 1), "claimed");
+		list = (UIList)GameFixture.Panel("ui/uirewardlist.xml").GetObject("list_rewards", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Contains("Tower", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_name")).m_strText);
+
+		Tap(list, 0, "btn_get");
+		Assert.True(m_Game.RunUntil(() => RewardManager.m_AllEncList.Count == 0 && IGameUI<UIRewardList>.Instance(false) == null), "last claimed, centre closed");
+		Assert.False(top.GetObject("btn_reward").m_bVisible);
+	}
+
+	// A13: a gift code typed and sent (5659); an empty one is refused with a tip and not sent.
+	[Fact]
+	public void GiftCodeSentAndEmptyRefused()
+	{
+		// the gift-code tab is there while the module is open
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=2 isopen=true} ]");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.Maid)), "module");
+		OpenCentre(ActivityType.GiftCode);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLiPinMa>.Instance(false) != null), "gift code tab");
+		UIPanel panel = GameFixture.Panel("ui/uiLipinma.xml");
+		UIEdit edit = (UIEdit)panel.GetObject("edit", UIObject.UIObjectType.Edit);
+
+		int from = m_Game.Server.Received.Count;
+		edit.SetText("");
+		m_Game.Click(panel, "button_OK");
+		m_Game.Frames(10);
+		Assert.True(Tip(StringManager.GetString("LIPINMA_2")), "empty code tip");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 5659);
+
+		edit.SetText("GIFT2026");
+		m_Game.Click(panel, "button_OK");
+		Assert.Contains("code=GIFT2026", m_Game.Server.WaitFor(5659, 3000, from).Fields);
+		CloseCentre();
+	}
+
+	// A4: level gifts: the gift of the level reached is claimed (847 → 848) and shows as taken; the
+	// gift of a level not reached only tells so.
+	[Fact]
+	public void LevelGiftClaimedAndLockedOneRefused()
+	{
+		m_Game.Server.Push("SC_SendPlayerLevelUpGigt getlist=[] list={list=[ {id=1 lv=1 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} ]} {id=2 lv=30 reward=[ {RewardType=51 defineid=0 count=50 extinfo=\"\"} ]} ]}");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_PlayerlvGiftAward.Count == 2), "level gifts");
+		m_Game.Server.Replies.Add("on 847\n  SC_GetPlayerLevelUpGigtRet id=$req.defineid errorcode=0");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnlevelAward");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLevelAward>.Instance(false) != null), "level gift screen");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityLevelAward.xml");
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("Level 1 gift", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Item_1")).m_strText);
+		Assert.Equal("Level 30 gift (locked)", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_Item_1")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 1, "button_Go");
+		m_Game.Frames(5);
+		Assert.True(Tip("Level not reached yet"), "locked gift tip");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 847);
+
+		Tap(list, 0, "button_Get");
+		Assert.Contains("defineid=1", m_Game.Server.WaitFor(847, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_PlayerGetList.Contains(1u)), "gift taken");
+		list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_Get_Over").m_bVisible);
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLevelAward>.Instance(false) == null), "closed");
+	}
+
+	// A5: online gifts: the gift whose time has come is ready to open, the next one still waits.
+	[Fact]
+	public void OnlineGiftShowsReadyAndWaitingGifts()
+	{
+		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=1000");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityOnlineGiftData != null && ActivityManage.m_ActivityOnlineGiftData.giftid == 1), "gift time");
+		Assert.Equal(1, ActivityManage.m_onlineGift_Type);
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnLineGift");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) != null), "online gift screen");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityOnlineGift.xml");
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("5 minutes online", ((UIText)list.m_ListElement[0].m_Collection.GetObject("libaoname")).m_strText);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("kai").m_bVisible);
+		Assert.True(list.m_ListElement[1].m_Collection.GetObject("button_GetAward").m_bVisible);
+		Assert.Equal("X10", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_Num_1")).m_strText);
+		m_Game.Click(panel, "button_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) == null), "closed");
+	}
+
+	// A9: the opening-server fund tab (after the fund state push 806); buying it with fewer than
+	// 1000 diamonds is refused with the recharge box, and nothing is sent.
+	[Fact]
+	public void FundBuyRefusedWithoutDiamonds()
+	{
+		m_Game.Server.Push("SC_FundInfo canbuy=1 buycount=0");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Jijin_Data != null), "fund state");
+		OpenCentre(ActivityType.KaiFuJJ);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityKaifu>.Instance(false) != null), "fund tab");
+		Assert.True(RoleInfo.m_uDiamond < 1000);
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uiActivityJijin.xml"), "button_buy_Jijin");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null), "recharge box");
+		UIPanel box = GameFixture.Panel("ui/uimessagebox.xml");
+		Assert.Equal("Not enough diamonds to buy the fund", GameFixture.Text(box, "txtcontent"));
+		m_Game.Click(box, "btn1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) == null), "box closed");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 800);
+		CloseCentre();
+	}
+
+	// A8: the month-card tab (after the card state push 5654): today's month-card diamonds are
+	// claimed (5655 → 5656) and shown; the card then reads as claimed.
+	[Fact]
+	public void MonthCardDailyDiamondsClaimed()
+	{
+		m_Game.Server.Push("SC_ActivityYueKa list=[ {enctype=2 left=20 get=0} {enctype=3 left=5 get=1} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_list_Yueka != null && ActivityManage.m_list_Yueka.Count == 2), "card state");
+		m_Game.Server.Replies.Add("on 5655\n  SC_ActivityYueKaGetEnc enctype=$req.enctype unbind=100\n  SC_ActivityYueKa list=[ {enctype=2 left=20 get=1} {enctype=3 left=5 get=1} ]");
+		OpenCentre(ActivityType.MonthCard);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityYueKa>.Instance(false) != null), "card tab");
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityYueKa.xml"), "button_Left_Get");
+		Assert.Contains("enctype=2", m_Game.Server.WaitFor(5655, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_list_Yueka.Find(c => c.enctype == 2).get == 1), "claimed");
+		Assert.True(UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels, "diamonds shown");
+		CloseCentre();
+	}
+
+	// A14: red envelopes: with the event in the server's list (5648) and its grab times (push
+	// 5714), the bubble shows over the main city; tapping it opens the grab screen; a grab (5717 →
+	// 5718) shows what was won and the count left.
+	[Fact]
+	public void RedEnvelopeGrabbed()
+	{
+		m_Game.Server.Replies.Add("on 5715\n  SC_RedPacketCurNumRet errcode=0 curRedPacketNum=5 curTopEncNum=1 left=3 topinfolist=[]");
+		m_Game.Server.Replies.Add("on 5717\n  SC_RedPacketLootRet errcode=0 success=true curRedPacketNum=4 nextLootTime=0 curTopEncNum=1 left=2 topinfolist=[] reward=[ {RewardType=51 defineid=0 count=88 extinfo=\"\"} ]");
+		m_Game.Server.Push("SC_RedPacketActiveList redPacketList=[ {id=1 actid=3002 name=Lucky opentime=0 closetime=2359 maxnum=100 singlenum=3 TopEncNum=1 describe=Grab describeing=Grabbing} ]");
+		Assert.True(m_Game.RunUntil(() => RedEnvelopeManage.m_RedPacketAllData.Count == 1), "grab times");
+		// the event list as the centre fetches it (also what the game asks for after login)
+		OpenCentre(ActivityType.RedEnvelope);
+		CloseCentre();
+		Assert.True(RedEnvelopeManage.m_activityTime);
+		Assert.True(m_Game.RunUntil(() => RedEnvelopeManage.m_uiPanel != null && RedEnvelopeManage.m_curRedPacketNum == 5, 600), "bubble");
+		m_Game.Click(RedEnvelopeManage.m_uiPanel, "redenvelope");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRedEnvelope>.Instance(false) != null), "grab screen");
+		UIPanel panel = GameFixture.Panel("ui/uiredenvelope.xml");
+		// the screen grows out of the bubble
+		Assert.True(m_Game.RunUntil(() => panel.m_vScale.x >= 1f, 300), "grown");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "rob");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(5717, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => RedEnvelopeManage.m_curRedPacketNum == 4 && IGameUI<UIOpenRedEnvelope>.Instance(false) != null), "grabbed");
+		Assert.Equal(2u, RedEnvelopeManage.m_leftRobCount);
+		IGameUI<UIOpenRedEnvelope>.Close();
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRedEnvelope>.Instance(false) == null), "closed");
+	}
+
+	// A7: first-recharge gifts (state push 5657): the tier the recharge reached is claimed (5658),
+	// the server's new state shows it taken; the tier not reached offers recharging instead.
+	[Fact]
+	public void FirstRechargeGiftClaimed()
+	{
+		m_Game.Server.Push("SC_ShouChongData charge=60 get=[ 0 0 0 ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Shouchong_GetList != null && ActivityManage.m_Shouchong_GetList.Count == 3), "first recharge state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 5658\n  SC_ShouChongData charge=60 get=[ 1 0 0 ]");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnShouChong");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityShouchong>.Instance(false) != null), "first recharge screen");
+		UIPanel panel = GameFixture.Panel("ui/uiShouchong.xml");
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Equal(3, list.m_ListElement.Count);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("button_Get").m_bVisible);
+		Assert.True(list.m_ListElement[1].m_Collection.GetObject("button_Goto").m_bVisible);
+		Assert.Equal("x100", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Award_1")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Get");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(5658, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Shouchong_GetList[0] == 1), "taken");
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityShouchong>.Instance(false) == null), "closed");
+	}
+
+	// A11: the fortune cat (event push 5737): a draw (5738 → 5739) shows the win in the log and the
+	// next draw's price; a draw the diamonds do not cover is refused with the recharge box.
+	[Fact]
+	public void FortuneCatDrawAndTooDearRefused()
+	{
+		// the server's clock (common data slot 1002, Unix seconds), which the event times are in
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		m_Game.Server.Push("SC_Zhaocaimao_SendData actid=7 startTime=0 endTime=4000000000 endEncTime=4000000000 maximum=500 demand=50 total=1000 viplv=0 List=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_nFortuneCatID == 7), "fortune cat event");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 5738\n  SC_Zhaocaimao_Get encnum=100 beishu=2 maximum=500 demand=5000 total=900 viplv=0 List=[ \"Hero won 100\" ]");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnzhaocaimao");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCat>.Instance(false) != null), "fortune cat screen");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityFortuneCat.xml");
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "btn_ok");
+		Assert.Contains("actid=7", m_Game.Server.WaitFor(5738, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_nCatCost == 5000), "next price");
+		Assert.Equal("Hero won 100", ActivityManage.m_listCatLog[0]);
+		// the win shows over the screen; a tap beside it closes it
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCatGet>.Instance(false) != null), "win shown");
+		TapAt(640f, 680f);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCatGet>.Instance(false) == null), "win closed");
+
+		from = m_Game.Server.Received.Count;
+		m_Game.Frames(10);
+		m_Game.Click(panel, "btn_ok");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null), "recharge box");
+		UIPanel box = GameFixture.Panel("ui/uimessagebox.xml");
+		Assert.Equal("Not enough diamonds", GameFixture.Text(box, "txtcontent"));
+		m_Game.Click(box, "btn1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) == null), "box closed");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 5738);
+		m_Game.Click(panel, "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCat>.Instance(false) == null), "closed");
+	}
+
+	// A6: offline experience (push 836): back in the main city its screen offers the experience;
+	// taking it for diamonds asks first, then exchanges it (837 → 838), closes and clears it.
+	[Fact]
+	public void OfflineExperienceTakenForDiamonds()
+	{
+		m_Game.Server.Push("SC_OfflineExp offlineexp=50");
+		Assert.True(m_Game.RunUntil(() => OffLineExpManage.m_offlineExp == 50), "offline exp");
+		m_Game.Server.Replies.Add("on 837\n  SC_OfflineExpExChangeRet errorcode=0 offlineexp=100");
+		ReturnToMainCity();
+		if (IGameUI<UIofflineExp>.Instance(false) == null)
+			m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn_offline_exp");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIofflineExp>.Instance(false) != null), "offline exp screen");
+		UIPanel panel = GameFixture.Panel("ui/uiofflineexp.xml");
+		Assert.Equal("50/500", GameFixture.Text(panel, "allexp_num"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "zuanshibtn");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null), "confirm box");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+		Assert.Contains("exchangetype=2", m_Game.Server.WaitFor(837, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => OffLineExpManage.m_offlineExp == 0 && IGameUI<UIofflineExp>.Instance(false) == null), "taken");
+		Assert.True(Tip("Experience gained:100"));
+	}
+
+	// A10: the limited-time group buy: its state push (5744) shows the MainTop button; the button
+	// asks for the goods (5743 → 5744) and opens the sale; buying the chosen goods at the
+	// discounted price (5745 → 5746) shows what was bought.
+	[Fact]
+	public void GroupBuyGoodsBought()
+	{
+		m_Game.Server.Push("SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=0 List=[]");
+		UIPanel top = GameFixture.Panel("ui/main_top.xml");
+		Assert.True(m_Game.RunUntil(() => top.GetObject("btnTuangou").m_bVisible), "group buy button");
+		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} ]");
+		m_Game.Server.Replies.Add("on 5745\n  SC_XSTG_Buy defineid=$req.defineid");
+		m_Game.Click(top, "btnTuangou");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) != null), "group buy screen");
+		Assert.Equal(40u, ActivityLimitTimeToBuyManage.m_listBuyData[0].m_newPrice);
+		UIPanel panel = GameFixture.Panel("ui/uiactivitylimittimetobuy.xml");
+		Assert.Contains("40", GameFixture.Text(panel, "new_price"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "buy");
+		Assert.Contains("defineid=11", m_Game.Server.WaitFor(5745, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bought goods shown");
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) == null), "closed");
+	}
+}

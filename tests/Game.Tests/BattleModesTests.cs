@@ -1,0 +1,403 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Battle modes (jobs 55-59, 63, 64): arena, energy plunder, chronicles, star mining, star wars,
+// cross-server war, each entered from the main city's star menu (MainBottom zhengzhan).
+[Collection("Game")]
+public class BattleModesTests
+{
+	readonly GameFixture m_Game;
+	readonly ITestOutputHelper m_Out;
+
+	public BattleModesTests(GameFixture game, ITestOutputHelper output)
+	{
+		m_Game = game;
+		m_Out = output;
+	}
+
+	void Dump(string what)
+	{
+		m_Out.WriteLine("== " + what + ": " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
+	}
+
+	// MainBottom zhengzhan opens the star menu; its ring is turned to the entry and the entry tapped.
+	internal static void OpenMenu(GameFixture game, UIStarMenu.MenuType type)
+	{
+		game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
+		Assert.True(game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		IGameUI<UIStarMenu>.Instance(false).showTypeBtn(type, 0f);
+		game.Frames(2);
+		game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "icon" + (int)type);
+		Assert.True(game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) == null, 60), "entry opened");
+	}
+
+	internal static void AssertMainCity()
+	{
+		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
+		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
+	}
+
+	// A tap on the screen where no control lies (UI coordinates), as on a result screen's background.
+	void Tap(float fX, float fY)
+	{
+		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, true);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, false);
+		FrameLoop.RunFrame();
+		FrameLoop.RunFrame();
+	}
+
+	// Result screens ignore taps until their count-up ends: taps every 0.1 s for up to 5 s.
+	void TapUntil(Func<bool> cond, string what)
+	{
+		for (int i = 0; i < 50 && !cond(); i++)
+		{
+			Tap(1275f, 715f);
+			Thread.Sleep(100);
+		}
+		Assert.True(cond(), what);
+	}
+
+	static UIObjectCollection Row(UIPanel panel, string list, int n)
+	{
+		return ((UIList)panel.GetObject(list, UIObject.UIObjectType.List)).m_ListElement[n].m_Collection;
+	}
+
+	static string RowText(UIPanel panel, string list, int n, string name)
+	{
+		return ((UIText)Row(panel, list, n).GetObject(name, UIObject.UIObjectType.Text)).m_strText;
+	}
+
+	// Job 55: the arena lists its opponents with the player's own rank; challenging the first one
+	// wins, and the result screen shows the rank going from 2 to 1.
+	[Fact]
+	public void ArenaListsOpponentsAndChallengeRaisesRank()
+	{
+		m_Game.Server.Replies.Add(@"
+on 4609
+  SC_ArenaPlayerList List=[
+    {Rank=1 PlayerID=p1 Robot=true Name=Alpha Level=20 Color=1 Model=20001 Power=5000}
+    {Rank=2 PlayerID=r10001 Robot=false Name=Hero10001 Level=1 Color=1 Model=20001 Power=1000}
+    {Rank=3 PlayerID=p3 Robot=true Name=Gamma Level=5 Color=1 Model=20001 Power=800}
+  ]
+on 4611
+  SC_ArenaEnterBattle WinFlag=1 PreRank=2 PostRank=1 CleanUp=false FacSkillAddExp=0 Reward=[] Cardreward=[]
+");
+		int from = m_Game.Server.Received.Count;
+		OpenMenu(m_Game, UIStarMenu.MenuType.eJingji);
+		UIPanel arena = GameFixture.Panel("ui/uiarena.xml");
+		Assert.NotNull(arena);
+		m_Game.Server.WaitFor(4609, 5000, from);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(arena, "txt_cur_rank") == "2", 200), "own rank");
+		Assert.Equal("Alpha", RowText(arena, "list_players", 0, "txt_name_0"));
+		Assert.Equal("Gamma", RowText(arena, "list_players", 0, "txt_name_2"));
+
+		UIObject3D o3 = (UIObject3D)Row(arena, "list_players", 0).GetObject("partner3d_0");
+		m_Game.Click(o3);
+		ReceivedRequest req = m_Game.Server.WaitFor(4611, 5000, from);
+		Assert.Contains("TargetID=p1", req.Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIArenaWin>.Instance(false) != null, 200), "win screen");
+		Assert.Equal(1u, ArenaManager.m_nCurRank);
+		Assert.Equal(2u, ArenaManager.m_nOldRank);
+		UIPanel win = GameFixture.Panel("ui/uiarenawin.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_rank_cur") == "1", 300), "new rank shown");
+		Assert.Equal("2", GameFixture.Text(win, "txt_rank_old"));
+
+		// A tap anywhere leaves the result once it has counted up; then the arena's close.
+		TapUntil(() => IGameUI<UIArenaWin>.Instance(false) == null, "result closed");
+		CloseArena();
+	}
+
+	void CloseArena()
+	{
+		if (IGameUI<UIArena>.Instance(false) != null)
+			m_Game.Click(GameFixture.Panel("ui/uiarena.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "back to the star menu");
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		m_Game.Frames(3);
+		Dump("end");
+		AssertMainCity();
+	}
+
+	// The star menu's own entry handler (UIStarMenu.OnClickListItem): used for entries the ring
+	// never shows (star wars and angel star sit at slots 8 and 9, past m_hideShow).
+	static void MenuEntry(string strName, uint uId)
+	{
+		typeof(UIStarMenu).GetMethod("OnClickListItem", BindingFlags.NonPublic | BindingFlags.Instance)
+			.Invoke(IGameUI<UIStarMenu>.Instance(false), new object[] { strName, uId });
+	}
+
+	void CloseToMenuThenMain(string strLayout, string strClose)
+	{
+		m_Game.Click(GameFixture.Panel(strLayout), strClose);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "back to the star menu");
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		m_Game.Frames(3);
+		Dump("end");
+		AssertMainCity();
+	}
+
+	// Job 59: star mining opens the player's own star; its six lands and patrol count from the
+	// server are held by the screen and shown.
+	[Fact]
+	public void StarMiningShowsOwnStar()
+	{
+		m_Game.Server.Replies.Add(@"
+on 2048
+  SC_OpenJdxl targetid=r10001 isOpenUI=1 friendtimes=3 openui=1 landlist=[
+    {landid=1 open=1 gain=0 lefttime=0 bd=0 guid=g1 xltype=0 timetype=0}
+    {landid=2 open=0 gain=0 lefttime=0 bd=0 guid=g2 xltype=0 timetype=0}
+    {landid=3 open=0 gain=0 lefttime=0 bd=0 guid=g3 xltype=0 timetype=0}
+    {landid=4 open=0 gain=0 lefttime=0 bd=0 guid=g4 xltype=0 timetype=0}
+    {landid=5 open=0 gain=0 lefttime=0 bd=0 guid=g5 xltype=0 timetype=0}
+    {landid=6 open=0 gain=0 lefttime=0 bd=0 guid=g6 xltype=0 timetype=0}
+  ]
+");
+		int from = m_Game.Server.Received.Count;
+		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
+		Assert.NotNull(m_Game.Server.WaitFor(2048, 5000, from));
+		UIStar star = IGameUI<UIStar>.Instance(false);
+		Assert.True(m_Game.RunUntil(() => star.m_selfStarInfo != null && star.m_selfStarInfo.m_landlist.Count == 6, 200), "own star's six lands");
+		Assert.Equal(1, star.m_selfStarInfo.m_landlist[0].m_open);
+		Assert.Equal(UIStarShowType.UIStarShowType_self, StarManage.m_showUiByType);
+		Assert.EndsWith(" #C3", GameFixture.Text(GameFixture.Panel("ui/uistar.xml"), "zhengyatimes"));
+		CloseToMenuThenMain("ui/uistar.xml", "btnclose");
+	}
+
+	// Job 60: the beast list shows the player's own beast with its name, level and HP.
+	[Fact]
+	public void BeastsListOwnBeast()
+	{
+		m_Game.Server.Replies.Add(@"
+on 5891
+  SC_MonsterUpRequestListRet errorcode=0 uplist=[
+    {upid=1 ownerid=r10001 shared=0 maxhp=1000 curhp=600 ownername=Hero10001 cretime=$TIME monsterlevel=12 onwerdefid=20001}
+  ]
+");
+		int from = m_Game.Server.Received.Count;
+		OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
+		Assert.NotNull(m_Game.Server.WaitFor(5891, 5000, from));
+		Assert.True(m_Game.RunUntil(() => UIAnimalsBattleManager.m_mySelfMonsterinfo != null, 200), "own beast");
+		Assert.Equal(600u, UIAnimalsBattleManager.m_mySelfMonsterinfo.m_curhp);
+		UIPanel panel = GameFixture.Panel("ui/uianimalsincoming.xml");
+		Assert.Equal("600/1000", RowText(panel, "mymonsterList", 0, "progresstxt_0"));
+		Assert.EndsWith("LV12.Wolf King", RowText(panel, "mymonsterList", 0, "bossname_0"));
+		CloseToMenuThenMain("ui/uianimalsincoming.xml", "btnclose");
+	}
+
+	// Job 63: star wars (entry handler: it opens only while the season has time left) lists the
+	// targets; challenging one wins and the rank comes from the result.
+	[Fact]
+	public void StarWarsListsTargetsAndChallenge()
+	{
+		m_Game.Server.Replies.Add(@"
+on 8709
+  S2C_GetSubmitArenaPlayer List=[ {PlayerID=p7 Name=Zed Color=1 Model=20001 MobileBounty=120 BattleVar=3000} ]
+on 8713
+  S2C_SubmitArenaChallenge Sucess=true FixBounty=10 ExtraFixBounty=0 MobileBounty=120 JJCScore=5 TimeData={AttackTime=4 LeftTime=3600} BaseData={Rank=7 FixBounty=10 MobileBounty=120}
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		StarWarsManager.m_LeftTime = 0;
+		StarWarsManager.m_bEncTime = false;
+		MenuEntry("eStarWars", 56);
+		m_Game.Frames(3);
+		// No time left: nothing opens (the menu closes all the same).
+		Assert.Null(IGameUI<UIStarWars>.Instance(false));
+		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
+
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		m_Game.Server.Push("S2C_SubmitArenaTimeData AttackTime=5 LeftTime=3600");
+		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_LeftTime == 3600, 200), "season time");
+		int from = m_Game.Server.Received.Count;
+		MenuEntry("eStarWars", 56);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarWars>.Instance(false) != null, 30), "star wars");
+		UIPanel wars = GameFixture.Panel("ui/uistar_wars.xml");
+		Assert.NotNull(m_Game.Server.WaitFor(8709, 5000, from));
+		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(wars, "txt_target_name0") ?? "").Contains("Zed"), 200), "target shown");
+		Assert.EndsWith(": 120", GameFixture.Text(wars, "txt_target_score0"));
+
+		m_Game.Click(wars, "3d_target0");
+		ReceivedRequest req = m_Game.Server.WaitFor(8713, 5000, from);
+		Assert.NotNull(req);
+		Assert.Contains("TargetID=p7", req.Fields);
+		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_Rank == 7, 200), "rank from the result");
+		Assert.Equal(4u, StarWarsManager.m_AttackTime);
+		Assert.True(m_Game.RunUntil(() => IGameUI<FriendsBattleWin>.Instance(false) != null, 100), "win screen");
+		TapUntil(() => IGameUI<FriendsBattleWin>.Instance(false) == null, "win screen closed");
+		m_Game.Click(wars, "btn_close");
+		m_Game.Frames(3);
+		Dump("end");
+		AssertMainCity();
+		Assert.Null(IGameUI<UIStarWars>.Instance(false));
+	}
+
+	// Job 65: angel star has no packets: its screen shows the player's own state.
+	[Fact]
+	public void AngelStarShowsOwnState()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		MenuEntry("eAngelStar", 57);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIAngelStar>.Instance(false) != null, 30), "angel star");
+		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
+		UIPanel angel = GameFixture.Panel("ui/uiangerStar.xml");
+		Assert.EndsWith(RoleInfo.m_strName, GameFixture.Text(angel, "juese_name"));
+		Assert.Equal("VIP0", GameFixture.Text(angel, "juese_vip"));
+		Assert.Equal("2", GameFixture.Text(angel, "lefttimes"));
+		CloseToMenuThenMain("ui/uiangerStar.xml", "btnclose");
+	}
+
+	// The module list the server pushed last, as a push line (ModuleManager takes each push whole).
+	static string ModulePush(int nExtraOpen)
+	{
+		string items = string.Join(" ", ModuleManager.m_listModule.Where(m => m.moduleEnum != nExtraOpen).Select(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + (m.isopen ? "true" : "false") + "}"));
+		if (nExtraOpen > 0)
+			items += " {moduleEnum=" + nExtraOpen + " isopen=true}";
+		return "SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]";
+	}
+
+	// Job 64: the cross-server war's star-menu slot shows once its module is open; the screen
+	// takes the camp, score and rank the server sends; an event whose dates have passed shows as
+	// ended (no countdown).
+	[Fact]
+	public void ServiceWarShowsOwnStanding()
+	{
+		m_Game.Server.Replies.Add(@"
+on 10496
+  SC_OpenKFDlg begintime=1 endtime=2 arenabegintime=1 arenaendtime=2 camp=2 battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]
+");
+		string restore = ModulePush(0);
+		m_Game.Server.Push(ModulePush((int)EModule.KFJF));
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFJF), 200), "module open");
+		try
+		{
+			int from = m_Game.Server.Received.Count;
+			OpenMenu(m_Game, UIStarMenu.MenuType.eServiceWar);
+			Assert.NotNull(IGameUI<UIServiceWarMain>.Instance(false));
+			Assert.True(m_Game.RunUntil(() => ServiceWarManager.m_uScore == 340, 200), "own standing");
+			Assert.Equal(2, (int)ServiceWarManager.m_nCamp);
+			Assert.Equal(9u, ServiceWarManager.m_uRank);
+			Assert.Equal(4u, ServiceWarManager.m_uWinTimes);
+			Assert.Equal("", GameFixture.Text(GameFixture.Panel("ui/uiservice_war_main.xml"), "txt_war_time1") ?? "");
+			CloseToMenuThenMain("ui/uiservice_war_main.xml", "btn_close");
+		}
+		finally
+		{
+			m_Game.Server.Push(restore);
+			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFJF), 200);
+		}
+	}
+
+	const string SJZD_STATE = @"
+on 6400
+  SC_OpenSjzd currlevel=1 totalstar=12 todaylevel=4 lastlevel=6 todaystar=9 leftstar=5 freetimes=1 unfreetimes=2 done=1 fanbei=0 resetmoney=50 property=0 totalreward=[] jyfightcount=0 jybuycount=0 chestfree=false chestlefttimes=0 jytotallevel=0 attrlist=[] starnum=[] zdl=0
+";
+
+	// The star menu's chronicles entry: the run's state comes back and the floor's map loads
+	// (config/sjzdmonster.csv: floor 1 is on map 2101), then the chronicles screen opens.
+	UIPanel EnterChronicles()
+	{
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		IGameUI<UIStarMenu>.Instance(false).showTypeBtn(UIStarMenu.MenuType.eSuiluan, 0f);
+		m_Game.Frames(2);
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "icon" + (int)UIStarMenu.MenuType.eSuiluan);
+		Assert.NotNull(m_Game.Server.WaitFor(6400, 5000, from));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuan>.Instance(false) != null, 900), "chronicles screen");
+		Assert.Equal(2101u, SceneManager.m_CurMapConfig.m_uMapID);
+		return GameFixture.Panel("ui/uisuiluan.xml");
+	}
+
+	// Leaving loads the main city again and returns to the star menu, which is then closed.
+	void LeaveChronicles(UIPanel suiluan)
+	{
+		m_Game.Click(suiluan, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuan>.Instance(false) == null && IGameUI<UIStarMenu>.Instance(false) != null, 900), "back to the star menu");
+		Assert.Equal(120u, SceneManager.m_CurMapConfig.m_uMapID);
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		m_Game.Frames(3);
+		Dump("end");
+		AssertMainCity();
+	}
+
+	// Job 57: chronicles: the floor, stars and resets the server sends are held, and the
+	// chronicles screen shows the stars left.
+	[Fact]
+	public void ChroniclesEnterShowsRunState()
+	{
+		m_Game.Server.Replies.Add(SJZD_STATE);
+		UIPanel suiluan = EnterChronicles();
+		Assert.Equal(1u, SuiLuanManager.m_nCurPass);
+		Assert.Equal(4u, SuiLuanManager.m_nHighPass);
+		Assert.Equal(1, (int)SuiLuanManager.m_nFreeResetTimes);
+		Assert.Equal("5/12", GameFixture.Text(suiluan, "txt_last_star"));
+		LeaveChronicles(suiluan);
+	}
+
+	// Job 58: the secret realm (chronicles' explore button) takes its attempts from the server;
+	// exploring with attempts left sends the scan.
+	[Fact]
+	public void SecretRealmExploreScans()
+	{
+		m_Game.Server.Replies.Add(SJZD_STATE + @"
+on 6422
+  SC_TSXY_SendData isScan=false count=3 buycount=0 buyuse=20 ftevent=[] encevent=[] bufflist=[]
+");
+		UIPanel suiluan = EnterChronicles();
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(suiluan, "btn_explore");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExplore>.Instance(false) != null, 30), "secret realm");
+		Assert.NotNull(m_Game.Server.WaitFor(6422, 5000, from));
+		Assert.True(m_Game.RunUntil(() => SuiLuanManager.m_nTSXYCount == 3, 200), "attempts");
+		Assert.Equal(20u, SuiLuanManager.m_nTSXYBuyCost);
+		UIPanel explore = GameFixture.Panel("ui/uisuiluan_explore.xml");
+		m_Game.Click(explore, "btn_explore");
+		Assert.NotNull(m_Game.Server.WaitFor(6424, 5000, from));
+		m_Game.Click(explore, "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExplore>.Instance(false) == null, 30), "secret realm closed");
+		LeaveChronicles(suiluan);
+	}
+
+	// Job 56: energy plunder: the Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in
+	// spcompose.csv) is listed; tapping its first shard, which the player lacks, opens the rob
+	// screen, which asks for the rivals holding that shard and lists them.
+	[Fact]
+	public void PlunderListsRivalsForAShard()
+	{
+		m_Game.Server.Replies.Add(@"
+on 5376
+  SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
+");
+		int from = m_Game.Server.Received.Count;
+		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
+		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");
+		UIList orbs = (UIList)energy.GetObject("mySelfSP", UIObject.UIObjectType.List);
+		Assert.Single(orbs.m_ListElement);
+		Assert.EndsWith("Fire Orb", ((UIText)orbs.m_ListElement[0].m_Collection.GetObject("item_name", UIObject.UIObjectType.Text)).m_strText);
+		m_Game.Click(orbs.m_ListElement[0].m_Collection.GetObject("sp", UIObject.UIObjectType.Icon));
+		UIList shards = (UIList)energy.GetObject("mySP", UIObject.UIObjectType.List);
+		m_Game.Click(shards.m_ListElement[0].m_Collection.GetObject("image_icon_0", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) != null, 30), "rob screen");
+		ReceivedRequest req = m_Game.Server.WaitFor(5376, 5000, from);
+		Assert.NotNull(req);
+		Assert.Contains("fabaospid=11105", req.Fields);
+		UIRobEnergySp rob = IGameUI<UIRobEnergySp>.Instance(false);
+		Assert.True(m_Game.RunUntil(() => rob.m_rivalList.m_ListElement.Count == 1, 200), "rival listed");
+
+
+		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
+		CloseToMenuThenMain("ui/uienergy.xml", "btnclose");
+	}
+}

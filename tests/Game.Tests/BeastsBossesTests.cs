@@ -1,0 +1,174 @@
+using System;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+// Beasts, world bosses, angel star, jewelry store (jobs 60-62, 65, 66). The beast and angel star
+// jobs sit in BattleModesTests beside the other star-menu entries.
+[Collection("Game")]
+public class BeastsBossesTests
+{
+	readonly GameFixture m_Game;
+	readonly ITestOutputHelper m_Out;
+
+	public BeastsBossesTests(GameFixture game, ITestOutputHelper output)
+	{
+		m_Game = game;
+		m_Out = output;
+	}
+
+	void Dump(string what)
+	{
+		m_Out.WriteLine("== " + what + ": " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
+	}
+
+	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the server pushed;
+	// a massage spends one of the attempts.
+	[Fact]
+	public void JewelryStoreMassageSpendsAnAttempt()
+	{
+		m_Game.Server.Replies.Add(@"
+on 1814
+  SC_MaidKnead index=$req.index errorcode=0 bind=20 bindRate=1 exp=10 rewardlist=[]
+");
+		m_Game.Server.Push("SC_MaidInfo kneadTimes=5 kneadBuyTimes=0 kneadTimesMax=10 kneadRecoverTime=0 showId=1 kneadInfo=[ {times=2} ] togetherInfo=[ {level=1 exp=0 status=0 way=0 lefttime=0} ] giftInfo=[ {level=1 exp=0} ]");
+		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.m_leftAnMoTimes == 5, 200), "maid state");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhubaodian");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "jewelry store");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btanmo");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryAnMo>.Instance(false) != null, 30), "massage screen");
+		Assert.Null(IGameUI<UIJewelryStore>.Instance(false));
+		UIPanel anmo = UIManager.m_ListPanel.First(p => p.m_strFileName.ToLower().Contains("anmo"));
+		Dump("anmo");
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(anmo, "anmobtn");
+		ReceivedRequest req = m_Game.Server.WaitFor(1814, 5000, from);
+		Assert.NotNull(req);
+		Assert.Contains("index=1", req.Fields);
+		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.m_leftAnMoTimes == 4, 200), "one attempt spent");
+		Assert.Equal(3, JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times);
+
+		m_Game.Click(anmo, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnclose");
+		m_Game.Frames(3);
+		Dump("end");
+		Assert.Null(IGameUI<UIJewelryStore>.Instance(false));
+		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
+	}
+
+	// A tap on the screen where no control lies (UI coordinates), as on a result screen's background.
+	void Tap(float fX, float fY)
+	{
+		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, true);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, false);
+		FrameLoop.RunFrame();
+		FrameLoop.RunFrame();
+	}
+
+	// Result screens ignore taps until their count-up ends: taps every 0.1 s for up to 5 s.
+	void TapUntil(Func<bool> cond, string what)
+	{
+		for (int i = 0; i < 50 && !cond(); i++)
+		{
+			Tap(1275f, 715f);
+			Thread.Sleep(100);
+		}
+		Assert.True(cond(), what);
+	}
+
+	// Job 61: the world boss (beasts screen, boss button) holds the boss and the player's state
+	// from the server; an attack (what a tap on the boss model sends while the event is open)
+	// shows the rewards it gave.
+	[Fact]
+	public void WorldBossInfoAndAttackRewards()
+	{
+		m_Game.Server.Replies.Add(@"
+on 5901
+  SC_MBossGetInfoRet err=0 upinfolist=[ {ModelId=20001 monsterName=Titan level=3 curhp=5000 maxhp=10000 canatktime=0} ] myinfolist=[ {buytimes=0 atktimes=3 selectzy=1} ] myinfoexlist=[ {ryvalue=10 ryrank=4 shvalue=900 shrank=2 facrank=1} ]
+on 5907
+  SC_MBossQuestPkRet err=0 giveunbind=50 givezg=2 giverongyu=30
+");
+		int from = m_Game.Server.Received.Count;
+		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
+		m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "boss");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBoss>.Instance(false) != null, 30), "world boss");
+		Assert.Null(IGameUI<UIAnimalsInComing>.Instance(false));
+		Assert.NotNull(m_Game.Server.WaitFor(5901, 5000, from));
+		Assert.True(m_Game.RunUntil(() => AnimalsWorldBossManage.m_upinfolist.Count == 1 && AnimalsWorldBossManage.m_upinfolist[0].monsterName == "Titan", 200), "boss info");
+		Assert.Equal(5000u, AnimalsWorldBossManage.m_upinfolist[0].curhp);
+		Assert.Equal(900u, AnimalsWorldBossManage.m_myinfoexlist[0].shvalue);
+
+		AnimalsWorldBossManage.getAttckBoss();
+		Assert.NotNull(m_Game.Server.WaitFor(5907, 5000, from));
+		Assert.True(m_Game.RunUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) != null, 200), "result");
+		UIPanel win = GameFixture.Panel("ui/worldbossbattleAnimalswin.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "zanshi_num") == "50", 300), "diamonds counted up");
+		Assert.Equal("30", GameFixture.Text(win, "rongyu_num"));
+		Assert.Equal("2", GameFixture.Text(win, "jungong_num"));
+		TapUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) == null, "result closed");
+		Dump("after result");
+
+		m_Game.Click(GameFixture.Panel("ui/uianimalsworldboss.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 30), "back to the beasts");
+		m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		m_Game.Frames(3);
+		Dump("end");
+		BattleModesTests.AssertMainCity();
+	}
+
+	// Job 62: the cross-server boss: its button on the beasts screen shows once the module is open
+	// and today's bosses are known (pushed at enter-game); its screen asks for the current boss and
+	// holds the boss, its HP and the player's damage and rank from the reply.
+	[Fact]
+	public void CrossServerBossShowsCurrentBoss()
+	{
+		m_Game.Server.Replies.Add(@"
+on 10529
+  SC_MBossCurBossInfoRet level=7 freetimes=2 conunbind=20 battletimes=1 myhurt=1500 myrank=3 bossinfo={bossguid=b1 bossid=1 modelid=20001 bossname=Behemoth bosscolor=4 opentime=1 endtime=2} maxhp=90000 hp=45000 redpacketinfo={wintype=0 beatname=x color=1 serverid=1 servername=s rpopentime=0 rpendtime=0 loottimes=0} sortlist=[]
+");
+		string items = string.Join(" ", ModuleManager.m_listModule.Where(m => m.moduleEnum != (int)EModule.KFMBoss).Select(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + (m.isopen ? "true" : "false") + "}"));
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " {moduleEnum=" + (int)EModule.KFMBoss + " isopen=true} ]");
+		m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[ {bossguid=b1 bossid=1 modelid=20001 bossname=Behemoth bosscolor=4 opentime=1 endtime=2} ]");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 1, 200), "module and today's bosses");
+		try
+		{
+			int from = m_Game.Server.Received.Count;
+			BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
+			UIPanel beasts = GameFixture.Panel("ui/uianimalsincoming.xml");
+			Assert.True(beasts.GetObject("btn_world_boss").m_bVisible, "boss button shown");
+			m_Game.Click(beasts, "btn_world_boss");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBoss>.Instance(false) != null, 30), "cross-server boss");
+			Assert.NotNull(m_Game.Server.WaitFor(10529, 5000, from));
+			Assert.True(m_Game.RunUntil(() => AnimalsKuaFuBossManage.m_nBossHp == 45000, 200), "boss state");
+			Assert.Equal("Behemoth", AnimalsKuaFuBossManage.m_CurBoss.bossname);
+			Assert.Equal(90000ul, AnimalsKuaFuBossManage.m_nBossMaxHp);
+			Assert.Equal(1500ul, AnimalsKuaFuBossManage.m_nMyHurt);
+			Assert.Equal(3ul, AnimalsKuaFuBossManage.m_nMyRank);
+			Dump("boss");
+
+			m_Game.Click(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 60), "back to the beasts");
+			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+			m_Game.Frames(3);
+			Dump("end");
+			BattleModesTests.AssertMainCity();
+		}
+		finally
+		{
+			m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[]");
+			m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]");
+			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 0, 200);
+		}
+	}
+}
