@@ -10,6 +10,7 @@ public class AccountTests
 	public AccountTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Game.ToMainCity();
 	}
 
 	// Main city → Other → Settings.

@@ -18,6 +18,7 @@ public class ActivityTests
 	public ActivityTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Game.ToMainCity();
 	}
 
 	// A tap on a control of a list row.
@@ -249,8 +250,8 @@ public class ActivityTests
 	[Fact]
 	public void FundBuyRefusedWithoutDiamonds()
 	{
-		m_Game.Server.Push("SC_FundInfo canbuy=1 buycount=0");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Jijin_Data != null), "fund state");
+		m_Game.Server.Push("SC_FundInfo canbuy=1 buycount=0\n  SC_PlayerMoney list=[ {mtype=51 change=100} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Jijin_Data != null && RoleInfo.m_uDiamond == 100), "fund state");
 		OpenCentre(ActivityType.KaiFuJJ);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityKaifu>.Instance(false) != null), "fund tab");
 		Assert.True(RoleInfo.m_uDiamond < 1000);

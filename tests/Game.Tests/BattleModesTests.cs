@@ -18,6 +18,7 @@ public class BattleModesTests
 	public BattleModesTests(GameFixture game, ITestOutputHelper output)
 	{
 		m_Game = game;
+		m_Game.ToMainCity();
 		m_Out = output;
 	}
 

@@ -16,6 +16,7 @@ public class BeastsBossesTests
 	public BeastsBossesTests(GameFixture game, ITestOutputHelper output)
 	{
 		m_Game = game;
+		m_Game.ToMainCity();
 		m_Out = output;
 	}
 

@@ -65,6 +65,20 @@ public class GameFixture : IDisposable
 		return cond();
 	}
 
+	// Back to the main city: each test starts there, whatever screens an earlier one left open (closed as
+	// the game's own GameUIManager.ClearExcludeMain closes them).
+	public void ToMainCity()
+	{
+		foreach (IGameUIController ui in GameUIManager.m_ListGameUI.ToArray())
+			if (!(ui is MainBottom || ui is MainTop || ui is MainHead || ui is MainDirectionBar))
+				ui.DestroyController();
+		// and a panel left behind by a screen already closed
+		foreach (UIPanel panel in UIManager.m_ListPanel.ToArray())
+			if (panel.m_strFileName.StartsWith("ui/") && !panel.m_strFileName.StartsWith("ui/main_"))
+				panel.Destroy();
+		Frames(2);
+	}
+
 	public void Frames(int n)
 	{
 		RunUntil(() => false, n);

@@ -12,6 +12,7 @@ public class GuildTests
 	public GuildTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Game.ToMainCity();
 	}
 
 	// Base info of guild 7 "Dragons" (level 1), the player its master.

@@ -9,6 +9,7 @@ public class LoginTests
 	public LoginTests(GameFixture game)
 	{
 		m_Game = game;
+		m_Game.ToMainCity();
 	}
 
 	[Fact]

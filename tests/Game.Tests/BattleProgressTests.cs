@@ -1,0 +1,235 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Battle and progression: campaign stages, the battle and its result, the story task and the
+// daily missions. Campaign chapter 1 (stages 101 and 102) comes from config/dup_chapter.csv and
+// dup_check_point.csv; the battles are the server's recorded fights (a replay), so the result
+// packet waits on BattleManager.m_ListMessage until the replay has ended.
+[Collection("Game")]
+public class BattleProgressTests
+{
+	readonly GameFixture m_Game;
+
+	// The chapter's stages (asked for once per session), and the fight of stage 101 as the server
+	// fought it: the player's hero against a bandit; the record ends the first wave.
+	const string Chapter1 = @"
+on 1538
+  SC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=0} {DefineID=102 Star=0} ]
+";
+	const string Fight101 = @"
+  SC_BattleInfo battletype=1 battleid=b101 mapid=1001 autoenable=true skipenable=true info={batchData=[
+    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50} ]} ]}
+    {camp=1 fighterData=[ {pos=1 name=Bandit definedID=20001 hp=10 maxhp=10 maxanger=100 attrData=[ {atk=1 def=1 mdef=1} ]} ]}
+  ]} replay=[ {battlequeue=[ {round=1 upSection=1} ]} ]
+";
+
+	public BattleProgressTests(GameFixture game)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+	}
+
+	static UIObject Find(UIPanel panel, Func<UIObject, bool> cond)
+	{
+		return panel.m_ObjectCollection.m_ListObject.FirstOrDefault(cond);
+	}
+
+	// A tap on an empty spot of a screen (its space callback).
+	void TapAt(float fX, float fY)
+	{
+		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, true);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, false);
+		FrameLoop.RunFrame();
+	}
+
+	// MainBottom "fuben" → chapter page → chapter 1 → stage 101 → the fight screen.
+	UIPanel OpenStage101()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
+		UIPanel chapter = GameFixture.Panel("ui/fuben_chapter.xml");
+		Assert.True(chapter != null, "chapter page " + State());
+		m_Game.Click(Find(chapter, o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_stage.xml") != null), "stage map");
+		UIPanel stage = GameFixture.Panel("ui/fuben_stage.xml");
+		m_Game.Click(Find(stage, o => o.m_UserData is Duplicate.Stage && ((Duplicate.Stage)o.m_UserData).m_uID == 101));
+		UIPanel fight = GameFixture.Panel("ui/instance_fight.xml");
+		Assert.NotNull(fight);
+		return fight;
+	}
+
+	static string State()
+	{
+		return string.Join(",", UIManager.m_ListPanel.Select(p => p.m_strFileName + (p.m_bFullScreen ? "(full)" : ""))) + " fuben=" + (IGameUI<FubenMain>.Instance(false) != null) + " loading=" + (IGameUI<UILoading>.Instance(false) != null) + " map=" + SceneManager.m_CurMapConfig.m_uMapID + " cg=" + CGManager.m_bPlaying;
+	}
+
+	// The fight button: a stage not yet cleared with three stars shows the second one.
+	static string FightButton(UIPanel fight)
+	{
+		return fight.GetObject("common_button_blue2").m_bVisible ? "common_button_blue2" : "common_button_blue";
+	}
+
+	// The stage screen's "back to the city" button.
+	void BackToCity()
+	{
+		Assert.True(m_Game.RunUntil(() => SceneManager.m_CurMapConfig.m_uMapID == SceneManager.MAPID_MAIN && IGameUI<UILoading>.Instance(false) == null && GameFixture.Panel("ui/fuben_stage_top.xml") != null), "stage screen again");
+		m_Game.Frames(5);
+		m_Game.Click(GameFixture.Panel("ui/fuben_stage_top.xml"), "btn_backmain");
+		Assert.True(m_Game.RunUntil(() => IGameUI<FubenMain>.Instance(false) == null && IGameUI<MainBottom>.Instance(false) != null), "main city " + State());
+		// the main city's bars slide in
+		m_Game.Frames(60);
+	}
+
+	// Jobs 1 and 3: stage 101 entered from the campaign screen, its fight played to a win, and
+	// the result screen showing the stars, exp and coins the reply carried.
+	[Fact]
+	public void CampaignStageWinShowsRewards()
+	{
+		m_Game.Server.Replies.Add(Chapter1 + "on 1542" + Fight101 +
+			"  SC_DupResult Type=1 DefineID=101 WinFlag=true Star=3 Exp=120 Coins=300 Items=[]\n");
+		UIPanel fight = OpenStage101();
+		Assert.Equal("Village Gate", GameFixture.Text(fight, "txt_name"));
+		Assert.Equal("Bandits hold the gate", GameFixture.Text(fight, "txt_talk"));
+		int from = m_Game.Server.Received.Count;
+
+		m_Game.Click(fight, FightButton(fight));
+		Assert.True(m_Game.Server.WaitFor(1542, 5000, from) != null, "CS_EnterDup");
+		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
+		Assert.Equal(BattleManager.EBattleType.DupNormal, BattleManager.m_BattleType);
+		Assert.NotNull(IGameUI<BattleTop>.Instance(false));
+
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen");
+		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "300" && GameFixture.Text(win, "txt_huobi1") == "120"), "rewards counted up");
+		Assert.True(BattleManager.m_bWin);
+		Assert.Empty(BattleManager.m_ListMessage);
+		Assert.Equal(3u, RoleDuplicate.GetStageInfo(101).m_uStar);
+
+		// The result screen closes on a tap once its reveal is over; the stage screen comes back.
+		m_Game.Frames(120);
+		TapAt(20, 700);
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<BattleWinDuplicate>.Instance(false) == null), "battle left");
+		BackToCity();
+	}
+
+	// Job 3, a loss: the lose screen with its advice row (recruit / train heroes); a tap on its
+	// background leaves the battle.
+	[Fact]
+	public void StageLossShowsLoseAdvice()
+	{
+		m_Game.Server.Replies.Add(Chapter1 + "on 1542" + Fight101 +
+			"  SC_DupResult Type=1 DefineID=101 WinFlag=false Star=0 Exp=0 Coins=0 Items=[]\n");
+		UIPanel fight = OpenStage101();
+		m_Game.Click(fight, FightButton(fight));
+
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleAllLose>.Instance(false) != null), "lose screen");
+		Assert.False(BattleManager.m_bWin);
+		UIPanel lose = GameFixture.Panel("ui/battle_alllose.xml");
+		UIList advice = (UIList)lose.GetObject("lose_details", UIObject.UIObjectType.List);
+		Assert.Single(advice.m_ListElement);
+		Assert.NotNull(advice.m_ListElement[0].m_Collection.GetObject("huobanzhaomu"));
+
+		m_Game.Click(lose, "end_bg0");
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<BattleAllLose>.Instance(false) == null), "battle left");
+		BackToCity();
+	}
+
+	// Job 6: the story task on the MainTop task bar; a tap reports it (CS_StudyTaskComplete,
+	// logged) and goes to its stage's chapter.
+	[Fact]
+	public void StoryTaskBarReportsAndOpensCampaign()
+	{
+		// The tap only logs the task (islog); the server completes it when its stage is cleared.
+		m_Game.Server.Replies.Add(Chapter1);
+		m_Game.Server.Push("SC_StudyTaskInfo curid=1 data=0 status=0 logged=false talklist=[]");
+		UIPanel top = GameFixture.Panel("ui/main_top.xml");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_nCurTaskID == 1 && top.GetObject("image_task_bg").m_bVisible), "task bar");
+		Assert.StartsWith("Storm the gate", GameFixture.Text(top, "txt_task_name"));
+		Assert.Equal("Clear stage Village Gate", GameFixture.Text(top, "txt_task_desc"));
+		int from = m_Game.Server.Received.Count;
+
+		m_Game.Click(top, "image_task_bg");
+		var req = m_Game.Server.WaitFor(829, 5000, from);
+		Assert.True(req != null, "CS_StudyTaskComplete");
+		Assert.Equal(1u, MissionManager.m_nLogedTaskID);
+		Assert.True(m_Game.RunUntil(() => IGameUI<FubenMain>.Instance(false) != null), "campaign");
+
+		// From the chapter page (stages not yet asked for) into the chapter, then back to the city.
+		UIPanel chapter = GameFixture.Panel("ui/fuben_chapter.xml");
+		if (chapter != null)
+			m_Game.Click(Find(chapter, o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
+		BackToCity();
+		m_Game.Server.Push("SC_StudyTaskInfo curid=0 data=0 status=0 logged=false talklist=[]");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_nCurTaskID == 0 && IGameUI<MainBottom>.Instance(false) != null), "main city");
+	}
+
+	// Job 7: MainTop "btnrichang" opens the daily missions; a finished mission's reward is claimed.
+	[Fact]
+	public void DailyMissionClaimed()
+	{
+		m_Game.Server.Push("SC_GetMissionCDData PlayerLevelWhenReset=1 Score=0 Container=[ {Group=1 List=[ {Type=1 DefineID=101 State=2 Param=[3]} ]} ]");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_MissionData != null), "mission data");
+
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnrichang");
+		UIPanel ui = GameFixture.Panel("ui/uimission.xml");
+		Assert.NotNull(ui);
+		UIList list = (UIList)ui.GetObject("list_mission", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("Clear 3 campaign stages", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_desc")).m_strText);
+		Assert.Equal("MISSION_STATE2", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_get")).m_strText);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("btn_get").m_bVisible);
+		Assert.False(list.m_ListElement[0].m_Collection.GetObject("btn_goto").m_bVisible);
+		m_Game.Server.Replies.Add("on 4354\n  SC_GetMissionCDReward Type=$req.Type DefineID=$req.DefineID Reward=[ {RewardType=4 DefineID=40001 Count=2} ]\n");
+		int from = m_Game.Server.Received.Count;
+		// the row slides in; it is tapped once it has come to rest
+		UIObject get = list.m_ListElement[0].m_Collection.GetObject("btn_get");
+		float fLast = float.NaN;
+		int nSame = 0;
+		m_Game.RunUntil(() => { nSame = get.m_Rect.m_fLeft == fLast ? nSame + 1 : 0; fLast = get.m_Rect.m_fLeft; return nSame >= 3; }, 600);
+		m_Game.Click(get);
+		Assert.True(m_Game.Server.WaitFor(4354, 3000, from) != null, "CS_GetMissionCDReward");
+		Assert.True(m_Game.RunUntil(() => MissionManager.GetMissionList(1)[0].State == 3), "claimed");
+		// the reward the reply carried floats up, and goes by itself
+		UIPanel got = GameFixture.Panel("ui/uigetrewards.xml");
+		Assert.NotNull(got);
+		UIList award = (UIList)got.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Contains("Training pill", ((UIText)award.m_ListElement[0].m_Collection.GetObject("text_Award_Name")).m_strText);
+		Assert.Equal("x2", ((UIText)award.m_ListElement[0].m_Collection.GetObject("text_Award_Num")).m_strText);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, 1500), "reward gone");
+
+		m_Game.Click(ui, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
+	}
+
+	// Job 2: a three-star stage is swept from its fight screen: CS_DupCleanUp for the attempts
+	// left (5; stamina 60 would allow 10), and the runs the reply carried listed.
+	[Fact]
+	public void SweepListsEachRun()
+	{
+		m_Game.Server.Replies.Add(Chapter1 + "on 1544\n  SC_DupCleanUpResult Type=1 DefineID=101 Vip=0 Times=$req.Times RewardRate=1 List=[ {Exp=10 Coins=50} {Exp=10 Coins=50} {Exp=10 Coins=50} {Exp=10 Coins=50} {Exp=10 Coins=50} ]\n");
+		m_Game.Server.Push("SC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3} {DefineID=102 Star=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101) != null && RoleDuplicate.GetStageInfo(101).m_uStar == 3), "stars");
+		UIPanel fight = OpenStage101();
+		Assert.True(fight.GetObject("instance_saodang").m_bVisible);
+		int from = m_Game.Server.Received.Count;
+
+		m_Game.Click(fight, "instance_saodang");
+		var req = m_Game.Server.WaitFor(1544, 5000, from);
+		Assert.True(req != null, "CS_DupCleanUp");
+		Assert.Contains("Times=5", req.ToString());
+		Assert.Contains("DefineID=101", req.ToString());
+		UIPanel sweep = GameFixture.Panel("ui/instance_saodang.xml");
+		Assert.NotNull(sweep);
+		UIList list = (UIList)sweep.GetObject("list_result", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.Count >= 5, 1200), "runs listed: " + list.m_ListElement.Count);
+
+		m_Game.Click(sweep, "common_x");
+		Assert.True(m_Game.RunUntil(() => IGameUI<FubenSaodang>.Instance(false) == null), "sweep closed");
+		m_Game.Click(fight, "common_x");
+		BackToCity();
+	}
+}

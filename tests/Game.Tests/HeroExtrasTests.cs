@@ -1,0 +1,412 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Hero extras (jobs.md §E 24–35): battle arrays, Qimen Dunjia, spirit weapons and their lottery,
+// fashion, titles, pets, crystal, the handbook, the biography, become-stronger, the strategy guide.
+[Collection("Game")]
+public class HeroExtrasTests
+{
+	readonly GameFixture m_Game;
+	public HeroExtrasTests(GameFixture game)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+	}
+
+	// Main city → Other → the menu entry of this type.
+	UIPanel OpenOther(UIPopOtherMenu.MenuType type, string strLayout)
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null, 60));
+		m_Game.Frames(30);
+		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), "pop_other_" + (int)type);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel(strLayout) != null, 60), strLayout);
+		return GameFixture.Panel(strLayout);
+	}
+
+	static UIObject Row(UIPanel panel, string strList, int nRow, string strName)
+	{
+		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
+		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
+	}
+
+	static string RowText(UIPanel panel, string strList, int nRow, string strName)
+	{
+		return ((UIText)Row(panel, strList, nRow, strName)).m_strText;
+	}
+
+	// A tap at a screen point (UI units) where no control lies.
+	void TapAt(float fX, float fY)
+	{
+		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, true);
+		FrameLoop.RunFrame();
+		Input.SetMouseButton(0, false);
+		m_Game.Frames(2);
+	}
+
+	// Waits until a list's rows have flown in (UIList.ResetAnim) and stand still.
+	void RowsSettled(UIPanel panel, string strList)
+	{
+		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.All(e => e.m_fAnim == 0f), 600), strList + " settles");
+	}
+
+	void BackToMainCity()
+	{
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.All(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_")), 1500),
+			"back at the main city: " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
+	}
+
+	// Job 24: Other → battle arrays. The array held as a scroll can be activated; the reply's level
+	// shows in its list row and the manager holds it.
+	[Fact]
+	public void ZhenFaActivates()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40801 count=1 cretime=0} ]");
+		m_Game.Server.Replies.Add("on 9217\n  SC_ActivateRet errcode=0 zfinfo={zfid=$req.zfid zflevel=1 activatetime=$TIME}");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40801) != null), "scroll pushed");
+		UIPanel buzhen = OpenOther(UIPopOtherMenu.MenuType.eZhenFa, "ui/uibuzhen.xml");
+		Assert.Equal(StringManager.GetString("CAN_ACTIVE"), RowText(buzhen, "list_zhenfa", 0, "txt_level"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uizhenfa_attr.xml"), "btn_enable");
+		Assert.Equal(1u, ((CS_Activate)m_Game.Server.WaitFor(9217, 3000, from).Packet).zfid);
+		Assert.True(m_Game.RunUntil(() => ZhenFaManager.GetEnableZhenFa(1) != null), "array activated");
+		Assert.Equal("Lv.1", RowText(buzhen, "list_zhenfa", 0, "txt_level"));
+		Assert.Contains("Dragon Array", RowText(buzhen, "list_zhenfa", 0, "txt_name"));
+
+		m_Game.Click(buzhen, "btn_close");
+		BackToMainCity();
+	}
+
+	// Job 29: Other → titles. An owned title is worn with "use" in its category; the server's answer
+	// makes it the worn title, shown at the top of the screen.
+	[Fact]
+	public void TitleIsWorn()
+	{
+		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=0} ]");
+		m_Game.Server.Replies.Add("on 5123\n  SC_TitlePanelopenRet list=[]");
+		m_Game.Server.Replies.Add("on 5121\n  SC_TitleOperate Sucess=true OperateType=$req.OperateType TitleData={TitleID=$req.titleID UseEndTime=0}");
+		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(101) != null), "titles pushed");
+		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
+		Assert.NotNull(m_Game.Server.WaitFor(5123, 3000));
+		m_Game.Frames(5);
+		Assert.Equal("Honour", RowText(title, "alltitleList", 0, "titleText"));
+
+		if (!TitleManager.getTitleInfoById(101).m_zanKai)
+			m_Game.Click(Row(title, "alltitleList", 0, "backImage0"));
+		Assert.Contains("Brave One", RowText(title, "alltitleList", 1, "gettitle"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(Row(title, "alltitleList", 1, "btnuse"));
+		CS_TitleOperate req = (CS_TitleOperate)m_Game.Server.WaitFor(5121, 3000, from).Packet;
+		Assert.Equal((uint)TITLEOPERATETYPE.USE, req.OperateType);
+		Assert.Equal(101u, req.titleID);
+		Assert.True(m_Game.RunUntil(() => TitleManager.m_UesedTitleID == 101), "title worn");
+		Assert.Contains("Brave One", RowText(title, "owenTitleList", 0, "gettitle"));
+		Assert.Equal(1, TitleManager.getTitleState(TitleManager.getTitleInfoById(101)));
+
+		m_Game.Click(title, "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 32: Other → handbook. The server's record of partners met fills the camp's count; the
+	// first collection box is then open to take, and the server's answer marks it taken.
+	[Fact]
+	public void HandbookBoxIsTaken()
+	{
+		m_Game.Server.Push("SC_GetHandBookData Type=1 Record=[21001]\n  SC_SendHandBookBoxData list1=[] list2=[] list3=[]");
+		m_Game.Server.Replies.Add("on 5751\n  SC_GetHandBookBoxRet index=$req.index numb=$req.numb error=0");
+		Assert.True(m_Game.RunUntil(() => RolePartner.m_listRecord.Contains(21001) && TujianManager.m_BoxData != null), "records pushed");
+		UIPanel book = OpenOther(UIPopOtherMenu.MenuType.ePartnerTujian, "ui/uipartnertujian.xml");
+		int nCamp1 = Partner.m_PartnerItem.Values.Cast<Partner.Config>().Count(c => !c.m_bExpType && c.m_uCampType == 1 && c.m_uQuality >= 2 && c.m_uQuality <= 5);
+		Assert.Equal("1/" + nCamp1, GameFixture.Text(book, "txt_has"));
+		Assert.Equal("1/" + nCamp1, GameFixture.Text(book, "txt_getnum0"));
+
+		m_Game.Click(book, "effect_can_get0");
+		UIPanel reward = GameFixture.Panel("ui/uitujiangetreward.xml");
+		Assert.NotNull(reward);
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(reward, "btn_get");
+		CS_GetHandBookBoxBox req = (CS_GetHandBookBoxBox)m_Game.Server.WaitFor(5751, 3000, from).Packet;
+		Assert.Equal(1u, req.index);
+		Assert.Equal(1u, req.numb);
+		Assert.True(m_Game.RunUntil(() => TujianManager.m_BoxData.list1.Contains(1u)), "box taken");
+		Assert.Null(GameFixture.Panel("ui/uitujiangetreward.xml"));
+		m_Game.Click(book, "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 28: MainBottom fashion. The server's dress list opens the fashion screen on its first
+	// costume, priced in gold; it is bought, then worn, each as the server answers.
+	[Fact(Skip = "UIFashionMainOther.OnCreate reads the children \"nan\"/\"nv\" of prefab/scene/shizhuangbox.prefab.fab; the engine stand-in's placeholder prefab has none (NullReferenceException at UIFashionMainOther.cs:74)")]
+	public void FashionIsBoughtAndWorn()
+	{
+		m_Game.Server.Replies.Add(@"
+on 1829
+  SC_GetDressList list=[ {defineid=10101 beHave=false beUp=false level=0} ]
+on 1835
+  SC_Dress_Buy defineid=$req.defineid
+on 1831
+  SC_UpDressList defineid=$req.defineid Type=$req.Type
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btn_fashion");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionmainother.xml") != null), "fashion opens");
+		UIPanel fashion = GameFixture.Panel("ui/ui_fashionmainother.xml");
+		Assert.Equal("#c00ff00x500", RowText(fashion, "costlist", 0, "daoju_num"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(fashion, "btn_jinjie");
+		Assert.Equal(10101u, ((CS_Dress_Buy)m_Game.Server.WaitFor(1835, 3000, from).Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => FashionManager.GetDressData(10101).beHave), "bought");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionbuysuc.xml") != null), "bought box");
+		m_Game.Click(GameFixture.Panel("ui/ui_fashionbuysuc.xml"), "btnclose");
+
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(fashion, "btn_jinjie");
+		Assert.Equal(1u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
+		Assert.True(m_Game.RunUntil(() => FashionManager.GetDressData(10101).beUp), "worn");
+
+		m_Game.Click(fashion, "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 26: MainBottom spirit weapons. With all its shards held, a spirit weapon is activated from
+	// its cell; the server's answer adds it and the cell then shows its level.
+	[Fact]
+	public void QiLingActivates()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40901 count=10 cretime=0} ]");
+		m_Game.Server.Replies.Add("on 9473\n  QL_SC_ActivateRet errcode=0 qlinfo={qlid=$req.qlid level=1 cllevel=0 xqlist=[]}");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40901) != null), "shards pushed");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "qining");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqilingmain.xml") != null), "spirit weapons open");
+		UIPanel ql = GameFixture.Panel("ui/uiqilingmain.xml");
+		Assert.Equal("(10/10)", RowText(ql, "elist", 0, "piece_num0"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(Row(ql, "elist", 0, "icon0"));
+		Assert.Equal(301u, ((QL_CS_Activate)m_Game.Server.WaitFor(9473, 3000, from).Packet).qlid);
+		Assert.True(m_Game.RunUntil(() => QlManager.CheckIsHad(301)), "activated");
+		Assert.True(m_Game.RunUntil(() => RowText(ql, "elist", 0, "lv_num0") == "lv.1", 1500), "cell shows the level");
+		Assert.Contains("Azure Dragon", GameFixture.Text(ql, "qiling_name"));
+
+		m_Game.Click(ql, "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 27: MainTop spirit-weapon lottery. The screen shows the server's state (one free draw);
+	// the free draw is taken and, after the altar's effect, the result screen shows what was drawn.
+	[Fact]
+	public void QiLingLotteryDrawShowsResult()
+	{
+		m_Game.Server.Replies.Add(@"
+on 1312
+  SC_QLCJSendData freeCD=0 freeNum=1 totalToday=3 nextEncCount=2 use=100 use10=900 zhekou=100 nextEnc={RewardType=4 defineid=40901 count=5 extinfo=""""} alreadyGetBox=[]
+on 1314
+  SC_QLCJGetEnc enclist=[ {RewardType=4 defineid=40901 count=2 extinfo=""""} ] nextEnc={RewardType=0 defineid=0 count=0 extinfo=""""}
+");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn_qiling_lottery");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqiling_lottery.xml") != null), "lottery opens");
+		UIPanel lottery = GameFixture.Panel("ui/uiqiling_lottery.xml");
+		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(lottery, "txt_cur_times") ?? "").EndsWith(":3")), "state shown");
+		Assert.Equal(StringManager.GetString("FREE_USE"), GameFixture.Text(lottery, "txt_free_one"));
+		Assert.Contains("Azure Dragon Shardx5", GameFixture.Text(lottery, "txt_tips"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(lottery, "btn_get_one");
+		Assert.Equal(1u, ((CS_QLCJGetEnc)m_Game.Server.WaitFor(1314, 3000, from).Packet).num);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqiling_lottery_result.xml") != null, 1500), "result opens");
+		UIPanel result = GameFixture.Panel("ui/uiqiling_lottery_result.xml");
+		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(result, "txt_name0") ?? "").Contains("Azure Dragon Shard"), 1500), "drawn reward shown");
+		Assert.Equal("x2", GameFixture.Text(result, "txt_num0"));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_bUIClickEnable, 600), "result done");
+
+		TapAt(640, 700);
+		Assert.Null(GameFixture.Panel("ui/uiqiling_lottery_result.xml"));
+		m_Game.Click(lottery, "btn_close");
+		BackToMainCity();
+	}
+
+	// Job 25: MainBottom conquest → star menu → Qimen Dunjia. The screen shows the boss the server
+	// names (2088) and its recommended power; the challenge goes to the server.
+	[Fact]
+	public void QimenShowsTheBoss()
+	{
+		m_Game.Server.Push("SC_FormationActInfo monsterIndex=1 monsterStatus=0 monsterId=1 shopOpen=false luckyTodayTimes=0 luckyFreeTimes=1 luckyTimes=0 luckyItemList=[] luckyChestStatus=[] fights=8800");
+		Assert.True(m_Game.RunUntil(() => QmdjManager.m_monsterId == 1), "state pushed");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarmenu.xml") != null), "star menu opens");
+		// The ring turned until Qimen Dunjia is at the front (as a swipe leaves it).
+		IGameUI<UIStarMenu>.Instance(false).showTypeBtn(UIStarMenu.MenuType.eQiMenDunJia);
+		m_Game.Frames(30);
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "icon" + (int)UIStarMenu.MenuType.eQiMenDunJia);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqimendunjia.xml") != null), "qimen opens");
+		UIPanel qimen = GameFixture.Panel("ui/uiqimendunjia.xml");
+		Assert.Equal("Tiger Demon", GameFixture.Text(qimen, "boss_name"));
+		Assert.Equal("The demon guards the Qimen gate", GameFixture.Text(qimen, "tips"));
+		Assert.Equal(GameCommon.changeWan(8800), GameFixture.Text(qimen, "zhandouli"));
+		Assert.Equal("x3", GameFixture.Text(qimen, "jl_num0"));
+		Assert.Equal("10", GameFixture.Text(qimen, "num0"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(qimen, "tiaozhan");
+		Assert.NotNull(m_Game.Server.WaitFor(2089, 3000, from));
+		Assert.Equal(1u, QmdjManager.m_monsterIdBeforeFight);
+
+		m_Game.Click(qimen, "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarmenu.xml") != null), "back to the star menu");
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 34: MainHead become-stronger. Once the server opens the module (841) the main city,
+	// rebuilt on the way home, shows the button; the screen asks the lineup's power (831) and
+	// compares the server's figure with the level's recommended power.
+	[Fact]
+	public void BeStrongShowsPower()
+	{
+		string modules = string.Concat(ModuleManager.m_listModule.Where(m => m.moduleEnum != (int)EModule.Strong).Select(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + m.isopen.ToString().ToLower() + "} "));
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + modules + "{moduleEnum=" + (int)EModule.Strong + " isopen=true} ]");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.Strong)), "module opened");
+		UIPanel buzhen = OpenOther(UIPopOtherMenu.MenuType.eZhenFa, "ui/uibuzhen.xml");
+		m_Game.Click(buzhen, "btn_backmain");
+		BackToMainCity();
+
+		m_Game.Server.Replies.Add("on 831\n  SC_ApplyZDLList zdllist=[1200]");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/main_head.xml"), "btnbestrong");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/iwillbestrong.xml") != null), "become stronger opens");
+		Assert.NotNull(m_Game.Server.WaitFor(831, 3000, from));
+		UIPanel strong = GameFixture.Panel("ui/iwillbestrong.xml");
+		Assert.True(m_Game.RunUntil(() => BeStrongManager.m_zdllist.Count == 1), "power list");
+		Assert.Equal(GameCommon.changeWan(1200, 100), GameFixture.Text(strong, "curpower"));
+		Assert.Equal(GameCommon.changeWan(5000, 100), GameFixture.Text(strong, "tjzltext"));
+		Assert.Equal("Hero growth", RowText(GameFixture.Panel("ui/uibestrong.xml"), "btnlist", 0, "lefttext"));
+
+		m_Game.Click(GameFixture.Panel("ui/uibestrong.xml"), "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 35: the strategy guide. Its Other-menu entry is hidden by the code, so the guide opens from
+	// the code path that exists (UIStrategyMain); a question opens its detail page, a battle
+	// question the battle rules, and each closes back to the guide.
+	[Fact]
+	public void StrategyGuideOpensItsPages()
+	{
+		Assert.False(UIPopOtherMenu.MenuVisiable(UIPopOtherMenu.MenuType.eGonglue));
+		IGameUI<UIStrategyMain>.Instance();
+		UIPanel guide = GameFixture.Panel("ui/uistrategy.xml");
+		RowsSettled(guide, "elist");
+		Assert.Equal("#cff5f5fHow do I get stronger?", RowText(guide, "elist", 0, "etext0"));
+		Assert.Equal("#cff5f5fHow do battles work?", RowText(guide, "elist", 0, "etext1"));
+
+		m_Game.Click(Row(guide, "elist", 0, "ebutton0"));
+		UIPanel detail = GameFixture.Panel("ui/uistrategydetail.xml");
+		Assert.True(detail != null, string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)) + " click=" + UIManager.m_bUIClickEnable + " input=" + InputManager.INPUT_SWITCH_STATE);
+		Assert.Null(GameFixture.Panel("ui/uistrategy.xml"));
+		Assert.Equal("Level up", RowText(detail, "elist", 0, "small_title"));
+		m_Game.Click(detail, "btnclose");
+
+		guide = GameFixture.Panel("ui/uistrategy.xml");
+		Assert.NotNull(guide);
+		RowsSettled(guide, "elist");
+		m_Game.Click(Row(guide, "elist", 0, "ebutton1"));
+		UIPanel rule = GameFixture.Panel("ui/uibattlerule.xml");
+		Assert.NotNull(rule);
+		Assert.Equal(7, ((UIList)rule.GetObject("guize", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(rule, "btnclose");
+		m_Game.Click(GameFixture.Panel("ui/uistrategy.xml"), "btnclose");
+		BackToMainCity();
+	}
+
+	// Job 33: the biography. Its data comes as push 2111 (also asked for by the campaign stage
+	// screen's "zuanji" button, 2115); no code path opens UIBiographyMain itself (GameUIManager's
+	// restore case for it is empty), so it is opened as its own screen and shows the red dots the
+	// data gives.
+	[Fact]
+	public void BiographyDataShowsOnItsMenu()
+	{
+		m_Game.Server.Push("SC_Manual_SendData List=[ {defineid=3 mType=2 show=0} {defineid=1 mType=1 show=1} {defineid=2 mType=1 show=2} ]");
+		Assert.True(m_Game.RunUntil(() => BiographyManager.m_manualData.Count == 3), "biography data");
+		Assert.Equal(new uint[] { 1, 2, 3 }, BiographyManager.m_manualData.Select(d => d.defineid).ToArray());
+		Assert.Equal(2, BiographyManager.GetManualData(1).Count);
+		IGameUI<UIBiographyMain>.Instance();
+		UIPanel bio = GameFixture.Panel("ui/uizjmain.xml");
+		Assert.True(bio.GetObject("things_red").m_bVisible);
+		Assert.False(bio.GetObject("people_red").m_bVisible);
+		m_Game.Click(bio, "btnclose");
+		BackToMainCity();
+	}
+
+	// Jobs 30 and 31: pets and crystal stay hidden in the main menus (the pet button is always off,
+	// the crystal entry of Other is never shown and does nothing). The pet list the server pushes
+	// (6188) is still kept, and the crystal screen, which no code path opens, opens and closes as
+	// its own screen.
+	[Fact]
+	public void PetsAndCrystalStayHidden()
+	{
+		Assert.False(GameFixture.Panel("ui/main_bottom.xml").GetObject("pet").m_bVisible);
+		Assert.False(UIPopOtherMenu.MenuVisiable(UIPopOtherMenu.MenuType.eCryStal));
+		m_Game.Server.Push("SC_InventoryPetList operate=updateall items=[ {uuid=p1 defineid=60001 level=3 curexp=10 starlevel=1 cllevel=0 clexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => PetPartner.m_ListPetPartners.Count == 1), "pets pushed");
+		Assert.Equal(3u, PetPartner.m_ListPetPartners[0].level);
+
+		IGameUI<UICrystal>.Instance();
+		UIPanel crystal = GameFixture.Panel("ui/uicrystal.xml");
+		Assert.NotNull(crystal);
+		m_Game.Click(crystal, "btnclose");
+		BackToMainCity();
+	}
+
+	// Titles: a "use" the server refuses (Sucess=false) leaves no title worn and the title still to
+	// be worn.
+	[Fact]
+	public void TitleUseRefusedWearsNothing()
+	{
+		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=0} ]");
+		m_Game.Server.Replies.Add("on 5123\n  SC_TitlePanelopenRet list=[]");
+		m_Game.Server.Replies.Add("on 5121\n  SC_TitleOperate Sucess=false OperateType=$req.OperateType TitleData={TitleID=$req.titleID UseEndTime=0}");
+		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(101) != null && TitleManager.m_UesedTitleID == 0), "titles pushed");
+		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
+		m_Game.Frames(5);
+		if (!TitleManager.getTitleInfoById(101).m_zanKai)
+			m_Game.Click(Row(title, "alltitleList", 0, "backImage0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(Row(title, "alltitleList", 1, "btnuse"));
+		Assert.NotNull(m_Game.Server.WaitFor(5121, 3000, from));
+		m_Game.Frames(10);
+		Assert.Equal(0u, TitleManager.m_UesedTitleID);
+		Assert.Equal(2, TitleManager.getTitleState(TitleManager.getTitleInfoById(101)));
+		Assert.True(string.IsNullOrEmpty(RowText(title, "owenTitleList", 0, "gettitle")));
+
+		m_Game.Click(title, "btnclose");
+		BackToMainCity();
+	}
+
+	// QiLing lottery: with no free draw, no ticket and too few diamonds, a draw asks to recharge
+	// and sends nothing.
+	[Fact]
+	public void QiLingLotteryWithoutDiamondsAsksToRecharge()
+	{
+		m_Game.Server.Replies.Add(@"
+on 1312
+  SC_QLCJSendData freeCD=0 freeNum=0 totalToday=0 nextEncCount=0 use=100000 use10=900000 zhekou=100 nextEnc={RewardType=0 defineid=0 count=0 extinfo=""""} alreadyGetBox=[]
+");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn_qiling_lottery");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqiling_lottery.xml") != null), "lottery opens");
+		UIPanel lottery = GameFixture.Panel("ui/uiqiling_lottery.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(lottery, "txt_cost_one") == "x100000"), "price shown");
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(lottery, "btn_get_one");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null, 60), "recharge box");
+		Assert.Null(m_Game.Server.WaitFor(1314, 300, from));
+		IGameUI<UIMessageBox>.Close();
+		m_Game.Click(lottery, "btn_close");
+		BackToMainCity();
+	}
+}
