@@ -14,6 +14,7 @@ class UIFiendTuiJian : IGameUI<UIFiendTuiJian>
 
     protected override void OnCreate()
     {
+        Register(8213, GetAddResultMsg);
         m_uiPanel = UIManager.CreatePanel("ui/uifriendtuijian.xml");
 
 

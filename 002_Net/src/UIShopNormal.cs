@@ -771,7 +771,7 @@ class UIShopNormal : IGameUI<UIShopNormal>
 
     void CostCallBack(int btnIdnex)
     {
-        int userData = (int)IGameUI<UIMessageBox>.Instance().m_UserData;
+        int userData = (int)(uint)IGameUI<UIMessageBox>.Instance().m_UserData;
         if (userData == 1)
         {
             if (btnIdnex == 0)

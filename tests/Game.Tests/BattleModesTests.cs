@@ -326,9 +326,7 @@ on 6400
 		m_Game.Click(suiluan, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuan>.Instance(false) == null && IGameUI<UIStarMenu>.Instance(false) != null, 900), "back to the star menu");
 		Assert.Equal(120u, SceneManager.m_CurMapConfig.m_uMapID);
-		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
-		m_Game.Frames(3);
-		Dump("end");
+		m_Game.ToMainCity();
 		AssertMainCity();
 	}
 

@@ -1,0 +1,465 @@
+using System;
+using System.IO;
+using System.Linq;
+using Xunit;
+using Xunit.Abstractions;
+
+// Items and gear (bag, equipment, treasures, strengthen-all, recycling) and heroes and team
+// (roster, awakening, training, bloodline, bonds, bone implants, gene redefine, lineup, recommended lineups).
+[Collection("Game")]
+public class ItemsHeroesTests
+{
+	readonly GameFixture m_Game;
+	readonly ITestOutputHelper m_Out;
+
+	public ItemsHeroesTests(GameFixture game, ITestOutputHelper output)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+		m_Out = output;
+	}
+
+
+	// Rows slide in when a list is filled; a tap lands once they rest.
+	void Settle(UIList list)
+	{
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
+	}
+
+	// A tap on a control of a list row, the list scrolled first (as a player drags it) when the
+	// control lies outside the visible part.
+	void ClickRow(UIList list, int nRow, string strName)
+	{
+		Settle(list);
+		UIObject obj = RowObject(list, nRow, strName);
+		Assert.True(obj != null, "no row control " + strName);
+		float fTop = obj.m_fInitY;
+		for (int i = 0; i < nRow; i++)
+			fTop += list.m_ListElement[i].m_fSize;
+		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
+		{
+			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
+			m_Game.Frames(1);
+		}
+		m_Game.Click(obj);
+	}
+
+	// A tap on an empty spot of the screen (UI units).
+	void TapAt(float fX, float fY)
+	{
+		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		m_Game.Frames(1);
+		UnityEngine.Input.SetMouseButton(0, true);
+		m_Game.Frames(1);
+		UnityEngine.Input.SetMouseButton(0, false);
+		m_Game.Frames(2);
+	}
+
+	static UIObject RowObject(UIList list, int nRow, string strName)
+	{
+		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
+	}
+
+	// Job 10: the bag shows the items the server pushed; "use" on an exp pill sends the use request
+	// and the reply's new count shows in its cell.
+	[Fact]
+	public void BagShowsItemsAndUsesOne()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null), "items pushed");
+		m_Game.Server.Replies.Add(@"
+on 6155
+  SC_InventoryList operate=useitem items=[ {defineid=40101 count=2 cretime=0} ]
+  SC_InventoryUseItemRet errorcode=0 getlist=[]
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
+		BagMain bag = IGameUI<BagMain>.Instance(false);
+		Assert.Single(bag.m_List.m_ListElement);
+		Assert.Equal("x3", ((UIText)RowObject(bag.m_List, 0, "txtitemnum0")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(bag.m_List, 0, "btnuse0");
+		ReceivedRequest req = m_Game.Server.WaitFor(6155, 3000, from);
+		Assert.NotNull(req);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101).m_uCount == 2), "count after use");
+		// an exp item's use (link type 10) closes the bag
+		Assert.Null(IGameUI<BagMain>.Instance(false));
+	}
+
+
+	// A tip (its text from string.txt, formatted with args) queued or on show.
+	static bool TipShown(string strKey, params object[] args)
+	{
+		string str = string.Format(StringManager.GetString(strKey), args);
+		if (TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == str))
+			return true;
+		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
+		return tips != null && tips.m_showString.Contains(str);
+	}
+
+	const string HERO = "a78h1";
+
+	// From the main city: the hero list (MainBottom huoban), the hero "Dragon Knight" (quality 5,
+	// so every tab is open) tapped, then the tab button of UIPartnerMain.
+	void OpenHero(string strTab)
+	{
+		PushHero();
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
+		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		Assert.Equal("LV1", ((UIText)RowObject(list, nRow, "txtlevel" + nCol)).m_strText);
+		ClickRow(list, nRow, "hb_head" + nCol);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
+		if (strTab != null)
+			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
+	}
+
+	void PushHero()
+	{
+		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO) != null), "hero pushed");
+	}
+
+	// The row and column (of four) whose text control strName+column shows strText.
+	void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
+	{
+		Settle(list);
+		for (int r = 0; r < list.m_ListElement.Count; r++)
+			for (int j = 0; j < 4; j++)
+			{
+				UIText text = RowObject(list, r, strName + j) as UIText;
+				if (text != null && text.m_strText.Contains(strText))
+				{
+					nRow = r;
+					nCol = j;
+					return;
+				}
+			}
+		throw new Xunit.Sdk.XunitException("no cell shows " + strText);
+	}
+
+	// UIPartnerMain's close (and the hero list's, if it comes back) to the main city.
+	void CloseHero()
+	{
+		m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), "btnclose");
+		m_Game.Frames(3);
+		if (GameFixture.Panel("ui/uipartnerlist.xml") != null)
+			m_Game.Click(GameFixture.Panel("ui/uipartnerlist.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerList>.Instance(false) == null && IGameUI<UIPartnerMain>.Instance(false) == null), "hero screens closed");
+		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
+	}
+
+	// Job 15: the hero list shows the heroes; a hero's page shows it; level-up to above the
+	// role's level is refused with its tip and sends nothing.
+	[Fact]
+	public void HeroListOpensHeroAndRefusesLevelAboveRole()
+	{
+		OpenHero(null);
+		UIPanel info = GameFixture.Panel("ui/uipartnerinformation.xml");
+		Assert.Contains("Dragon Knight", GameFixture.Text(info, "txt_name"));
+		Assert.Equal("1", GameFixture.Text(info, "txt_level"));
+		m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), "btnlevelup");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerLevelUp>.Instance(false) != null), "level-up page");
+		UIList content = (UIList)GameFixture.Panel("ui/uipartnerlevelup.xml").GetObject("list_content", UIObject.UIObjectType.List);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(content, 0, "btn_use_one");
+		Assert.True(m_Game.RunUntil(() => TipShown("LEVEL_UP_LIMIT")), "level limit tip");
+		Assert.Null(m_Game.Server.WaitFor(6164, 200, from));
+		CloseHero();
+	}
+
+	// Jobs 16-20: each tab of the hero page opens its screen on the chosen hero.
+	[Theory]
+	[InlineData("btn_awake", "ui/uipartner_awake.xml")]
+	[InlineData("btnsspractice", "ui/uipartnerpractice.xml")]
+	[InlineData("btnxuemai", "ui/uipartnerxuemai.xml")]
+	[InlineData("btnjiban", "ui/uipartner_jiban.xml")]
+	[InlineData("btnguwu", "ui/uipartnerguwu.xml")]
+	public void HeroTabOpensOnHero(string strTab, string strLayout)
+	{
+		OpenHero(strTab);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel(strLayout) != null), strLayout);
+		CloseHero();
+	}
+
+
+	// A tap on an entry of the "other" menu (MainBottom other), once its buttons have flowed in.
+	void OpenOther(string strButton)
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null), "other menu");
+		System.Threading.Thread.Sleep(600);
+		m_Game.Frames(2);
+		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), strButton);
+	}
+
+	void CloseTo(string strLayout, string strClose)
+	{
+		m_Game.Click(GameFixture.Panel(strLayout), strClose);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel(strLayout) == null), strLayout + " closes");
+		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
+	}
+
+	// Job 13: MainBottom qianghua opens the strengthen-all hub on the lineup's first hero (the role).
+	[Fact]
+	public void StrengthenAllOpens()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "qianghua");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiAllQingHuang.xml") != null), "strengthen-all opens");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(GameFixture.Panel("ui/uiAllQingHuang.xml"), "partner_name").EndsWith(RoleInfo.m_strName)), "role shown");
+		CloseTo("ui/uiAllQingHuang.xml", "btnclose");
+	}
+
+	// Job 14: other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
+	// with its tip; auto-add picks the spare quality-3 hero, OK sends it (1024) and the reply's
+	// returns show in the result dialog.
+	[Fact]
+	public void RecycleSendsPickedHero()
+	{
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=a78h3 defineid=20201 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h3") != null), "spare hero pushed");
+		m_Game.Server.Replies.Add(@"
+on 1024
+  SC_Recycle recycletype=1 guidlist=[ a78h3 ] recyclelist=[ {itemtype=4 id=50001 num=300} ]
+");
+		OpenOther("pop_other_4");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycle.xml") != null && GameFixture.Panel("ui/uirecyclepartner.xml") != null), "recycle opens");
+		UIPanel page = GameFixture.Panel("ui/uirecyclepartner.xml");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnOK");
+		Assert.True(m_Game.RunUntil(() => TipShown("RECYCLE_NOT_SELECT_PARTNER")), "nothing picked tip");
+		m_Game.Click(page, "btn_autoadd");
+		m_Game.Click(page, "btnOK");
+		ReceivedRequest req = m_Game.Server.WaitFor(1024, 3000, from);
+		Assert.NotNull(req);
+		Assert.Contains("a78h3", ((CS_Recycle)req.Packet).guidlist);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleitems.xml") != null), "result dialog");
+		UIList result = (UIList)GameFixture.Panel("ui/uirecycleitems.xml").GetObject("listresult", UIObject.UIObjectType.List);
+		Assert.Equal("x300", ((UIText)RowObject(result, 0, "txtnum0")).m_strText);
+		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
+		CloseTo("ui/uirecycle.xml", "btnclose");
+	}
+
+	// Job 21: other → gene redefine opens UIPartnerRedefine.
+	[Fact]
+	public void GeneRedefineOpens()
+	{
+		OpenOther("pop_other_11");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine.xml") != null), "redefine opens");
+		CloseTo("ui/uipartner_redefine.xml", "btn_close");
+	}
+
+	// Job 23: MainBottom btnzrtj opens the recommended lineups.
+	[Fact]
+	public void RecommendedLineupsOpen()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btnzrtj");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "recommended lineups open");
+		CloseTo("ui/uitjzr_main.xml", "btnclose");
+	}
+
+
+	// Closes the open screens through their btnclose until the main city shows alone.
+	void CloseAllTo(params string[] layouts)
+	{
+		foreach (string strLayout in layouts)
+		{
+			if (GameFixture.Panel(strLayout) != null)
+			{
+				m_Game.Click(GameFixture.Panel(strLayout), "btnclose");
+				m_Game.Frames(3);
+			}
+		}
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
+		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
+	}
+
+	// Job 11: the bag's equipment tab shows the pushed sword; its detail's strengthen page sends the
+	// request and the reply's new level and money are applied.
+	[Fact]
+	public void EquipmentStrengthenRaisesLevel()
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e1 defineid=31001 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e1") != null), "equipment pushed");
+		m_Game.Server.Replies.Add(@"
+on 6157
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a78e1 defineid=31001 level=2 jllevel=0 jlexp=0 exdata=[]} ]
+  SC_PlayerMoney list=[ {mtype=52 change=9900} ]
+  SC_EquipQianghuaRet uuid=a78e1 uptimes=1 uplevel=1 bjtimes=0
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
+		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable0");
+		UIList list = IGameUI<BagMain>.Instance(false).m_List;
+		Assert.Contains("Iron Sword", ((UIText)RowObject(list, 0, "title0")).m_strText);
+		ClickRow(list, 0, "imgitemicon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
+		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerlist");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "strengthen page");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uiequipgaizao.xml"), "btngaizao");
+		Assert.NotNull(m_Game.Server.WaitFor(6157, 3000, from));
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e1").m_uLevel == 2), "level after strengthen");
+		Assert.Equal(9900u, RoleInfo.m_uMoney);
+		CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
+	}
+
+
+	// Job 12: the bag's treasure tab shows the pushed treasure; its detail shows its description and
+	// strengthen level.
+	[Fact]
+	public void TreasureDetailShowsTreasure()
+	{
+		m_Game.Server.Push("SC_InventoryFabaoList operate=updateall items=[ {uuid=a78f1 defineid=11005 level=3 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.m_ListFabaoItem.Exists(f => f.m_uuid == "a78f1")), "treasure pushed");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
+		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable2");
+		ClickRow(IGameUI<BagMain>.Instance(false).m_List, 0, "imgitemicon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail");
+		UIList detail = (UIList)GameFixture.Panel("ui/uifabaodetail.xml").GetObject("listright", UIObject.UIObjectType.List);
+		Assert.Equal("An orb of fire", ((UIText)RowObject(detail, 0, "txtdesc")).m_strText);
+		Assert.EndsWith("3/80", ((UIText)RowObject(detail, 1, "txtlevel")).m_strText);
+		CloseAllTo("ui/uifabaodetail.xml", "ui/uibag.xml");
+	}
+
+	// Job 22: a hero put into lineup slot 2 through the hero picker; the formation reply is applied.
+	[Fact]
+	public void LineupPutsHeroIntoSlot()
+	{
+		PushHero();
+		m_Game.Server.Replies.Add(@"
+on 1797
+  SC_PlayerFormationOneChange partnerpos=$req.partnerpos mtype=1 uuid=$req.uuid operate=$req.operate
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhenrong");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerconfig.xml") != null), "lineup opens");
+		UIList slots = (UIList)GameFixture.Panel("ui/uipartnerconfig.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		ClickRow(slots, 1, "partnericon");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangepartner.xml") != null), "hero picker");
+		UIList heroes = (UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(heroes, nRow, "head" + nCol);
+		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(2u, ((CS_FormationOperatePacket)req.Packet).partnerpos);
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfPartnerOnFormation(HERO)), "hero in the lineup");
+		// back to the one-hero lineup the other tests start from
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=2 mtype=1 uuid=\"\" operate=down");
+		Assert.True(m_Game.RunUntil(() => !FormationManager.IfPartnerOnFormation(HERO)), "hero out of the lineup");
+		if (GameFixture.Panel("ui/uichangepartner.xml") != null)
+			CloseTo("ui/uichangepartner.xml", "btnclose");
+		CloseTo("ui/uipartnerconfig.xml", "btnclose");
+	}
+
+	// Job 15: on the fragments tab, too few shards open the shard's info and send nothing; with
+	// enough, a tap summons the hero (6149) and the reply's new hero is in the roster.
+	[Fact]
+	public void HeroSummonedFromEnoughFragments()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=42201 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(42201) != null), "shards pushed");
+		m_Game.Server.Replies.Add(@"
+on 6149
+  SC_InventoryList operate=updateone items=[ {defineid=42201 count=0 cretime=0} ]
+  SC_InventoryPartnerList operate=updateone items=[ {uuid=a78h2 defineid=$req.defineid level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+  SC_InventoryItemSPCompose defineid=$req.defineid uuid=a78h2
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
+		UIPanel panel = GameFixture.Panel("ui/uipartnerlist.xml");
+		m_Game.Click(panel, "btnpartnerchips");
+		UIList list = (UIList)panel.GetObject("listpartner", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
+		Assert.Equal("3/10", ((UIText)RowObject(list, nRow, "txt_num" + nCol)).m_strText);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(list, nRow, "head" + nCol);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) != null), "shard info for too few");
+		Assert.Null(m_Game.Server.WaitFor(6149, 200, from));
+		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) == null), "shard info closes");
+
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=42201 count=10 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(42201).m_uCount == 10), "enough shards");
+		panel = GameFixture.Panel("ui/uipartnerlist.xml");
+		list = (UIList)panel.GetObject("listpartner", UIObject.UIObjectType.List);
+		FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
+		Assert.Equal("10/10", ((UIText)RowObject(list, nRow, "txt_num" + nCol)).m_strText);
+		ClickRow(list, nRow, "head" + nCol);
+		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(22001u, ((CS_InventoryItemSPCompose)req.Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h2") != null), "summoned hero in the roster");
+		Assert.Null(RoleItem.GetPlayerCommodity(42201));
+		// the summoned hero's show ignores taps while it holds (its effect plays first)
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishoppartnershow.xml") != null), "summoned hero shown");
+		for (int i = 0; i < 40 && GameFixture.Panel("ui/uishoppartnershow.xml") != null; i++)
+		{
+			m_Game.Click(GameFixture.Panel("ui/uishoppartnershow.xml"), "btnclose");
+			System.Threading.Thread.Sleep(150);
+		}
+		CloseAllTo("ui/uipartnerlist.xml");
+	}
+
+	// Opens the bag's equipment tab from the main city.
+	UIList OpenEquipBag()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
+		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable0");
+		return IGameUI<BagMain>.Instance(false).m_List;
+	}
+
+	// Job 11 rules: strengthening past the money held is refused (the gold get-way opens, nothing
+	// is sent); selling a piece from the bag sends its uuid and the reply removes it, with the
+	// money tip.
+	[Fact]
+	public void EquipmentStrengthenRefusedWithoutMoneyAndSold()
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e2 defineid=31002 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e2") != null), "equipment pushed");
+		UIList list = OpenEquipBag();
+		ClickRow(list, 0, "imgitemicon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
+		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerlist");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "strengthen page");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uiequipgaizao.xml"), "btngaizao");
+		// gold has no get-ways in the table, so the get-way screen hands over to gold's item info
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "gold item info");
+		Assert.Null(m_Game.Server.WaitFor(6157, 200, from));
+		Assert.Equal(1u, RoleItem.GetPlayerEquip("a78e2").m_uLevel);
+		TapAt(1270f, 710f);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes on a tap outside");
+		CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
+
+		m_Game.Server.Replies.Add(@"
+on 6180
+  SC_InvertoryItemDel bagtype=2 itemuuid=a78e2
+  SC_SoldItems ret=500 soldtype=2 soldlist=[ a78e2 ]
+");
+		OpenEquipBag();
+		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "chushou");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemsell.xml") != null), "sell screen");
+		UIPanel sell = GameFixture.Panel("ui/uiitemsell.xml");
+		ClickRow((UIList)sell.GetObject("listItem", UIObject.UIObjectType.List), 0, "icon0");
+		// a piece above quality 4 is picked only once the player confirms
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "high-quality sale asks");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") == null), "confirmed");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(sell, "btn_sell");
+		ReceivedRequest req = m_Game.Server.WaitFor(6180, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal("a78e2", ((CS_SoldItems)req.Packet).soldlist[0]);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e2") == null), "sold piece gone");
+		Assert.True(m_Game.RunUntil(() => TipShown("GET_MONEY_NUM", 500)), "money tip");
+		CloseAllTo("ui/uiitemsell.xml", "ui/uibag.xml");
+	}
+}

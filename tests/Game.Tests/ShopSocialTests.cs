@@ -1,0 +1,575 @@
+using System.Linq;
+using Xunit;
+
+// Shops, recruiting and payment (jobs.md §E 36–42); chat, friends, mail, other players and the hall
+// of fame (§E 43–47). Each test opens its screen from the main city and closes it again.
+[Collection("Game")]
+public class ShopSocialTests : System.IDisposable
+{
+	static System.Collections.Generic.List<IGameUIController> s_MainCity;
+	readonly GameFixture m_Game;
+
+	public ShopSocialTests(GameFixture game)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+		if (s_MainCity == null)
+			s_MainCity = new System.Collections.Generic.List<IGameUIController>(GameUIManager.m_ListGameUI);
+	}
+
+	// Only after a failed test: screens it left open are taken down, so the next test starts from
+	// the main city.
+	public void Dispose()
+	{
+		foreach (IGameUIController ui in GameUIManager.m_ListGameUI.ToArray())
+			if (!s_MainCity.Contains(ui))
+				ui.DestroyController();
+		UIManager.m_ActivePanel = null;
+		m_Game.Frames(5);
+	}
+
+	static UIPanel Top { get { return GameFixture.Panel("ui/main_top.xml"); } }
+	static UIPanel Bottom { get { return GameFixture.Panel("ui/main_bottom.xml"); } }
+
+	// The row control of a list line on a screen.
+	static UIObject Row(UIPanel panel, string strList, int nLine, string strName)
+	{
+		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
+		return list.m_ListElement[nLine].m_Collection.GetObject(strName);
+	}
+
+	static string RowText(UIPanel panel, string strList, int nLine, string strName)
+	{
+		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
+		return ((UIText)list.m_ListElement[nLine].m_Collection.GetObject(strName, UIObject.UIObjectType.Text)).m_strText;
+	}
+
+	// The more-options menu of the main city, then one of its entries (UIPopOtherMenu.MenuType).
+	void OpenOther(UIPopOtherMenu.MenuType type)
+	{
+		m_Game.Click(Bottom, "other");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null), "other menu");
+		m_Game.Frames(20);
+		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), "pop_other_" + (int)type);
+	}
+
+	// The request with this id sent since index n of the server's log, frames running meanwhile.
+	ReceivedRequest Sent(int nId, int n)
+	{
+		m_Game.RunUntil(() => m_Game.Server.Received.Skip(n).Any(r => r.Id == nId), 300);
+		return m_Game.Server.Received.Skip(n).FirstOrDefault(r => r.Id == nId);
+	}
+
+	void Money(uint uGold, uint uDiamond)
+	{
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=52 change=" + uGold + "} {mtype=51 change=" + uDiamond + "} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uMoney == uGold && RoleInfo.m_uDiamond == uDiamond), "money");
+	}
+
+	// ---- 36 shops: the partner shop of the shop hub, one good bought for gold.
+	[Fact]
+	public void ShopBuyGoodsForGold()
+	{
+		Money(10000, 100);
+		m_Game.Server.Replies.Add(@"
+on 1280
+  SC_OpenShop shoptype=1 freerefreshtimes=10 refreshtimes=3 activityrate=1 item=[
+    {pos=0 itemtype=1 defineid=20201 num=1 moneytype=1 money=300 buycd=0}
+    {pos=1 itemtype=1 defineid=20202 num=1 moneytype=2 money=500 buycd=0}
+    {pos=2 itemtype=1 defineid=20203 num=2 moneytype=1 money=200 buycd=1}
+  ]
+on 1282
+  SC_ShopBuyGoodsOk shoptype=1 pos=$req.pos leftmoney=9700
+  SC_PlayerMoney list=[ {mtype=52 change=9700} ]");
+		m_Game.Click(Top, "btn_shop_menu");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopNormal>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishopnormal.xml").GetObject("list_goods")).m_ListElement.Count > 0 && RowText(GameFixture.Panel("ui/uishopnormal.xml"), "list_goods", 0, "txt_name1") != null), "partner shop");
+		UIPanel shop = GameFixture.Panel("ui/uishopnormal.xml");
+		// The partner shop puts camp 2 first, then camp 1.
+		Assert.Contains("Monk", RowText(shop, "list_goods", 0, "txt_name1"));
+		Assert.Contains("Archer", RowText(shop, "list_goods", 0, "txt_name2"));
+		Assert.Equal("x1", RowText(shop, "list_goods", 0, "txt_count2"));
+		Assert.Contains("300", RowText(shop, "list_goods", 0, "txt_cost2"));
+		Assert.Contains("Sage", RowText(shop, "list_goods", 0, "txt_name3"));
+		// Sold out (buycd 1): the sold-out mark shows.
+		Assert.True(Row(shop, "list_goods", 0, "itme_shouqing3").m_bVisible);
+		Assert.False(Row(shop, "list_goods", 0, "itme_shouqing2").m_bVisible);
+
+		m_Game.Frames(30);
+		m_Game.Click(Row(shop, "list_goods", 0, "image_bg2_1"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishop_buy_item.xml") != null), "buy dialog");
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uishop_buy_item.xml"), "btn_ok");
+		ReceivedRequest req = Sent(1282, n);
+		Assert.NotNull(req);
+		Assert.Contains("pos=0", req.Fields);
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uMoney == 9700), "gold after buying");
+		m_Game.Frames(5);
+		// The bought good is greyed: no longer a buy button.
+		Assert.True(Row(shop, "list_goods", 0, "itme_shouqing2").m_bVisible);
+
+		// The diamond good costs more than the 100 held: refused with the shortfall message.
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(Row(shop, "list_goods", 0, "image_bg1_1"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "shortfall box");
+		Assert.Equal(StringManager.GetString("DIAMOND_NOT_ENOUGH"), GameFixture.Text(GameFixture.Panel("ui/uimessagebox.xml"), "txtcontent"));
+		Assert.Null(GameFixture.Panel("ui/uishop_buy_item.xml"));
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 1282);
+
+		m_Game.Click(GameFixture.Panel("ui/uishop_main.xml"), "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopMain>.Instance(false) == null && IGameUI<UIShopNormal>.Instance(false) == null), "shop closed");
+	}
+
+	// ---- 37 hero recruitment: the diamond pool, ten pulls, the heroes of the reply shown.
+	[Fact]
+	public void RecruitTenHeroes()
+	{
+		Money(10000, 100);
+		m_Game.Server.Replies.Add(@"
+on 1285
+  SC_XBBaseInfo purpletimes=3 tenfirst=false xblist=[
+    {pooltype=1 itemid=40006 num1=0 num10=0 cd=$TIME maxcnt=5 curcnt=5}
+    {pooltype=2 itemid=40007 num1=10 num10=90 cd=4000000000 maxcnt=1 curcnt=1}
+  ]
+on 1294
+  SC_ZhaoJiang retlist=[20201 20202 20202]
+  SC_PlayerMoney list=[ {mtype=51 change=10} ]");
+		m_Game.Click(Top, "btnshangcheng");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishop_partner.xml").GetObject("list_zhaomu")).m_ListElement.Count == 3), "recruit screen");
+		m_Game.Click(Row(GameFixture.Panel("ui/uishop_partner.xml"), "list_zhaomu", 1, "image_bg"));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartnerGet1>.Instance(false) != null), "diamond pool");
+		UIPanel pool = GameFixture.Panel("ui/uishoppartnerget1.xml");
+		Assert.Contains("90", GameFixture.Text(pool, "txt_diamond_ten"));
+
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(pool, "btn_get_ten");
+		ReceivedRequest req = Sent(1294, n);
+		Assert.NotNull(req);
+		Assert.Contains("zjtype=2", req.Fields);
+		Assert.Contains("pooltype=2", req.Fields);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopbuyten.xml") != null && GameFixture.Panel("ui/uishopbuyten.xml").GetObject("btn_ok").m_bVisible, 1500), "ten results");
+		UIPanel ten = GameFixture.Panel("ui/uishopbuyten.xml");
+		Assert.Contains("Archer", GameFixture.Text(ten, "txt_item0"));
+		Assert.Contains("Monk", GameFixture.Text(ten, "txt_item1"));
+		Assert.Contains("Monk", GameFixture.Text(ten, "txt_item2"));
+		Assert.False(ten.GetObject("txt_item3").m_bVisible);
+		Assert.Equal(10u, RoleInfo.m_uDiamond);
+		m_Game.Click(ten, "btn_ok");
+
+		// Ten more cost 90 diamonds; 10 are left: the charge box, and no request.
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(pool, "btn_get_ten");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "charge box");
+		Assert.Equal(StringManager.GetString("DIAMOND_NOT_ENOUGH"), GameFixture.Text(GameFixture.Panel("ui/uimessagebox.xml"), "txtcontent"));
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 1294);
+
+		m_Game.Click(pool, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) != null && IGameUI<UIShopPartnerGet1>.Instance(false) == null), "back to recruit screen");
+		m_Game.Click(GameFixture.Panel("ui/uishop_partner.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) == null), "closed");
+	}
+
+	// ---- 41 recharge: the goods list, an order made, the native payment answers unpaid.
+	[Fact]
+	public void RechargeStopsAtUnpaid()
+	{
+		Money(10000, 100);
+		m_Game.Server.Replies.Add(@"
+on 770
+  SC_ChargeQueryGoods mcode=$req.mcode goodslist=[
+    {index=1 goods=gem60 sdk_name=""60 gems"" sdk_desc=gems worth_money=600 cl_name=""60 gems"" cl_price=""$0.99"" first_charge=1 canbuy=true}
+    {index=2 goods=gem300 sdk_name=""300 gems"" sdk_desc=gems worth_money=3000 cl_name=""300 gems"" cl_price=""$4.99"" first_charge=1 canbuy=true}
+  ]
+on 268
+  SC_ApplyMkOrderReq args=[] order=order1 productid=gem300 serial=serial1");
+		m_Game.Click(Top, "btnpay");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRecharge>.Instance(false) != null), "recharge screen");
+		UIPanel pay = GameFixture.Panel("ui/uirecharge.xml");
+		Assert.Equal("60 gems", RowText(pay, "tab_list", 0, "item_name1"));
+		Assert.Equal("$4.99", RowText(pay, "tab_list", 0, "price2"));
+		Assert.False(Row(pay, "tab_list", 0, "tabbg_3").m_bVisible);
+
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(Row(pay, "tab_list", 0, "tabbg_2"));
+		ReceivedRequest req = Sent(268, n);
+		Assert.NotNull(req);
+		Assert.Contains("createOrder", req.Fields);
+		Assert.Contains("gem300", req.Fields);
+		// The login's answer to 268 goes back to being the last (repeating) one, for later logins.
+		string strLogin = System.IO.File.ReadAllText(System.IO.Path.Combine(m_Game.Repo, "stubs/GameServer/replies/login.txt"));
+		m_Game.Server.Replies.Add(System.Text.RegularExpressions.Regex.Match(strLogin, @"^on 268\n(  .*\n)+", System.Text.RegularExpressions.RegexOptions.Multiline).Value);
+		// The order reply calls the native Pay, which answers unpaid: no diamonds.
+		m_Game.Frames(30);
+		Assert.Equal(100u, RoleInfo.m_uDiamond);
+
+		m_Game.Click(pay, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIRecharge>.Instance(false) == null), "closed");
+	}
+
+	// ---- 40 alchemy: diamonds for gold, the trade listed, the next price shown.
+	[Fact]
+	public void AlchemyBuysGold()
+	{
+		Money(10000, 100);
+		m_Game.Server.Push("SC_BindGatherTimes lefttimes=3 unbind=10 bind=5000 todayAllbind=0");
+		m_Game.Server.Replies.Add(@"
+on 1310
+  SC_PlayerMoney list=[ {mtype=52 change=20000} {mtype=51 change=90} ]
+  SC_BindGather lefttimes=2 bind=10000 rate=2 nextunbind=20 nextbind=6000");
+		Assert.True(m_Game.RunUntil(() => ShopManager.m_BindGatherTimes != null && ShopManager.m_BindGatherTimes.unbind == 10), "gather times");
+		OpenOther(UIPopOtherMenu.MenuType.eLianJinShu);
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiLianJinShu>.Instance(false) != null), "alchemy screen");
+		UIPanel ljs = GameFixture.Panel("ui/uiLianJinShu.xml");
+		Assert.Equal("10", GameFixture.Text(ljs, "text_DiamondNum"));
+		Assert.Equal("5000", GameFixture.Text(ljs, "text_JinbiNum"));
+
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(ljs, "button_Buy");
+		Assert.NotNull(Sent(1310, n));
+		Assert.True(m_Game.RunUntil(() => ShopManager.m_BindGatherTimes.lefttimes == 2), "trade done");
+		m_Game.Frames(5);
+		Assert.Equal("10", RowText(ljs, "list_BuyOver", 0, "text_list_Diamond_num"));
+		Assert.Equal("10000", RowText(ljs, "list_BuyOver", 0, "text_list_Jinbi_num"));
+		Assert.Equal("20", GameFixture.Text(ljs, "text_DiamondNum"));
+		Assert.Equal(90u, RoleInfo.m_uDiamond);
+		Assert.Equal(20000u, RoleInfo.m_uMoney);
+
+		// No trades left: the charge box, no request.
+		ShopManager.m_BindGatherTimes.lefttimes = 0;
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(ljs, "button_Buy");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "charge box");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 1310);
+
+		m_Game.Click(ljs, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiLianJinShu>.Instance(false) == null), "closed");
+	}
+
+	// ---- 42 VIP: the privileges screen, the gift pack of the player's VIP level bought.
+	[Fact]
+	public void VipGiftPackBought()
+	{
+		Money(10000, 100);
+		m_Game.Server.Replies.Add(@"
+on 5664
+  SC_StoreBuyVipEncOk level=$req.level");
+		OpenOther(UIPopOtherMenu.MenuType.eVip);
+		Assert.True(m_Game.RunUntil(() => IGameUI<EG.UIVip>.Instance(false) != null), "vip screen");
+		UIPanel vip = GameFixture.Panel("ui/uivip.xml");
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(vip, "btn_buy");
+		ReceivedRequest req = Sent(5664, n);
+		Assert.NotNull(req);
+		Assert.Contains("level=0", req.Fields);
+		Assert.True(m_Game.RunUntil(() => ShopManager.GetVipShopState(0)), "pack bought");
+		Assert.Equal(StringManager.GetString("MISSION_GET3"), GameFixture.Text(vip, "txt_buy"));
+
+		// The next level's pack is above the player's VIP level: nothing is sent.
+		m_Game.Click(vip, "down");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(vip, "btn_buy");
+		m_Game.Frames(10);
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 5664);
+
+		m_Game.Click(vip, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<EG.UIVip>.Instance(false) == null), "closed");
+	}
+
+	// ---- 45 mail: the list, the first mail read, its attachment taken.
+	[Fact]
+	public void MailAttachmentTaken()
+	{
+		m_Game.Server.Replies.Add(@"
+on 785
+  SC_SendEmailList unread=2 maillist=[
+    {emailid=m1 mailtype=1 gettype=1 sender=GM title=Welcome desc=""A gift for you"" sendtime=$TIME endtime=4000000000 reward=[ {RewardType=1 defineid=20201 count=1} ]}
+    {emailid=m2 mailtype=12 gettype=1 sender=Friend1 senderguid=r20002 title=Hello desc=Hi sendtime=$TIME endtime=4000000000 reward=[]}
+  ]
+on 790
+  SC_GetEmailItem emailid=$req.emailid");
+		int n = m_Game.Server.Received.Count;
+		OpenOther(UIPopOtherMenu.MenuType.eEmail);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 2), "mail list");
+		UIPanel mail = GameFixture.Panel("ui/uimail.xml");
+		Assert.Contains(new[] { RowText(mail, "list_mails", 0, "txt_title"), RowText(mail, "list_mails", 1, "txt_title") }, t => t == "Welcome");
+		// The first mail is opened at once and marked read on the server.
+		ReceivedRequest read = Sent(789, n);
+		Assert.NotNull(read);
+		EmailOneItem first = MailManager.m_MailList.Find(m => read.Fields.Contains(m.emailid));
+		Assert.Equal(first.title, GameFixture.Text(mail, "txt_title"));
+		Assert.Equal(2, first.gettype);
+
+		// Open the gift mail and take its attachment.
+		int nWelcome = RowText(mail, "list_mails", 0, "txt_title") == "Welcome" ? 0 : 1;
+		m_Game.Click(Row(mail, "list_mails", nWelcome, "btn_bg"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(mail, "txt_mail_desc") == "A gift for you"), "gift mail shown");
+		Assert.True(mail.GetObject("btn_tiqu").m_bVisible);
+		Assert.Equal("x1", RowText(mail, "list_items", 0, "icon_itemnum"));
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(mail, "btn_tiqu");
+		ReceivedRequest take = Sent(790, n);
+		Assert.NotNull(take);
+		Assert.Contains("emailid=m1", take.Fields);
+		Assert.True(m_Game.RunUntil(() => MailManager.m_MailList.Find(m => m.emailid == "m1").gettype == 3), "attachment taken");
+		Assert.False(mail.GetObject("btn_tiqu").m_bVisible);
+
+		m_Game.Click(mail, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) == null && GameFixture.Panel("ui/uigetrewards.xml") == null), "closed");
+	}
+
+	// ---- 44 friends: the friend list, a suggested player asked to be a friend and added.
+	[Fact]
+	public void FriendSuggestedAndAdded()
+	{
+		m_Game.Server.Push("SC_FriendList left=0 total=1 friendlist=[ {playerid=r20002 typeId=1 name=Lin icon=20201 color=2 vip=1 level=12 battlevar=3000 factionname=Clan offlinetime=-1 sendgift=0 recvgift=0} ]");
+		m_Game.Server.Replies.Add(@"
+on 8192
+  SC_SuggistRequest suggistlist=[ {playerid=r30003 name=Mei icon=20202 color=1 level=9 battlevar=1500 faction=Clan vip=0 offlinetime=0} ]
+on 8194
+  SC_AddFriendRequest friendData={playerid=$req.guid typeId=1 name=Mei icon=20202 color=1 vip=0 level=9 battlevar=1500 factionname=Clan offlinetime=-1 sendgift=0 recvgift=0}");
+		Assert.True(m_Game.RunUntil(() => FriendManager.GetFriend("r20002") != null), "friend list");
+		OpenOther(UIPopOtherMenu.MenuType.eFriend);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) != null), "friend screen");
+		UIPanel friend = GameFixture.Panel("ui/uifriend.xml");
+		Assert.Contains("Lin", RowText(friend, "list_friend", 0, "txt_name"));
+		Assert.Equal("Lv.12", RowText(friend, "list_friend", 0, "txt_level"));
+
+		m_Game.Click(friend, "btn_tuijian");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIFiendTuiJian>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uifriendtuijian.xml").GetObject("list_tuijain")).m_ListElement.Count == 1), "suggestions");
+		UIPanel suggest = GameFixture.Panel("ui/uifriendtuijian.xml");
+		Assert.Contains("Mei", RowText(suggest, "list_tuijain", 0, "txt_name"));
+		int n = m_Game.Server.Received.Count;
+		m_Game.Frames(30);
+		m_Game.Click(Row(suggest, "list_tuijain", 0, "btn_add"));
+		ReceivedRequest req = Sent(8194, n);
+		Assert.NotNull(req);
+		Assert.Contains("guid=r30003", req.Fields);
+		Assert.True(m_Game.RunUntil(() => FriendManager.GetFriend("r30003") != null), "friend added");
+		Assert.Empty(FriendManager.m_SuggistList);
+		Assert.Empty(((UIList)suggest.GetObject("list_tuijain")).m_ListElement);
+
+		m_Game.Click(suggest, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIFiendTuiJian>.Instance(false) == null), "suggestions closed");
+		m_Game.Click(friend, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) == null), "closed");
+	}
+
+	static bool TipShown(string strKey)
+	{
+		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
+		return tips != null && tips.m_showString.Contains(StringManager.GetString(strKey));
+	}
+
+	// ---- 43 chat: an empty line refused, a world line sent and shown when the server echoes it.
+	[Fact]
+	public void ChatWorldLineEchoed()
+	{
+		m_Game.Server.Replies.Add(@"
+on 4096
+  SC_ChatRespone speakerid=r10001 speaker=Hero10001 chatstring=$req.chatstring channeltype=$req.channeltype level=1 vip=0");
+		m_Game.Click(Bottom, "send");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) != null), "chat screen");
+		UIPanel chat = GameFixture.Panel("ui/uinewchat.xml");
+		m_Game.Frames(30);
+		UIEdit edit = (UIEdit)Row(chat, "chatsendlist", 0, "editChat");
+
+		int n = m_Game.Server.Received.Count;
+		edit.SetText("   ");
+		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		Assert.True(m_Game.RunUntil(() => TipShown("CHAT_ERROR")), "empty line refused");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 4096);
+
+		edit.SetText("hello world");
+		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		ReceivedRequest req = Sent(4096, n);
+		Assert.NotNull(req);
+		Assert.Contains("chatstring=\"hello world\"", req.Fields);
+		Assert.Contains("channeltype=1", req.Fields);
+		Assert.True(m_Game.RunUntil(() => ChatManage.m_chatDataList["1"] != null && ((ChatData)ChatManage.m_chatDataList["1"]).m_chatContent.Exists(c => c.m_playerContent == "hello world")), "echo stored");
+		m_Game.Frames(10);
+		UIList area = (UIList)chat.GetObject("chatarea");
+		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hello world"));
+		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chatName", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("Hero10001"));
+
+		m_Game.Click(chat, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
+	}
+
+	// A press held on a control for some seconds, then released.
+	void Hold(UIObject obj, double fSeconds)
+	{
+		float fX = (obj.m_pOwner.m_fX + (obj.m_Rect.m_fLeft + obj.m_Rect.m_fRight) / 2f) * UIManager.m_fUIToPixel;
+		float fY = (obj.m_pOwner.m_fY + (obj.m_Rect.m_fTop + obj.m_Rect.m_fBottom) / 2f) * UIManager.m_fUIToPixel;
+		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX, UnityEngine.Screen.height - fY, 0f);
+		UnityEngine.FrameLoop.RunFrame();
+		UnityEngine.Input.SetMouseButton(0, true);
+		System.DateTime end = System.DateTime.Now.AddSeconds(fSeconds);
+		while (System.DateTime.Now < end)
+		{
+			UnityEngine.FrameLoop.RunFrame();
+			System.Threading.Thread.Sleep(10);
+		}
+		UnityEngine.Input.SetMouseButton(0, false);
+		UnityEngine.FrameLoop.RunFrame();
+		UnityEngine.FrameLoop.RunFrame();
+	}
+
+	// ---- 43 chat, voice: on the phone a held voice key records a clip through the voice SDK, its
+	// speech-to-text answer comes back, and the clip goes out as a world chat line.
+	[Fact]
+	public void ChatVoiceMessageSent()
+	{
+		m_Game.Click(Bottom, "send");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) != null), "chat screen");
+		UIPanel chat = GameFixture.Panel("ui/uinewchat.xml");
+		m_Game.Frames(30);
+		int n = m_Game.Server.Received.Count;
+		UnityEngine.RuntimePlatform old = UnityEngine.Application.platform;
+		try
+		{
+			// As MainBottom.SetRecordData does on the phone: the voice SDK set up.
+			UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;
+			ChatManage.InitYaYaSdk();
+			Assert.Equal(0, ChatManage.m_initYaYaSuccess);
+			Hold(Row(chat, "chatsendlist", 0, "lt_yuying"), 2.5);
+			ReceivedRequest req = Sent(4096, n);
+			Assert.NotNull(req);
+			CS_ChatRequest sent = (CS_ChatRequest)req.Packet;
+			Assert.Equal(1u, sent.channeltype);
+			Assert.EndsWith(".amr", sent.recordpath);
+			Assert.Equal(sent.recordpath, sent.recordurl);
+			Assert.True(System.IO.File.Exists(sent.recordpath));
+			Assert.InRange(sent.recordsec, (byte)2, (byte)3);
+		}
+		finally
+		{
+			UnityEngine.Application.platform = old;
+			ChatManage.m_initYaYaSuccess = ChatManage.m_loginYaYaSuccess = -1;
+		}
+		m_Game.Click(chat, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
+	}
+
+	const string HallOfFame = "SC_GetHallOfFameData AutoSend=false WorshipTime=0 LevelList=[] PowerList=[ {PlayerID=r40004 Name=Kai Job=1 Level=30 Power=50000 BeWorshipedTime=7 Message=Greetings FactionName=Clan Icon=20201 Color=3 Model=20001 vip=2} ]";
+
+	// ---- 47 hall of fame: the top players shown, one worshipped.
+	[Fact]
+	public void HallOfFameWorship()
+	{
+		m_Game.Server.Push(HallOfFame);
+		m_Game.Server.Replies.Add(@"
+on 4866
+  SC_HallOfFameWorship Sucess=true TargetID=$req.TargetID Reward=[]");
+		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_PowerList.Count == 1), "hall of fame data");
+		OpenOther(UIPopOtherMenu.MenuType.eShenBing);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) != null), "hall of fame");
+		UIPanel hall = GameFixture.Panel("ui/uihalloffame.xml");
+		Assert.EndsWith("Kai", GameFixture.Text(hall, "name_0"));
+		Assert.Equal("7", GameFixture.Text(hall, "num_0"));
+
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(hall.GetObject("dianzan_0", UIObject.UIObjectType.Button));
+		ReceivedRequest req = Sent(4866, n);
+		Assert.NotNull(req);
+		Assert.Contains("TargetID=r40004", req.Fields);
+		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_WorshipTime == 1), "worshipped");
+		Assert.Equal(8u, UIHallOfFameManage.m_PowerList[0].BeWorshipedTime);
+		Assert.Equal(string.Format(StringManager.GetString("HALLOFFAME_0"), 4), GameFixture.Text(hall, "dianzan"));
+
+		m_Game.Click(hall, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
+	}
+
+	// ---- 46 another player: from the hall of fame, the player's line-up looked at.
+	[Fact]
+	public void ViewAnotherPlayer()
+	{
+		m_Game.Server.Push(HallOfFame);
+		m_Game.Server.Replies.Add(@"
+on 777
+  SC_LookPlayer dressid=0 name=Kai robot=false qilinglist=[] partnerlist=[
+    {defineid=20201 level=30 tplevel=0 jxlevel=0 upcolorlevel=0 maxhp=9000 atk=800 def=300 mdef=200 equiplist=[] yflist=[]}
+  ]");
+		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_PowerList.Count == 1), "hall of fame data");
+		OpenOther(UIPopOtherMenu.MenuType.eShenBing);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) != null), "hall of fame");
+		UIPanel hall = GameFixture.Panel("ui/uihalloffame.xml");
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(hall.GetObject("hallo_0", UIObject.UIObjectType.Object3D));
+		ReceivedRequest req = Sent(777, n);
+		Assert.NotNull(req);
+		Assert.Contains("r40004", req.Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) != null), "line-up screen");
+		UIPanel look = GameFixture.Panel("ui/uiplayer_formation.xml");
+		Assert.Contains("Archer", GameFixture.Text(look, "role_name"));
+		Assert.Equal("30", GameFixture.Text(look, "role_level"));
+		Assert.Equal("9000", GameFixture.Text(look, "txt_attr0"));
+
+		m_Game.Click(look, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) == null), "line-up closed");
+		m_Game.Click(hall, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
+	}
+
+	// ---- 39 camp recruitment: from the recruit screen, the camp's draw and the hero it gave.
+	[Fact]
+	public void CampRecruitDraw()
+	{
+		Money(10000, 100);
+		// The activity list of the login (the camp screens look for a camp discount in it).
+		m_Game.Server.Push("SC_ActivityDataList activitylist=[]");
+		m_Game.Server.Replies.Add(@"
+on 1285
+  SC_XBBaseInfo purpletimes=3 tenfirst=false xblist=[
+    {pooltype=1 itemid=40006 num1=0 num10=0 cd=4000000000 maxcnt=5 curcnt=5}
+    {pooltype=2 itemid=40007 num1=10 num10=90 cd=4000000000 maxcnt=1 curcnt=1}
+  ]
+on 1319
+  SC_ZhaoJiangZhenYingInfo camp=1 zjrate=60 lefttimes=10 chesttimes=2 freetimes=1 chestitemid=0 oncecost=50
+on 1322
+  SC_ZhaoJiangZhenYing retlist=[ {id=20201 num=1} ]
+  SC_ZhaoJiangZhenYingInfo camp=1 zjrate=60 lefttimes=9 chesttimes=3 freetimes=0 chestitemid=0 oncecost=50
+on 1285
+  SC_XBBaseInfo purpletimes=3 tenfirst=false xblist=[]");
+		m_Game.Click(Top, "btnshangcheng");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishop_partner.xml").GetObject("list_zhaomu")).m_ListElement.Count == 3), "recruit screen");
+		m_Game.Frames(30);
+		m_Game.Click(Row(GameFixture.Panel("ui/uishop_partner.xml"), "list_zhaomu", 2, "image_bg"));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCamp>.Instance(false) != null && GameFixture.Text(GameFixture.Panel("ui/uishop_camp.xml"), "txt_left_times") == "10/15"), "camp screen");
+		UIPanel camp = GameFixture.Panel("ui/uishop_camp.xml");
+		Assert.Equal("2/15", GameFixture.Text(camp, "txt_pro_times"));
+		Assert.Equal(StringManager.GetString("SHOP_XB_GET_FREE"), GameFixture.Text(camp, "txt_get_one"));
+
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(camp, "btn_get_one");
+		Assert.NotNull(Sent(1322, n));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartnerShow>.Instance(false) != null), "hero shown");
+		// The show plays its effect and holds a moment; then a tap closes it.
+		UIPanel show = GameFixture.Panel("ui/uishoppartnershow.xml");
+		System.DateTime end = System.DateTime.Now.AddSeconds(15);
+		while (IGameUI<UIShopPartnerShow>.Instance(false) != null && System.DateTime.Now < end)
+		{
+			m_Game.Click(show, "btnclose");
+			m_Game.Frames(20);
+		}
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartnerShow>.Instance(false) == null), "hero show closed");
+		UIPanel result = GameFixture.Panel("ui/uishop_camp_result.xml");
+		Assert.NotNull(result);
+		Assert.Contains("Archer", GameFixture.Text(result, "txt_name0"));
+		Assert.Equal("x1", GameFixture.Text(result, "txt_num0"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(camp, "txt_left_times") == "9/15"), "times after the draw");
+		m_Game.Frames(30);
+		m_Game.Click(result, "btn_ok");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCampResult>.Instance(false) == null), "result closed");
+
+		// Closing with draws left asks first; OK closes, back to the recruit screen.
+		m_Game.Click(camp, "btn_close");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "close question");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCamp>.Instance(false) == null && IGameUI<UIShopPartner>.Instance(false) != null), "back to recruit screen");
+		m_Game.Click(GameFixture.Panel("ui/uishop_partner.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) == null), "closed");
+	}
+}
