@@ -16,6 +16,7 @@ public class GameFixture : IDisposable
 	public GameServerHost Server = new GameServerHost();
 	public string DataPath;
 	public string Repo;
+	string m_strArea;
 
 	public GameFixture()
 	{
@@ -67,8 +68,17 @@ public class GameFixture : IDisposable
 
 	// Back to the main city: each test starts there, whatever screens an earlier one left open (closed as
 	// the game's own GameUIManager.ClearExcludeMain closes them).
-	public void ToMainCity()
+	public void ToMainCity([System.Runtime.CompilerServices.CallerFilePath] string strArea = "")
 	{
+		// A new area logs out and in again (the game's own reset of its state), so that what one
+		// area's tests pushed does not reach another's.
+		if (m_strArea != null && m_strArea != strArea)
+		{
+			LoginManager.ShowLogin(true);
+			Server.Replies = ServerReplies.FromFile(Path.Combine(Repo, "stubs/GameServer/replies/login.txt"));
+			Login("tester01", true);
+		}
+		m_strArea = strArea;
 		foreach (IGameUIController ui in GameUIManager.m_ListGameUI.ToArray())
 			if (!(ui is MainBottom || ui is MainTop || ui is MainHead || ui is MainDirectionBar))
 				ui.DestroyController();
