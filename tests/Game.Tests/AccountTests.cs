@@ -113,4 +113,30 @@ public class AccountTests
 		LoginManager.ShowLogin(true);
 		m_Game.Login("tester01", true);
 	}
+
+	[Fact]
+	public void LoginNoticeAndMarqueeShow()
+	{
+		// title, state and text of each notice, '&'-separated
+		m_Game.Server.Push("Packet_SC_LoginTips m_Content=\"Notice&new&Maintenance at five\"");
+		Assert.True(m_Game.RunUntil(() => IGameUI<LoginTips>.Instance(false) != null), "login notice");
+		UIList list = (UIList)GameFixture.Panel("ui/uilogintips.xml").GetObject("list", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.Exists(e => ((UIText)e.m_Collection.GetObject("title", UIObject.UIObjectType.Text))?.m_strText == "Notice"), 60), "notice row");
+		m_Game.Click(GameFixture.Panel("ui/uilogintips.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<LoginTips>.Instance(false) == null, 60), "notice closed");
+
+		m_Game.Server.Push("SC_PlayerChatRespone channel=5 from=0 msg=\"A hero was recruited\"");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIZouMaDengTips1>.Instance(false) != null), "marquee");
+	}
+
+	[Fact]
+	public void RatingLinkReportsAndCloses()
+	{
+		m_Game.Server.Push("SC_FiveStar_PingJiaRet str=\"http://127.0.0.1/rate\"");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uihaoping.xml") != null), "rating screen");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uihaoping.xml"), "button_pingjia");
+		Assert.NotNull(m_Game.Server.WaitFor(840, 3000, from));
+		Assert.Null(GameFixture.Panel("ui/uihaoping.xml"));
+	}
 }
