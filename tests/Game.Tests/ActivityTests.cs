@@ -429,4 +429,65 @@ public class ActivityTests
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) == null), "closed");
 	}
+	// A3: the newbie 7-day event (state push 5632, rows in day7.csv): back in the main city the
+	// top bar's button opens it on the current day; the claimable task is claimed (5633 → 5634)
+	// and then shows as taken.
+	[Fact]
+	public void SevenDayTaskClaimed()
+	{
+		m_Game.Server.Push("SC_Day7Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[ {day=1 tabno=1 defineid=101 show=2 process=1} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 4000000000u && ActivityManage.m_ListDay7Data.Count == 1), "7-day state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 5633\n  SC_Day7GetEnc oneenc={day=1 tabno=1 defineid=$req.defineid show=3 process=1}");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn7day");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7DayHuodong>.Instance(false) != null), "7-day screen");
+		UIPanel panel = GameFixture.Panel("ui/ui7DayHuodong.xml");
+		Assert.Equal("Day 1", GameFixture.Text(panel, "whatdays"));
+		UIList list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		// a single task on the first tab comes after a filler line
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Contains("Log in on day 1", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_TopItem")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 1, "button_7DayLingqu");
+		Assert.Contains("defineid=101", m_Game.Server.WaitFor(5633, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7Data[0].show == 3), "taken");
+		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
+		m_Game.Click(GameFixture.Panel("ui/ui7Daymain.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7DayHuodong>.Instance(false) == null), "closed");
+		// the event over again, so the centre has no 7-day ranking tab in the other tests
+		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
+	}
+	// A13: the invite-code tab (module 22 and the code push 859) shows the player's own code; a
+	// code under six characters is refused with a tip and not sent; a valid one is bound (860 →
+	// 861) and then shows locked in the box.
+	[Fact]
+	public void InviteCodeBoundAndShortOneRefused()
+	{
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=22 isopen=true} ]\n  SC_SendIvCodeData MYIVcode=ABC123 IfHasBound=0 BoundCode=\"\" IsCanGetEnc=0");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.INVITECODE) && ActivityManage.m_InviteData != null), "invite data");
+		m_Game.Server.Replies.Add("on 860\n  SC_TryBoundIvCodeRet RetCode=0 boundid=$req.BoundIvCode tips=\"\"");
+		OpenCentre(ActivityType.InviteCode);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityInviteCode>.Instance(false) != null), "invite code tab");
+		UIPanel panel = GameFixture.Panel("ui/uiinvitecode.xml");
+		Assert.Equal("ABC123", GameFixture.Text(panel, "mycode"));
+		UIEdit edit = (UIEdit)panel.GetObject("codeedit", UIObject.UIObjectType.Edit);
+
+		int from = m_Game.Server.Received.Count;
+		edit.SetText("AB1");
+		m_Game.Click(panel, "button_get");
+		m_Game.Frames(10);
+		Assert.True(Tip(StringManager.GetString("INVITECODE_4")), "short code tip");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 860);
+
+		edit.SetText("friend99");
+		m_Game.Click(panel, "button_get");
+		Assert.Contains("BoundIvCode=FRIEND99", m_Game.Server.WaitFor(860, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_InviteData.IfHasBound == 1), "bound");
+		Assert.Equal("FRIEND99", edit.m_strInput);
+		Assert.False(edit.m_canEdit);
+		CloseCentre();
+	}
 }

@@ -370,13 +370,15 @@ on 6422
 
 	// Job 56: energy plunder: the Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in
 	// spcompose.csv) is listed; tapping its first shard, which the player lacks, opens the rob
-	// screen, which asks for the rivals holding that shard and lists them.
+	// screen, which asks for the rivals holding that shard and lists them; robbing one wins.
 	[Fact]
 	public void PlunderListsRivalsForAShard()
 	{
 		m_Game.Server.Replies.Add(@"
 on 5376
   SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
+on 5378
+  SC_FabaoMulctPkResult result={errorcode=0 success=11105 getexp=10 getbind=20 FacSkillAddExp=0 droplist=[] cardreward=[]}
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
@@ -394,6 +396,20 @@ on 5376
 		UIRobEnergySp rob = IGameUI<UIRobEnergySp>.Instance(false);
 		Assert.True(m_Game.RunUntil(() => rob.m_rivalList.m_ListElement.Count == 1, 200), "rival listed");
 
+		// The NPC rival's rob (once its row has slid in) sends the fight for its place in the
+		// server's list; the win shows the experience and coins counted up.
+		UIList.Element row = rob.m_rivalList.m_ListElement[0];
+		Assert.True(m_Game.RunUntil(() => row.m_fAnim == 0f, 200), "row in place");
+		m_Game.Click(row.m_Collection.GetObject("rob", UIObject.UIObjectType.Button));
+		req = m_Game.Server.WaitFor(5378, 5000, from);
+		Assert.NotNull(req);
+		Assert.Contains("pos=1", req.Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) != null, 200), "win screen");
+		Assert.Equal(11105u, UIEnergyBattleManager.m_spDataID);
+		UIPanel win = GameFixture.Panel("ui/uienergybattlewin.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "20", 300), "coins counted up");
+		Assert.Equal("10", GameFixture.Text(win, "txt_huobi1"));
+		TapUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) == null, "win screen closed");
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");

@@ -232,4 +232,81 @@ on 1538
 		m_Game.Click(fight, "common_x");
 		BackToCity();
 	}
+	// Job 8: the bounty tab of the daily missions lists the tasks the server pushed (4358); a paid
+	// refresh (CS_MissionXSFresh) replaces them with the reply's list.
+	[Fact]
+	public void BountyTasksListedAndRefreshed()
+	{
+		m_Game.Server.Push("SC_MissionXSInfo freetime=0 tasklist=[ {taskid=1 finishtime=0 success=false parterlist=[] reward={RewardType=4 DefineID=40001 Count=2}} ]");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_XuanShangData != null), "bounty data");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnrichang");
+		UIPanel mission = GameFixture.Panel("ui/uimission.xml");
+		Assert.NotNull(mission);
+
+		m_Game.Click(mission, "btn_XuanShang");
+		UIPanel ui = GameFixture.Panel("ui/uiXuanShangRW.xml");
+		Assert.NotNull(ui);
+		UIList list = (UIList)ui.GetObject("list_RenWu", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("#c4bd3d5Hunt the wolves", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_RenwuName")).m_strText);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("button_ReceiveTask").m_bVisible);
+		Assert.Equal("20", GameFixture.Text(ui, "text_RefreshCost"));
+
+		m_Game.Server.Replies.Add("on 4363\n  SC_MissionXSFreshRet errorcode=0 freetime=0 tasklist=[ {taskid=2 finishtime=0 success=false parterlist=[] reward={RewardType=4 DefineID=40001 Count=1}} ]\n");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(ui, "button_RefreshButton");
+		Assert.True(m_Game.Server.WaitFor(4363, 3000, from) != null, "CS_MissionXSFresh");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_XuanShangData.tasklist.Count == 1 && MissionManager.m_XuanShangData.tasklist[0].taskid == 2), "refreshed");
+		list = (UIList)ui.GetObject("list_RenWu", UIObject.UIObjectType.List);
+		Assert.Equal("#cdc4ae5Escort the merchant", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_RenwuName")).m_strText);
+
+		m_Game.Click(mission, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null && IGameUI<uiXuanShangRW>.Instance(false) == null), "closed");
+	}
+	// Job 4: the star menu's daily entry opens the daily dungeons; each of the daily chapter's
+	// stages (asked for with 1538, answered 1539) is a row with its fights left and stamina cost.
+	[Fact]
+	public void DailyDungeonsListed()
+	{
+		m_Game.Server.Push("SC_GetCheckPoints Type=3 ChapterID=2 Container=[ {DefineID=2001 Star=0} {DefineID=2002 Star=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.m_dailyChapter != null && RoleDuplicate.GetStageInfo(2001) != null), "daily chapter");
+		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eRiChang);
+		UIPanel ui = GameFixture.Panel("ui/dailyBattle.xml");
+		Assert.True(ui != null, "daily screen");
+		UIList list = (UIList)ui.GetObject("btn_list", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		UIObjectCollection row = list.m_ListElement[0].m_Collection;
+		Assert.Equal("Coin Trial", ((UIText)row.GetObject("rc_name")).m_strText);
+		Assert.EndsWith("2", ((UIText)row.GetObject("times_text")).m_strText);
+		Assert.Equal("10", ((UIText)row.GetObject("xiaohaoNum_text")).m_strText);
+		Assert.True(row.GetObject("challenge_button").m_bVisible);
+
+		m_Game.Click(ui, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleDaily>.Instance(false) == null), "closed");
+		m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30);
+		if (IGameUI<UIStarMenu>.Instance(false) != null)
+			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) == null && IGameUI<MainBottom>.Instance(false) != null), "main city");
+	}
+
+	// Job 9: a level-up (pushed 809) shows the level screen, then, on a tap, the function that
+	// the new level opens (config/OpenFunction.csv); a second tap lets it fade and the screen go.
+	[Fact]
+	public void LevelUpShowsNewFunction()
+	{
+		m_Game.Server.Push("SC_LevelUp level=2 createtime=0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) != null), "level-up screen");
+		UIPanel ui = GameFixture.Panel("ui/uilevelup.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(ui, "txt_level_new") == "2"), "levels shown");
+		Assert.Equal("1", GameFixture.Text(ui, "txt_level_old"));
+		Assert.Equal(2u, RoleInfo.m_uLevel);
+
+		m_Game.Click(ui, "shengji_bg");
+		UIPanel fun = GameFixture.Panel("ui/uinew_fun.xml");
+		Assert.True(fun.m_bVisible);
+		Assert.Equal("Daily Trials", GameFixture.Text(fun, "txt_name"));
+		m_Game.Frames(60);
+		m_Game.Click(ui, "shengji_bg");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
+	}
 }

@@ -126,27 +126,38 @@ on 5907
 		BattleModesTests.AssertMainCity();
 	}
 
-	// Job 62: the cross-server boss: its button on the beasts screen shows once the module is open
+	// Job 62: the cross-server boss: its entry on the beasts screen shows once the module is open
 	// and today's bosses are known (pushed at enter-game); its screen asks for the current boss and
-	// holds the boss, its HP and the player's damage and rank from the reply.
+	// holds the boss, its HP and the player's damage and rank from the reply. With the server's
+	// clock (common-data slot 1002, not sent at login: pushed here) inside the boss's open hour,
+	// the fight button shows; a fight sends the boss's guid and the result shows the damage.
 	[Fact]
-	public void CrossServerBossShowsCurrentBoss()
+	public void CrossServerBossShowsCurrentBossAndFights()
 	{
+		long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+		string boss = "{bossguid=b1 bossid=1 modelid=20001 bossname=Behemoth bosscolor=4 opentime=" + (now - 60) + " endtime=" + (now + 3600) + "}";
 		m_Game.Server.Replies.Add(@"
 on 10529
-  SC_MBossCurBossInfoRet level=7 freetimes=2 conunbind=20 battletimes=1 myhurt=1500 myrank=3 bossinfo={bossguid=b1 bossid=1 modelid=20001 bossname=Behemoth bosscolor=4 opentime=1 endtime=2} maxhp=90000 hp=45000 redpacketinfo={wintype=0 beatname=x color=1 serverid=1 servername=s rpopentime=0 rpendtime=0 loottimes=0} sortlist=[]
+  SC_MBossCurBossInfoRet level=7 freetimes=2 conunbind=20 battletimes=1 myhurt=1500 myrank=3 bossinfo=" + boss + @" maxhp=90000 hp=45000 redpacketinfo={wintype=0 beatname=x color=1 serverid=1 servername=s rpopentime=0 rpendtime=0 loottimes=0} sortlist=[]
+on 10532
+  SC_MBossBattleRet bossguid=b1 myhurt=2300 battleTimes=2 firstreward=[] commomreward=[]
 ");
+		long lOldDeviation = RoleInfo.m_serveDeviation;
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => Math.Abs(RoleInfo.getServerTimeNow() - now) < 60, 200), "server clock");
 		string items = string.Join(" ", ModuleManager.m_listModule.Where(m => m.moduleEnum != (int)EModule.KFMBoss).Select(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + (m.isopen ? "true" : "false") + "}"));
 		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " {moduleEnum=" + (int)EModule.KFMBoss + " isopen=true} ]");
-		m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[ {bossguid=b1 bossid=1 modelid=20001 bossname=Behemoth bosscolor=4 opentime=1 endtime=2} ]");
+		m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[ " + boss + " ]");
 		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 1, 200), "module and today's bosses");
 		try
 		{
 			int from = m_Game.Server.Received.Count;
 			BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
 			UIPanel beasts = GameFixture.Panel("ui/uianimalsincoming.xml");
-			Assert.True(beasts.GetObject("btn_world_boss").m_bVisible, "boss button shown");
-			m_Game.Click(beasts, "btn_world_boss");
+			// A boss open now shows as its effect in place of the button.
+			Assert.False(beasts.GetObject("btn_world_boss").m_bVisible, "boss button hidden");
+			Assert.True(beasts.GetObject("effect_world_boss").m_bVisible, "boss effect shown");
+			m_Game.Click(beasts, "effect_world_boss");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBoss>.Instance(false) != null, 30), "cross-server boss");
 			Assert.NotNull(m_Game.Server.WaitFor(10529, 5000, from));
 			Assert.True(m_Game.RunUntil(() => AnimalsKuaFuBossManage.m_nBossHp == 45000, 200), "boss state");
@@ -154,7 +165,19 @@ on 10529
 			Assert.Equal(90000ul, AnimalsKuaFuBossManage.m_nBossMaxHp);
 			Assert.Equal(1500ul, AnimalsKuaFuBossManage.m_nMyHurt);
 			Assert.Equal(3ul, AnimalsKuaFuBossManage.m_nMyRank);
+			UIPanel bossPanel = GameFixture.Panel("ui/uiworld_boss.xml");
+			Assert.True(bossPanel.GetObject("btn_fight").m_bVisible, "boss open");
+			Assert.Equal("45000/90000", GameFixture.Text(bossPanel, "txt_boss_hp"));
 			Dump("boss");
+
+			m_Game.Click(bossPanel, "btn_fight");
+			ReceivedRequest req = m_Game.Server.WaitFor(10532, 5000, from);
+			Assert.NotNull(req);
+			Assert.Contains("bossguid=b1", req.Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossWin>.Instance(false) != null, 200), "result");
+			Assert.Equal(2u, AnimalsKuaFuBossManage.m_nHasFightTimes);
+			Assert.Equal("2300", GameFixture.Text(GameFixture.Panel("ui/uiworld_boss_win.xml"), "txt_hurt"));
+			TapUntil(() => IGameUI<UIWorldBossWin>.Instance(false) == null, "result closed");
 
 			m_Game.Click(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 60), "back to the beasts");
@@ -167,6 +190,8 @@ on 10529
 		}
 		finally
 		{
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002);
+			RoleInfo.m_serveDeviation = lOldDeviation;
 			m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[]");
 			m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]");
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 0, 200);

@@ -150,6 +150,66 @@ public class GuildTests
 		SetGuild(false);
 	}
 
+	// Guild 7's members: Ann its master, the player a member (as the server lists them).
+	static string Members()
+	{
+		return "SC_FactionGetMemberListRet errorcode=0 memlist=[ {memid=r2 memname=Ann memlevel=30 memposition=1 memviplev=1 defineId=20001 dressId=0 zdl=5000 jtgx=300 dayjtgx=20 offtime=0 entertime=0}"
+			+ " {memid=r10001 memname=\"" + RoleInfo.m_strName + "\" memlevel=1 memposition=3 memviplev=0 defineId=20001 dressId=0 zdl=800 jtgx=10 dayjtgx=5 offtime=0 entertime=0} ]";
+	}
+
+	// The guild's info screen (yizhengting), which asks for the member list, then its member list.
+	UIPanel OpenMemberList()
+	{
+		UIPanel main = OpenGuildMain();
+		Answer(2317, () => m_Game.Click(main, "yizhengting"), Members());
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildInfo>.Instance(false) != null && GuildManager.m_Position == GuildManager.PositionType.NormalMember), "guild info");
+		Assert.Null(IGameUI<GuildMain>.Instance(false));
+		m_Game.Click(GameFixture.Panel("ui/uijuntuan_information.xml"), "btn_member");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemberList>.Instance(false) != null && IGameUI<GuildInfo>.Instance(false) == null), "member list");
+		return GameFixture.Panel("ui/uijuntuan_memberlist.xml");
+	}
+
+	[Fact]
+	public void GuildInfoShowsMemberList()
+	{
+		UIPanel members = OpenMemberList();
+		Assert.Equal("2/30", GameFixture.Text(members, "txt_num0"));
+		UIList rows = (UIList)members.GetObject("rivalList");
+		Assert.Equal(2, rows.m_ListElement.Count);
+		UIObjectCollection ann = rows.m_ListElement[0].m_Collection;
+		Assert.EndsWith("Ann", ((UIText)ann.GetObject("jt_name")).m_strText);
+		Assert.Equal("5000", ((UIText)ann.GetObject("jt_zhanli_0")).m_strText);
+		Assert.Equal("300", ((UIText)ann.GetObject("jt_gongxian_0")).m_strText);
+		// A member sees no invite button.
+		Assert.False(members.GetObject("btn_yaoqing").m_bVisible);
+
+		// Its close button goes back to the guild main screen.
+		m_Game.Click(members, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemberList>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
+		CloseGuildMain();
+	}
+
+	[Fact]
+	public void LeaveGuildFromMemberList()
+	{
+		UIPanel members = OpenMemberList();
+		UIObjectCollection me = ((UIList)members.GetObject("rivalList")).m_ListElement[1].m_Collection;
+		Assert.Equal(StringManager.GetString("GUILD_BTNTXT0"), ((UIText)me.GetObject("txt_saodang5")).m_strText);
+		m_Game.Click(me.GetObject("rob5"));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null), "leave box");
+		UIPanel box = GameFixture.Panel("ui/uimessagebox.xml");
+		Assert.Equal(StringManager.GetString("GUILD_OUT_TIPS"), GameFixture.Text(box, "txtcontent"));
+		// OK (the second button) asks to leave (operate 5); the server's answer takes the player out
+		// of the guild and closes the guild screens, back to the main city.
+		ReceivedRequest req = Answer(2319, () => m_Game.Click(box, "btn1"), "SC_FactionOperateMemRet errorcode=0 memid=r10001 operate=5");
+		Assert.Equal(5u, ((CS_FactionOperateMem)req.Packet).operate);
+		Assert.Equal("r10001", ((CS_FactionOperateMem)req.Packet).memid);
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_uID == 0 && IGameUI<GuildMemberList>.Instance(false) == null), "left the guild");
+		Assert.Null(IGameUI<UIMessageBox>.Instance(false));
+		Assert.Null(IGameUI<GuildMain>.Instance(false));
+		SetGuild(false);
+	}
+
 	// The server's clock (common-data slots 1002: its Unix seconds, 1003: its date) pushed as the
 	// server sends them, today noon (the dungeon opens 10:00–22:00 server time); taken out again after
 	// the test.
@@ -369,6 +429,55 @@ public class GuildTests
 		finally
 		{
 			ServerClock(false);
+			OpenModules(false, (int)EModule.Wentaowulue);
+		}
+	}
+
+	[Fact]
+	public void AnswerGuildQuiz()
+	{
+		OpenModules(true, (int)EModule.Wentaowulue);
+		try
+		{
+			// The quiz (type 1) is on and its first question is out: the right answer in slot B.
+			m_Game.Server.Push("SC_WenWuTime Type=1 startTime=0 endTime=2000000000");
+			m_Game.Server.Push("SC_WenWuQuesion defineid=1 Type=0 question=\"Nearest star?\" wrong1=Vega wrong2=Rigel right=Sun endTime=2000000000 Gongxun=0 dianjiNum=0 index=1 Max=10 rightlist=[2 1 3]");
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_wwType == 1 && GuildManager.m_wenWuQuesion != null), "quiz phase");
+			UIPanel happy = OpenHappyMain();
+			m_Game.Click(happy, "jt_ww_icon");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiMain>.Instance(false) != null && IGameUI<GuildHappyMain>.Instance(false) == null), "quiz screen");
+			UIPanel quiz = GameFixture.Panel("ui/uijuntuan_datimain.xml");
+			Assert.EndsWith("#CNearest star?", GameFixture.Text(quiz, "question"));
+			Assert.Equal("#cfff600B.#CSun", GameFixture.Text(quiz, "answer1"));
+			Assert.Equal("1~2", ((UIText)((UIList)quiz.GetObject("rewardlist")).m_ListElement[1].m_Collection.GetObject("etext")).m_strText);
+
+			// The bubble carrying the right answer (slot B's effect) is tapped (a model drifting over
+			// the screen: picked as its tap picks it).
+			UIObject3D bubble = (UIObject3D)quiz.m_ObjectCollection.m_ListObject.Find(o => o is UIObject3D && o.m_strName.StartsWith("paopao") && ((UIObject3D)o).m_uRenderID == 255);
+			Assert.NotNull(bubble);
+			ReceivedRequest req = Answer(2373, () => bubble.m_pCallBack(), "SC_WenWuQuesionRe defineid=1 Type=1");
+			Assert.Equal(1u, ((CS_WenWuQuesionRe)req.Packet).Type);
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_wenWuQuesion.Type == 1 && IGameUI<UIGetRewardsForAction>.Instance(false) != null), "answered right");
+			Assert.False(bubble.m_bVisible);
+
+			// The right answer's reward closes on a tap once shown; the true mark then shows.
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			m_Game.RunUntil(() => watch.Elapsed.TotalSeconds > 1.5, 5000);
+			TapSpace(640f, 600f);
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIGetRewardsForAction>.Instance(false) == null), "reward closed");
+			Assert.True(quiz.GetObject("boolimg").m_bVisible);
+
+			// Its close button goes back to the main city (the close callback is not asked for).
+			m_Game.Click(quiz, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiMain>.Instance(false) == null), "quiz closed");
+			Assert.Null(IGameUI<GuildHappyMain>.Instance(false));
+			SetGuild(false);
+			m_Game.Server.Push("SC_WenWuTime Type=0 startTime=0 endTime=0");
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_wwType == 0), "activity reset");
+		}
+		finally
+		{
+			GuildManager.m_wenWuQuesion = null;
 			OpenModules(false, (int)EModule.Wentaowulue);
 		}
 	}
