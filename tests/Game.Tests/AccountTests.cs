@@ -29,16 +29,7 @@ public class AccountTests
 	{
 		m_Game.Click(OpenSettings(), "zhuxiao");
 		Assert.True(m_Game.RunUntil(() => IGameUI<LoginInput>.Instance(false) != null && IGameUI<MainTop>.Instance(false) == null, 120));
-		m_Game.Server.Replies = ServerReplies.Parse(strReplies + File.ReadAllText(Path.Combine(m_Game.Repo, "stubs/GameServer/replies/login.txt")));
-	}
-
-	void TapLogin()
-	{
-		Assert.True(m_Game.RunUntil(() => Network.ConnectState == Network.EConnectState.Connected));
-		UIPanel input = GameFixture.Panel("ui/login_input.xml");
-		((UIEdit)input.GetObject("username", UIObject.UIObjectType.Edit)).SetText("tester01");
-		((UIEdit)input.GetObject("password", UIObject.UIObjectType.Edit)).SetText("secret01");
-		m_Game.Click(input, "btnlogin");
+		m_Game.Server.Replies = ServerReplies.Parse(strReplies + m_Game.LoginReplies);
 	}
 
 	[Fact]
@@ -89,7 +80,7 @@ public class AccountTests
 	public void WrongPasswordShowsTheServersMessage()
 	{
 		LogOut("on 268\n  PacketLoginResult errcode=1 errmsg=\"Wrong password\" openid=\"\" channelId=0 data=[]\n");
-		TapLogin();
+		m_Game.TapLogin("tester01");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null, 120));
 		Assert.Null(IGameUI<LoginEnter>.Instance(false));
 		IGameUI<UIMessageBox>.Close();
@@ -103,7 +94,7 @@ public class AccountTests
 		LogOut("on 268\n  PacketLoginResult errcode=0 errmsg=\"\" openid=o1 channelId=100 data=[]\n"
 			+ "  Packet_SC_NewServerList slist=[ {id=1 serverName=Closed serverStatus=4 ip=\"\" port=0 openTime=0} ]\n"
 			+ "  raw 272 u32:1 u32:10001 str:player10001 str:verify10001 i16:0 str: u32:1\n");
-		TapLogin();
+		m_Game.TapLogin("tester01");
 		Assert.True(m_Game.RunUntil(() => IGameUI<LoginEnter>.Instance(false) != null, 120));
 		m_Game.Click(GameFixture.Panel("ui/login_enter.xml"), "btnentergame");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null, 60));

@@ -16,6 +16,8 @@ public class GameFixture : IDisposable
 	public GameServerHost Server = new GameServerHost();
 	public string DataPath;
 	public string Repo;
+	// The example reply file that takes a new account to the main city.
+	public string LoginReplies;
 	string m_strArea;
 
 	public GameFixture()
@@ -27,7 +29,8 @@ public class GameFixture : IDisposable
 		string run = Path.Combine(Path.GetTempPath(), "game_" + Guid.NewGuid().ToString("N"));
 		Player.Setup(new PlayerOptions { RunDir = run });
 		Server.Log = s => { };
-		Server.Start(0, ServerReplies.FromFile(Path.Combine(Repo, "stubs/GameServer/replies/login.txt")));
+		LoginReplies = File.ReadAllText(Path.Combine(Repo, "stubs/GameServer/replies/login.txt"));
+		Server.Start(0, ServerReplies.Parse(LoginReplies));
 		DataPath = run.Replace('\\', '/') + "/data/";
 		string version = DataPath + "version.txt";
 		File.WriteAllText(version, Regex.Replace(File.ReadAllText(version), @"server:.*", "server:127.0.0.1:" + Server.Port));
@@ -75,7 +78,7 @@ public class GameFixture : IDisposable
 		if (m_strArea != null && m_strArea != strArea)
 		{
 			LoginManager.ShowLogin(true);
-			Server.Replies = ServerReplies.FromFile(Path.Combine(Repo, "stubs/GameServer/replies/login.txt"));
+			Server.Replies = ServerReplies.Parse(LoginReplies);
 			Login("tester01", true);
 		}
 		m_strArea = strArea;
@@ -126,15 +129,21 @@ public class GameFixture : IDisposable
 		return ((UIText)panel.GetObject(strName, UIObject.UIObjectType.Text)).m_strText;
 	}
 
-	// From the login screen: account and password typed, login tapped, the server screen's enter
-	// tapped; a new account then creates its role with the server's random name.
-	public void Login(string strUser, bool bNewRole)
+	// On the login screen, once connected: account and password typed, login tapped.
+	public void TapLogin(string strUser)
 	{
 		Assert.True(RunUntil(() => IGameUI<LoginInput>.Instance(false) != null && Network.ConnectState == Network.EConnectState.Connected), "login screen");
 		UIPanel input = Panel("ui/login_input.xml");
 		((UIEdit)input.GetObject("username", UIObject.UIObjectType.Edit)).SetText(strUser);
 		((UIEdit)input.GetObject("password", UIObject.UIObjectType.Edit)).SetText("secret01");
 		Click(input, "btnlogin");
+	}
+
+	// From the login screen: account and password typed, login tapped, the server screen's enter
+	// tapped; a new account then creates its role with the server's random name.
+	public void Login(string strUser, bool bNewRole)
+	{
+		TapLogin(strUser);
 		Assert.True(RunUntil(() => IGameUI<LoginEnter>.Instance(false) != null), "server screen");
 		Click(Panel("ui/login_enter.xml"), "btnentergame");
 		if (bNewRole)

@@ -197,8 +197,7 @@ on 268
 		Assert.Contains("createOrder", req.Fields);
 		Assert.Contains("gem300", req.Fields);
 		// The login's answer to 268 goes back to being the last (repeating) one, for later logins.
-		string strLogin = System.IO.File.ReadAllText(System.IO.Path.Combine(m_Game.Repo, "stubs/GameServer/replies/login.txt"));
-		m_Game.Server.Replies.Add(System.Text.RegularExpressions.Regex.Match(strLogin, @"^on 268\n(  .*\n)+", System.Text.RegularExpressions.RegexOptions.Multiline).Value);
+		m_Game.Server.Replies.Add(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, @"^on 268\n(  .*\n)+", System.Text.RegularExpressions.RegexOptions.Multiline).Value);
 		// The order reply calls the native Pay, which answers unpaid: no diamonds.
 		m_Game.Frames(30);
 		Assert.Equal(100u, RoleInfo.m_uDiamond);
