@@ -68,12 +68,12 @@ static class FashionManager
             // The costume screen is created on every list reply, before the other open screens are
             // notified.
             IGameUI<UIFashionMainOther>.Instance(true);
-            if (IGameUI<UIPartnerConfig>.Instance() != null)
+            if (IGameUI<UIPartnerConfig>.Instance(false) != null)
             {
                 IGameUI<UIPartnerConfig>.Instance().OnOpenFashionBack();
             }
 
-            if (IGameUI<GuildMain>.Instance() != null)
+            if (IGameUI<GuildMain>.Instance(false) != null)
             {
                 IGameUI<GuildMain>.Instance().OnOpenFashionBack();
             }

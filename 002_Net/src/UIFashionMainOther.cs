@@ -69,7 +69,8 @@ internal class UIFashionMainOther : IGameUI<UIFashionMainOther>
         };
 
         // Sky Box
-        m_objEffectSkyBox = ResourceManager.CreateInstance("prefab/scene/shizhuangbox.prefab.fab", ResourceManager.EParentType.Effect);
+        // Loaded directly: its children are looked up at once, below.
+        m_objEffectSkyBox = ResourceManager.CreateInstance("prefab/scene/shizhuangbox.prefab.fab", ResourceManager.EParentType.Effect, false, false, true, 0f, true);
         m_objEffectSkyBox.SetPosition(new Vector3(-5.49f, 0.87f, 30.64f));
         m_BoySkyBox = m_objEffectSkyBox.GetRenderObject().transform.FindChild("nan").gameObject;
         m_GirlSkyBox = m_objEffectSkyBox.GetRenderObject().transform.FindChild("nv").gameObject;

@@ -108,6 +108,7 @@ namespace UnityEngine
 
 	// No art exists: a bundle's main asset is a blank object of the Unity type its bytes start with
 	// ("GameObject", "Texture2D", "Material", "AudioClip", "Font", "Mesh"), otherwise null; Load(name, type) answers a blank object of that type.
+	// A GameObject's further lines, if any, name its child objects (blank, one a line).
 	public class AssetBundle : Object
 	{
 		byte[] m_Bytes;
@@ -135,6 +136,9 @@ namespace UnityEngine
 						if (head.StartsWith(t.Name, StringComparison.Ordinal))
 						{
 							m_MainAsset = Placeholder.Create(t, name);
+							if (t == typeof(GameObject))
+								foreach (string child in Encoding.UTF8.GetString(m_Bytes).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)[1..])
+									GameObject.CreateAsset(child).transform.SetParent(((GameObject)m_MainAsset).transform, false);
 							break;
 						}
 				}
@@ -161,7 +165,13 @@ namespace UnityEngine
 			else if (type == typeof(Material))
 				o = new Material((Shader)null);
 			else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type.GetConstructor(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+			{
 				o = (Object)Activator.CreateInstance(type, true);
+				// As Unity loads an asset, its serialized (public) array fields are empty, never null.
+				foreach (System.Reflection.FieldInfo f in type.GetFields())
+					if (f.FieldType.IsArray && !f.IsStatic && f.GetValue(o) == null)
+						f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+			}
 			else
 				return null;
 			o.name = name;

@@ -142,7 +142,7 @@ public class HeroExtrasTests
 
 	// Job 28: MainBottom fashion. The server's dress list opens the fashion screen on its first
 	// costume, priced in gold; it is bought, then worn, each as the server answers.
-	[Fact(Skip = "UIFashionMainOther.OnCreate reads the children \"nan\"/\"nv\" of prefab/scene/shizhuangbox.prefab.fab; the engine stand-in's placeholder prefab has none (NullReferenceException at UIFashionMainOther.cs:74)")]
+	[Fact]
 	public void FashionIsBoughtAndWorn()
 	{
 		m_Game.Server.Replies.Add(@"
@@ -163,12 +163,19 @@ on 1831
 		Assert.Equal(10101u, ((CS_Dress_Buy)m_Game.Server.WaitFor(1835, 3000, from).Packet).defineid);
 		Assert.True(m_Game.RunUntil(() => FashionManager.GetDressData(10101).beHave), "bought");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionbuysuc.xml") != null), "bought box");
-		m_Game.Click(GameFixture.Panel("ui/ui_fashionbuysuc.xml"), "btnclose");
+		UIPanel bought = GameFixture.Panel("ui/ui_fashionbuysuc.xml");
+		Assert.Equal("Knight Garb", GameFixture.Text(bought, "dressname"));
+		Assert.Equal("Knight Charge", GameFixture.Text(bought, "skilname"));
+		m_Game.Click(bought, "btnclose");
 
 		from = m_Game.Server.Received.Count;
 		m_Game.Click(fashion, "btn_jinjie");
 		Assert.Equal(1u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
 		Assert.True(m_Game.RunUntil(() => FashionManager.GetDressData(10101).beUp), "worn");
+		// Worn, the same button now takes it off.
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(fashion, "btn_jinjie");
+		Assert.Equal(2u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
 
 		m_Game.Click(fashion, "btnclose");
 		BackToMainCity();
