@@ -512,6 +512,73 @@ on 777
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
 	}
 
+	// ---- 46 rankings: from the arena, the ranking list with each rank's reward and the player's own
+	// rank; a row's player looked at.
+	[Fact]
+	public void ArenaRankingsShownAndPlayerViewed()
+	{
+		m_Game.Server.Replies.Add(@"
+on 4609
+  SC_ArenaPlayerList List=[
+    {Rank=11 PlayerID=p11 Robot=true Name=Alpha Level=20 Color=1 Model=20001 Power=5000}
+    {Rank=12 PlayerID=r10001 Robot=false Name=Hero10001 Level=1 Color=1 Model=20001 Power=1000}
+  ]
+on 774
+  SC_GetSortData index=3 sortlist=[
+    {playerid=r40001 name=Kai icon=20201 color=3 level=30 vip=2 power=50000 value=1 faction=Clan}
+    {playerid=r40002 name=Lin icon=20201 color=2 level=28 vip=1 power=40000 value=2 faction=Clan}
+    {playerid=r40003 name=Bo icon=20202 color=2 level=27 vip=0 power=30000 value=3 faction=Clan}
+    {playerid=r40004 name=Mei icon=20202 color=1 level=25 vip=0 power=20000 value=4 faction=Clan}
+  ]
+on 777
+  SC_LookPlayer dressid=0 name=Mei robot=false qilinglist=[] partnerlist=[
+    {defineid=20202 level=25 tplevel=0 jxlevel=0 upcolorlevel=0 maxhp=7000 atk=600 def=200 mdef=100 equiplist=[] yflist=[]}
+  ]");
+		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eJingji);
+		UIPanel arena = GameFixture.Panel("ui/uiarena.xml");
+		Assert.True(m_Game.RunUntil(() => ArenaManager.m_nCurRank == 12), "own rank");
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(arena, "btn_rank");
+		ReceivedRequest req = Sent(774, n);
+		Assert.NotNull(req);
+		Assert.Contains("index=3", req.Fields);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiarenarank.xml") != null && ((UIList)GameFixture.Panel("ui/uiarenarank.xml").GetObject("list_players")).m_ListElement.Count == 4), "rankings");
+		UIPanel rank = GameFixture.Panel("ui/uiarenarank.xml");
+		Assert.Contains("Kai", RowText(rank, "list_players", 0, "txt_name"));
+		Assert.Equal("50000", RowText(rank, "list_players", 0, "txt_atk"));
+		Assert.Equal("500", RowText(rank, "list_players", 0, "txt_reward1"));
+		// The top three show a badge for their rank, the others the number.
+		Assert.True(Row(rank, "list_players", 2, "image_rank").m_bVisible);
+		Assert.False(Row(rank, "list_players", 2, "txt_rank").m_bVisible);
+		Assert.False(Row(rank, "list_players", 3, "image_rank").m_bVisible);
+		Assert.Equal("4", RowText(rank, "list_players", 3, "txt_rank"));
+		Assert.Equal("20000", RowText(rank, "list_players", 3, "txt_reward2"));
+		// The player's rank 12 is in the 11-50 band; the next band up ends at 10.
+		Assert.Equal(StringManager.GetString("ARENA_CUR_RANK") + ": 12", GameFixture.Text(rank, "txt_cur_rank"));
+		Assert.Equal("100", GameFixture.Text(rank, "txt_cur_reward1"));
+		Assert.Equal(StringManager.GetString("ARENA_TARGET_RANK") + ": 10", GameFixture.Text(rank, "txt_next_rank"));
+
+		m_Game.Frames(30);
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(Row(rank, "list_players", 3, "btn_info"));
+		req = Sent(777, n);
+		Assert.NotNull(req);
+		Assert.Contains("guid=r40004", req.Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) != null), "line-up screen");
+		UIPanel look = GameFixture.Panel("ui/uiplayer_formation.xml");
+		Assert.Equal("25", GameFixture.Text(look, "role_level"));
+		Assert.Equal("7000", GameFixture.Text(look, "txt_attr0"));
+
+		m_Game.Click(look, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) == null), "line-up closed");
+		m_Game.Click(rank, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIArenaRank>.Instance(false) == null), "rankings closed");
+		m_Game.Click(arena, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null), "star menu");
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) == null), "closed");
+	}
+
 	// ---- 39 camp recruitment: from the recruit screen, the camp's draw and the hero it gave.
 	[Fact]
 	public void CampRecruitDraw()
