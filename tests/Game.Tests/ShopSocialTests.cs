@@ -396,6 +396,53 @@ on 4096
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
 	}
 
+	// ---- 43 chat, private: in the private view a player looked up by name, the conversation with
+	// them opened, a line sent to them and shown when the server echoes it.
+	[Fact]
+	public void ChatPrivateLineSent()
+	{
+		m_Game.Server.Replies.Add(@"
+on 4100
+  SC_PlayerOnlineStatus online=true titleId=0 modelId=20001 info={playerid=r30003 name=$req.name icon=20202 color=1 level=9 battlevar=1500 faction=Clan vip=0 offlinetime=0}
+on 4096
+  SC_ChatRespone speakerid=r10001 speaker=Hero10001 listenerid=r30003 listener=$req.desplayer chatstring=$req.chatstring channeltype=$req.channeltype level=1 vip=0");
+		m_Game.Click(Bottom, "send");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) != null), "chat screen");
+		UIPanel chat = GameFixture.Panel("ui/uinewchat.xml");
+		m_Game.Frames(30);
+		UIList views = (UIList)chat.GetObject("chatrolelist");
+		// The private view's row, the list scrolled to it first as a player drags it.
+		int nRow = views.m_ListElement.FindIndex(e => (string)e.m_UserData == "4");
+		views.m_Scroll.m_fSlider = System.Math.Min(nRow * views.m_ListElement[0].m_fSize, views.m_fElementSize - views.m_fListSize);
+		m_Game.Frames(1);
+		m_Game.Click(views.m_ListElement[nRow].m_Collection.GetObject("chat"));
+		Assert.Equal("4", ChatManage.m_ChatLayerShowID);
+
+		int n = m_Game.Server.Received.Count;
+		((UIEdit)Row(chat, "chatsendlist", 0, "editChat")).SetText("Mei");
+		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		ReceivedRequest req = Sent(4100, n);
+		Assert.NotNull(req);
+		Assert.Contains("name=Mei", req.Fields);
+		Assert.True(m_Game.RunUntil(() => ChatManage.m_ChatLayerShowID == "r30003"), "conversation opened");
+		m_Game.Frames(10);
+
+		((UIEdit)Row(chat, "chatsendlist", 0, "editChat")).SetText("hi Mei");
+		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		req = Sent(4096, n);
+		Assert.NotNull(req);
+		Assert.Contains("channeltype=3", req.Fields);
+		Assert.Contains("desplayer=Mei", req.Fields);
+		Assert.True(m_Game.RunUntil(() => ((ChatData)ChatManage.m_chatDataList["r30003"]).m_chatContent.Exists(c => c.m_playerContent == "hi Mei")), "echo stored");
+		Assert.Contains(((ChatData)ChatManage.m_chatDataList["4"]).m_chatContent, c => c.m_playerContent == "hi Mei");
+		m_Game.Frames(10);
+		UIList area = (UIList)chat.GetObject("chatarea");
+		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hi Mei"));
+
+		m_Game.Click(chat, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
+	}
+
 	// A press held on a control for some seconds, then released.
 	void Hold(UIObject obj, double fSeconds)
 	{
