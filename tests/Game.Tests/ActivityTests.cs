@@ -460,6 +460,31 @@ public class ActivityTests
 		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
 	}
+	// A3: the 14-day event (state push 5720, rows in day14.csv): the top bar's button opens it; the
+	// claimable task is claimed (5721 → 5722) and then shows as taken.
+	[Fact]
+	public void FourteenDayTaskClaimed()
+	{
+		m_Game.Server.Push("SC_Day14Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[ {day=1 tabno=1 defineid=201 show=2 process=1} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_7_2encendtime == 4000000000u && ActivityManage.m_ListDay7_2Data.Count == 1), "14-day state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 5721\n  SC_Day14GetEnc oneenc={day=1 tabno=1 defineid=$req.defineid show=3 process=1}");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn7_2day");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) != null), "14-day screen");
+		UIPanel panel = GameFixture.Panel("ui/ui7_2DayHuodong.xml");
+		UIList list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Contains("Log in on day 1", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_TopItem")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 1, "button_7DayLingqu");
+		Assert.Contains("defineid=201", m_Game.Server.WaitFor(5721, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7_2Data[0].show == 3), "taken");
+		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
+		m_Game.Click(GameFixture.Panel("ui/ui7_2Daymain.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) == null), "closed");
+	}
 	// A13: the invite-code tab (module 22 and the code push 859) shows the player's own code; a
 	// code under six characters is refused with a tip and not sent; a valid one is bound (860 →
 	// 861) and then shows locked in the box.
