@@ -2221,6 +2221,23 @@ internal static class ActivityManage
 		{
 			flag = true;
 		}
+		// the events whose state the server pushes apart from the list (5677, 5686, 5685, 5691)
+		if (m_ActivityXueMaiData != null && analyseXueMaiGW())
+		{
+			flag = true;
+		}
+		if (m_ActivityFuLiLXData != null && analyseFuLiLX())
+		{
+			flag = true;
+		}
+		if (m_ActivitySXHLData != null && analyseSXHL())
+		{
+			flag = true;
+		}
+		if (m_Activity15WanActData != null && analyseSongZuanShi())
+		{
+			flag = true;
+		}
 		analyseRedEnvelope();
 		analyseSLXY();
 		analyseSuperDiscount();

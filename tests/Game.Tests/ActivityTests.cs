@@ -485,6 +485,29 @@ public class ActivityTests
 		m_Game.Click(GameFixture.Panel("ui/ui7_2Daymain.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) == null), "closed");
 	}
+	// A15: the bloodline-merit event (state push 5677, rows in xuemaiguwu.csv): its tab in the
+	// centre shows the level's reward ready and the bundles; the claim (5682 → 5683) shows the reward.
+	[Fact]
+	public void BloodlineMeritRewardClaimed()
+	{
+		m_Game.Server.Push("SC_XueMaiAct secDefid=1001 curLevel=1 encShowType=2 encendtime=3600 typelist11=[ 4 ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityXueMaiData != null), "event state");
+		m_Game.Server.Replies.Add("on 5682\n  SC_XueMaiActGetEnc level=1 errorcode=0");
+		OpenCentre(ActivityType.XueMaiGW);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityXMGW>.Instance(false) != null), "bloodline tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityXMGW.xml");
+		Assert.Equal("Reward for bloodline level 1", GameFixture.Text(panel, "text_GetInfo"));
+		UIList list = (UIList)panel.GetObject("list_Libao", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("Now 60", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_price_Now")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "button_Get");
+		Assert.NotNull(m_Game.Server.WaitFor(5682, 3000, from));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
+		CloseCentre();
+	}
 	// A13: the invite-code tab (module 22 and the code push 859) shows the player's own code; a
 	// code under six characters is refused with a tip and not sent; a valid one is bound (860 →
 	// 861) and then shows locked in the box.
