@@ -508,6 +508,30 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
 		CloseCentre();
 	}
+	// A12: the 150k-diamond gift (state push 5691, rows in FifteenWan.csv): its tab in the centre
+	// shows the day's diamonds ready; the claim (5692 → 5693) shows the day taken.
+	[Fact]
+	public void DiamondGiftDayClaimed()
+	{
+		m_Game.Server.Push("SC_15WanActData day=1 list=[ {id=1 Type=2} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Activity15WanActData != null), "event state");
+		m_Game.Server.Replies.Add("on 5692\n  SC_15WanActGetEnc id=$req.id errorcode=0");
+		OpenCentre(ActivityType.SongZuanShi);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivitySongZuanShi>.Instance(false) != null), "diamond gift tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivitySongZuanShi.xml");
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("x50000", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_AwardNum_1")).m_strText);
+		Assert.Equal("Logged in 1/1 days", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Top2")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Get");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(5692, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Activity15WanActData.list[0].Type == 3), "taken");
+		list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("image_GetOver").m_bVisible);
+		CloseCentre();
+	}
 	// A13: the invite-code tab (module 22 and the code push 859) shows the player's own code; a
 	// code under six characters is refused with a tip and not sent; a valid one is bound (860 →
 	// 861) and then shows locked in the box.
