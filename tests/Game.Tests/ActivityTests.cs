@@ -45,7 +45,17 @@ public class ActivityTests
 		int row = ActivityButMain.m_BtnClickConfig_List.FindIndex(c => c.m_type == type);
 		Assert.True(row >= 0, "no tab " + type);
 		if (ActivityButMain.m_showType != type)
-			Tap((UIList)GameFixture.Panel("ui/uiactiveButMain.xml").GetObject("list_huodong", UIObject.UIObjectType.List), row, "btn_function");
+		{
+			UIPanel butMain = GameFixture.Panel("ui/uiactiveButMain.xml");
+			UIList list = (UIList)butMain.GetObject("list_huodong", UIObject.UIObjectType.List);
+			// a tab below the list's end comes up with the down arrow
+			for (int n = 0; n < row && list.m_ListElement[row].m_fOffset + list.m_ListElement[row].m_fSize > list.m_fListSize + 1f; n++)
+			{
+				m_Game.Click(butMain, "btnDown");
+				m_Game.Frames(20);
+			}
+			Tap(list, row, "btn_function");
+		}
 		Assert.True(type == ActivityButMain.m_showType, "tab " + type + " not shown, open: " + ActivityButMain.m_showType);
 	}
 
