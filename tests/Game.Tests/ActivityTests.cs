@@ -45,7 +45,17 @@ public class ActivityTests
 		int row = ActivityButMain.m_BtnClickConfig_List.FindIndex(c => c.m_type == type);
 		Assert.True(row >= 0, "no tab " + type);
 		if (ActivityButMain.m_showType != type)
-			Tap((UIList)GameFixture.Panel("ui/uiactiveButMain.xml").GetObject("list_huodong", UIObject.UIObjectType.List), row, "btn_function");
+		{
+			UIPanel butMain = GameFixture.Panel("ui/uiactiveButMain.xml");
+			UIList list = (UIList)butMain.GetObject("list_huodong", UIObject.UIObjectType.List);
+			// a tab below the list's end comes up with the down arrow
+			for (int n = 0; n < row && list.m_ListElement[row].m_fOffset + list.m_ListElement[row].m_fSize > list.m_fListSize + 1f; n++)
+			{
+				m_Game.Click(butMain, "btnDown");
+				m_Game.Frames(20);
+			}
+			Tap(list, row, "btn_function");
+		}
 		Assert.True(type == ActivityButMain.m_showType, "tab " + type + " not shown, open: " + ActivityButMain.m_showType);
 	}
 
@@ -459,6 +469,78 @@ public class ActivityTests
 		// the event over again, so the centre has no 7-day ranking tab in the other tests
 		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
+	}
+	// A3: the 14-day event (state push 5720, rows in day14.csv): the top bar's button opens it; the
+	// claimable task is claimed (5721 → 5722) and then shows as taken.
+	[Fact]
+	public void FourteenDayTaskClaimed()
+	{
+		m_Game.Server.Push("SC_Day14Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[ {day=1 tabno=1 defineid=201 show=2 process=1} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_7_2encendtime == 4000000000u && ActivityManage.m_ListDay7_2Data.Count == 1), "14-day state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 5721\n  SC_Day14GetEnc oneenc={day=1 tabno=1 defineid=$req.defineid show=3 process=1}");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn7_2day");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) != null), "14-day screen");
+		UIPanel panel = GameFixture.Panel("ui/ui7_2DayHuodong.xml");
+		UIList list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Contains("Log in on day 1", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_TopItem")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 1, "button_7DayLingqu");
+		Assert.Contains("defineid=201", m_Game.Server.WaitFor(5721, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7_2Data[0].show == 3), "taken");
+		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
+		m_Game.Click(GameFixture.Panel("ui/ui7_2Daymain.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) == null), "closed");
+	}
+	// A15: the bloodline-merit event (state push 5677, rows in xuemaiguwu.csv): its tab in the
+	// centre shows the level's reward ready and the bundles; the claim (5682 → 5683) shows the reward.
+	[Fact]
+	public void BloodlineMeritRewardClaimed()
+	{
+		m_Game.Server.Push("SC_XueMaiAct secDefid=1001 curLevel=1 encShowType=2 encendtime=3600 typelist11=[ 4 ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityXueMaiData != null), "event state");
+		m_Game.Server.Replies.Add("on 5682\n  SC_XueMaiActGetEnc level=1 errorcode=0");
+		OpenCentre(ActivityType.XueMaiGW);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityXMGW>.Instance(false) != null), "bloodline tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityXMGW.xml");
+		Assert.Equal("Reward for bloodline level 1", GameFixture.Text(panel, "text_GetInfo"));
+		UIList list = (UIList)panel.GetObject("list_Libao", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("Now 60", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_price_Now")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "button_Get");
+		Assert.NotNull(m_Game.Server.WaitFor(5682, 3000, from));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
+		CloseCentre();
+	}
+	// A12: the 150k-diamond gift (state push 5691, rows in FifteenWan.csv): its tab in the centre
+	// shows the day's diamonds ready; the claim (5692 → 5693) shows the day taken.
+	[Fact]
+	public void DiamondGiftDayClaimed()
+	{
+		m_Game.Server.Push("SC_15WanActData day=1 list=[ {id=1 Type=2} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Activity15WanActData != null), "event state");
+		m_Game.Server.Replies.Add("on 5692\n  SC_15WanActGetEnc id=$req.id errorcode=0");
+		OpenCentre(ActivityType.SongZuanShi);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivitySongZuanShi>.Instance(false) != null), "diamond gift tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivitySongZuanShi.xml");
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("x50000", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_AwardNum_1")).m_strText);
+		Assert.Equal("Logged in 1/1 days", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Top2")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Get");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(5692, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Activity15WanActData.list[0].Type == 3), "taken");
+		list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("image_GetOver").m_bVisible);
+		CloseCentre();
 	}
 	// A13: the invite-code tab (module 22 and the code push 859) shows the player's own code; a
 	// code under six characters is refused with a tip and not sent; a valid one is bound (860 →
