@@ -309,4 +309,24 @@ on 1538
 		m_Game.Click(ui, "shengji_bg");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
 	}
+
+	// Job 9, the guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
+	// bag update (config/guide.xml) shows it over the top bar; a tap reports it done (808) and closes it.
+	[Fact]
+	public void GuideStepShownAndReported()
+	{
+		m_Game.Server.Push("SC_InitGuideData list=[0 0 0]\nSC_InventoryList operate=updateone items=[ {defineid=40001 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => UIManager.GetPanel("guiderender") != null), "guide step");
+		Assert.Equal(68u, GuideManager.m_Guide.m_uGuideID);
+		UIPanel guide = UIManager.GetPanel("guiderender");
+		Assert.True(m_Game.RunUntil(() => ((UIText)guide.GetObject("guidetext")).m_strText == "Your level gift is ready."), "guide text");
+		int from = m_Game.Server.Received.Count;
+
+		TapAt(640, 100);
+		var req = m_Game.Server.WaitFor(808, 3000, from);
+		Assert.True(req != null, "CS_ChangeGuideData");
+		Assert.Contains("pos=68", req.ToString());
+		Assert.True(m_Game.RunUntil(() => UIManager.GetPanel("guiderender") == null), "guide closed");
+		Assert.False(GuideManager.GuideExist(68));
+	}
 }
