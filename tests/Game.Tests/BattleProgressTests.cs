@@ -47,15 +47,21 @@ on 1538
 		FrameLoop.RunFrame();
 	}
 
-	// MainBottom "fuben" → chapter page → chapter 1 → stage 101 → the fight screen.
-	UIPanel OpenStage101()
+	// MainBottom "fuben" → chapter page → chapter 1's stage map.
+	UIPanel OpenChapter1()
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
 		UIPanel chapter = GameFixture.Panel("ui/fuben_chapter.xml");
 		Assert.True(chapter != null, "chapter page " + State());
 		m_Game.Click(Find(chapter, o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_stage.xml") != null), "stage map");
-		UIPanel stage = GameFixture.Panel("ui/fuben_stage.xml");
+		return GameFixture.Panel("ui/fuben_stage.xml");
+	}
+
+	// ... → stage 101 → the fight screen.
+	UIPanel OpenStage101()
+	{
+		UIPanel stage = OpenChapter1();
 		m_Game.Click(Find(stage, o => o.m_UserData is Duplicate.Stage && ((Duplicate.Stage)o.m_UserData).m_uID == 101));
 		UIPanel fight = GameFixture.Panel("ui/instance_fight.xml");
 		Assert.NotNull(fight);
@@ -203,6 +209,56 @@ on 1538
 
 		m_Game.Click(ui, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
+	}
+
+	// Job 1, the stage screen's extras: the chapter's star ranking (1548), its first star box
+	// (2 stars of the 3 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
+	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552).
+	[Fact]
+	public void StarRankStarBoxAndBoughtAttempt()
+	{
+		m_Game.Server.Replies.Add(Chapter1 + @"on 1548
+  SC_DupStarRank Type=$req.Type Mine={PlayerID=r10001 Name=Me Star=3} List=[ {PlayerID=p2 Name=Top Star=30} {PlayerID=r10001 Name=Me Star=3} ]
+on 1546
+  SC_DupStarEnc Type=$req.Type DefineID=$req.DefineID Star=$req.Star List=[ {RewardType=4 DefineID=40001 Count=1} ]
+on 1552
+  SC_DupUpdatePointTime Type=$req.Type DefineID=$req.DefineID UsedBuyCount=1 UsedCountLimit=0 ExtraCount=0 isBuyTime=true
+");
+		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 ReceivedStar=3 TotalPassCount=1 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101) != null && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 5), "stage state");
+		UIPanel stage = OpenChapter1();
+
+		m_Game.Click(GameFixture.Panel("ui/fuben_stage_top.xml"), "rank");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/instance_rank.xml") != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/instance_rank.xml");
+		Assert.Equal(2, ((UIList)rank.GetObject("listrank", UIObject.UIObjectType.List)).m_ListElement.Count);
+		Assert.Equal("2", GameFixture.Text(rank, "myindex"));
+		m_Game.Click(rank, "btnclose");
+		Assert.Null(GameFixture.Panel("ui/instance_rank.xml"));
+
+		// the first box glows (claimable); its pop-up's get button claims it
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_stage.xml"), "boxEffect1");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/instance_baoxiang.xml"), "instance_xinbutton");
+		Assert.Contains("Star=2", m_Game.Server.WaitFor(1546, 3000, from).ToString());
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetChapterInfo(1).m_bBoxOpened[0] && GameFixture.Panel("ui/uigetrewardsforaction.xml") != null), "box opened");
+		// the reward shown closes on a tap once revealed
+		m_Game.Frames(120);
+		m_Game.Click(GameFixture.Panel("ui/uigetrewardsforaction.xml"), "end_bg0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewardsforaction.xml") == null), "reward closed");
+
+		m_Game.Click(Find(stage, o => o.m_UserData is Duplicate.Stage && ((Duplicate.Stage)o.m_UserData).m_uID == 101));
+		UIPanel fight = GameFixture.Panel("ui/instance_fight.xml");
+		m_Game.Click(fight, FightButton(fight));
+		UIPanel buy = GameFixture.Panel("ui/instance_chongzhi.xml");
+		Assert.True(buy != null, "buy attempts");
+		Assert.Equal("20", GameFixture.Text(buy, "text_num"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(buy, "yes0");
+		Assert.True(m_Game.Server.WaitFor(1552, 3000, from) != null, "CS_DupBuyTimes");
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101).m_uUsedBuyCount == 1 && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 0), "attempt bought");
+		m_Game.Click(fight, "common_x");
+		BackToCity();
 	}
 
 	// Job 2: a three-star stage is swept from its fight screen: CS_DupCleanUp for the attempts
