@@ -321,11 +321,15 @@ on 1552
 	}
 	// Job 4: the star menu's daily entry opens the daily dungeons; each of the daily chapter's
 	// stages (asked for with 1538, answered 1539) is a row with its fights left and stamina cost.
+	// A row's challenge opens its difficulties (config/dup_daliy.csv); one is entered (CS_EnterDup,
+	// type 3), fought, and its result screen shows the item the reply carried.
 	[Fact]
-	public void DailyDungeonsListed()
+	public void DailyDungeonFoughtAtChosenDifficulty()
 	{
 		m_Game.Server.Push("SC_GetCheckPoints Type=3 ChapterID=2 Container=[ {DefineID=2001 Star=0} {DefineID=2002 Star=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleDuplicate.m_dailyChapter != null && RoleDuplicate.GetStageInfo(2001) != null), "daily chapter");
+		m_Game.Server.Replies.Add("on 1542" + Fight101.Replace("battletype=1", "battletype=4") +
+			"  SC_DupResult Type=3 DefineID=$req.DefineID WinFlag=true Star=3 Exp=50 Coins=500 Items=[ {RewardType=4 DefineID=50001 Count=500} ]\n");
 		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eRiChang);
 		UIPanel ui = GameFixture.Panel("ui/dailyBattle.xml");
 		Assert.True(ui != null, "daily screen");
@@ -335,14 +339,26 @@ on 1552
 		Assert.Equal("Coin Trial", ((UIText)row.GetObject("rc_name")).m_strText);
 		Assert.EndsWith("2", ((UIText)row.GetObject("times_text")).m_strText);
 		Assert.Equal("10", ((UIText)row.GetObject("xiaohaoNum_text")).m_strText);
-		Assert.True(row.GetObject("challenge_button").m_bVisible);
 
-		m_Game.Click(ui, "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<BattleDaily>.Instance(false) == null), "closed");
-		m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30);
-		if (IGameUI<UIStarMenu>.Instance(false) != null)
-			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) == null && IGameUI<MainBottom>.Instance(false) != null), "main city");
+		m_Game.Click(row.GetObject("challenge_button"));
+		UIPanel diff = GameFixture.Panel("ui/difficult_chose.xml");
+		Assert.True(diff != null, "difficulties");
+		UIList levels = (UIList)diff.GetObject("diffChose_list", UIObject.UIObjectType.List);
+		Assert.Single(levels.m_ListElement);
+		Assert.Equal("x100", ((UIText)levels.m_ListElement[0].m_Collection.GetObject("item_num")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(levels.m_ListElement[0].m_Collection.GetObject("challenge_btn"));
+		Assert.Contains("Type=3 DefineID=2001", m_Game.Server.WaitFor(1542, 3000, from).ToString());
+
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDailyDup>.Instance(false) != null), "result screen");
+		Assert.Equal(BattleManager.EBattleType.DupDaily, BattleManager.m_BattleType);
+		UIPanel win = GameFixture.Panel("ui/battle_win_daily.xml");
+		Assert.Equal("x500", GameFixture.Text(win, "numwupin1"));
+		Assert.True(m_Game.RunUntil(() => win.GetObject("numwupin1").m_bVisible), "reward revealed");
+		// a tap once it has played (1.5 s) leaves the battle for the city
+		Assert.True(m_Game.RunUntil(() => { TapAt(20, 700); return IGameUI<BattleWinDailyDup>.Instance(false) == null; }, 300), "result closed");
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && SceneManager.m_CurMapConfig.m_uMapID == SceneManager.MAPID_MAIN && IGameUI<MainBottom>.Instance(false) != null), "main city " + State());
+		m_Game.Frames(60);
 	}
 
 	// Job 9: a level-up (pushed 809) shows the level screen, then, on a tap, the function that
