@@ -289,7 +289,7 @@ on 1552
 		BackToCity();
 	}
 	// Job 8: the bounty tab of the daily missions lists the tasks the server pushed (4358); a paid
-	// refresh (CS_MissionXSFresh) replaces them with the reply's list.
+	// refresh (CS_MissionXSFresh) replaces them with the reply's list, and a task is taken with a hero.
 	[Fact]
 	public void BountyTasksListedAndRefreshed()
 	{
@@ -315,6 +315,19 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => MissionManager.m_XuanShangData.tasklist.Count == 1 && MissionManager.m_XuanShangData.tasklist[0].taskid == 2), "refreshed");
 		list = (UIList)ui.GetObject("list_RenWu", UIObject.UIObjectType.List);
 		Assert.Equal("#cdc4ae5Escort the merchant", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_RenwuName")).m_strText);
+
+		// The new task taken: its deal screen lists the heroes; the player's hero sent on it (4359).
+		m_Game.Click(list.m_ListElement[0].m_Collection.GetObject("button_ReceiveTask"));
+		UIPanel deal = GameFixture.Panel("ui/uiXuanShangRWDeal.xml");
+		Assert.True(deal != null, "deal screen");
+		UIList heroes = (UIList)deal.GetObject("list_Partner", UIObject.UIObjectType.List);
+		m_Game.Click(heroes.m_ListElement[0].m_Collection.GetObject("image_Partner_1"));
+		Assert.Equal("#cffffffHero", GameFixture.Text(deal, "text_ReadyName_1"));
+		m_Game.Server.Replies.Add("on 4359\n  SC_MissionXSRecievRet errorcode=0 taskinfo={taskid=$req.taskid finishtime=4000000000 success=false parterlist=[20001] reward={RewardType=4 DefineID=40001 Count=1}}\n");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(deal, "button_StartTask");
+		Assert.Contains("parterlist=[r10001] taskid=2", m_Game.Server.WaitFor(4359, 3000, from).ToString());
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiXuanShangRWDeal>.Instance(false) == null && MissionManager.m_XuanShangData.tasklist[0].parterlist.Count == 1), "task taken");
 
 		m_Game.Click(mission, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null && IGameUI<uiXuanShangRW>.Instance(false) == null), "closed");
