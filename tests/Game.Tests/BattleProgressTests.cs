@@ -47,15 +47,21 @@ on 1538
 		FrameLoop.RunFrame();
 	}
 
-	// MainBottom "fuben" → chapter page → chapter 1 → stage 101 → the fight screen.
-	UIPanel OpenStage101()
+	// MainBottom "fuben" → chapter page → chapter 1's stage map.
+	UIPanel OpenChapter1()
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
 		UIPanel chapter = GameFixture.Panel("ui/fuben_chapter.xml");
 		Assert.True(chapter != null, "chapter page " + State());
 		m_Game.Click(Find(chapter, o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_stage.xml") != null), "stage map");
-		UIPanel stage = GameFixture.Panel("ui/fuben_stage.xml");
+		return GameFixture.Panel("ui/fuben_stage.xml");
+	}
+
+	// ... → stage 101 → the fight screen.
+	UIPanel OpenStage101()
+	{
+		UIPanel stage = OpenChapter1();
 		m_Game.Click(Find(stage, o => o.m_UserData is Duplicate.Stage && ((Duplicate.Stage)o.m_UserData).m_uID == 101));
 		UIPanel fight = GameFixture.Panel("ui/instance_fight.xml");
 		Assert.NotNull(fight);
@@ -205,6 +211,56 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
 	}
 
+	// Job 1, the stage screen's extras: the chapter's star ranking (1548), its first star box
+	// (2 stars of the 3 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
+	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552).
+	[Fact]
+	public void StarRankStarBoxAndBoughtAttempt()
+	{
+		m_Game.Server.Replies.Add(Chapter1 + @"on 1548
+  SC_DupStarRank Type=$req.Type Mine={PlayerID=r10001 Name=Me Star=3} List=[ {PlayerID=p2 Name=Top Star=30} {PlayerID=r10001 Name=Me Star=3} ]
+on 1546
+  SC_DupStarEnc Type=$req.Type DefineID=$req.DefineID Star=$req.Star List=[ {RewardType=4 DefineID=40001 Count=1} ]
+on 1552
+  SC_DupUpdatePointTime Type=$req.Type DefineID=$req.DefineID UsedBuyCount=1 UsedCountLimit=0 ExtraCount=0 isBuyTime=true
+");
+		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 ReceivedStar=3 TotalPassCount=1 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101) != null && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 5), "stage state");
+		UIPanel stage = OpenChapter1();
+
+		m_Game.Click(GameFixture.Panel("ui/fuben_stage_top.xml"), "rank");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/instance_rank.xml") != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/instance_rank.xml");
+		Assert.Equal(2, ((UIList)rank.GetObject("listrank", UIObject.UIObjectType.List)).m_ListElement.Count);
+		Assert.Equal("2", GameFixture.Text(rank, "myindex"));
+		m_Game.Click(rank, "btnclose");
+		Assert.Null(GameFixture.Panel("ui/instance_rank.xml"));
+
+		// the first box glows (claimable); its pop-up's get button claims it
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_stage.xml"), "boxEffect1");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/instance_baoxiang.xml"), "instance_xinbutton");
+		Assert.Contains("Star=2", m_Game.Server.WaitFor(1546, 3000, from).ToString());
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetChapterInfo(1).m_bBoxOpened[0] && GameFixture.Panel("ui/uigetrewardsforaction.xml") != null), "box opened");
+		// the reward shown closes on a tap once revealed
+		m_Game.Frames(120);
+		m_Game.Click(GameFixture.Panel("ui/uigetrewardsforaction.xml"), "end_bg0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewardsforaction.xml") == null), "reward closed");
+
+		m_Game.Click(Find(stage, o => o.m_UserData is Duplicate.Stage && ((Duplicate.Stage)o.m_UserData).m_uID == 101));
+		UIPanel fight = GameFixture.Panel("ui/instance_fight.xml");
+		m_Game.Click(fight, FightButton(fight));
+		UIPanel buy = GameFixture.Panel("ui/instance_chongzhi.xml");
+		Assert.True(buy != null, "buy attempts");
+		Assert.Equal("20", GameFixture.Text(buy, "text_num"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(buy, "yes0");
+		Assert.True(m_Game.Server.WaitFor(1552, 3000, from) != null, "CS_DupBuyTimes");
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101).m_uUsedBuyCount == 1 && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 0), "attempt bought");
+		m_Game.Click(fight, "common_x");
+		BackToCity();
+	}
+
 	// Job 2: a three-star stage is swept from its fight screen: CS_DupCleanUp for the attempts
 	// left (5; stamina 60 would allow 10), and the runs the reply carried listed.
 	[Fact]
@@ -233,7 +289,7 @@ on 1538
 		BackToCity();
 	}
 	// Job 8: the bounty tab of the daily missions lists the tasks the server pushed (4358); a paid
-	// refresh (CS_MissionXSFresh) replaces them with the reply's list.
+	// refresh (CS_MissionXSFresh) replaces them with the reply's list, and a task is taken with a hero.
 	[Fact]
 	public void BountyTasksListedAndRefreshed()
 	{
@@ -260,16 +316,33 @@ on 1538
 		list = (UIList)ui.GetObject("list_RenWu", UIObject.UIObjectType.List);
 		Assert.Equal("#cdc4ae5Escort the merchant", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_RenwuName")).m_strText);
 
+		// The new task taken: its deal screen lists the heroes; the player's hero sent on it (4359).
+		m_Game.Click(list.m_ListElement[0].m_Collection.GetObject("button_ReceiveTask"));
+		UIPanel deal = GameFixture.Panel("ui/uiXuanShangRWDeal.xml");
+		Assert.True(deal != null, "deal screen");
+		UIList heroes = (UIList)deal.GetObject("list_Partner", UIObject.UIObjectType.List);
+		m_Game.Click(heroes.m_ListElement[0].m_Collection.GetObject("image_Partner_1"));
+		Assert.Equal("#cffffffHero", GameFixture.Text(deal, "text_ReadyName_1"));
+		m_Game.Server.Replies.Add("on 4359\n  SC_MissionXSRecievRet errorcode=0 taskinfo={taskid=$req.taskid finishtime=4000000000 success=false parterlist=[20001] reward={RewardType=4 DefineID=40001 Count=1}}\n");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(deal, "button_StartTask");
+		Assert.Contains("parterlist=[r10001] taskid=2", m_Game.Server.WaitFor(4359, 3000, from).ToString());
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiXuanShangRWDeal>.Instance(false) == null && MissionManager.m_XuanShangData.tasklist[0].parterlist.Count == 1), "task taken");
+
 		m_Game.Click(mission, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null && IGameUI<uiXuanShangRW>.Instance(false) == null), "closed");
 	}
 	// Job 4: the star menu's daily entry opens the daily dungeons; each of the daily chapter's
 	// stages (asked for with 1538, answered 1539) is a row with its fights left and stamina cost.
+	// A row's challenge opens its difficulties (config/dup_daliy.csv); one is entered (CS_EnterDup,
+	// type 3), fought, and its result screen shows the item the reply carried.
 	[Fact]
-	public void DailyDungeonsListed()
+	public void DailyDungeonFoughtAtChosenDifficulty()
 	{
 		m_Game.Server.Push("SC_GetCheckPoints Type=3 ChapterID=2 Container=[ {DefineID=2001 Star=0} {DefineID=2002 Star=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleDuplicate.m_dailyChapter != null && RoleDuplicate.GetStageInfo(2001) != null), "daily chapter");
+		m_Game.Server.Replies.Add("on 1542" + Fight101.Replace("battletype=1", "battletype=4") +
+			"  SC_DupResult Type=3 DefineID=$req.DefineID WinFlag=true Star=3 Exp=50 Coins=500 Items=[ {RewardType=4 DefineID=50001 Count=500} ]\n");
 		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eRiChang);
 		UIPanel ui = GameFixture.Panel("ui/dailyBattle.xml");
 		Assert.True(ui != null, "daily screen");
@@ -279,14 +352,26 @@ on 1538
 		Assert.Equal("Coin Trial", ((UIText)row.GetObject("rc_name")).m_strText);
 		Assert.EndsWith("2", ((UIText)row.GetObject("times_text")).m_strText);
 		Assert.Equal("10", ((UIText)row.GetObject("xiaohaoNum_text")).m_strText);
-		Assert.True(row.GetObject("challenge_button").m_bVisible);
 
-		m_Game.Click(ui, "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<BattleDaily>.Instance(false) == null), "closed");
-		m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30);
-		if (IGameUI<UIStarMenu>.Instance(false) != null)
-			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) == null && IGameUI<MainBottom>.Instance(false) != null), "main city");
+		m_Game.Click(row.GetObject("challenge_button"));
+		UIPanel diff = GameFixture.Panel("ui/difficult_chose.xml");
+		Assert.True(diff != null, "difficulties");
+		UIList levels = (UIList)diff.GetObject("diffChose_list", UIObject.UIObjectType.List);
+		Assert.Single(levels.m_ListElement);
+		Assert.Equal("x100", ((UIText)levels.m_ListElement[0].m_Collection.GetObject("item_num")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(levels.m_ListElement[0].m_Collection.GetObject("challenge_btn"));
+		Assert.Contains("Type=3 DefineID=2001", m_Game.Server.WaitFor(1542, 3000, from).ToString());
+
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDailyDup>.Instance(false) != null), "result screen");
+		Assert.Equal(BattleManager.EBattleType.DupDaily, BattleManager.m_BattleType);
+		UIPanel win = GameFixture.Panel("ui/battle_win_daily.xml");
+		Assert.Equal("x500", GameFixture.Text(win, "numwupin1"));
+		Assert.True(m_Game.RunUntil(() => win.GetObject("numwupin1").m_bVisible), "reward revealed");
+		// a tap once it has played (1.5 s) leaves the battle for the city
+		Assert.True(m_Game.RunUntil(() => { TapAt(20, 700); return IGameUI<BattleWinDailyDup>.Instance(false) == null; }, 300), "result closed");
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && SceneManager.m_CurMapConfig.m_uMapID == SceneManager.MAPID_MAIN && IGameUI<MainBottom>.Instance(false) != null), "main city " + State());
+		m_Game.Frames(60);
 	}
 
 	// Job 9: a level-up (pushed 809) shows the level screen, then, on a tap, the function that
@@ -308,5 +393,25 @@ on 1538
 		m_Game.Frames(60);
 		m_Game.Click(ui, "shengji_bg");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
+	}
+
+	// Job 9, the guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
+	// bag update (config/guide.xml) shows it over the top bar; a tap reports it done (808) and closes it.
+	[Fact]
+	public void GuideStepShownAndReported()
+	{
+		m_Game.Server.Push("SC_InitGuideData list=[0 0 0]\nSC_InventoryList operate=updateone items=[ {defineid=40001 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => UIManager.GetPanel("guiderender") != null), "guide step");
+		Assert.Equal(68u, GuideManager.m_Guide.m_uGuideID);
+		UIPanel guide = UIManager.GetPanel("guiderender");
+		Assert.True(m_Game.RunUntil(() => ((UIText)guide.GetObject("guidetext")).m_strText == "Your level gift is ready."), "guide text");
+		int from = m_Game.Server.Received.Count;
+
+		TapAt(640, 100);
+		var req = m_Game.Server.WaitFor(808, 3000, from);
+		Assert.True(req != null, "CS_ChangeGuideData");
+		Assert.Contains("pos=68", req.ToString());
+		Assert.True(m_Game.RunUntil(() => UIManager.GetPanel("guiderender") == null), "guide closed");
+		Assert.False(GuideManager.GuideExist(68));
 	}
 }
