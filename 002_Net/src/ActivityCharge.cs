@@ -404,7 +404,7 @@ class ActivityCharge : IGameUI<ActivityCharge>
 
     private void OnClickShowGirl()
     {
-        if (IGameUI<UITalkTips>.Instance() == null)
+        if (IGameUI<UITalkTips>.Instance(false) == null)
         {
             // The index wraps before it is incremented, so it cycles through 2 to 6. For example,
             // 6 resets to 1 and then becomes 2; the starting value 1 becomes 2. Nothing changes

@@ -869,7 +869,7 @@ class BagProcessCommodity : IBagProcess
         }
         if (tofind)
         {
-            if (IGameUI<BagMain>.Instance() != null)
+            if (IGameUI<BagMain>.Instance(false) != null)
             {
                 IGameUI<BagMain>.Instance().DestroyController();
             }

@@ -50,7 +50,7 @@ class UIBattlePower : IGameUI<UIBattlePower>
             // MainHead is closed, the target has no meaning, so the panel closes at once.
             if (m_fDelayTime < 0.5f)
             {
-                if (IGameUI<MainHead>.Instance() == null)
+                if (IGameUI<MainHead>.Instance(false) == null)
                 {
                     IGameUI<UIBattlePower>.Close();
                     return;

@@ -78,7 +78,7 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
         // than one screen is open.
         if (m_buy_Bool)
         {
-            if (IGameUI<ActivityFuZiDH>.Instance() != null)
+            if (IGameUI<ActivityFuZiDH>.Instance(false) != null)
             {
                 // Here m_totle_Num holds leftNum, so the cost is measured against it. For example,
                 // price 5 and quantity 3 give 15, which fails against leftNum 12.
@@ -88,7 +88,7 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
                     return;
                 }
             }
-            else if (IGameUI<ActivityJieRiDH>.Instance() != null)
+            else if (IGameUI<ActivityJieRiDH>.Instance(false) != null)
             {
                 if (m_buy_Num > m_totle_Num)
                 {
@@ -106,23 +106,23 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
             }
             // The request goes only to the first open screen in this order. If none is open,
             // nothing is sent but the picker still closes.
-            if (IGameUI<ActivityDaoju>.Instance() != null)
+            if (IGameUI<ActivityDaoju>.Instance(false) != null)
             {
                 IGameUI<ActivityDaoju>.Instance().sendNetWorkMessage(m_buy_Num);
             }
-            else if (IGameUI<FubenFight>.Instance() != null)
+            else if (IGameUI<FubenFight>.Instance(false) != null)
             {
                 IGameUI<FubenFight>.Instance().buyTiliCallback((uint)m_buy_Num);
             }
-            else if (IGameUI<FubenFightJump>.Instance() != null)
+            else if (IGameUI<FubenFightJump>.Instance(false) != null)
             {
                 IGameUI<FubenFightJump>.Instance().buyTiliCallback((uint)m_buy_Num);
             }
-            else if (IGameUI<ActivityJieRiDH>.Instance() != null)
+            else if (IGameUI<ActivityJieRiDH>.Instance(false) != null)
             {
                 IGameUI<ActivityJieRiDH>.Instance().sendNetWorkMessage(m_buy_Num);
             }
-            else if (IGameUI<ActivityFuZiDH>.Instance() != null)
+            else if (IGameUI<ActivityFuZiDH>.Instance(false) != null)
             {
                 IGameUI<ActivityFuZiDH>.Instance().sendNetWorkMessage(m_buy_Num);
             }
@@ -139,11 +139,11 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
             }
             // These are separate ifs, not else-ifs, so if both fight screens are open both receive
             // the use callback.
-            if (IGameUI<FubenFight>.Instance() != null)
+            if (IGameUI<FubenFight>.Instance(false) != null)
             {
                 IGameUI<FubenFight>.Instance().useTiliCallback((uint)m_buy_Num);
             }
-            if (IGameUI<FubenFightJump>.Instance() != null)
+            if (IGameUI<FubenFightJump>.Instance(false) != null)
             {
                 IGameUI<FubenFightJump>.Instance().useTiliCallback((uint)m_buy_Num);
             }

@@ -144,10 +144,10 @@ class UIChatImage : IGameUI<UIChatImage>
     {
         // The clicked cell's face id is sent to every open chat screen that accepts it.
         UInt32 uId = (UInt32)UIManager.m_pSender.m_UserData;
-        if(IGameUI<UINewChat>.Instance() != null)
+        if(IGameUI<UINewChat>.Instance(false) != null)
             IGameUI<UINewChat>.Instance().addChatImage((int)uId);
 
-        if (IGameUI<UICommonChat>.Instance() != null)
+        if (IGameUI<UICommonChat>.Instance(false) != null)
             IGameUI<UICommonChat>.Instance().addChatImage((int)uId);
     }
 

@@ -42,11 +42,11 @@ internal class UIRecycleSelectNum : IGameUI<UIRecycleSelectNum>
     {
         // Hands the chosen count to the recycle screen if it is open, then closes the item picker
         // as well as this dialog.
-        if (UIRecycleZhenFa.Instance() != null)
+        if (UIRecycleZhenFa.Instance(false) != null)
         {
             UIRecycleZhenFa.Instance().UpdateRecycleZhenFa(m_nItemID, (uint)m_nSelectNum);
         }
-        if (UIItemSelect.Instance() != null)
+        if (UIItemSelect.Instance(false) != null)
         {
             UIItemSelect.Close();
         }
@@ -421,7 +421,7 @@ internal class UIPartnerAutoLevelUp : IGameUI<UIPartnerAutoLevelUp>
             TipsManage.ShowTips(StringManager.GetString("LEVEL_UP_LIMIT_MONEY"), 2f);
             Close();
         }
-        else if (UIPartnerLevelUp.Instance() != null && m_nCostStone != 0u)
+        else if (UIPartnerLevelUp.Instance(false) != null && m_nCostStone != 0u)
         {
             UIPartnerLevelUp.Instance().SendLevelUpMsg(m_nCostStone);
             Close();
