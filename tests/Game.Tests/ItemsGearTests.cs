@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Items and gear jobs not covered in ItemsHeroesTests: batch use, fragment compose, equipment refine,
+// star-up, advance and wearing, treasure strengthen and refine.
+[Collection("Game")]
+public class ItemsGearTests
+{
+	readonly GameFixture m_Game;
+
+	public ItemsGearTests(GameFixture game)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+	}
+
+	// A tap on a control of a list row once the rows rest, the list scrolled first when the
+	// control lies outside the visible part.
+	void ClickRow(UIList list, int nRow, string strName)
+	{
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
+		UIObject obj = RowObject(list, nRow, strName);
+		float fTop = obj.m_fInitY;
+		for (int i = 0; i < nRow; i++)
+			fTop += list.m_ListElement[i].m_fSize;
+		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
+		{
+			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
+			m_Game.Frames(1);
+		}
+		m_Game.Click(obj);
+	}
+
+	static UIObject RowObject(UIList list, int nRow, string strName)
+	{
+		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
+	}
+
+	// The bag opened from the main city on one tab.
+	UIList OpenBag(int nTab)
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
+		// the items tab (3) is the one it opens on
+		if (nTab != 3)
+			m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable" + nTab);
+		return IGameUI<BagMain>.Instance(false).m_List;
+	}
+
+	// Job 10: "use" on a stack opens the count box; two more and use sends the count in one request,
+	// and the reply's count shows in the bag as the box closes.
+	[Fact]
+	public void BagBatchUseSendsCount()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40003 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40003) != null), "items pushed");
+		m_Game.Server.Replies.Add(@"
+on 6155
+  SC_InventoryList operate=useitem items=[ {defineid=40003 count=2 cretime=0} ]
+  SC_InventoryUseItemRet errorcode=0 getlist=[]
+");
+		UIList list = OpenBag(3);
+		ClickRow(list, 0, "btnuse0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") != null), "count box");
+		UIPanel box = GameFixture.Panel("ui/uibuyitem.xml");
+		m_Game.Click(box, "btn_add_one");
+		m_Game.Click(box, "btn_add_one");
+		Assert.Equal("3", GameFixture.Text(box, "txt_num"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(box, "use");
+		ReceivedRequest req = m_Game.Server.WaitFor(6155, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(3u, ((CS_InventoryUseItem)req.Packet).usenum);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40003).m_uCount == 2), "count after use");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") == null), "count box closes");
+		Assert.True(m_Game.RunUntil(() => ((UIText)RowObject(IGameUI<BagMain>.Instance(false).m_List, 0, "txtitemnum0")).m_strText == "x2"), "bag shows the new count");
+	}
+
+	// Job 10: on the fragments tab, enough sword shards compose (6149) the sword; the reply's new
+	// piece is in the bag and its detail opens after the effect.
+	[Fact]
+	public void BagFragmentsComposeEquipment()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=31101 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(31101) != null), "shards pushed");
+		m_Game.Server.Replies.Add(@"
+on 6149
+  SC_InventoryList operate=updateone items=[ {defineid=31101 count=0 cretime=0} ]
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e1 defineid=$req.defineid level=1 jllevel=0 jlexp=0 exdata=[]} ]
+  SC_InventoryItemSPCompose defineid=$req.defineid uuid=a79e1
+");
+		UIList list = OpenBag(1);
+		Assert.EndsWith("5/5", ((UIText)RowObject(list, 0, "txtitemdesc0")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(list, 0, "btnuse0");
+		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(31001u, ((CS_InventoryItemSPCompose)req.Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemEquipDetailMain>.Instance(false) != null), "composed piece's detail");
+		Assert.Equal(31001u, RoleItem.GetPlayerEquip("a79e1").m_Config.m_uID);
+		Assert.Null(RoleItem.GetPlayerCommodity(31101));
+	}
+}
