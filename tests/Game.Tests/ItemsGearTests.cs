@@ -101,4 +101,39 @@ on 6149
 		Assert.Equal(31001u, RoleItem.GetPlayerEquip("a79e1").m_Config.m_uID);
 		Assert.Null(RoleItem.GetPlayerCommodity(31101));
 	}
+
+	// The bag's equipment tab, the pushed piece tapped: its detail screen.
+	UIPanel OpenEquipDetail(string strUuid, uint uDefineID)
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=" + strUuid + " defineid=" + uDefineID + " level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip(strUuid) != null), "equipment pushed");
+		ClickRow(OpenBag(0), 0, "imgitemicon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
+		return GameFixture.Panel("ui/uiequipdetail.xml");
+	}
+
+	// Job 11: the detail's refine tab; a tap on the first refining stone sends 6161 with that stone,
+	// and the reply's refine level shows on the screen.
+	[Fact]
+	public void EquipmentRefineRaisesRefineLevel()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40008 count=3 cretime=0} ]");
+		m_Game.Server.Replies.Add(@"
+on 6161
+  SC_InventoryList operate=updateone items=[ {defineid=40008 count=2 cretime=0} ]
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e2 defineid=31001 level=1 jllevel=1 jlexp=0 exdata=[]} ]
+");
+		m_Game.Click(OpenEquipDetail("a79e2", 31001), "btnpartnerchips");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipjinglian.xml") != null), "refine page");
+		UIPanel page = GameFixture.Panel("ui/uiequipjinglian.xml");
+		Assert.Equal("3", GameFixture.Text(page, "txtjingliannum0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "iconitembg0");
+		ReceivedRequest req = m_Game.Server.WaitFor(6161, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(1u, ((CS_EquipJinglian)req.Packet).jls1);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e2").m_uJLlevel == 1), "refine level");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjinglian_jie").Contains("1")), "refine level shown");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjingliannum0") == "2"), "stones left shown");
+	}
 }
