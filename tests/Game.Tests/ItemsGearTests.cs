@@ -136,4 +136,31 @@ on 6161
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjinglian_jie").Contains("1")), "refine level shown");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjingliannum0") == "2"), "stones left shown");
 	}
+
+	// Job 11: the detail's advance tab (升红) shows the stones the next step costs; use sends 6197
+	// for the piece, and the reply's new step and stones show in the cost.
+	[Fact]
+	public void EquipmentAdvanceRaisesStep()
+	{
+		// the advance module is one the server opens
+		m_Game.Server.Push(@"SC_InventoryList operate=updateall items=[ {defineid=40008 count=3 cretime=0} ]
+SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=25 isopen=true} ]");
+		m_Game.Server.Replies.Add(@"
+on 6197
+  SC_InventoryList operate=updateone items=[ {defineid=40008 count=2 cretime=0} ]
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e3 defineid=31001 level=1 jllevel=0 jlexp=0 exdata=[] redlv=1} ]
+  SC_EquipOrFaBaoShengHongRet errorcode=0
+");
+		m_Game.Click(OpenEquipDetail("a79e3", 31001), "btnpartnershengxing");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequip_advance.xml") != null), "advance page");
+		UIPanel page = GameFixture.Panel("ui/uiequip_advance.xml");
+		Assert.EndsWith("3/1", GameFixture.Text(page, "txt_cost_item0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_use");
+		ReceivedRequest req = m_Game.Server.WaitFor(6197, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal("a79e3", ((CS_EquipOrFaBaoShengHong)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e3").m_uRedlv == 1), "step after advance");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_cost_item0").EndsWith("2/2")), "next step's cost shown");
+	}
 }
