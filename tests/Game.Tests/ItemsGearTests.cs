@@ -107,7 +107,11 @@ on 6149
 	{
 		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=" + strUuid + " defineid=" + uDefineID + " level=1 jllevel=0 jlexp=0 exdata=[]} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip(strUuid) != null), "equipment pushed");
-		ClickRow(OpenBag(0), 0, "imgitemicon0");
+		// the bag keeps the pieces earlier tests pushed: the cell holding this one
+		UIList list = OpenBag(0);
+		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
+			RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == RoleItem.GetPlayerEquip(strUuid));
+		ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
 		return GameFixture.Panel("ui/uiequipdetail.xml");
 	}
@@ -162,5 +166,37 @@ on 6197
 		Assert.Equal("a79e3", ((CS_EquipOrFaBaoShengHong)req.Packet).uuid);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e3").m_uRedlv == 1), "step after advance");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_cost_item0").EndsWith("2/2")), "next step's cost shown");
+	}
+
+	// Job 11: in the lineup, the role's empty weapon slot opens the picker; the sword tapped is put
+	// on (1797), and the reply puts it in the slot the lineup shows.
+	[Fact]
+	public void LineupWeaponSlotWearsPiece()
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a79e4 defineid=31001 level=3 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e4") != null), "equipment pushed");
+		m_Game.Server.Replies.Add(@"
+on 1797
+  SC_PlayerFormationOneChange partnerpos=$req.partnerpos mtype=$req.mtype uuid=$req.uuid operate=$req.operate
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhenrong");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerconfig.xml") != null), "lineup opens");
+		UIPanel lineup = GameFixture.Panel("ui/uipartnerconfig.xml");
+		m_Game.Click(lineup, "item0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangeequip.xml") != null), "piece picker");
+		UIList list = (UIList)GameFixture.Panel("ui/uichangeequip.xml").GetObject("listequip", UIObject.UIObjectType.List);
+		Assert.Contains("Iron Sword", ((UIText)RowObject(list, 0, "txtname0")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(list, 0, "iconitem0");
+		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
+		Assert.NotNull(req);
+		CS_FormationOperatePacket op = (CS_FormationOperatePacket)req.Packet;
+		Assert.Equal(("a79e4", 1u, "up"), (op.uuid, op.partnerpos, op.operate));
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a79e4")), "piece worn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(lineup, "itemname0").Contains("Iron Sword")), "slot shows the piece");
+		Assert.Equal("3", GameFixture.Text(lineup, "itemlevel0"));
+		// back to the bare role the other tests start from
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=" + op.mtype + " uuid=\"\" operate=down");
+		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a79e4")), "piece off");
 	}
 }
