@@ -102,16 +102,20 @@ on 6149
 		Assert.Null(RoleItem.GetPlayerCommodity(31101));
 	}
 
+	// The bag keeps the pieces earlier tests pushed: a tap on the cell holding this one.
+	void ClickBagCell(UIList list, object item)
+	{
+		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
+			RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == item);
+		ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
+	}
+
 	// The bag's equipment tab, the pushed piece tapped: its detail screen.
 	UIPanel OpenEquipDetail(string strUuid, uint uDefineID)
 	{
 		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=" + strUuid + " defineid=" + uDefineID + " level=1 jllevel=0 jlexp=0 exdata=[]} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip(strUuid) != null), "equipment pushed");
-		// the bag keeps the pieces earlier tests pushed: the cell holding this one
-		UIList list = OpenBag(0);
-		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
-			RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == RoleItem.GetPlayerEquip(strUuid));
-		ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
+		ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip(strUuid));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
 		return GameFixture.Panel("ui/uiequipdetail.xml");
 	}
@@ -198,5 +202,40 @@ on 1797
 		// back to the bare role the other tests start from
 		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=" + op.mtype + " uuid=\"\" operate=down");
 		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a79e4")), "piece off");
+	}
+
+	// The bag's treasure tab, the pushed treasure (and a lesser one to feed it) tapped: its detail.
+	UIPanel OpenTreasureDetail()
+	{
+		m_Game.Server.Push(@"SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f1 defineid=11005 level=3 jllevel=0 exp=0 totalexp=0}
+  {uuid=a79f2 defineid=11001 level=1 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f2") != null), "treasures pushed");
+		ClickBagCell(OpenBag(2), RoleItem.GetPlayerFaBao("a79f1"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail");
+		return GameFixture.Panel("ui/uifabaodetail.xml");
+	}
+
+	// Job 12: the treasure's strengthen page; auto-add puts the lesser treasure in, strengthen sends
+	// it (6162), and the reply's level is the treasure's while the fed one is gone.
+	[Fact]
+	public void TreasureStrengthenFeedsLesserOne()
+	{
+		m_Game.Server.Replies.Add(@"
+on 6162
+  SC_InvertoryItemDel bagtype=3 itemuuid=a79f2
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=4 jllevel=0 exp=0 totalexp=30} ]
+");
+		m_Game.Click(OpenTreasureDetail(), "btnpartnerlist");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page");
+		UIPanel page = GameFixture.Panel("ui/uifabaogaizao.xml");
+		m_Game.Click(page, "btnyijianadd");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btngaizao");
+		ReceivedRequest req = m_Game.Server.WaitFor(6162, 3000, from);
+		Assert.NotNull(req);
+		CS_FabaoQianghua cs = (CS_FabaoQianghua)req.Packet;
+		Assert.Equal(("a79f1", "a79f2"), (cs.uuid, cs.costuuidlist.Single()));
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uLevel == 4), "level after strengthen");
+		Assert.Null(RoleItem.GetPlayerFaBao("a79f2"));
 	}
 }
