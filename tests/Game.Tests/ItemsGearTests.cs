@@ -238,4 +238,28 @@ on 6162
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uLevel == 4), "level after strengthen");
 		Assert.Null(RoleItem.GetPlayerFaBao("a79f2"));
 	}
+
+	// Job 12: the treasure's refine page shows the stones it costs; refine sends 6163 for it, and
+	// the reply's refine level and stones left show.
+	[Fact]
+	public void TreasureRefineRaisesRefineLevel()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40017 count=3 cretime=0} ]");
+		m_Game.Server.Replies.Add(@"
+on 6163
+  SC_InventoryList operate=updateone items=[ {defineid=40017 count=1 cretime=0} ]
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=3 jllevel=1 exp=0 totalexp=0} ]
+");
+		m_Game.Click(OpenTreasureDetail(), "btnpartnerchips");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaojinglian.xml") != null), "refine page");
+		UIPanel page = GameFixture.Panel("ui/uifabaojinglian.xml");
+		Assert.EndsWith("3/2", GameFixture.Text(page, "num2"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnjl");
+		ReceivedRequest req = m_Game.Server.WaitFor(6163, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal("a79f1", ((CS_FabaoJinglian)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uJLlevel == 1), "refine level");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "num2").EndsWith("1/2")), "stones left shown");
+	}
 }
