@@ -377,8 +377,6 @@ on 6422
 		m_Game.Server.Replies.Add(@"
 on 5376
   SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
-on 5378
-  SC_FabaoMulctPkResult result={errorcode=0 success=11105 getexp=10 getbind=20 FacSkillAddExp=0 droplist=[] cardreward=[]}
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
@@ -388,11 +386,17 @@ on 5378
 		Assert.EndsWith("Fire Orb", ((UIText)orbs.m_ListElement[0].m_Collection.GetObject("item_name", UIObject.UIObjectType.Text)).m_strText);
 		m_Game.Click(orbs.m_ListElement[0].m_Collection.GetObject("sp", UIObject.UIObjectType.Icon));
 		UIList shards = (UIList)energy.GetObject("mySP", UIObject.UIObjectType.List);
+		// the shards sit in the item table's (hash) order: the one in the first slot
+		string strShard = ((UIText)shards.m_ListElement[0].m_Collection.GetObject("image_name_0", UIObject.UIObjectType.Text)).m_strText.EndsWith("Shard A") ? "11105" : "11106";
+		m_Game.Server.Replies.Add(@"
+on 5378
+  SC_FabaoMulctPkResult result={errorcode=0 success=" + strShard + @" getexp=10 getbind=20 FacSkillAddExp=0 droplist=[] cardreward=[]}
+");
 		m_Game.Click(shards.m_ListElement[0].m_Collection.GetObject("image_icon_0", UIObject.UIObjectType.Icon));
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) != null, 30), "rob screen");
 		ReceivedRequest req = m_Game.Server.WaitFor(5376, 5000, from);
 		Assert.NotNull(req);
-		Assert.Contains("fabaospid=11105", req.Fields);
+		Assert.Contains("fabaospid=" + strShard, req.Fields);
 		UIRobEnergySp rob = IGameUI<UIRobEnergySp>.Instance(false);
 		Assert.True(m_Game.RunUntil(() => rob.m_rivalList.m_ListElement.Count == 1, 200), "rival listed");
 
@@ -405,7 +409,7 @@ on 5378
 		Assert.NotNull(req);
 		Assert.Contains("pos=1", req.Fields);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) != null, 200), "win screen");
-		Assert.Equal(11105u, UIEnergyBattleManager.m_spDataID);
+		Assert.Equal(strShard, UIEnergyBattleManager.m_spDataID.ToString());
 		UIPanel win = GameFixture.Panel("ui/uienergybattlewin.xml");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "20", 300), "coins counted up");
 		Assert.Equal("10", GameFixture.Text(win, "txt_huobi1"));
