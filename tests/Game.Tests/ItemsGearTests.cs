@@ -1,0 +1,265 @@
+using System;
+using System.Linq;
+using Xunit;
+
+// Items and gear jobs not covered in ItemsHeroesTests: batch use, fragment compose, equipment refine,
+// star-up, advance and wearing, treasure strengthen and refine.
+[Collection("Game")]
+public class ItemsGearTests
+{
+	readonly GameFixture m_Game;
+
+	public ItemsGearTests(GameFixture game)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+	}
+
+	// A tap on a control of a list row once the rows rest, the list scrolled first when the
+	// control lies outside the visible part.
+	void ClickRow(UIList list, int nRow, string strName)
+	{
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
+		UIObject obj = RowObject(list, nRow, strName);
+		float fTop = obj.m_fInitY;
+		for (int i = 0; i < nRow; i++)
+			fTop += list.m_ListElement[i].m_fSize;
+		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
+		{
+			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
+			m_Game.Frames(1);
+		}
+		m_Game.Click(obj);
+	}
+
+	static UIObject RowObject(UIList list, int nRow, string strName)
+	{
+		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
+	}
+
+	// The bag opened from the main city on one tab.
+	UIList OpenBag(int nTab)
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
+		// the items tab (3) is the one it opens on
+		if (nTab != 3)
+			m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable" + nTab);
+		return IGameUI<BagMain>.Instance(false).m_List;
+	}
+
+	// Job 10: "use" on a stack opens the count box; two more and use sends the count in one request,
+	// and the reply's count shows in the bag as the box closes.
+	[Fact]
+	public void BagBatchUseSendsCount()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40003 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40003) != null), "items pushed");
+		m_Game.Server.Replies.Add(@"
+on 6155
+  SC_InventoryList operate=useitem items=[ {defineid=40003 count=2 cretime=0} ]
+  SC_InventoryUseItemRet errorcode=0 getlist=[]
+");
+		UIList list = OpenBag(3);
+		ClickRow(list, 0, "btnuse0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") != null), "count box");
+		UIPanel box = GameFixture.Panel("ui/uibuyitem.xml");
+		m_Game.Click(box, "btn_add_one");
+		m_Game.Click(box, "btn_add_one");
+		Assert.Equal("3", GameFixture.Text(box, "txt_num"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(box, "use");
+		ReceivedRequest req = m_Game.Server.WaitFor(6155, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(3u, ((CS_InventoryUseItem)req.Packet).usenum);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40003).m_uCount == 2), "count after use");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") == null), "count box closes");
+		Assert.True(m_Game.RunUntil(() => ((UIText)RowObject(IGameUI<BagMain>.Instance(false).m_List, 0, "txtitemnum0")).m_strText == "x2"), "bag shows the new count");
+	}
+
+	// Job 10: on the fragments tab, enough sword shards compose (6149) the sword; the reply's new
+	// piece is in the bag and its detail opens after the effect.
+	[Fact]
+	public void BagFragmentsComposeEquipment()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=31101 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(31101) != null), "shards pushed");
+		m_Game.Server.Replies.Add(@"
+on 6149
+  SC_InventoryList operate=updateone items=[ {defineid=31101 count=0 cretime=0} ]
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e1 defineid=$req.defineid level=1 jllevel=0 jlexp=0 exdata=[]} ]
+  SC_InventoryItemSPCompose defineid=$req.defineid uuid=a79e1
+");
+		UIList list = OpenBag(1);
+		Assert.EndsWith("5/5", ((UIText)RowObject(list, 0, "txtitemdesc0")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(list, 0, "btnuse0");
+		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(31001u, ((CS_InventoryItemSPCompose)req.Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemEquipDetailMain>.Instance(false) != null), "composed piece's detail");
+		Assert.Equal(31001u, RoleItem.GetPlayerEquip("a79e1").m_Config.m_uID);
+		Assert.Null(RoleItem.GetPlayerCommodity(31101));
+	}
+
+	// The bag keeps the pieces earlier tests pushed: a tap on the cell holding this one.
+	void ClickBagCell(UIList list, object item)
+	{
+		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
+			RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == item);
+		ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
+	}
+
+	// The bag's equipment tab, the pushed piece tapped: its detail screen.
+	UIPanel OpenEquipDetail(string strUuid, uint uDefineID)
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=" + strUuid + " defineid=" + uDefineID + " level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip(strUuid) != null), "equipment pushed");
+		ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip(strUuid));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
+		return GameFixture.Panel("ui/uiequipdetail.xml");
+	}
+
+	// Job 11: the detail's refine tab; a tap on the first refining stone sends 6161 with that stone,
+	// and the reply's refine level shows on the screen.
+	[Fact]
+	public void EquipmentRefineRaisesRefineLevel()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40008 count=3 cretime=0} ]");
+		m_Game.Server.Replies.Add(@"
+on 6161
+  SC_InventoryList operate=updateone items=[ {defineid=40008 count=2 cretime=0} ]
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e2 defineid=31001 level=1 jllevel=1 jlexp=0 exdata=[]} ]
+");
+		m_Game.Click(OpenEquipDetail("a79e2", 31001), "btnpartnerchips");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipjinglian.xml") != null), "refine page");
+		UIPanel page = GameFixture.Panel("ui/uiequipjinglian.xml");
+		Assert.Equal("3", GameFixture.Text(page, "txtjingliannum0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "iconitembg0");
+		ReceivedRequest req = m_Game.Server.WaitFor(6161, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(1u, ((CS_EquipJinglian)req.Packet).jls1);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e2").m_uJLlevel == 1), "refine level");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjinglian_jie").Contains("1")), "refine level shown");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjingliannum0") == "2"), "stones left shown");
+	}
+
+	// Job 11: the detail's advance tab (升红) shows the stones the next step costs; use sends 6197
+	// for the piece, and the reply's new step and stones show in the cost.
+	[Fact]
+	public void EquipmentAdvanceRaisesStep()
+	{
+		// the advance module is one the server opens
+		m_Game.Server.Push(@"SC_InventoryList operate=updateall items=[ {defineid=40008 count=3 cretime=0} ]
+SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=25 isopen=true} ]");
+		m_Game.Server.Replies.Add(@"
+on 6197
+  SC_InventoryList operate=updateone items=[ {defineid=40008 count=2 cretime=0} ]
+  SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e3 defineid=31001 level=1 jllevel=0 jlexp=0 exdata=[] redlv=1} ]
+  SC_EquipOrFaBaoShengHongRet errorcode=0
+");
+		m_Game.Click(OpenEquipDetail("a79e3", 31001), "btnpartnershengxing");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequip_advance.xml") != null), "advance page");
+		UIPanel page = GameFixture.Panel("ui/uiequip_advance.xml");
+		Assert.EndsWith("3/1", GameFixture.Text(page, "txt_cost_item0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_use");
+		ReceivedRequest req = m_Game.Server.WaitFor(6197, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal("a79e3", ((CS_EquipOrFaBaoShengHong)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e3").m_uRedlv == 1), "step after advance");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_cost_item0").EndsWith("2/2")), "next step's cost shown");
+	}
+
+	// Job 11: in the lineup, the role's empty weapon slot opens the picker; the sword tapped is put
+	// on (1797), and the reply puts it in the slot the lineup shows.
+	[Fact]
+	public void LineupWeaponSlotWearsPiece()
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a79e4 defineid=31001 level=3 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e4") != null), "equipment pushed");
+		m_Game.Server.Replies.Add(@"
+on 1797
+  SC_PlayerFormationOneChange partnerpos=$req.partnerpos mtype=$req.mtype uuid=$req.uuid operate=$req.operate
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhenrong");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerconfig.xml") != null), "lineup opens");
+		UIPanel lineup = GameFixture.Panel("ui/uipartnerconfig.xml");
+		m_Game.Click(lineup, "item0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangeequip.xml") != null), "piece picker");
+		UIList list = (UIList)GameFixture.Panel("ui/uichangeequip.xml").GetObject("listequip", UIObject.UIObjectType.List);
+		Assert.Contains("Iron Sword", ((UIText)RowObject(list, 0, "txtname0")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		ClickRow(list, 0, "iconitem0");
+		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
+		Assert.NotNull(req);
+		CS_FormationOperatePacket op = (CS_FormationOperatePacket)req.Packet;
+		Assert.Equal(("a79e4", 1u, "up"), (op.uuid, op.partnerpos, op.operate));
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a79e4")), "piece worn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(lineup, "itemname0").Contains("Iron Sword")), "slot shows the piece");
+		Assert.Equal("3", GameFixture.Text(lineup, "itemlevel0"));
+		// back to the bare role the other tests start from
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=" + op.mtype + " uuid=\"\" operate=down");
+		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a79e4")), "piece off");
+	}
+
+	// The bag's treasure tab, the pushed treasure (and a lesser one to feed it) tapped: its detail.
+	UIPanel OpenTreasureDetail()
+	{
+		m_Game.Server.Push(@"SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f1 defineid=11005 level=3 jllevel=0 exp=0 totalexp=0}
+  {uuid=a79f2 defineid=11001 level=1 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f2") != null), "treasures pushed");
+		ClickBagCell(OpenBag(2), RoleItem.GetPlayerFaBao("a79f1"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail");
+		return GameFixture.Panel("ui/uifabaodetail.xml");
+	}
+
+	// Job 12: the treasure's strengthen page; auto-add puts the lesser treasure in, strengthen sends
+	// it (6162), and the reply's level is the treasure's while the fed one is gone.
+	[Fact]
+	public void TreasureStrengthenFeedsLesserOne()
+	{
+		m_Game.Server.Replies.Add(@"
+on 6162
+  SC_InvertoryItemDel bagtype=3 itemuuid=a79f2
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=4 jllevel=0 exp=0 totalexp=30} ]
+");
+		m_Game.Click(OpenTreasureDetail(), "btnpartnerlist");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page");
+		UIPanel page = GameFixture.Panel("ui/uifabaogaizao.xml");
+		m_Game.Click(page, "btnyijianadd");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btngaizao");
+		ReceivedRequest req = m_Game.Server.WaitFor(6162, 3000, from);
+		Assert.NotNull(req);
+		CS_FabaoQianghua cs = (CS_FabaoQianghua)req.Packet;
+		Assert.Equal(("a79f1", "a79f2"), (cs.uuid, cs.costuuidlist.Single()));
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uLevel == 4), "level after strengthen");
+		Assert.Null(RoleItem.GetPlayerFaBao("a79f2"));
+	}
+
+	// Job 12: the treasure's refine page shows the stones it costs; refine sends 6163 for it, and
+	// the reply's refine level and stones left show.
+	[Fact]
+	public void TreasureRefineRaisesRefineLevel()
+	{
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40017 count=3 cretime=0} ]");
+		m_Game.Server.Replies.Add(@"
+on 6163
+  SC_InventoryList operate=updateone items=[ {defineid=40017 count=1 cretime=0} ]
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=3 jllevel=1 exp=0 totalexp=0} ]
+");
+		m_Game.Click(OpenTreasureDetail(), "btnpartnerchips");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaojinglian.xml") != null), "refine page");
+		UIPanel page = GameFixture.Panel("ui/uifabaojinglian.xml");
+		Assert.EndsWith("3/2", GameFixture.Text(page, "num2"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnjl");
+		ReceivedRequest req = m_Game.Server.WaitFor(6163, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal("a79f1", ((CS_FabaoJinglian)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uJLlevel == 1), "refine level");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "num2").EndsWith("1/2")), "stones left shown");
+	}
+}
