@@ -1,0 +1,136 @@
+using System;
+using Xunit;
+
+// Heroes and team (jobs.md §E 15–23): a hero's level-up, break-through, skills and sale, and each
+// hero page's own request (awakening, training, bloodline, bonds, bone implants, gene redefine,
+// recommended lineups) with the reply shown.
+[Collection("Game")]
+public class HeroesTeamTests
+{
+	readonly GameFixture m_Game;
+
+	public HeroesTeamTests(GameFixture game)
+	{
+		m_Game = game;
+		m_Game.ToMainCity();
+	}
+
+	const string HERO = "a78h1";
+
+	void Settle(UIList list)
+	{
+		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
+	}
+
+	static UIObject RowObject(UIList list, int nRow, string strName)
+	{
+		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
+	}
+
+	static string RowText(UIList list, int nRow, string strName)
+	{
+		return ((UIText)RowObject(list, nRow, strName)).m_strText;
+	}
+
+	static UIList List(string strLayout, string strName)
+	{
+		return (UIList)GameFixture.Panel(strLayout).GetObject(strName, UIObject.UIObjectType.List);
+	}
+
+	// A tap on a control of a list row, the list scrolled first when the control lies outside it.
+	void ClickRow(UIList list, int nRow, string strName)
+	{
+		Settle(list);
+		UIObject obj = RowObject(list, nRow, strName);
+		Assert.True(obj != null, "no row control " + strName);
+		float fTop = obj.m_fInitY;
+		for (int i = 0; i < nRow; i++)
+			fTop += list.m_ListElement[i].m_fSize;
+		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
+		{
+			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
+			m_Game.Frames(1);
+		}
+		m_Game.Click(obj);
+	}
+
+	// The hero "Dragon Knight" (quality 5, every tab open) and what the test pushes with it.
+	void PushHero(string strExtra = "")
+	{
+		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
+" + strExtra);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO) != null), "hero pushed");
+	}
+
+	// From the main city: MainBottom huoban, the hero tapped in the list, then a tab of UIPartnerMain.
+	void OpenHero(string strTab)
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
+		UIList list = List("ui/uipartnerlist.xml", "listpartner");
+		Settle(list);
+		for (int r = 0; r < list.m_ListElement.Count; r++)
+			for (int j = 0; j < 4; j++)
+			{
+				UIText text = RowObject(list, r, "txtname" + j) as UIText;
+				if (text != null && text.m_strText.Contains("Dragon Knight"))
+				{
+					ClickRow(list, r, "hb_head" + j);
+					Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
+					if (strTab != null)
+						m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
+					return;
+				}
+			}
+		throw new Xunit.Sdk.XunitException("hero not in the list");
+	}
+
+	// Closes the open screens through their close button until the main city shows alone.
+	void CloseAllTo(params string[] layouts)
+	{
+		foreach (string strLayout in layouts)
+		{
+			UIPanel panel = GameFixture.Panel(strLayout);
+			if (panel == null)
+				continue;
+			m_Game.Click(panel, panel.GetObject("btnclose") != null ? "btnclose" : "btn_close");
+			m_Game.Frames(3);
+		}
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
+	}
+
+	// Job 15: with the role above the hero's level and an exp stone held, "use one" on the level-up
+	// page sends the stone; the reply's level and attributes show on the page and in the roster.
+	[Fact]
+	public void HeroLevelUpRaisesLevelAndAttributes()
+	{
+		PushHero(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=3 curexp=0 attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]
+SC_InventoryList operate=updateone items=[ {defineid=40067 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uLevel == 3 && Item.GetItemCount(40067) == 5), "role level and stones");
+		m_Game.Server.Replies.Add(@"
+on 6164
+  SC_InventoryList operate=updateone items=[ {defineid=40067 count=4 cretime=0} ]
+  SC_UpdateParterAttr uuid=$req.uuid attrData={maxhp=850 atk=100 def=45 mdef=45}
+  SC_PartnerUpgrade uuid=$req.uuid level=2 exp=0
+");
+		OpenHero("btnlevelup");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelup.xml") != null), "level-up page");
+		UIList page = List("ui/uipartnerlevelup.xml", "list_content");
+		Assert.Equal("1", RowText(page, 0, "txt_level"));
+		Assert.Equal("800", RowText(page, 0, "txt_attr0"));
+		Assert.Equal("5", RowText(page, 0, "txt_has_stone"));
+		int from = m_Game.Server.Received.Count;
+		ClickRow(page, 0, "btn_use_one");
+		ReceivedRequest req = m_Game.Server.WaitFor(6164, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(HERO, ((CS_PartnerUpgrade)req.Packet).uuid);
+		Assert.Equal(1u, ((CS_PartnerUpgrade)req.Packet).num);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).m_nLevel == 2), "level after the reply");
+		Assert.Equal(850u, RolePartner.GetPlayerPartner(HERO).maxhp);
+		Assert.True(m_Game.RunUntil(() => RowText(page, 0, "txt_level") == "2"), "page shows the new level");
+		Assert.Equal("850", RowText(page, 0, "txt_attr0"));
+		Assert.Equal("4", RowText(page, 0, "txt_has_stone"));
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
+}
