@@ -133,4 +133,49 @@ on 6164
 		Assert.Equal("4", RowText(page, 0, "txt_has_stone"));
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
+
+	// A tap on an empty spot of the screen (UI units).
+	void TapAt(float fX, float fY)
+	{
+		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
+		m_Game.Frames(1);
+		UnityEngine.Input.SetMouseButton(0, true);
+		m_Game.Frames(1);
+		UnityEngine.Input.SetMouseButton(0, false);
+		m_Game.Frames(2);
+	}
+
+	// Job 15: the break-through page shows the rank-1 cost (gold only); its button sends the
+	// hero (6166) and, once the reply's rank is applied, the result shows the old and new rank's
+	// attributes and the talent it opens.
+	[Fact]
+	public void HeroBreakThroughRaisesRank()
+	{
+		PushHero();
+		m_Game.Server.Replies.Add(@"
+on 6166
+  SC_PartnerTupo uuid=$req.uuid level=1
+");
+		OpenHero("btnssadvanced");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartneradvanced.xml") != null), "break-through page");
+		UIPanel page = GameFixture.Panel("ui/uipartneradvanced.xml");
+		Assert.Equal("1000", GameFixture.Text(page, "txt_cost_money"));
+		Assert.Equal("800", GameFixture.Text(page, "txthp"));
+		Assert.Equal("#c66cd00+100", GameFixture.Text(page, "txthpnext"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnOK");
+		ReceivedRequest req = m_Game.Server.WaitFor(6166, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(HERO, ((CS_PartnerTupo)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).tplevel == 1), "rank after the reply");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelupresult.xml") != null), "result shows");
+		UIPanel result = GameFixture.Panel("ui/uipartnerlevelupresult.xml");
+		Assert.Equal("800", GameFixture.Text(result, "txt_cur_info1"));
+		Assert.Equal("900", GameFixture.Text(result, "txt_next_info1"));
+		Assert.Equal("Dragon Might", GameFixture.Text(result, "txt_tianfu"));
+		Assert.Equal("900", GameFixture.Text(page, "txthp"));
+		TapAt(1270f, 710f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelupresult.xml") == null), "result closes");
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
 }
