@@ -54,13 +54,14 @@ public class HeroesTeamTests
 		m_Game.Click(obj);
 	}
 
-	// The hero "Dragon Knight" (quality 5, every tab open) and what the test pushes with it.
+	// The hero "Dragon Knight" (quality 5, every tab open; bloodline master level 1, skill level 1)
+	// and what the test pushes with it.
 	void PushHero(string strExtra = "")
 	{
-		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlevel=1 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
 SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 " + strExtra);
-		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO) != null), "hero pushed");
+		Assert.True(m_Game.RunUntil(() => { RolePartner.PartnerItem hero = RolePartner.GetPlayerPartner(HERO); return hero != null && hero.m_nLevel == 1 && hero.tplevel == 0 && hero.tmskilllevel == 1 && hero.tmlist[0] == 0; }), "hero pushed");
 	}
 
 	// From the main city: MainBottom huoban, the hero tapped in the list, then a tab of UIPartnerMain.
@@ -176,6 +177,72 @@ on 6166
 		Assert.Equal("900", GameFixture.Text(page, "txthp"));
 		TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelupresult.xml") == null), "result closes");
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
+
+	// Job 18: on the bloodline page the first attribute is picked and one pill used (6172); the
+	// reply's new attribute level shows with its bonus and the level-up tip.
+	[Fact]
+	public void BloodlineStepRaisesAttribute()
+	{
+		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40012 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40012) == 3), "pills pushed");
+		m_Game.Server.Replies.Add(@"
+on 6172
+  SC_InventoryList operate=updateone items=[ {defineid=40012 count=2 cretime=0} ]
+  SC_PartnerTianming uuid=$req.uuid tmlevel=1 tmday=0 tmskilllevel=1 tmlist=[1 0 0 0] tmexplist=[0 0 0 0] shengji=1
+");
+		OpenHero("btnxuemai");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
+		UIPanel page = GameFixture.Panel("ui/uipartnerxuemai.xml");
+		string strName = StringManager.GetString("XUEMAI_ATTR_TYPE0");
+		Assert.Equal(strName + "LV.0:", GameFixture.Text(page, "txt_attr_name_0"));
+		Assert.Equal("x3", GameFixture.Text(page, "txt_has_num"));
+		m_Game.Click(page, "image_bg0");
+		Assert.Equal("#cffffffx1", GameFixture.Text(page, "txt_cost_num"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_use");
+		ReceivedRequest req = m_Game.Server.WaitFor(6172, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(1u, ((CS_PartnerTianming)req.Packet).Type);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).tmlist[0] == 1), "attribute level after the reply");
+		Assert.Equal(strName + "LV.1:", GameFixture.Text(page, "txt_attr_name_0"));
+		Assert.Equal("+5%#c7ef44c(+5%)#C", GameFixture.Text(page, "txt_attr_0"));
+		Assert.Equal("x2", GameFixture.Text(page, "txt_has_num"));
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
+
+	// Job 15 (skills): with the bloodline master level the skill asks for and its pill held,
+	// "activate" sends the hero (6174); the reply's skill level shows on the page and in the
+	// skill level-up dialog.
+	[Fact]
+	public void SkillLevelRaisedFromBloodline()
+	{
+		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40012 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40012) == 3), "pills pushed");
+		m_Game.Server.Replies.Add(@"
+on 6174
+  SC_PartnerTmskill uuid=$req.uuid tmskilllevel=2
+");
+		OpenHero("btnxuemai");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
+		UIPanel page = GameFixture.Panel("ui/uipartnerxuemai.xml");
+		Assert.StartsWith("Dragon StrikeLv.1", GameFixture.Text(page, "txt_skill_0"));
+		Assert.Equal("#c66cd003/1", GameFixture.Text(page, "txt_skill_cost"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_active");
+		ReceivedRequest req = m_Game.Server.WaitFor(6174, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(HERO, ((CS_PartnerTmskill)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiskill_level_up.xml") != null), "skill level-up dialog");
+		Assert.Equal(2u, RolePartner.GetPlayerPartner(HERO).tmskilllevel);
+		UIPanel dialog = GameFixture.Panel("ui/uiskill_level_up.xml");
+		Assert.EndsWith("Lv.1", GameFixture.Text(dialog, "txt_skill_level_pre"));
+		Assert.EndsWith("Lv.2", GameFixture.Text(dialog, "txt_skill_level"));
+		Assert.EndsWith("110%", GameFixture.Text(dialog, "txt_attr_0"));
+		Assert.StartsWith("Dragon StrikeLv.2", GameFixture.Text(page, "txt_skill_0"));
+		TapAt(1270f, 710f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiskill_level_up.xml") == null), "dialog closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 }
