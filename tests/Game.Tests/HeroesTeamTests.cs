@@ -64,27 +64,32 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		Assert.True(m_Game.RunUntil(() => { RolePartner.PartnerItem hero = RolePartner.GetPlayerPartner(HERO); return hero != null && hero.m_nLevel == 1 && hero.tplevel == 0 && hero.tmskilllevel == 1 && hero.tmlist[0] == 0; }), "hero pushed");
 	}
 
+	// The row and column (of four) whose text control strName+column shows strText.
+	void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
+	{
+		Settle(list);
+		for (nRow = 0; nRow < list.m_ListElement.Count; nRow++)
+			for (nCol = 0; nCol < 4; nCol++)
+			{
+				UIText text = RowObject(list, nRow, strName + nCol) as UIText;
+				if (text != null && text.m_bVisible && text.m_strText.Contains(strText))
+					return;
+			}
+		throw new Xunit.Sdk.XunitException("no cell shows " + strText);
+	}
+
 	// From the main city: MainBottom huoban, the hero tapped in the list, then a tab of UIPartnerMain.
 	void OpenHero(string strTab)
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
 		UIList list = List("ui/uipartnerlist.xml", "listpartner");
-		Settle(list);
-		for (int r = 0; r < list.m_ListElement.Count; r++)
-			for (int j = 0; j < 4; j++)
-			{
-				UIText text = RowObject(list, r, "txtname" + j) as UIText;
-				if (text != null && text.m_strText.Contains("Dragon Knight"))
-				{
-					ClickRow(list, r, "hb_head" + j);
-					Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
-					if (strTab != null)
-						m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
-					return;
-				}
-			}
-		throw new Xunit.Sdk.XunitException("hero not in the list");
+		int nRow, nCol;
+		FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		ClickRow(list, nRow, "hb_head" + nCol);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
+		if (strTab != null)
+			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
 	}
 
 	// Closes the open screens through their close button until the main city shows alone.
@@ -244,5 +249,40 @@ on 6174
 		TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiskill_level_up.xml") == null), "dialog closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
+
+	// Job 15 (sell): the hero list's sell screen lists the spare hero with its price; tapping it
+	// picks it, "sell" sends it (6180) and the reply removes it from the roster and the list.
+	[Fact]
+	public void SpareHeroIsSold()
+	{
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=a78h4 defineid=20201 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h4") != null), "spare hero pushed");
+		m_Game.Server.Replies.Add(@"
+on 6180
+  SC_SoldItems ret=100 soldtype=1 soldlist=[ a78h4 ]
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerlist.xml"), "btnsell");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnersell.xml") != null), "sell screen");
+		UIPanel sell = GameFixture.Panel("ui/uipartnersell.xml");
+		UIList list = List("ui/uipartnersell.xml", "listpartner");
+		int nRow, nCol;
+		FindCell(list, "txt_name", "Archer", out nRow, out nCol);
+		Assert.Equal("100", RowText(list, nRow, "txt_price" + nCol));
+		ClickRow(list, nRow, "head" + nCol);
+		Assert.Equal("1", GameFixture.Text(sell, "txt_sell_num"));
+		Assert.Equal("100", GameFixture.Text(sell, "txt_sell_money"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(sell, "btn_sell");
+		ReceivedRequest req = m_Game.Server.WaitFor(6180, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(new[] { "a78h4" }, ((CS_SoldItems)req.Packet).soldlist);
+		Assert.Equal(1, ((CS_SoldItems)req.Packet).soldtype);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h4") == null), "sold hero gone");
+		Assert.Throws<Xunit.Sdk.XunitException>(() => FindCell(list, "txt_name", "Archer", out nRow, out nCol));
+		Assert.Equal("0", GameFixture.Text(sell, "txt_sell_num"));
+		CloseAllTo("ui/uipartnersell.xml", "ui/uipartnerlist.xml");
 	}
 }
