@@ -56,12 +56,12 @@ public class HeroesTeamTests
 
 	// The hero "Dragon Knight" (quality 5, every tab open; bloodline master level 1, skill level 1)
 	// and what the test pushes with it.
-	void PushHero(string strExtra = "")
+	void PushHero(string strExtra = "", int nTpLevel = 0)
 	{
-		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlevel=1 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tplevel=" + nTpLevel + @" tmlevel=1 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
 SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 " + strExtra);
-		Assert.True(m_Game.RunUntil(() => { RolePartner.PartnerItem hero = RolePartner.GetPlayerPartner(HERO); return hero != null && hero.m_nLevel == 1 && hero.tplevel == 0 && hero.tmskilllevel == 1 && hero.tmlist[0] == 0; }), "hero pushed");
+		Assert.True(m_Game.RunUntil(() => { RolePartner.PartnerItem hero = RolePartner.GetPlayerPartner(HERO); return hero != null && hero.m_nLevel == 1 && hero.tplevel == nTpLevel && hero.tmskilllevel == 1 && hero.tmlist[0] == 0; }), "hero pushed");
 	}
 
 	// The row and column (of four) whose text control strName+column shows strText.
@@ -284,5 +284,33 @@ on 6180
 		Assert.Throws<Xunit.Sdk.XunitException>(() => FindCell(list, "txt_name", "Archer", out nRow, out nCol));
 		Assert.Equal("0", GameFixture.Text(sell, "txt_sell_num"));
 		CloseAllTo("ui/uipartnersell.xml", "ui/uipartnerlist.xml");
+	}
+
+	// Job 16: a rank-7 hero's awakening page shows the gold cost and the next seal; "awaken" sends
+	// the hero (6195) and, after the reply and its effect, the page shows the last stage reached.
+	[Fact]
+	public void HeroAwakens()
+	{
+		PushHero("", 7);
+		m_Game.Server.Replies.Add(@"
+on 6195
+  SC_UpColorLevel uuid=$req.uuid upcolorlevel=1 defineid=22001 BeUpColor=false
+");
+		OpenHero("btn_awake");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_awake.xml") != null), "awakening page");
+		UIPanel page = GameFixture.Panel("ui/uipartner_awake.xml");
+		Assert.Equal("#c66cd002000", GameFixture.Text(page, "txt_cost_money"));
+		Assert.EndsWith("90 #c7ef44c+10", GameFixture.Text(page, "txt_attr_next_0"));
+		Assert.StartsWith("#ccfcfcf", GameFixture.Text(page, "txt_seal_1"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_awake");
+		ReceivedRequest req = m_Game.Server.WaitFor(6195, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(HERO, ((CS_UpColorLevel)req.Packet).uuid);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).awake_level == 1), "awake level after the reply");
+		Assert.True(m_Game.RunUntil(() => !page.GetObject("btn_awake").m_bVisible), "last stage shown");
+		Assert.StartsWith("#c7ef44c", GameFixture.Text(page, "txt_seal_1"));
+		Assert.True(page.GetObject("txt_level_max").m_bVisible);
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 }
