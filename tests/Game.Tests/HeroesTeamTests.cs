@@ -313,4 +313,41 @@ on 6195
 		Assert.True(page.GetObject("txt_level_max").m_bVisible);
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
+
+	// Job 17: a training run (6168) shows the rolled changes; keeping it (6170) saves the reply's
+	// trained values on the hero and the page.
+	[Fact]
+	public void TrainingRunIsSaved()
+	{
+		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40004 count=10 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40004) == 10), "stones pushed");
+		m_Game.Server.Replies.Add(@"
+on 6168
+  SC_InventoryList operate=updateone items=[ {defineid=40004 count=5 cretime=0} ]
+  SC_PartnerPeiyangRandom uuid=$req.uuid hp=5 mdef=-2 atk=3 def=0
+on 6170
+  SC_PartnerPeiyangMakesure uuid=$req.uuid addhp=5 addatk=3 adddef=0 addmdef=0
+");
+		OpenHero("btnsspractice");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerpractice.xml") != null), "training page");
+		UIPanel page = GameFixture.Panel("ui/uipartnerpractice.xml");
+		Assert.Equal("0", GameFixture.Text(page, "txt_num0"));
+		Assert.Equal("/800", GameFixture.Text(page, "txt_max_num0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnpractice");
+		ReceivedRequest req = m_Game.Server.WaitFor(6168, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(1, ((CS_PartnerPeiyangRandom)req.Packet).pytype);
+		Assert.Equal(1u, ((CS_PartnerPeiyangRandom)req.Packet).pytimes);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_random_num0") == "#c66cd00+5"), "rolled hp shown");
+		Assert.Equal("#cff0000-2", GameFixture.Text(page, "txt_random_num1"));
+		Assert.Equal("x5", GameFixture.Text(page, "has_item_num"));
+		m_Game.Click(page, "btnchange");
+		Assert.NotNull(m_Game.Server.WaitFor(6170, 3000, from));
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).addhp == 5), "trained hp saved");
+		Assert.Equal(3u, RolePartner.GetPlayerPartner(HERO).addatk);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_num0") == "5"), "page shows the saved hp");
+		Assert.Equal("+0", GameFixture.Text(page, "txt_random_num0"));
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
 }
