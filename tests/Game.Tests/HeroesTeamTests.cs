@@ -350,4 +350,36 @@ on 6170
 		Assert.Equal("+0", GameFixture.Text(page, "txt_random_num0"));
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
+
+	// Job 19: with the comrade in the handbook record (push 5668), the bond page offers "activate"
+	// at its diamond cost; after its effect the request (6178) goes out and the reply marks the
+	// bond active, with the bond shown.
+	[Fact]
+	public void BondIsActivated()
+	{
+		PushHero("SC_GetHandBookData Type=1 Record=[ 20001 ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.m_listRecord.Contains(20001)), "handbook record pushed");
+		m_Game.Server.Replies.Add(@"
+on 6178
+  SC_PartnerYuanfen uuid=$req.uuid yfid=$req.yfid
+");
+		OpenHero("btnjiban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban.xml") != null), "bond page");
+		UIPanel page = GameFixture.Panel("ui/uipartner_jiban.xml");
+		Assert.Equal("Old comrades", GameFixture.Text(page, "txt_title"));
+		Assert.Equal("#c66cd00100", GameFixture.Text(page, "txt_cost_diamond"));
+		Assert.Equal(StringManager.GetString("JIBAN_ACTIVE"), GameFixture.Text(page, "txt_active"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_active");
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.WaitFor(6178, 0, from) != null), "sent once the effect has played");
+		ReceivedRequest req = m_Game.Server.WaitFor(6178, 0, from);
+		Assert.Equal(2200101u, ((CS_PartnerYuanfen)req.Packet).yfid);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).yflist.Contains(2200101)), "bond active after the reply");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") != null), "bond shown");
+		Assert.False(page.GetObject("btn_active").m_bVisible);
+		Assert.EndsWith("+10.00%", GameFixture.Text(page, "txt_attr1"));
+		TapAt(600f, 710f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") == null), "bond show closes");
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
 }
