@@ -382,4 +382,36 @@ on 6178
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") == null), "bond show closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
+
+	// Job 20: holding the arm bone, the bone-implant page offers it for the first slot; auto-add
+	// sends the hero (6176) and the reply's filled slot shows, with the upgrade button back.
+	[Fact]
+	public void BoneImplantIsAdded()
+	{
+		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40601 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40601) == 1), "bone pushed");
+		m_Game.Server.Replies.Add(@"
+on 6176
+  SC_InventoryList operate=updateone items=[ {defineid=40601 count=0 cretime=0} ]
+  SC_InventoryPartnerList operate=addjxitem items=[ {uuid=$req.uuid defineid=22001 level=1 curexp=0 tmlevel=1 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[40601 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+");
+		OpenHero("btnguwu");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerguwu.xml") != null), "bone-implant page");
+		UIPanel page = GameFixture.Panel("ui/uipartnerguwu.xml");
+		Assert.Equal("#c2ae626" + StringManager.GetString("EQUIP_CAN"), GameFixture.Text(page, "iteminfo0"));
+		Assert.Equal("#c3cea1a500", GameFixture.Text(page, "txt_cost_money"));
+		Assert.False(page.GetObject("btnOK").m_bVisible);
+		// the page ignores taps within 1.4 s of its last upgrade, counted from the game's start
+		Assert.True(m_Game.RunUntil(() => GameRoot.m_fTimeSinceGameStart > 1.5f), "game time");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnAutoAdd");
+		ReceivedRequest req = m_Game.Server.WaitFor(6176, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(0u, ((CS_PartnerAddJXItem)req.Packet).jxitem);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).jxitems[0] == 40601), "slot filled after the reply");
+		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "iteminfo0")));
+		Assert.True(page.GetObject("btnOK").m_bVisible);
+		Assert.False(page.GetObject("btnAutoAdd").m_bVisible);
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+	}
 }
