@@ -414,4 +414,54 @@ on 6176
 		Assert.False(page.GetObject("btnAutoAdd").m_bVisible);
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
+
+	// Job 21: Other → gene redefine. The hero and a same-camp target are picked through the
+	// picker, the cost shows, the confirm box sends both (6184) and the reply turns the hero into
+	// the target, the picks cleared.
+	[Fact]
+	public void GeneRedefineTurnsHeroIntoTarget()
+	{
+		PushHero("SC_PlayerMoney list=[ {mtype=51 change=500} {mtype=61 change=500} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uDiamond == 500 && RoleInfo.m_uYongMoney == 500), "money pushed");
+		m_Game.Server.Replies.Add(@"
+on 6184
+  SC_PlayerMoney list=[ {mtype=51 change=300} {mtype=61 change=300} ]
+  SC_PartnerRedefine err=0 uuid=$req.uuid defineid=$req.defineid
+");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null), "other menu");
+		System.Threading.Thread.Sleep(600);
+		m_Game.Frames(2);
+		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), "pop_other_11");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine.xml") != null), "redefine opens");
+		UIPanel page = GameFixture.Panel("ui/uipartner_redefine.xml");
+		m_Game.Click(page, "btn_add_from");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") != null), "hero picker");
+		UIList list = List("ui/uipartner_redefine_sel.xml", "list_players");
+		Assert.Contains("Dragon Knight", RowText(list, 0, "txt_name"));
+		ClickRow(list, 0, "btn_sel");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") == null), "picker closes");
+		Assert.Contains("Dragon Knight", GameFixture.Text(page, "txt_name_from"));
+		m_Game.Click(page, "btn_add_to");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") != null), "target picker");
+		list = List("ui/uipartner_redefine_sel.xml", "list_players");
+		Assert.Single(list.m_ListElement);
+		Assert.Contains("Storm Knight", RowText(list, 0, "txt_name"));
+		ClickRow(list, 0, "btn_sel");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") == null), "picker closes");
+		Assert.Equal("#c84ff29200", GameFixture.Text(page, "txt_cost_money1"));
+		m_Game.Click(page, "btn_OK");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_ok.xml") != null), "confirm box");
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uipartner_redefine_ok.xml"), "btn_ok");
+		ReceivedRequest req = m_Game.Server.WaitFor(6184, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(HERO, ((CS_PartnerRedefine)req.Packet).uuid);
+		Assert.Equal(22002u, ((CS_PartnerRedefine)req.Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).m_Config.m_uID == 22002), "hero redefined");
+		Assert.Equal(300u, RoleInfo.m_uDiamond);
+		Assert.True(page.GetObject("btn_add_from").m_bVisible);
+		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "txt_name_from")));
+		CloseAllTo("ui/uipartner_redefine.xml");
+	}
 }
