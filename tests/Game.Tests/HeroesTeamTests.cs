@@ -464,4 +464,32 @@ on 6184
 		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "txt_name_from")));
 		CloseAllTo("ui/uipartner_redefine.xml");
 	}
+
+	// Job 23: MainBottom btnzrtj → the first card opens the recommended lineup of its table
+	// chapter; its second tab shows the next chapter, and "fight" asks for that chapter's demo
+	// fight (1031, showtype 1).
+	[Fact]
+	public void RecommendedLineupAsksForDemoFight()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btnzrtj");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "recommended lineups open");
+		// the cards slide in for half a second first
+		System.Threading.Thread.Sleep(600);
+		m_Game.Frames(3);
+		m_Game.Click(GameFixture.Panel("ui/uitjzr_main.xml"), "btnbei");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail");
+		UIPanel page = GameFixture.Panel("ui/uibuzhen_tjzr.xml");
+		Assert.Null(GameFixture.Panel("ui/uitjzr_main.xml"));
+		Assert.Equal("Northern guard", GameFixture.Text(page, "txt_hela_title"));
+		m_Game.Click(page, "page_1");
+		Assert.Equal("Strikers first", GameFixture.Text(page, "txt_desc"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnzd");
+		ReceivedRequest req = m_Game.Server.WaitFor(1031, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(502u, ((CS_BattleShow)req.Packet).id);
+		Assert.Equal(1u, ((CS_BattleShow)req.Packet).showtype);
+		Assert.True(UITuijianZrDetail.M_ISBATTLED);
+		CloseAllTo("ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
+	}
 }
