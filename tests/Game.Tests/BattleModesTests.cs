@@ -369,7 +369,7 @@ on 6422
 	}
 
 	// Job 56: energy plunder: the Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in
-	// spcompose.csv) is listed; tapping its first shard, which the player lacks, opens the rob
+	// spcompose.csv) is listed; tapping its first shard (the commodity table's order), which the player lacks, opens the rob
 	// screen, which asks for the rivals holding that shard and lists them; robbing one wins.
 	[Fact]
 	public void PlunderListsRivalsForAShard()
@@ -392,7 +392,8 @@ on 5378
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) != null, 30), "rob screen");
 		ReceivedRequest req = m_Game.Server.WaitFor(5376, 5000, from);
 		Assert.NotNull(req);
-		Assert.Contains("fabaospid=11105", req.Fields);
+		uint uShard = ((CS_FabaoMulctRequestList)req.Packet).fabaospid;
+		Assert.True(uShard == 11105 || uShard == 11106, "a Fire Orb shard");
 		UIRobEnergySp rob = IGameUI<UIRobEnergySp>.Instance(false);
 		Assert.True(m_Game.RunUntil(() => rob.m_rivalList.m_ListElement.Count == 1, 200), "rival listed");
 
@@ -405,7 +406,7 @@ on 5378
 		Assert.NotNull(req);
 		Assert.Contains("pos=1", req.Fields);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) != null, 200), "win screen");
-		Assert.Equal(11105u, UIEnergyBattleManager.m_spDataID);
+		Assert.Equal(uShard, UIEnergyBattleManager.m_spDataID);
 		UIPanel win = GameFixture.Panel("ui/uienergybattlewin.xml");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "20", 300), "coins counted up");
 		Assert.Equal("10", GameFixture.Text(win, "txt_huobi1"));

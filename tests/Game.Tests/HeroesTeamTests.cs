@@ -489,7 +489,16 @@ on 6184
 		Assert.NotNull(req);
 		Assert.Equal(502u, ((CS_BattleShow)req.Packet).id);
 		Assert.Equal(1u, ((CS_BattleShow)req.Packet).showtype);
+		// the fight asked for marks the detail to reopen when the player next enters the main
+		// city; the next opening of a detail clears that mark
 		Assert.True(UITuijianZrDetail.M_ISBATTLED);
+		m_Game.Click(page, "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "back to the cards");
+		System.Threading.Thread.Sleep(600);
+		m_Game.Frames(3);
+		m_Game.Click(GameFixture.Panel("ui/uitjzr_main.xml"), "btnbei");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail again");
+		Assert.False(UITuijianZrDetail.M_ISBATTLED);
 		CloseAllTo("ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
 	}
 }
