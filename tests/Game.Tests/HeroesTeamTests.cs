@@ -106,6 +106,16 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
 	}
 
+	// A tip (its text from string.txt) queued or on show.
+	static bool TipShown(string strKey)
+	{
+		string str = StringManager.GetString(strKey);
+		if (TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == str))
+			return true;
+		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
+		return tips != null && tips.m_showString.Contains(str);
+	}
+
 	// Job 15: with the role above the hero's level and an exp stone held, "use one" on the level-up
 	// page sends the stone; the reply's level and attributes show on the page and in the roster.
 	[Fact]
@@ -500,5 +510,30 @@ on 6184
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail again");
 		Assert.False(UITuijianZrDetail.M_ISBATTLED);
 		CloseAllTo("ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
+	}
+
+	// Jobs 16 and 18 rules: awakening a hero below rank 7 is refused with its tip; a bloodline
+	// pill used with none held opens where to get it (here its item info, having no get-ways);
+	// neither sends anything.
+	[Fact]
+	public void AwakeningAndBloodlineRefusedWithoutTheirCondition()
+	{
+		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40012 count=0 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40012) == 0), "no pills");
+		int from = m_Game.Server.Received.Count;
+		OpenHero("btn_awake");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_awake.xml") != null), "awakening page");
+		m_Game.Click(GameFixture.Panel("ui/uipartner_awake.xml"), "btn_awake");
+		Assert.True(m_Game.RunUntil(() => TipShown("AWAKE_CONDITION")), "rank tip");
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		OpenHero("btnxuemai");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerxuemai.xml"), "btn_use");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "pill's item info");
+		Assert.Null(m_Game.Server.WaitFor(6195, 200, from));
+		Assert.Null(m_Game.Server.WaitFor(6172, 200, from));
+		TapAt(1270f, 710f);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes");
+		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 }
