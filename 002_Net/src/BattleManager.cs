@@ -426,6 +426,12 @@ static class BattleManager
                             callback(listMessage[i]);
                         }
                     }
+                    // A demo fight has no result: once played, it goes back to the city, which
+                    // reopens the screen that asked for it.
+                    if (m_BattleType == EBattleType.GongLueShow)
+                    {
+                        Stop();
+                    }
                 }
                 else
                 {

@@ -477,10 +477,17 @@ on 6184
 
 	// Job 23: MainBottom btnzrtj → the first card opens the recommended lineup of its table
 	// chapter; its second tab shows the next chapter, and "fight" asks for that chapter's demo
-	// fight (1031, showtype 1).
+	// fight (1031, showtype 1), which plays and goes back to the city and the lineup it came from.
 	[Fact]
-	public void RecommendedLineupAsksForDemoFight()
+	public void RecommendedLineupPlaysItsDemoFight()
 	{
+		m_Game.Server.Replies.Add(@"
+on 1031
+  SC_BattleInfo battletype=11 battleid=show502 mapid=1001 info={batchData=[
+    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50} ]} ]}
+    {camp=1 fighterData=[ {pos=1 name=Bandit definedID=20001 hp=10 maxhp=10 maxanger=100 attrData=[ {atk=1 def=1 mdef=1} ]} ]}
+  ]} replay=[ {battlequeue=[ {round=1 upSection=1} ]} ]
+");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btnzrtj");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "recommended lineups open");
 		// the cards slide in for half a second first
@@ -499,16 +506,11 @@ on 6184
 		Assert.NotNull(req);
 		Assert.Equal(502u, ((CS_BattleShow)req.Packet).id);
 		Assert.Equal(1u, ((CS_BattleShow)req.Packet).showtype);
-		// the fight asked for marks the detail to reopen when the player next enters the main
-		// city; the next opening of a detail clears that mark
-		Assert.True(UITuijianZrDetail.M_ISBATTLED);
-		m_Game.Click(page, "btnclose");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "back to the cards");
-		System.Threading.Thread.Sleep(600);
-		m_Game.Frames(3);
-		m_Game.Click(GameFixture.Panel("ui/uitjzr_main.xml"), "btnbei");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail again");
-		Assert.False(UITuijianZrDetail.M_ISBATTLED);
+		Assert.True(m_Game.RunUntil(() => BattleManager.m_bOnBattle), "demo fight");
+		Assert.Equal(BattleManager.EBattleType.GongLueShow, BattleManager.m_BattleType);
+		// played, no result: back in the city with the lineup reopened on the tab it was on
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null, 1800), "lineup again");
+		Assert.Equal("Strikers first", GameFixture.Text(GameFixture.Panel("ui/uibuzhen_tjzr.xml"), "txt_desc"));
 		CloseAllTo("ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
 	}
 
