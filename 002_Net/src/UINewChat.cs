@@ -430,18 +430,9 @@ class UINewChat : IGameUI<UINewChat>
                     }
 
                     // A message from the player whose conversation is open and addressed to this
-                    // role matches the branch above as well, so the same line is added a second
-                    // time.
+                    // role is already shown by the branch above.
                     if (info.m_playerId == ChatManage.m_ChatLayerShowID && info.m_listenerId == RoleInfo.m_strGuid)
                     {
-                        if (info.m_recordUrl.Length > 1)
-                        {
-                            addWorldOrGuildRecordListLine(info, 1);
-                        }
-                        else
-                        {
-                            addWorldOrGuildListLine(info, 1);
-                        }
                     }
                     else
                     {

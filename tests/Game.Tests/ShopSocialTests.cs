@@ -438,6 +438,11 @@ on 4096
 		m_Game.Frames(10);
 		UIList area = (UIList)chat.GetObject("chatarea");
 		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hi Mei"));
+		// her answer, in the conversation that is open, shows once
+		m_Game.Server.Push("SC_ChatRespone speakerid=r30003 speaker=Mei listenerid=r10001 listener=Hero10001 chatstring=hello channeltype=3 level=9 vip=0");
+		Assert.True(m_Game.RunUntil(() => area.m_ListElement.Exists(e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hello"))), "answer shown");
+		m_Game.Frames(10);
+		Assert.Single(area.m_ListElement, e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hello"));
 
 		m_Game.Click(chat, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
