@@ -414,4 +414,29 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => UIManager.GetPanel("guiderender") == null), "guide closed");
 		Assert.False(GuideManager.GuideExist(68));
 	}
+
+	// Job 9, skipping the tutorial: the account holds a level-30 role on a listed server (273) and
+	// the guide state (807) leaves only the skip prompt (step 900) undone, so a new player opening
+	// chapter 1 with stage 101 not cleared is asked; "queren" skips every guide (842).
+	[Fact]
+	public void TutorialSkippedFromPrompt()
+	{
+		m_Game.Server.Replies.Add(Chapter1);
+		m_Game.Server.Push("raw 273 u8:1 i32:1 u32:1 i32:30 str:Veteran i32:0 u32:1\n" +
+			"SC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=0} {DefineID=102 Star=0} ]\n" +
+			"SC_InitGuideData list=[0 0 8" + string.Concat(Enumerable.Repeat(" 0", 26)) + "]");
+		Assert.True(m_Game.RunUntil(() => GuideManager.GuideExist(900) && ISingleton<ServerListParser>.Instance(false).m_ServerInfoList[0].m_nLevel == 30), "state pushed");
+		int from = m_Game.Server.Received.Count;
+
+		OpenChapter1();
+		UIPanel prompt = GameFixture.Panel("ui/uiskipguide.xml");
+		Assert.True(prompt != null, "skip prompt " + State());
+		m_Game.Click(prompt, "queren");
+		Assert.True(m_Game.Server.WaitFor(842, 3000, from) != null, "CS_SkipAllGuid");
+		Assert.Contains("pos=900", m_Game.Server.WaitFor(808, 3000, from).ToString());
+		Assert.True(GuideManager.IS_SKIPALLGUIDE);
+		Assert.False(GuideManager.GuideExist(900));
+		Assert.Null(IGameUI<UIGuideSkip>.Instance(false));
+		Assert.Null(GuideManager.m_Guide);
+	}
 }
