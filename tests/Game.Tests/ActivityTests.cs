@@ -132,24 +132,6 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/main_top.xml") != null), "main city");
 	}
 
-	// A tap on an empty spot of the screen (UI units, from the top left).
-	void TapAt(float fX, float fY)
-	{
-		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		UnityEngine.FrameLoop.RunFrame();
-		UnityEngine.Input.SetMouseButton(0, true);
-		UnityEngine.FrameLoop.RunFrame();
-		UnityEngine.Input.SetMouseButton(0, false);
-		UnityEngine.FrameLoop.RunFrame();
-		UnityEngine.FrameLoop.RunFrame();
-	}
-
-	static bool Tip(string strText)
-	{
-		return (IGameUI<UITipsMessage>.Instance(false) != null && IGameUI<UITipsMessage>.Instance(false).m_showString.Contains(strText))
-			|| TipsManage.m_SystemTipsManageData.Any(t => t.m_Content == strText);
-	}
-
 	// A16: the reward centre: the pending rewards pushed (781) show the MainTop button; the list
 	// shows each reward; claiming one (782 → 783) takes it off the list; the last one closes it.
 	[Fact]
@@ -195,7 +177,7 @@ public class ActivityTests
 		edit.SetText("");
 		m_Game.Click(panel, "button_OK");
 		m_Game.Frames(10);
-		Assert.True(Tip(StringManager.GetString("LIPINMA_2")), "empty code tip");
+		Assert.True(GameFixture.TipShown(StringManager.GetString("LIPINMA_2")), "empty code tip");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 5659);
 
 		edit.SetText("GIFT2026");
@@ -223,7 +205,7 @@ public class ActivityTests
 		int from = m_Game.Server.Received.Count;
 		Tap(list, 1, "button_Go");
 		m_Game.Frames(5);
-		Assert.True(Tip("Level not reached yet"), "locked gift tip");
+		Assert.True(GameFixture.TipShown("Level not reached yet"), "locked gift tip");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 847);
 
 		Tap(list, 0, "button_Get");
@@ -374,7 +356,7 @@ public class ActivityTests
 		Assert.Equal("Hero won 100", ActivityManage.m_listCatLog[0]);
 		// the win shows over the screen; a tap beside it closes it
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCatGet>.Instance(false) != null), "win shown");
-		TapAt(640f, 680f);
+		m_Game.TapAt(640f, 680f);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCatGet>.Instance(false) == null), "win closed");
 
 		from = m_Game.Server.Received.Count;
@@ -411,7 +393,7 @@ public class ActivityTests
 		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
 		Assert.Contains("exchangetype=2", m_Game.Server.WaitFor(837, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => OffLineExpManage.m_offlineExp == 0 && IGameUI<UIofflineExp>.Instance(false) == null), "taken");
-		Assert.True(Tip("Experience gained:100"));
+		Assert.True(GameFixture.TipShown("Experience gained:100"));
 	}
 
 	// A10: the limited-time group buy: its state push (5744) shows the MainTop button; the button
@@ -561,7 +543,7 @@ public class ActivityTests
 		edit.SetText("AB1");
 		m_Game.Click(panel, "button_get");
 		m_Game.Frames(10);
-		Assert.True(Tip(StringManager.GetString("INVITECODE_4")), "short code tip");
+		Assert.True(GameFixture.TipShown(StringManager.GetString("INVITECODE_4")), "short code tip");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 860);
 
 		edit.SetText("friend99");

@@ -22,11 +22,6 @@ public class BattleModesTests
 		m_Out = output;
 	}
 
-	void Dump(string what)
-	{
-		m_Out.WriteLine("== " + what + ": " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
-	}
-
 	// MainBottom zhengzhan opens the star menu; its ring is turned to the entry and the entry tapped.
 	internal static void OpenMenu(GameFixture game, UIStarMenu.MenuType type)
 	{
@@ -42,39 +37,6 @@ public class BattleModesTests
 	{
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
-	}
-
-	// A tap on the screen where no control lies (UI coordinates), as on a result screen's background.
-	void Tap(float fX, float fY)
-	{
-		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, true);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, false);
-		FrameLoop.RunFrame();
-		FrameLoop.RunFrame();
-	}
-
-	// Result screens ignore taps until their count-up ends: taps every 0.1 s for up to 5 s.
-	void TapUntil(Func<bool> cond, string what)
-	{
-		for (int i = 0; i < 50 && !cond(); i++)
-		{
-			Tap(1275f, 715f);
-			Thread.Sleep(100);
-		}
-		Assert.True(cond(), what);
-	}
-
-	static UIObjectCollection Row(UIPanel panel, string list, int n)
-	{
-		return ((UIList)panel.GetObject(list, UIObject.UIObjectType.List)).m_ListElement[n].m_Collection;
-	}
-
-	static string RowText(UIPanel panel, string list, int n, string name)
-	{
-		return ((UIText)Row(panel, list, n).GetObject(name, UIObject.UIObjectType.Text)).m_strText;
 	}
 
 	// Job 55: the arena lists its opponents with the player's own rank; challenging the first one
@@ -98,10 +60,10 @@ on 4611
 		Assert.NotNull(arena);
 		m_Game.Server.WaitFor(4609, 5000, from);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(arena, "txt_cur_rank") == "2", 200), "own rank");
-		Assert.Equal("Alpha", RowText(arena, "list_players", 0, "txt_name_0"));
-		Assert.Equal("Gamma", RowText(arena, "list_players", 0, "txt_name_2"));
+		Assert.Equal("Alpha", GameFixture.RowText(arena, "list_players", 0, "txt_name_0"));
+		Assert.Equal("Gamma", GameFixture.RowText(arena, "list_players", 0, "txt_name_2"));
 
-		UIObject3D o3 = (UIObject3D)Row(arena, "list_players", 0).GetObject("partner3d_0");
+		UIObject3D o3 = (UIObject3D)GameFixture.RowObject(arena, "list_players", 0, "partner3d_0");
 		m_Game.Click(o3);
 		ReceivedRequest req = m_Game.Server.WaitFor(4611, 5000, from);
 		Assert.Contains("TargetID=p1", req.Fields);
@@ -113,7 +75,7 @@ on 4611
 		Assert.Equal("2", GameFixture.Text(win, "txt_rank_old"));
 
 		// A tap anywhere leaves the result once it has counted up; then the arena's close.
-		TapUntil(() => IGameUI<UIArenaWin>.Instance(false) == null, "result closed");
+		m_Game.TapUntil(() => IGameUI<UIArenaWin>.Instance(false) == null, "result closed");
 		CloseArena();
 	}
 
@@ -124,7 +86,7 @@ on 4611
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "back to the star menu");
 		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
 		m_Game.Frames(3);
-		Dump("end");
+		GameFixture.Dump(m_Out, "end");
 		AssertMainCity();
 	}
 
@@ -142,7 +104,7 @@ on 4611
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "back to the star menu");
 		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
 		m_Game.Frames(3);
-		Dump("end");
+		GameFixture.Dump(m_Out, "end");
 		AssertMainCity();
 	}
 
@@ -189,8 +151,8 @@ on 5891
 		Assert.True(m_Game.RunUntil(() => UIAnimalsBattleManager.m_mySelfMonsterinfo != null, 200), "own beast");
 		Assert.Equal(600u, UIAnimalsBattleManager.m_mySelfMonsterinfo.m_curhp);
 		UIPanel panel = GameFixture.Panel("ui/uianimalsincoming.xml");
-		Assert.Equal("600/1000", RowText(panel, "mymonsterList", 0, "progresstxt_0"));
-		Assert.EndsWith("LV12.Wolf King", RowText(panel, "mymonsterList", 0, "bossname_0"));
+		Assert.Equal("600/1000", GameFixture.RowText(panel, "mymonsterList", 0, "progresstxt_0"));
+		Assert.EndsWith("LV12.Wolf King", GameFixture.RowText(panel, "mymonsterList", 0, "bossname_0"));
 		CloseToMenuThenMain("ui/uianimalsincoming.xml", "btnclose");
 	}
 
@@ -234,10 +196,10 @@ on 8713
 		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_Rank == 7, 200), "rank from the result");
 		Assert.Equal(4u, StarWarsManager.m_AttackTime);
 		Assert.True(m_Game.RunUntil(() => IGameUI<FriendsBattleWin>.Instance(false) != null, 100), "win screen");
-		TapUntil(() => IGameUI<FriendsBattleWin>.Instance(false) == null, "win screen closed");
+		m_Game.TapUntil(() => IGameUI<FriendsBattleWin>.Instance(false) == null, "win screen closed");
 		m_Game.Click(wars, "btn_close");
 		m_Game.Frames(3);
-		Dump("end");
+		GameFixture.Dump(m_Out, "end");
 		AssertMainCity();
 		Assert.Null(IGameUI<UIStarWars>.Instance(false));
 	}
@@ -413,7 +375,7 @@ on 5378
 		UIPanel win = GameFixture.Panel("ui/uienergybattlewin.xml");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "20", 300), "coins counted up");
 		Assert.Equal("10", GameFixture.Text(win, "txt_huobi1"));
-		TapUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) == null, "win screen closed");
+		m_Game.TapUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) == null, "win screen closed");
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");

@@ -36,17 +36,6 @@ on 1538
 		return panel.m_ObjectCollection.m_ListObject.FirstOrDefault(cond);
 	}
 
-	// A tap on an empty spot of a screen (its space callback).
-	void TapAt(float fX, float fY)
-	{
-		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, true);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, false);
-		FrameLoop.RunFrame();
-	}
-
 	// MainBottom "fuben" → chapter page → chapter 1's stage map.
 	UIPanel OpenChapter1()
 	{
@@ -117,7 +106,7 @@ on 1538
 
 		// The result screen closes on a tap once its reveal is over; the stage screen comes back.
 		m_Game.Frames(120);
-		TapAt(20, 700);
+		m_Game.TapAt(20, 700);
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<BattleWinDuplicate>.Instance(false) == null), "battle left");
 		BackToCity();
 	}
@@ -369,7 +358,7 @@ on 1552
 		Assert.Equal("x500", GameFixture.Text(win, "numwupin1"));
 		Assert.True(m_Game.RunUntil(() => win.GetObject("numwupin1").m_bVisible), "reward revealed");
 		// a tap once it has played (1.5 s) leaves the battle for the city
-		Assert.True(m_Game.RunUntil(() => { TapAt(20, 700); return IGameUI<BattleWinDailyDup>.Instance(false) == null; }, 300), "result closed");
+		Assert.True(m_Game.RunUntil(() => { m_Game.TapAt(20, 700); return IGameUI<BattleWinDailyDup>.Instance(false) == null; }, 300), "result closed");
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && SceneManager.m_CurMapConfig.m_uMapID == SceneManager.MAPID_MAIN && IGameUI<MainBottom>.Instance(false) != null), "main city " + State());
 		m_Game.Frames(60);
 	}
@@ -407,7 +396,7 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => ((UIText)guide.GetObject("guidetext")).m_strText == "Your level gift is ready."), "guide text");
 		int from = m_Game.Server.Received.Count;
 
-		TapAt(640, 100);
+		m_Game.TapAt(640, 100);
 		var req = m_Game.Server.WaitFor(808, 3000, from);
 		Assert.True(req != null, "CS_ChangeGuideData");
 		Assert.Contains("pos=68", req.ToString());

@@ -20,11 +20,6 @@ public class BeastsBossesTests
 		m_Out = output;
 	}
 
-	void Dump(string what)
-	{
-		m_Out.WriteLine("== " + what + ": " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
-	}
-
 	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the server pushed;
 	// a massage spends one of the attempts.
 	[Fact]
@@ -42,7 +37,7 @@ on 1814
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryAnMo>.Instance(false) != null, 30), "massage screen");
 		Assert.Null(IGameUI<UIJewelryStore>.Instance(false));
 		UIPanel anmo = UIManager.m_ListPanel.First(p => p.m_strFileName.ToLower().Contains("anmo"));
-		Dump("anmo");
+		GameFixture.Dump(m_Out, "anmo");
 
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(anmo, "anmobtn");
@@ -56,32 +51,9 @@ on 1814
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnclose");
 		m_Game.Frames(3);
-		Dump("end");
+		GameFixture.Dump(m_Out, "end");
 		Assert.Null(IGameUI<UIJewelryStore>.Instance(false));
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
-	}
-
-	// A tap on the screen where no control lies (UI coordinates), as on a result screen's background.
-	void Tap(float fX, float fY)
-	{
-		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, true);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, false);
-		FrameLoop.RunFrame();
-		FrameLoop.RunFrame();
-	}
-
-	// Result screens ignore taps until their count-up ends: taps every 0.1 s for up to 5 s.
-	void TapUntil(Func<bool> cond, string what)
-	{
-		for (int i = 0; i < 50 && !cond(); i++)
-		{
-			Tap(1275f, 715f);
-			Thread.Sleep(100);
-		}
-		Assert.True(cond(), what);
 	}
 
 	// Job 61: the world boss (beasts screen, boss button) holds the boss and the player's state
@@ -113,8 +85,8 @@ on 5907
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "zanshi_num") == "50", 300), "diamonds counted up");
 		Assert.Equal("30", GameFixture.Text(win, "rongyu_num"));
 		Assert.Equal("2", GameFixture.Text(win, "jungong_num"));
-		TapUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) == null, "result closed");
-		Dump("after result");
+		m_Game.TapUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) == null, "result closed");
+		GameFixture.Dump(m_Out, "after result");
 
 		m_Game.Click(GameFixture.Panel("ui/uianimalsworldboss.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 30), "back to the beasts");
@@ -122,7 +94,7 @@ on 5907
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
 		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
 		m_Game.Frames(3);
-		Dump("end");
+		GameFixture.Dump(m_Out, "end");
 		BattleModesTests.AssertMainCity();
 	}
 
@@ -168,7 +140,7 @@ on 10532
 			UIPanel bossPanel = GameFixture.Panel("ui/uiworld_boss.xml");
 			Assert.True(bossPanel.GetObject("btn_fight").m_bVisible, "boss open");
 			Assert.Equal("45000/90000", GameFixture.Text(bossPanel, "txt_boss_hp"));
-			Dump("boss");
+			GameFixture.Dump(m_Out, "boss");
 
 			m_Game.Click(bossPanel, "btn_fight");
 			ReceivedRequest req = m_Game.Server.WaitFor(10532, 5000, from);
@@ -177,7 +149,7 @@ on 10532
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossWin>.Instance(false) != null, 200), "result");
 			Assert.Equal(2u, AnimalsKuaFuBossManage.m_nHasFightTimes);
 			Assert.Equal("2300", GameFixture.Text(GameFixture.Panel("ui/uiworld_boss_win.xml"), "txt_hurt"));
-			TapUntil(() => IGameUI<UIWorldBossWin>.Instance(false) == null, "result closed");
+			m_Game.TapUntil(() => IGameUI<UIWorldBossWin>.Instance(false) == null, "result closed");
 
 			m_Game.Click(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 60), "back to the beasts");
@@ -185,7 +157,7 @@ on 10532
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
 			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
 			m_Game.Frames(3);
-			Dump("end");
+			GameFixture.Dump(m_Out, "end");
 			BattleModesTests.AssertMainCity();
 		}
 		finally

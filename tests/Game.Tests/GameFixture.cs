@@ -1,9 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 using Xunit;
+using Xunit.Abstractions;
 
 // The game and the launcher share static state (the engine stand-in, the data path): one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -51,7 +53,7 @@ public class GameFixture : IDisposable
 		FrameLoop.Reset();
 	}
 
-	static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string strFile = "")
+	internal static string SourceDir([System.Runtime.CompilerServices.CallerFilePath] string strFile = "")
 	{
 		return Path.GetDirectoryName(strFile);
 	}
@@ -107,15 +109,30 @@ public class GameFixture : IDisposable
 
 	internal void Click(UIObject obj)
 	{
-		float fX = (obj.m_pOwner.m_fX + (obj.m_Rect.m_fLeft + obj.m_Rect.m_fRight) / 2f) * UIManager.m_fUIToPixel;
-		float fY = (obj.m_pOwner.m_fY + (obj.m_Rect.m_fTop + obj.m_Rect.m_fBottom) / 2f) * UIManager.m_fUIToPixel;
-		Input.mousePosition = new Vector3(fX, Screen.height - fY, 0f);
+		TapAt(obj.m_pOwner.m_fX + (obj.m_Rect.m_fLeft + obj.m_Rect.m_fRight) / 2f, obj.m_pOwner.m_fY + (obj.m_Rect.m_fTop + obj.m_Rect.m_fBottom) / 2f);
+	}
+
+	// A tap on a spot of the screen (UI units, from the top left), as on a screen's empty space.
+	internal void TapAt(float fX, float fY)
+	{
+		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
 		FrameLoop.RunFrame();
 		Input.SetMouseButton(0, true);
 		FrameLoop.RunFrame();
 		Input.SetMouseButton(0, false);
 		FrameLoop.RunFrame();
 		FrameLoop.RunFrame();
+	}
+
+	// Result screens ignore taps until their count-up ends: taps every 0.1 s for up to 5 s.
+	internal void TapUntil(Func<bool> cond, string what)
+	{
+		for (int i = 0; i < 50 && !cond(); i++)
+		{
+			TapAt(1275f, 715f);
+			Thread.Sleep(100);
+		}
+		Assert.True(cond(), what);
 	}
 
 	// The open screen whose layout is this file, as the player sees it.
@@ -127,6 +144,67 @@ public class GameFixture : IDisposable
 	internal static string Text(UIPanel panel, string strName)
 	{
 		return ((UIText)panel.GetObject(strName, UIObject.UIObjectType.Text)).m_strText;
+	}
+
+	// Rows slide in when a list is filled; a tap lands once they rest.
+	internal void Settle(UIList list)
+	{
+		Assert.True(RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
+	}
+
+	// A control of a list row (of a list on a screen).
+	internal static UIObject RowObject(UIList list, int nRow, string strName)
+	{
+		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
+	}
+
+	internal static UIObject RowObject(UIPanel panel, string strList, int nRow, string strName)
+	{
+		return RowObject((UIList)panel.GetObject(strList, UIObject.UIObjectType.List), nRow, strName);
+	}
+
+	// The text a list row's text control shows.
+	internal static string RowText(UIList list, int nRow, string strName)
+	{
+		return ((UIText)list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.Text)).m_strText;
+	}
+
+	internal static string RowText(UIPanel panel, string strList, int nRow, string strName)
+	{
+		return RowText((UIList)panel.GetObject(strList, UIObject.UIObjectType.List), nRow, strName);
+	}
+
+	// A tap on a control of a list row once the rows rest, the list scrolled first (as a player
+	// drags it) when the control lies outside the visible part.
+	internal void ClickRow(UIList list, int nRow, string strName)
+	{
+		Settle(list);
+		UIObject obj = RowObject(list, nRow, strName);
+		Assert.True(obj != null, "no row control " + strName);
+		float fTop = obj.m_fInitY;
+		for (int i = 0; i < nRow; i++)
+			fTop += list.m_ListElement[i].m_fSize;
+		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
+		{
+			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
+			Frames(1);
+		}
+		Click(obj);
+	}
+
+	// A tip (this text) queued or on show.
+	internal static bool TipShown(string strText)
+	{
+		if (TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == strText))
+			return true;
+		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
+		return tips != null && tips.m_showString.Contains(strText);
+	}
+
+	// The screens open, in the test's output.
+	internal static void Dump(ITestOutputHelper output, string what)
+	{
+		output.WriteLine("== " + what + ": " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
 	}
 
 	// On the login screen, once connected: account and password typed, login tapped.

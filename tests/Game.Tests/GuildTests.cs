@@ -31,17 +31,6 @@ public class GuildTests
 		return req;
 	}
 
-	// A tap on the screen where no control is (as GameFixture.Click, at a point in UI units).
-	void TapSpace(float fX, float fY)
-	{
-		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		m_Game.Frames(1);
-		UnityEngine.Input.SetMouseButton(0, true);
-		m_Game.Frames(1);
-		UnityEngine.Input.SetMouseButton(0, false);
-		m_Game.Frames(2);
-	}
-
 	// The player in no guild (or in guild 7), as a base info push leaves it.
 	void SetGuild(bool bIn)
 	{
@@ -109,7 +98,7 @@ public class GuildTests
 		((UIEdit)create.GetObject("shuru", UIObject.UIObjectType.Edit)).SetText("Tigers");
 		// The server refuses the name (its error code picks the tip): no guild, the create screen stays.
 		Answer(2306, () => m_Game.Click(create, "btn_found"), "SC_FactionCreateRet errorcode=2 faclist=[]");
-		Assert.True(m_Game.RunUntil(() => TipShown(StringManager.GetString("GUILD_CREATE_RET2")), 60), "refusal tip");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("GUILD_CREATE_RET2")), 60), "refusal tip");
 		Assert.NotNull(IGameUI<GuildCreate>.Instance(false));
 		Assert.Null(IGameUI<GuildMain>.Instance(false));
 		Assert.Equal(0u, GuildManager.m_uID);
@@ -272,7 +261,7 @@ public class GuildTests
 			// dungeon (asking for fresh data first) by its close button, back to the guild main screen.
 			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
 			m_Game.RunUntil(() => watch.Elapsed.TotalSeconds > 2.5, 5000);
-			TapSpace(640f, 600f);
+			m_Game.TapAt(640f, 600f);
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupResult>.Instance(false) == null), "result closed");
 			m_Game.Click(ship, "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupShipInfo>.Instance(false) == null), "camp closed");
@@ -387,13 +376,6 @@ public class GuildTests
 		}
 	}
 
-	// A tip shown (queued or on the tips screen).
-	static bool TipShown(string strTip)
-	{
-		return TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == strTip)
-			|| (IGameUI<UITipsMessage>.Instance(false) != null && IGameUI<UITipsMessage>.Instance(false).m_showString.Contains(strTip));
-	}
-
 	[Fact]
 	public void WenWuBossShowsBossAndNeedsToken()
 	{
@@ -417,7 +399,7 @@ public class GuildTests
 			// Attacking the boss takes a WenWu token (item 40172); with none, only a tip.
 			int from = m_Game.Server.Received.Count;
 			m_Game.Click(boss, "bossmodel");
-			Assert.True(m_Game.RunUntil(() => TipShown(StringManager.GetString("WENWUPAI_NOTENOUGH")), 60), "no token tip");
+			Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("WENWUPAI_NOTENOUGH")), 60), "no token tip");
 			Assert.Null(m_Game.Server.WaitFor(2380, 0, from));
 
 			m_Game.Click(boss, "btnclose");
@@ -463,7 +445,7 @@ public class GuildTests
 			// The right answer's reward closes on a tap once shown; the true mark then shows.
 			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
 			m_Game.RunUntil(() => watch.Elapsed.TotalSeconds > 1.5, 5000);
-			TapSpace(640f, 600f);
+			m_Game.TapAt(640f, 600f);
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIGetRewardsForAction>.Instance(false) == null), "reward closed");
 			Assert.True(quiz.GetObject("boolimg").m_bVisible);
 

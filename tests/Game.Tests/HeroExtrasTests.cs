@@ -26,28 +26,6 @@ public class HeroExtrasTests
 		return GameFixture.Panel(strLayout);
 	}
 
-	static UIObject Row(UIPanel panel, string strList, int nRow, string strName)
-	{
-		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
-		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
-	}
-
-	static string RowText(UIPanel panel, string strList, int nRow, string strName)
-	{
-		return ((UIText)Row(panel, strList, nRow, strName)).m_strText;
-	}
-
-	// A tap at a screen point (UI units) where no control lies.
-	void TapAt(float fX, float fY)
-	{
-		Input.mousePosition = new Vector3(fX * UIManager.m_fUIToPixel, Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, true);
-		FrameLoop.RunFrame();
-		Input.SetMouseButton(0, false);
-		m_Game.Frames(2);
-	}
-
 	// Waits until a list's rows have flown in (UIList.ResetAnim) and stand still.
 	void RowsSettled(UIPanel panel, string strList)
 	{
@@ -70,14 +48,14 @@ public class HeroExtrasTests
 		m_Game.Server.Replies.Add("on 9217\n  SC_ActivateRet errcode=0 zfinfo={zfid=$req.zfid zflevel=1 activatetime=$TIME}");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40801) != null), "scroll pushed");
 		UIPanel buzhen = OpenOther(UIPopOtherMenu.MenuType.eZhenFa, "ui/uibuzhen.xml");
-		Assert.Equal(StringManager.GetString("CAN_ACTIVE"), RowText(buzhen, "list_zhenfa", 0, "txt_level"));
+		Assert.Equal(StringManager.GetString("CAN_ACTIVE"), GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_level"));
 
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.Panel("ui/uizhenfa_attr.xml"), "btn_enable");
 		Assert.Equal(1u, ((CS_Activate)m_Game.Server.WaitFor(9217, 3000, from).Packet).zfid);
 		Assert.True(m_Game.RunUntil(() => ZhenFaManager.GetEnableZhenFa(1) != null), "array activated");
-		Assert.Equal("Lv.1", RowText(buzhen, "list_zhenfa", 0, "txt_level"));
-		Assert.Contains("Dragon Array", RowText(buzhen, "list_zhenfa", 0, "txt_name"));
+		Assert.Equal("Lv.1", GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_level"));
+		Assert.Contains("Dragon Array", GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_name"));
 
 		m_Game.Click(buzhen, "btn_close");
 		BackToMainCity();
@@ -95,18 +73,18 @@ public class HeroExtrasTests
 		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
 		Assert.NotNull(m_Game.Server.WaitFor(5123, 3000));
 		m_Game.Frames(5);
-		Assert.Equal("Honour", RowText(title, "alltitleList", 0, "titleText"));
+		Assert.Equal("Honour", GameFixture.RowText(title, "alltitleList", 0, "titleText"));
 
 		if (!TitleManager.getTitleInfoById(101).m_zanKai)
-			m_Game.Click(Row(title, "alltitleList", 0, "backImage0"));
-		Assert.Contains("Brave One", RowText(title, "alltitleList", 1, "gettitle"));
+			m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
+		Assert.Contains("Brave One", GameFixture.RowText(title, "alltitleList", 1, "gettitle"));
 		int from = m_Game.Server.Received.Count;
-		m_Game.Click(Row(title, "alltitleList", 1, "btnuse"));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 1, "btnuse"));
 		CS_TitleOperate req = (CS_TitleOperate)m_Game.Server.WaitFor(5121, 3000, from).Packet;
 		Assert.Equal((uint)TITLEOPERATETYPE.USE, req.OperateType);
 		Assert.Equal(101u, req.titleID);
 		Assert.True(m_Game.RunUntil(() => TitleManager.m_UesedTitleID == 101), "title worn");
-		Assert.Contains("Brave One", RowText(title, "owenTitleList", 0, "gettitle"));
+		Assert.Contains("Brave One", GameFixture.RowText(title, "owenTitleList", 0, "gettitle"));
 		Assert.Equal(1, TitleManager.getTitleState(TitleManager.getTitleInfoById(101)));
 
 		m_Game.Click(title, "btnclose");
@@ -156,7 +134,7 @@ on 1831
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btn_fashion");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionmainother.xml") != null), "fashion opens");
 		UIPanel fashion = GameFixture.Panel("ui/ui_fashionmainother.xml");
-		Assert.Equal("#c00ff00x500", RowText(fashion, "costlist", 0, "daoju_num"));
+		Assert.Equal("#c00ff00x500", GameFixture.RowText(fashion, "costlist", 0, "daoju_num"));
 
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(fashion, "btn_jinjie");
@@ -192,13 +170,13 @@ on 1831
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "qining");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqilingmain.xml") != null), "spirit weapons open");
 		UIPanel ql = GameFixture.Panel("ui/uiqilingmain.xml");
-		Assert.Equal("(10/10)", RowText(ql, "elist", 0, "piece_num0"));
+		Assert.Equal("(10/10)", GameFixture.RowText(ql, "elist", 0, "piece_num0"));
 
 		int from = m_Game.Server.Received.Count;
-		m_Game.Click(Row(ql, "elist", 0, "icon0"));
+		m_Game.Click(GameFixture.RowObject(ql, "elist", 0, "icon0"));
 		Assert.Equal(301u, ((QL_CS_Activate)m_Game.Server.WaitFor(9473, 3000, from).Packet).qlid);
 		Assert.True(m_Game.RunUntil(() => QlManager.CheckIsHad(301)), "activated");
-		Assert.True(m_Game.RunUntil(() => RowText(ql, "elist", 0, "lv_num0") == "lv.1", 1500), "cell shows the level");
+		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(ql, "elist", 0, "lv_num0") == "lv.1", 1500), "cell shows the level");
 		Assert.Contains("Azure Dragon", GameFixture.Text(ql, "qiling_name"));
 
 		m_Game.Click(ql, "btnclose");
@@ -232,7 +210,7 @@ on 1314
 		Assert.Equal("x2", GameFixture.Text(result, "txt_num0"));
 		Assert.True(m_Game.RunUntil(() => UIManager.m_bUIClickEnable, 600), "result done");
 
-		TapAt(640, 700);
+		m_Game.TapAt(640, 700);
 		Assert.Null(GameFixture.Panel("ui/uiqiling_lottery_result.xml"));
 		m_Game.Click(lottery, "btn_close");
 		BackToMainCity();
@@ -292,7 +270,7 @@ on 1314
 		Assert.True(m_Game.RunUntil(() => BeStrongManager.m_zdllist.Count == 1), "power list");
 		Assert.Equal(GameCommon.changeWan(1200, 100), GameFixture.Text(strong, "curpower"));
 		Assert.Equal(GameCommon.changeWan(5000, 100), GameFixture.Text(strong, "tjzltext"));
-		Assert.Equal("Hero growth", RowText(GameFixture.Panel("ui/uibestrong.xml"), "btnlist", 0, "lefttext"));
+		Assert.Equal("Hero growth", GameFixture.RowText(GameFixture.Panel("ui/uibestrong.xml"), "btnlist", 0, "lefttext"));
 
 		m_Game.Click(GameFixture.Panel("ui/uibestrong.xml"), "btnclose");
 		BackToMainCity();
@@ -308,20 +286,20 @@ on 1314
 		IGameUI<UIStrategyMain>.Instance();
 		UIPanel guide = GameFixture.Panel("ui/uistrategy.xml");
 		RowsSettled(guide, "elist");
-		Assert.Equal("#cff5f5fHow do I get stronger?", RowText(guide, "elist", 0, "etext0"));
-		Assert.Equal("#cff5f5fHow do battles work?", RowText(guide, "elist", 0, "etext1"));
+		Assert.Equal("#cff5f5fHow do I get stronger?", GameFixture.RowText(guide, "elist", 0, "etext0"));
+		Assert.Equal("#cff5f5fHow do battles work?", GameFixture.RowText(guide, "elist", 0, "etext1"));
 
-		m_Game.Click(Row(guide, "elist", 0, "ebutton0"));
+		m_Game.Click(GameFixture.RowObject(guide, "elist", 0, "ebutton0"));
 		UIPanel detail = GameFixture.Panel("ui/uistrategydetail.xml");
 		Assert.True(detail != null, string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)) + " click=" + UIManager.m_bUIClickEnable + " input=" + InputManager.INPUT_SWITCH_STATE);
 		Assert.Null(GameFixture.Panel("ui/uistrategy.xml"));
-		Assert.Equal("Level up", RowText(detail, "elist", 0, "small_title"));
+		Assert.Equal("Level up", GameFixture.RowText(detail, "elist", 0, "small_title"));
 		m_Game.Click(detail, "btnclose");
 
 		guide = GameFixture.Panel("ui/uistrategy.xml");
 		Assert.NotNull(guide);
 		RowsSettled(guide, "elist");
-		m_Game.Click(Row(guide, "elist", 0, "ebutton1"));
+		m_Game.Click(GameFixture.RowObject(guide, "elist", 0, "ebutton1"));
 		UIPanel rule = GameFixture.Panel("ui/uibattlerule.xml");
 		Assert.NotNull(rule);
 		Assert.Equal(7, ((UIList)rule.GetObject("guize", UIObject.UIObjectType.List)).m_ListElement.Count);
@@ -381,14 +359,14 @@ on 1314
 		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
 		m_Game.Frames(5);
 		if (!TitleManager.getTitleInfoById(101).m_zanKai)
-			m_Game.Click(Row(title, "alltitleList", 0, "backImage0"));
+			m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
 		int from = m_Game.Server.Received.Count;
-		m_Game.Click(Row(title, "alltitleList", 1, "btnuse"));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 1, "btnuse"));
 		Assert.NotNull(m_Game.Server.WaitFor(5121, 3000, from));
 		m_Game.Frames(10);
 		Assert.Equal(0u, TitleManager.m_UesedTitleID);
 		Assert.Equal(2, TitleManager.getTitleState(TitleManager.getTitleInfoById(101)));
-		Assert.True(string.IsNullOrEmpty(RowText(title, "owenTitleList", 0, "gettitle")));
+		Assert.True(string.IsNullOrEmpty(GameFixture.RowText(title, "owenTitleList", 0, "gettitle")));
 
 		m_Game.Click(title, "btnclose");
 		BackToMainCity();

@@ -17,41 +17,9 @@ public class HeroesTeamTests
 
 	const string HERO = "a78h1";
 
-	void Settle(UIList list)
-	{
-		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
-	}
-
-	static UIObject RowObject(UIList list, int nRow, string strName)
-	{
-		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
-	}
-
-	static string RowText(UIList list, int nRow, string strName)
-	{
-		return ((UIText)RowObject(list, nRow, strName)).m_strText;
-	}
-
 	static UIList List(string strLayout, string strName)
 	{
 		return (UIList)GameFixture.Panel(strLayout).GetObject(strName, UIObject.UIObjectType.List);
-	}
-
-	// A tap on a control of a list row, the list scrolled first when the control lies outside it.
-	void ClickRow(UIList list, int nRow, string strName)
-	{
-		Settle(list);
-		UIObject obj = RowObject(list, nRow, strName);
-		Assert.True(obj != null, "no row control " + strName);
-		float fTop = obj.m_fInitY;
-		for (int i = 0; i < nRow; i++)
-			fTop += list.m_ListElement[i].m_fSize;
-		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
-		{
-			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
-			m_Game.Frames(1);
-		}
-		m_Game.Click(obj);
 	}
 
 	// The hero "Dragon Knight" (quality 5, every tab open; bloodline master level 1, skill level 1)
@@ -67,11 +35,11 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 	// The row and column (of four) whose text control strName+column shows strText.
 	void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
 	{
-		Settle(list);
+		m_Game.Settle(list);
 		for (nRow = 0; nRow < list.m_ListElement.Count; nRow++)
 			for (nCol = 0; nCol < 4; nCol++)
 			{
-				UIText text = RowObject(list, nRow, strName + nCol) as UIText;
+				UIText text = GameFixture.RowObject(list, nRow, strName + nCol) as UIText;
 				if (text != null && text.m_bVisible && text.m_strText.Contains(strText))
 					return;
 			}
@@ -86,7 +54,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		UIList list = List("ui/uipartnerlist.xml", "listpartner");
 		int nRow, nCol;
 		FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
-		ClickRow(list, nRow, "hb_head" + nCol);
+		m_Game.ClickRow(list, nRow, "hb_head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
 		if (strTab != null)
 			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
@@ -106,16 +74,6 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
 	}
 
-	// A tip (its text from string.txt) queued or on show.
-	static bool TipShown(string strKey)
-	{
-		string str = StringManager.GetString(strKey);
-		if (TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == str))
-			return true;
-		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
-		return tips != null && tips.m_showString.Contains(str);
-	}
-
 	// Job 15: with the role above the hero's level and an exp stone held, "use one" on the level-up
 	// page sends the stone; the reply's level and attributes show on the page and in the roster.
 	[Fact]
@@ -133,32 +91,21 @@ on 6164
 		OpenHero("btnlevelup");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelup.xml") != null), "level-up page");
 		UIList page = List("ui/uipartnerlevelup.xml", "list_content");
-		Assert.Equal("1", RowText(page, 0, "txt_level"));
-		Assert.Equal("800", RowText(page, 0, "txt_attr0"));
-		Assert.Equal("5", RowText(page, 0, "txt_has_stone"));
+		Assert.Equal("1", GameFixture.RowText(page, 0, "txt_level"));
+		Assert.Equal("800", GameFixture.RowText(page, 0, "txt_attr0"));
+		Assert.Equal("5", GameFixture.RowText(page, 0, "txt_has_stone"));
 		int from = m_Game.Server.Received.Count;
-		ClickRow(page, 0, "btn_use_one");
+		m_Game.ClickRow(page, 0, "btn_use_one");
 		ReceivedRequest req = m_Game.Server.WaitFor(6164, 3000, from);
 		Assert.NotNull(req);
 		Assert.Equal(HERO, ((CS_PartnerUpgrade)req.Packet).uuid);
 		Assert.Equal(1u, ((CS_PartnerUpgrade)req.Packet).num);
 		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).m_nLevel == 2), "level after the reply");
 		Assert.Equal(850u, RolePartner.GetPlayerPartner(HERO).maxhp);
-		Assert.True(m_Game.RunUntil(() => RowText(page, 0, "txt_level") == "2"), "page shows the new level");
-		Assert.Equal("850", RowText(page, 0, "txt_attr0"));
-		Assert.Equal("4", RowText(page, 0, "txt_has_stone"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(page, 0, "txt_level") == "2"), "page shows the new level");
+		Assert.Equal("850", GameFixture.RowText(page, 0, "txt_attr0"));
+		Assert.Equal("4", GameFixture.RowText(page, 0, "txt_has_stone"));
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
-	}
-
-	// A tap on an empty spot of the screen (UI units).
-	void TapAt(float fX, float fY)
-	{
-		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		m_Game.Frames(1);
-		UnityEngine.Input.SetMouseButton(0, true);
-		m_Game.Frames(1);
-		UnityEngine.Input.SetMouseButton(0, false);
-		m_Game.Frames(2);
 	}
 
 	// Job 15: the break-through page shows the rank-1 cost (gold only); its button sends the
@@ -190,7 +137,7 @@ on 6166
 		Assert.Equal("900", GameFixture.Text(result, "txt_next_info1"));
 		Assert.Equal("Dragon Might", GameFixture.Text(result, "txt_tianfu"));
 		Assert.Equal("900", GameFixture.Text(page, "txthp"));
-		TapAt(1270f, 710f);
+		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelupresult.xml") == null), "result closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
@@ -256,7 +203,7 @@ on 6174
 		Assert.EndsWith("Lv.2", GameFixture.Text(dialog, "txt_skill_level"));
 		Assert.EndsWith("110%", GameFixture.Text(dialog, "txt_attr_0"));
 		Assert.StartsWith("Dragon StrikeLv.2", GameFixture.Text(page, "txt_skill_0"));
-		TapAt(1270f, 710f);
+		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiskill_level_up.xml") == null), "dialog closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
@@ -280,8 +227,8 @@ on 6180
 		UIList list = List("ui/uipartnersell.xml", "listpartner");
 		int nRow, nCol;
 		FindCell(list, "txt_name", "Archer", out nRow, out nCol);
-		Assert.Equal("100", RowText(list, nRow, "txt_price" + nCol));
-		ClickRow(list, nRow, "head" + nCol);
+		Assert.Equal("100", GameFixture.RowText(list, nRow, "txt_price" + nCol));
+		m_Game.ClickRow(list, nRow, "head" + nCol);
 		Assert.Equal("1", GameFixture.Text(sell, "txt_sell_num"));
 		Assert.Equal("100", GameFixture.Text(sell, "txt_sell_money"));
 		int from = m_Game.Server.Received.Count;
@@ -388,7 +335,7 @@ on 6178
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") != null), "bond shown");
 		Assert.False(page.GetObject("btn_active").m_bVisible);
 		Assert.EndsWith("+10.00%", GameFixture.Text(page, "txt_attr1"));
-		TapAt(600f, 710f);
+		m_Game.TapAt(600f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") == null), "bond show closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
@@ -448,16 +395,16 @@ on 6184
 		m_Game.Click(page, "btn_add_from");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") != null), "hero picker");
 		UIList list = List("ui/uipartner_redefine_sel.xml", "list_players");
-		Assert.Contains("Dragon Knight", RowText(list, 0, "txt_name"));
-		ClickRow(list, 0, "btn_sel");
+		Assert.Contains("Dragon Knight", GameFixture.RowText(list, 0, "txt_name"));
+		m_Game.ClickRow(list, 0, "btn_sel");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") == null), "picker closes");
 		Assert.Contains("Dragon Knight", GameFixture.Text(page, "txt_name_from"));
 		m_Game.Click(page, "btn_add_to");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") != null), "target picker");
 		list = List("ui/uipartner_redefine_sel.xml", "list_players");
 		Assert.Single(list.m_ListElement);
-		Assert.Contains("Storm Knight", RowText(list, 0, "txt_name"));
-		ClickRow(list, 0, "btn_sel");
+		Assert.Contains("Storm Knight", GameFixture.RowText(list, 0, "txt_name"));
+		m_Game.ClickRow(list, 0, "btn_sel");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") == null), "picker closes");
 		Assert.Equal("#c84ff29200", GameFixture.Text(page, "txt_cost_money1"));
 		m_Game.Click(page, "btn_OK");
@@ -526,7 +473,7 @@ on 1031
 		OpenHero("btn_awake");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_awake.xml") != null), "awakening page");
 		m_Game.Click(GameFixture.Panel("ui/uipartner_awake.xml"), "btn_awake");
-		Assert.True(m_Game.RunUntil(() => TipShown("AWAKE_CONDITION")), "rank tip");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("AWAKE_CONDITION"))), "rank tip");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 		OpenHero("btnxuemai");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
@@ -534,7 +481,7 @@ on 1031
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "pill's item info");
 		Assert.Null(m_Game.Server.WaitFor(6195, 200, from));
 		Assert.Null(m_Game.Server.WaitFor(6172, 200, from));
-		TapAt(1270f, 710f);
+		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes");
 		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}

@@ -15,28 +15,6 @@ public class ItemsGearTests
 		m_Game.ToMainCity();
 	}
 
-	// A tap on a control of a list row once the rows rest, the list scrolled first when the
-	// control lies outside the visible part.
-	void ClickRow(UIList list, int nRow, string strName)
-	{
-		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
-		UIObject obj = RowObject(list, nRow, strName);
-		float fTop = obj.m_fInitY;
-		for (int i = 0; i < nRow; i++)
-			fTop += list.m_ListElement[i].m_fSize;
-		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
-		{
-			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
-			m_Game.Frames(1);
-		}
-		m_Game.Click(obj);
-	}
-
-	static UIObject RowObject(UIList list, int nRow, string strName)
-	{
-		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
-	}
-
 	// The bag opened from the main city on one tab.
 	UIList OpenBag(int nTab)
 	{
@@ -61,7 +39,7 @@ on 6155
   SC_InventoryUseItemRet errorcode=0 getlist=[]
 ");
 		UIList list = OpenBag(3);
-		ClickRow(list, 0, "btnuse0");
+		m_Game.ClickRow(list, 0, "btnuse0");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") != null), "count box");
 		UIPanel box = GameFixture.Panel("ui/uibuyitem.xml");
 		m_Game.Click(box, "btn_add_one");
@@ -74,7 +52,7 @@ on 6155
 		Assert.Equal(3u, ((CS_InventoryUseItem)req.Packet).usenum);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40003).m_uCount == 2), "count after use");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") == null), "count box closes");
-		Assert.True(m_Game.RunUntil(() => ((UIText)RowObject(IGameUI<BagMain>.Instance(false).m_List, 0, "txtitemnum0")).m_strText == "x2"), "bag shows the new count");
+		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(IGameUI<BagMain>.Instance(false).m_List, 0, "txtitemnum0") == "x2"), "bag shows the new count");
 	}
 
 	// Job 10: on the fragments tab, enough sword shards compose (6149) the sword; the reply's new
@@ -91,9 +69,9 @@ on 6149
   SC_InventoryItemSPCompose defineid=$req.defineid uuid=a79e1
 ");
 		UIList list = OpenBag(1);
-		Assert.EndsWith("5/5", ((UIText)RowObject(list, 0, "txtitemdesc0")).m_strText);
+		Assert.EndsWith("5/5", GameFixture.RowText(list, 0, "txtitemdesc0"));
 		int from = m_Game.Server.Received.Count;
-		ClickRow(list, 0, "btnuse0");
+		m_Game.ClickRow(list, 0, "btnuse0");
 		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
 		Assert.NotNull(req);
 		Assert.Equal(31001u, ((CS_InventoryItemSPCompose)req.Packet).defineid);
@@ -106,8 +84,8 @@ on 6149
 	void ClickBagCell(UIList list, object item)
 	{
 		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
-			RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == item);
-		ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
+			GameFixture.RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == item);
+		m_Game.ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
 	}
 
 	// The bag's equipment tab, the pushed piece tapped: its detail screen.
@@ -189,9 +167,9 @@ on 1797
 		m_Game.Click(lineup, "item0");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangeequip.xml") != null), "piece picker");
 		UIList list = (UIList)GameFixture.Panel("ui/uichangeequip.xml").GetObject("listequip", UIObject.UIObjectType.List);
-		Assert.Contains("Iron Sword", ((UIText)RowObject(list, 0, "txtname0")).m_strText);
+		Assert.Contains("Iron Sword", GameFixture.RowText(list, 0, "txtname0"));
 		int from = m_Game.Server.Received.Count;
-		ClickRow(list, 0, "iconitem0");
+		m_Game.ClickRow(list, 0, "iconitem0");
 		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
 		Assert.NotNull(req);
 		CS_FormationOperatePacket op = (CS_FormationOperatePacket)req.Packet;

@@ -20,46 +20,6 @@ public class ItemsHeroesTests
 	}
 
 
-	// Rows slide in when a list is filled; a tap lands once they rest.
-	void Settle(UIList list)
-	{
-		Assert.True(m_Game.RunUntil(() => list.m_ListElement.TrueForAll(e => e.m_fAnim == 0f)), "list rows settle");
-	}
-
-	// A tap on a control of a list row, the list scrolled first (as a player drags it) when the
-	// control lies outside the visible part.
-	void ClickRow(UIList list, int nRow, string strName)
-	{
-		Settle(list);
-		UIObject obj = RowObject(list, nRow, strName);
-		Assert.True(obj != null, "no row control " + strName);
-		float fTop = obj.m_fInitY;
-		for (int i = 0; i < nRow; i++)
-			fTop += list.m_ListElement[i].m_fSize;
-		if (fTop + obj.m_fHeight > list.m_fSliderValue + list.m_fListSize || fTop < list.m_fSliderValue)
-		{
-			list.m_Scroll.m_fSlider = Math.Max(0f, Math.Min(fTop - 10f, list.m_fElementSize - list.m_fListSize));
-			m_Game.Frames(1);
-		}
-		m_Game.Click(obj);
-	}
-
-	// A tap on an empty spot of the screen (UI units).
-	void TapAt(float fX, float fY)
-	{
-		UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX * UIManager.m_fUIToPixel, UnityEngine.Screen.height - fY * UIManager.m_fUIToPixel, 0f);
-		m_Game.Frames(1);
-		UnityEngine.Input.SetMouseButton(0, true);
-		m_Game.Frames(1);
-		UnityEngine.Input.SetMouseButton(0, false);
-		m_Game.Frames(2);
-	}
-
-	static UIObject RowObject(UIList list, int nRow, string strName)
-	{
-		return list.m_ListElement[nRow].m_Collection.GetObject(strName, UIObject.UIObjectType.TypeMax);
-	}
-
 	// Job 10: the bag shows the items the server pushed; "use" on an exp pill sends the use request
 	// and the reply's new count shows in its cell.
 	[Fact]
@@ -76,9 +36,9 @@ on 6155
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
 		BagMain bag = IGameUI<BagMain>.Instance(false);
 		Assert.Single(bag.m_List.m_ListElement);
-		Assert.Equal("x3", ((UIText)RowObject(bag.m_List, 0, "txtitemnum0")).m_strText);
+		Assert.Equal("x3", GameFixture.RowText(bag.m_List, 0, "txtitemnum0"));
 		int from = m_Game.Server.Received.Count;
-		ClickRow(bag.m_List, 0, "btnuse0");
+		m_Game.ClickRow(bag.m_List, 0, "btnuse0");
 		ReceivedRequest req = m_Game.Server.WaitFor(6155, 3000, from);
 		Assert.NotNull(req);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101).m_uCount == 2), "count after use");
@@ -86,16 +46,6 @@ on 6155
 		Assert.Null(IGameUI<BagMain>.Instance(false));
 	}
 
-
-	// A tip (its text from string.txt, formatted with args) queued or on show.
-	static bool TipShown(string strKey, params object[] args)
-	{
-		string str = string.Format(StringManager.GetString(strKey), args);
-		if (TipsManage.m_SystemTipsManageData.Exists(t => t.m_Content == str))
-			return true;
-		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
-		return tips != null && tips.m_showString.Contains(str);
-	}
 
 	const string HERO = "a78h1";
 
@@ -109,8 +59,8 @@ on 6155
 		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
 		FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
-		Assert.Equal("LV1", ((UIText)RowObject(list, nRow, "txtlevel" + nCol)).m_strText);
-		ClickRow(list, nRow, "hb_head" + nCol);
+		Assert.Equal("LV1", GameFixture.RowText(list, nRow, "txtlevel" + nCol));
+		m_Game.ClickRow(list, nRow, "hb_head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
 		if (strTab != null)
 			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
@@ -126,11 +76,11 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 	// The row and column (of four) whose text control strName+column shows strText.
 	void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
 	{
-		Settle(list);
+		m_Game.Settle(list);
 		for (int r = 0; r < list.m_ListElement.Count; r++)
 			for (int j = 0; j < 4; j++)
 			{
-				UIText text = RowObject(list, r, strName + j) as UIText;
+				UIText text = GameFixture.RowObject(list, r, strName + j) as UIText;
 				if (text != null && text.m_strText.Contains(strText))
 				{
 					nRow = r;
@@ -165,8 +115,8 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerLevelUp>.Instance(false) != null), "level-up page");
 		UIList content = (UIList)GameFixture.Panel("ui/uipartnerlevelup.xml").GetObject("list_content", UIObject.UIObjectType.List);
 		int from = m_Game.Server.Received.Count;
-		ClickRow(content, 0, "btn_use_one");
-		Assert.True(m_Game.RunUntil(() => TipShown("LEVEL_UP_LIMIT")), "level limit tip");
+		m_Game.ClickRow(content, 0, "btn_use_one");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("LEVEL_UP_LIMIT"))), "level limit tip");
 		Assert.Null(m_Game.Server.WaitFor(6164, 200, from));
 		CloseHero();
 	}
@@ -230,7 +180,7 @@ on 1024
 		UIPanel page = GameFixture.Panel("ui/uirecyclepartner.xml");
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(page, "btnOK");
-		Assert.True(m_Game.RunUntil(() => TipShown("RECYCLE_NOT_SELECT_PARTNER")), "nothing picked tip");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("RECYCLE_NOT_SELECT_PARTNER"))), "nothing picked tip");
 		m_Game.Click(page, "btn_autoadd");
 		m_Game.Click(page, "btnOK");
 		ReceivedRequest req = m_Game.Server.WaitFor(1024, 3000, from);
@@ -238,7 +188,7 @@ on 1024
 		Assert.Contains("a78h3", ((CS_Recycle)req.Packet).guidlist);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleitems.xml") != null), "result dialog");
 		UIList result = (UIList)GameFixture.Panel("ui/uirecycleitems.xml").GetObject("listresult", UIObject.UIObjectType.List);
-		Assert.Equal("x300", ((UIText)RowObject(result, 0, "txtnum0")).m_strText);
+		Assert.Equal("x300", GameFixture.RowText(result, 0, "txtnum0"));
 		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
 		CloseTo("ui/uirecycle.xml", "btnclose");
 	}
@@ -294,8 +244,8 @@ on 6157
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
 		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable0");
 		UIList list = IGameUI<BagMain>.Instance(false).m_List;
-		Assert.Contains("Iron Sword", ((UIText)RowObject(list, 0, "title0")).m_strText);
-		ClickRow(list, 0, "imgitemicon0");
+		Assert.Contains("Iron Sword", GameFixture.RowText(list, 0, "title0"));
+		m_Game.ClickRow(list, 0, "imgitemicon0");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
 		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerlist");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "strengthen page");
@@ -318,11 +268,11 @@ on 6157
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
 		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "btntable2");
-		ClickRow(IGameUI<BagMain>.Instance(false).m_List, 0, "imgitemicon0");
+		m_Game.ClickRow(IGameUI<BagMain>.Instance(false).m_List, 0, "imgitemicon0");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail");
 		UIList detail = (UIList)GameFixture.Panel("ui/uifabaodetail.xml").GetObject("listright", UIObject.UIObjectType.List);
-		Assert.Equal("An orb of fire", ((UIText)RowObject(detail, 0, "txtdesc")).m_strText);
-		Assert.EndsWith("3/80", ((UIText)RowObject(detail, 1, "txtlevel")).m_strText);
+		Assert.Equal("An orb of fire", GameFixture.RowText(detail, 0, "txtdesc"));
+		Assert.EndsWith("3/80", GameFixture.RowText(detail, 1, "txtlevel"));
 		CloseAllTo("ui/uifabaodetail.xml", "ui/uibag.xml");
 	}
 
@@ -338,13 +288,13 @@ on 1797
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhenrong");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerconfig.xml") != null), "lineup opens");
 		UIList slots = (UIList)GameFixture.Panel("ui/uipartnerconfig.xml").GetObject("listpartner", UIObject.UIObjectType.List);
-		ClickRow(slots, 1, "partnericon");
+		m_Game.ClickRow(slots, 1, "partnericon");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangepartner.xml") != null), "hero picker");
 		UIList heroes = (UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
 		FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
 		int from = m_Game.Server.Received.Count;
-		ClickRow(heroes, nRow, "head" + nCol);
+		m_Game.ClickRow(heroes, nRow, "head" + nCol);
 		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
 		Assert.NotNull(req);
 		Assert.Equal(2u, ((CS_FormationOperatePacket)req.Packet).partnerpos);
@@ -377,9 +327,9 @@ on 6149
 		UIList list = (UIList)panel.GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
 		FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
-		Assert.Equal("3/10", ((UIText)RowObject(list, nRow, "txt_num" + nCol)).m_strText);
+		Assert.Equal("3/10", GameFixture.RowText(list, nRow, "txt_num" + nCol));
 		int from = m_Game.Server.Received.Count;
-		ClickRow(list, nRow, "head" + nCol);
+		m_Game.ClickRow(list, nRow, "head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) != null), "shard info for too few");
 		Assert.Null(m_Game.Server.WaitFor(6149, 200, from));
 		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btnclose");
@@ -390,8 +340,8 @@ on 6149
 		panel = GameFixture.Panel("ui/uipartnerlist.xml");
 		list = (UIList)panel.GetObject("listpartner", UIObject.UIObjectType.List);
 		FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
-		Assert.Equal("10/10", ((UIText)RowObject(list, nRow, "txt_num" + nCol)).m_strText);
-		ClickRow(list, nRow, "head" + nCol);
+		Assert.Equal("10/10", GameFixture.RowText(list, nRow, "txt_num" + nCol));
+		m_Game.ClickRow(list, nRow, "head" + nCol);
 		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
 		Assert.NotNull(req);
 		Assert.Equal(22001u, ((CS_InventoryItemSPCompose)req.Packet).defineid);
@@ -425,7 +375,7 @@ on 6149
 		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e2 defineid=31002 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e2") != null), "equipment pushed");
 		UIList list = OpenEquipBag();
-		ClickRow(list, 0, "imgitemicon0");
+		m_Game.ClickRow(list, 0, "imgitemicon0");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
 		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerlist");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "strengthen page");
@@ -435,7 +385,7 @@ on 6149
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "gold item info");
 		Assert.Null(m_Game.Server.WaitFor(6157, 200, from));
 		Assert.Equal(1u, RoleItem.GetPlayerEquip("a78e2").m_uLevel);
-		TapAt(1270f, 710f);
+		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes on a tap outside");
 		CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
 
@@ -448,7 +398,7 @@ on 6180
 		m_Game.Click(GameFixture.Panel("ui/uibag.xml"), "chushou");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemsell.xml") != null), "sell screen");
 		UIPanel sell = GameFixture.Panel("ui/uiitemsell.xml");
-		ClickRow((UIList)sell.GetObject("listItem", UIObject.UIObjectType.List), 0, "icon0");
+		m_Game.ClickRow((UIList)sell.GetObject("listItem", UIObject.UIObjectType.List), 0, "icon0");
 		// a piece above quality 4 is picked only once the player confirms
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "high-quality sale asks");
 		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
@@ -459,7 +409,7 @@ on 6180
 		Assert.NotNull(req);
 		Assert.Equal("a78e2", ((CS_SoldItems)req.Packet).soldlist[0]);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e2") == null), "sold piece gone");
-		Assert.True(m_Game.RunUntil(() => TipShown("GET_MONEY_NUM", 500)), "money tip");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(string.Format(StringManager.GetString("GET_MONEY_NUM"), 500))), "money tip");
 		CloseAllTo("ui/uiitemsell.xml", "ui/uibag.xml");
 	}
 }

@@ -124,11 +124,6 @@ public class LauncherUpdateTests : IDisposable
 		File.WriteAllText(strPath, strText);
 	}
 
-	static string SourceFolder([System.Runtime.CompilerServices.CallerFilePath] string strFile = null)
-	{
-		return Path.GetDirectoryName(strFile);
-	}
-
 	// <server>/<name>_<crc>.zip holding the file as its single entry.
 	void ServeZipped(string strName, string strCRC, byte[] bytes)
 	{
@@ -196,7 +191,7 @@ public class LauncherUpdateTests : IDisposable
 	public void NewerVersionDownloadsTheChangedFilesThenLoadsGameDll()
 	{
 		// The game's own files come from the "APK" (the repo's 002_Net/data) when the game asks for them.
-		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(SourceFolder(), "..", "..", "002_Net", "data")) + "/";
+		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(GameFixture.SourceDir(), "..", "..", "002_Net", "data")) + "/";
 		byte[] dll = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "GameDll.dll"));
 		byte[] csv = Encoding.UTF8.GetBytes("id,name\r\n1,a\r\n");
 		LocalInstall("1209-01", "GameDll.dll:a1:100\r\nui/update_same.xml:5:9\r\nmap/update.map:7:3\r\n");

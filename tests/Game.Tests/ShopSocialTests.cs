@@ -31,19 +31,6 @@ public class ShopSocialTests : System.IDisposable
 	static UIPanel Top { get { return GameFixture.Panel("ui/main_top.xml"); } }
 	static UIPanel Bottom { get { return GameFixture.Panel("ui/main_bottom.xml"); } }
 
-	// The row control of a list line on a screen.
-	static UIObject Row(UIPanel panel, string strList, int nLine, string strName)
-	{
-		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
-		return list.m_ListElement[nLine].m_Collection.GetObject(strName);
-	}
-
-	static string RowText(UIPanel panel, string strList, int nLine, string strName)
-	{
-		UIList list = (UIList)panel.GetObject(strList, UIObject.UIObjectType.List);
-		return ((UIText)list.m_ListElement[nLine].m_Collection.GetObject(strName, UIObject.UIObjectType.Text)).m_strText;
-	}
-
 	// The more-options menu of the main city, then one of its entries (UIPopOtherMenu.MenuType).
 	void OpenOther(UIPopOtherMenu.MenuType type)
 	{
@@ -82,20 +69,20 @@ on 1282
   SC_ShopBuyGoodsOk shoptype=1 pos=$req.pos leftmoney=9700
   SC_PlayerMoney list=[ {mtype=52 change=9700} ]");
 		m_Game.Click(Top, "btn_shop_menu");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopNormal>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishopnormal.xml").GetObject("list_goods")).m_ListElement.Count > 0 && RowText(GameFixture.Panel("ui/uishopnormal.xml"), "list_goods", 0, "txt_name1") != null), "partner shop");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopNormal>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishopnormal.xml").GetObject("list_goods")).m_ListElement.Count > 0 && GameFixture.RowText(GameFixture.Panel("ui/uishopnormal.xml"), "list_goods", 0, "txt_name1") != null), "partner shop");
 		UIPanel shop = GameFixture.Panel("ui/uishopnormal.xml");
 		// The partner shop puts camp 2 first, then camp 1.
-		Assert.Contains("Monk", RowText(shop, "list_goods", 0, "txt_name1"));
-		Assert.Contains("Archer", RowText(shop, "list_goods", 0, "txt_name2"));
-		Assert.Equal("x1", RowText(shop, "list_goods", 0, "txt_count2"));
-		Assert.Contains("300", RowText(shop, "list_goods", 0, "txt_cost2"));
-		Assert.Contains("Sage", RowText(shop, "list_goods", 0, "txt_name3"));
+		Assert.Contains("Monk", GameFixture.RowText(shop, "list_goods", 0, "txt_name1"));
+		Assert.Contains("Archer", GameFixture.RowText(shop, "list_goods", 0, "txt_name2"));
+		Assert.Equal("x1", GameFixture.RowText(shop, "list_goods", 0, "txt_count2"));
+		Assert.Contains("300", GameFixture.RowText(shop, "list_goods", 0, "txt_cost2"));
+		Assert.Contains("Sage", GameFixture.RowText(shop, "list_goods", 0, "txt_name3"));
 		// Sold out (buycd 1): the sold-out mark shows.
-		Assert.True(Row(shop, "list_goods", 0, "itme_shouqing3").m_bVisible);
-		Assert.False(Row(shop, "list_goods", 0, "itme_shouqing2").m_bVisible);
+		Assert.True(GameFixture.RowObject(shop, "list_goods", 0, "itme_shouqing3").m_bVisible);
+		Assert.False(GameFixture.RowObject(shop, "list_goods", 0, "itme_shouqing2").m_bVisible);
 
 		m_Game.Frames(30);
-		m_Game.Click(Row(shop, "list_goods", 0, "image_bg2_1"));
+		m_Game.Click(GameFixture.RowObject(shop, "list_goods", 0, "image_bg2_1"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishop_buy_item.xml") != null), "buy dialog");
 		int n = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.Panel("ui/uishop_buy_item.xml"), "btn_ok");
@@ -105,11 +92,11 @@ on 1282
 		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uMoney == 9700), "gold after buying");
 		m_Game.Frames(5);
 		// The bought good is greyed: no longer a buy button.
-		Assert.True(Row(shop, "list_goods", 0, "itme_shouqing2").m_bVisible);
+		Assert.True(GameFixture.RowObject(shop, "list_goods", 0, "itme_shouqing2").m_bVisible);
 
 		// The diamond good costs more than the 100 held: refused with the shortfall message.
 		n = m_Game.Server.Received.Count;
-		m_Game.Click(Row(shop, "list_goods", 0, "image_bg1_1"));
+		m_Game.Click(GameFixture.RowObject(shop, "list_goods", 0, "image_bg1_1"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "shortfall box");
 		Assert.Equal(StringManager.GetString("DIAMOND_NOT_ENOUGH"), GameFixture.Text(GameFixture.Panel("ui/uimessagebox.xml"), "txtcontent"));
 		Assert.Null(GameFixture.Panel("ui/uishop_buy_item.xml"));
@@ -136,7 +123,7 @@ on 1294
   SC_PlayerMoney list=[ {mtype=51 change=10} ]");
 		m_Game.Click(Top, "btnshangcheng");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishop_partner.xml").GetObject("list_zhaomu")).m_ListElement.Count == 3), "recruit screen");
-		m_Game.Click(Row(GameFixture.Panel("ui/uishop_partner.xml"), "list_zhaomu", 1, "image_bg"));
+		m_Game.Click(GameFixture.RowObject(GameFixture.Panel("ui/uishop_partner.xml"), "list_zhaomu", 1, "image_bg"));
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartnerGet1>.Instance(false) != null), "diamond pool");
 		UIPanel pool = GameFixture.Panel("ui/uishoppartnerget1.xml");
 		Assert.Contains("90", GameFixture.Text(pool, "txt_diamond_ten"));
@@ -186,12 +173,12 @@ on 268
 		m_Game.Click(Top, "btnpay");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRecharge>.Instance(false) != null), "recharge screen");
 		UIPanel pay = GameFixture.Panel("ui/uirecharge.xml");
-		Assert.Equal("60 gems", RowText(pay, "tab_list", 0, "item_name1"));
-		Assert.Equal("$4.99", RowText(pay, "tab_list", 0, "price2"));
-		Assert.False(Row(pay, "tab_list", 0, "tabbg_3").m_bVisible);
+		Assert.Equal("60 gems", GameFixture.RowText(pay, "tab_list", 0, "item_name1"));
+		Assert.Equal("$4.99", GameFixture.RowText(pay, "tab_list", 0, "price2"));
+		Assert.False(GameFixture.RowObject(pay, "tab_list", 0, "tabbg_3").m_bVisible);
 
 		int n = m_Game.Server.Received.Count;
-		m_Game.Click(Row(pay, "tab_list", 0, "tabbg_2"));
+		m_Game.Click(GameFixture.RowObject(pay, "tab_list", 0, "tabbg_2"));
 		ReceivedRequest req = Sent(268, n);
 		Assert.NotNull(req);
 		Assert.Contains("createOrder", req.Fields);
@@ -228,8 +215,8 @@ on 1310
 		Assert.NotNull(Sent(1310, n));
 		Assert.True(m_Game.RunUntil(() => ShopManager.m_BindGatherTimes.lefttimes == 2), "trade done");
 		m_Game.Frames(5);
-		Assert.Equal("10", RowText(ljs, "list_BuyOver", 0, "text_list_Diamond_num"));
-		Assert.Equal("10000", RowText(ljs, "list_BuyOver", 0, "text_list_Jinbi_num"));
+		Assert.Equal("10", GameFixture.RowText(ljs, "list_BuyOver", 0, "text_list_Diamond_num"));
+		Assert.Equal("10000", GameFixture.RowText(ljs, "list_BuyOver", 0, "text_list_Jinbi_num"));
 		Assert.Equal("20", GameFixture.Text(ljs, "text_DiamondNum"));
 		Assert.Equal(90u, RoleInfo.m_uDiamond);
 		Assert.Equal(20000u, RoleInfo.m_uMoney);
@@ -292,7 +279,7 @@ on 790
 		OpenOther(UIPopOtherMenu.MenuType.eEmail);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 2), "mail list");
 		UIPanel mail = GameFixture.Panel("ui/uimail.xml");
-		Assert.Contains(new[] { RowText(mail, "list_mails", 0, "txt_title"), RowText(mail, "list_mails", 1, "txt_title") }, t => t == "Welcome");
+		Assert.Contains(new[] { GameFixture.RowText(mail, "list_mails", 0, "txt_title"), GameFixture.RowText(mail, "list_mails", 1, "txt_title") }, t => t == "Welcome");
 		// The first mail is opened at once and marked read on the server.
 		ReceivedRequest read = Sent(789, n);
 		Assert.NotNull(read);
@@ -301,11 +288,11 @@ on 790
 		Assert.Equal(2, first.gettype);
 
 		// Open the gift mail and take its attachment.
-		int nWelcome = RowText(mail, "list_mails", 0, "txt_title") == "Welcome" ? 0 : 1;
-		m_Game.Click(Row(mail, "list_mails", nWelcome, "btn_bg"));
+		int nWelcome = GameFixture.RowText(mail, "list_mails", 0, "txt_title") == "Welcome" ? 0 : 1;
+		m_Game.Click(GameFixture.RowObject(mail, "list_mails", nWelcome, "btn_bg"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(mail, "txt_mail_desc") == "A gift for you"), "gift mail shown");
 		Assert.True(mail.GetObject("btn_tiqu").m_bVisible);
-		Assert.Equal("x1", RowText(mail, "list_items", 0, "icon_itemnum"));
+		Assert.Equal("x1", GameFixture.RowText(mail, "list_items", 0, "icon_itemnum"));
 		n = m_Game.Server.Received.Count;
 		m_Game.Click(mail, "btn_tiqu");
 		ReceivedRequest take = Sent(790, n);
@@ -332,16 +319,16 @@ on 8194
 		OpenOther(UIPopOtherMenu.MenuType.eFriend);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) != null), "friend screen");
 		UIPanel friend = GameFixture.Panel("ui/uifriend.xml");
-		Assert.Contains("Lin", RowText(friend, "list_friend", 0, "txt_name"));
-		Assert.Equal("Lv.12", RowText(friend, "list_friend", 0, "txt_level"));
+		Assert.Contains("Lin", GameFixture.RowText(friend, "list_friend", 0, "txt_name"));
+		Assert.Equal("Lv.12", GameFixture.RowText(friend, "list_friend", 0, "txt_level"));
 
 		m_Game.Click(friend, "btn_tuijian");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFiendTuiJian>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uifriendtuijian.xml").GetObject("list_tuijain")).m_ListElement.Count == 1), "suggestions");
 		UIPanel suggest = GameFixture.Panel("ui/uifriendtuijian.xml");
-		Assert.Contains("Mei", RowText(suggest, "list_tuijain", 0, "txt_name"));
+		Assert.Contains("Mei", GameFixture.RowText(suggest, "list_tuijain", 0, "txt_name"));
 		int n = m_Game.Server.Received.Count;
 		m_Game.Frames(30);
-		m_Game.Click(Row(suggest, "list_tuijain", 0, "btn_add"));
+		m_Game.Click(GameFixture.RowObject(suggest, "list_tuijain", 0, "btn_add"));
 		ReceivedRequest req = Sent(8194, n);
 		Assert.NotNull(req);
 		Assert.Contains("guid=r30003", req.Fields);
@@ -355,12 +342,6 @@ on 8194
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) == null), "closed");
 	}
 
-	static bool TipShown(string strKey)
-	{
-		UITipsMessage tips = IGameUI<UITipsMessage>.Instance(false);
-		return tips != null && tips.m_showString.Contains(StringManager.GetString(strKey));
-	}
-
 	// ---- 43 chat: an empty line refused, a world line sent and shown when the server echoes it.
 	[Fact]
 	public void ChatWorldLineEchoed()
@@ -372,16 +353,16 @@ on 4096
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) != null), "chat screen");
 		UIPanel chat = GameFixture.Panel("ui/uinewchat.xml");
 		m_Game.Frames(30);
-		UIEdit edit = (UIEdit)Row(chat, "chatsendlist", 0, "editChat");
+		UIEdit edit = (UIEdit)GameFixture.RowObject(chat, "chatsendlist", 0, "editChat");
 
 		int n = m_Game.Server.Received.Count;
 		edit.SetText("   ");
-		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
-		Assert.True(m_Game.RunUntil(() => TipShown("CHAT_ERROR")), "empty line refused");
+		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "send"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("CHAT_ERROR"))), "empty line refused");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 4096);
 
 		edit.SetText("hello world");
-		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "send"));
 		ReceivedRequest req = Sent(4096, n);
 		Assert.NotNull(req);
 		Assert.Contains("chatstring=\"hello world\"", req.Fields);
@@ -419,16 +400,16 @@ on 4096
 		Assert.Equal("4", ChatManage.m_ChatLayerShowID);
 
 		int n = m_Game.Server.Received.Count;
-		((UIEdit)Row(chat, "chatsendlist", 0, "editChat")).SetText("Mei");
-		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		((UIEdit)GameFixture.RowObject(chat, "chatsendlist", 0, "editChat")).SetText("Mei");
+		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "send"));
 		ReceivedRequest req = Sent(4100, n);
 		Assert.NotNull(req);
 		Assert.Contains("name=Mei", req.Fields);
 		Assert.True(m_Game.RunUntil(() => ChatManage.m_ChatLayerShowID == "r30003"), "conversation opened");
 		m_Game.Frames(10);
 
-		((UIEdit)Row(chat, "chatsendlist", 0, "editChat")).SetText("hi Mei");
-		m_Game.Click(Row(chat, "chatsendlist", 0, "send"));
+		((UIEdit)GameFixture.RowObject(chat, "chatsendlist", 0, "editChat")).SetText("hi Mei");
+		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "send"));
 		req = Sent(4096, n);
 		Assert.NotNull(req);
 		Assert.Contains("channeltype=3", req.Fields);
@@ -479,7 +460,7 @@ on 4096
 			UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;
 			ChatManage.InitYaYaSdk();
 			Assert.Equal(0, ChatManage.m_initYaYaSuccess);
-			Hold(Row(chat, "chatsendlist", 0, "lt_yuying"), 2.5);
+			Hold(GameFixture.RowObject(chat, "chatsendlist", 0, "lt_yuying"), 2.5);
 			ReceivedRequest req = Sent(4096, n);
 			Assert.NotNull(req);
 			CS_ChatRequest sent = (CS_ChatRequest)req.Packet;
@@ -591,15 +572,15 @@ on 777
 		Assert.Contains("index=3", req.Fields);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiarenarank.xml") != null && ((UIList)GameFixture.Panel("ui/uiarenarank.xml").GetObject("list_players")).m_ListElement.Count == 4), "rankings");
 		UIPanel rank = GameFixture.Panel("ui/uiarenarank.xml");
-		Assert.Contains("Kai", RowText(rank, "list_players", 0, "txt_name"));
-		Assert.Equal("50000", RowText(rank, "list_players", 0, "txt_atk"));
-		Assert.Equal("500", RowText(rank, "list_players", 0, "txt_reward1"));
+		Assert.Contains("Kai", GameFixture.RowText(rank, "list_players", 0, "txt_name"));
+		Assert.Equal("50000", GameFixture.RowText(rank, "list_players", 0, "txt_atk"));
+		Assert.Equal("500", GameFixture.RowText(rank, "list_players", 0, "txt_reward1"));
 		// The top three show a badge for their rank, the others the number.
-		Assert.True(Row(rank, "list_players", 2, "image_rank").m_bVisible);
-		Assert.False(Row(rank, "list_players", 2, "txt_rank").m_bVisible);
-		Assert.False(Row(rank, "list_players", 3, "image_rank").m_bVisible);
-		Assert.Equal("4", RowText(rank, "list_players", 3, "txt_rank"));
-		Assert.Equal("20000", RowText(rank, "list_players", 3, "txt_reward2"));
+		Assert.True(GameFixture.RowObject(rank, "list_players", 2, "image_rank").m_bVisible);
+		Assert.False(GameFixture.RowObject(rank, "list_players", 2, "txt_rank").m_bVisible);
+		Assert.False(GameFixture.RowObject(rank, "list_players", 3, "image_rank").m_bVisible);
+		Assert.Equal("4", GameFixture.RowText(rank, "list_players", 3, "txt_rank"));
+		Assert.Equal("20000", GameFixture.RowText(rank, "list_players", 3, "txt_reward2"));
 		// The player's rank 12 is in the 11-50 band; the next band up ends at 10.
 		Assert.Equal(StringManager.GetString("ARENA_CUR_RANK") + ": 12", GameFixture.Text(rank, "txt_cur_rank"));
 		Assert.Equal("100", GameFixture.Text(rank, "txt_cur_reward1"));
@@ -607,7 +588,7 @@ on 777
 
 		m_Game.Frames(30);
 		n = m_Game.Server.Received.Count;
-		m_Game.Click(Row(rank, "list_players", 3, "btn_info"));
+		m_Game.Click(GameFixture.RowObject(rank, "list_players", 3, "btn_info"));
 		req = Sent(777, n);
 		Assert.NotNull(req);
 		Assert.Contains("guid=r40004", req.Fields);
@@ -649,7 +630,7 @@ on 1285
 		m_Game.Click(Top, "btnshangcheng");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uishop_partner.xml").GetObject("list_zhaomu")).m_ListElement.Count == 3), "recruit screen");
 		m_Game.Frames(30);
-		m_Game.Click(Row(GameFixture.Panel("ui/uishop_partner.xml"), "list_zhaomu", 2, "image_bg"));
+		m_Game.Click(GameFixture.RowObject(GameFixture.Panel("ui/uishop_partner.xml"), "list_zhaomu", 2, "image_bg"));
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCamp>.Instance(false) != null && GameFixture.Text(GameFixture.Panel("ui/uishop_camp.xml"), "txt_left_times") == "10/15"), "camp screen");
 		UIPanel camp = GameFixture.Panel("ui/uishop_camp.xml");
 		Assert.Equal("2/15", GameFixture.Text(camp, "txt_pro_times"));
