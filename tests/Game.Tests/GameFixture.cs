@@ -192,6 +192,44 @@ public class GameFixture : IDisposable
 		Click(obj);
 	}
 
+	// The row and column (of four) whose visible text control strName+column shows strText.
+	internal void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
+	{
+		Settle(list);
+		for (nRow = 0; nRow < list.m_ListElement.Count; nRow++)
+			for (nCol = 0; nCol < 4; nCol++)
+			{
+				UIText text = RowObject(list, nRow, strName + nCol) as UIText;
+				if (text != null && text.m_bVisible && text.m_strText.Contains(strText))
+					return;
+			}
+		throw new Xunit.Sdk.XunitException("no cell shows " + strText);
+	}
+
+	// Main city → Other (MainBottom other) → the menu entry of this type, once the entries have flown in.
+	internal void OpenOther(UIPopOtherMenu.MenuType type)
+	{
+		Click(Panel("ui/main_bottom.xml"), "other");
+		Assert.True(RunUntil(() => Panel("ui/uipopmenuother.xml") != null), "other menu");
+		Frames(30);
+		Click(Panel("ui/uipopmenuother.xml"), "pop_other_" + (int)type);
+	}
+
+	// Closes the open screens through their close button until the main city shows alone.
+	internal void CloseAllTo(params string[] layouts)
+	{
+		foreach (string strLayout in layouts)
+		{
+			UIPanel panel = Panel(strLayout);
+			if (panel == null)
+				continue;
+			Click(panel, panel.GetObject("btnclose") != null ? "btnclose" : "btn_close");
+			Frames(3);
+		}
+		Assert.True(RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
+		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
+	}
+
 	// A tip (this text) queued or on show.
 	internal static bool TipShown(string strText)
 	{

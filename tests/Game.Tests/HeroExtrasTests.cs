@@ -15,13 +15,10 @@ public class HeroExtrasTests
 		m_Game.ToMainCity();
 	}
 
-	// Main city → Other → the menu entry of this type.
+	// Main city → Other → the menu entry of this type, and the screen (strLayout) it opens.
 	UIPanel OpenOther(UIPopOtherMenu.MenuType type, string strLayout)
 	{
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null, 60));
-		m_Game.Frames(30);
-		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), "pop_other_" + (int)type);
+		m_Game.OpenOther(type);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel(strLayout) != null, 60), strLayout);
 		return GameFixture.Panel(strLayout);
 	}

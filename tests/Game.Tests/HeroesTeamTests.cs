@@ -32,20 +32,6 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		Assert.True(m_Game.RunUntil(() => { RolePartner.PartnerItem hero = RolePartner.GetPlayerPartner(HERO); return hero != null && hero.m_nLevel == 1 && hero.tplevel == nTpLevel && hero.tmskilllevel == 1 && hero.tmlist[0] == 0; }), "hero pushed");
 	}
 
-	// The row and column (of four) whose text control strName+column shows strText.
-	void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
-	{
-		m_Game.Settle(list);
-		for (nRow = 0; nRow < list.m_ListElement.Count; nRow++)
-			for (nCol = 0; nCol < 4; nCol++)
-			{
-				UIText text = GameFixture.RowObject(list, nRow, strName + nCol) as UIText;
-				if (text != null && text.m_bVisible && text.m_strText.Contains(strText))
-					return;
-			}
-		throw new Xunit.Sdk.XunitException("no cell shows " + strText);
-	}
-
 	// From the main city: MainBottom huoban, the hero tapped in the list, then a tab of UIPartnerMain.
 	void OpenHero(string strTab)
 	{
@@ -53,25 +39,11 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
 		UIList list = List("ui/uipartnerlist.xml", "listpartner");
 		int nRow, nCol;
-		FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
 		m_Game.ClickRow(list, nRow, "hb_head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
 		if (strTab != null)
 			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
-	}
-
-	// Closes the open screens through their close button until the main city shows alone.
-	void CloseAllTo(params string[] layouts)
-	{
-		foreach (string strLayout in layouts)
-		{
-			UIPanel panel = GameFixture.Panel(strLayout);
-			if (panel == null)
-				continue;
-			m_Game.Click(panel, panel.GetObject("btnclose") != null ? "btnclose" : "btn_close");
-			m_Game.Frames(3);
-		}
-		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
 	}
 
 	// Job 15: with the role above the hero's level and an exp stone held, "use one" on the level-up
@@ -105,7 +77,7 @@ on 6164
 		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(page, 0, "txt_level") == "2"), "page shows the new level");
 		Assert.Equal("850", GameFixture.RowText(page, 0, "txt_attr0"));
 		Assert.Equal("4", GameFixture.RowText(page, 0, "txt_has_stone"));
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 15: the break-through page shows the rank-1 cost (gold only); its button sends the
@@ -139,7 +111,7 @@ on 6166
 		Assert.Equal("900", GameFixture.Text(page, "txthp"));
 		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelupresult.xml") == null), "result closes");
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 18: on the bloodline page the first attribute is picked and one pill used (6172); the
@@ -171,7 +143,7 @@ on 6172
 		Assert.Equal(strName + "LV.1:", GameFixture.Text(page, "txt_attr_name_0"));
 		Assert.Equal("+5%#c7ef44c(+5%)#C", GameFixture.Text(page, "txt_attr_0"));
 		Assert.Equal("x2", GameFixture.Text(page, "txt_has_num"));
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 15 (skills): with the bloodline master level the skill asks for and its pill held,
@@ -205,7 +177,7 @@ on 6174
 		Assert.StartsWith("Dragon StrikeLv.2", GameFixture.Text(page, "txt_skill_0"));
 		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiskill_level_up.xml") == null), "dialog closes");
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 15 (sell): the hero list's sell screen lists the spare hero with its price; tapping it
@@ -226,7 +198,7 @@ on 6180
 		UIPanel sell = GameFixture.Panel("ui/uipartnersell.xml");
 		UIList list = List("ui/uipartnersell.xml", "listpartner");
 		int nRow, nCol;
-		FindCell(list, "txt_name", "Archer", out nRow, out nCol);
+		m_Game.FindCell(list, "txt_name", "Archer", out nRow, out nCol);
 		Assert.Equal("100", GameFixture.RowText(list, nRow, "txt_price" + nCol));
 		m_Game.ClickRow(list, nRow, "head" + nCol);
 		Assert.Equal("1", GameFixture.Text(sell, "txt_sell_num"));
@@ -238,9 +210,9 @@ on 6180
 		Assert.Equal(new[] { "a78h4" }, ((CS_SoldItems)req.Packet).soldlist);
 		Assert.Equal(1, ((CS_SoldItems)req.Packet).soldtype);
 		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h4") == null), "sold hero gone");
-		Assert.Throws<Xunit.Sdk.XunitException>(() => FindCell(list, "txt_name", "Archer", out nRow, out nCol));
+		Assert.Throws<Xunit.Sdk.XunitException>(() => m_Game.FindCell(list, "txt_name", "Archer", out nRow, out nCol));
 		Assert.Equal("0", GameFixture.Text(sell, "txt_sell_num"));
-		CloseAllTo("ui/uipartnersell.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartnersell.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 16: a rank-7 hero's awakening page shows the gold cost and the next seal; "awaken" sends
@@ -268,7 +240,7 @@ on 6195
 		Assert.True(m_Game.RunUntil(() => !page.GetObject("btn_awake").m_bVisible), "last stage shown");
 		Assert.StartsWith("#c7ef44c", GameFixture.Text(page, "txt_seal_1"));
 		Assert.True(page.GetObject("txt_level_max").m_bVisible);
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 17: a training run (6168) shows the rolled changes; keeping it (6170) saves the reply's
@@ -305,7 +277,7 @@ on 6170
 		Assert.Equal(3u, RolePartner.GetPlayerPartner(HERO).addatk);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_num0") == "5"), "page shows the saved hp");
 		Assert.Equal("+0", GameFixture.Text(page, "txt_random_num0"));
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 19: with the comrade in the handbook record (push 5668), the bond page offers "activate"
@@ -337,7 +309,7 @@ on 6178
 		Assert.EndsWith("+10.00%", GameFixture.Text(page, "txt_attr1"));
 		m_Game.TapAt(600f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") == null), "bond show closes");
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 20: holding the arm bone, the bone-implant page offers it for the first slot; auto-add
@@ -369,7 +341,7 @@ on 6176
 		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "iteminfo0")));
 		Assert.True(page.GetObject("btnOK").m_bVisible);
 		Assert.False(page.GetObject("btnAutoAdd").m_bVisible);
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
 	// Job 21: Other → gene redefine. The hero and a same-camp target are picked through the
@@ -419,7 +391,7 @@ on 6184
 		Assert.Equal(300u, RoleInfo.m_uDiamond);
 		Assert.True(page.GetObject("btn_add_from").m_bVisible);
 		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "txt_name_from")));
-		CloseAllTo("ui/uipartner_redefine.xml");
+		m_Game.CloseAllTo("ui/uipartner_redefine.xml");
 	}
 
 	// Job 23: MainBottom btnzrtj → the first card opens the recommended lineup of its table
@@ -458,7 +430,7 @@ on 1031
 		// played, no result: back in the city with the lineup reopened on the tab it was on
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null, 1800), "lineup again");
 		Assert.Equal("Strikers first", GameFixture.Text(GameFixture.Panel("ui/uibuzhen_tjzr.xml"), "txt_desc"));
-		CloseAllTo("ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
+		m_Game.CloseAllTo("ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
 	}
 
 	// Jobs 16 and 18 rules: awakening a hero below rank 7 is refused with its tip; a bloodline
@@ -474,7 +446,7 @@ on 1031
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_awake.xml") != null), "awakening page");
 		m_Game.Click(GameFixture.Panel("ui/uipartner_awake.xml"), "btn_awake");
 		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("AWAKE_CONDITION"))), "rank tip");
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 		OpenHero("btnxuemai");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
 		m_Game.Click(GameFixture.Panel("ui/uipartnerxuemai.xml"), "btn_use");
@@ -483,6 +455,6 @@ on 1031
 		Assert.Null(m_Game.Server.WaitFor(6172, 200, from));
 		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes");
-		CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 }

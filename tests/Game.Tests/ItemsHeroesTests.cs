@@ -58,7 +58,7 @@ on 6155
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
 		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
-		FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
 		Assert.Equal("LV1", GameFixture.RowText(list, nRow, "txtlevel" + nCol));
 		m_Game.ClickRow(list, nRow, "hb_head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
@@ -71,24 +71,6 @@ on 6155
 		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
 SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO) != null), "hero pushed");
-	}
-
-	// The row and column (of four) whose text control strName+column shows strText.
-	void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
-	{
-		m_Game.Settle(list);
-		for (int r = 0; r < list.m_ListElement.Count; r++)
-			for (int j = 0; j < 4; j++)
-			{
-				UIText text = GameFixture.RowObject(list, r, strName + j) as UIText;
-				if (text != null && text.m_strText.Contains(strText))
-				{
-					nRow = r;
-					nCol = j;
-					return;
-				}
-			}
-		throw new Xunit.Sdk.XunitException("no cell shows " + strText);
 	}
 
 	// UIPartnerMain's close (and the hero list's, if it comes back) to the main city.
@@ -136,16 +118,6 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 	}
 
 
-	// A tap on an entry of the "other" menu (MainBottom other), once its buttons have flowed in.
-	void OpenOther(string strButton)
-	{
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null), "other menu");
-		System.Threading.Thread.Sleep(600);
-		m_Game.Frames(2);
-		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), strButton);
-	}
-
 	void CloseTo(string strLayout, string strClose)
 	{
 		m_Game.Click(GameFixture.Panel(strLayout), strClose);
@@ -175,7 +147,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 on 1024
   SC_Recycle recycletype=1 guidlist=[ a78h3 ] recyclelist=[ {itemtype=4 id=50001 num=300} ]
 ");
-		OpenOther("pop_other_4");
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eRecycling);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycle.xml") != null && GameFixture.Panel("ui/uirecyclepartner.xml") != null), "recycle opens");
 		UIPanel page = GameFixture.Panel("ui/uirecyclepartner.xml");
 		int from = m_Game.Server.Received.Count;
@@ -197,7 +169,7 @@ on 1024
 	[Fact]
 	public void GeneRedefineOpens()
 	{
-		OpenOther("pop_other_11");
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eGeneGaiZhao);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine.xml") != null), "redefine opens");
 		CloseTo("ui/uipartner_redefine.xml", "btn_close");
 	}
@@ -211,21 +183,6 @@ on 1024
 		CloseTo("ui/uitjzr_main.xml", "btnclose");
 	}
 
-
-	// Closes the open screens through their btnclose until the main city shows alone.
-	void CloseAllTo(params string[] layouts)
-	{
-		foreach (string strLayout in layouts)
-		{
-			if (GameFixture.Panel(strLayout) != null)
-			{
-				m_Game.Click(GameFixture.Panel(strLayout), "btnclose");
-				m_Game.Frames(3);
-			}
-		}
-		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
-		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
-	}
 
 	// Job 11: the bag's equipment tab shows the pushed sword; its detail's strengthen page sends the
 	// request and the reply's new level and money are applied.
@@ -254,7 +211,7 @@ on 6157
 		Assert.NotNull(m_Game.Server.WaitFor(6157, 3000, from));
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e1").m_uLevel == 2), "level after strengthen");
 		Assert.Equal(9900u, RoleInfo.m_uMoney);
-		CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
+		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
 	}
 
 
@@ -273,7 +230,7 @@ on 6157
 		UIList detail = (UIList)GameFixture.Panel("ui/uifabaodetail.xml").GetObject("listright", UIObject.UIObjectType.List);
 		Assert.Equal("An orb of fire", GameFixture.RowText(detail, 0, "txtdesc"));
 		Assert.EndsWith("3/80", GameFixture.RowText(detail, 1, "txtlevel"));
-		CloseAllTo("ui/uifabaodetail.xml", "ui/uibag.xml");
+		m_Game.CloseAllTo("ui/uifabaodetail.xml", "ui/uibag.xml");
 	}
 
 	// Job 22: a hero put into lineup slot 2 through the hero picker; the formation reply is applied.
@@ -292,7 +249,7 @@ on 1797
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangepartner.xml") != null), "hero picker");
 		UIList heroes = (UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
-		FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
+		m_Game.FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
 		int from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(heroes, nRow, "head" + nCol);
 		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
@@ -326,7 +283,7 @@ on 6149
 		m_Game.Click(panel, "btnpartnerchips");
 		UIList list = (UIList)panel.GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
-		FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
+		m_Game.FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
 		Assert.Equal("3/10", GameFixture.RowText(list, nRow, "txt_num" + nCol));
 		int from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(list, nRow, "head" + nCol);
@@ -339,7 +296,7 @@ on 6149
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(42201).m_uCount == 10), "enough shards");
 		panel = GameFixture.Panel("ui/uipartnerlist.xml");
 		list = (UIList)panel.GetObject("listpartner", UIObject.UIObjectType.List);
-		FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
+		m_Game.FindCell(list, "txt_name", "Dragon Knight", out nRow, out nCol);
 		Assert.Equal("10/10", GameFixture.RowText(list, nRow, "txt_num" + nCol));
 		m_Game.ClickRow(list, nRow, "head" + nCol);
 		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
@@ -354,7 +311,7 @@ on 6149
 			m_Game.Click(GameFixture.Panel("ui/uishoppartnershow.xml"), "btnclose");
 			System.Threading.Thread.Sleep(150);
 		}
-		CloseAllTo("ui/uipartnerlist.xml");
+		m_Game.CloseAllTo("ui/uipartnerlist.xml");
 	}
 
 	// Opens the bag's equipment tab from the main city.
@@ -387,7 +344,7 @@ on 6149
 		Assert.Equal(1u, RoleItem.GetPlayerEquip("a78e2").m_uLevel);
 		m_Game.TapAt(1270f, 710f);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes on a tap outside");
-		CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
+		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
 
 		m_Game.Server.Replies.Add(@"
 on 6180
@@ -410,6 +367,6 @@ on 6180
 		Assert.Equal("a78e2", ((CS_SoldItems)req.Packet).soldlist[0]);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e2") == null), "sold piece gone");
 		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(string.Format(StringManager.GetString("GET_MONEY_NUM"), 500))), "money tip");
-		CloseAllTo("ui/uiitemsell.xml", "ui/uibag.xml");
+		m_Game.CloseAllTo("ui/uiitemsell.xml", "ui/uibag.xml");
 	}
 }

@@ -31,15 +31,6 @@ public class ShopSocialTests : System.IDisposable
 	static UIPanel Top { get { return GameFixture.Panel("ui/main_top.xml"); } }
 	static UIPanel Bottom { get { return GameFixture.Panel("ui/main_bottom.xml"); } }
 
-	// The more-options menu of the main city, then one of its entries (UIPopOtherMenu.MenuType).
-	void OpenOther(UIPopOtherMenu.MenuType type)
-	{
-		m_Game.Click(Bottom, "other");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null), "other menu");
-		m_Game.Frames(20);
-		m_Game.Click(GameFixture.Panel("ui/uipopmenuother.xml"), "pop_other_" + (int)type);
-	}
-
 	// The request with this id sent since index n of the server's log, frames running meanwhile.
 	ReceivedRequest Sent(int nId, int n)
 	{
@@ -204,7 +195,7 @@ on 1310
   SC_PlayerMoney list=[ {mtype=52 change=20000} {mtype=51 change=90} ]
   SC_BindGather lefttimes=2 bind=10000 rate=2 nextunbind=20 nextbind=6000");
 		Assert.True(m_Game.RunUntil(() => ShopManager.m_BindGatherTimes != null && ShopManager.m_BindGatherTimes.unbind == 10), "gather times");
-		OpenOther(UIPopOtherMenu.MenuType.eLianJinShu);
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eLianJinShu);
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiLianJinShu>.Instance(false) != null), "alchemy screen");
 		UIPanel ljs = GameFixture.Panel("ui/uiLianJinShu.xml");
 		Assert.Equal("10", GameFixture.Text(ljs, "text_DiamondNum"));
@@ -241,7 +232,7 @@ on 1310
 		m_Game.Server.Replies.Add(@"
 on 5664
   SC_StoreBuyVipEncOk level=$req.level");
-		OpenOther(UIPopOtherMenu.MenuType.eVip);
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eVip);
 		Assert.True(m_Game.RunUntil(() => IGameUI<EG.UIVip>.Instance(false) != null), "vip screen");
 		UIPanel vip = GameFixture.Panel("ui/uivip.xml");
 		int n = m_Game.Server.Received.Count;
@@ -276,7 +267,7 @@ on 785
 on 790
   SC_GetEmailItem emailid=$req.emailid");
 		int n = m_Game.Server.Received.Count;
-		OpenOther(UIPopOtherMenu.MenuType.eEmail);
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eEmail);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 2), "mail list");
 		UIPanel mail = GameFixture.Panel("ui/uimail.xml");
 		Assert.Contains(new[] { GameFixture.RowText(mail, "list_mails", 0, "txt_title"), GameFixture.RowText(mail, "list_mails", 1, "txt_title") }, t => t == "Welcome");
@@ -316,7 +307,7 @@ on 8192
 on 8194
   SC_AddFriendRequest friendData={playerid=$req.guid typeId=1 name=Mei icon=20202 color=1 vip=0 level=9 battlevar=1500 factionname=Clan offlinetime=-1 sendgift=0 recvgift=0}");
 		Assert.True(m_Game.RunUntil(() => FriendManager.GetFriend("r20002") != null), "friend list");
-		OpenOther(UIPopOtherMenu.MenuType.eFriend);
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eFriend);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) != null), "friend screen");
 		UIPanel friend = GameFixture.Panel("ui/uifriend.xml");
 		Assert.Contains("Lin", GameFixture.RowText(friend, "list_friend", 0, "txt_name"));
@@ -490,7 +481,7 @@ on 4096
 on 4866
   SC_HallOfFameWorship Sucess=true TargetID=$req.TargetID Reward=[]");
 		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_PowerList.Count == 1), "hall of fame data");
-		OpenOther(UIPopOtherMenu.MenuType.eShenBing);
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eShenBing);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) != null), "hall of fame");
 		UIPanel hall = GameFixture.Panel("ui/uihalloffame.xml");
 		Assert.EndsWith("Kai", GameFixture.Text(hall, "name_0"));
@@ -520,7 +511,7 @@ on 777
     {defineid=20201 level=30 tplevel=0 jxlevel=0 upcolorlevel=0 maxhp=9000 atk=800 def=300 mdef=200 equiplist=[] yflist=[]}
   ]");
 		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_PowerList.Count == 1), "hall of fame data");
-		OpenOther(UIPopOtherMenu.MenuType.eShenBing);
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eShenBing);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) != null), "hall of fame");
 		UIPanel hall = GameFixture.Panel("ui/uihalloffame.xml");
 		int n = m_Game.Server.Received.Count;
