@@ -31,6 +31,7 @@ class FubenChapter : IGameUI<FubenChapter>
     {
         m_curBoxEfc = null;
         m_uiPanel.Destroy();
+        IGameUI<FubenWaidiruqin>.Close(false);
     }
 
     /// <summary>
@@ -61,6 +62,17 @@ class FubenChapter : IGameUI<FubenChapter>
         FubenMain.m_LastChapter = m_nPage;
         FubenMain.m_LastChapterType = nodeType;
         DrawPage();
+
+        // The foreign invaders reported by the server wait on the hard chapters.
+        WaidiruqinManage.m_stageBool = false;
+        if (nodeType == Duplicate.NodeType.ChapterHard && WaidiruqinManage.m_FoeInfoData != null && WaidiruqinManage.m_FoeInfoData.Count > 0)
+        {
+            IGameUI<FubenWaidiruqin>.Instance();
+        }
+        else
+        {
+            IGameUI<FubenWaidiruqin>.Close(false);
+        }
     }
 
     void DrawPage()

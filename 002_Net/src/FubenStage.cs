@@ -39,6 +39,7 @@ class FubenStage : IGameUI<FubenStage>
     internal void ShowStage(Duplicate.Chapter chapter, bool bFirstShow)
     {
         m_Chapter = chapter;
+        WaidiruqinManage.m_stageBool = true;
         if (m_imageBG != null && chapter.m_strStageBG != null && chapter.m_strStageBG.Length > 0)
         {
             m_imageBG.Load(chapter.m_strStageBG);

@@ -856,6 +856,8 @@ class FubenWaidiruqin : IGameUI<FubenWaidiruqin>
 	protected override void OnCreate()
 	{
 		m_uiPanel = UIManager.CreatePanel("ui/fuben_waidiruqin.xml");
+		// Lets touches outside its rows pass through to the hard chapters underneath.
+		m_uiPanel.m_bEventInRect = false;
 		m_uiPanel.SetCallBack("button_close", OnButtonClose);
 		m_listFoe = (UIList)m_uiPanel.GetObject("list_foe", UIObject.UIObjectType.List);
 		ShowFoeList();

@@ -395,6 +395,44 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
 	}
 
+	// Foreign invasion: an invader pushed (1562) waits on the hard chapters (config/foeinvasion.csv);
+	// its challenge view fights it (1563), and the result (1564), sent with the recorded fight, counts
+	// the challenge and shows the rewards; the fight left, the hard chapters and invaders are back.
+	[Fact]
+	public void ForeignInvaderChallengedFromHardChapters()
+	{
+		m_Game.Server.Replies.Add("on 1563" + Fight101.Replace("battletype=1", "battletype=2") +
+			"  SC_ChallengeFoeRet FoeID=1001 WinFlag=true Exp=80 FacSkillAddExp=0 Coins=450 Items=[]\n");
+		m_Game.Server.Push("SC_FoeInvasionData FoeInfoData=[ {FoeID=1001 ChallengeTime=0} ]");
+		Assert.True(m_Game.RunUntil(() => WaidiruqinManage.m_FoeInfoData != null && WaidiruqinManage.m_FoeInfoData.Count == 1), "invaders");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
+		Assert.Null(IGameUI<FubenWaidiruqin>.Instance(false));
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_chapter.xml"), "instance_kunnan");
+		Assert.True(m_Game.RunUntil(() => IGameUI<FubenWaidiruqin>.Instance(false) != null), "invaders panel " + State());
+		Assert.Equal(Duplicate.NodeType.ChapterHard, FubenMain.m_LastChapterType);
+		UIList list = (UIList)GameFixture.Panel("ui/fuben_waidiruqin.xml").GetObject("list_foe", UIObject.UIObjectType.List);
+		UIObjectCollection row = Assert.Single(list.m_ListElement).m_Collection;
+		Assert.Contains("Bandit King", ((UIText)row.GetObject("text_name")).m_strText);
+		Assert.Equal("6", ((UIText)row.GetObject("text_tili")).m_strText);
+
+		m_Game.Click(row.GetObject("button_challenge"));
+		UIPanel view = GameFixture.Panel("ui/uiWaidiTiaozhan.xml");
+		Assert.True(view != null, "challenge view " + State());
+		Assert.Equal("6", GameFixture.Text(view, "text_Tili"));
+		Assert.Equal("1-2", GameFixture.Text(view, "text_AwardNum"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(view, "button_OK");
+		Assert.Contains("FoeID=1001", m_Game.Server.WaitFor(1563, 5000, from).Fields);
+
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen " + State());
+		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "450" && GameFixture.Text(win, "txt_huobi1") == "80"), "rewards counted up");
+		Assert.Equal(1u, WaidiruqinManage.m_FoeInfoData[0].ChallengeTime);
+		m_Game.Frames(120);
+		TapAt(20, 700);
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<FubenWaidiruqin>.Instance(false) != null), "back to the invaders " + State());
+	}
+
 	// Job 9, the guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
 	// bag update (config/guide.xml) shows it over the top bar; a tap reports it done (808) and closes it.
 	[Fact]
