@@ -418,7 +418,7 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "450" && GameFixture.Text(win, "txt_huobi1") == "80"), "rewards counted up");
 		Assert.Equal(1u, WaidiruqinManage.m_FoeInfoData[0].ChallengeTime);
 		m_Game.Frames(120);
-		TapAt(20, 700);
+		m_Game.TapAt(20, 700);
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<FubenWaidiruqin>.Instance(false) != null), "back to the invaders " + State());
 	}
 
