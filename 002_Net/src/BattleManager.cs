@@ -245,6 +245,8 @@ static class BattleManager
         AIManager.Reset();
         BattleAction.SetSpeed(float.MaxValue, float.MaxValue);
 
+        // Round 1 is set before the fighters enter, so that they act in it.
+        AIManager.SetRound(1);
         CreateWave(m_ListTeamData, 0);
         CreateWave(m_ListEnemyData, AIManager.SIDE_COUNT);
         AIManager.UpdateRoundAddQLSP();
@@ -252,7 +254,6 @@ static class BattleManager
         {
             AIManager.ApplyPropertySkill();
         }
-        AIManager.SetRound(1);
 
         m_State = EBattleState.Fighting;
         SceneManager.ResetMusic();
@@ -343,8 +344,8 @@ static class BattleManager
         if (!Losed() && m_ListEnemyData.Count > 0 && !(AIManager.m_bSkipScript && AIReplayManager.m_bReplaying))
         {
             m_nBattleRound++;
-            CreateWave(m_ListEnemyData, AIManager.SIDE_COUNT);
             AIManager.SetRound(1);
+            CreateWave(m_ListEnemyData, AIManager.SIDE_COUNT);
             if (IGameUI<BattleTop>.Instance(false) != null)
             {
                 IGameUI<BattleTop>.Instance(false).UpdateBoShu();

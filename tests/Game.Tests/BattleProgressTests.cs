@@ -418,7 +418,7 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "450" && GameFixture.Text(win, "txt_huobi1") == "80"), "rewards counted up");
 		Assert.Equal(1u, WaidiruqinManage.m_FoeInfoData[0].ChallengeTime);
 		m_Game.Frames(120);
-		TapAt(20, 700);
+		m_Game.TapAt(20, 700);
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<FubenWaidiruqin>.Instance(false) != null), "back to the invaders " + State());
 	}
 
@@ -440,6 +440,39 @@ on 1552
 		Assert.Contains("pos=68", req.ToString());
 		Assert.True(m_Game.RunUntil(() => UIManager.GetPanel("guiderender") == null), "guide closed");
 		Assert.False(GuideManager.GuideExist(68));
+	}
+
+	// Job 3, a fight the client computes itself: the battle info carries no record, so the hero's
+	// normal attack (config/skill.csv, result.csv, spell/attack.txt) fells the bandit; the win is
+	// reported (CS_EndBattle) and the server's answer to it opens the result screen.
+	[Fact]
+	public void ComputedFightReportsWinAndShowsResult()
+	{
+		m_Game.Server.Replies.Add(Chapter1 + @"on 1542
+  SC_BattleInfo battletype=1 battleid=b101 mapid=1001 info={batchData=[
+    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1]} ]} ]}
+    {camp=1 fighterData=[ {pos=1 name=Bandit definedID=20001 hp=10 maxhp=10 maxanger=100 attrData=[ {atk=1 def=1 mdef=1 skills=[1]} ]} ]}
+  ]}
+on 1029
+  SC_DupResult Type=1 DefineID=101 WinFlag=true Star=3 Exp=120 Coins=300 Items=[]
+");
+		UIPanel fight = OpenStage101();
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(fight, FightButton(fight));
+		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
+
+		Assert.True(m_Game.RunUntil(() => m_Game.Server.Received.Skip(from).Any(r => r.Id == 1029), 1800), "CS_EndBattle " + State() + " round=" + AIManager.m_nRound);
+		string end = m_Game.Server.WaitFor(1029, 1000, from).Fields;
+		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=1 "), end);
+		Assert.Equal(0, AIManager.m_FightObject[AIManager.SIDE_COUNT].m_nHP);
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen " + State());
+		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "300"), "rewards counted up");
+
+		m_Game.Frames(120);
+		m_Game.TapAt(20, 700);
+		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<BattleWinDuplicate>.Instance(false) == null), "battle left");
+		BackToCity();
 	}
 
 	// Job 9, skipping the tutorial: the account holds a level-30 role on a listed server (273) and
