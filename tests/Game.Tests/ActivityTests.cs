@@ -554,4 +554,35 @@ public class ActivityTests
 		Assert.False(edit.m_canEdit);
 		CloseCentre();
 	}
+	// A15: the welfare-interest event (state push 5686, rows in fulilaixi.csv): its tab in the
+	// centre shows the points and the row's stock; a buy from the row's count pop-up (5687 → 5688)
+	// takes the points and the stock and shows the reward.
+	[Fact]
+	public void WelfareInterestItemBought()
+	{
+		m_Game.Server.Push("SC_FuLiLaiXiData count=25 encendtime=3600 typelist11=[ {id=1 num=3} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityFuLiLXData != null), "event state");
+		m_Game.Server.Replies.Add("on 5687\n  SC_FuLiLaiXiBuy id=$req.id num=$req.num errorcode=0");
+		OpenCentre(ActivityType.FuLiLX);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFuLiLX>.Instance(false) != null), "welfare interest tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityFuLiLX.xml");
+		Assert.Equal("Points: 25", GameFixture.Text(panel, "text_JiFen"));
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+		Assert.Equal("3 left", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_LastTimes")).m_strText);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "button_Exchange");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJifenSelectNum>.Instance(false) != null), "count pop-up");
+		m_Game.Click(GameFixture.Panel("ui/uiJifenselectnum.xml"), "btn_ok");
+		Assert.Contains("num=1", m_Game.Server.WaitFor(5687, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityFuLiLXData.count == 15), "points taken");
+		Assert.Equal(2u, ActivityManage.m_ActivityFuLiLXData.typelist11[0].num);
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
+		Assert.Equal("Points: 15", GameFixture.Text(panel, "text_JiFen"));
+		list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Equal("2 left", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_LastTimes")).m_strText);
+		CloseCentre();
+	}
 }
