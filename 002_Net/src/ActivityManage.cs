@@ -3730,6 +3730,11 @@ internal static class ActivityManage
 	internal static bool judgeFuZiDHRed()
 	{
 		bool result = false;
+		// The activity list comes only once the activity screen has asked for it.
+		if (m_ActivityDataList == null)
+		{
+			return result;
+		}
 		for (int i = 0; i < m_ActivityDataList.Count; i++)
 		{
 			if (m_ActivityDataList[i].avttype != 402)
@@ -3770,6 +3775,11 @@ internal static class ActivityManage
 	internal static bool judgeJieRiDHRed()
 	{
 		bool result = false;
+		// The activity list comes only once the activity screen has asked for it.
+		if (m_ActivityDataList == null)
+		{
+			return result;
+		}
 		for (int i = 0; i < m_ActivityDataList.Count; i++)
 		{
 			if (m_ActivityDataList[i].avttype != 401)

@@ -320,12 +320,8 @@ class BagMain : IGameUI<BagMain>
             m_imageRedList[5].SetVisible(GameCommon.GetZhenFaComposeState());
         }
 
-        // The activity list comes only once the activity screen has asked for it.
-        if (ActivityManage.m_ActivityDataList != null)
-        {
-            ActivityManage.judgeFuZiDHRed();
-            ActivityManage.judgeJieRiDHRed();
-        }
+        ActivityManage.judgeFuZiDHRed();
+        ActivityManage.judgeJieRiDHRed();
     }
 
     internal void refreshCommodityList(SC_InventoryList msg)
