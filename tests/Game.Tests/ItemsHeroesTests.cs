@@ -162,6 +162,22 @@ on 1024
 		UIList result = (UIList)GameFixture.Panel("ui/uirecycleitems.xml").GetObject("listresult", UIObject.UIObjectType.List);
 		Assert.Equal("x300", GameFixture.RowText(result, 0, "txtnum0"));
 		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
+
+		// The equipment tab: auto-add picks the spare sword, OK sends it (1024, type 2).
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateone items=[ {uuid=a78e9 defineid=31001 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") != null), "spare sword pushed");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uirecycle.xml").GetObject("list_type", UIObject.UIObjectType.List), 1, "btn_type");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleequip.xml") != null), "equipment page");
+		page = GameFixture.Panel("ui/uirecycleequip.xml");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_autoadd");
+		m_Game.Click(page, "btnOK");
+		req = m_Game.Server.WaitFor(1024, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(2, (int)((CS_Recycle)req.Packet).recycletype);
+		Assert.Contains("a78e9", ((CS_Recycle)req.Packet).guidlist);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleitems.xml") != null), "equipment result dialog");
+		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
 		CloseTo("ui/uirecycle.xml", "btnclose");
 	}
 
