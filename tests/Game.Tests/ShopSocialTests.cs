@@ -532,6 +532,28 @@ on 777
 
 		m_Game.Click(look, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) == null), "line-up closed");
+
+		// The ranking over the hall: a row's player looked at, then the level tab and close.
+		m_Game.Server.Replies.Add(@"
+on 774
+  SC_GetSortData index=$req.index sortlist=[ {playerid=r40004 name=Kai icon=20201 color=3 level=30 vip=2 power=50000 value=0 faction=Clan} ]");
+		m_Game.Click(hall, "paihang");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uihalloffamePaihangbang.xml") != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/uihalloffamePaihangbang.xml");
+		UIList rows = (UIList)rank.GetObject("paiHangList", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => rows.m_ListElement.Count == 1), "power rows");
+		n = m_Game.Server.Received.Count;
+		m_Game.ClickRow(rows, 0, "nc_tankuangxinxibg0");
+		Assert.Contains("r40004", Sent(777, n).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) != null), "line-up from the ranking");
+		m_Game.Click(GameFixture.Panel("ui/uiplayer_formation.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) == null), "line-up closed again");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(rank, "btnlevel");
+		Assert.Contains("index=1", Sent(774, n).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFamePaiHangBang>.Instance(false).m_LevelList.Count == 1 && rows.m_ListElement.Count == 1), "level rows");
+		m_Game.Click(rank, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFamePaiHangBang>.Instance(false) == null), "ranking closed");
 		m_Game.Click(hall, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
 	}
