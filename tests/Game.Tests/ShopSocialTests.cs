@@ -329,6 +329,23 @@ on 8194
 
 		m_Game.Click(suggest, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFiendTuiJian>.Instance(false) == null), "suggestions closed");
+
+		// A friend's card, over the friend screen: "block" confirmed moves Lin to the blacklist.
+		m_Game.Server.Replies.Add(@"
+on 4098
+  SC_ReplyChatPlayerInfo info={playerid=$req.playerid name=Lin icon=20201 color=2 level=12 battlevar=3000 faction=Clan vip=1 offlinetime=0} titleId=0 tplevel=0
+on 8208
+  SC_ChangeFriendType playerid=$req.playerid friendtype=$req.friendtype ret=0");
+		UIList friends = (UIList)friend.GetObject("list_friend", UIObject.UIObjectType.List);
+		int nLin = GameFixture.RowText(friends, 0, "txt_name").Contains("Lin") ? 0 : 1;
+		m_Game.ClickRow(friends, nLin, "icon_partner");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIChatPlayerInfo>.Instance(false) != null), "player card");
+		m_Game.Click(GameFixture.Panel("ui/uichatplayerinfo.xml"), "pingbi");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "block asked");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+		Assert.Contains("friendtype=2", Sent(8208, n).Fields);
+		Assert.True(m_Game.RunUntil(() => FriendManager.GetBlackFriend("r20002") != null && IGameUI<UIChatPlayerInfo>.Instance(false) == null), "blocked");
 		m_Game.Click(friend, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) == null), "closed");
 	}
