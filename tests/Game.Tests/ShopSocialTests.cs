@@ -263,14 +263,16 @@ on 785
   SC_SendEmailList unread=2 maillist=[
     {emailid=m1 mailtype=1 gettype=1 sender=GM title=Welcome desc=""A gift for you"" sendtime=$TIME endtime=4000000000 reward=[ {RewardType=1 defineid=20201 count=1} ]}
     {emailid=m2 mailtype=12 gettype=1 sender=Friend1 senderguid=r20002 title=Hello desc=Hi sendtime=$TIME endtime=4000000000 reward=[]}
+    {emailid=m3 mailtype=1 gettype=1 sender=GM title=Bonus desc=More sendtime=$TIME endtime=4000000000 reward=[ {RewardType=1 defineid=20202 count=2} ]}
   ]
 on 790
-  SC_GetEmailItem emailid=$req.emailid");
+  SC_GetEmailItem emailid=$req.emailid
+on 843
+  SC_OneKeyGetEmailItem uuidllist=[ m3 ]");
 		int n = m_Game.Server.Received.Count;
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eEmail);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 2), "mail list");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 3), "mail list");
 		UIPanel mail = GameFixture.Panel("ui/uimail.xml");
-		Assert.Contains(new[] { GameFixture.RowText(mail, "list_mails", 0, "txt_title"), GameFixture.RowText(mail, "list_mails", 1, "txt_title") }, t => t == "Welcome");
 		// The first mail is opened at once and marked read on the server.
 		ReceivedRequest read = Sent(789, n);
 		Assert.NotNull(read);
@@ -279,7 +281,7 @@ on 790
 		Assert.Equal(2, first.gettype);
 
 		// Open the gift mail and take its attachment.
-		int nWelcome = GameFixture.RowText(mail, "list_mails", 0, "txt_title") == "Welcome" ? 0 : 1;
+		int nWelcome = Enumerable.Range(0, 3).First(i => GameFixture.RowText(mail, "list_mails", i, "txt_title") == "Welcome");
 		m_Game.Click(GameFixture.RowObject(mail, "list_mails", nWelcome, "btn_bg"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(mail, "txt_mail_desc") == "A gift for you"), "gift mail shown");
 		Assert.True(mail.GetObject("btn_tiqu").m_bVisible);
@@ -292,6 +294,12 @@ on 790
 		Assert.True(m_Game.RunUntil(() => MailManager.m_MailList.Find(m => m.emailid == "m1").gettype == 3), "attachment taken");
 		Assert.False(mail.GetObject("btn_tiqu").m_bVisible);
 
+		// One-key claim: the box of the rewards claimed shows over the mail screen and closes.
+		m_Game.Click(mail, "btn_onekeyget");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimailonekeyget.xml") != null), "one-key reward box");
+		Assert.Equal(3, MailManager.m_MailList.Find(m => m.emailid == "m3").gettype);
+		m_Game.Click(GameFixture.Panel("ui/uimailonekeyget.xml"), "btn_ok");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMailOneKeyGet>.Instance(false) == null), "reward box closed");
 		m_Game.Click(mail, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) == null && GameFixture.Panel("ui/uigetrewards.xml") == null), "closed");
 	}
