@@ -333,6 +333,19 @@ on 1314
 	{
 		Assert.False(GameFixture.Panel("ui/main_bottom.xml").GetObject("pet").m_bVisible);
 		Assert.False(UIPopOtherMenu.MenuVisiable(UIPopOtherMenu.MenuType.eCryStal));
+		// The Other menu, once its entries have flown in, shows just the entries MenuVisiable lists.
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") != null), "other menu");
+		m_Game.Frames(30);
+		UIPanel menu = GameFixture.Panel("ui/uipopmenuother.xml");
+		for (int i = 0; i < (int)UIPopOtherMenu.MenuType.eCount; i++)
+		{
+			UIRect rc = menu.GetObject("pop_other_" + i).m_Rect;
+			bool bShown = rc.m_fRight > 0 && rc.m_fLeft < UIManager.GetUIScreenWidth() && rc.m_fBottom > 0 && rc.m_fTop < UIManager.GetUIScreenHeight();
+			Assert.True(UIPopOtherMenu.MenuVisiable((UIPopOtherMenu.MenuType)i) == bShown, "entry " + (UIPopOtherMenu.MenuType)i);
+		}
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "other");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipopmenuother.xml") == null), "other menu closed");
 		m_Game.Server.Push("SC_InventoryPetList operate=updateall items=[ {uuid=p1 defineid=60001 level=3 curexp=10 starlevel=1 cllevel=0 clexp=0} ]");
 		Assert.True(m_Game.RunUntil(() => PetPartner.m_ListPetPartners.Count == 1), "pets pushed");
 		Assert.Equal(3u, PetPartner.m_ListPetPartners[0].level);
