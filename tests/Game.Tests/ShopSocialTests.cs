@@ -263,14 +263,16 @@ on 785
   SC_SendEmailList unread=2 maillist=[
     {emailid=m1 mailtype=1 gettype=1 sender=GM title=Welcome desc=""A gift for you"" sendtime=$TIME endtime=4000000000 reward=[ {RewardType=1 defineid=20201 count=1} ]}
     {emailid=m2 mailtype=12 gettype=1 sender=Friend1 senderguid=r20002 title=Hello desc=Hi sendtime=$TIME endtime=4000000000 reward=[]}
+    {emailid=m3 mailtype=1 gettype=1 sender=GM title=Bonus desc=More sendtime=$TIME endtime=4000000000 reward=[ {RewardType=1 defineid=20202 count=2} ]}
   ]
 on 790
-  SC_GetEmailItem emailid=$req.emailid");
+  SC_GetEmailItem emailid=$req.emailid
+on 843
+  SC_OneKeyGetEmailItem uuidllist=[ m3 ]");
 		int n = m_Game.Server.Received.Count;
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eEmail);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 2), "mail list");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uimail.xml").GetObject("list_mails")).m_ListElement.Count == 3), "mail list");
 		UIPanel mail = GameFixture.Panel("ui/uimail.xml");
-		Assert.Contains(new[] { GameFixture.RowText(mail, "list_mails", 0, "txt_title"), GameFixture.RowText(mail, "list_mails", 1, "txt_title") }, t => t == "Welcome");
 		// The first mail is opened at once and marked read on the server.
 		ReceivedRequest read = Sent(789, n);
 		Assert.NotNull(read);
@@ -279,7 +281,7 @@ on 790
 		Assert.Equal(2, first.gettype);
 
 		// Open the gift mail and take its attachment.
-		int nWelcome = GameFixture.RowText(mail, "list_mails", 0, "txt_title") == "Welcome" ? 0 : 1;
+		int nWelcome = Enumerable.Range(0, 3).First(i => GameFixture.RowText(mail, "list_mails", i, "txt_title") == "Welcome");
 		m_Game.Click(GameFixture.RowObject(mail, "list_mails", nWelcome, "btn_bg"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(mail, "txt_mail_desc") == "A gift for you"), "gift mail shown");
 		Assert.True(mail.GetObject("btn_tiqu").m_bVisible);
@@ -292,6 +294,12 @@ on 790
 		Assert.True(m_Game.RunUntil(() => MailManager.m_MailList.Find(m => m.emailid == "m1").gettype == 3), "attachment taken");
 		Assert.False(mail.GetObject("btn_tiqu").m_bVisible);
 
+		// One-key claim: the box of the rewards claimed shows over the mail screen and closes.
+		m_Game.Click(mail, "btn_onekeyget");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimailonekeyget.xml") != null), "one-key reward box");
+		Assert.Equal(3, MailManager.m_MailList.Find(m => m.emailid == "m3").gettype);
+		m_Game.Click(GameFixture.Panel("ui/uimailonekeyget.xml"), "btn_ok");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMailOneKeyGet>.Instance(false) == null), "reward box closed");
 		m_Game.Click(mail, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMail>.Instance(false) == null && GameFixture.Panel("ui/uigetrewards.xml") == null), "closed");
 	}
@@ -329,6 +337,23 @@ on 8194
 
 		m_Game.Click(suggest, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFiendTuiJian>.Instance(false) == null), "suggestions closed");
+
+		// A friend's card, over the friend screen: "block" confirmed moves Lin to the blacklist.
+		m_Game.Server.Replies.Add(@"
+on 4098
+  SC_ReplyChatPlayerInfo info={playerid=$req.playerid name=Lin icon=20201 color=2 level=12 battlevar=3000 faction=Clan vip=1 offlinetime=0} titleId=0 tplevel=0
+on 8208
+  SC_ChangeFriendType playerid=$req.playerid friendtype=$req.friendtype ret=0");
+		UIList friends = (UIList)friend.GetObject("list_friend", UIObject.UIObjectType.List);
+		int nLin = GameFixture.RowText(friends, 0, "txt_name").Contains("Lin") ? 0 : 1;
+		m_Game.ClickRow(friends, nLin, "icon_partner");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIChatPlayerInfo>.Instance(false) != null), "player card");
+		m_Game.Click(GameFixture.Panel("ui/uichatplayerinfo.xml"), "pingbi");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "block asked");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+		Assert.Contains("friendtype=2", Sent(8208, n).Fields);
+		Assert.True(m_Game.RunUntil(() => FriendManager.GetBlackFriend("r20002") != null && IGameUI<UIChatPlayerInfo>.Instance(false) == null), "blocked");
 		m_Game.Click(friend, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) == null), "closed");
 	}
@@ -532,6 +557,28 @@ on 777
 
 		m_Game.Click(look, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) == null), "line-up closed");
+
+		// The ranking over the hall: a row's player looked at, then the level tab and close.
+		m_Game.Server.Replies.Add(@"
+on 774
+  SC_GetSortData index=$req.index sortlist=[ {playerid=r40004 name=Kai icon=20201 color=3 level=30 vip=2 power=50000 value=0 faction=Clan} ]");
+		m_Game.Click(hall, "paihang");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uihalloffamePaihangbang.xml") != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/uihalloffamePaihangbang.xml");
+		UIList rows = (UIList)rank.GetObject("paiHangList", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => rows.m_ListElement.Count == 1), "power rows");
+		n = m_Game.Server.Received.Count;
+		m_Game.ClickRow(rows, 0, "nc_tankuangxinxibg0");
+		Assert.Contains("r40004", Sent(777, n).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) != null), "line-up from the ranking");
+		m_Game.Click(GameFixture.Panel("ui/uiplayer_formation.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) == null), "line-up closed again");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(rank, "btnlevel");
+		Assert.Contains("index=1", Sent(774, n).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFamePaiHangBang>.Instance(false).m_LevelList.Count == 1 && rows.m_ListElement.Count == 1), "level rows");
+		m_Game.Click(rank, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFamePaiHangBang>.Instance(false) == null), "ranking closed");
 		m_Game.Click(hall, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
 	}
