@@ -55,7 +55,7 @@ namespace UnityEngine
 
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
-	// Advanced by FrameLoop.RunFrame in real seconds.
+	// Advanced by FrameLoop.RunFrame in real seconds; deltaTime is capped at maximumDeltaTime, as in Unity.
 	public static class Time
 	{
 		static readonly Stopwatch s_Clock = Stopwatch.StartNew();
@@ -65,6 +65,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; internal set; }
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }

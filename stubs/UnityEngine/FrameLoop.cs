@@ -23,7 +23,7 @@ namespace UnityEngine
 			s_LastFrame = now;
 			Time.unscaledDeltaTime = dt;
 			Time.unscaledTime += dt;
-			Time.deltaTime = dt * Time.timeScale;
+			Time.deltaTime = Math.Min(dt, Time.maximumDeltaTime) * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Input.NextFrame();
 

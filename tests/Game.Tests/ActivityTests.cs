@@ -217,13 +217,17 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLevelAward>.Instance(false) == null), "closed");
 	}
 
-	// A5: online gifts: the gift whose time has come is ready to open, the next one still waits.
+	// A5: online gifts: a gift due in ten minutes of the server's clock counts down; the gift whose
+	// time has come is ready to open, the next one still waits.
 	[Fact]
 	public void OnlineGiftShowsReadyAndWaitingGifts()
 	{
+		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=" + (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityOnlineGiftData != null && ActivityManage.m_ActivityOnlineGiftData.gettime > 1000), "gift due");
+		Assert.Equal(2, ActivityManage.m_onlineGift_Type);
+		Assert.InRange(ActivityManage.m_onlineGift_RemainTime, 500, 600);
 		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=1000");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityOnlineGiftData != null && ActivityManage.m_ActivityOnlineGiftData.giftid == 1), "gift time");
-		Assert.Equal(1, ActivityManage.m_onlineGift_Type);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityOnlineGiftData.gettime == 1000 && ActivityManage.m_onlineGift_Type == 1), "gift time");
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnLineGift");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) != null), "online gift screen");
 		UIPanel panel = GameFixture.Panel("ui/uiActivityOnlineGift.xml");
@@ -338,9 +342,6 @@ public class ActivityTests
 	[Fact]
 	public void FortuneCatDrawAndTooDearRefused()
 	{
-		// the server's clock (common data slot 1002, Unix seconds), which the event times are in
-		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
-		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
 		m_Game.Server.Push("SC_Zhaocaimao_SendData actid=7 startTime=0 endTime=4000000000 endEncTime=4000000000 maximum=500 demand=50 total=1000 viplv=0 List=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_nFortuneCatID == 7), "fortune cat event");
 		ReturnToMainCity();

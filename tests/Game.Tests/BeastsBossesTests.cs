@@ -101,8 +101,8 @@ on 5907
 	// Job 62: the cross-server boss: its entry on the beasts screen shows once the module is open
 	// and today's bosses are known (pushed at enter-game); its screen asks for the current boss and
 	// holds the boss, its HP and the player's damage and rank from the reply. With the server's
-	// clock (common-data slot 1002, not sent at login: pushed here) inside the boss's open hour,
-	// the fight button shows; a fight sends the boss's guid and the result shows the damage.
+	// clock (common-data slot 1002, sent at login) inside the boss's open hour, the fight button
+	// shows; a fight sends the boss's guid and the result shows the damage.
 	[Fact]
 	public void CrossServerBossShowsCurrentBossAndFights()
 	{
@@ -114,9 +114,6 @@ on 10529
 on 10532
   SC_MBossBattleRet bossguid=b1 myhurt=2300 battleTimes=2 firstreward=[] commomreward=[]
 ");
-		long lOldDeviation = RoleInfo.m_serveDeviation;
-		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
-		Assert.True(m_Game.RunUntil(() => Math.Abs(RoleInfo.getServerTimeNow() - now) < 60, 200), "server clock");
 		string items = string.Join(" ", ModuleManager.m_listModule.Where(m => m.moduleEnum != (int)EModule.KFMBoss).Select(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + (m.isopen ? "true" : "false") + "}"));
 		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " {moduleEnum=" + (int)EModule.KFMBoss + " isopen=true} ]");
 		m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[ " + boss + " ]");
@@ -162,8 +159,6 @@ on 10532
 		}
 		finally
 		{
-			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002);
-			RoleInfo.m_serveDeviation = lOldDeviation;
 			m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[]");
 			m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]");
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 0, 200);

@@ -199,23 +199,18 @@ public class GuildTests
 		SetGuild(false);
 	}
 
-	// The server's clock (common-data slots 1002: its Unix seconds, 1003: its date) pushed as the
-	// server sends them, today noon (the dungeon opens 10:00–22:00 server time); taken out again after
+	// The server's date (common-data slot 1003; its clock, slot 1002, comes at login) pushed as the
+	// server sends it, today noon (the dungeon opens 10:00–22:00 server time); taken out again after
 	// the test.
-	long m_lOldDeviation;
 	void ServerClock(bool bSet)
 	{
 		if (bSet)
 		{
-			m_lOldDeviation = RoleInfo.m_serveDeviation;
-			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} {dpos=1003 dnumber=0 dstr=\"" + DateTime.Now.ToString("yyyy-MM-dd") + " 12:00:00\"} ]");
+			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1003 dnumber=0 dstr=\"" + DateTime.Now.ToString("yyyy-MM-dd") + " 12:00:00\"} ]");
 			Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().Hour == 12), "server clock");
 		}
 		else
-		{
-			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002 || d.dpos == 1003);
-			RoleInfo.m_serveDeviation = m_lOldDeviation;
-		}
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1003);
 	}
 
 	const string DUP_INFO = "SC_FactionGetDupBaseInfoRet findupid=0 setdupid=1 duplist=[ {dupid=1 finished=false duplist=[ {pos1hp=300 pos1maxhp=400} {pos1hp=400 pos1maxhp=400} {pos1hp=200 pos1maxhp=400} ] openboxlist=[ {list=[]} {list=[]} {list=[]} ]} ]";

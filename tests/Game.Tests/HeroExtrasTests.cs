@@ -58,14 +58,16 @@ public class HeroExtrasTests
 		BackToMainCity();
 	}
 
-	// Job 29: Other → titles. An owned title is worn with "use" in its category; the server's answer
-	// makes it the worn title, shown at the top of the screen.
+	// Job 29: Other → titles. An owned title, timed to end in a day of the server's clock, is worn
+	// with "use" in its category; the server's answer makes it the worn title, shown at the top of
+	// the screen.
 	[Fact]
 	public void TitleIsWorn()
 	{
-		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=0} ]");
+		long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400;
+		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=" + end + "} ]");
 		m_Game.Server.Replies.Add("on 5123\n  SC_TitlePanelopenRet list=[]");
-		m_Game.Server.Replies.Add("on 5121\n  SC_TitleOperate Sucess=true OperateType=$req.OperateType TitleData={TitleID=$req.titleID UseEndTime=0}");
+		m_Game.Server.Replies.Add("on 5121\n  SC_TitleOperate Sucess=true OperateType=$req.OperateType TitleData={TitleID=$req.titleID UseEndTime=" + end + "}");
 		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(101) != null), "titles pushed");
 		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
 		Assert.NotNull(m_Game.Server.WaitFor(5123, 3000));
