@@ -231,6 +231,44 @@ public class LauncherUpdateTests : IDisposable
 		Assert.NotNull(Camera.main.gameObject.GetComponent<GameDllCallBack>());
 	}
 
+	// The resource bundle (obbcount:2): asked for, both OBB files downloaded and unpacked at their paths, their file
+	// list taken as the local one, then the update finds nothing to fetch and the game loads.
+	[Fact]
+	public void ResourceBundleOfTwoOBBFilesIsUnpackedThenTheGameLoads()
+	{
+		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(GameFixture.SourceDir(), "..", "..", "002_Net", "data")) + "/";
+		byte[] dll = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "GameDll.dll"));
+		LocalInstall("1209-01", "");
+		string strFileList = "GameDll.dll:b2:" + dll.Length + "\r\nconfig/obb_new.csv:c3:9\r\n";
+		Write(m_strServer + "version.txt", ServerVersionText("1209-02") + "obbcount:2\r\n");
+		var obb = new[] { ("_obb/obb_gz1209_1.zip", "GameDll.dll", dll), ("_obb/obb_gz1209_2.zip", "config/obb_new.csv", Encoding.UTF8.GetBytes("id\r\n1\r\n2\r\n")),
+			("_obb/obbfilelist_gz1209.zip", "obbfilelist.txt", Encoding.UTF8.GetBytes(strFileList)), ("filelist_1209-02.zip", "filelist.txt", Encoding.UTF8.GetBytes(strFileList)) };
+		foreach (var (strZip, strName, bytes) in obb)
+		{
+			Directory.CreateDirectory(Path.GetDirectoryName(m_strServer + strZip));
+			using (ZipArchive zip = ZipFile.Open(m_strServer + strZip, ZipArchiveMode.Create))
+			using (Stream s = zip.CreateEntry(strName).Open())
+				s.Write(bytes, 0, bytes.Length);
+		}
+
+		StartLauncher();
+		Assert.True(RunUntil(() => State == "EnsureOBB" || State == "Error", 10), "state " + State);
+		LauncherString strings = new LauncherString();
+		strings.Init();
+		Assert.StartsWith(strings.GetString("ensure_obb"), MessageBox);
+		TapOK();
+		Assert.True(RunUntil(() => Launcher.m_pLoopInterface != null || State == "Error", 20), "state " + State);
+		Assert.Equal(new[] { "_obb/obb_gz1209_1.zip", "_obb/obb_gz1209_2.zip", "_obb/obbfilelist_gz1209.zip", "filelist_1209-02.zip", "version.txt" }, Requests());
+		Assert.Equal(dll, File.ReadAllBytes(m_strData + "GameDll.dll"));
+		Assert.Equal("id\r\n1\r\n2\r\n", File.ReadAllText(m_strData + "config/obb_new.csv"));
+		Assert.Equal(strFileList, File.ReadAllText(m_strData + "localfilelist.txt"));
+		string[] marks = File.ReadAllLines(m_strData + "localobb.txt");
+		Array.Sort(marks, StringComparer.Ordinal);
+		Assert.Equal(new[] { "obb_gz1209_1.zip:2", "obb_gz1209_2.zip:2", "obblist:2" }, marks);
+		Assert.Equal("Complete", State);
+		Assert.Equal("MainLoop", Launcher.m_pLoopInterface.GetType().FullName);
+	}
+
 	[Fact]
 	public void EqualVersionSkipsTheDownload()
 	{
