@@ -54,6 +54,17 @@ public class HeroExtrasTests
 		Assert.Equal("Lv.1", GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_level"));
 		Assert.Contains("Dragon Array", GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_name"));
 
+		// Level-up tab: level 1 to 2 for one scroll; the reply's level shows, and the next one.
+		m_Game.Server.Replies.Add("on 9221\n  SC_UpLevelZFRet errcode=0 zfid=$req.zfid zflevel=2");
+		m_Game.Click(buzhen, "btn_levelup");
+		UIPanel up = GameFixture.Panel("ui/uizhenfa_levelup.xml");
+		Assert.Equal("2", GameFixture.Text(up, "txt_next_attr_level"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(up, "btn_levelup");
+		Assert.Equal((byte)1, ((CS_UpLevelZF)m_Game.Server.WaitFor(9221, 3000, from).Packet).zflevel);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(up, "txt_next_attr_level") == "3"), "next level shown");
+		Assert.Equal("2", GameFixture.Text(up, "txt_cur_attr_level"));
+
 		m_Game.Click(buzhen, "btn_close");
 		BackToMainCity();
 	}
@@ -218,7 +229,7 @@ on 1314
 	[Fact]
 	public void QimenShowsTheBoss()
 	{
-		m_Game.Server.Push("SC_FormationActInfo monsterIndex=1 monsterStatus=0 monsterId=1 shopOpen=false luckyTodayTimes=0 luckyFreeTimes=1 luckyTimes=0 luckyItemList=[] luckyChestStatus=[] fights=8800");
+		m_Game.Server.Push("SC_FormationActInfo monsterIndex=1 monsterStatus=0 monsterId=1 shopOpen=false luckyTodayTimes=0 luckyFreeTimes=1 luckyTimes=0 luckyItemList=[1 2 3 4 5 6 7 8] luckyChestStatus=[0 0 0] fights=8800");
 		Assert.True(m_Game.RunUntil(() => QmdjManager.m_monsterId == 1), "state pushed");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarmenu.xml") != null), "star menu opens");
@@ -234,7 +245,21 @@ on 1314
 		Assert.Equal("x3", GameFixture.Text(qimen, "jl_num0"));
 		Assert.Equal("10", GameFixture.Text(qimen, "num0"));
 
+		// The lucky wheel: its 8 slots filled; a draw (2091) stops on the slot the server names
+		// and shows that slot's reward.
+		m_Game.Server.Replies.Add("on 2091\n  SC_FormationActLucky error=0 result=3");
+		m_Game.Click(qimen, "btn_baozang");
+		UIPanel wheel = GameFixture.Panel("ui/uiqimencj.xml");
+		Assert.Equal("x1000", GameFixture.Text(wheel, "num1"));
 		int from = m_Game.Server.Received.Count;
+		m_Game.Click(wheel, "dj_zhizhenpan");
+		Assert.NotNull(m_Game.Server.WaitFor(2091, 3000, from));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") != null, 1500), "reward shown");
+		Assert.Contains("Exp pill", GameFixture.RowText(GameFixture.Panel("ui/uigetrewards.xml"), "list_Award", 0, "text_Award_Name"));
+		m_Game.Click(wheel, "btnclose");
+		Assert.Null(GameFixture.Panel("ui/uiqimencj.xml"));
+
+		from = m_Game.Server.Received.Count;
 		m_Game.Click(qimen, "tiaozhan");
 		Assert.NotNull(m_Game.Server.WaitFor(2089, 3000, from));
 		Assert.Equal(1u, QmdjManager.m_monsterIdBeforeFight);
