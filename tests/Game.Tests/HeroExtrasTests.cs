@@ -187,6 +187,21 @@ on 1831
 		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(ql, "elist", 0, "lv_num0") == "lv.1", 1500), "cell shows the level");
 		Assert.Contains("Azure Dragon", GameFixture.Text(ql, "qiling_name"));
 
+		// Strengthen: one stone takes it from level 1 to 2; the reply's level shows on the page.
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40310 count=3 cretime=0} ]");
+		m_Game.Server.Replies.Add("on 9475\n  QL_SC_QiangHuaRet errcode=0 qlid=$req.qlid level=2");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40310) == 3), "stones pushed");
+		m_Game.Click(ql, "qianghua");
+		UIPanel op = GameFixture.Panel("ui/uiqloperate.xml");
+		Assert.Equal("lv.1/5", GameFixture.Text(op, "txt_qh_level"));
+		Assert.Equal("#c00f02a3/1", GameFixture.Text(op, "txt_qh_cost"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(op, "btn_qh");
+		Assert.Equal(301u, ((QL_CS_QiangHua)m_Game.Server.WaitFor(9475, 3000, from).Packet).qlid);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(op, "txt_qh_level") == "lv.2/5"), "level shown");
+		m_Game.Click(op, "btnclose");
+		ql = GameFixture.Panel("ui/uiqilingmain.xml");
+
 		m_Game.Click(ql, "btnclose");
 		BackToMainCity();
 	}
