@@ -163,6 +163,21 @@ on 1831
 		m_Game.Click(fashion, "btn_jinjie");
 		Assert.Equal(2u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
 
+		// Attribute view: the role's skills at skill level 1 and the step to Lv.1 for 1000 gold;
+		// strengthening sends 1833 and the reply's level shows.
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=1 curexp=0 tmskilllevel=1 attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]");
+		m_Game.Server.Replies.Add("on 1833\n  SC_Dress_UpLevel defineid=$req.defineid level=1");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetRolePartner().tmskilllevel == 1), "skill level pushed");
+		m_Game.Click(fashion, "btn_shop");
+		Assert.Equal("Lv.1", GameFixture.RowText(fashion, "infolist", 0, "nextlv"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(fashion, "btn_jinjie");
+		Assert.Equal(10101u, ((CS_Dress_UpLevel)m_Game.Server.WaitFor(1833, 3000, from).Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(fashion, "infolist", 0, "curlv") == "Lv.1"), "level shown");
+		Assert.Equal("Knight Valour", GameFixture.RowText(fashion, "infolist", 0, "skillname"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionjjsuc.xml") != null), "strengthened box");
+		m_Game.Click(GameFixture.Panel("ui/ui_fashionjjsuc.xml"), "btnclose");
+
 		m_Game.Click(fashion, "btnclose");
 		BackToMainCity();
 	}
