@@ -54,6 +54,17 @@ public class HeroExtrasTests
 		Assert.Equal("Lv.1", GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_level"));
 		Assert.Contains("Dragon Array", GameFixture.RowText(buzhen, "list_zhenfa", 0, "txt_name"));
 
+		// Level-up tab: level 1 to 2 for one scroll; the reply's level shows, and the next one.
+		m_Game.Server.Replies.Add("on 9221\n  SC_UpLevelZFRet errcode=0 zfid=$req.zfid zflevel=2");
+		m_Game.Click(buzhen, "btn_levelup");
+		UIPanel up = GameFixture.Panel("ui/uizhenfa_levelup.xml");
+		Assert.Equal("2", GameFixture.Text(up, "txt_next_attr_level"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(up, "btn_levelup");
+		Assert.Equal((byte)1, ((CS_UpLevelZF)m_Game.Server.WaitFor(9221, 3000, from).Packet).zflevel);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(up, "txt_next_attr_level") == "3"), "next level shown");
+		Assert.Equal("2", GameFixture.Text(up, "txt_cur_attr_level"));
+
 		m_Game.Click(buzhen, "btn_close");
 		BackToMainCity();
 	}
@@ -154,6 +165,21 @@ on 1831
 		m_Game.Click(fashion, "btn_jinjie");
 		Assert.Equal(2u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
 
+		// Attribute view: the role's skills at skill level 1 and the step to Lv.1 for 1000 gold;
+		// strengthening sends 1833 and the reply's level shows.
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=1 curexp=0 tmskilllevel=1 attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]");
+		m_Game.Server.Replies.Add("on 1833\n  SC_Dress_UpLevel defineid=$req.defineid level=1");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetRolePartner().tmskilllevel == 1), "skill level pushed");
+		m_Game.Click(fashion, "btn_shop");
+		Assert.Equal("Lv.1", GameFixture.RowText(fashion, "infolist", 0, "nextlv"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(fashion, "btn_jinjie");
+		Assert.Equal(10101u, ((CS_Dress_UpLevel)m_Game.Server.WaitFor(1833, 3000, from).Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(fashion, "infolist", 0, "curlv") == "Lv.1"), "level shown");
+		Assert.Equal("Knight Valour", GameFixture.RowText(fashion, "infolist", 0, "skillname"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionjjsuc.xml") != null), "strengthened box");
+		m_Game.Click(GameFixture.Panel("ui/ui_fashionjjsuc.xml"), "btnclose");
+
 		m_Game.Click(fashion, "btnclose");
 		BackToMainCity();
 	}
@@ -177,6 +203,21 @@ on 1831
 		Assert.True(m_Game.RunUntil(() => QlManager.CheckIsHad(301)), "activated");
 		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(ql, "elist", 0, "lv_num0") == "lv.1", 1500), "cell shows the level");
 		Assert.Contains("Azure Dragon", GameFixture.Text(ql, "qiling_name"));
+
+		// Strengthen: one stone takes it from level 1 to 2; the reply's level shows on the page.
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40310 count=3 cretime=0} ]");
+		m_Game.Server.Replies.Add("on 9475\n  QL_SC_QiangHuaRet errcode=0 qlid=$req.qlid level=2");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40310) == 3), "stones pushed");
+		m_Game.Click(ql, "qianghua");
+		UIPanel op = GameFixture.Panel("ui/uiqloperate.xml");
+		Assert.Equal("lv.1/5", GameFixture.Text(op, "txt_qh_level"));
+		Assert.Equal("#c00f02a3/1", GameFixture.Text(op, "txt_qh_cost"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(op, "btn_qh");
+		Assert.Equal(301u, ((QL_CS_QiangHua)m_Game.Server.WaitFor(9475, 3000, from).Packet).qlid);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(op, "txt_qh_level") == "lv.2/5"), "level shown");
+		m_Game.Click(op, "btnclose");
+		ql = GameFixture.Panel("ui/uiqilingmain.xml");
 
 		m_Game.Click(ql, "btnclose");
 		BackToMainCity();
@@ -220,7 +261,7 @@ on 1314
 	[Fact]
 	public void QimenShowsTheBoss()
 	{
-		m_Game.Server.Push("SC_FormationActInfo monsterIndex=1 monsterStatus=0 monsterId=1 shopOpen=false luckyTodayTimes=0 luckyFreeTimes=1 luckyTimes=0 luckyItemList=[] luckyChestStatus=[] fights=8800");
+		m_Game.Server.Push("SC_FormationActInfo monsterIndex=1 monsterStatus=0 monsterId=1 shopOpen=false luckyTodayTimes=0 luckyFreeTimes=1 luckyTimes=0 luckyItemList=[1 2 3 4 5 6 7 8] luckyChestStatus=[0 0 0] fights=8800");
 		Assert.True(m_Game.RunUntil(() => QmdjManager.m_monsterId == 1), "state pushed");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarmenu.xml") != null), "star menu opens");
@@ -236,7 +277,21 @@ on 1314
 		Assert.Equal("x3", GameFixture.Text(qimen, "jl_num0"));
 		Assert.Equal("10", GameFixture.Text(qimen, "num0"));
 
+		// The lucky wheel: its 8 slots filled; a draw (2091) stops on the slot the server names
+		// and shows that slot's reward.
+		m_Game.Server.Replies.Add("on 2091\n  SC_FormationActLucky error=0 result=3");
+		m_Game.Click(qimen, "btn_baozang");
+		UIPanel wheel = GameFixture.Panel("ui/uiqimencj.xml");
+		Assert.Equal("x1000", GameFixture.Text(wheel, "num1"));
 		int from = m_Game.Server.Received.Count;
+		m_Game.Click(wheel, "dj_zhizhenpan");
+		Assert.NotNull(m_Game.Server.WaitFor(2091, 3000, from));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") != null, 1500), "reward shown");
+		Assert.Contains("Exp pill", GameFixture.RowText(GameFixture.Panel("ui/uigetrewards.xml"), "list_Award", 0, "text_Award_Name"));
+		m_Game.Click(wheel, "btnclose");
+		Assert.Null(GameFixture.Panel("ui/uiqimencj.xml"));
+
+		from = m_Game.Server.Received.Count;
 		m_Game.Click(qimen, "tiaozhan");
 		Assert.NotNull(m_Game.Server.WaitFor(2089, 3000, from));
 		Assert.Equal(1u, QmdjManager.m_monsterIdBeforeFight);
