@@ -307,13 +307,23 @@ on 6400
 	}
 
 	// Job 58: the secret realm (chronicles' explore button) takes its attempts from the server;
-	// exploring with attempts left sends the scan.
+	// exploring with attempts left sends the scan, which lists a fight and the find it locks; the
+	// fight is won and shows its reward, then the find gives its own.
 	[Fact]
 	public void SecretRealmExploreScans()
 	{
+		const string FIGHT = "{id=7 zdl=3000 Type=2 AlreadyGet=GOT Name=Pirate mouleId=20001 buff={key=atk value=5} reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]}";
+		string events = " bufflist=[] encevent=[ {id=8 Type=2 AlreadyGet=false reward=[ {RewardType=52 defineid=0 count=40 extinfo=\"\"} ] locklist=[7]} ] ftevent=[ " + FIGHT + " ]";
 		m_Game.Server.Replies.Add(SJZD_STATE + @"
 on 6422
   SC_TSXY_SendData isScan=false count=3 buycount=0 buyuse=20 ftevent=[] encevent=[] bufflist=[]
+on 6424
+  SC_TSXY_SendData isScan=true count=2 buycount=0 buyuse=20" + events.Replace("GOT", "false") + @"
+on 6426
+  SC_TSXY_Battle id=$req.id win=true
+  SC_TSXY_SendData isScan=false count=2 buycount=0 buyuse=20" + events.Replace("GOT", "true") + @"
+on 6428
+  SC_TSXY_GetEnc id=$req.id
 ");
 		UIPanel suiluan = EnterChronicles();
 		int from = m_Game.Server.Received.Count;
@@ -325,6 +335,26 @@ on 6422
 		UIPanel explore = GameFixture.Panel("ui/uisuiluan_explore.xml");
 		m_Game.Click(explore, "btn_explore");
 		Assert.NotNull(m_Game.Server.WaitFor(6424, 5000, from));
+		Assert.True(m_Game.RunUntil(() => explore.GetObject("img_event_enc_0") != null && explore.GetObject("img_event_battle_0").m_bVisible && UIManager.m_bUIClickEnable, 1500), "two events after the scan");
+
+		m_Game.Click(explore, "img_event_battle_0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreFight>.Instance(false) != null, 30), "fight screen");
+		UIPanel fight = GameFixture.Panel("ui/uisuiluan_explore_fight.xml");
+		Assert.Contains("Pirate", GameFixture.Text(fight, "txt_name"));
+		m_Game.Click(fight, "btn_fight");
+		Assert.Contains("id=7", m_Game.Server.WaitFor(6426, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreWin>.Instance(false) != null, 200), "win screen");
+		Assert.Equal("x300", GameFixture.RowText(GameFixture.Panel("ui/uisuiluan_explore_win.xml"), "list_reward", 0, "txt_num"));
+		m_Game.TapUntil(() => IGameUI<UISuiLuanExploreWin>.Instance(false) == null, "win screen closed");
+		m_Game.Click(fight, "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreFight>.Instance(false) == null && explore.GetObject("img_event_battle_0") == null, 60), "fight gone");
+
+		m_Game.Click(explore, "img_event_enc_0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreReward>.Instance(false) != null, 30), "find screen");
+		m_Game.Click(GameFixture.Panel("ui/uisuiluan_explore_reward.xml"), "btn_get");
+		Assert.Contains("id=8", m_Game.Server.WaitFor(6428, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreReward>.Instance(false) == null && GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "find's reward shown");
+		Assert.Null(explore.GetObject("img_event_enc_0"));
 		m_Game.Click(explore, "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExplore>.Instance(false) == null, 30), "secret realm closed");
 		LeaveChronicles(suiluan);
