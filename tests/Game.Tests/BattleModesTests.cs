@@ -293,16 +293,35 @@ on 6400
 	}
 
 	// Job 57: chronicles: the floor, stars and resets the server sends are held, and the
-	// chronicles screen shows the stars left.
+	// chronicles screen shows the stars left. Floor 1's fight (config/sjzdmonster.csv: 200 gold
+	// and 50 silver) is won with a 60 gold bonus; the three buffs offered then show their values.
 	[Fact]
 	public void ChroniclesEnterShowsRunState()
 	{
-		m_Game.Server.Replies.Add(SJZD_STATE);
+		m_Game.Server.Replies.Add(SJZD_STATE + @"
+on 6402
+  SC_SjzdSendBattWin curstar=3 maxstar=3 leftstar=8 curlevel=2 starnum=[] enclist=[ {enctype=52 num=260 baoji=0} {enctype=62 num=50 baoji=0} ]
+  SC_ChooseProp attrlist=[ {defineid=1 consume=3} {defineid=2 consume=3} {defineid=3 consume=9} ]
+");
 		UIPanel suiluan = EnterChronicles();
 		Assert.Equal(1u, SuiLuanManager.m_nCurPass);
 		Assert.Equal(4u, SuiLuanManager.m_nHighPass);
 		Assert.Equal(1, (int)SuiLuanManager.m_nFreeResetTimes);
 		Assert.Equal("5/12", GameFixture.Text(suiluan, "txt_last_star"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.ClickRow((UIList)suiluan.GetObject("list_content"), 0, "btn_fight");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(6402, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanWin>.Instance(false) != null, 200), "win screen");
+		UIPanel win = GameFixture.Panel("ui/uisuiluan_win.xml");
+		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(win, "txt_huobi1") ?? "").StartsWith("200+60"), 300), "floor 1's gold and the bonus");
+		Assert.Equal("50", GameFixture.Text(win, "txt_huobi2"));
+		UIPanel buffs = GameFixture.Panel("ui/uisuiluanbuffselect.xml");
+		Assert.EndsWith("+5%", GameFixture.Text(buffs, "txt_buff0"));
+		Assert.EndsWith("+5%", GameFixture.Text(buffs, "txt_buff2"));
+		m_Game.TapUntil(() => IGameUI<UISuiLuanWin>.Instance(false) == null, "win screen closed");
+		m_Game.Click(buffs, "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanBuffSelect>.Instance(false) == null, 30), "buffs closed");
 		LeaveChronicles(suiluan);
 	}
 
