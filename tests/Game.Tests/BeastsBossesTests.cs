@@ -56,46 +56,68 @@ on 1814
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 	}
 
-	// Job 61: the world boss (beasts screen, boss button) holds the boss and the player's state
-	// from the server; an attack (what a tap on the boss model sends while the event is open)
-	// shows the rewards it gave.
+	// Job 61: the world boss (beasts screen, boss button), open on Wednesdays from 12:00 server
+	// time (the server's date, common-data slot 1003, pushed here): a player with no faction
+	// picks one (5903); the boss and the player's state come from the server; a tap on the boss
+	// attacks (5907) and the result shows the rewards it gave.
 	[Fact]
 	public void WorldBossInfoAndAttackRewards()
 	{
 		m_Game.Server.Replies.Add(@"
 on 5901
-  SC_MBossGetInfoRet err=0 upinfolist=[ {ModelId=20001 monsterName=Titan level=3 curhp=5000 maxhp=10000 canatktime=0} ] myinfolist=[ {buytimes=0 atktimes=3 selectzy=1} ] myinfoexlist=[ {ryvalue=10 ryrank=4 shvalue=900 shrank=2 facrank=1} ]
+  SC_MBossGetInfoRet err=0 upinfolist=[ {ModelId=20001 monsterName=Titan level=3 curhp=5000 maxhp=10000 canatktime=0} ] myinfolist=[ {buytimes=0 atktimes=3 selectzy=0} ] myinfoexlist=[ {ryvalue=10 ryrank=4 shvalue=900 shrank=2 facrank=1} ]
+on 5903
+  SC_MBossSelectZyRet zy=$req.zy
 on 5907
   SC_MBossQuestPkRet err=0 giveunbind=50 givezg=2 giverongyu=30
 ");
-		int from = m_Game.Server.Received.Count;
-		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
-		m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "boss");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBoss>.Instance(false) != null, 30), "world boss");
-		Assert.Null(IGameUI<UIAnimalsInComing>.Instance(false));
-		Assert.NotNull(m_Game.Server.WaitFor(5901, 5000, from));
-		Assert.True(m_Game.RunUntil(() => AnimalsWorldBossManage.m_upinfolist.Count == 1 && AnimalsWorldBossManage.m_upinfolist[0].monsterName == "Titan", 200), "boss info");
-		Assert.Equal(5000u, AnimalsWorldBossManage.m_upinfolist[0].curhp);
-		Assert.Equal(900u, AnimalsWorldBossManage.m_myinfoexlist[0].shvalue);
+		long lOldDeviation = RoleInfo.m_serveDeviation;
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} {dpos=1003 dnumber=0 dstr=\"2025-01-01 14:00:00\"} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().DayOfWeek == DayOfWeek.Wednesday, 200), "server date");
+		try
+		{
+			int from = m_Game.Server.Received.Count;
+			BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
+			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "boss");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBoss>.Instance(false) != null, 30), "world boss");
+			Assert.Null(IGameUI<UIAnimalsInComing>.Instance(false));
+			Assert.NotNull(m_Game.Server.WaitFor(5901, 5000, from));
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossSelectZhenYing>.Instance(false) != null, 200), "faction choice");
+			UIPanel factions = GameFixture.Panel("ui/uianimalsworldbossselectzhengying.xml");
+			m_Game.Click(factions.GetObject("select_2", UIObject.UIObjectType.Image));
+			m_Game.Click(factions, "queren");
+			Assert.Contains("zy=3", m_Game.Server.WaitFor(5903, 5000, from).Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossSelectZhenYing>.Instance(false) == null, 200), "faction taken");
+			Assert.Equal(3, (int)AnimalsWorldBossManage.m_myinfolist[0].selectzy);
+			Assert.Equal(5000u, AnimalsWorldBossManage.m_upinfolist[0].curhp);
+			Assert.Equal(900u, AnimalsWorldBossManage.m_myinfoexlist[0].shvalue);
+			UIPanel boss = GameFixture.Panel("ui/uianimalsworldboss.xml");
+			Assert.Equal("5000/10000", GameFixture.Text(boss, "bosshp"));
 
-		AnimalsWorldBossManage.getAttckBoss();
-		Assert.NotNull(m_Game.Server.WaitFor(5907, 5000, from));
-		Assert.True(m_Game.RunUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) != null, 200), "result");
-		UIPanel win = GameFixture.Panel("ui/worldbossbattleAnimalswin.xml");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "zanshi_num") == "50", 300), "diamonds counted up");
-		Assert.Equal("30", GameFixture.Text(win, "rongyu_num"));
-		Assert.Equal("2", GameFixture.Text(win, "jungong_num"));
-		m_Game.TapUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) == null, "result closed");
-		GameFixture.Dump(m_Out, "after result");
+			m_Game.Click(boss, "hallo");
+			Assert.NotNull(m_Game.Server.WaitFor(5907, 5000, from));
+			Assert.True(m_Game.RunUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) != null, 200), "result");
+			UIPanel win = GameFixture.Panel("ui/worldbossbattleAnimalswin.xml");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "zanshi_num") == "50", 300), "diamonds counted up");
+			Assert.Equal("30", GameFixture.Text(win, "rongyu_num"));
+			Assert.Equal("2", GameFixture.Text(win, "jungong_num"));
+			m_Game.TapUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) == null, "result closed");
+			GameFixture.Dump(m_Out, "after result");
 
-		m_Game.Click(GameFixture.Panel("ui/uianimalsworldboss.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 30), "back to the beasts");
-		m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
-		m_Game.Frames(3);
-		GameFixture.Dump(m_Out, "end");
-		BattleModesTests.AssertMainCity();
+			m_Game.Click(boss, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 30), "back to the beasts");
+			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+			m_Game.Frames(3);
+			GameFixture.Dump(m_Out, "end");
+			BattleModesTests.AssertMainCity();
+		}
+		finally
+		{
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002 || d.dpos == 1003);
+			RoleInfo.m_serveDeviation = lOldDeviation;
+		}
 	}
 
 	// Job 62: the cross-server boss: its entry on the beasts screen shows once the module is open
