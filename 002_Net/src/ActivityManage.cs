@@ -666,10 +666,16 @@ internal static class ActivityManage
 	internal static void onUpdateGetListRet(GaldevioPacket p)
 	{
 		Debug.Log((object)"onUpdateGetListRet");
+		int nOffset = p.GetOffset();
 		SC_Day7ZdlGetListRet sC_Day7ZdlGetListRet = new SC_Day7ZdlGetListRet(p);
 		if (sC_Day7ZdlGetListRet != null)
 		{
 			m_GetList = sC_Day7ZdlGetListRet;
+		}
+		if (IGameUI<ActivityZhanliDay7>.Instance(false) != null)
+		{
+			p.SetOffset(nOffset);
+			IGameUI<ActivityZhanliDay7>.Instance(false).onUpdateGetListRet(p);
 		}
 	}
 

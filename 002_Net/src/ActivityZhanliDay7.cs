@@ -47,8 +47,8 @@ class ActivityZhanliDay7:IGameUI<ActivityZhanliDay7>
 	// Use this for initialization
 	protected override void OnCreate () 
 	{
-		// Only the reward-claim reply is registered here. The list request below is answered
-		// through ActivityManage.
+		// Only the reward-claim reply is registered here. The list reply to the request below is
+		// stored by ActivityManage, which hands it on to this screen while it is open.
 		Network.Register(5672, onUpdateGetPaihangAward);
 
 		CS_Day7ZdlGetList packet = new CS_Day7ZdlGetList();
@@ -219,7 +219,7 @@ class ActivityZhanliDay7:IGameUI<ActivityZhanliDay7>
 		m_red_Img.SetVisible(red_bool);
 	}
 
-	void onUpdateGetListRet(GaldevioPacket p)
+	internal void onUpdateGetListRet(GaldevioPacket p)
 	{
 		Debug.Log("onUpdateGetListRet");
 		var packet = new SC_Day7ZdlGetListRet(p);

@@ -585,4 +585,29 @@ public class ActivityTests
 		Assert.Equal("2 left", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_LastTimes")).m_strText);
 		CloseCentre();
 	}
+	// A3: the 7-day power race (7-day state 5632, rewards by rank in day7zdl.csv): the ranking
+	// asked for on opening its tab (5669 → 5670) reaches the open screen, which shows the player's
+	// rank; its tabs list the ranks' rewards and the ranking.
+	[Fact]
+	public void PowerRaceRankingShown()
+	{
+		m_Game.Server.Push("SC_Day7Data endtime=3600 encendtime=7200 activityend=0 init=1 curday=7 datalist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 7200u), "7-day state");
+		m_Game.Server.Replies.Add("on 5669\n  SC_Day7ZdlGetListRet errorcode=0 list=[ {rank=1 playerId=p2 name=Ann level=30 zdl=9000 faction=\"\" icon=1} {rank=2 playerId=r10001 name=Me level=1 zdl=100 faction=\"\" icon=1} ]");
+		OpenCentre(ActivityType.Day7zdl);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityZhanliDay7>.Instance(false) != null), "power race tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityDay7ZhanliMain.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(panel, "text_MyPaihang") == "2"), "rank shown");
+		m_Game.Click(panel, "button_Top_1");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityDay7ZhanliAward.xml").GetObject("list_ZhanliAward", UIObject.UIObjectType.List);
+		Assert.Equal(50, list.m_ListElement.Count);
+		Assert.Equal("X500", GameFixture.RowText(list, 0, "text_AwardNum_1"));
+		Assert.Equal("X50", GameFixture.RowText(list, 49, "text_AwardNum_1"));
+		m_Game.Click(panel, "button_Top_2");
+		list = (UIList)GameFixture.Panel("ui/uiActivityDay7ZhanliPaihang.xml").GetObject("list_Paihang", UIObject.UIObjectType.List);
+		Assert.Equal("Me", GameFixture.RowText(list, 1, "text_name"));
+		CloseCentre();
+		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
+	}
 }
