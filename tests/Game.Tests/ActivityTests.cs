@@ -238,7 +238,8 @@ public class ActivityTests
 	}
 
 	// A9: the opening-server fund tab (after the fund state push 806); buying it with fewer than
-	// 1000 diamonds is refused with the recharge box, and nothing is sent.
+	// 1000 diamonds is refused with the recharge box, and nothing is sent; with them, the confirm
+	// box's OK sends the buy (800).
 	[Fact]
 	public void FundBuyRefusedWithoutDiamonds()
 	{
@@ -255,6 +256,16 @@ public class ActivityTests
 		m_Game.Click(box, "btn1");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) == null), "box closed");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 800);
+
+		// with VIP 3 and the diamonds, the confirm box's OK buys it
+		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=3 allnum=0 curnum=0 nextnum=0\n  SC_PlayerMoney list=[ {mtype=51 change=1000} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 3 && RoleInfo.m_uDiamond >= 1000), "VIP and diamonds");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityJijin.xml"), "button_buy_Jijin");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityJijinTips.xml") != null), "confirm box");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityJijinTips.xml"), "button_OK");
+		Assert.NotNull(m_Game.Server.WaitFor(800, 3000, from));
+		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=0 allnum=0 curnum=0 nextnum=0\n  SC_PlayerMoney list=[ {mtype=51 change=100} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 0 && RoleInfo.m_uDiamond == 100), "VIP and diamonds back");
 		CloseCentre();
 	}
 
