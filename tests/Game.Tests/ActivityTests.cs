@@ -217,7 +217,7 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLevelAward>.Instance(false) == null), "closed");
 	}
 
-	// A5: online gifts: the gift whose time has come is ready to open, the next one still waits.
+	// A5: online gifts: the gift whose time has come is ready to open (834), the next one still waits.
 	[Fact]
 	public void OnlineGiftShowsReadyAndWaitingGifts()
 	{
@@ -233,6 +233,9 @@ public class ActivityTests
 		Assert.True(list.m_ListElement[0].m_Collection.GetObject("kai").m_bVisible);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("button_GetAward").m_bVisible);
 		Assert.Equal("X10", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_Num_1")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "kai");
+		Assert.NotNull(m_Game.Server.WaitFor(834, 3000, from));
 		m_Game.Click(panel, "button_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) == null), "closed");
 	}
