@@ -411,7 +411,7 @@ public class ActivityTests
 	}
 
 	// A10: the limited-time group buy: its state push (5744) shows the MainTop button; the button
-	// asks for the goods (5743 → 5744) and opens the sale; buying the chosen goods at the
+	// asks for the goods (5743 → 5744) and opens the sale; buying the goods tapped at the
 	// discounted price (5745 → 5746) shows what was bought.
 	[Fact]
 	public void GroupBuyGoodsBought()
@@ -419,7 +419,7 @@ public class ActivityTests
 		m_Game.Server.Push("SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=0 List=[]");
 		UIPanel top = GameFixture.Panel("ui/main_top.xml");
 		Assert.True(m_Game.RunUntil(() => top.GetObject("btnTuangou").m_bVisible), "group buy button");
-		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} ]");
+		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} {defineid=12 rate=50 nextrate=40 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=51 defineid=0 count=100 extinfo=\"\"} price={RewardType=51 defineid=0 count=20 extinfo=\"\"}} ]");
 		m_Game.Server.Replies.Add("on 5745\n  SC_XSTG_Buy defineid=$req.defineid");
 		m_Game.Click(top, "btnTuangou");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) != null), "group buy screen");
@@ -429,8 +429,11 @@ public class ActivityTests
 
 		int from = m_Game.Server.Received.Count;
 		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		// the goods on their arc: the second one chosen by a tap
+		Tap((UIList)panel.GetObject("itemlist", UIObject.UIObjectType.List), 1, "select_item");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(panel, "new_price").Contains("10")), "second goods chosen");
 		m_Game.Click(panel, "buy");
-		Assert.Contains("defineid=11", m_Game.Server.WaitFor(5745, 3000, from).Fields);
+		Assert.Contains("defineid=12", m_Game.Server.WaitFor(5745, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bought goods shown");
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) == null), "closed");
