@@ -627,4 +627,29 @@ public class ActivityTests
 		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
 	}
+	// A5: the new online gift wheel (module 16, state push 850): the top bar's button opens it;
+	// a spin (851 → 852) turns the wheel to the prize and shows it.
+	[Fact]
+	public void OnlineWheelSpun()
+	{
+		string items = "ItemList=[" + string.Concat(Enumerable.Repeat(" {RewardType=52 defineid=0 count=100 extinfo=\"\"}", 8)) + " ]";
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=16 isopen=true} ]\n  SC_NewOnlineGiftinfo mxanum=3 curnum=1 nextime=0 " + items);
+		Assert.True(m_Game.RunUntil(() => OnLineLotteryManage.m_ItemList.Count == 8), "wheel state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 851\n  SC_NewOnlineGiftTimeRet errorcode=0 id=3 mxanum=3 curnum=2 nextime=4000000000 " + items);
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnLineGift_new");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityOnLine>.Instance(false) != null), "wheel screen");
+		UIPanel panel = GameFixture.Panel("ui/uiactivityonline.xml");
+		Assert.EndsWith("1/3", GameFixture.Text(panel, "currtimes"));
+		Assert.Equal("x100", GameFixture.Text(panel, "num7"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "dj_zhizhenpan");
+		Assert.NotNull(m_Game.Server.WaitFor(851, 3000, from));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "prize shown");
+		Assert.Equal(2, OnLineLotteryManage.m_curnum);
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityOnLine>.Instance(false) == null), "closed");
+	}
 }
