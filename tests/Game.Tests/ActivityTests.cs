@@ -218,7 +218,7 @@ public class ActivityTests
 	}
 
 	// A5: online gifts: a gift due in ten minutes of the server's clock counts down; the gift whose
-	// time has come is ready to open, the next one still waits.
+	// time has come is ready to open (834), the next one still waits.
 	[Fact]
 	public void OnlineGiftShowsReadyAndWaitingGifts()
 	{
@@ -237,12 +237,16 @@ public class ActivityTests
 		Assert.True(list.m_ListElement[0].m_Collection.GetObject("kai").m_bVisible);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("button_GetAward").m_bVisible);
 		Assert.Equal("X10", ((UIText)list.m_ListElement[1].m_Collection.GetObject("text_Num_1")).m_strText);
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "kai");
+		Assert.NotNull(m_Game.Server.WaitFor(834, 3000, from));
 		m_Game.Click(panel, "button_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) == null), "closed");
 	}
 
 	// A9: the opening-server fund tab (after the fund state push 806); buying it with fewer than
-	// 1000 diamonds is refused with the recharge box, and nothing is sent.
+	// 1000 diamonds is refused with the recharge box, and nothing is sent; with them, the confirm
+	// box's OK sends the buy (800).
 	[Fact]
 	public void FundBuyRefusedWithoutDiamonds()
 	{
@@ -259,6 +263,16 @@ public class ActivityTests
 		m_Game.Click(box, "btn1");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) == null), "box closed");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(from), r => r.Id == 800);
+
+		// with VIP 3 and the diamonds, the confirm box's OK buys it
+		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=3 allnum=0 curnum=0 nextnum=0\n  SC_PlayerMoney list=[ {mtype=51 change=1000} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 3 && RoleInfo.m_uDiamond >= 1000), "VIP and diamonds");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityJijin.xml"), "button_buy_Jijin");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityJijinTips.xml") != null), "confirm box");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityJijinTips.xml"), "button_OK");
+		Assert.NotNull(m_Game.Server.WaitFor(800, 3000, from));
+		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=0 allnum=0 curnum=0 nextnum=0\n  SC_PlayerMoney list=[ {mtype=51 change=100} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 0 && RoleInfo.m_uDiamond == 100), "VIP and diamonds back");
 		CloseCentre();
 	}
 
@@ -398,7 +412,7 @@ public class ActivityTests
 	}
 
 	// A10: the limited-time group buy: its state push (5744) shows the MainTop button; the button
-	// asks for the goods (5743 → 5744) and opens the sale; buying the chosen goods at the
+	// asks for the goods (5743 → 5744) and opens the sale; buying the goods tapped at the
 	// discounted price (5745 → 5746) shows what was bought.
 	[Fact]
 	public void GroupBuyGoodsBought()
@@ -406,7 +420,7 @@ public class ActivityTests
 		m_Game.Server.Push("SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=0 List=[]");
 		UIPanel top = GameFixture.Panel("ui/main_top.xml");
 		Assert.True(m_Game.RunUntil(() => top.GetObject("btnTuangou").m_bVisible), "group buy button");
-		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} ]");
+		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} {defineid=12 rate=50 nextrate=40 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=51 defineid=0 count=100 extinfo=\"\"} price={RewardType=51 defineid=0 count=20 extinfo=\"\"}} ]");
 		m_Game.Server.Replies.Add("on 5745\n  SC_XSTG_Buy defineid=$req.defineid");
 		m_Game.Click(top, "btnTuangou");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) != null), "group buy screen");
@@ -416,8 +430,11 @@ public class ActivityTests
 
 		int from = m_Game.Server.Received.Count;
 		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		// the goods on their arc: the second one chosen by a tap
+		Tap((UIList)panel.GetObject("itemlist", UIObject.UIObjectType.List), 1, "select_item");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(panel, "new_price").Contains("10")), "second goods chosen");
 		m_Game.Click(panel, "buy");
-		Assert.Contains("defineid=11", m_Game.Server.WaitFor(5745, 3000, from).Fields);
+		Assert.Contains("defineid=12", m_Game.Server.WaitFor(5745, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bought goods shown");
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) == null), "closed");
@@ -585,5 +602,55 @@ public class ActivityTests
 		list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.Equal("2 left", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_LastTimes")).m_strText);
 		CloseCentre();
+	}
+	// A3: the 7-day power race (7-day state 5632, rewards by rank in day7zdl.csv): the ranking
+	// asked for on opening its tab (5669 → 5670) reaches the open screen, which shows the player's
+	// rank; its tabs list the ranks' rewards and the ranking.
+	[Fact]
+	public void PowerRaceRankingShown()
+	{
+		m_Game.Server.Push("SC_Day7Data endtime=3600 encendtime=7200 activityend=0 init=1 curday=7 datalist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 7200u), "7-day state");
+		m_Game.Server.Replies.Add("on 5669\n  SC_Day7ZdlGetListRet errorcode=0 list=[ {rank=1 playerId=p2 name=Ann level=30 zdl=9000 faction=\"\" icon=1} {rank=2 playerId=r10001 name=Me level=1 zdl=100 faction=\"\" icon=1} ]");
+		OpenCentre(ActivityType.Day7zdl);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityZhanliDay7>.Instance(false) != null), "power race tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityDay7ZhanliMain.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(panel, "text_MyPaihang") == "2"), "rank shown");
+		m_Game.Click(panel, "button_Top_1");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityDay7ZhanliAward.xml").GetObject("list_ZhanliAward", UIObject.UIObjectType.List);
+		Assert.Equal(50, list.m_ListElement.Count);
+		Assert.Equal("X500", GameFixture.RowText(list, 0, "text_AwardNum_1"));
+		Assert.Equal("X50", GameFixture.RowText(list, 49, "text_AwardNum_1"));
+		m_Game.Click(panel, "button_Top_2");
+		list = (UIList)GameFixture.Panel("ui/uiActivityDay7ZhanliPaihang.xml").GetObject("list_Paihang", UIObject.UIObjectType.List);
+		Assert.Equal("Me", GameFixture.RowText(list, 1, "text_name"));
+		CloseCentre();
+		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
+	}
+	// A5: the new online gift wheel (module 16, state push 850): the top bar's button opens it;
+	// a spin (851 → 852) turns the wheel to the prize and shows it.
+	[Fact]
+	public void OnlineWheelSpun()
+	{
+		string items = "ItemList=[" + string.Concat(Enumerable.Repeat(" {RewardType=52 defineid=0 count=100 extinfo=\"\"}", 8)) + " ]";
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=16 isopen=true} ]\n  SC_NewOnlineGiftinfo mxanum=3 curnum=1 nextime=0 " + items);
+		Assert.True(m_Game.RunUntil(() => OnLineLotteryManage.m_ItemList.Count == 8), "wheel state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 851\n  SC_NewOnlineGiftTimeRet errorcode=0 id=3 mxanum=3 curnum=2 nextime=4000000000 " + items);
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnLineGift_new");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityOnLine>.Instance(false) != null), "wheel screen");
+		UIPanel panel = GameFixture.Panel("ui/uiactivityonline.xml");
+		Assert.EndsWith("1/3", GameFixture.Text(panel, "currtimes"));
+		Assert.Equal("x100", GameFixture.Text(panel, "num7"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "dj_zhizhenpan");
+		Assert.NotNull(m_Game.Server.WaitFor(851, 3000, from));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "prize shown");
+		Assert.Equal(2, OnLineLotteryManage.m_curnum);
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityOnLine>.Instance(false) == null), "closed");
 	}
 }
