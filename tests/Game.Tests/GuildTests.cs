@@ -39,10 +39,10 @@ public class GuildTests
 	}
 
 	// Opens the guild main screen from the main city (the player already in guild 7).
-	UIPanel OpenGuildMain()
+	UIPanel OpenGuildMain(string strInfo = BASE_INFO)
 	{
 		SetGuild(true);
-		Answer(2323, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), BASE_INFO);
+		Answer(2323, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), strInfo);
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMain>.Instance(false) != null), "guild main");
 		return GameFixture.Panel("ui/uijuntuan_main.xml");
 	}
@@ -112,14 +112,17 @@ public class GuildTests
 	[Fact]
 	public void PrayAtThePrayerPlatform()
 	{
-		UIPanel main = OpenGuildMain();
+		// A level-2 guild: the main screen shows that level's row.
+		UIPanel main = OpenGuildMain(BASE_INFO.Replace("faclevel=1", "faclevel=2"));
+		Assert.Equal("2", GameFixture.Text(main, "jt_level"));
+		Assert.Equal("250/4000", GameFixture.Text(main, "jt_jindu"));
 		ReceivedRequest open = Answer(2334, () => m_Game.Click(main, "zhanbutai"),
-			"SC_FactionGetPrayBaseInfoRet errorcode=0 faclevel=1 prayvalue=40 prayloglist=[ {prayname=Ann praytype=2 playercolor=1 isdouble=0} ]");
+			"SC_FactionGetPrayBaseInfoRet errorcode=0 faclevel=2 prayvalue=40 prayloglist=[ {prayname=Ann praytype=2 playercolor=1 isdouble=0} ]");
 		Assert.Equal(1u, ((CS_FactionGetPrayBaseInfo)open.Packet).withpraylog);
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuTai>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "prayer screen");
 		UIPanel pray = GameFixture.Panel("ui/uijuntuan_zhanbu.xml");
 		Assert.Equal("1/30", GameFixture.Text(pray, "txt_curnum"));
-		Assert.Equal("40/100", GameFixture.Text(pray, "txt_curjindu"));
+		Assert.Equal("40/120", GameFixture.Text(pray, "txt_curjindu"));
 		Assert.Equal(40u, GuildManager.m_uPray);
 
 		// The first tier (1000 gold; the player holds 10000) chosen, then pray.
