@@ -405,6 +405,21 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("WENWUPAI_NOTENOUGH")), 60), "no token tip");
 			Assert.Null(m_Game.Server.WaitFor(2380, 0, from));
 
+			// With a token the attack goes out; its result shows the damage and the fight rewards.
+			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40172 count=1 cretime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40172) == 1), "token");
+			Answer(2380, () => m_Game.Click(boss, "bossmodel"), "SC_WenWuBoss_Battle kill=false hurtNum=1200");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiResult>.Instance(false) != null), "result");
+			UIPanel result = GameFixture.Panel("ui/guild_wenwuresult.xml");
+			Assert.Equal("1200", GameFixture.Text(result, "damage_num"));
+			Assert.Equal("x20", GameFixture.RowText(result, "rewardlist", 0, "etext"));
+			Assert.False(result.GetObject("killrewardlist").m_bVisible);
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			m_Game.RunUntil(() => watch.Elapsed.TotalSeconds > 2.5, 5000);
+			m_Game.TapAt(640f, 600f);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiResult>.Instance(false) == null), "result closed");
+			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40172 count=0 cretime=0} ]");
+
 			m_Game.Click(boss, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWuLueMain>.Instance(false) == null), "boss screen closed");
 			m_Game.Server.Push("SC_WenWuTime Type=0 startTime=0 endTime=0");
