@@ -467,6 +467,14 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIGetRewardsForAction>.Instance(false) == null), "reward closed");
 			Assert.True(quiz.GetObject("boolimg").m_bVisible);
 
+			// The quiz goes on to its tenth question, each shown with its rewards.
+			for (int q = 2; q <= 10; q++)
+			{
+				m_Game.Server.Push("SC_WenWuQuesion defineid=" + q + " Type=0 question=\"Question " + q + "?\" wrong1=A wrong2=B right=C endTime=2000000000 Gongxun=0 dianjiNum=0 index=" + q + " Max=10 rightlist=[1 2 3]");
+				Assert.True(m_Game.RunUntil(() => GameFixture.Text(quiz, "question").EndsWith("Question " + q + "?")), "question " + q);
+			}
+			Assert.Equal("5~6", ((UIText)((UIList)quiz.GetObject("rewardlist")).m_ListElement[1].m_Collection.GetObject("etext")).m_strText);
+
 			// Its close button goes back to the main city (the close callback is not asked for).
 			m_Game.Click(quiz, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiMain>.Instance(false) == null), "quiz closed");
