@@ -499,8 +499,11 @@ public class GuildTests
 		{
 			UIPanel happy = OpenHappyMain();
 			// Enrolment (battle type 1) open for another hour; the guild has not enrolled a star yet.
+			string stars = "";
+			for (int i = 1; i <= 5; i++)
+				stars += " {defineid=" + i + " Type=0 StarName=\"\" ZhanlingfacName=\"\" ZhanlingFacLevel=0 ZhanlingFacZdl=0 ZhanlingFacIcon=0 facLevelLimit=1 facGuid=\"\"}";
 			Answer(2401, () => m_Game.Click(happy, "jt_jtz_icon"),
-				"SC_FB_GetBaseInfo battleType=1 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=0 tonzhi=false list=[] nextHour=20 isTomorrow=false");
+				"SC_FB_GetBaseInfo battleType=1 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=0 tonzhi=false list=[" + stars + " ] nextHour=20 isTomorrow=false");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null && IGameUI<GuildHappyMain>.Instance(false) == null), "guild war screen");
 			Assert.Equal(1u, GuildFightManager.m_FbBaseInfo.battleType);
 			UIPanel war = GameFixture.Panel("ui/uijt_xyzbmain.xml");
@@ -508,6 +511,24 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(war, "timeend_text") ?? "").StartsWith(StringManager.GetString("GUILD_BAOMINGEND"))), "enrolment countdown");
 			// The master enrols from the stars; the notify-the-guild button is for the members.
 			Assert.False(war.GetObject("my_opbtn").m_bVisible);
+			// Five stars on two pages of four.
+			UIList list = (UIList)war.GetObject("star_list");
+			Assert.Equal(2, list.m_ListElement.Count);
+			Assert.Equal("Aurora", GameFixture.RowText(list, 0, "starname0"));
+			Assert.Equal("Thorn", GameFixture.RowText(list, 1, "starname0"));
+			Assert.False(GameFixture.RowObject(list, 1, "star_icon1").m_bVisible);
+
+			// The first star opens its enrolment screen; the master enrols the guild there.
+			ReceivedRequest one = Answer(2403, () => m_Game.ClickRow(list, 0, "star_icon0"), "SC_FB_GetOneStarInfo define=1 MYPos=0 list=[]");
+			Assert.Equal(1u, ((CS_FB_GetOneStarInfo)one.Packet).define);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildBaoming>.Instance(false) != null), "enrolment screen");
+			UIPanel enrol = GameFixture.Panel("ui/ui_jtbaoming.xml");
+			Assert.EndsWith("0/4", GameFixture.Text(enrol, "cur_num"));
+			ReceivedRequest req = Answer(2405, () => m_Game.Click(enrol, "baomingbtn"), "SC_FB_Enroll define=1");
+			Assert.Equal(1u, ((CS_FB_Enroll)req.Packet).define);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildBaoming>.Instance(false) == null), "enrolled");
+			Assert.Equal("Aurora:", GameFixture.Text(war, "my_state"));
+			Assert.True(GameFixture.RowObject(list, 0, "xingqiutexiao0").m_bVisible);
 
 			// Its close button goes back to the fun hub, whose close button goes back to the guild main screen.
 			m_Game.Click(war, "btnclose");
