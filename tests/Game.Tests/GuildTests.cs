@@ -221,7 +221,8 @@ public class GuildTests
 		}
 	}
 
-	const string DUP_INFO = "SC_FactionGetDupBaseInfoRet findupid=0 setdupid=1 duplist=[ {dupid=1 finished=false duplist=[ {pos1hp=300 pos1maxhp=400} {pos1hp=400 pos1maxhp=400} {pos1hp=200 pos1maxhp=400} ] openboxlist=[ {list=[]} {list=[]} {list=[]} ]} ]";
+	// Dungeon 1 with its third camp cleared.
+	const string DUP_INFO = "SC_FactionGetDupBaseInfoRet findupid=0 setdupid=1 duplist=[ {dupid=1 finished=false duplist=[ {pos1hp=300 pos1maxhp=400} {pos1hp=400 pos1maxhp=400} {pos1hp=0 pos1maxhp=400} ] openboxlist=[ {list=[]} {list=[]} {list=[]} ]} ]";
 
 	[Fact]
 	public void AttackGuildDungeonShowsResult()
@@ -234,7 +235,7 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupStageMain>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "dungeon map");
 			UIPanel around = GameFixture.Panel("ui/guild_dup_around.xml");
 			Assert.Equal("#cffb821Blackwater", GameFixture.Text(around, "stage_name"));
-			Assert.Equal("25%", GameFixture.Text(around, "progress_txt"));
+			Assert.Equal("42%", GameFixture.Text(around, "progress_txt"));
 			Assert.Equal(1, GuildManager.m_dupBaseInfo.setdupid);
 
 			// The stage under attack is tapped on the map (a model in the scroll scene: picked as its tap
@@ -268,6 +269,19 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupResult>.Instance(false) == null), "result closed");
 			m_Game.Click(ship, "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupShipInfo>.Instance(false) == null), "camp closed");
+
+			// The treasure of the cleared third camp: the chest of the stage detail, the camp, its box.
+			m_Game.Click(detail, "zjt_baoxiang_01");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) != null), "treasure screen");
+			UIPanel treasure = GameFixture.Panel("ui/guildbaozang.xml");
+			m_Game.ClickRow((UIList)treasure.GetObject("typelist"), 2, "tubiaotype");
+			Assert.Equal(StringManager.GetString("GUILD_KELINGQUBZ"), GameFixture.Text(treasure, "gettip"));
+			ReceivedRequest box = Answer(2348, () => m_Game.Click(treasure, "banzangbtn"), "SC_FactionDupOpenBoxRet errorcode=0 dupid=1 duppos=3 boxid=5 boxgetid=2");
+			Assert.Equal(3, ((CS_FactionDupOpenBox)box.Packet).duppos);
+			Assert.True(m_Game.RunUntil(() => GameFixture.Text(treasure, "gettip") == StringManager.GetString("GUILD_YILINGQUBZ")), "box opened");
+			Assert.EndsWith("Stamina pill#Cx4", GameFixture.RowText(treasure, "peoplelist", 0, "name0"));
+			m_Game.Click(treasure, "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) == null), "treasure closed");
 			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) == null && IGameUI<GuildDupStageMain>.Instance(false) != null), "dungeon map again");
 			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "closebtn");
