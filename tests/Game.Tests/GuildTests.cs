@@ -39,10 +39,10 @@ public class GuildTests
 	}
 
 	// Opens the guild main screen from the main city (the player already in guild 7).
-	UIPanel OpenGuildMain()
+	UIPanel OpenGuildMain(string strInfo = BASE_INFO)
 	{
 		SetGuild(true);
-		Answer(2323, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), BASE_INFO);
+		Answer(2323, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), strInfo);
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMain>.Instance(false) != null), "guild main");
 		return GameFixture.Panel("ui/uijuntuan_main.xml");
 	}
@@ -112,14 +112,17 @@ public class GuildTests
 	[Fact]
 	public void PrayAtThePrayerPlatform()
 	{
-		UIPanel main = OpenGuildMain();
+		// A level-2 guild: the main screen shows that level's row.
+		UIPanel main = OpenGuildMain(BASE_INFO.Replace("faclevel=1", "faclevel=2"));
+		Assert.Equal("2", GameFixture.Text(main, "jt_level"));
+		Assert.Equal("250/4000", GameFixture.Text(main, "jt_jindu"));
 		ReceivedRequest open = Answer(2334, () => m_Game.Click(main, "zhanbutai"),
-			"SC_FactionGetPrayBaseInfoRet errorcode=0 faclevel=1 prayvalue=40 prayloglist=[ {prayname=Ann praytype=2 playercolor=1 isdouble=0} ]");
+			"SC_FactionGetPrayBaseInfoRet errorcode=0 faclevel=2 prayvalue=40 prayloglist=[ {prayname=Ann praytype=2 playercolor=1 isdouble=0} ]");
 		Assert.Equal(1u, ((CS_FactionGetPrayBaseInfo)open.Packet).withpraylog);
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuTai>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "prayer screen");
 		UIPanel pray = GameFixture.Panel("ui/uijuntuan_zhanbu.xml");
 		Assert.Equal("1/30", GameFixture.Text(pray, "txt_curnum"));
-		Assert.Equal("40/100", GameFixture.Text(pray, "txt_curjindu"));
+		Assert.Equal("40/120", GameFixture.Text(pray, "txt_curjindu"));
 		Assert.Equal(40u, GuildManager.m_uPray);
 
 		// The first tier (1000 gold; the player holds 10000) chosen, then pray.
@@ -213,7 +216,8 @@ public class GuildTests
 			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1003);
 	}
 
-	const string DUP_INFO = "SC_FactionGetDupBaseInfoRet findupid=0 setdupid=1 duplist=[ {dupid=1 finished=false duplist=[ {pos1hp=300 pos1maxhp=400} {pos1hp=400 pos1maxhp=400} {pos1hp=200 pos1maxhp=400} ] openboxlist=[ {list=[]} {list=[]} {list=[]} ]} ]";
+	// Dungeon 1 with its third camp cleared.
+	const string DUP_INFO = "SC_FactionGetDupBaseInfoRet findupid=0 setdupid=1 duplist=[ {dupid=1 finished=false duplist=[ {pos1hp=300 pos1maxhp=400} {pos1hp=400 pos1maxhp=400} {pos1hp=0 pos1maxhp=400} ] openboxlist=[ {list=[]} {list=[]} {list=[]} ]} ]";
 
 	[Fact]
 	public void AttackGuildDungeonShowsResult()
@@ -226,7 +230,7 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupStageMain>.Instance(false) != null && IGameUI<GuildMain>.Instance(false) == null), "dungeon map");
 			UIPanel around = GameFixture.Panel("ui/guild_dup_around.xml");
 			Assert.Equal("#cffb821Blackwater", GameFixture.Text(around, "stage_name"));
-			Assert.Equal("25%", GameFixture.Text(around, "progress_txt"));
+			Assert.Equal("42%", GameFixture.Text(around, "progress_txt"));
 			Assert.Equal(1, GuildManager.m_dupBaseInfo.setdupid);
 
 			// The stage under attack is tapped on the map (a model in the scroll scene: picked as its tap
@@ -260,6 +264,19 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupResult>.Instance(false) == null), "result closed");
 			m_Game.Click(ship, "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupShipInfo>.Instance(false) == null), "camp closed");
+
+			// The treasure of the cleared third camp: the chest of the stage detail, the camp, its box.
+			m_Game.Click(detail, "zjt_baoxiang_01");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) != null), "treasure screen");
+			UIPanel treasure = GameFixture.Panel("ui/guildbaozang.xml");
+			m_Game.ClickRow((UIList)treasure.GetObject("typelist"), 2, "tubiaotype");
+			Assert.Equal(StringManager.GetString("GUILD_KELINGQUBZ"), GameFixture.Text(treasure, "gettip"));
+			ReceivedRequest box = Answer(2348, () => m_Game.Click(treasure, "banzangbtn"), "SC_FactionDupOpenBoxRet errorcode=0 dupid=1 duppos=3 boxid=5 boxgetid=2");
+			Assert.Equal(3, ((CS_FactionDupOpenBox)box.Packet).duppos);
+			Assert.True(m_Game.RunUntil(() => GameFixture.Text(treasure, "gettip") == StringManager.GetString("GUILD_YILINGQUBZ")), "box opened");
+			Assert.EndsWith("Stamina pill#Cx4", GameFixture.RowText(treasure, "peoplelist", 0, "name0"));
+			m_Game.Click(treasure, "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) == null), "treasure closed");
 			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) == null && IGameUI<GuildDupStageMain>.Instance(false) != null), "dungeon map again");
 			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "closebtn");
@@ -397,6 +414,21 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("WENWUPAI_NOTENOUGH")), 60), "no token tip");
 			Assert.Null(m_Game.Server.WaitFor(2380, 0, from));
 
+			// With a token the attack goes out; its result shows the damage and the fight rewards.
+			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40172 count=1 cretime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40172) == 1), "token");
+			Answer(2380, () => m_Game.Click(boss, "bossmodel"), "SC_WenWuBoss_Battle kill=false hurtNum=1200");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiResult>.Instance(false) != null), "result");
+			UIPanel result = GameFixture.Panel("ui/guild_wenwuresult.xml");
+			Assert.Equal("1200", GameFixture.Text(result, "damage_num"));
+			Assert.Equal("x20", GameFixture.RowText(result, "rewardlist", 0, "etext"));
+			Assert.False(result.GetObject("killrewardlist").m_bVisible);
+			System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+			m_Game.RunUntil(() => watch.Elapsed.TotalSeconds > 2.5, 5000);
+			m_Game.TapAt(640f, 600f);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiResult>.Instance(false) == null), "result closed");
+			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40172 count=0 cretime=0} ]");
+
 			m_Game.Click(boss, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWuLueMain>.Instance(false) == null), "boss screen closed");
 			m_Game.Server.Push("SC_WenWuTime Type=0 startTime=0 endTime=0");
@@ -444,6 +476,14 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIGetRewardsForAction>.Instance(false) == null), "reward closed");
 			Assert.True(quiz.GetObject("boolimg").m_bVisible);
 
+			// The quiz goes on to its tenth question, each shown with its rewards.
+			for (int q = 2; q <= 10; q++)
+			{
+				m_Game.Server.Push("SC_WenWuQuesion defineid=" + q + " Type=0 question=\"Question " + q + "?\" wrong1=A wrong2=B right=C endTime=2000000000 Gongxun=0 dianjiNum=0 index=" + q + " Max=10 rightlist=[1 2 3]");
+				Assert.True(m_Game.RunUntil(() => GameFixture.Text(quiz, "question").EndsWith("Question " + q + "?")), "question " + q);
+			}
+			Assert.Equal("5~6", ((UIText)((UIList)quiz.GetObject("rewardlist")).m_ListElement[1].m_Collection.GetObject("etext")).m_strText);
+
 			// Its close button goes back to the main city (the close callback is not asked for).
 			m_Game.Click(quiz, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiMain>.Instance(false) == null), "quiz closed");
@@ -468,8 +508,11 @@ public class GuildTests
 		{
 			UIPanel happy = OpenHappyMain();
 			// Enrolment (battle type 1) open for another hour; the guild has not enrolled a star yet.
+			string stars = "";
+			for (int i = 1; i <= 5; i++)
+				stars += " {defineid=" + i + " Type=0 StarName=\"\" ZhanlingfacName=\"\" ZhanlingFacLevel=0 ZhanlingFacZdl=0 ZhanlingFacIcon=0 facLevelLimit=1 facGuid=\"\"}";
 			Answer(2401, () => m_Game.Click(happy, "jt_jtz_icon"),
-				"SC_FB_GetBaseInfo battleType=1 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=0 tonzhi=false list=[] nextHour=20 isTomorrow=false");
+				"SC_FB_GetBaseInfo battleType=1 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=0 tonzhi=false list=[" + stars + " ] nextHour=20 isTomorrow=false");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null && IGameUI<GuildHappyMain>.Instance(false) == null), "guild war screen");
 			Assert.Equal(1u, GuildFightManager.m_FbBaseInfo.battleType);
 			UIPanel war = GameFixture.Panel("ui/uijt_xyzbmain.xml");
@@ -477,6 +520,24 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(war, "timeend_text") ?? "").StartsWith(StringManager.GetString("GUILD_BAOMINGEND"))), "enrolment countdown");
 			// The master enrols from the stars; the notify-the-guild button is for the members.
 			Assert.False(war.GetObject("my_opbtn").m_bVisible);
+			// Five stars on two pages of four.
+			UIList list = (UIList)war.GetObject("star_list");
+			Assert.Equal(2, list.m_ListElement.Count);
+			Assert.Equal("Aurora", GameFixture.RowText(list, 0, "starname0"));
+			Assert.Equal("Thorn", GameFixture.RowText(list, 1, "starname0"));
+			Assert.False(GameFixture.RowObject(list, 1, "star_icon1").m_bVisible);
+
+			// The first star opens its enrolment screen; the master enrols the guild there.
+			ReceivedRequest one = Answer(2403, () => m_Game.ClickRow(list, 0, "star_icon0"), "SC_FB_GetOneStarInfo define=1 MYPos=0 list=[]");
+			Assert.Equal(1u, ((CS_FB_GetOneStarInfo)one.Packet).define);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildBaoming>.Instance(false) != null), "enrolment screen");
+			UIPanel enrol = GameFixture.Panel("ui/ui_jtbaoming.xml");
+			Assert.EndsWith("0/4", GameFixture.Text(enrol, "cur_num"));
+			ReceivedRequest req = Answer(2405, () => m_Game.Click(enrol, "baomingbtn"), "SC_FB_Enroll define=1");
+			Assert.Equal(1u, ((CS_FB_Enroll)req.Packet).define);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildBaoming>.Instance(false) == null), "enrolled");
+			Assert.Equal("Aurora:", GameFixture.Text(war, "my_state"));
+			Assert.True(GameFixture.RowObject(list, 0, "xingqiutexiao0").m_bVisible);
 
 			// Its close button goes back to the fun hub, whose close button goes back to the guild main screen.
 			m_Game.Click(war, "btnclose");
