@@ -46,6 +46,7 @@ public class AccountTests
 			m_Game.Click(GameFixture.Panel("ui/uiroleinformation.xml"), "changename");
 			UIPanel rename = GameFixture.Panel("ui/uichangename.xml");
 			Assert.NotNull(rename);
+			Assert.NotEqual("CHANGE_NAME", GameFixture.Text(rename, "sure_text"));
 			((UIEdit)rename.GetObject("message", UIObject.UIObjectType.Edit)).SetText(" NewName1 ");
 			m_Game.Frames(3);
 			m_Game.Click(rename, "sure");
@@ -66,6 +67,7 @@ public class AccountTests
 	{
 		bool bBefore = ConfigManager.m_UserData.m_bEnableAdvanceEffect;
 		UIPanel settings = OpenSettings();
+		Assert.DoesNotContain("KEFUZHONGXIN", GameFixture.Text(settings, "kefutext"));
 		m_Game.Click(settings, "effectimg");
 		m_Game.Click(settings, "closebtn");
 		Assert.Null(GameFixture.Panel("ui/uisystemset.xml"));
