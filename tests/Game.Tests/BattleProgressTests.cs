@@ -162,11 +162,12 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => MissionManager.m_nCurTaskID == 0 && IGameUI<MainBottom>.Instance(false) != null), "main city");
 	}
 
-	// Job 7: MainTop "btnrichang" opens the daily missions; a finished mission's reward is claimed.
+	// Job 7: MainTop "btnrichang" opens the daily missions; a finished mission's reward is claimed,
+	// then the first activity chest (reached: its glow shows) opens its reward and claims it.
 	[Fact]
 	public void DailyMissionClaimed()
 	{
-		m_Game.Server.Push("SC_GetMissionCDData PlayerLevelWhenReset=1 Score=0 Container=[ {Group=1 List=[ {Type=1 DefineID=101 State=2 Param=[3]} ]} ]");
+		m_Game.Server.Push("SC_GetMissionCDData PlayerLevelWhenReset=1 Score=30 Container=[ {Group=1 List=[ {Type=1 DefineID=101 State=2 Param=[3]} ]} {Group=2 List=[ {Type=1001 DefineID=1001 State=2 Param=[]} ]} ]");
 		Assert.True(m_Game.RunUntil(() => MissionManager.m_MissionData != null), "mission data");
 
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnrichang");
@@ -196,12 +197,24 @@ on 1538
 		Assert.Equal("x2", ((UIText)award.m_ListElement[0].m_Collection.GetObject("text_Award_Num")).m_strText);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, 1500), "reward gone");
 
+		m_Game.Click(ui, "effect_can_get0");
+		UIPanel chest = GameFixture.Panel("ui/uimissiongetreward.xml");
+		Assert.True(chest != null, "chest reward");
+		Assert.Contains("Training pill", GameFixture.RowText(chest, "list_reward", 0, "txtname0"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(chest, "btn_get");
+		Assert.Contains("DefineID=1001", m_Game.Server.WaitFor(4354, 3000, from).ToString());
+		Assert.True(m_Game.RunUntil(() => MissionManager.GetMissionList(2)[0].State == 3 && GameFixture.Panel("ui/uigetrewardsforaction.xml") != null), "chest claimed");
+		m_Game.Frames(120);
+		m_Game.Click(GameFixture.Panel("ui/uigetrewardsforaction.xml"), "end_bg0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewardsforaction.xml") == null), "chest reward closed");
+
 		m_Game.Click(ui, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
 	}
 
-	// Job 1, the stage screen's extras: the chapter's star ranking (1548), its first star box
-	// (2 stars of the 3 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
+	// Job 1, the stage screen's extras: the chapter's star ranking (1548), its second star box
+	// (4 stars of the 4 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
 	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552).
 	[Fact]
 	public void StarRankStarBoxAndBoughtAttempt()
@@ -213,7 +226,7 @@ on 1546
 on 1552
   SC_DupUpdatePointTime Type=$req.Type DefineID=$req.DefineID UsedBuyCount=1 UsedCountLimit=0 ExtraCount=0 isBuyTime=true
 ");
-		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 ReceivedStar=3 TotalPassCount=1 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=0} ]");
+		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 ReceivedStar=4 TotalPassCount=2 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=1} ]");
 		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101) != null && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 5), "stage state");
 		UIPanel stage = OpenChapter1();
 
@@ -225,12 +238,12 @@ on 1552
 		m_Game.Click(rank, "btnclose");
 		Assert.Null(GameFixture.Panel("ui/instance_rank.xml"));
 
-		// the first box glows (claimable); its pop-up's get button claims it
-		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_stage.xml"), "boxEffect1");
+		// the second box glows (claimable); its pop-up's get button claims it
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_stage.xml"), "boxEffect2");
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.Panel("ui/instance_baoxiang.xml"), "instance_xinbutton");
-		Assert.Contains("Star=2", m_Game.Server.WaitFor(1546, 3000, from).ToString());
-		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetChapterInfo(1).m_bBoxOpened[0] && GameFixture.Panel("ui/uigetrewardsforaction.xml") != null), "box opened");
+		Assert.Contains("Star=4", m_Game.Server.WaitFor(1546, 3000, from).ToString());
+		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetChapterInfo(1).m_bBoxOpened[1] && GameFixture.Panel("ui/uigetrewardsforaction.xml") != null), "box opened");
 		// the reward shown closes on a tap once revealed
 		m_Game.Frames(120);
 		m_Game.Click(GameFixture.Panel("ui/uigetrewardsforaction.xml"), "end_bg0");
