@@ -111,7 +111,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
 
         // 0 in m_UserData means no pending attribute roll. ShuXingScale and showItemShuXing both
         // return early on it.
-        m_name0.m_UserData = 0;
+        m_name0.m_UserData = (uint)0;
 
         m_uiPanel.SetCallBack("btn_backmain", OnButtonMain);
 
@@ -917,7 +917,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                 key = "txtattr1";
                 m_shuXingOld[1] = GameCommon.changeShuXin(lstAttr[1].m_fValue);
                 UIText name1  =m_uiPanel.SetText(key, m_shuXingOld[1]);
-                m_name0.m_UserData = 0;
+                m_name0.m_UserData = (uint)0;
 
                 name0.SetFontScale(1.0f);
                 name1.SetFontScale(1.0f);
@@ -931,7 +931,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                 key = "txtattr0";
                 m_shuXingOld[0] = GameCommon.changeShuXin(lstAttr[0].m_fValue);           
                 UIText name0 = m_uiPanel.SetText(key, m_shuXingOld[0]);
-                m_name0.m_UserData = 0;
+                m_name0.m_UserData = (uint)0;
 
                 name0.SetFontScale(1.0f);
             }
@@ -1781,7 +1781,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
             key = "txtattr1";
             m_shuXingOld[1] = GameCommon.changeShuXin(lstAttr[1].m_fValue);
             UIText name1 = m_uiPanel.SetText(key, m_shuXingOld[1]);
-            m_name0.m_UserData = 0;
+            m_name0.m_UserData = (uint)0;
 
             name0.SetFontScale(1.0f);
             name1.SetFontScale(1.0f);
@@ -1792,7 +1792,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
             key = "txtattr0";
             m_shuXingOld[0] = GameCommon.changeShuXin(lstAttr[0].m_fValue);
             UIText name0 = m_uiPanel.SetText(key, m_shuXingOld[0]);
-            m_name0.m_UserData = 0;
+            m_name0.m_UserData = (uint)0;
 
             name0.SetFontScale(1.0f);
             m_countShuXing = 1;

@@ -194,47 +194,71 @@ on 1797
 	}
 
 	// Job 12: the treasure's strengthen page; auto-add puts the lesser treasure in, strengthen sends
-	// it (6162), and the reply's level is the treasure's while the fed one is gone.
+	// it (6162), and the reply's level is the treasure's while the fed one is gone; the page plays
+	// the level-up and refreshes without an exception in the log.
 	[Fact]
 	public void TreasureStrengthenFeedsLesserOne()
 	{
 		m_Game.Server.Replies.Add(@"
 on 6162
   SC_InvertoryItemDel bagtype=3 itemuuid=a79f2
-  SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=4 jllevel=0 exp=0 totalexp=30} ]
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=4 jllevel=0 exp=10 totalexp=30} ]
 ");
 		m_Game.Click(OpenTreasureDetail(), "btnpartnerlist");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page");
 		UIPanel page = GameFixture.Panel("ui/uifabaogaizao.xml");
 		m_Game.Click(page, "btnyijianadd");
 		int from = m_Game.Server.Received.Count;
-		m_Game.Click(page, "btngaizao");
-		ReceivedRequest req = m_Game.Server.WaitFor(6162, 3000, from);
-		Assert.NotNull(req);
-		CS_FabaoQianghua cs = (CS_FabaoQianghua)req.Packet;
-		Assert.Equal(("a79f1", "a79f2"), (cs.uuid, cs.costuuidlist.Single()));
-		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uLevel == 4), "level after strengthen");
-		Assert.Null(RoleItem.GetPlayerFaBao("a79f2"));
+		System.IO.TextWriter console = Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			m_Game.Click(page, "btngaizao");
+			ReceivedRequest req = m_Game.Server.WaitFor(6162, 3000, from);
+			Assert.NotNull(req);
+			CS_FabaoQianghua cs = (CS_FabaoQianghua)req.Packet;
+			Assert.Equal(("a79f1", "a79f2"), (cs.uuid, cs.costuuidlist.Single()));
+			Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uLevel == 4), "level after strengthen");
+			Assert.Null(RoleItem.GetPlayerFaBao("a79f2"));
+			Assert.True(m_Game.RunUntil(() => ((UIButton)page.GetObject("btngaizao")).m_nState == 2), "level-up played");
+			Assert.True(m_Game.RunUntil(() => ((UIButton)page.GetObject("btngaizao")).m_nState == 0), "page refreshed");
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.DoesNotContain("ItemFabaoQianghua.", log.ToString());
 	}
 
-	// Job 12: the treasure's refine page shows the stones it costs; refine sends 6163 for it, and
-	// the reply's refine level and stones left show.
+	// Job 12: the treasure's advance page shows the next step's cost, and use sends 6197 for it;
+	// its refine tab shows the stones refining costs; refine sends 6163 for it, and the reply's
+	// refine level and stones left show.
 	[Fact]
 	public void TreasureRefineRaisesRefineLevel()
 	{
-		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40017 count=3 cretime=0} ]");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40017 count=3 cretime=0} ]\nSC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=29 isopen=true} ]");
 		m_Game.Server.Replies.Add(@"
 on 6163
   SC_InventoryList operate=updateone items=[ {defineid=40017 count=1 cretime=0} ]
   SC_InventoryFabaoList operate=updateone items=[ {uuid=a79f1 defineid=11005 level=3 jllevel=1 exp=0 totalexp=0} ]
 ");
-		m_Game.Click(OpenTreasureDetail(), "btnpartnerchips");
+		m_Game.Click(OpenTreasureDetail(), "btnpartnerjinghua");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabao_advance.xml") != null), "advance page");
+		UIPanel advance = GameFixture.Panel("ui/uifabao_advance.xml");
+		Assert.EndsWith("3/1", GameFixture.Text(advance, "txt_cost_item0"));
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(advance, "btn_use");
+		ReceivedRequest req = m_Game.Server.WaitFor(6197, 3000, from);
+		Assert.NotNull(req);
+		Assert.Equal(("fabao", "a79f1"), (((CS_EquipOrFaBaoShengHong)req.Packet).itype, ((CS_EquipOrFaBaoShengHong)req.Packet).uuid));
+		m_Game.Click(advance, "btn_jinglian");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaojinglian.xml") != null), "refine page");
 		UIPanel page = GameFixture.Panel("ui/uifabaojinglian.xml");
 		Assert.EndsWith("3/2", GameFixture.Text(page, "num2"));
-		int from = m_Game.Server.Received.Count;
+		from = m_Game.Server.Received.Count;
 		m_Game.Click(page, "btnjl");
-		ReceivedRequest req = m_Game.Server.WaitFor(6163, 3000, from);
+		req = m_Game.Server.WaitFor(6163, 3000, from);
 		Assert.NotNull(req);
 		Assert.Equal("a79f1", ((CS_FabaoJinglian)req.Packet).uuid);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uJLlevel == 1), "refine level");
