@@ -125,14 +125,25 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 	}
 
-	// Job 13: MainBottom qianghua opens the strengthen-all hub on the lineup's first hero (the role).
+	// Job 13: MainBottom qianghua opens the strengthen-all hub on the lineup's first hero (the role);
+	// its equipment strengthen opens on the armour the role wears.
 	[Fact]
 	public void StrengthenAllOpens()
 	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e9 defineid=32001 level=2 jllevel=0 jlexp=0 exdata=[]} ]\nSC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=a78e9 operate=up");
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a78e9")), "armour worn");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "qianghua");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiAllQingHuang.xml") != null), "strengthen-all opens");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(GameFixture.Panel("ui/uiAllQingHuang.xml"), "partner_name").EndsWith(RoleInfo.m_strName)), "role shown");
-		CloseTo("ui/uiAllQingHuang.xml", "btnclose");
+		// the hub's buttons slide in; the armour's is tapped once it rests
+		UIObject button = GameFixture.Panel("ui/uiAllQingHuang.xml").GetObject("zhuangBei_0", UIObject.UIObjectType.Button);
+		Assert.True(m_Game.RunUntil(() => button.m_bVisible), "equipment buttons");
+		m_Game.Frames(60);
+		m_Game.Click(button);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "equipment strengthen opens");
+		Assert.Equal("a78e9", IGameUI<ItemEquiQianghua>.Instance(false).m_Item.m_uuid);
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=\"\" operate=down");
+		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a78e9")), "armour off");
 	}
 
 	// Job 14: other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
