@@ -142,8 +142,10 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		m_Game.Click(button);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "equipment strengthen opens");
 		Assert.Equal("a78e9", IGameUI<ItemEquiQianghua>.Instance(false).m_Item.m_uuid);
-		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=\"\" operate=down");
-		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a78e9")), "armour off");
+		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiAllQingHuang.xml");
+		// taken off and out of the bag, so that the bag tests after it see their own pieces
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=\"\" operate=down\nSC_InvertoryItemDel bagtype=2 itemuuid=a78e9");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null && !FormationManager.IfEquipOnFormation("a78e9")), "armour gone");
 	}
 
 	// Job 14: other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
