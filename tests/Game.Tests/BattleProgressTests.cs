@@ -363,8 +363,9 @@ on 1552
 		m_Game.Frames(60);
 	}
 
-	// Job 9: a level-up (pushed 809) shows the level screen, then, on a tap, the function that
-	// the new level opens (config/OpenFunction.csv); a second tap lets it fade and the screen go.
+	// Job 9: a level-up (pushed 809) shows the level screen with the next functions to open
+	// (config/newfunc.csv), then, on a tap, the function that the new level opens
+	// (config/OpenFunction.csv); a second tap lets it fade and the screen go.
 	[Fact]
 	public void LevelUpShowsNewFunction()
 	{
@@ -374,6 +375,8 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(ui, "txt_level_new") == "2"), "levels shown");
 		Assert.Equal("1", GameFixture.Text(ui, "txt_level_old"));
 		Assert.Equal(2u, RoleInfo.m_uLevel);
+		Assert.Equal("Daily Trials", GameFixture.Text(ui, "txt_name1"));
+		Assert.Equal("Arena", GameFixture.Text(ui, "txt_name2"));
 
 		m_Game.Click(ui, "shengji_bg");
 		UIPanel fun = GameFixture.Panel("ui/uinew_fun.xml");

@@ -226,7 +226,7 @@ public class GameFixture : IDisposable
 			Click(panel, panel.GetObject("btnclose") != null ? "btnclose" : "btn_close");
 			Frames(3);
 		}
-		Assert.True(RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_"))), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
+		Assert.True(RunUntil(() => UIManager.m_ListPanel.TrueForAll(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_") || p.m_strFileName == "ui/ui_newopen.xml")), "back to the main city: " + string.Join(",", UIManager.m_ListPanel.ConvertAll(p => p.m_strFileName)));
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 	}
 

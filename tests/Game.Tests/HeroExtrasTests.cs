@@ -32,7 +32,7 @@ public class HeroExtrasTests
 
 	void BackToMainCity()
 	{
-		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.All(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_")), 1500),
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.All(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_") || p.m_strFileName == "ui/ui_newopen.xml"), 1500),
 			"back at the main city: " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
 	}
 
@@ -182,8 +182,9 @@ on 1831
 		BackToMainCity();
 	}
 
-	// Job 27: MainTop spirit-weapon lottery. The screen shows the server's state (one free draw);
-	// the free draw is taken and, after the altar's effect, the result screen shows what was drawn.
+	// Job 27: MainTop spirit-weapon lottery. The screen shows the server's state (one free draw)
+	// and the first chest's rewards; the free draw is taken and, after the altar's effect, the
+	// result screen shows what was drawn.
 	[Fact]
 	public void QiLingLotteryDrawShowsResult()
 	{
@@ -199,6 +200,12 @@ on 1314
 		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(lottery, "txt_cur_times") ?? "").EndsWith(":3")), "state shown");
 		Assert.Equal(StringManager.GetString("FREE_USE"), GameFixture.Text(lottery, "txt_free_one"));
 		Assert.Contains("Azure Dragon Shardx5", GameFixture.Text(lottery, "txt_tips"));
+		m_Game.Click(lottery, "image_reward0");
+		UIPanel box = GameFixture.Panel("ui/uiqiling_lottery_box.xml");
+		Assert.Equal("x2", GameFixture.RowText(box, "list_reward", 0, "txt_num"));
+		Assert.Equal("x5000", GameFixture.RowText(box, "list_reward", 1, "txt_num"));
+		m_Game.Click(box, "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqiling_lottery_box.xml") == null), "chest closed");
 
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(lottery, "btn_get_one");

@@ -434,8 +434,8 @@ on 1031
 	}
 
 	// Jobs 16 and 18 rules: awakening a hero below rank 7 is refused with its tip; a bloodline
-	// pill used with none held opens where to get it (here its item info, having no get-ways);
-	// neither sends anything.
+	// pill used with none held opens where to get it (its get-ways: the hero shop, and the daily
+	// trials locked below their level); neither sends anything.
 	[Fact]
 	public void AwakeningAndBloodlineRefusedWithoutTheirCondition()
 	{
@@ -450,11 +450,14 @@ on 1031
 		OpenHero("btnxuemai");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
 		m_Game.Click(GameFixture.Panel("ui/uipartnerxuemai.xml"), "btn_use");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "pill's item info");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemGetWay>.Instance(false) != null), "pill's get-ways");
+		UIPanel getway = GameFixture.Panel("ui/uigetway.xml");
+		Assert.Equal("Hero Shop", GameFixture.RowText(getway, "listright", 0, "txtname"));
+		Assert.StartsWith("Daily Trials(10", GameFixture.RowText(getway, "listright", 1, "txtname"));
 		Assert.Null(m_Game.Server.WaitFor(6195, 200, from));
 		Assert.Null(m_Game.Server.WaitFor(6172, 200, from));
-		m_Game.TapAt(1270f, 710f);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) == null), "item info closes");
+		m_Game.Click(getway, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemGetWay>.Instance(false) == null), "get-ways close");
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 }

@@ -333,7 +333,8 @@ on 8194
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIFriend>.Instance(false) == null), "closed");
 	}
 
-	// ---- 43 chat: an empty line refused, a world line sent and shown when the server echoes it.
+	// ---- 43 chat: an empty line refused, a world line sent and shown when the server echoes it;
+	// the face list (config/faceanim.csv) puts a tapped face's code in the line.
 	[Fact]
 	public void ChatWorldLineEchoed()
 	{
@@ -364,8 +365,19 @@ on 4096
 		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hello world"));
 		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chatName", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("Hero10001"));
 
+		edit.SetText("");
+		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "lt_biaoqing"));
+		UIPanel faces = GameFixture.Panel("ui/uichatimage.xml");
+		Assert.Equal(2, ((UIList)faces.GetObject("chatImage")).m_ListElement.Count);
+		Assert.Equal("#1", GameFixture.RowText(faces, "chatImage", 0, "image1"));
+		m_Game.Frames(60);
+		m_Game.ClickRow((UIList)faces.GetObject("chatImage"), 0, "image1");
+		Assert.Equal("#1", edit.m_strInput);
+
 		m_Game.Click(chat, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
+		// no tap closes the face list (its space callback is cut off by m_bEventInRect = false)
+		IGameUI<UIChatImage>.Close();
 	}
 
 	// ---- 43 chat, private: in the private view a player looked up by name, the conversation with
