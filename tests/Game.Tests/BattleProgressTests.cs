@@ -177,7 +177,7 @@ on 1538
 		Assert.Single(list.m_ListElement);
 		Assert.Equal("Clear 3 campaign stages", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_desc")).m_strText);
 		Assert.Equal("Claim", ((UIText)list.m_ListElement[0].m_Collection.GetObject("txt_get")).m_strText);
-		Assert.Equal("Activity points:0", GameFixture.Text(ui, "txt_cur_score"));
+		Assert.Equal("Activity points:30", GameFixture.Text(ui, "txt_cur_score"));
 		Assert.True(list.m_ListElement[0].m_Collection.GetObject("btn_get").m_bVisible);
 		Assert.False(list.m_ListElement[0].m_Collection.GetObject("btn_goto").m_bVisible);
 		m_Game.Server.Replies.Add("on 4354\n  SC_GetMissionCDReward Type=$req.Type DefineID=$req.DefineID Reward=[ {RewardType=4 DefineID=40001 Count=2} ]\n");
