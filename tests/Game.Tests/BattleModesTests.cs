@@ -135,7 +135,10 @@ on 2048
 		CloseToMenuThenMain("ui/uistar.xml", "btnclose");
 	}
 
-	// Job 60: the beast list shows the player's own beast with its name, level and HP.
+	// Job 60: the beast list shows the player's own beast with its name, level and HP, and a
+	// rival's beast beside it; a tap on the rival's beast opens it; attacking without a token
+	// sends nothing (the token purchase is offered instead), with tokens it sends the attack
+	// (5893), whose damage shows.
 	[Fact]
 	public void BeastsListOwnBeast()
 	{
@@ -143,8 +146,15 @@ on 2048
 on 5891
   SC_MonsterUpRequestListRet errorcode=0 uplist=[
     {upid=1 ownerid=r10001 shared=0 maxhp=1000 curhp=600 ownername=Hero10001 cretime=$TIME monsterlevel=12 onwerdefid=20001}
+    {upid=1 ownerid=p2 shared=1 maxhp=2000 curhp=1500 ownername=Rival cretime=$TIME monsterlevel=14 onwerdefid=20001}
   ]
+on 5893
+  SC_MonsterUpRequestPkRet errorcode=0 ownerid=$req.ownerid hurthp=700 getmoney=10 getgx=5 getzg=3 oldGXrank=0 newGXrank=0 oldSHrank=0 newSHrank=0 win=true
 ");
+		// The server's clock (common-data slot 1002), against which a beast's flight time counts.
+		long lOldDeviation = RoleInfo.m_serveDeviation;
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => Math.Abs(RoleInfo.getServerTimeNow() - DateTimeOffset.UtcNow.ToUnixTimeSeconds()) < 60, 200), "server clock");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
 		Assert.NotNull(m_Game.Server.WaitFor(5891, 5000, from));
@@ -153,7 +163,40 @@ on 5891
 		UIPanel panel = GameFixture.Panel("ui/uianimalsincoming.xml");
 		Assert.Equal("600/1000", GameFixture.RowText(panel, "mymonsterList", 0, "progresstxt_0"));
 		Assert.EndsWith("LV12.Wolf King", GameFixture.RowText(panel, "mymonsterList", 0, "bossname_0"));
-		CloseToMenuThenMain("ui/uianimalsincoming.xml", "btnclose");
+
+		UIList beasts = (UIList)panel.GetObject("mymonsterList", UIObject.UIObjectType.List);
+		m_Game.Settle(beasts);
+		m_Game.Click(beasts.m_ListElement[0].m_Collection.GetObject("hallo_1", UIObject.UIObjectType.Object3D));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsBossInfo>.Instance(false) != null, 30), "rival's beast");
+		Assert.Equal("Rival", UIAnimalsBattleManager.m_showPKBossInfo.m_ownername);
+		UIPanel info = GameFixture.Panel("ui/uianimalsBossInfo.xml");
+		uint uTokens = RoleInfo.m_uZTLing;
+		try
+		{
+			m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=9 curcount=0 recovertime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.m_uZTLing == 0, 200), "no token");
+			m_Game.Click(info, "gongjie1");
+			Assert.Null(m_Game.Server.WaitFor(5893, 300, from));
+
+			m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=9 curcount=3 recovertime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.m_uZTLing == 3, 200), "tokens");
+			m_Game.Click(info, "gongjie1");
+			ReceivedRequest req = m_Game.Server.WaitFor(5893, 5000, from);
+			Assert.Contains("ownerid=p2", req.Fields);
+			Assert.Contains("pvmtype=1", req.Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<AnimalsBattleWin>.Instance(false) != null, 200), "result");
+			UIPanel win = GameFixture.Panel("ui/battleAnimalswin.xml");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "shanghai_num") == "700", 300), "damage counted up");
+			m_Game.TapUntil(() => IGameUI<AnimalsBattleWin>.Instance(false) == null, "result closed");
+		}
+		finally
+		{
+			RoleInfo.m_uZTLing = uTokens;
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002);
+			RoleInfo.m_serveDeviation = lOldDeviation;
+		}
+		m_Game.ToMainCity();
+		AssertMainCity();
 	}
 
 	// Job 63: star wars (entry handler: it opens only while the season has time left) lists the
