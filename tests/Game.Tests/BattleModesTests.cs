@@ -109,7 +109,9 @@ on 4611
 	}
 
 	// Job 59: star mining opens the player's own star; its six lands and patrol count from the
-	// server are held by the screen and shown.
+	// server are held by the screen and shown. A tap on land 1 (open, not mined) opens its boss
+	// (config/jdxl.csv), whose challenge (2055) wins the land's rewards; a tap on land 2 (mined,
+	// 100 s left) asks for its patrol (2050), whose time shows.
 	[Fact]
 	public void StarMiningShowsOwnStar()
 	{
@@ -117,12 +119,16 @@ on 4611
 on 2048
   SC_OpenJdxl targetid=r10001 isOpenUI=1 friendtimes=3 openui=1 landlist=[
     {landid=1 open=1 gain=0 lefttime=0 bd=0 guid=g1 xltype=0 timetype=0}
-    {landid=2 open=0 gain=0 lefttime=0 bd=0 guid=g2 xltype=0 timetype=0}
+    {landid=2 open=1 gain=1 lefttime=100 bd=0 guid=g2 xltype=0 timetype=1}
     {landid=3 open=0 gain=0 lefttime=0 bd=0 guid=g3 xltype=0 timetype=0}
     {landid=4 open=0 gain=0 lefttime=0 bd=0 guid=g4 xltype=0 timetype=0}
     {landid=5 open=0 gain=0 lefttime=0 bd=0 guid=g5 xltype=0 timetype=0}
     {landid=6 open=0 gain=0 lefttime=0 bd=0 guid=g6 xltype=0 timetype=0}
   ]
+on 2055
+  SC_GainJinDi landid=$req.landid RewardList=[ {RewardType=52 defineid=0 count=200 extinfo=""""} ]
+on 2050
+  SC_OpenJdxlLand landid=$req.landid lefttime=100 nexttime=0 bd=0 wjdefineid=20201 eventlist=[] guid=g2 tplevel=1 timetype=1 enclist=[]
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
@@ -131,8 +137,27 @@ on 2048
 		Assert.True(m_Game.RunUntil(() => star.m_selfStarInfo != null && star.m_selfStarInfo.m_landlist.Count == 6, 200), "own star's six lands");
 		Assert.Equal(1, star.m_selfStarInfo.m_landlist[0].m_open);
 		Assert.Equal(UIStarShowType.UIStarShowType_self, StarManage.m_showUiByType);
-		Assert.EndsWith(" #C3", GameFixture.Text(GameFixture.Panel("ui/uistar.xml"), "zhengyatimes"));
-		CloseToMenuThenMain("ui/uistar.xml", "btnclose");
+		UIPanel panel = GameFixture.Panel("ui/uistar.xml");
+		Assert.EndsWith(" #C3", GameFixture.Text(panel, "zhengyatimes"));
+
+		m_Game.Click(panel.GetObject("star_image_0", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarZhanLing>.Instance(false) != null, 30), "occupy screen");
+		UIPanel occupy = GameFixture.Panel("ui/uistargongzhan.xml");
+		Assert.EndsWith("Star Archer", GameFixture.Text(occupy, "bossName"));
+		m_Game.Click(occupy, "tiaozhan");
+		Assert.Contains("landid=1", m_Game.Server.WaitFor(2055, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<StarBattleWin>.Instance(false) != null, 200), "land won");
+		Assert.Equal("X200", GameFixture.Text(GameFixture.Panel("ui/starBattlewin.xml"), "itmeNum_0"));
+		m_Game.TapUntil(() => IGameUI<StarBattleWin>.Instance(false) == null, "result closed");
+		if (IGameUI<UIStarZhanLing>.Instance(false) != null)
+			m_Game.Click(occupy, "btnclose");
+
+		m_Game.Click(panel.GetObject("star_image_1", UIObject.UIObjectType.Icon));
+		Assert.Contains("landid=2", m_Game.Server.WaitFor(2050, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoCheck>.Instance(false) != null, 200), "patrol view");
+		Assert.NotEqual("", GameFixture.Text(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "xunluozhongtime") ?? "");
+		m_Game.ToMainCity();
+		AssertMainCity();
 	}
 
 	// Job 60: the beast list shows the player's own beast with its name, level and HP, and a
