@@ -125,6 +125,7 @@ on 5907
 	// holds the boss, its HP and the player's damage and rank from the reply. With the server's
 	// clock (common-data slot 1002, not sent at login: pushed here) inside the boss's open hour,
 	// the fight button shows; a fight sends the boss's guid and the result shows the damage.
+	// Once the boss falls its red packet is looted.
 	[Fact]
 	public void CrossServerBossShowsCurrentBossAndFights()
 	{
@@ -173,6 +174,25 @@ on 10532
 			Assert.Equal("2300", GameFixture.Text(GameFixture.Panel("ui/uiworld_boss_win.xml"), "txt_hurt"));
 			m_Game.TapUntil(() => IGameUI<UIWorldBossWin>.Instance(false) == null, "result closed");
 
+			// The boss falls: its red packet, open now, shows in place of the boss; a tap opens it
+			// and the loot (10539) shows what it gave.
+			m_Game.Server.Replies.Add(@"
+on 10539
+  SC_MBossLootRedPacketRet errorcode=0 loottimes=1 rpreward=[ {RewardType=52 defineid=0 count=88 extinfo=""""} ]
+");
+			m_Game.Server.Push("SC_MBossRedPacketInfo bossguid=b1 redpacketinfo={wintype=0 beatname=Ace color=2 serverid=1 servername=s1 rpopentime=" + (now - 10) + " rpendtime=" + (now + 600) + " loottimes=0}");
+			Assert.True(m_Game.RunUntil(() => bossPanel.GetObject("img_hongbao").m_bVisible, 200), "red packet shown");
+			m_Game.Click(bossPanel, "img_hongbao");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossHongBao>.Instance(false) != null, 30), "red packet screen");
+			// the screen takes a draw one second after it opens
+			Thread.Sleep(1000);
+			m_Game.Frames(3);
+			m_Game.Click(GameFixture.Panel("ui/uiworld_boss_hongbao.xml"), "btn_get");
+			Assert.NotNull(m_Game.Server.WaitFor(10539, 5000, from));
+			Assert.True(m_Game.RunUntil(() => AnimalsKuaFuBossManage.m_HongBao.loottimes == 1 && GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "loot shown");
+			m_Game.Click(GameFixture.Panel("ui/uiworld_boss_hongbao.xml"), "btn_close");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossHongBao>.Instance(false) == null, 30), "red packet closed");
+
 			m_Game.Click(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 60), "back to the beasts");
 			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
@@ -186,6 +206,7 @@ on 10532
 		{
 			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002);
 			RoleInfo.m_serveDeviation = lOldDeviation;
+			AnimalsKuaFuBossManage.m_HongBao = null;
 			m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[]");
 			m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]");
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 0, 200);
