@@ -299,7 +299,7 @@ on 8713
 
 	// Job 64: the cross-server war's star-menu slot shows once its module is open; the screen
 	// takes the camp, score and rank the server sends; an event whose dates have passed shows as
-	// ended (no countdown).
+	// ended (no countdown). An open one lets a player with no camp take one.
 	[Fact]
 	public void ServiceWarShowsOwnStanding()
 	{
@@ -308,6 +308,7 @@ on 10496
   SC_OpenKFDlg begintime=1 endtime=2 arenabegintime=1 arenaendtime=2 camp=2 battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]
 ");
 		string restore = ModulePush(0);
+		long lOldDeviation = RoleInfo.m_serveDeviation;
 		m_Game.Server.Push(ModulePush((int)EModule.KFJF));
 		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFJF), 200), "module open");
 		try
@@ -321,9 +322,33 @@ on 10496
 			Assert.Equal(4u, ServiceWarManager.m_uWinTimes);
 			Assert.Equal("", GameFixture.Text(GameFixture.Panel("ui/uiservice_war_main.xml"), "txt_war_time1") ?? "");
 			CloseToMenuThenMain("ui/uiservice_war_main.xml", "btn_close");
+
+			// The war open now, at noon of the server's day (common-data slots 1002 and 1003), and
+			// no camp yet: the vanguard entry offers the camps; the one taken is sent (10498) and
+			// the war screen shows the refresh cost of config/crosswar.csv.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			string open = "SC_OpenKFDlg begintime=" + (now - 3600) + " endtime=" + (now + 86400) + " arenabegintime=1 arenaendtime=2 camp=CAMP battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]";
+			m_Game.Server.Replies.Add("on 10496\n  " + open.Replace("CAMP", "0") + "\non 10496\n  " + open.Replace("CAMP", "2"));
+			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} {dpos=1003 dnumber=0 dstr=\"" + DateTime.Now.ToString("yyyy-MM-dd") + " 12:00:00\"} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().Hour == 12, 200), "server noon");
+			from = m_Game.Server.Received.Count;
+			OpenMenu(m_Game, UIStarMenu.MenuType.eServiceWar);
+			Assert.True(m_Game.RunUntil(() => ServiceWarManager.m_nEndTime > now, 200), "war open");
+			// while the war runs its effect stands in for the entry's button
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "effect_war1");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarSelCamp>.Instance(false) != null, 30), "camp choice");
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war_sel_camp.xml"), "image_type_2");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null, 30), "confirm");
+			m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+			Assert.Contains("camp=2", m_Game.Server.WaitFor(10498, 5000, from).Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWar1>.Instance(false) != null && ServiceWarManager.m_nCamp == 2, 200), "war screen");
+			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(GameFixture.Panel("ui/uiservice_war1.xml"), "txt_refresh_cost") ?? "").EndsWith("20"), 200), "refresh cost");
+			m_Game.ToMainCity();
 		}
 		finally
 		{
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002 || d.dpos == 1003);
+			RoleInfo.m_serveDeviation = lOldDeviation;
 			m_Game.Server.Push(restore);
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFJF), 200);
 		}
