@@ -21,7 +21,7 @@ public class BeastsBossesTests
 	}
 
 	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the server pushed;
-	// a massage spends one of the attempts.
+	// a massage spends one of the attempts; a gift raises the maid's closeness.
 	[Fact]
 	public void JewelryStoreMassageSpendsAnAttempt()
 	{
@@ -48,6 +48,26 @@ on 1814
 		Assert.Equal(3, JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times);
 
 		m_Game.Click(anmo, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
+
+		// The gift screen shows the first maid; with roses (40201) in the bag the one-key gift
+		// sends 1824 and the closeness it gave shows (config/maidCloseExp.csv: 100 to level 2).
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40201 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40201) != null), "roses");
+		m_Game.Server.Replies.Add(@"
+on 1824
+  SC_MaidGift index=$req.index level=1 exp=30
+");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnsongli");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelrySongLi>.Instance(false) != null, 30), "gift screen");
+		UIPanel gift = GameFixture.Panel("ui/uijewelrysongli.xml");
+		m_Game.Click(gift, "songli");
+		req = m_Game.Server.WaitFor(1824, 5000, from);
+		Assert.NotNull(req);
+		Assert.Contains("index=1", req.Fields);
+		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.getJewelryShiNvSeverData(1).m_gift.exp == 30, 200), "closeness given");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(gift, "progress_txt") == "30/100", 100), "closeness shown");
+		m_Game.Click(gift, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnclose");
 		m_Game.Frames(3);
