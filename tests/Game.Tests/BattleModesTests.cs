@@ -472,9 +472,10 @@ on 6428
 		LeaveChronicles(suiluan);
 	}
 
-	// Job 56: energy plunder: the Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in
-	// spcompose.csv) is listed; tapping its first shard, which the player lacks, opens the rob
-	// screen, which asks for the rivals holding that shard and lists them; robbing one wins.
+	// Job 56: energy plunder: the four orbs are listed, among them the Fire Orb (config/equip.csv
+	// 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
+	// lacks, opens the rob screen, which asks for the rivals holding that shard and lists them;
+	// robbing one wins. With both shards held the orb is composed.
 	[Fact]
 	public void PlunderListsRivalsForAShard()
 	{
@@ -486,9 +487,10 @@ on 5376
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
 		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");
 		UIList orbs = (UIList)energy.GetObject("mySelfSP", UIObject.UIObjectType.List);
-		Assert.Single(orbs.m_ListElement);
-		Assert.EndsWith("Fire Orb", ((UIText)orbs.m_ListElement[0].m_Collection.GetObject("item_name", UIObject.UIObjectType.Text)).m_strText);
-		m_Game.Click(orbs.m_ListElement[0].m_Collection.GetObject("sp", UIObject.UIObjectType.Icon));
+		Assert.Equal(4, orbs.m_ListElement.Count);
+		int nFire = orbs.m_ListElement.FindIndex(e => ((UIText)e.m_Collection.GetObject("item_name", UIObject.UIObjectType.Text)).m_strText.EndsWith("Fire Orb"));
+		Assert.True(nFire >= 0, "Fire Orb listed");
+		m_Game.ClickRow(orbs, nFire, "sp");
 		UIList shards = (UIList)energy.GetObject("mySP", UIObject.UIObjectType.List);
 		// the shards sit in the item table's (hash) order: the one in the first slot
 		string strShard = ((UIText)shards.m_ListElement[0].m_Collection.GetObject("image_name_0", UIObject.UIObjectType.Text)).m_strText.EndsWith("Shard A") ? "11105" : "11106";
@@ -521,6 +523,23 @@ on 5378
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
-		CloseToMenuThenMain("ui/uienergy.xml", "btnclose");
+
+		// Both shards held: composing sends 6149 for the orb, and the orb composed shows.
+		m_Game.Server.Replies.Add(@"
+on 6149
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=f1 defineid=11005 level=1 jllevel=0 exp=0 totalexp=0} ]
+  SC_InventoryItemSPCompose defineid=$req.defineid uuid=f1
+");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=11105 count=1 cretime=0} {defineid=11106 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(11106) != null && RoleItem.GetPlayerCommodity(11105) != null, 200), "both shards");
+		m_Game.Frames(5);
+		UIObject sy = energy.GetObject("btnSynthetic"), sy1 = energy.GetObject("btnSynthetic1");
+		m_Game.Click(sy.m_bVisible ? sy : sy1);
+		ReceivedRequest compose = m_Game.Server.WaitFor(6149, 5000, from);
+		Assert.NotNull(compose);
+		Assert.Contains("defineid=11005", compose.Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetailMain>.Instance(false) != null, 300), "orb shown");
+		m_Game.ToMainCity();
+		AssertMainCity();
 	}
 }
