@@ -1,14 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-// Battle modes (jobs 55-59, 63, 64): arena, energy plunder, chronicles, star mining, star wars,
-// cross-server war, each entered from the main city's star menu (MainBottom zhengzhan).
+// Battle modes (jobs 55-60, 64): arena, energy plunder, chronicles, star mining, beasts,
+// cross-server war, each entered from the main city's star menu (MainBottom zhengzhan). Star wars
+// and angel star (slots 8 and 9, past the ring's m_hideShow) are not reached from the menu.
 [Collection("Game")]
 public class BattleModesTests
 {
@@ -88,14 +88,6 @@ on 4611
 		m_Game.Frames(3);
 		GameFixture.Dump(m_Out, "end");
 		AssertMainCity();
-	}
-
-	// The star menu's own entry handler (UIStarMenu.OnClickListItem): used for entries the ring
-	// never shows (star wars and angel star sit at slots 8 and 9, past m_hideShow).
-	static void MenuEntry(string strName, uint uId)
-	{
-		typeof(UIStarMenu).GetMethod("OnClickListItem", BindingFlags.NonPublic | BindingFlags.Instance)
-			.Invoke(IGameUI<UIStarMenu>.Instance(false), new object[] { strName, uId });
 	}
 
 	void CloseToMenuThenMain(string strLayout, string strClose)
@@ -222,70 +214,6 @@ on 5893
 		}
 		m_Game.ToMainCity();
 		AssertMainCity();
-	}
-
-	// Job 63: star wars (entry handler: it opens only while the season has time left) lists the
-	// targets; challenging one wins and the rank comes from the result.
-	[Fact]
-	public void StarWarsListsTargetsAndChallenge()
-	{
-		m_Game.Server.Replies.Add(@"
-on 8709
-  S2C_GetSubmitArenaPlayer List=[ {PlayerID=p7 Name=Zed Color=1 Model=20001 MobileBounty=120 BattleVar=3000} ]
-on 8713
-  S2C_SubmitArenaChallenge Sucess=true FixBounty=10 ExtraFixBounty=0 MobileBounty=120 JJCScore=5 TimeData={AttackTime=4 LeftTime=3600} BaseData={Rank=7 FixBounty=10 MobileBounty=120}
-");
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		StarWarsManager.m_LeftTime = 0;
-		StarWarsManager.m_bEncTime = false;
-		MenuEntry("eStarWars", 56);
-		m_Game.Frames(3);
-		// No time left: nothing opens (the menu closes all the same).
-		Assert.Null(IGameUI<UIStarWars>.Instance(false));
-		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
-
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		m_Game.Server.Push("S2C_SubmitArenaTimeData AttackTime=5 LeftTime=3600");
-		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_LeftTime == 3600, 200), "season time");
-		int from = m_Game.Server.Received.Count;
-		MenuEntry("eStarWars", 56);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarWars>.Instance(false) != null, 30), "star wars");
-		UIPanel wars = GameFixture.Panel("ui/uistar_wars.xml");
-		Assert.NotNull(m_Game.Server.WaitFor(8709, 5000, from));
-		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(wars, "txt_target_name0") ?? "").Contains("Zed"), 200), "target shown");
-		Assert.EndsWith(": 120", GameFixture.Text(wars, "txt_target_score0"));
-
-		m_Game.Click(wars, "3d_target0");
-		ReceivedRequest req = m_Game.Server.WaitFor(8713, 5000, from);
-		Assert.NotNull(req);
-		Assert.Contains("TargetID=p7", req.Fields);
-		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_Rank == 7, 200), "rank from the result");
-		Assert.Equal(4u, StarWarsManager.m_AttackTime);
-		Assert.True(m_Game.RunUntil(() => IGameUI<FriendsBattleWin>.Instance(false) != null, 100), "win screen");
-		m_Game.TapUntil(() => IGameUI<FriendsBattleWin>.Instance(false) == null, "win screen closed");
-		m_Game.Click(wars, "btn_close");
-		m_Game.Frames(3);
-		GameFixture.Dump(m_Out, "end");
-		AssertMainCity();
-		Assert.Null(IGameUI<UIStarWars>.Instance(false));
-	}
-
-	// Job 65: angel star has no packets: its screen shows the player's own state.
-	[Fact]
-	public void AngelStarShowsOwnState()
-	{
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		MenuEntry("eAngelStar", 57);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIAngelStar>.Instance(false) != null, 30), "angel star");
-		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
-		UIPanel angel = GameFixture.Panel("ui/uiangerStar.xml");
-		Assert.EndsWith(RoleInfo.m_strName, GameFixture.Text(angel, "juese_name"));
-		Assert.Equal("VIP0", GameFixture.Text(angel, "juese_vip"));
-		Assert.Equal("2", GameFixture.Text(angel, "lefttimes"));
-		CloseToMenuThenMain("ui/uiangerStar.xml", "btnclose");
 	}
 
 	// The module list the server pushed last, as a push line (ModuleManager takes each push whole).

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-// Beasts, world bosses, angel star, jewelry store (jobs 60-62, 65, 66). The beast and angel star
-// jobs sit in BattleModesTests beside the other star-menu entries.
+// World bosses and the jewelry store (jobs 61, 62, 66). The beasts job sits in BattleModesTests
+// beside the other star-menu entries.
 [Collection("Game")]
 public class BeastsBossesTests
 {
