@@ -1,14 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-// Battle modes (jobs 55-59, 63, 64): arena, energy plunder, chronicles, star mining, star wars,
-// cross-server war, each entered from the main city's star menu (MainBottom zhengzhan).
+// Battle modes (jobs 55-60, 64): arena, energy plunder, chronicles, star mining, beasts,
+// cross-server war, each entered from the main city's star menu (MainBottom zhengzhan). Star wars
+// and angel star (slots 8 and 9, past the ring's m_hideShow) are not reached from the menu.
 [Collection("Game")]
 public class BattleModesTests
 {
@@ -90,14 +90,6 @@ on 4611
 		AssertMainCity();
 	}
 
-	// The star menu's own entry handler (UIStarMenu.OnClickListItem): used for entries the ring
-	// never shows (star wars and angel star sit at slots 8 and 9, past m_hideShow).
-	static void MenuEntry(string strName, uint uId)
-	{
-		typeof(UIStarMenu).GetMethod("OnClickListItem", BindingFlags.NonPublic | BindingFlags.Instance)
-			.Invoke(IGameUI<UIStarMenu>.Instance(false), new object[] { strName, uId });
-	}
-
 	void CloseToMenuThenMain(string strLayout, string strClose)
 	{
 		m_Game.Click(GameFixture.Panel(strLayout), strClose);
@@ -109,7 +101,9 @@ on 4611
 	}
 
 	// Job 59: star mining opens the player's own star; its six lands and patrol count from the
-	// server are held by the screen and shown.
+	// server are held by the screen and shown. A tap on land 1 (open, not mined) opens its boss
+	// (config/jdxl.csv), whose challenge (2055) wins the land's rewards; a tap on land 2 (mined,
+	// 100 s left) asks for its patrol (2050), whose time shows.
 	[Fact]
 	public void StarMiningShowsOwnStar()
 	{
@@ -117,12 +111,16 @@ on 4611
 on 2048
   SC_OpenJdxl targetid=r10001 isOpenUI=1 friendtimes=3 openui=1 landlist=[
     {landid=1 open=1 gain=0 lefttime=0 bd=0 guid=g1 xltype=0 timetype=0}
-    {landid=2 open=0 gain=0 lefttime=0 bd=0 guid=g2 xltype=0 timetype=0}
+    {landid=2 open=1 gain=1 lefttime=100 bd=0 guid=g2 xltype=0 timetype=1}
     {landid=3 open=0 gain=0 lefttime=0 bd=0 guid=g3 xltype=0 timetype=0}
     {landid=4 open=0 gain=0 lefttime=0 bd=0 guid=g4 xltype=0 timetype=0}
     {landid=5 open=0 gain=0 lefttime=0 bd=0 guid=g5 xltype=0 timetype=0}
     {landid=6 open=0 gain=0 lefttime=0 bd=0 guid=g6 xltype=0 timetype=0}
   ]
+on 2055
+  SC_GainJinDi landid=$req.landid RewardList=[ {RewardType=52 defineid=0 count=200 extinfo=""""} ]
+on 2050
+  SC_OpenJdxlLand landid=$req.landid lefttime=100 nexttime=0 bd=0 wjdefineid=20201 eventlist=[] guid=g2 tplevel=1 timetype=1 enclist=[]
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
@@ -131,11 +129,33 @@ on 2048
 		Assert.True(m_Game.RunUntil(() => star.m_selfStarInfo != null && star.m_selfStarInfo.m_landlist.Count == 6, 200), "own star's six lands");
 		Assert.Equal(1, star.m_selfStarInfo.m_landlist[0].m_open);
 		Assert.Equal(UIStarShowType.UIStarShowType_self, StarManage.m_showUiByType);
-		Assert.EndsWith(" #C3", GameFixture.Text(GameFixture.Panel("ui/uistar.xml"), "zhengyatimes"));
-		CloseToMenuThenMain("ui/uistar.xml", "btnclose");
+		UIPanel panel = GameFixture.Panel("ui/uistar.xml");
+		Assert.EndsWith(" #C3", GameFixture.Text(panel, "zhengyatimes"));
+
+		m_Game.Click(panel.GetObject("star_image_0", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarZhanLing>.Instance(false) != null, 30), "occupy screen");
+		UIPanel occupy = GameFixture.Panel("ui/uistargongzhan.xml");
+		Assert.EndsWith("Star Archer", GameFixture.Text(occupy, "bossName"));
+		m_Game.Click(occupy, "tiaozhan");
+		Assert.Contains("landid=1", m_Game.Server.WaitFor(2055, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<StarBattleWin>.Instance(false) != null, 200), "land won");
+		Assert.Equal("X200", GameFixture.Text(GameFixture.Panel("ui/starBattlewin.xml"), "itmeNum_0"));
+		m_Game.TapUntil(() => IGameUI<StarBattleWin>.Instance(false) == null, "result closed");
+		if (IGameUI<UIStarZhanLing>.Instance(false) != null)
+			m_Game.Click(occupy, "btnclose");
+
+		m_Game.Click(panel.GetObject("star_image_1", UIObject.UIObjectType.Icon));
+		Assert.Contains("landid=2", m_Game.Server.WaitFor(2050, 5000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoCheck>.Instance(false) != null, 200), "patrol view");
+		Assert.NotEqual("", GameFixture.Text(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "xunluozhongtime") ?? "");
+		m_Game.ToMainCity();
+		AssertMainCity();
 	}
 
-	// Job 60: the beast list shows the player's own beast with its name, level and HP.
+	// Job 60: the beast list shows the player's own beast with its name, level and HP, and a
+	// rival's beast beside it; a tap on the rival's beast opens it; attacking without a token
+	// sends nothing (the token purchase is offered instead), with tokens it sends the attack
+	// (5893), whose damage shows.
 	[Fact]
 	public void BeastsListOwnBeast()
 	{
@@ -143,7 +163,10 @@ on 2048
 on 5891
   SC_MonsterUpRequestListRet errorcode=0 uplist=[
     {upid=1 ownerid=r10001 shared=0 maxhp=1000 curhp=600 ownername=Hero10001 cretime=$TIME monsterlevel=12 onwerdefid=20001}
+    {upid=1 ownerid=p2 shared=1 maxhp=2000 curhp=1500 ownername=Rival cretime=$TIME monsterlevel=14 onwerdefid=20001}
   ]
+on 5893
+  SC_MonsterUpRequestPkRet errorcode=0 ownerid=$req.ownerid hurthp=700 getmoney=10 getgx=5 getzg=3 oldGXrank=0 newGXrank=0 oldSHrank=0 newSHrank=0 win=true
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
@@ -153,71 +176,38 @@ on 5891
 		UIPanel panel = GameFixture.Panel("ui/uianimalsincoming.xml");
 		Assert.Equal("600/1000", GameFixture.RowText(panel, "mymonsterList", 0, "progresstxt_0"));
 		Assert.EndsWith("LV12.Wolf King", GameFixture.RowText(panel, "mymonsterList", 0, "bossname_0"));
-		CloseToMenuThenMain("ui/uianimalsincoming.xml", "btnclose");
-	}
 
-	// Job 63: star wars (entry handler: it opens only while the season has time left) lists the
-	// targets; challenging one wins and the rank comes from the result.
-	[Fact]
-	public void StarWarsListsTargetsAndChallenge()
-	{
-		m_Game.Server.Replies.Add(@"
-on 8709
-  S2C_GetSubmitArenaPlayer List=[ {PlayerID=p7 Name=Zed Color=1 Model=20001 MobileBounty=120 BattleVar=3000} ]
-on 8713
-  S2C_SubmitArenaChallenge Sucess=true FixBounty=10 ExtraFixBounty=0 MobileBounty=120 JJCScore=5 TimeData={AttackTime=4 LeftTime=3600} BaseData={Rank=7 FixBounty=10 MobileBounty=120}
-");
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		StarWarsManager.m_LeftTime = 0;
-		StarWarsManager.m_bEncTime = false;
-		MenuEntry("eStarWars", 56);
-		m_Game.Frames(3);
-		// No time left: nothing opens (the menu closes all the same).
-		Assert.Null(IGameUI<UIStarWars>.Instance(false));
-		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
+		UIList beasts = (UIList)panel.GetObject("mymonsterList", UIObject.UIObjectType.List);
+		m_Game.Settle(beasts);
+		m_Game.Click(beasts.m_ListElement[0].m_Collection.GetObject("hallo_1", UIObject.UIObjectType.Object3D));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsBossInfo>.Instance(false) != null, 30), "rival's beast");
+		Assert.Equal("Rival", UIAnimalsBattleManager.m_showPKBossInfo.m_ownername);
+		UIPanel info = GameFixture.Panel("ui/uianimalsBossInfo.xml");
+		uint uTokens = RoleInfo.m_uZTLing;
+		try
+		{
+			m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=9 curcount=0 recovertime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.m_uZTLing == 0, 200), "no token");
+			m_Game.Click(info, "gongjie1");
+			Assert.Null(m_Game.Server.WaitFor(5893, 300, from));
 
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		m_Game.Server.Push("S2C_SubmitArenaTimeData AttackTime=5 LeftTime=3600");
-		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_LeftTime == 3600, 200), "season time");
-		int from = m_Game.Server.Received.Count;
-		MenuEntry("eStarWars", 56);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarWars>.Instance(false) != null, 30), "star wars");
-		UIPanel wars = GameFixture.Panel("ui/uistar_wars.xml");
-		Assert.NotNull(m_Game.Server.WaitFor(8709, 5000, from));
-		Assert.True(m_Game.RunUntil(() => (GameFixture.Text(wars, "txt_target_name0") ?? "").Contains("Zed"), 200), "target shown");
-		Assert.EndsWith(": 120", GameFixture.Text(wars, "txt_target_score0"));
-
-		m_Game.Click(wars, "3d_target0");
-		ReceivedRequest req = m_Game.Server.WaitFor(8713, 5000, from);
-		Assert.NotNull(req);
-		Assert.Contains("TargetID=p7", req.Fields);
-		Assert.True(m_Game.RunUntil(() => StarWarsManager.m_Rank == 7, 200), "rank from the result");
-		Assert.Equal(4u, StarWarsManager.m_AttackTime);
-		Assert.True(m_Game.RunUntil(() => IGameUI<FriendsBattleWin>.Instance(false) != null, 100), "win screen");
-		m_Game.TapUntil(() => IGameUI<FriendsBattleWin>.Instance(false) == null, "win screen closed");
-		m_Game.Click(wars, "btn_close");
-		m_Game.Frames(3);
-		GameFixture.Dump(m_Out, "end");
+			m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=9 curcount=3 recovertime=0} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.m_uZTLing == 3, 200), "tokens");
+			m_Game.Click(info, "gongjie1");
+			ReceivedRequest req = m_Game.Server.WaitFor(5893, 5000, from);
+			Assert.Contains("ownerid=p2", req.Fields);
+			Assert.Contains("pvmtype=1", req.Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<AnimalsBattleWin>.Instance(false) != null, 200), "result");
+			UIPanel win = GameFixture.Panel("ui/battleAnimalswin.xml");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "shanghai_num") == "700", 300), "damage counted up");
+			m_Game.TapUntil(() => IGameUI<AnimalsBattleWin>.Instance(false) == null, "result closed");
+		}
+		finally
+		{
+			RoleInfo.m_uZTLing = uTokens;
+		}
+		m_Game.ToMainCity();
 		AssertMainCity();
-		Assert.Null(IGameUI<UIStarWars>.Instance(false));
-	}
-
-	// Job 65: angel star has no packets: its screen shows the player's own state.
-	[Fact]
-	public void AngelStarShowsOwnState()
-	{
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-		MenuEntry("eAngelStar", 57);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIAngelStar>.Instance(false) != null, 30), "angel star");
-		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
-		UIPanel angel = GameFixture.Panel("ui/uiangerStar.xml");
-		Assert.EndsWith(RoleInfo.m_strName, GameFixture.Text(angel, "juese_name"));
-		Assert.Equal("VIP0", GameFixture.Text(angel, "juese_vip"));
-		Assert.Equal("2", GameFixture.Text(angel, "lefttimes"));
-		CloseToMenuThenMain("ui/uiangerStar.xml", "btnclose");
 	}
 
 	// The module list the server pushed last, as a push line (ModuleManager takes each push whole).
@@ -231,7 +221,7 @@ on 8713
 
 	// Job 64: the cross-server war's star-menu slot shows once its module is open; the screen
 	// takes the camp, score and rank the server sends; an event whose dates have passed shows as
-	// ended (no countdown).
+	// ended (no countdown). An open one lets a player with no camp take one.
 	[Fact]
 	public void ServiceWarShowsOwnStanding()
 	{
@@ -240,6 +230,7 @@ on 10496
   SC_OpenKFDlg begintime=1 endtime=2 arenabegintime=1 arenaendtime=2 camp=2 battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]
 ");
 		string restore = ModulePush(0);
+		long lOldDeviation = RoleInfo.m_serveDeviation;
 		m_Game.Server.Push(ModulePush((int)EModule.KFJF));
 		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFJF), 200), "module open");
 		try
@@ -253,9 +244,33 @@ on 10496
 			Assert.Equal(4u, ServiceWarManager.m_uWinTimes);
 			Assert.Equal("", GameFixture.Text(GameFixture.Panel("ui/uiservice_war_main.xml"), "txt_war_time1") ?? "");
 			CloseToMenuThenMain("ui/uiservice_war_main.xml", "btn_close");
+
+			// The war open now, at noon of the server's day (common-data slot 1003), and
+			// no camp yet: the vanguard entry offers the camps; the one taken is sent (10498) and
+			// the war screen shows the refresh cost of config/crosswar.csv.
+			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+			string open = "SC_OpenKFDlg begintime=" + (now - 3600) + " endtime=" + (now + 86400) + " arenabegintime=1 arenaendtime=2 camp=CAMP battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]";
+			m_Game.Server.Replies.Add("on 10496\n  " + open.Replace("CAMP", "0") + "\non 10496\n  " + open.Replace("CAMP", "2"));
+			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1003 dnumber=0 dstr=\"" + DateTime.Now.ToString("yyyy-MM-dd") + " 12:00:00\"} ]");
+			Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().Hour == 12, 200), "server noon");
+			from = m_Game.Server.Received.Count;
+			OpenMenu(m_Game, UIStarMenu.MenuType.eServiceWar);
+			Assert.True(m_Game.RunUntil(() => ServiceWarManager.m_nEndTime > now, 200), "war open");
+			// while the war runs its effect stands in for the entry's button
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "effect_war1");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarSelCamp>.Instance(false) != null, 30), "camp choice");
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war_sel_camp.xml"), "image_type_2");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null, 30), "confirm");
+			m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+			Assert.Contains("camp=2", m_Game.Server.WaitFor(10498, 5000, from).Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWar1>.Instance(false) != null && ServiceWarManager.m_nCamp == 2, 200), "war screen");
+			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(GameFixture.Panel("ui/uiservice_war1.xml"), "txt_refresh_cost") ?? "").EndsWith("20"), 200), "refresh cost");
+			m_Game.ToMainCity();
 		}
 		finally
 		{
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1003);
+			RoleInfo.m_serveDeviation = lOldDeviation;
 			m_Game.Server.Push(restore);
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFJF), 200);
 		}
@@ -379,9 +394,10 @@ on 6428
 		LeaveChronicles(suiluan);
 	}
 
-	// Job 56: energy plunder: the Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in
-	// spcompose.csv) is listed; tapping its first shard, which the player lacks, opens the rob
-	// screen, which asks for the rivals holding that shard and lists them; robbing one wins.
+	// Job 56: energy plunder: the four orbs are listed, among them the Fire Orb (config/equip.csv
+	// 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
+	// lacks, opens the rob screen, which asks for the rivals holding that shard and lists them;
+	// robbing one wins. With both shards held the orb is composed.
 	[Fact]
 	public void PlunderListsRivalsForAShard()
 	{
@@ -393,9 +409,10 @@ on 5376
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
 		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");
 		UIList orbs = (UIList)energy.GetObject("mySelfSP", UIObject.UIObjectType.List);
-		Assert.Single(orbs.m_ListElement);
-		Assert.EndsWith("Fire Orb", ((UIText)orbs.m_ListElement[0].m_Collection.GetObject("item_name", UIObject.UIObjectType.Text)).m_strText);
-		m_Game.Click(orbs.m_ListElement[0].m_Collection.GetObject("sp", UIObject.UIObjectType.Icon));
+		Assert.Equal(4, orbs.m_ListElement.Count);
+		int nFire = orbs.m_ListElement.FindIndex(e => ((UIText)e.m_Collection.GetObject("item_name", UIObject.UIObjectType.Text)).m_strText.EndsWith("Fire Orb"));
+		Assert.True(nFire >= 0, "Fire Orb listed");
+		m_Game.ClickRow(orbs, nFire, "sp");
 		UIList shards = (UIList)energy.GetObject("mySP", UIObject.UIObjectType.List);
 		// the shards sit in the item table's (hash) order: the one in the first slot
 		string strShard = ((UIText)shards.m_ListElement[0].m_Collection.GetObject("image_name_0", UIObject.UIObjectType.Text)).m_strText.EndsWith("Shard A") ? "11105" : "11106";
@@ -428,6 +445,23 @@ on 5378
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
-		CloseToMenuThenMain("ui/uienergy.xml", "btnclose");
+
+		// Both shards held: composing sends 6149 for the orb, and the orb composed shows.
+		m_Game.Server.Replies.Add(@"
+on 6149
+  SC_InventoryFabaoList operate=updateone items=[ {uuid=f1 defineid=11005 level=1 jllevel=0 exp=0 totalexp=0} ]
+  SC_InventoryItemSPCompose defineid=$req.defineid uuid=f1
+");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=11105 count=1 cretime=0} {defineid=11106 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(11106) != null && RoleItem.GetPlayerCommodity(11105) != null, 200), "both shards");
+		m_Game.Frames(5);
+		UIObject sy = energy.GetObject("btnSynthetic"), sy1 = energy.GetObject("btnSynthetic1");
+		m_Game.Click(sy.m_bVisible ? sy : sy1);
+		ReceivedRequest compose = m_Game.Server.WaitFor(6149, 5000, from);
+		Assert.NotNull(compose);
+		Assert.Contains("defineid=11005", compose.Fields);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetailMain>.Instance(false) != null, 300), "orb shown");
+		m_Game.ToMainCity();
+		AssertMainCity();
 	}
 }

@@ -5,8 +5,8 @@ using UnityEngine;
 using Xunit;
 using Xunit.Abstractions;
 
-// Beasts, world bosses, angel star, jewelry store (jobs 60-62, 65, 66). The beast and angel star
-// jobs sit in BattleModesTests beside the other star-menu entries.
+// World bosses and the jewelry store (jobs 61, 62, 66). The beasts job sits in BattleModesTests
+// beside the other star-menu entries.
 [Collection("Game")]
 public class BeastsBossesTests
 {
@@ -21,7 +21,7 @@ public class BeastsBossesTests
 	}
 
 	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the server pushed;
-	// a massage spends one of the attempts.
+	// a massage spends one of the attempts; a gift raises the maid's closeness.
 	[Fact]
 	public void JewelryStoreMassageSpendsAnAttempt()
 	{
@@ -48,6 +48,26 @@ on 1814
 		Assert.Equal(3, JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times);
 
 		m_Game.Click(anmo, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
+
+		// The gift screen shows the first maid; with roses (40201) in the bag the one-key gift
+		// sends 1824 and the closeness it gave shows (config/maidCloseExp.csv: 100 to level 2).
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40201 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40201) != null), "roses");
+		m_Game.Server.Replies.Add(@"
+on 1824
+  SC_MaidGift index=$req.index level=1 exp=30
+");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnsongli");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelrySongLi>.Instance(false) != null, 30), "gift screen");
+		UIPanel gift = GameFixture.Panel("ui/uijewelrysongli.xml");
+		m_Game.Click(gift, "songli");
+		req = m_Game.Server.WaitFor(1824, 5000, from);
+		Assert.NotNull(req);
+		Assert.Contains("index=1", req.Fields);
+		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.getJewelryShiNvSeverData(1).m_gift.exp == 30, 200), "closeness given");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(gift, "progress_txt") == "30/100", 100), "closeness shown");
+		m_Game.Click(gift, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnclose");
 		m_Game.Frames(3);
@@ -124,7 +144,8 @@ on 5907
 	// and today's bosses are known (pushed at enter-game); its screen asks for the current boss and
 	// holds the boss, its HP and the player's damage and rank from the reply. With the server's
 	// clock (common-data slot 1002, sent at login) inside the boss's open hour, the fight button
-	// shows; a fight sends the boss's guid and the result shows the damage.
+	// shows; a fight sends the boss's guid and the result shows the damage. Once the boss falls its
+	// red packet is looted.
 	[Fact]
 	public void CrossServerBossShowsCurrentBossAndFights()
 	{
@@ -170,6 +191,25 @@ on 10532
 			Assert.Equal("2300", GameFixture.Text(GameFixture.Panel("ui/uiworld_boss_win.xml"), "txt_hurt"));
 			m_Game.TapUntil(() => IGameUI<UIWorldBossWin>.Instance(false) == null, "result closed");
 
+			// The boss falls: its red packet, open now, shows in place of the boss; a tap opens it
+			// and the loot (10539) shows what it gave.
+			m_Game.Server.Replies.Add(@"
+on 10539
+  SC_MBossLootRedPacketRet errorcode=0 loottimes=1 rpreward=[ {RewardType=52 defineid=0 count=88 extinfo=""""} ]
+");
+			m_Game.Server.Push("SC_MBossRedPacketInfo bossguid=b1 redpacketinfo={wintype=0 beatname=Ace color=2 serverid=1 servername=s1 rpopentime=" + (now - 10) + " rpendtime=" + (now + 600) + " loottimes=0}");
+			Assert.True(m_Game.RunUntil(() => bossPanel.GetObject("img_hongbao").m_bVisible, 200), "red packet shown");
+			m_Game.Click(bossPanel, "img_hongbao");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossHongBao>.Instance(false) != null, 30), "red packet screen");
+			// the screen takes a draw one second after it opens
+			Thread.Sleep(1000);
+			m_Game.Frames(3);
+			m_Game.Click(GameFixture.Panel("ui/uiworld_boss_hongbao.xml"), "btn_get");
+			Assert.NotNull(m_Game.Server.WaitFor(10539, 5000, from));
+			Assert.True(m_Game.RunUntil(() => AnimalsKuaFuBossManage.m_HongBao.loottimes == 1 && GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "loot shown");
+			m_Game.Click(GameFixture.Panel("ui/uiworld_boss_hongbao.xml"), "btn_close");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossHongBao>.Instance(false) == null, 30), "red packet closed");
+
 			m_Game.Click(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 60), "back to the beasts");
 			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
@@ -181,6 +221,7 @@ on 10532
 		}
 		finally
 		{
+			AnimalsKuaFuBossManage.m_HongBao = null;
 			m_Game.Server.Push("SC_MBossEnterGameInit MBossBaseList=[]");
 			m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]");
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 0, 200);
