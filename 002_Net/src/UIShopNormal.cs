@@ -347,7 +347,7 @@ class UIShopNormal : IGameUI<UIShopNormal>
         m_listGoods.Clear();
 
 		// The grid is fixed at 2 rows of 3, so only the first six goods are drawn. Slots past the
-		// end of listGoods have every object in their row collection hidden.
+		// end of listGoods have their own objects hidden.
 		for(int i = 0; i < 2; i++)
         {
             UIList.Element element = m_listGoods.AddLine(0, false, true);
@@ -535,11 +535,19 @@ class UIShopNormal : IGameUI<UIShopNormal>
                 }
                 else
                 {
+                    // Only this slot's own objects: their names carry its number, last or before
+                    // a last "_k" part (icon_item2, image_bg2_1, image_dazhe_2_0).
                     for (int k = 0; k < element.m_Collection.m_ListObject.Count; k++)
                     {
-                        if (element.m_Collection.m_ListObject[k] != null)
+                        UIObject obj = element.m_Collection.m_ListObject[k];
+                        if (obj != null)
                         {
-                            element.m_Collection.m_ListObject[k].SetVisible(false);
+                            string strName = obj.m_strName;
+                            int nPos = strName.LastIndexOf('_');
+                            if (nPos > 0 && char.IsDigit(strName[nPos - 1]))
+                                strName = strName.Substring(0, nPos);
+                            if (strName.EndsWith((j + 1).ToString()))
+                                obj.SetVisible(false);
                         }
                     }
                 }

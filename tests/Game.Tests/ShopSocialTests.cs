@@ -55,6 +55,8 @@ on 1280
     {pos=0 itemtype=1 defineid=20201 num=1 moneytype=1 money=300 buycd=0}
     {pos=1 itemtype=1 defineid=20202 num=1 moneytype=2 money=500 buycd=0}
     {pos=2 itemtype=1 defineid=20203 num=2 moneytype=1 money=200 buycd=1}
+    {pos=3 itemtype=4 defineid=40101 num=5 moneytype=1 money=100 buycd=0}
+    {pos=4 itemtype=4 defineid=40003 num=1 moneytype=1 money=200 buycd=0}
   ]
 on 1282
   SC_ShopBuyGoodsOk shoptype=1 pos=$req.pos leftmoney=9700
@@ -93,6 +95,20 @@ on 1282
 		Assert.Null(GameFixture.Panel("ui/uishop_buy_item.xml"));
 		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 1282);
+
+		// The second row holds the two other goods: both show and sell, its third slot stays empty.
+		Assert.Contains("Exp pill", GameFixture.RowText(shop, "list_goods", 1, "txt_name1"));
+		Assert.True(GameFixture.RowObject(shop, "list_goods", 1, "icon_item2").m_bVisible);
+		Assert.False(GameFixture.RowObject(shop, "list_goods", 1, "icon_item3").m_bVisible);
+		for (int nSlot = 1; nSlot <= 2; nSlot++)
+		{
+			m_Game.Click(GameFixture.RowObject(shop, "list_goods", 1, "image_bg" + nSlot + "_1"));
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishop_buy_item.xml") != null), "buy dialog " + nSlot);
+			n = m_Game.Server.Received.Count;
+			m_Game.Click(GameFixture.Panel("ui/uishop_buy_item.xml"), "btn_ok");
+			Assert.Contains("pos=" + (nSlot + 2), Sent(1282, n).Fields);
+			Assert.True(m_Game.RunUntil(() => GameFixture.RowObject(shop, "list_goods", 1, "itme_shouqing" + nSlot).m_bVisible), "sold " + nSlot);
+		}
 
 		m_Game.Click(GameFixture.Panel("ui/uishop_main.xml"), "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopMain>.Instance(false) == null && IGameUI<UIShopNormal>.Instance(false) == null), "shop closed");
