@@ -110,6 +110,21 @@ on 1282
 			Assert.True(m_Game.RunUntil(() => GameFixture.RowObject(shop, "list_goods", 1, "itme_shouqing" + nSlot).m_bVisible), "sold " + nSlot);
 		}
 
+		// The hub's arena shop lists its exchange-table goods; one is bought with arena coins.
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=59 change=1000} ]");
+		m_Game.Server.Replies.Add("on 1290\n  SC_OpenMarket shoptype=$req.shoptype cond=0 buylist=[]");
+		UIList types = (UIList)GameFixture.Panel("ui/uishop_main.xml").GetObject("list_shop_type");
+		m_Game.ClickRow(types, types.m_ListElement.FindIndex(e => (E_SHOP_TYPE)e.m_UserData == E_SHOP_TYPE.E_ARENA), "btn_type");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopexchange.xml") != null), "arena shop");
+		UIList goods = (UIList)GameFixture.Panel("ui/uishopexchange.xml").GetObject("list_goods");
+		Assert.True(m_Game.RunUntil(() => goods.m_ListElement.Count == 1), "arena goods");
+		Assert.Equal("Exp pill", GameFixture.RowText(goods, 0, "txt_name2"));
+		m_Game.ClickRow(goods, 0, "image_bg2_1");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_ok");
+		Assert.Contains("itemid=2", Sent(1292, n).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uishopexchange.xml"), "btn_close");
+
 		m_Game.Click(GameFixture.Panel("ui/uishop_main.xml"), "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopMain>.Instance(false) == null && IGameUI<UIShopNormal>.Instance(false) == null), "shop closed");
 	}
