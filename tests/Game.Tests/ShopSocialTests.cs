@@ -255,18 +255,30 @@ on 1310
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiLianJinShu>.Instance(false) == null), "closed");
 	}
 
-	// ---- 42 VIP: the privileges screen, the gift pack of the player's VIP level bought.
+	// ---- 42 VIP: the privileges screen, the gift pack of the player's VIP level (its items and
+	// price shown) refused without enough diamonds, then bought.
 	[Fact]
 	public void VipGiftPackBought()
 	{
-		Money(10000, 100);
+		Money(10000, 10);
 		m_Game.Server.Replies.Add(@"
 on 5664
   SC_StoreBuyVipEncOk level=$req.level");
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eVip);
 		Assert.True(m_Game.RunUntil(() => IGameUI<EG.UIVip>.Instance(false) != null), "vip screen");
 		UIPanel vip = GameFixture.Panel("ui/uivip.xml");
+		Assert.Contains("Exp pill", GameFixture.Text(vip, "goodname_0"));
+		Assert.Contains("Gold", GameFixture.Text(vip, "goodname_1"));
+		Assert.False(vip.GetObject("goodsicon_3", UIObject.UIObjectType.Icon).m_bVisible);
+		Assert.Equal("#cffd90a20", GameFixture.Text(vip, "txt_off_price"));
 		int n = m_Game.Server.Received.Count;
+		m_Game.Click(vip, "btn_buy");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "recharge box");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 5664);
+
+		Money(10000, 100);
+		n = m_Game.Server.Received.Count;
 		m_Game.Click(vip, "btn_buy");
 		ReceivedRequest req = Sent(5664, n);
 		Assert.NotNull(req);
