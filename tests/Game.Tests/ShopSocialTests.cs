@@ -55,6 +55,8 @@ on 1280
     {pos=0 itemtype=1 defineid=20201 num=1 moneytype=1 money=300 buycd=0}
     {pos=1 itemtype=1 defineid=20202 num=1 moneytype=2 money=500 buycd=0}
     {pos=2 itemtype=1 defineid=20203 num=2 moneytype=1 money=200 buycd=1}
+    {pos=3 itemtype=4 defineid=40101 num=5 moneytype=1 money=100 buycd=0}
+    {pos=4 itemtype=4 defineid=40003 num=1 moneytype=1 money=200 buycd=0}
   ]
 on 1282
   SC_ShopBuyGoodsOk shoptype=1 pos=$req.pos leftmoney=9700
@@ -93,6 +95,35 @@ on 1282
 		Assert.Null(GameFixture.Panel("ui/uishop_buy_item.xml"));
 		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
 		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 1282);
+
+		// The second row holds the two other goods: both show and sell, its third slot stays empty.
+		Assert.Contains("Exp pill", GameFixture.RowText(shop, "list_goods", 1, "txt_name1"));
+		Assert.True(GameFixture.RowObject(shop, "list_goods", 1, "icon_item2").m_bVisible);
+		Assert.False(GameFixture.RowObject(shop, "list_goods", 1, "icon_item3").m_bVisible);
+		for (int nSlot = 1; nSlot <= 2; nSlot++)
+		{
+			m_Game.Click(GameFixture.RowObject(shop, "list_goods", 1, "image_bg" + nSlot + "_1"));
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishop_buy_item.xml") != null), "buy dialog " + nSlot);
+			n = m_Game.Server.Received.Count;
+			m_Game.Click(GameFixture.Panel("ui/uishop_buy_item.xml"), "btn_ok");
+			Assert.Contains("pos=" + (nSlot + 2), Sent(1282, n).Fields);
+			Assert.True(m_Game.RunUntil(() => GameFixture.RowObject(shop, "list_goods", 1, "itme_shouqing" + nSlot).m_bVisible), "sold " + nSlot);
+		}
+
+		// The hub's arena shop lists its exchange-table goods; one is bought with arena coins.
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=59 change=1000} ]");
+		m_Game.Server.Replies.Add("on 1290\n  SC_OpenMarket shoptype=$req.shoptype cond=0 buylist=[]");
+		UIList types = (UIList)GameFixture.Panel("ui/uishop_main.xml").GetObject("list_shop_type");
+		m_Game.ClickRow(types, types.m_ListElement.FindIndex(e => (E_SHOP_TYPE)e.m_UserData == E_SHOP_TYPE.E_ARENA), "btn_type");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopexchange.xml") != null), "arena shop");
+		UIList goods = (UIList)GameFixture.Panel("ui/uishopexchange.xml").GetObject("list_goods");
+		Assert.True(m_Game.RunUntil(() => goods.m_ListElement.Count == 1), "arena goods");
+		Assert.Equal("Exp pill", GameFixture.RowText(goods, 0, "txt_name2"));
+		m_Game.ClickRow(goods, 0, "image_bg2_1");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_ok");
+		Assert.Contains("itemid=2", Sent(1292, n).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uishopexchange.xml"), "btn_close");
 
 		m_Game.Click(GameFixture.Panel("ui/uishop_main.xml"), "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopMain>.Instance(false) == null && IGameUI<UIShopNormal>.Instance(false) == null), "shop closed");
@@ -224,18 +255,30 @@ on 1310
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiLianJinShu>.Instance(false) == null), "closed");
 	}
 
-	// ---- 42 VIP: the privileges screen, the gift pack of the player's VIP level bought.
+	// ---- 42 VIP: the privileges screen, the gift pack of the player's VIP level (its items and
+	// price shown) refused without enough diamonds, then bought.
 	[Fact]
 	public void VipGiftPackBought()
 	{
-		Money(10000, 100);
+		Money(10000, 10);
 		m_Game.Server.Replies.Add(@"
 on 5664
   SC_StoreBuyVipEncOk level=$req.level");
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eVip);
 		Assert.True(m_Game.RunUntil(() => IGameUI<EG.UIVip>.Instance(false) != null), "vip screen");
 		UIPanel vip = GameFixture.Panel("ui/uivip.xml");
+		Assert.Contains("Exp pill", GameFixture.Text(vip, "goodname_0"));
+		Assert.Contains("Gold", GameFixture.Text(vip, "goodname_1"));
+		Assert.False(vip.GetObject("goodsicon_3", UIObject.UIObjectType.Icon).m_bVisible);
+		Assert.Equal("#cffd90a20", GameFixture.Text(vip, "txt_off_price"));
 		int n = m_Game.Server.Received.Count;
+		m_Game.Click(vip, "btn_buy");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "recharge box");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
+		Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 5664);
+
+		Money(10000, 100);
+		n = m_Game.Server.Received.Count;
 		m_Game.Click(vip, "btn_buy");
 		ReceivedRequest req = Sent(5664, n);
 		Assert.NotNull(req);
