@@ -146,6 +146,8 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		m_Game.Server.Replies.Add(@"
 on 1024
   SC_Recycle recycletype=1 guidlist=[ a78h3 ] recyclelist=[ {itemtype=4 id=50001 num=300} ]
+on 1024
+  SC_Recycle recycletype=2 guidlist=[ a78e9 ] recyclelist=[ {itemtype=4 id=50001 num=20} ]
 ");
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eRecycling);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycle.xml") != null && GameFixture.Panel("ui/uirecyclepartner.xml") != null), "recycle opens");
@@ -179,6 +181,8 @@ on 1024
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleitems.xml") != null), "equipment result dialog");
 		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
 		CloseTo("ui/uirecycle.xml", "btnclose");
+		m_Game.Server.Push("SC_InvertoryItemDel bagtype=2 itemuuid=a78e9");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null), "sword taken back");
 	}
 
 	// Job 21: other → gene redefine opens UIPartnerRedefine.
