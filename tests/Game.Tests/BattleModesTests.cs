@@ -175,13 +175,13 @@ on 5893
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
 		Assert.NotNull(m_Game.Server.WaitFor(5891, 5000, from));
-		Assert.True(m_Game.RunUntil(() => UIAnimalsBattleManager.m_mySelfMonsterinfo != null, 200), "own beast");
-		Assert.Equal(600u, UIAnimalsBattleManager.m_mySelfMonsterinfo.m_curhp);
 		UIPanel panel = GameFixture.Panel("ui/uianimalsincoming.xml");
+		UIList beasts = (UIList)panel.GetObject("mymonsterList", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => UIAnimalsBattleManager.m_mySelfMonsterinfo != null && beasts.m_ListElement.Count == 1, 200), "own beast");
+		Assert.Equal(600u, UIAnimalsBattleManager.m_mySelfMonsterinfo.m_curhp);
 		Assert.Equal("600/1000", GameFixture.RowText(panel, "mymonsterList", 0, "progresstxt_0"));
 		Assert.EndsWith("LV12.Wolf King", GameFixture.RowText(panel, "mymonsterList", 0, "bossname_0"));
 
-		UIList beasts = (UIList)panel.GetObject("mymonsterList", UIObject.UIObjectType.List);
 		m_Game.Settle(beasts);
 		m_Game.Click(beasts.m_ListElement[0].m_Collection.GetObject("hallo_1", UIObject.UIObjectType.Object3D));
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsBossInfo>.Instance(false) != null, 30), "rival's beast");

@@ -79,13 +79,13 @@ on 1824
 	// Job 61: the world boss (beasts screen, boss button), open on Wednesdays from 12:00 server
 	// time (the server's date, common-data slot 1003, pushed here): a player with no faction
 	// picks one (5903); the boss and the player's state come from the server; a tap on the boss
-	// attacks (5907) and the result shows the rewards it gave.
+	// attacks (5907) and the result shows the rewards it gave; an honour reward reached is claimed.
 	[Fact]
 	public void WorldBossInfoAndAttackRewards()
 	{
 		m_Game.Server.Replies.Add(@"
 on 5901
-  SC_MBossGetInfoRet err=0 upinfolist=[ {ModelId=20001 monsterName=Titan level=3 curhp=5000 maxhp=10000 canatktime=0} ] myinfolist=[ {buytimes=0 atktimes=3 selectzy=0} ] myinfoexlist=[ {ryvalue=10 ryrank=4 shvalue=900 shrank=2 facrank=1} ]
+  SC_MBossGetInfoRet err=0 upinfolist=[ {ModelId=20001 monsterName=Titan level=3 curhp=5000 maxhp=10000 canatktime=0} ] myinfolist=[ {buytimes=0 atktimes=3 selectzy=0} ] myinfoexlist=[ {ryvalue=150 ryrank=4 shvalue=900 shrank=2 facrank=1} ]
 on 5903
   SC_MBossSelectZyRet zy=$req.zy
 on 5907
@@ -124,6 +124,24 @@ on 5907
 			m_Game.TapUntil(() => IGameUI<AnimalsWorldBossBattleWin>.Instance(false) == null, "result closed");
 			GameFixture.Dump(m_Out, "after result");
 
+			// The honour rewards (config/MBossRewardEx.csv): 150 honour reaches the first (100),
+			// whose claim (5918) shows what it gave.
+			m_Game.Server.Replies.Add(@"
+on 5918
+  SC_MBossGetRewardsRet type=$req.type defineid=$req.defineid
+");
+			m_Game.Click(boss, "awards");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossAwards>.Instance(false) != null, 30), "rewards");
+			UIList rewards = (UIList)GameFixture.Panel("ui/uianimalsworldbossawads.xml").GetObject("awrdsList", UIObject.UIObjectType.List);
+			Assert.Equal(3, rewards.m_ListElement.Count);
+			m_Game.ClickRow(rewards, 0, "common_message1_4");
+			ReceivedRequest claim = m_Game.Server.WaitFor(5918, 5000, from);
+			Assert.NotNull(claim);
+			Assert.Contains("defineid=1", claim.Fields);
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "reward shown");
+			m_Game.Click(GameFixture.Panel("ui/uianimalsworldbossawads.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossAwards>.Instance(false) == null, 30), "rewards closed");
+
 			m_Game.Click(boss, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 30), "back to the beasts");
 			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
@@ -137,6 +155,7 @@ on 5907
 		{
 			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002 || d.dpos == 1003);
 			RoleInfo.m_serveDeviation = lOldDeviation;
+			RoleInfo.m_boss_ryrewards.Remove(1);
 		}
 	}
 
