@@ -315,7 +315,8 @@ on 6400
 
 	// Job 57: chronicles: the floor, stars and resets the server sends are held, and the
 	// chronicles screen shows the stars left. Floor 1's fight (config/sjzdmonster.csv: 200 gold
-	// and 50 silver) is won with a 60 gold bonus; the three buffs offered then show their values.
+	// and 50 silver) is won with a 60 gold bonus; the three buffs offered then show their values;
+	// the run's chests show what they hold.
 	[Fact]
 	public void ChroniclesEnterShowsRunState()
 	{
@@ -343,6 +344,17 @@ on 6402
 		m_Game.TapUntil(() => IGameUI<UISuiLuanWin>.Instance(false) == null, "win screen closed");
 		m_Game.Click(buffs, "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanBuffSelect>.Instance(false) == null, 30), "buffs closed");
+
+		// The chests of the run (config/sjzdchest.csv: floors 3 and 6) with what they hold.
+		m_Game.Click(suiluan, "btn_reward");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanRewardView>.Instance(false) != null, 30), "chests");
+		UIPanel chests = GameFixture.Panel("ui/uisuiluanrewardview.xml");
+		UIList list = (UIList)chests.GetObject("list_reward", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.EndsWith(":3", GameFixture.RowText(list, 0, "txt_title"));
+		Assert.Equal("x500", GameFixture.RowText(list, 0, "txtnum0"));
+		m_Game.Click(chests, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanRewardView>.Instance(false) == null, 30), "chests closed");
 		LeaveChronicles(suiluan);
 	}
 
