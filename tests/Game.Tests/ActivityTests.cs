@@ -652,4 +652,28 @@ public class ActivityTests
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityOnLine>.Instance(false) == null), "closed");
 	}
+	// A8: the VIP free gift (state push 5635, rows in activityvipenc.csv): its tab lists the gift
+	// of the VIP level held and the next level's top-up; the claim (5636 → 5637, 5635) shows the
+	// gift taken.
+	[Fact]
+	public void VipDailyGiftClaimed()
+	{
+		m_Game.Server.Push("SC_ActivityVipEnc weekresettime=3600 yesterdayvip=0 daybuylist=[] weekbuylist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_VIP_Data != null), "VIP gift state");
+		m_Game.Server.Replies.Add("on 5636\n  SC_GetActivityVipEnc enctype=$req.enctype level=$req.level\n  SC_ActivityVipEnc weekresettime=3600 yesterdayvip=0 daybuylist=[ 0 ] weekbuylist=[]");
+		OpenCentre(ActivityType.VipGift);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityVIPGift>.Instance(false) != null), "VIP gift tab");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityVIPMRFL.xml").GetObject("list_MeiRi", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("X1000", GameFixture.RowText(list, 0, "text_Icon_Num_1"));
+		Assert.True(GameFixture.RowObject(list, 1, "button_Go").m_bVisible);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Get");
+		Assert.Contains("enctype=1", m_Game.Server.WaitFor(5636, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_VIP_Data.daybuylist.Count == 1), "claimed");
+		list = (UIList)GameFixture.Panel("ui/uiActivityVIPMRFL.xml").GetObject("list_MeiRi", UIObject.UIObjectType.List);
+		Assert.True(GameFixture.RowObject(list, 1, "image_Get_Over").m_bVisible);
+		CloseCentre();
+	}
 }
