@@ -676,4 +676,29 @@ public class ActivityTests
 		Assert.True(GameFixture.RowObject(list, 1, "image_Get_Over").m_bVisible);
 		CloseCentre();
 	}
+	// A10: buy-back (module 30, push 858): the top bar's button opens the missed resources; buying
+	// one for diamonds (854 → 855) shows it and marks it bought.
+	[Fact]
+	public void BuyBackResourceBought()
+	{
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=30 isopen=true} ]\n  SC_ZiYuanBackRet errcode=0 days=2 datalist=[ {id=1 title=Arena cost0=50 buynum0=100 cost1=1000 buynum1=50 gettype=0 reward=[ {RewardType=52 defineid=0 count=2000 extinfo=\"\"} ]} {id=2 title=Tower cost0=80 buynum0=100 cost1=2000 buynum1=50 gettype=0 reward=[ {RewardType=51 defineid=0 count=20 extinfo=\"\"} ]} ]");
+		Assert.True(m_Game.RunUntil(() => BackBuyManage.m_buyDataList.Count == 2 && BackBuyManage.JudgeCanBuy()), "buy-back state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 854\n  SC_GetZiYuanBackGiftRet errcode=0 index=$req.index itype=$req.itype");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnhuisu");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIBackBuy>.Instance(false) != null), "buy-back screen");
+		UIPanel panel = GameFixture.Panel("ui/uibackbuy.xml");
+		UIList list = (UIList)panel.GetObject("buyList", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("Arena", GameFixture.RowText(list, 0, "title"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "nu_lingqu");
+		Assert.Contains("itype=2", m_Game.Server.WaitFor(854, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => BackBuyManage.m_buyDataList[0].m_getType == 1), "bought");
+		Assert.True(UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels, "resources shown");
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIBackBuy>.Instance(false) == null), "closed");
+	}
 }
