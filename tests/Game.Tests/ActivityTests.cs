@@ -701,4 +701,30 @@ public class ActivityTests
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIBackBuy>.Instance(false) == null), "closed");
 	}
+	// A11: the lottery (state push 5723): its tab shows the twelve prizes and the free draw; the
+	// draw (5727 → 5728) spins to the prize and shows it; the prize pool is asked for (5731).
+	[Fact]
+	public void LotteryFreeDrawWon()
+	{
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		string prizes = "normalReward=[" + string.Concat(Enumerable.Range(1, 12).Select(n => " {RewardType=52 defineid=0 count=" + n * 100 + " extinfo=\"\"}")) + " ]";
+		m_Game.Server.Push("SC_SupperLotto_SendData startTime=0 endTime=4000000000 MyJifen=0 NextJifen=100 nextTargetReward={RewardType=51 defineid=0 count=50 extinfo=\"\"} " + prizes + " useUnBind=20 useUnBindTen=180 freeCount=1 MyRank=0 MyKFRank=0 RankShow=[] KFRankShow=[] pos=1");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_DaLeTouData != null), "lottery state");
+		m_Game.Server.Replies.Add("on 5727\n  SC_SupperLotto_GetEnc MyJifen=10 NextJifen=100 nextTargetReward={RewardType=51 defineid=0 count=50 extinfo=\"\"} poslist=[ 3 ] freeCount=0 MyRank=5 MyKFRank=0 RankShow=[] KFRankShow=[] pos=3 normalReward=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ] targetReward=[]");
+		OpenCentre(ActivityType.DaLeTou);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityDaLeTou>.Instance(false) != null), "lottery tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityDaLeTou.xml");
+		Assert.Equal("x1200", GameFixture.Text(panel, "text_Award_11"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "button_Lottory");
+		Assert.Contains("num=1", m_Game.Server.WaitFor(5727, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewardsForDaLeTou.xml") != null, 1500), "prize shown");
+		Assert.Equal(0u, ActivityManage.m_DaLeTouData.freeCount);
+		m_Game.Click(panel, "button_ShowAward");
+		Assert.NotNull(m_Game.Server.WaitFor(5731, 3000, from));
+		CloseCentre();
+		ActivityManage.m_DaLeTouData.endTime = 0;
+	}
 }
