@@ -727,4 +727,29 @@ public class ActivityTests
 		CloseCentre();
 		ActivityManage.m_DaLeTouData.endTime = 0;
 	}
+	// A11: top-charge points (state push 5733, asked again on opening, 5736): its tab shows the
+	// player's points and rank; the ranked player claims the rank reward (5734 → 5735).
+	[Fact]
+	public void TopChargeRankRewardClaimed()
+	{
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		string data = "SC_topCharge_SendData actid=0 startTime=0 endTime=0 endEncTime=4000000000 MyJifen=500 MyRank=1 buttonType=1 JifenByUse=0 JifenByCharge=1 EncShow=[ {startRank=1 endRank=3 reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]} ] RankShow=[ {rank=1 playerId=r10001 name=Me level=1 Jifen=500 faction=\"\" icon=1} ]";
+		m_Game.Server.Push(data);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_HaiwaiJifenData != null), "points state");
+		m_Game.Server.Replies.Add("on 5736\n  " + data);
+		m_Game.Server.Replies.Add("on 5734\n  SC_topCharge_GetEnc errorcode=0 buttonType=2 reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]");
+		OpenCentre(ActivityType.HaiWaiJF);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityHaiwaiJifen>.Instance(false) != null), "points tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityHaiwaiJifenMain.xml");
+		Assert.Equal("500", GameFixture.Text(panel, "text_MyZhanli"));
+		Assert.Equal("1", GameFixture.Text(panel, "text_MyPaihang"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "button_GetAward");
+		Assert.NotNull(m_Game.Server.WaitFor(5734, 3000, from));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_HaiwaiJifenData.buttonType == 2 && panel.GetObject("image_yilingqu").m_bVisible), "claimed");
+		CloseCentre();
+		ActivityManage.m_HaiwaiJifenData.endEncTime = 0;
+	}
 }
