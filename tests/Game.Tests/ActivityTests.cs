@@ -752,4 +752,34 @@ public class ActivityTests
 		CloseCentre();
 		ActivityManage.m_HaiwaiJifenData.endEncTime = 0;
 	}
+	// A12: the New-Year beast (state push 5701): its tab shows the boss; the ranking (5706 →
+	// 5707) opens with the player's rank; a fight is asked for (5704).
+	[Fact]
+	public void NewYearBeastFoughtAndRanked()
+	{
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		m_Game.Server.Push("SC_NianShou_SendData TodayFightCount=0 FreeFightCount=3 TodayBuyFightCount=0 TodayBuyFightMax=5 TodayBuyFightCost=20 addAttr=0 TodayBuyAttrCount=0 TodayBuyAttrMax=5 TodayBuyAttrCost=10 BossHP=5000 BossName=Nian BossLevel=2 FightPlayerName=\"\" BattleReward=[] KillReward=[] AvtStatTime=0 AvtEndTime=4000000000 BossStarTime=0 BossEndTime=4000000000 NextBossStarTime=0 timeStrList=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData != null), "beast state");
+		m_Game.Server.Replies.Add("on 5706\n  SC_NianShou_GetSort rank=2 sortlist=[ {playerid=p2 name=Ann icon=1 color=1 level=30 vip=0 power=9000 value=800 faction=\"\"} {playerid=r10001 name=Me icon=1 color=1 level=1 vip=0 power=100 value=300 faction=\"\"} ]");
+		OpenCentre(ActivityType.NianShou);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshou>.Instance(false) != null), "beast tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityNianshou.xml");
+		Assert.Equal("Nian", GameFixture.Text(panel, "text_BossName"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "button_Paihang");
+		Assert.NotNull(m_Game.Server.WaitFor(5706, 3000, from));
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/uiActivityNianshouRank.xml");
+		Assert.Equal(2, ((UIList)rank.GetObject("list_players", UIObject.UIObjectType.List)).m_ListElement.Count);
+		Assert.Contains("2", GameFixture.Text(rank, "txt_cur_rank"));
+		m_Game.Click(rank, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) == null), "ranking closed");
+		m_Game.Click(panel, "button_Fight");
+		Assert.NotNull(m_Game.Server.WaitFor(5704, 3000, from));
+		CloseCentre();
+		m_Game.Server.Push("SC_NianShou_Close");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData == null), "event over");
+	}
 }
