@@ -10,10 +10,10 @@ public class ActivityTests
 	readonly GameFixture m_Game;
 
 	// The activity list the server sends for the centre (5652 → 5648): one cumulative-recharge event
-	// (type 300, activity.csv 3001) with one tier ready to claim, and the red-envelope event (type
-	// 10000, 3002). Every test sends the same ids, as the centre only opens from the button while
-	// the set of events stays the same.
-	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]";
+	// (type 300, activity.csv 3001) with one tier ready to claim, the red-envelope event (type
+	// 10000, 3002) and a holiday exchange (type 401, 3003). Every test sends the same ids, as the
+	// centre only opens from the button while the set of events stays the same.
+	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3003 avttype=401 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} ]";
 
 	public ActivityTests(GameFixture game)
 	{
@@ -781,5 +781,27 @@ public class ActivityTests
 		CloseCentre();
 		m_Game.Server.Push("SC_NianShou_Close");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData == null), "event over");
+	}
+	// A12: the holiday exchange (type 401 in the list, its items in activityitem.csv): its tab
+	// lists the items it takes and the offer; the exchange (5649 → 5650) shows what was got and
+	// the offer sold out.
+	[Fact]
+	public void HolidayExchangeDone()
+	{
+		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
+		OpenCentre(ActivityType.JieRiDH);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityJieRiDH.xml");
+		Assert.Contains("Gold", GameFixture.RowText(panel, "list_item", 0, "text_item_Name"));
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "button_Buy");
+		Assert.Contains("avtid=3003", m_Game.Server.WaitFor(5649, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "exchange shown");
+		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
+		CloseCentre();
 	}
 }
