@@ -11,9 +11,10 @@ public class ActivityTests
 
 	// The activity list the server sends for the centre (5652 → 5648): one cumulative-recharge event
 	// (type 300, activity.csv 3001) with one tier ready to claim, the red-envelope event (type
-	// 10000, 3002) and a holiday exchange (type 401, 3003). Every test sends the same ids, as the
-	// centre only opens from the button while the set of events stays the same.
-	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3003 avttype=401 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} ]";
+	// 10000, 3002), a holiday exchange (type 401, 3003) and a holiday login (type 2025, 3004, shown
+	// once its days are pushed). Every test sends the same ids, as the centre only opens from the
+	// button while the set of events stays the same.
+	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3003 avttype=401 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3004 avttype=2025 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]";
 
 	public ActivityTests(GameFixture game)
 	{
@@ -802,6 +803,27 @@ public class ActivityTests
 		Assert.Contains("avtid=3003", m_Game.Server.WaitFor(5649, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "exchange shown");
 		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
+		CloseCentre();
+	}
+	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab lists the
+	// days; today's reward is claimed (5699 → 5700), shown and marked taken.
+	[Fact]
+	public void HolidayLoginDayClaimed()
+	{
+		m_Game.Server.Push("SC_SpecialLogin avtid=3004 list=[ {id=1 title=\"Day 1\" content=\"\" iconid=0 bottonType=2 bottonStr=\"\" reward=[ {RewardType=51 defineid=0 count=88 extinfo=\"\"} ]} {id=2 title=\"Day 2\" content=\"\" iconid=0 bottonType=1 bottonStr=\"\" reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_SpecialLogin_Data != null), "login days");
+		m_Game.Server.Replies.Add("on 5699\n  SC_GetSpecialLoginReward errorcode=0 id=$req.id");
+		OpenCentre(ActivityType.JieRiDL);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDL>.Instance(false) != null), "holiday login tab");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityJieRiDL.xml").GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "button_Get");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(5699, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
+		Assert.Equal(3u, ActivityManage.m_SpecialLogin_Data.list.Find(d => d.id == 1).bottonType);
 		CloseCentre();
 	}
 }
