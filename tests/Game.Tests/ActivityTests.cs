@@ -243,7 +243,7 @@ public class ActivityTests
 
 	// A9: the opening-server fund tab (after the fund state push 806); buying it with fewer than
 	// 1000 diamonds is refused with the recharge box, and nothing is sent; with them, the confirm
-	// box's OK sends the buy (800).
+	// box's OK sends the buy (800); the welfare tab lists the buyers' rewards.
 	[Fact]
 	public void FundBuyRefusedWithoutDiamonds()
 	{
@@ -268,6 +268,10 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityJijinTips.xml") != null), "confirm box");
 		m_Game.Click(GameFixture.Panel("ui/uiActivityJijinTips.xml"), "button_OK");
 		Assert.NotNull(m_Game.Server.WaitFor(800, 3000, from));
+		// the welfare tab lists the rewards of fundreward.csv
+		m_Game.Click(GameFixture.Panel("ui/uiActivityKaiFuMain.xml"), "button_Top_2");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityFuli.xml") != null), "welfare tab");
+		Assert.Equal(3, ((UIList)GameFixture.Panel("ui/uiActivityFuli.xml").GetObject("list_Fuli", UIObject.UIObjectType.List)).m_ListElement.Count);
 		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=0 allnum=0 curnum=0 nextnum=0\n  SC_PlayerMoney list=[ {mtype=51 change=100} ]");
 		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 0 && RoleInfo.m_uDiamond == 100), "VIP and diamonds back");
 		CloseCentre();
