@@ -625,6 +625,9 @@ public class ActivityTests
 		Assert.Equal(50, list.m_ListElement.Count);
 		Assert.Equal("X500", GameFixture.RowText(list, 0, "text_AwardNum_1"));
 		Assert.Equal("X50", GameFixture.RowText(list, 49, "text_AwardNum_1"));
+		Tap(list, 0, "icon_Award_1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "reward shown");
+		IGameUI<UIItemInfo>.Close();
 		m_Game.Click(panel, "button_Top_2");
 		list = (UIList)GameFixture.Panel("ui/uiActivityDay7ZhanliPaihang.xml").GetObject("list_Paihang", UIObject.UIObjectType.List);
 		Assert.Equal("Me", GameFixture.RowText(list, 1, "text_name"));
