@@ -736,7 +736,8 @@ public class ActivityTests
 		ActivityManage.m_DaLeTouData.endTime = 0;
 	}
 	// A11: top-charge points (state push 5733, asked again on opening, 5736): its tab shows the
-	// player's points and rank; the ranked player claims the rank reward (5734 → 5735).
+	// player's points, rank and the ranks' rewards; the ranked player claims the rank reward
+	// (5734 → 5735).
 	[Fact]
 	public void TopChargeRankRewardClaimed()
 	{
@@ -752,6 +753,10 @@ public class ActivityTests
 		UIPanel panel = GameFixture.Panel("ui/uiActivityHaiwaiJifenMain.xml");
 		Assert.Equal("500", GameFixture.Text(panel, "text_MyZhanli"));
 		Assert.Equal("1", GameFixture.Text(panel, "text_MyPaihang"));
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityHaiwaiJifenAward.xml").GetObject("list_ZhanliAward", UIObject.UIObjectType.List);
+		Tap(list, 0, "icon_Award_1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "rank reward shown");
+		IGameUI<UIItemInfo>.Close();
 
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(panel, "button_GetAward");
