@@ -10,10 +10,11 @@ public class ActivityTests
 	readonly GameFixture m_Game;
 
 	// The activity list the server sends for the centre (5652 → 5648): one cumulative-recharge event
-	// (type 300, activity.csv 3001) with one tier ready to claim, and the red-envelope event (type
-	// 10000, 3002). Every test sends the same ids, as the centre only opens from the button while
-	// the set of events stays the same.
-	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]";
+	// (type 300, activity.csv 3001) with one tier ready to claim, the red-envelope event (type
+	// 10000, 3002), a holiday exchange (type 401, 3003) and a holiday login (type 2025, 3004, shown
+	// once its days are pushed). Every test sends the same ids, as the centre only opens from the
+	// button while the set of events stays the same.
+	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3003 avttype=401 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3004 avttype=2025 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]";
 
 	public ActivityTests(GameFixture game)
 	{
@@ -246,7 +247,7 @@ public class ActivityTests
 
 	// A9: the opening-server fund tab (after the fund state push 806); buying it with fewer than
 	// 1000 diamonds is refused with the recharge box, and nothing is sent; with them, the confirm
-	// box's OK sends the buy (800).
+	// box's OK sends the buy (800); the welfare tab lists the buyers' rewards.
 	[Fact]
 	public void FundBuyRefusedWithoutDiamonds()
 	{
@@ -271,6 +272,10 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityJijinTips.xml") != null), "confirm box");
 		m_Game.Click(GameFixture.Panel("ui/uiActivityJijinTips.xml"), "button_OK");
 		Assert.NotNull(m_Game.Server.WaitFor(800, 3000, from));
+		// the welfare tab lists the rewards of fundreward.csv
+		m_Game.Click(GameFixture.Panel("ui/uiActivityKaiFuMain.xml"), "button_Top_2");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityFuli.xml") != null), "welfare tab");
+		Assert.Equal(3, ((UIList)GameFixture.Panel("ui/uiActivityFuli.xml").GetObject("list_Fuli", UIObject.UIObjectType.List)).m_ListElement.Count);
 		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=0 allnum=0 curnum=0 nextnum=0\n  SC_PlayerMoney list=[ {mtype=51 change=100} ]");
 		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 0 && RoleInfo.m_uDiamond == 100), "VIP and diamonds back");
 		CloseCentre();
@@ -621,6 +626,9 @@ public class ActivityTests
 		Assert.Equal(50, list.m_ListElement.Count);
 		Assert.Equal("X500", GameFixture.RowText(list, 0, "text_AwardNum_1"));
 		Assert.Equal("X50", GameFixture.RowText(list, 49, "text_AwardNum_1"));
+		Tap(list, 0, "icon_Award_1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "reward shown");
+		IGameUI<UIItemInfo>.Close();
 		m_Game.Click(panel, "button_Top_2");
 		list = (UIList)GameFixture.Panel("ui/uiActivityDay7ZhanliPaihang.xml").GetObject("list_Paihang", UIObject.UIObjectType.List);
 		Assert.Equal("Me", GameFixture.RowText(list, 1, "text_name"));
@@ -652,5 +660,183 @@ public class ActivityTests
 		Assert.Equal(2, OnLineLotteryManage.m_curnum);
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityOnLine>.Instance(false) == null), "closed");
+	}
+	// A8: the VIP free gift (state push 5635, rows in activityvipenc.csv): its tab lists the gift
+	// of the VIP level held and the next level's top-up; the claim (5636 → 5637, 5635) shows the
+	// gift taken.
+	[Fact]
+	public void VipDailyGiftClaimed()
+	{
+		m_Game.Server.Push("SC_ActivityVipEnc weekresettime=3600 yesterdayvip=0 daybuylist=[] weekbuylist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_VIP_Data != null), "VIP gift state");
+		m_Game.Server.Replies.Add("on 5636\n  SC_GetActivityVipEnc enctype=$req.enctype level=$req.level\n  SC_ActivityVipEnc weekresettime=3600 yesterdayvip=0 daybuylist=[ 0 ] weekbuylist=[]");
+		OpenCentre(ActivityType.VipGift);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityVIPGift>.Instance(false) != null), "VIP gift tab");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityVIPMRFL.xml").GetObject("list_MeiRi", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("X1000", GameFixture.RowText(list, 0, "text_Icon_Num_1"));
+		Assert.True(GameFixture.RowObject(list, 1, "button_Go").m_bVisible);
+
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Get");
+		Assert.Contains("enctype=1", m_Game.Server.WaitFor(5636, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_VIP_Data.daybuylist.Count == 1), "claimed");
+		list = (UIList)GameFixture.Panel("ui/uiActivityVIPMRFL.xml").GetObject("list_MeiRi", UIObject.UIObjectType.List);
+		Assert.True(GameFixture.RowObject(list, 1, "image_Get_Over").m_bVisible);
+		CloseCentre();
+	}
+	// A10: buy-back (module 30, push 858): the top bar's button opens the missed resources; buying
+	// one for diamonds (854 → 855) shows it and marks it bought.
+	[Fact]
+	public void BuyBackResourceBought()
+	{
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=30 isopen=true} ]\n  SC_ZiYuanBackRet errcode=0 days=2 datalist=[ {id=1 title=Arena cost0=50 buynum0=100 cost1=1000 buynum1=50 gettype=0 reward=[ {RewardType=52 defineid=0 count=2000 extinfo=\"\"} ]} {id=2 title=Tower cost0=80 buynum0=100 cost1=2000 buynum1=50 gettype=0 reward=[ {RewardType=51 defineid=0 count=20 extinfo=\"\"} ]} ]");
+		Assert.True(m_Game.RunUntil(() => BackBuyManage.m_buyDataList.Count == 2 && BackBuyManage.JudgeCanBuy()), "buy-back state");
+		ReturnToMainCity();
+		m_Game.Server.Replies.Add("on 854\n  SC_GetZiYuanBackGiftRet errcode=0 index=$req.index itype=$req.itype");
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnhuisu");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIBackBuy>.Instance(false) != null), "buy-back screen");
+		UIPanel panel = GameFixture.Panel("ui/uibackbuy.xml");
+		UIList list = (UIList)panel.GetObject("buyList", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("Arena", GameFixture.RowText(list, 0, "title"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "nu_lingqu");
+		Assert.Contains("itype=2", m_Game.Server.WaitFor(854, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => BackBuyManage.m_buyDataList[0].m_getType == 1), "bought");
+		Assert.True(UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels, "resources shown");
+		m_Game.Click(panel, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIBackBuy>.Instance(false) == null), "closed");
+	}
+	// A11: the lottery (state push 5723): its tab shows the twelve prizes and the free draw; the
+	// draw (5727 → 5728) spins to the prize and shows it; the prize pool is asked for (5731).
+	[Fact]
+	public void LotteryFreeDrawWon()
+	{
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		string prizes = "normalReward=[" + string.Concat(Enumerable.Range(1, 12).Select(n => " {RewardType=52 defineid=0 count=" + n * 100 + " extinfo=\"\"}")) + " ]";
+		m_Game.Server.Push("SC_SupperLotto_SendData startTime=0 endTime=4000000000 MyJifen=0 NextJifen=100 nextTargetReward={RewardType=51 defineid=0 count=50 extinfo=\"\"} " + prizes + " useUnBind=20 useUnBindTen=180 freeCount=1 MyRank=0 MyKFRank=0 RankShow=[] KFRankShow=[] pos=1");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_DaLeTouData != null), "lottery state");
+		m_Game.Server.Replies.Add("on 5727\n  SC_SupperLotto_GetEnc MyJifen=10 NextJifen=100 nextTargetReward={RewardType=51 defineid=0 count=50 extinfo=\"\"} poslist=[ 3 ] freeCount=0 MyRank=5 MyKFRank=0 RankShow=[] KFRankShow=[] pos=3 normalReward=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ] targetReward=[]");
+		OpenCentre(ActivityType.DaLeTou);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityDaLeTou>.Instance(false) != null), "lottery tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityDaLeTou.xml");
+		Assert.Equal("x1200", GameFixture.Text(panel, "text_Award_11"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "button_Lottory");
+		Assert.Contains("num=1", m_Game.Server.WaitFor(5727, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewardsForDaLeTou.xml") != null, 1500), "prize shown");
+		Assert.Equal(0u, ActivityManage.m_DaLeTouData.freeCount);
+		m_Game.Click(panel, "button_ShowAward");
+		Assert.NotNull(m_Game.Server.WaitFor(5731, 3000, from));
+		CloseCentre();
+		ActivityManage.m_DaLeTouData.endTime = 0;
+	}
+	// A11: top-charge points (state push 5733, asked again on opening, 5736): its tab shows the
+	// player's points, rank and the ranks' rewards; the ranked player claims the rank reward
+	// (5734 → 5735).
+	[Fact]
+	public void TopChargeRankRewardClaimed()
+	{
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		string data = "SC_topCharge_SendData actid=0 startTime=0 endTime=0 endEncTime=4000000000 MyJifen=500 MyRank=1 buttonType=1 JifenByUse=0 JifenByCharge=1 EncShow=[ {startRank=1 endRank=3 reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]} ] RankShow=[ {rank=1 playerId=r10001 name=Me level=1 Jifen=500 faction=\"\" icon=1} ]";
+		m_Game.Server.Push(data);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_HaiwaiJifenData != null), "points state");
+		m_Game.Server.Replies.Add("on 5736\n  " + data);
+		m_Game.Server.Replies.Add("on 5734\n  SC_topCharge_GetEnc errorcode=0 buttonType=2 reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]");
+		OpenCentre(ActivityType.HaiWaiJF);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityHaiwaiJifen>.Instance(false) != null), "points tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityHaiwaiJifenMain.xml");
+		Assert.Equal("500", GameFixture.Text(panel, "text_MyZhanli"));
+		Assert.Equal("1", GameFixture.Text(panel, "text_MyPaihang"));
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityHaiwaiJifenAward.xml").GetObject("list_ZhanliAward", UIObject.UIObjectType.List);
+		Tap(list, 0, "icon_Award_1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "rank reward shown");
+		IGameUI<UIItemInfo>.Close();
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "button_GetAward");
+		Assert.NotNull(m_Game.Server.WaitFor(5734, 3000, from));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_HaiwaiJifenData.buttonType == 2 && panel.GetObject("image_yilingqu").m_bVisible), "claimed");
+		CloseCentre();
+		ActivityManage.m_HaiwaiJifenData.endEncTime = 0;
+	}
+	// A12: the New-Year beast (state push 5701): its tab shows the boss; the ranking (5706 →
+	// 5707) opens with the player's rank; a fight is asked for (5704).
+	[Fact]
+	public void NewYearBeastFoughtAndRanked()
+	{
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
+		m_Game.Server.Push("SC_NianShou_SendData TodayFightCount=0 FreeFightCount=3 TodayBuyFightCount=0 TodayBuyFightMax=5 TodayBuyFightCost=20 addAttr=0 TodayBuyAttrCount=0 TodayBuyAttrMax=5 TodayBuyAttrCost=10 BossHP=5000 BossName=Nian BossLevel=2 FightPlayerName=\"\" BattleReward=[] KillReward=[] AvtStatTime=0 AvtEndTime=4000000000 BossStarTime=0 BossEndTime=4000000000 NextBossStarTime=0 timeStrList=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData != null), "beast state");
+		m_Game.Server.Replies.Add("on 5706\n  SC_NianShou_GetSort rank=2 sortlist=[ {playerid=p2 name=Ann icon=1 color=1 level=30 vip=0 power=9000 value=800 faction=\"\"} {playerid=r10001 name=Me icon=1 color=1 level=1 vip=0 power=100 value=300 faction=\"\"} ]");
+		OpenCentre(ActivityType.NianShou);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshou>.Instance(false) != null), "beast tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityNianshou.xml");
+		Assert.Equal("Nian", GameFixture.Text(panel, "text_BossName"));
+
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "button_Paihang");
+		Assert.NotNull(m_Game.Server.WaitFor(5706, 3000, from));
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/uiActivityNianshouRank.xml");
+		Assert.Equal(2, ((UIList)rank.GetObject("list_players", UIObject.UIObjectType.List)).m_ListElement.Count);
+		Assert.Contains("2", GameFixture.Text(rank, "txt_cur_rank"));
+		m_Game.Click(rank, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) == null), "ranking closed");
+		m_Game.Click(panel, "button_Fight");
+		Assert.NotNull(m_Game.Server.WaitFor(5704, 3000, from));
+		CloseCentre();
+		m_Game.Server.Push("SC_NianShou_Close");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData == null), "event over");
+	}
+	// A12: the holiday exchange (type 401 in the list, its items in activityitem.csv): its tab
+	// lists the items it takes and the offer; the exchange (5649 → 5650) shows what was got and
+	// the offer sold out.
+	[Fact]
+	public void HolidayExchangeDone()
+	{
+		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
+		OpenCentre(ActivityType.JieRiDH);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityJieRiDH.xml");
+		Assert.Contains("Gold", GameFixture.RowText(panel, "list_item", 0, "text_item_Name"));
+		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Single(list.m_ListElement);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "button_Buy");
+		Assert.Contains("avtid=3003", m_Game.Server.WaitFor(5649, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "exchange shown");
+		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
+		CloseCentre();
+	}
+	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab lists the
+	// days; today's reward is claimed (5699 → 5700), shown and marked taken.
+	[Fact]
+	public void HolidayLoginDayClaimed()
+	{
+		m_Game.Server.Push("SC_SpecialLogin avtid=3004 list=[ {id=1 title=\"Day 1\" content=\"\" iconid=0 bottonType=2 bottonStr=\"\" reward=[ {RewardType=51 defineid=0 count=88 extinfo=\"\"} ]} {id=2 title=\"Day 2\" content=\"\" iconid=0 bottonType=1 bottonStr=\"\" reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_SpecialLogin_Data != null), "login days");
+		m_Game.Server.Replies.Add("on 5699\n  SC_GetSpecialLoginReward errorcode=0 id=$req.id");
+		OpenCentre(ActivityType.JieRiDL);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDL>.Instance(false) != null), "holiday login tab");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityJieRiDL.xml").GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "button_Get");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(5699, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
+		Assert.Equal(3u, ActivityManage.m_SpecialLogin_Data.list.Find(d => d.id == 1).bottonType);
+		CloseCentre();
 	}
 }
