@@ -220,9 +220,12 @@ on 10539
 			Assert.True(m_Game.RunUntil(() => bossPanel.GetObject("img_hongbao").m_bVisible, 200), "red packet shown");
 			m_Game.Click(bossPanel, "img_hongbao");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossHongBao>.Instance(false) != null, 30), "red packet screen");
-			// the screen takes a draw one second after it opens
-			Thread.Sleep(1000);
-			m_Game.Frames(3);
+			// the screen takes a draw one second after it opens (a frame counts at most 1/3 s)
+			for (int i = 0; i < 4; i++)
+			{
+				Thread.Sleep(340);
+				m_Game.Frames(1);
+			}
 			m_Game.Click(GameFixture.Panel("ui/uiworld_boss_hongbao.xml"), "btn_get");
 			Assert.NotNull(m_Game.Server.WaitFor(10539, 5000, from));
 			Assert.True(m_Game.RunUntil(() => AnimalsKuaFuBossManage.m_HongBao.loottimes == 1 && GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "loot shown");
