@@ -2227,8 +2227,13 @@ internal static class ActivityManage
 		{
 			flag = true;
 		}
-		// the events whose state the server pushes apart from the list (5677, 5686, 5685, 5691)
+		// the events whose state the server pushes apart from the list (5677, 5686, 5685, 5691,
+		// 5674)
 		if (m_ActivityXueMaiData != null && analyseXueMaiGW())
+		{
+			flag = true;
+		}
+		if (m_MonthFundData != null && analyseYueJijin())
 		{
 			flag = true;
 		}

@@ -839,4 +839,26 @@ public class ActivityTests
 		Assert.Equal(3u, ActivityManage.m_SpecialLogin_Data.list.Find(d => d.id == 1).bottonType);
 		CloseCentre();
 	}
+
+	// A9: the monthly fund (state push 5674, its days in MonthFund.csv): its centre tab opens on the
+	// days of the bought fund; the ready day is claimed (5675 → 5676), shown and marked taken.
+	[Fact]
+	public void MonthFundDayClaimed()
+	{
+		m_Game.Server.Push("SC_MonthFundDataList isOpen1=1 isOpen2=0 encendtime=86400 typelist1=[ 2 0 0 0 0 0 0 ] typelist2=[ 0 0 0 0 0 0 0 ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_MonthFundData != null), "fund state");
+		m_Game.Server.Replies.Add("on 5675\n  SC_MonthFundGetEnc errorcode=0 Type=$req.Type dayindex=$req.dayindex");
+		OpenCentre(ActivityType.YueJiJin);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityYuejijinAward>.Instance(false) != null), "fund days");
+		UIList list = (UIList)GameFixture.Panel("ui/uiactivityYuejijinAward.xml").GetObject("paiHangList", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("X10", GameFixture.RowText(list, 0, "num_0"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "icon_0");
+		Assert.Contains("dayindex=1", m_Game.Server.WaitFor(5675, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_MonthFundData.typelist1[0] == 3 && UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "day claimed and shown");
+		CloseCentre();
+	}
 }
