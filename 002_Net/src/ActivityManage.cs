@@ -2228,12 +2228,16 @@ internal static class ActivityManage
 			flag = true;
 		}
 		// the events whose state the server pushes apart from the list (5677, 5686, 5685, 5691,
-		// 5674)
+		// 5674, 5639; the god of wealth checks its own)
 		if (m_ActivityXueMaiData != null && analyseXueMaiGW())
 		{
 			flag = true;
 		}
 		if (m_MonthFundData != null && analyseYueJijin())
+		{
+			flag = true;
+		}
+		if (analyseMammon())
 		{
 			flag = true;
 		}

@@ -861,4 +861,37 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_MonthFundData.typelist1[0] == 3 && UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "day claimed and shown");
 		CloseCentre();
 	}
+
+	// A11: the god of wealth (state push 5639): its centre tab worships (5640 → 5641, then 5638 →
+	// 5639) and shows the gift; the sixth worship fills the blessing bag, which is claimed (5642 →
+	// 5643) and shown.
+	[Fact]
+	public void MammonWorshipAndBlessingBag()
+	{
+		const string Bag = "AccumulateReward=[ {RewardType=52 DefineID=0 Count=600} ]";
+		m_Game.Server.Push("SC_GetMammonData data={LastWorshipTime=0 WorshipTimeCurDay=2 WorshipTimeTotal=5 " + Bag + " GetAccumulateReward=false}");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Mammon_Data != null), "god of wealth state");
+		m_Game.Server.Replies.Add("on 5640\n  SC_MammonWorship MammonData={LastWorshipTime=600 WorshipTimeCurDay=3 WorshipTimeTotal=6 " + Bag + " GetAccumulateReward=false} WorshipReward=[ {RewardType=52 DefineID=0 Count=100} ]");
+		m_Game.Server.Replies.Add("on 5638\n  SC_GetMammonData data={LastWorshipTime=600 WorshipTimeCurDay=3 WorshipTimeTotal=6 " + Bag + " GetAccumulateReward=false}");
+		m_Game.Server.Replies.Add("on 5642\n  SC_MammonGetAccumulateReward MammonData={LastWorshipTime=600 WorshipTimeCurDay=3 WorshipTimeTotal=6 " + Bag + " GetAccumulateReward=true} WorshipReward=[]");
+		OpenCentre(ActivityType.Mammon);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityMammon>.Instance(false) != null), "god of wealth tab");
+		UIPanel panel = GameFixture.Panel("ui/uiMammon.xml");
+		Assert.Equal("1/3", GameFixture.Text(panel, "text_Times"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "button_Get");
+		Assert.NotNull(m_Game.Server.WaitFor(5640, 3000, from));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Mammon_Data.data.WorshipTimeTotal == 6 && UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "worshipped, gift shown");
+
+		nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "button_MoneyBag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiMammonBag.xml") != null), "blessing bag");
+		Assert.Equal("X600", GameFixture.Text(GameFixture.Panel("ui/uiMammonBag.xml"), "text_IconNum"));
+		m_Game.Click(GameFixture.Panel("ui/uiMammonBag.xml"), "button_GetBag");
+		Assert.NotNull(m_Game.Server.WaitFor(5642, 3000, from));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bag shown");
+		CloseCentre();
+	}
 }
