@@ -839,4 +839,59 @@ public class ActivityTests
 		Assert.Equal(3u, ActivityManage.m_SpecialLogin_Data.list.Find(d => d.id == 1).bottonType);
 		CloseCentre();
 	}
+
+	// A9: the monthly fund (state push 5674, its days in MonthFund.csv): its centre tab opens on the
+	// days of the bought fund; the ready day is claimed (5675 → 5676), shown and marked taken.
+	[Fact]
+	public void MonthFundDayClaimed()
+	{
+		m_Game.Server.Push("SC_MonthFundDataList isOpen1=1 isOpen2=0 encendtime=86400 typelist1=[ 2 0 0 0 0 0 0 ] typelist2=[ 0 0 0 0 0 0 0 ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_MonthFundData != null), "fund state");
+		m_Game.Server.Replies.Add("on 5675\n  SC_MonthFundGetEnc errorcode=0 Type=$req.Type dayindex=$req.dayindex");
+		OpenCentre(ActivityType.YueJiJin);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityYuejijinAward>.Instance(false) != null), "fund days");
+		UIList list = (UIList)GameFixture.Panel("ui/uiactivityYuejijinAward.xml").GetObject("paiHangList", UIObject.UIObjectType.List);
+		Assert.Equal(2, list.m_ListElement.Count);
+		Assert.Equal("X10", GameFixture.RowText(list, 0, "num_0"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		Tap(list, 0, "icon_0");
+		Assert.Contains("dayindex=1", m_Game.Server.WaitFor(5675, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_MonthFundData.typelist1[0] == 3 && UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "day claimed and shown");
+		CloseCentre();
+	}
+
+	// A11: the god of wealth (state push 5639): its centre tab worships (5640 → 5641, then 5638 →
+	// 5639) and shows the gift; the sixth worship fills the blessing bag, which is claimed (5642 →
+	// 5643) and shown.
+	[Fact]
+	public void MammonWorshipAndBlessingBag()
+	{
+		const string Bag = "AccumulateReward=[ {RewardType=52 DefineID=0 Count=600} ]";
+		m_Game.Server.Push("SC_GetMammonData data={LastWorshipTime=0 WorshipTimeCurDay=2 WorshipTimeTotal=5 " + Bag + " GetAccumulateReward=false}");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Mammon_Data != null), "god of wealth state");
+		m_Game.Server.Replies.Add("on 5640\n  SC_MammonWorship MammonData={LastWorshipTime=600 WorshipTimeCurDay=3 WorshipTimeTotal=6 " + Bag + " GetAccumulateReward=false} WorshipReward=[ {RewardType=52 DefineID=0 Count=100} ]");
+		m_Game.Server.Replies.Add("on 5638\n  SC_GetMammonData data={LastWorshipTime=600 WorshipTimeCurDay=3 WorshipTimeTotal=6 " + Bag + " GetAccumulateReward=false}");
+		m_Game.Server.Replies.Add("on 5642\n  SC_MammonGetAccumulateReward MammonData={LastWorshipTime=600 WorshipTimeCurDay=3 WorshipTimeTotal=6 " + Bag + " GetAccumulateReward=true} WorshipReward=[]");
+		OpenCentre(ActivityType.Mammon);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityMammon>.Instance(false) != null), "god of wealth tab");
+		UIPanel panel = GameFixture.Panel("ui/uiMammon.xml");
+		Assert.Equal("1/3", GameFixture.Text(panel, "text_Times"));
+
+		int from = m_Game.Server.Received.Count;
+		int nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "button_Get");
+		Assert.NotNull(m_Game.Server.WaitFor(5640, 3000, from));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Mammon_Data.data.WorshipTimeTotal == 6 && UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "worshipped, gift shown");
+
+		nPanels = UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml");
+		m_Game.Click(panel, "button_MoneyBag");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiMammonBag.xml") != null), "blessing bag");
+		Assert.Equal("X600", GameFixture.Text(GameFixture.Panel("ui/uiMammonBag.xml"), "text_IconNum"));
+		m_Game.Click(GameFixture.Panel("ui/uiMammonBag.xml"), "button_GetBag");
+		Assert.NotNull(m_Game.Server.WaitFor(5642, 3000, from));
+		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bag shown");
+		CloseCentre();
+	}
 }
