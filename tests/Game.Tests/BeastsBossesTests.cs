@@ -80,6 +80,7 @@ on 1824
 	// time (the server's date, common-data slot 1003, pushed here): a player with no faction
 	// picks one (5903); the boss and the player's state come from the server; a tap on the boss
 	// attacks (5907) and the result shows the rewards it gave; an honour reward reached is claimed.
+	// An attack is bought first (5916).
 	[Fact]
 	public void WorldBossInfoAndAttackRewards()
 	{
@@ -88,6 +89,8 @@ on 5901
   SC_MBossGetInfoRet err=0 upinfolist=[ {ModelId=20001 monsterName=Titan level=3 curhp=5000 maxhp=10000 canatktime=0} ] myinfolist=[ {buytimes=0 atktimes=3 selectzy=0} ] myinfoexlist=[ {ryvalue=150 ryrank=4 shvalue=900 shrank=2 facrank=1} ]
 on 5903
   SC_MBossSelectZyRet zy=$req.zy
+on 5916
+  SC_MBossBuyTimesRet buycount=$req.buycount
 on 5907
   SC_MBossQuestPkRet err=0 giveunbind=50 givezg=2 giverongyu=30
 ");
@@ -113,6 +116,19 @@ on 5907
 			Assert.Equal(900u, AnimalsWorldBossManage.m_myinfoexlist[0].shvalue);
 			UIPanel boss = GameFixture.Panel("ui/uianimalsworldboss.xml");
 			Assert.Equal("5000/10000", GameFixture.Text(boss, "bosshp"));
+
+			// Buying attacks (VIP 0 may buy one, config/viptimes.csv mboss): 5916 for 20 diamonds,
+			// and the bought attack shows on the boss screen (10 + 2 hours + 1 - 3 used).
+			m_Game.Click(boss, "timesadd");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAllBuyAttckTimes>.Instance(false) != null, 30), "buy screen");
+			UIPanel buy = GameFixture.Panel("ui/uibuyworldboss.xml");
+			Assert.Equal("Tries left: 1", GameFixture.Text(buy, "txt_left_times"));
+			m_Game.Click(buy, "btn_ok");
+			ReceivedRequest bought = m_Game.Server.WaitFor(5916, 5000, from);
+			Assert.NotNull(bought);
+			Assert.Contains("buycount=1", bought.Fields);
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAllBuyAttckTimes>.Instance(false) == null, 200), "bought");
+			Assert.Equal("Attacks left: 10", GameFixture.Text(boss, "openTips"));
 
 			m_Game.Click(boss, "hallo");
 			Assert.NotNull(m_Game.Server.WaitFor(5907, 5000, from));
