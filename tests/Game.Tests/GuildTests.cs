@@ -325,6 +325,13 @@ public class GuildTests
 			Assert.Equal("Defence +10%", GameFixture.Text(skill, "next_desc"));
 			Assert.Equal(StringManager.GetString("GUILD_SKILLLLVUP"), GameFixture.Text(skill, "lworjj_text"));
 
+			// The list holds the three skills of config/faction_skillbase.csv; a tap shows the second.
+			UIList list = (UIList)skill.GetObject("skill_list");
+			Assert.Equal(new[] { "Iron Wall", "Sharp Blades", "Vigour" }, list.m_ListElement.ConvertAll(r => ((UIText)r.m_Collection.GetObject("skill_name")).m_strText));
+			m_Game.ClickRow(list, 1, "skill_icon");
+			Assert.Equal("Sharp Blades", GameFixture.Text(skill, "title_text"));
+			Assert.Equal("Attack +5%", GameFixture.Text(skill, "next_desc"));
+
 			m_Game.Click(skill, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildNewSkill>.Instance(false) == null), "skill screen closed");
 			SetGuild(false);
