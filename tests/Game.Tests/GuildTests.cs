@@ -549,6 +549,15 @@ public class GuildTests
 			// Its close button goes back to the fun hub, whose close button goes back to the guild main screen.
 			m_Game.Click(war, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+
+			// In the invasion phase (battle type 0) the screen lists the guild's invasions.
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "jt_jtz_icon"),
+				"SC_FB_GetBaseInfo battleType=0 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[ {defineid=2 Time=65 encNum=0} ] MaxRuqin=3 todayRuqin=1 tonzhi=false list=[" + stars + " ] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null), "invasion phase");
+			war = GameFixture.Panel("ui/uijt_xyzbmain.xml");
+			Assert.Equal("Invaded Ember", GameFixture.RowText((UIList)war.GetObject("ruqininfo_list"), 0, "yiqinru_txt"));
+			m_Game.Click(war, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
 			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
