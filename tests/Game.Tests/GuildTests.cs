@@ -325,6 +325,13 @@ public class GuildTests
 			Assert.Equal("Defence +10%", GameFixture.Text(skill, "next_desc"));
 			Assert.Equal(StringManager.GetString("GUILD_SKILLLLVUP"), GameFixture.Text(skill, "lworjj_text"));
 
+			// The list holds the three skills of config/faction_skillbase.csv; a tap shows the second.
+			UIList list = (UIList)skill.GetObject("skill_list");
+			Assert.Equal(new[] { "Iron Wall", "Sharp Blades", "Vigour" }, list.m_ListElement.ConvertAll(r => ((UIText)r.m_Collection.GetObject("skill_name")).m_strText));
+			m_Game.ClickRow(list, 1, "skill_icon");
+			Assert.Equal("Sharp Blades", GameFixture.Text(skill, "title_text"));
+			Assert.Equal("Attack +5%", GameFixture.Text(skill, "next_desc"));
+
 			m_Game.Click(skill, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildNewSkill>.Instance(false) == null), "skill screen closed");
 			SetGuild(false);
@@ -540,6 +547,15 @@ public class GuildTests
 			Assert.True(GameFixture.RowObject(list, 0, "xingqiutexiao0").m_bVisible);
 
 			// Its close button goes back to the fun hub, whose close button goes back to the guild main screen.
+			m_Game.Click(war, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+
+			// In the invasion phase (battle type 0) the screen lists the guild's invasions.
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "jt_jtz_icon"),
+				"SC_FB_GetBaseInfo battleType=0 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[ {defineid=2 Time=65 encNum=0} ] MaxRuqin=3 todayRuqin=1 tonzhi=false list=[" + stars + " ] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null), "invasion phase");
+			war = GameFixture.Panel("ui/uijt_xyzbmain.xml");
+			Assert.Equal("Invaded Ember", GameFixture.RowText((UIList)war.GetObject("ruqininfo_list"), 0, "yiqinru_txt"));
 			m_Game.Click(war, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
 			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
