@@ -485,6 +485,7 @@ on 1029
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(fight, FightButton(fight));
 		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
+		Assert.Contains(EffectManager.m_ListCacheEffect, c => c.m_uID == BattleTop.DROPITEM_EFFECT); // effect.csv row found
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Received.Skip(from).Any(r => r.Id == 1029), 1800), "CS_EndBattle " + State() + " round=" + AIManager.m_nRound);
 		string end = m_Game.Server.WaitFor(1029, 1000, from).Fields;
