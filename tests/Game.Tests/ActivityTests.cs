@@ -715,8 +715,6 @@ public class ActivityTests
 	[Fact]
 	public void LotteryFreeDrawWon()
 	{
-		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
-		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
 		string prizes = "normalReward=[" + string.Concat(Enumerable.Range(1, 12).Select(n => " {RewardType=52 defineid=0 count=" + n * 100 + " extinfo=\"\"}")) + " ]";
 		m_Game.Server.Push("SC_SupperLotto_SendData startTime=0 endTime=4000000000 MyJifen=0 NextJifen=100 nextTargetReward={RewardType=51 defineid=0 count=50 extinfo=\"\"} " + prizes + " useUnBind=20 useUnBindTen=180 freeCount=1 MyRank=0 MyKFRank=0 RankShow=[] KFRankShow=[] pos=1");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_DaLeTouData != null), "lottery state");
@@ -742,8 +740,6 @@ public class ActivityTests
 	[Fact]
 	public void TopChargeRankRewardClaimed()
 	{
-		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
-		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
 		string data = "SC_topCharge_SendData actid=0 startTime=0 endTime=0 endEncTime=4000000000 MyJifen=500 MyRank=1 buttonType=1 JifenByUse=0 JifenByCharge=1 EncShow=[ {startRank=1 endRank=3 reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]} ] RankShow=[ {rank=1 playerId=r10001 name=Me level=1 Jifen=500 faction=\"\" icon=1} ]";
 		m_Game.Server.Push(data);
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_HaiwaiJifenData != null), "points state");
@@ -771,8 +767,6 @@ public class ActivityTests
 	[Fact]
 	public void NewYearBeastFoughtAndRanked()
 	{
-		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} ]");
-		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerTimeNow() < 4000000000.0), "server time");
 		m_Game.Server.Push("SC_NianShou_SendData TodayFightCount=0 FreeFightCount=3 TodayBuyFightCount=0 TodayBuyFightMax=5 TodayBuyFightCost=20 addAttr=0 TodayBuyAttrCount=0 TodayBuyAttrMax=5 TodayBuyAttrCost=10 BossHP=5000 BossName=Nian BossLevel=2 FightPlayerName=\"\" BattleReward=[] KillReward=[] AvtStatTime=0 AvtEndTime=4000000000 BossStarTime=0 BossEndTime=4000000000 NextBossStarTime=0 timeStrList=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData != null), "beast state");
 		m_Game.Server.Replies.Add("on 5706\n  SC_NianShou_GetSort rank=2 sortlist=[ {playerid=p2 name=Ann icon=1 color=1 level=30 vip=0 power=9000 value=800 faction=\"\"} {playerid=r10001 name=Me icon=1 color=1 level=1 vip=0 power=100 value=300 faction=\"\"} ]");

@@ -95,7 +95,7 @@ on 5907
   SC_MBossQuestPkRet err=0 giveunbind=50 givezg=2 giverongyu=30
 ");
 		long lOldDeviation = RoleInfo.m_serveDeviation;
-		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=$TIME} {dpos=1003 dnumber=0 dstr=\"2025-01-01 14:00:00\"} ]");
+		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1003 dnumber=0 dstr=\"2025-01-01 14:00:00\"} ]");
 		Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().DayOfWeek == DayOfWeek.Wednesday, 200), "server date");
 		try
 		{
@@ -169,7 +169,7 @@ on 5918
 		}
 		finally
 		{
-			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1002 || d.dpos == 1003);
+			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1003);
 			RoleInfo.m_serveDeviation = lOldDeviation;
 			RoleInfo.m_boss_ryrewards.Remove(1);
 		}
