@@ -93,6 +93,11 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		UIPanel info = GameFixture.Panel("ui/uipartnerinformation.xml");
 		Assert.Contains("Dragon Knight", GameFixture.Text(info, "txt_name"));
 		Assert.Equal("1", GameFixture.Text(info, "txt_level"));
+		// the page's arrows take their taps beside the hub's tab strip: the list's hero before this one, and back
+		m_Game.Click(info, "arrow_left");
+		Assert.True(m_Game.RunUntil(() => !GameFixture.Text(info, "txt_name").Contains("Dragon Knight")), "arrow_left turns to the hero before");
+		m_Game.Click(info, "arrow_right");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(info, "txt_name").Contains("Dragon Knight")), "arrow_right turns back");
 		m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), "btnlevelup");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerLevelUp>.Instance(false) != null), "level-up page");
 		UIList content = (UIList)GameFixture.Panel("ui/uipartnerlevelup.xml").GetObject("list_content", UIObject.UIObjectType.List);
