@@ -158,14 +158,7 @@ on 5918
 			m_Game.Click(GameFixture.Panel("ui/uianimalsworldbossawads.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossAwards>.Instance(false) == null, 30), "rewards closed");
 
-			m_Game.Click(boss, "btnclose");
-			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 30), "back to the beasts");
-			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
-			Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
-			m_Game.Frames(3);
-			GameFixture.Dump(m_Out, "end");
-			BattleModesTests.AssertMainCity();
+			BossToMainCity(boss, "btnclose", 30);
 		}
 		finally
 		{
@@ -248,14 +241,7 @@ on 10539
 			m_Game.Click(GameFixture.Panel("ui/uiworld_boss_hongbao.xml"), "btn_close");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIWorldBossHongBao>.Instance(false) == null, 30), "red packet closed");
 
-			m_Game.Click(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close");
-			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, 60), "back to the beasts");
-			m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
-			Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
-			m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
-			m_Game.Frames(3);
-			GameFixture.Dump(m_Out, "end");
-			BattleModesTests.AssertMainCity();
+			BossToMainCity(GameFixture.Panel("ui/uiworld_boss.xml"), "btn_close", 60);
 		}
 		finally
 		{
@@ -264,5 +250,18 @@ on 10539
 			m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]");
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFMBoss) && AnimalsKuaFuBossManage.m_listTodayBoss.Count == 0, 200);
 		}
+	}
+
+	// A boss screen closed back to the beasts screen (within nFrames), then the star menu, then the main city.
+	void BossToMainCity(UIPanel boss, string strClose, int nFrames)
+	{
+		m_Game.Click(boss, strClose);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsInComing>.Instance(false) != null, nFrames), "back to the beasts");
+		m_Game.Click(GameFixture.Panel("ui/uianimalsincoming.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarMenu>.Instance(false) != null, 30), "star menu");
+		m_Game.Click(GameFixture.Panel("ui/uistarmenu.xml"), "btnclose");
+		m_Game.Frames(3);
+		GameFixture.Dump(m_Out, "end");
+		BattleModesTests.AssertMainCity();
 	}
 }
