@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
@@ -309,20 +310,24 @@ public class LauncherUpdateTests : IDisposable
 	{
 		AndroidClass.s_UpdatePort = m_nDeadPort;
 
+		// Each failed fetch logs the state it leaves ("state:…"): a refused connection can fail within the frame that
+		// started it, so the state seen between frames may already be the next one.
+		List<string> states = new List<string>();
+		Application.RegisterLogCallback((text, stack, type) => { if (text.StartsWith("state:DownloadingVersion")) states.Add(text.Substring(6)); });
+
 		// No HTTP-DNS answer (the Player's): url1 and url2 by their plain names, URL3 then URL4, round again.
 		StartLauncher();
-		List<string> states = new List<string>();
-		RunUntil(() => { if (states.Count == 0 || states[states.Count - 1] != State) states.Add(State); return states.Count >= 3; }, 10);
-		Assert.Equal(new[] { "DownloadingVersionURL3", "DownloadingVersionURL4", "DownloadingVersionURL3" }, states);
+		RunUntil(() => states.Count >= 3, 10);
+		Assert.Equal(new[] { "DownloadingVersionURL3", "DownloadingVersionURL4", "DownloadingVersionURL3" }, states.Take(3));
 
 		// With an HTTP-DNS answer ("ip;ip2", the first taken; here with the port): it for url1, then for url2, then the
 		// plain names, round again.
 		FrameLoop.Reset();
 		AndroidClass.s_HostIP = "127.0.0.1:" + m_nDeadPort + ";127.0.0.2";
-		StartLauncher();
 		states.Clear();
-		RunUntil(() => { if (states.Count == 0 || states[states.Count - 1] != State) states.Add(State); return states.Count >= 5; }, 10);
-		Assert.Equal(new[] { "DownloadingVersionURL1", "DownloadingVersionURL2", "DownloadingVersionURL3", "DownloadingVersionURL4", "DownloadingVersionURL1" }, states);
+		StartLauncher();
+		RunUntil(() => states.Count >= 5, 10);
+		Assert.Equal(new[] { "DownloadingVersionURL1", "DownloadingVersionURL2", "DownloadingVersionURL3", "DownloadingVersionURL4", "DownloadingVersionURL1" }, states.Take(5));
 		Assert.Empty(Requests());
 	}
 
