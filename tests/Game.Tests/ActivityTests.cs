@@ -9,12 +9,17 @@ public class ActivityTests
 {
 	readonly GameFixture m_Game;
 
-	// The activity list the server sends for the centre (5652 → 5648): one cumulative-recharge event
-	// (type 300, activity.csv 3001) with one tier ready to claim, the red-envelope event (type
-	// 10000, 3002), a holiday exchange (type 401, 3003) and a holiday login (type 2025, 3004, shown
-	// once its days are pushed). Every test sends the same ids, as the centre only opens from the
-	// button while the set of events stays the same.
+	// The events of the tests that need more than the login's (login.txt: 3001 alone, with no tier
+	// reached): one cumulative-recharge event (type 300, activity.csv 3001) with one tier ready to
+	// claim, the red-envelope event (type 10000, 3002), a holiday exchange (type 401, 3003) and a
+	// holiday login (type 2025, 3004, shown once its days are pushed).
 	const string ActivityList = "SC_ActivityDataList activitylist=[ {id=3001 avttype=300 IsNewAct=1 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=100 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} {id=3002 avttype=10000 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3003 avttype=401 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3004 avttype=2025 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]";
+
+	// The login's event list, sent at login and as the centre's answer (5652).
+	string LoginEvents
+	{
+		get { return System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_ActivityDataList .*").Value; }
+	}
 
 	public ActivityTests(GameFixture game)
 	{
@@ -37,10 +42,19 @@ public class ActivityTests
 		m_Game.Click(obj);
 	}
 
-	// MainTop "huodong": the centre opens on the server's list; the row of the given type is tapped.
+	// The server's events from now on (the test's, or LoginEvents back at its end): pushed, and the
+	// centre's answer (5652) in the login's replies, as the centre only opens from the button while
+	// the set of events stays the same. The replies added before are dropped.
+	void Events(string strEvents)
+	{
+		m_Game.Server.Replies = ServerReplies.Parse(m_Game.LoginReplies.Replace(LoginEvents, strEvents));
+		m_Game.Server.Push(strEvents);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityDataList.Count == System.Text.RegularExpressions.Regex.Matches(strEvents, "avttype=").Count), "events");
+	}
+
+	// MainTop "huodong": the centre opens on the server's list (5652); the row of the given type is tapped.
 	void OpenCentre(ActivityType type)
 	{
-		m_Game.Server.Replies.Add("on 5652\n  " + ActivityList);
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnhuodong");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityButMain>.Instance(false) != null), "activity centre");
 		int row = ActivityButMain.m_BtnClickConfig_List.FindIndex(c => c.m_type == type);
@@ -49,15 +63,31 @@ public class ActivityTests
 		{
 			UIPanel butMain = GameFixture.Panel("ui/uiactiveButMain.xml");
 			UIList list = (UIList)butMain.GetObject("list_huodong", UIObject.UIObjectType.List);
-			// a tab below the list's end comes up with the down arrow
+			// the list first slides to the tab it opened on; a tab below the list's end comes up
+			// with the down arrow
+			Rest(list);
 			for (int n = 0; n < row && list.m_ListElement[row].m_fOffset + list.m_ListElement[row].m_fSize > list.m_fListSize + 1f; n++)
 			{
 				m_Game.Click(butMain, "btnDown");
 				m_Game.Frames(20);
 			}
+			// and one above its top with the up arrow
+			for (int n = 0; n < list.m_ListElement.Count && list.m_ListElement[row].m_fOffset < -1f; n++)
+			{
+				m_Game.Click(butMain, "btnUp");
+				Rest(list);
+			}
 			Tap(list, row, "btn_function");
 		}
 		Assert.True(type == ActivityButMain.m_showType, "tab " + type + " not shown, open: " + ActivityButMain.m_showType);
+	}
+
+	// Until the list's slider stops.
+	void Rest(UIList list)
+	{
+		float fLast = float.NaN;
+		int nSame = 0;
+		m_Game.RunUntil(() => { nSame = list.m_Scroll.m_fSlider == fLast ? nSame + 1 : 0; fLast = list.m_Scroll.m_fSlider; return nSame >= 3; }, 300);
 	}
 
 	void CloseCentre()
@@ -66,20 +96,29 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityButMain>.Instance(false) == null && IGameUI<ActivityMain>.Instance(false) == null), "centre closed");
 	}
 
-	// A1 (+ A7 cumulative recharge): the centre built from the server's list; the cumulative-recharge
-	// tab shows the tier, its claim is sent and the reply marks the tier taken; the new flag is
-	// cleared with the server.
+	// A1 (+ A7 cumulative recharge): the centre built from the server's list (the login's: 3001, no
+	// tier reached); the new flag is cleared with the server; with the test's events the
+	// cumulative-recharge tab shows the tier, its claim is sent and the reply marks the tier taken.
 	[Fact]
 	public void CentreOpensFromListAndClaimsReward()
 	{
 		int from = m_Game.Server.Received.Count;
-		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=0 num=1");
 		OpenCentre(ActivityType.LeiChong);
+		Assert.NotNull(m_Game.Server.WaitFor(5652, 3000, from));
 		Assert.NotNull(m_Game.Server.WaitFor(5673, 3000, from));
 		Assert.Equal(3001u, ActivityManage.m_ActivityDataList[0].id);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLCSL>.Instance(false) != null), "recharge tab");
 		UIPanel lcsl = GameFixture.Panel("ui/uiActivityLCSL.xml");
 		UIList list = (UIList)lcsl.GetObject("list_Award", UIObject.UIObjectType.List);
+		Assert.Empty(list.m_ListElement);
+		CloseCentre();
+
+		Events(ActivityList);
+		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=0 num=1");
+		OpenCentre(ActivityType.LeiChong);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLCSL>.Instance(false) != null), "recharge tab");
+		lcsl = GameFixture.Panel("ui/uiActivityLCSL.xml");
+		list = (UIList)lcsl.GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.Single(list.m_ListElement);
 		Assert.Equal("Recharged 1/1", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_jindu")).m_strText);
 		Assert.Contains("500", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Icon_Num_1")).m_strText);
@@ -90,6 +129,7 @@ public class ActivityTests
 		Assert.Contains("avtid=3001", claim.Fields);
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityDataList[0].listitem[0].left == 0), "tier taken");
 		CloseCentre();
+		Events(LoginEvents);
 	}
 
 	// A2: daily sign-in: today's cell claims (796), the reply marks the day signed, and a second tap
@@ -97,8 +137,6 @@ public class ActivityTests
 	[Fact]
 	public void SignInOnceThenRefused()
 	{
-		m_Game.Server.Push("SC_SignData buqianNum=0 charge=0 list=[ {signtype=1 alreaydtimes=0 curtimes=1} ]");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_signInlist.Count == 1), "sign data");
 		m_Game.Server.Replies.Add("on 796\n  SC_SignUpOk signtype=1");
 		OpenCentre(ActivityType.Daily);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivitySignIn>.Instance(false) != null), "sign-in tab");
@@ -218,17 +256,12 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLevelAward>.Instance(false) == null), "closed");
 	}
 
-	// A5: online gifts: a gift due in ten minutes of the server's clock counts down; the gift whose
-	// time has come is ready to open (834), the next one still waits.
+	// A5: online gifts: the login's gift (its time come) is ready to open (834), the next one still
+	// waits; a gift due in ten minutes of the server's clock counts down.
 	[Fact]
 	public void OnlineGiftShowsReadyAndWaitingGifts()
 	{
-		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=" + (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600));
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityOnlineGiftData != null && ActivityManage.m_ActivityOnlineGiftData.gettime > 1000), "gift due");
-		Assert.Equal(2, ActivityManage.m_onlineGift_Type);
-		Assert.InRange(ActivityManage.m_onlineGift_RemainTime, 500, 600);
-		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=1000");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivityOnlineGiftData.gettime == 1000 && ActivityManage.m_onlineGift_Type == 1), "gift time");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_onlineGift_Type == 1), "gift time");
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnLineGift");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) != null), "online gift screen");
 		UIPanel panel = GameFixture.Panel("ui/uiActivityOnlineGift.xml");
@@ -241,6 +274,9 @@ public class ActivityTests
 		int from = m_Game.Server.Received.Count;
 		Tap(list, 0, "kai");
 		Assert.NotNull(m_Game.Server.WaitFor(834, 3000, from));
+		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=" + (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_onlineGift_Type == 2), "gift due");
+		Assert.InRange(ActivityManage.m_onlineGift_RemainTime, 500, 600);
 		m_Game.Click(panel, "button_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityOnLineGift>.Instance(false) == null), "closed");
 	}
@@ -306,11 +342,11 @@ public class ActivityTests
 	[Fact]
 	public void RedEnvelopeGrabbed()
 	{
+		Events(ActivityList);
 		m_Game.Server.Replies.Add("on 5715\n  SC_RedPacketCurNumRet errcode=0 curRedPacketNum=5 curTopEncNum=1 left=3 topinfolist=[]");
 		m_Game.Server.Replies.Add("on 5717\n  SC_RedPacketLootRet errcode=0 success=true curRedPacketNum=4 nextLootTime=0 curTopEncNum=1 left=2 topinfolist=[] reward=[ {RewardType=51 defineid=0 count=88 extinfo=\"\"} ]");
 		m_Game.Server.Push("SC_RedPacketActiveList redPacketList=[ {id=1 actid=3002 name=Lucky opentime=0 closetime=2359 maxnum=100 singlenum=3 TopEncNum=1 describe=Grab describeing=Grabbing} ]");
 		Assert.True(m_Game.RunUntil(() => RedEnvelopeManage.m_RedPacketAllData.Count == 1), "grab times");
-		// the event list as the centre fetches it (also what the game asks for after login)
 		OpenCentre(ActivityType.RedEnvelope);
 		CloseCentre();
 		Assert.True(RedEnvelopeManage.m_activityTime);
@@ -328,27 +364,32 @@ public class ActivityTests
 		IGameUI<UIOpenRedEnvelope>.Close();
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRedEnvelope>.Instance(false) == null), "closed");
+		Events(LoginEvents);
 	}
 
-	// A7: first-recharge gifts (state push 5657): the tier the recharge reached is claimed (5658),
-	// the server's new state shows it taken; the tier not reached offers recharging instead.
+	// A7: first-recharge gifts (the login's state: nothing charged): each tier offers recharging
+	// (770); with a recharge reaching the first tier (push 5657) it is claimed (5658), the server's
+	// new state shows it taken; the tier not reached still offers recharging.
 	[Fact]
 	public void FirstRechargeGiftClaimed()
 	{
-		m_Game.Server.Push("SC_ShouChongData charge=60 get=[ 0 0 0 ]");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Shouchong_GetList != null && ActivityManage.m_Shouchong_GetList.Count == 3), "first recharge state");
-		ReturnToMainCity();
 		m_Game.Server.Replies.Add("on 5658\n  SC_ShouChongData charge=60 get=[ 1 0 0 ]");
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnShouChong");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityShouchong>.Instance(false) != null), "first recharge screen");
 		UIPanel panel = GameFixture.Panel("ui/uiShouchong.xml");
 		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.Equal(3, list.m_ListElement.Count);
+		Assert.True(list.m_ListElement[0].m_Collection.GetObject("button_Goto").m_bVisible);
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Goto");
+		Assert.NotNull(m_Game.Server.WaitFor(770, 3000, from));
+
+		m_Game.Server.Push("SC_ShouChongData charge=60 get=[ 0 0 0 ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Shouchong_Charge == 60), "recharged");
+		list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.True(list.m_ListElement[0].m_Collection.GetObject("button_Get").m_bVisible);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("button_Goto").m_bVisible);
 		Assert.Equal("x100", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_Award_1")).m_strText);
-
-		int from = m_Game.Server.Received.Count;
 		Tap(list, 0, "button_Get");
 		Assert.Contains("id=1", m_Game.Server.WaitFor(5658, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Shouchong_GetList[0] == 1), "taken");
@@ -796,6 +837,7 @@ public class ActivityTests
 	[Fact]
 	public void HolidayExchangeDone()
 	{
+		Events(ActivityList);
 		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
 		OpenCentre(ActivityType.JieRiDH);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
@@ -811,12 +853,14 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "exchange shown");
 		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
 		CloseCentre();
+		Events(LoginEvents);
 	}
 	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab lists the
 	// days; today's reward is claimed (5699 → 5700), shown and marked taken.
 	[Fact]
 	public void HolidayLoginDayClaimed()
 	{
+		Events(ActivityList);
 		m_Game.Server.Push("SC_SpecialLogin avtid=3004 list=[ {id=1 title=\"Day 1\" content=\"\" iconid=0 bottonType=2 bottonStr=\"\" reward=[ {RewardType=51 defineid=0 count=88 extinfo=\"\"} ]} {id=2 title=\"Day 2\" content=\"\" iconid=0 bottonType=1 bottonStr=\"\" reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_SpecialLogin_Data != null), "login days");
 		m_Game.Server.Replies.Add("on 5699\n  SC_GetSpecialLoginReward errorcode=0 id=$req.id");
@@ -832,6 +876,7 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "reward shown");
 		Assert.Equal(3u, ActivityManage.m_SpecialLogin_Data.list.Find(d => d.id == 1).bottonType);
 		CloseCentre();
+		Events(LoginEvents);
 	}
 
 	// A9: the monthly fund (state push 5674, its days in MonthFund.csv): its centre tab opens on the

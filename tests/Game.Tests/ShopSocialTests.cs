@@ -710,8 +710,6 @@ on 777
 	public void CampRecruitDraw()
 	{
 		Money(10000, 100);
-		// The activity list of the login (the camp screens look for a camp discount in it).
-		m_Game.Server.Push("SC_ActivityDataList activitylist=[]");
 		m_Game.Server.Replies.Add(@"
 on 1285
   SC_XBBaseInfo purpletimes=3 tenfirst=false xblist=[
