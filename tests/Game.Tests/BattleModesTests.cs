@@ -276,13 +276,9 @@ on 10496
 		}
 	}
 
-	const string SJZD_STATE = @"
-on 6400
-  SC_OpenSjzd currlevel=1 totalstar=12 todaylevel=4 lastlevel=6 todaystar=9 leftstar=5 freetimes=1 unfreetimes=2 done=1 fanbei=0 resetmoney=50 property=0 totalreward=[] jyfightcount=0 jybuycount=0 chestfree=false chestlefttimes=0 jytotallevel=0 attrlist=[] starnum=[] zdl=0
-";
-
-	// The star menu's chronicles entry: the run's state comes back and the floor's map loads
-	// (config/sjzdmonster.csv: floor 1 is on map 2101), then the chronicles screen opens.
+	// The star menu's chronicles entry: the run's state comes back (login.txt's new run, on floor
+	// 1) and the floor's map loads (config/sjzdmonster.csv: floor 1 is on map 2101), then the
+	// chronicles screen opens.
 	UIPanel EnterChronicles()
 	{
 		int from = m_Game.Server.Received.Count;
@@ -307,21 +303,24 @@ on 6400
 		AssertMainCity();
 	}
 
-	// Job 57: chronicles: the floor, stars and resets the server sends are held, and the
-	// chronicles screen shows the stars left. Floor 1's fight (config/sjzdmonster.csv: 200 gold
+	// Job 57: chronicles: a new account's run shows floor 1; the floor, stars and resets the server
+	// then sends are held, and the chronicles screen shows the stars left. Floor 1's fight (config/sjzdmonster.csv: 200 gold
 	// and 50 silver) is won with a 60 gold bonus; the three buffs offered then show their values;
 	// the run's chests show what they hold.
 	[Fact]
 	public void ChroniclesEnterShowsRunState()
 	{
-		m_Game.Server.Replies.Add(SJZD_STATE + @"
+		m_Game.Server.Replies.Add(@"
 on 6402
   SC_SjzdSendBattWin curstar=3 maxstar=3 leftstar=8 curlevel=2 starnum=[] enclist=[ {enctype=52 num=260 baoji=0} {enctype=62 num=50 baoji=0} ]
   SC_ChooseProp attrlist=[ {defineid=1 consume=3} {defineid=2 consume=3} {defineid=3 consume=9} ]
 ");
 		UIPanel suiluan = EnterChronicles();
 		Assert.Equal(1u, SuiLuanManager.m_nCurPass);
-		Assert.Equal(4u, SuiLuanManager.m_nHighPass);
+		Assert.Contains("Bandit Chief", GameFixture.RowText(suiluan, "list_content", 0, "txt_name"));
+		Assert.Equal("0/0", GameFixture.Text(suiluan, "txt_last_star"));
+		m_Game.Server.Push("SC_OpenSjzd currlevel=1 totalstar=12 todaylevel=4 lastlevel=6 todaystar=9 leftstar=5 freetimes=1 unfreetimes=2 done=1 fanbei=0 resetmoney=50 property=0 totalreward=[] jyfightcount=0 jybuycount=0 chestfree=false chestlefttimes=0 jytotallevel=0 attrlist=[] starnum=[] zdl=0");
+		Assert.True(m_Game.RunUntil(() => SuiLuanManager.m_nHighPass == 4, 200), "run state");
 		Assert.Equal(1, (int)SuiLuanManager.m_nFreeResetTimes);
 		Assert.Equal("5/12", GameFixture.Text(suiluan, "txt_last_star"));
 
@@ -360,7 +359,7 @@ on 6402
 	{
 		const string FIGHT = "{id=7 zdl=3000 Type=2 AlreadyGet=GOT Name=Pirate mouleId=20001 buff={key=atk value=5} reward=[ {RewardType=51 defineid=0 count=300 extinfo=\"\"} ]}";
 		string events = " bufflist=[] encevent=[ {id=8 Type=2 AlreadyGet=false reward=[ {RewardType=52 defineid=0 count=40 extinfo=\"\"} ] locklist=[7]} ] ftevent=[ " + FIGHT + " ]";
-		m_Game.Server.Replies.Add(SJZD_STATE + @"
+		m_Game.Server.Replies.Add(@"
 on 6422
   SC_TSXY_SendData isScan=false count=3 buycount=0 buyuse=20 ftevent=[] encevent=[] bufflist=[]
 on 6424

@@ -168,7 +168,7 @@ on 1538
 	public void DailyMissionClaimed()
 	{
 		m_Game.Server.Push("SC_GetMissionCDData PlayerLevelWhenReset=1 Score=30 Container=[ {Group=1 List=[ {Type=1 DefineID=101 State=2 Param=[3]} ]} {Group=2 List=[ {Type=1001 DefineID=1001 State=2 Param=[]} ]} ]");
-		Assert.True(m_Game.RunUntil(() => MissionManager.m_MissionData != null), "mission data");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_MissionData.Score == 30), "mission data");
 
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnrichang");
 		UIPanel ui = GameFixture.Panel("ui/uimission.xml");
@@ -299,13 +299,11 @@ on 1552
 		m_Game.Click(fight, "common_x");
 		BackToCity();
 	}
-	// Job 8: the bounty tab of the daily missions lists the tasks the server pushed (4358); a paid
+	// Job 8: the bounty tab of the daily missions lists the tasks the login pushed (4358); a paid
 	// refresh (CS_MissionXSFresh) replaces them with the reply's list, and a task is taken with a hero.
 	[Fact]
 	public void BountyTasksListedAndRefreshed()
 	{
-		m_Game.Server.Push("SC_MissionXSInfo freetime=0 tasklist=[ {taskid=1 finishtime=0 success=false parterlist=[] reward={RewardType=4 DefineID=40001 Count=2}} ]");
-		Assert.True(m_Game.RunUntil(() => MissionManager.m_XuanShangData != null), "bounty data");
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnrichang");
 		UIPanel mission = GameFixture.Panel("ui/uimission.xml");
 		Assert.NotNull(mission);
@@ -314,7 +312,7 @@ on 1552
 		UIPanel ui = GameFixture.Panel("ui/uiXuanShangRW.xml");
 		Assert.NotNull(ui);
 		UIList list = (UIList)ui.GetObject("list_RenWu", UIObject.UIObjectType.List);
-		Assert.Single(list.m_ListElement);
+		Assert.Equal(2, list.m_ListElement.Count);
 		Assert.Equal("#c4bd3d5Hunt the wolves", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_RenwuName")).m_strText);
 		Assert.True(list.m_ListElement[0].m_Collection.GetObject("button_ReceiveTask").m_bVisible);
 		Assert.Equal("20", GameFixture.Text(ui, "text_RefreshCost"));
@@ -344,14 +342,12 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null && IGameUI<uiXuanShangRW>.Instance(false) == null), "closed");
 	}
 	// Job 4: the star menu's daily entry opens the daily dungeons; each of the daily chapter's
-	// stages (asked for with 1538, answered 1539) is a row with its fights left and stamina cost.
+	// stages (the login's 1539) is a row with its fights left and stamina cost.
 	// A row's challenge opens its difficulties (config/dup_daliy.csv); one is entered (CS_EnterDup,
 	// type 3), fought, and its result screen shows the item the reply carried.
 	[Fact]
 	public void DailyDungeonFoughtAtChosenDifficulty()
 	{
-		m_Game.Server.Push("SC_GetCheckPoints Type=3 ChapterID=2 Container=[ {DefineID=2001 Star=0} {DefineID=2002 Star=0} ]");
-		Assert.True(m_Game.RunUntil(() => RoleDuplicate.m_dailyChapter != null && RoleDuplicate.GetStageInfo(2001) != null), "daily chapter");
 		m_Game.Server.Replies.Add("on 1542" + Fight101.Replace("battletype=1", "battletype=4") +
 			"  SC_DupResult Type=3 DefineID=$req.DefineID WinFlag=true Star=3 Exp=50 Coins=500 Items=[ {RewardType=4 DefineID=50001 Count=500} ]\n");
 		BattleModesTests.OpenMenu(m_Game, UIStarMenu.MenuType.eRiChang);
