@@ -20,8 +20,8 @@ public class BeastsBossesTests
 		m_Out = output;
 	}
 
-	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the server pushed;
-	// a massage spends one of the attempts; a gift raises the maid's closeness.
+	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the login sent (massages
+	// full); a massage spends one of the attempts; a gift raises the maid's closeness.
 	[Fact]
 	public void JewelryStoreMassageSpendsAnAttempt()
 	{
@@ -29,8 +29,7 @@ public class BeastsBossesTests
 on 1814
   SC_MaidKnead index=$req.index errorcode=0 bind=20 bindRate=1 exp=10 rewardlist=[]
 ");
-		m_Game.Server.Push("SC_MaidInfo kneadTimes=5 kneadBuyTimes=0 kneadTimesMax=10 kneadRecoverTime=0 showId=1 kneadInfo=[ {times=2} ] togetherInfo=[ {level=1 exp=0 status=0 way=0 lefttime=0} ] giftInfo=[ {level=1 exp=0} ]");
-		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.m_leftAnMoTimes == 5, 200), "maid state");
+		Assert.Equal(25u, JewelryStoreManage.m_leftAnMoTimes);
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhubaodian");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "jewelry store");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btanmo");
@@ -44,8 +43,8 @@ on 1814
 		ReceivedRequest req = m_Game.Server.WaitFor(1814, 5000, from);
 		Assert.NotNull(req);
 		Assert.Contains("index=1", req.Fields);
-		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.m_leftAnMoTimes == 4, 200), "one attempt spent");
-		Assert.Equal(3, JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times);
+		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.m_leftAnMoTimes == 24, 200), "one attempt spent");
+		Assert.Equal(1, JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times);
 
 		m_Game.Click(anmo, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");

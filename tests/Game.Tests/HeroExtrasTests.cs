@@ -101,17 +101,19 @@ public class HeroExtrasTests
 		BackToMainCity();
 	}
 
-	// Job 32: Other → handbook. The server's record of partners met fills the camp's count; the
-	// first collection box is then open to take, and the server's answer marks it taken.
+	// Job 32: Other → handbook. It opens on the login's state (no partner met, no box taken); the
+	// server's record of partners met then fills the camp's count; the first collection box is
+	// then open to take, and the server's answer marks it taken.
 	[Fact]
 	public void HandbookBoxIsTaken()
 	{
-		m_Game.Server.Push("SC_GetHandBookData Type=1 Record=[21001]\n  SC_SendHandBookBoxData list1=[] list2=[] list3=[]");
 		m_Game.Server.Replies.Add("on 5751\n  SC_GetHandBookBoxRet index=$req.index numb=$req.numb error=0");
-		Assert.True(m_Game.RunUntil(() => RolePartner.m_listRecord.Contains(21001) && TujianManager.m_BoxData != null), "records pushed");
 		UIPanel book = OpenOther(UIPopOtherMenu.MenuType.ePartnerTujian, "ui/uipartnertujian.xml");
 		int nCamp1 = Partner.m_PartnerItem.Values.Cast<Partner.Config>().Count(c => !c.m_bExpType && c.m_uCampType == 1 && c.m_uQuality >= 2 && c.m_uQuality <= 5);
-		Assert.Equal("1/" + nCamp1, GameFixture.Text(book, "txt_has"));
+		Assert.Equal("0/" + nCamp1, GameFixture.Text(book, "txt_has"));
+		Assert.False(book.GetObject("effect_can_get0").m_bVisible);
+		m_Game.Server.Push("SC_GetHandBookData Type=1 Record=[21001]");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(book, "txt_has") == "1/" + nCamp1), "records pushed");
 		Assert.Equal("1/" + nCamp1, GameFixture.Text(book, "txt_getnum0"));
 
 		m_Game.Click(book, "effect_can_get0");
@@ -128,25 +130,25 @@ public class HeroExtrasTests
 		BackToMainCity();
 	}
 
-	// Job 28: MainBottom fashion. The server's dress list opens the fashion screen on its first
+	// Job 28: MainBottom fashion. The login's dress list (1829) opens the fashion screen on its first
 	// costume, priced in gold; it is bought, then worn, each as the server answers.
 	[Fact]
 	public void FashionIsBoughtAndWorn()
 	{
 		m_Game.Server.Replies.Add(@"
-on 1829
-  SC_GetDressList list=[ {defineid=10101 beHave=false beUp=false level=0} ]
 on 1835
   SC_Dress_Buy defineid=$req.defineid
 on 1831
   SC_UpDressList defineid=$req.defineid Type=$req.Type
 ");
+		int from = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btn_fashion");
+		Assert.NotNull(m_Game.Server.WaitFor(1829, 3000, from));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionmainother.xml") != null), "fashion opens");
 		UIPanel fashion = GameFixture.Panel("ui/ui_fashionmainother.xml");
 		Assert.Equal("#c00ff00x500", GameFixture.RowText(fashion, "costlist", 0, "daoju_num"));
 
-		int from = m_Game.Server.Received.Count;
+		from = m_Game.Server.Received.Count;
 		m_Game.Click(fashion, "btn_jinjie");
 		Assert.Equal(10101u, ((CS_Dress_Buy)m_Game.Server.WaitFor(1835, 3000, from).Packet).defineid);
 		Assert.True(m_Game.RunUntil(() => FashionManager.GetDressData(10101).beHave), "bought");
@@ -165,11 +167,9 @@ on 1831
 		m_Game.Click(fashion, "btn_jinjie");
 		Assert.Equal(2u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
 
-		// Attribute view: the role's skills at skill level 1 and the step to Lv.1 for 1000 gold;
-		// strengthening sends 1833 and the reply's level shows.
-		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=1 curexp=0 tmskilllevel=1 attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]");
+		// Attribute view: the role's skills at the login's skill level 1 and the step to Lv.1 for 1000
+		// gold; strengthening sends 1833 and the reply's level shows.
 		m_Game.Server.Replies.Add("on 1833\n  SC_Dress_UpLevel defineid=$req.defineid level=1");
-		Assert.True(m_Game.RunUntil(() => RolePartner.GetRolePartner().tmskilllevel == 1), "skill level pushed");
 		m_Game.Click(fashion, "btn_shop");
 		Assert.Equal("Lv.1", GameFixture.RowText(fashion, "infolist", 0, "nextlv"));
 		from = m_Game.Server.Received.Count;
@@ -263,13 +263,11 @@ on 1314
 		BackToMainCity();
 	}
 
-	// Job 25: MainBottom conquest → star menu → Qimen Dunjia. The screen shows the boss the server
+	// Job 25: MainBottom conquest → star menu → Qimen Dunjia. The screen shows the boss the login
 	// names (2088) and its recommended power; the challenge goes to the server.
 	[Fact]
 	public void QimenShowsTheBoss()
 	{
-		m_Game.Server.Push("SC_FormationActInfo monsterIndex=1 monsterStatus=0 monsterId=1 shopOpen=false luckyTodayTimes=0 luckyFreeTimes=1 luckyTimes=0 luckyItemList=[1 2 3 4 5 6 7 8] luckyChestStatus=[0 0 0] fights=8800");
-		Assert.True(m_Game.RunUntil(() => QmdjManager.m_monsterId == 1), "state pushed");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhengzhan");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarmenu.xml") != null), "star menu opens");
 		// The ring turned until Qimen Dunjia is at the front (as a swipe leaves it).
@@ -280,7 +278,7 @@ on 1314
 		UIPanel qimen = GameFixture.Panel("ui/uiqimendunjia.xml");
 		Assert.Equal("Tiger Demon", GameFixture.Text(qimen, "boss_name"));
 		Assert.Equal("The demon guards the Qimen gate", GameFixture.Text(qimen, "tips"));
-		Assert.Equal(GameCommon.changeWan(8800), GameFixture.Text(qimen, "zhandouli"));
+		Assert.Equal(GameCommon.changeWan(5000), GameFixture.Text(qimen, "zhandouli"));
 		Assert.Equal("x3", GameFixture.Text(qimen, "jl_num0"));
 		Assert.Equal("10", GameFixture.Text(qimen, "num0"));
 

@@ -32,14 +32,15 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 		Assert.True(m_Game.RunUntil(() => { RolePartner.PartnerItem hero = RolePartner.GetPlayerPartner(HERO); return hero != null && hero.m_nLevel == 1 && hero.tplevel == nTpLevel && hero.tmskilllevel == 1 && hero.tmlist[0] == 0; }), "hero pushed");
 	}
 
-	// From the main city: MainBottom huoban, the hero tapped in the list, then a tab of UIPartnerMain.
-	void OpenHero(string strTab)
+	// From the main city: MainBottom huoban, the hero (by name) tapped in the list, then a tab of
+	// UIPartnerMain.
+	void OpenHero(string strTab, string strName = "Dragon Knight")
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
 		UIList list = List("ui/uipartnerlist.xml", "listpartner");
 		int nRow, nCol;
-		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		m_Game.FindCell(list, "txtname", strName, out nRow, out nCol);
 		m_Game.ClickRow(list, nRow, "hb_head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
 		if (strTab != null)
@@ -51,7 +52,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 	[Fact]
 	public void HeroLevelUpRaisesLevelAndAttributes()
 	{
-		PushHero(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=3 curexp=0 attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]
+		PushHero(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=3 curexp=0 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]
 SC_InventoryList operate=updateone items=[ {defineid=40067 count=5 cretime=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uLevel == 3 && Item.GetItemCount(40067) == 5), "role level and stones");
 		m_Game.Server.Replies.Add(@"
@@ -114,11 +115,18 @@ on 6166
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 18: on the bloodline page the first attribute is picked and one pill used (6172); the
+	// Job 18: the role's own hero opens the bloodline page on the login's state (every attribute at
+	// level 0); then, for a hero, the first attribute is picked and one pill used (6172); the
 	// reply's new attribute level shows with its bonus and the level-up tip.
 	[Fact]
 	public void BloodlineStepRaisesAttribute()
 	{
+		string strName = StringManager.GetString("XUEMAI_ATTR_TYPE0");
+		OpenHero("btnxuemai", RoleInfo.m_strName);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "role's bloodline page");
+		Assert.Equal(strName + "LV.0:", GameFixture.Text(GameFixture.Panel("ui/uipartnerxuemai.xml"), "txt_attr_name_0"));
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+
 		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40012 count=3 cretime=0} ]");
 		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40012) == 3), "pills pushed");
 		m_Game.Server.Replies.Add(@"
@@ -129,7 +137,6 @@ on 6172
 		OpenHero("btnxuemai");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
 		UIPanel page = GameFixture.Panel("ui/uipartnerxuemai.xml");
-		string strName = StringManager.GetString("XUEMAI_ATTR_TYPE0");
 		Assert.Equal(strName + "LV.0:", GameFixture.Text(page, "txt_attr_name_0"));
 		Assert.Equal("x3", GameFixture.Text(page, "txt_has_num"));
 		m_Game.Click(page, "image_bg0");
