@@ -59,8 +59,8 @@ public class GuildTests
 	{
 		SetGuild(false);
 		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=51 change=1000} ]");
-		Answer(2304, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"),
-			"SC_FactionGetListRet errorcode=0 faclist=[ {facid=3 facname=Tigers faclevel=2 facnum=12 maxMem=30 facmastername=Ann facxuanyan=Hi facicon=101} ] fachadlist=[]");
+		// The guild list of the login's answer to 2304.
+		Answer(2304, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), null);
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildList>.Instance(false) != null), "guild list");
 		UIPanel list = GameFixture.Panel("ui/uijuntuan_list.xml");
 		UIList rows = (UIList)list.GetObject("diffChose_list");
@@ -89,7 +89,7 @@ public class GuildTests
 	{
 		SetGuild(false);
 		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=51 change=1000} ]");
-		Answer(2304, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), "SC_FactionGetListRet errorcode=0 faclist=[] fachadlist=[]");
+		Answer(2304, () => m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "gonghui"), null);
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildList>.Instance(false) != null), "guild list");
 		UIPanel list = GameFixture.Panel("ui/uijuntuan_list.xml");
 		m_Game.Click(list, "btn_1");

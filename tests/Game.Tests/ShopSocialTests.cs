@@ -185,21 +185,19 @@ on 1294
 	{
 		Money(10000, 100);
 		m_Game.Server.Replies.Add(@"
-on 770
-  SC_ChargeQueryGoods mcode=$req.mcode goodslist=[
-    {index=1 goods=gem60 sdk_name=""60 gems"" sdk_desc=gems worth_money=600 cl_name=""60 gems"" cl_price=""$0.99"" first_charge=1 canbuy=true}
-    {index=2 goods=gem300 sdk_name=""300 gems"" sdk_desc=gems worth_money=3000 cl_name=""300 gems"" cl_price=""$4.99"" first_charge=1 canbuy=true}
-  ]
 on 268
   SC_ApplyMkOrderReq args=[] order=order1 productid=gem300 serial=serial1");
+		// The goods list of the login's answer to 770.
+		int n = m_Game.Server.Received.Count;
 		m_Game.Click(Top, "btnpay");
+		Assert.NotNull(Sent(770, n));
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRecharge>.Instance(false) != null), "recharge screen");
 		UIPanel pay = GameFixture.Panel("ui/uirecharge.xml");
-		Assert.Equal("60 gems", GameFixture.RowText(pay, "tab_list", 0, "item_name1"));
+		Assert.Equal("60 diamonds", GameFixture.RowText(pay, "tab_list", 0, "item_name1"));
 		Assert.Equal("$4.99", GameFixture.RowText(pay, "tab_list", 0, "price2"));
-		Assert.False(GameFixture.RowObject(pay, "tab_list", 0, "tabbg_3").m_bVisible);
+		Assert.False(GameFixture.RowObject(pay, "tab_list", 0, "tabbg_4").m_bVisible);
 
-		int n = m_Game.Server.Received.Count;
+		n = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.RowObject(pay, "tab_list", 0, "tabbg_2"));
 		ReceivedRequest req = Sent(268, n);
 		Assert.NotNull(req);
@@ -220,15 +218,15 @@ on 268
 	public void AlchemyBuysGold()
 	{
 		Money(10000, 100);
-		m_Game.Server.Push("SC_BindGatherTimes lefttimes=3 unbind=10 bind=5000 todayAllbind=0");
 		m_Game.Server.Replies.Add(@"
 on 1310
   SC_PlayerMoney list=[ {mtype=52 change=20000} {mtype=51 change=90} ]
   SC_BindGather lefttimes=2 bind=10000 rate=2 nextunbind=20 nextbind=6000");
-		Assert.True(m_Game.RunUntil(() => ShopManager.m_BindGatherTimes != null && ShopManager.m_BindGatherTimes.unbind == 10), "gather times");
+		// The trades of the login's push (3 at VIP 0, the first 10 diamonds for 5000 gold).
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eLianJinShu);
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiLianJinShu>.Instance(false) != null), "alchemy screen");
 		UIPanel ljs = GameFixture.Panel("ui/uiLianJinShu.xml");
+		Assert.Equal("Alchemy used 0/3", GameFixture.Text(ljs, "text_LastTime"));
 		Assert.Equal("10", GameFixture.Text(ljs, "text_DiamondNum"));
 		Assert.Equal("5000", GameFixture.Text(ljs, "text_JinbiNum"));
 
