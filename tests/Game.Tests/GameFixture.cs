@@ -206,6 +206,17 @@ public class GameFixture : IDisposable
 		throw new Xunit.Sdk.XunitException("no cell shows " + strText);
 	}
 
+	// Shop hub → the exchange shop of this type, tapped in the hub's list; its goods once one row shows.
+	internal UIList OpenExchangeShop(E_SHOP_TYPE type)
+	{
+		UIList types = (UIList)Panel("ui/uishop_main.xml").GetObject("list_shop_type");
+		ClickRow(types, types.m_ListElement.FindIndex(e => (E_SHOP_TYPE)e.m_UserData == type), "btn_type");
+		Assert.True(RunUntil(() => Panel("ui/uishopexchange.xml") != null), type + " shop");
+		UIList goods = (UIList)Panel("ui/uishopexchange.xml").GetObject("list_goods");
+		Assert.True(RunUntil(() => goods.m_ListElement.Count == 1), type + " goods");
+		return goods;
+	}
+
 	// Main city → Other (MainBottom other) → the menu entry of this type, once the entries have flown in.
 	internal void OpenOther(UIPopOtherMenu.MenuType type)
 	{

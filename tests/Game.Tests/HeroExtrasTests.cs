@@ -198,11 +198,7 @@ on 1831
 		m_Game.Server.Replies.Add("on 1290\n  SC_OpenMarket shoptype=$req.shoptype cond=0 buylist=[]");
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn_shop_menu");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishop_main.xml") != null), "shop hub");
-		UIList types = (UIList)GameFixture.Panel("ui/uishop_main.xml").GetObject("list_shop_type");
-		m_Game.ClickRow(types, types.m_ListElement.FindIndex(e => (E_SHOP_TYPE)e.m_UserData == E_SHOP_TYPE.E_QILING), "btn_type");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopexchange.xml") != null), "spirit-weapon shop");
-		UIList goods = (UIList)GameFixture.Panel("ui/uishopexchange.xml").GetObject("list_goods");
-		Assert.True(m_Game.RunUntil(() => goods.m_ListElement.Count == 1), "spirit-weapon goods");
+		UIList goods = m_Game.OpenExchangeShop(E_SHOP_TYPE.E_QILING);
 		Assert.Equal("Azure Dragon Shard#c66cd00(10/10)#C", GameFixture.RowText(goods, 0, "txt_name3"));
 		m_Game.ClickRow(goods, 0, "icon_item3");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "shard info");

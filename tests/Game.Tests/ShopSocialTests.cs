@@ -113,11 +113,7 @@ on 1282
 		// The hub's arena shop lists its exchange-table goods; one is bought with arena coins.
 		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=59 change=1000} ]");
 		m_Game.Server.Replies.Add("on 1290\n  SC_OpenMarket shoptype=$req.shoptype cond=0 buylist=[]");
-		UIList types = (UIList)GameFixture.Panel("ui/uishop_main.xml").GetObject("list_shop_type");
-		m_Game.ClickRow(types, types.m_ListElement.FindIndex(e => (E_SHOP_TYPE)e.m_UserData == E_SHOP_TYPE.E_ARENA), "btn_type");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopexchange.xml") != null), "arena shop");
-		UIList goods = (UIList)GameFixture.Panel("ui/uishopexchange.xml").GetObject("list_goods");
-		Assert.True(m_Game.RunUntil(() => goods.m_ListElement.Count == 1), "arena goods");
+		UIList goods = m_Game.OpenExchangeShop(E_SHOP_TYPE.E_ARENA);
 		Assert.Equal("Exp pill", GameFixture.RowText(goods, 0, "txt_name2"));
 		m_Game.ClickRow(goods, 0, "image_bg2_1");
 		n = m_Game.Server.Received.Count;
