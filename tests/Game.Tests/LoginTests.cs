@@ -1,3 +1,5 @@
+using System.Linq;
+using UnityEngine;
 using Xunit;
 
 // The start to the main city, and the account jobs.
@@ -20,5 +22,42 @@ public class LoginTests
 		Assert.NotNull(IGameUI<MainHead>.Instance(false));
 		Assert.Equal(120u, SceneManager.m_CurMapConfig.m_uMapID);
 		Assert.False(string.IsNullOrEmpty(RoleInfo.m_strName));
+	}
+
+	// The town's NPCs (login.txt's SC_NPC, built on map 120): each idles into its special idle and
+	// speaks its DIALOG_NPC_ line in its bubble; MoveToNpc (the scene's tap on one) walks the role
+	// to it over the main city's navigation mesh, and it turns and speaks; the settings' NPC-name
+	// switch hides and shows their names.
+	[Fact]
+	public void TownNpcsSpeakAndAreWalkedTo()
+	{
+		Assert.Equal(new[] { "Elder Mo", "Smith Tao", "Scout Lan" }, NpcManager.m_NpcObjects.Select(n => n._objNpc.m_strObjectName));
+		NpcManager.m_NpcObjects.ForEach(n => n._fAnimTime = 0f);
+		m_Game.Frames(2);
+		Assert.All(NpcManager.m_NpcObjects, n => Assert.Equal(StringManager.GetString("DIALOG_" + n._objNpc.m_ObjectID), Bubble(n._objNpc)));
+		Assert.True(m_Game.RunUntil(() => NpcManager.m_NpcObjects.TrueForAll(n => n._objNpc.m_DialogRender.m_uiPanel == null)), "bubbles gone");
+
+		SceneObject npc = ObjectManager.GetObjectById("NPC_2");
+		Quaternion before = npc.m_qRotation;
+		NpcManager.MoveToNpc(npc);
+		Assert.True(m_Game.RunUntil(() => npc.m_DialogRender.m_uiPanel != null), "walked to the NPC");
+		Assert.InRange(Vector3.Distance(npc.m_Position, ObjectManager.m_RoleObject.m_Position), 0.5f, 1.5f);
+		Assert.NotEqual(before, npc.m_qRotation);
+		Assert.Equal("My blades are the sharpest in the land.", Bubble(npc));
+
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eSetting);
+		UIPanel settings = GameFixture.Panel("ui/uisystemset.xml");
+		m_Game.Click(settings, "npcnameimg");
+		Assert.True(NpcManager.m_NpcObjects.TrueForAll(n => !n._objNpc.m_NameRender.m_uiPanel.m_bVisible), "names hidden");
+		m_Game.Click(settings, "npcnameimg");
+		Assert.True(NpcManager.m_NpcObjects.TrueForAll(n => n._objNpc.m_NameRender.m_uiPanel.m_bVisible), "names shown");
+		Assert.Contains("Elder Mo", ((UIText)NpcManager.m_NpcObjects[0]._objNpc.m_NameRender.m_uiPanel.GetObject("objectname", UIObject.UIObjectType.Text)).m_strText);
+		m_Game.Click(settings, "closebtn");
+	}
+
+	static string Bubble(SceneObject npc)
+	{
+		UIPanel bubble = npc.m_DialogRender.m_uiPanel;
+		return bubble == null ? null : ((UIText)bubble.GetObject("txt_dialog_content", UIObject.UIObjectType.Text)).m_strText;
 	}
 }
