@@ -124,5 +124,5 @@ internal enum EStudyTaskType
     xltime,
     dupclean,
     xlgain,
-    story,
+    story = direct,
 }

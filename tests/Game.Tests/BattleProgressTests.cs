@@ -134,7 +134,7 @@ on 1538
 	}
 
 	// Job 6: the story task on the MainTop task bar; a tap reports it (CS_StudyTaskComplete,
-	// logged) and goes to its stage's chapter.
+	// logged) and goes to its stage's chapter; a story-talk task's tap walks to its NPC and talks.
 	[Fact]
 	public void StoryTaskBarReportsAndOpensCampaign()
 	{
@@ -158,8 +158,26 @@ on 1538
 		if (chapter != null)
 			m_Game.Click(Find(chapter, o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
 		BackToCity();
+
+		// The story talk (studyTask.csv 2: type 0, param 0, NPC 1, already logged): the tap walks the
+		// role to Elder Mo and opens the talk; continue shows the second line, the end reports the
+		// task (islog false) and brings the main screens back.
+		m_Game.Server.Push("SC_StudyTaskInfo curid=2 data=0 status=0 logged=true talklist=[ {heroDefineid=21001 location=1 talkText=\"Welcome, hero.\"} {heroDefineid=0 location=2 talkText=\"I am ready.\"} ]");
+		top = GameFixture.Panel("ui/main_top.xml");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_nStoryTaskID == 2 && GameFixture.Text(top, "txt_task_name").EndsWith("0/1）")), "story task bar");
+		m_Game.Click(top, "image_task_bg");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistroy_talk.xml") != null), "walked to the NPC, talk");
+		UIPanel talk = GameFixture.Panel("ui/uistroy_talk.xml");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(talk, "txt_left_longcontent") == "Welcome, hero."), "first line");
+		from = m_Game.Server.Received.Count;
+		m_Game.TapAt(640f, 360f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(talk, "txt_right_longcontent") == "I am ready."), "second line");
+		m_Game.TapAt(640f, 360f);
+		req = m_Game.Server.WaitFor(829, 5000, from);
+		Assert.True(req != null && !((CS_StudyTaskComplete)req.Packet).islog, "story task done");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistroy_talk.xml") == null && IGameUI<MainBottom>.Instance(false) != null), "main screens back");
 		m_Game.Server.Push("SC_StudyTaskInfo curid=0 data=0 status=0 logged=false talklist=[]");
-		Assert.True(m_Game.RunUntil(() => MissionManager.m_nCurTaskID == 0 && IGameUI<MainBottom>.Instance(false) != null), "main city");
+		Assert.True(m_Game.RunUntil(() => MissionManager.m_nCurTaskID == 0), "no task");
 	}
 
 	// Job 7: MainTop "btnrichang" opens the daily missions; a finished mission's reward is claimed,
