@@ -267,8 +267,9 @@ public class GameFixture : IDisposable
 	}
 
 	// From the login screen: account and password typed, login tapped, the server screen's enter
-	// tapped; a new account then creates its role with the server's random name.
-	public void Login(string strUser, bool bNewRole)
+	// tapped; a new account then creates its role with the server's random name; until the main
+	// city shows (or until the condition given).
+	public void Login(string strUser, bool bNewRole, Func<bool> until = null)
 	{
 		TapLogin(strUser);
 		Assert.True(RunUntil(() => IGameUI<LoginEnter>.Instance(false) != null), "server screen");
@@ -281,7 +282,7 @@ public class GameFixture : IDisposable
 			Assert.True(RunUntil(() => ((UIEdit)create.GetObject("editname", UIObject.UIObjectType.Edit)).m_strInput.Length > 0), "random name");
 			Click(create, "btnentergame");
 		}
-		Assert.True(RunUntil(() => IGameUI<MainTop>.Instance(false) != null && IGameUI<MainBottom>.Instance(false) != null && IGameUI<MainHead>.Instance(false) != null, 1800), "main city");
+		Assert.True(RunUntil(until ?? (() => IGameUI<MainTop>.Instance(false) != null && IGameUI<MainBottom>.Instance(false) != null && IGameUI<MainHead>.Instance(false) != null), 1800), "main city");
 	}
 }
 

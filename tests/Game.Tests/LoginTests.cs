@@ -55,6 +55,32 @@ public class LoginTests
 		m_Game.Click(settings, "closebtn");
 	}
 
+	// The main city entered at level 3 (a login whose role is level 3) plays the cutscene q000_0.xml
+	// (config/newcg, a blank placeholder) with its skip control; it ends with the role and the main
+	// screens shown.
+	[Fact]
+	public void LevelThreeCutscenePlaysAndEnds()
+	{
+		LoginManager.ShowLogin(true);
+		m_Game.Server.Replies = ServerReplies.Parse(m_Game.LoginReplies.Replace(" level=1 job=", " level=3 job="));
+		try
+		{
+			m_Game.Login("tester01", true, () => CGManager.m_bPlaying);
+			Assert.Equal("q000_0.xml", CGManager.m_strCGName);
+			Assert.NotNull(GameFixture.Panel("ui/battle_skip.xml"));
+			Assert.False(ObjectManager.m_RoleObject.m_bVisible);
+			Assert.True(m_Game.RunUntil(() => !CGManager.m_bPlaying && IGameUI<MainTop>.Instance(false) != null && IGameUI<MainBottom>.Instance(false) != null), "cutscene ends");
+			Assert.True(ObjectManager.m_RoleObject.m_bVisible);
+			Assert.Null(GameFixture.Panel("ui/battle_skip.xml"));
+		}
+		finally
+		{
+			LoginManager.ShowLogin(true);
+			m_Game.Server.Replies = ServerReplies.Parse(m_Game.LoginReplies);
+			m_Game.Login("tester01", true);
+		}
+	}
+
 	static string Bubble(SceneObject npc)
 	{
 		UIPanel bubble = npc.m_DialogRender.m_uiPanel;
