@@ -465,13 +465,15 @@ on 1552
 
 	// Job 3, a fight the client computes itself: the battle info carries no record, so the hero's
 	// normal attack (config/skill.csv, result.csv, spell/attack.txt) fells the bandit; the win is
-	// reported (CS_EndBattle) and the server's answer to it opens the result screen.
+	// reported (CS_EndBattle) and the server's answer to it opens the result screen. The Dragon
+	// Knight beside the Hero has their team skill (2203): the fight offers it (BattleQTE).
 	[Fact]
 	public void ComputedFightReportsWinAndShowsResult()
 	{
 		m_Game.Server.Replies.Add(Chapter1 + @"on 1542
   SC_BattleInfo battletype=1 battleid=b101 mapid=1001 info={batchData=[
-    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1]} ]} ]}
+    {camp=0 fighterData=[ {pos=1 name=Knight definedID=22001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1 2203]} ]}
+      {pos=2 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1]} ]} ]}
     {camp=1 fighterData=[ {pos=1 name=Bandit definedID=20001 hp=10 maxhp=10 maxanger=100 attrData=[ {atk=1 def=1 mdef=1 skills=[1]} ]} ]}
   ]}
 on 1029
@@ -482,6 +484,9 @@ on 1029
 		m_Game.Click(fight, FightButton(fight));
 		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
 		Assert.Contains(EffectManager.m_ListCacheEffect, c => c.m_uID == BattleTop.DROPITEM_EFFECT); // effect.csv row found
+		Assert.True(m_Game.RunUntil(() => IGameUI<BattleQTE>.Instance(false) != null), "team skill offered " + State());
+		m_Game.Click(GameFixture.Panel("ui/battle_qte.xml"), "skillicon");
+		Assert.True(BattleQTE.m_bUseQTE);
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Received.Skip(from).Any(r => r.Id == 1029), 1800), "CS_EndBattle " + State() + " round=" + AIManager.m_nRound);
 		string end = m_Game.Server.WaitFor(1029, 1000, from).Fields;

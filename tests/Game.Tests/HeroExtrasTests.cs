@@ -76,10 +76,10 @@ public class HeroExtrasTests
 	public void TitleIsWorn()
 	{
 		long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400;
-		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=" + end + "} ]");
+		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=" + end + "} ]\nSC_InventoryList operate=updateone items=[ {defineid=40130 count=1 cretime=0} ]");
 		m_Game.Server.Replies.Add("on 5123\n  SC_TitlePanelopenRet list=[]");
 		m_Game.Server.Replies.Add("on 5121\n  SC_TitleOperate Sucess=true OperateType=$req.OperateType TitleData={TitleID=$req.titleID UseEndTime=" + end + "}");
-		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(101) != null), "titles pushed");
+		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(101) != null && RoleItem.GetPlayerCommodity(40130) != null), "titles and a seal pushed");
 		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
 		Assert.NotNull(m_Game.Server.WaitFor(5123, 3000));
 		m_Game.Frames(5);
@@ -96,6 +96,18 @@ public class HeroExtrasTests
 		Assert.True(m_Game.RunUntil(() => TitleManager.m_UesedTitleID == 101), "title worn");
 		Assert.Contains("Brave One", GameFixture.RowText(title, "owenTitleList", 0, "gettitle"));
 		Assert.Equal(1, TitleManager.getTitleState(TitleManager.getTitleInfoById(101)));
+
+		// a title activated by an item (title.csv 102): with its seal held, its row opens the
+		// activation, which sends it
+		Assert.Equal(3, TitleManager.getTitleState(TitleManager.getTitleInfoById(102)));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 2, "btnuse"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uititleactive.xml") != null), "activation");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uititleactive.xml"), "btnuse");
+		req = (CS_TitleOperate)m_Game.Server.WaitFor(5121, 3000, from).Packet;
+		Assert.Equal((uint)TITLEOPERATETYPE.ACTIVE, req.OperateType);
+		Assert.Equal(102u, req.titleID);
+		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(102) != null && GameFixture.Panel("ui/uititleactive.xml") == null), "title activated");
 
 		m_Game.Click(title, "btnclose");
 		BackToMainCity();
@@ -345,6 +357,14 @@ on 1314
 		Assert.Equal(GameCommon.changeWan(1200, 100), GameFixture.Text(strong, "curpower"));
 		Assert.Equal(GameCommon.changeWan(5000, 100), GameFixture.Text(strong, "tjzltext"));
 		Assert.Equal("Hero growth", GameFixture.RowText(GameFixture.Panel("ui/uibestrong.xml"), "btnlist", 0, "lefttext"));
+		// the equipment type shows the level's four pieces (equip.csv 10001-10004); type 3 its ways
+		UIList types = (UIList)GameFixture.Panel("ui/uibestrong.xml").GetObject("btnlist", UIObject.UIObjectType.List);
+		m_Game.ClickRow(types, 1, "leftbtn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibestrong_equip.xml") != null), "equipment advice");
+		Assert.Contains("Bronze Sword", GameFixture.Text(GameFixture.Panel("ui/uibestrong_equip.xml"), "name0"));
+		m_Game.ClickRow(types, 2, "leftbtn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibestrong_goto.xml") != null), "other advice");
+		Assert.Equal("Fight in the arena", GameFixture.RowText(GameFixture.Panel("ui/uibestrong_goto.xml"), "elist", 0, "titletext"));
 
 		m_Game.Click(GameFixture.Panel("ui/uibestrong.xml"), "btnclose");
 		BackToMainCity();

@@ -324,8 +324,8 @@ on 6178
 	[Fact]
 	public void BoneImplantIsAdded()
 	{
-		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40601 count=1 cretime=0} ]");
-		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40601) == 1), "bone pushed");
+		PushHero("SC_InventoryList operate=updateone items=[ {defineid=40601 count=1 cretime=0} ]\nSC_InventoryList operate=updateone items=[ {defineid=40043 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40601) == 1 && Item.GetItemCount(40043) == 5), "bone and essence pushed");
 		m_Game.Server.Replies.Add(@"
 on 6176
   SC_InventoryList operate=updateone items=[ {defineid=40601 count=0 cretime=0} ]
@@ -335,6 +335,7 @@ on 6176
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerguwu.xml") != null), "bone-implant page");
 		UIPanel page = GameFixture.Panel("ui/uipartnerguwu.xml");
 		Assert.Equal("#c2ae626" + StringManager.GetString("EQUIP_CAN"), GameFixture.Text(page, "iteminfo0"));
+		Assert.Equal("#c2ae626" + StringManager.GetString("COMPOSE_CAN"), GameFixture.Text(page, "iteminfo1"));
 		Assert.Equal("#c3cea1a500", GameFixture.Text(page, "txt_cost_money"));
 		Assert.False(page.GetObject("btnOK").m_bVisible);
 		// the page ignores taps within 1.4 s of its last upgrade, counted from the game's start
@@ -348,6 +349,15 @@ on 6176
 		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "iteminfo0")));
 		Assert.True(page.GetObject("btnOK").m_bVisible);
 		Assert.False(page.GetObject("btnAutoAdd").m_bVisible);
+		// the next five levels' bones (partnerjuexing.csv), and the leg bone's recipe composed (6151)
+		m_Game.Click(page, "btnview");
+		Assert.Equal(5, ((UIList)GameFixture.Panel("ui/uipartnerguwuequipview.xml").GetObject("listequip", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(GameFixture.Panel("ui/uipartnerguwuequipview.xml"), "btn_close");
+		m_Game.Click(page, "item1");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uipartnerguwuequipcompose.xml"), "btn_ok");
+		Assert.Equal(40602u, ((CS_JxItemCOmpose)m_Game.Server.WaitFor(6151, 3000, from).Packet).defineid);
+		m_Game.Click(GameFixture.Panel("ui/uipartnerguwuequipcompose.xml"), "btn_close");
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 

@@ -70,6 +70,11 @@ on 6149
 ");
 		UIList list = OpenBag(1);
 		Assert.EndsWith("5/5", GameFixture.RowText(list, 0, "txtitemdesc0"));
+		// the shard's detail lists its get-ways (the daily trials, the arena shop)
+		m_Game.ClickRow(list, 0, "imgitemicon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipspdetail.xml") != null), "shard detail");
+		Assert.Equal(2, ((UIList)GameFixture.Panel("ui/uiequipspdetail.xml").GetObject("listpartner", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(GameFixture.Panel("ui/uiequipspdetail.xml"), "btnclose");
 		int from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(list, 0, "btnuse0");
 		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
@@ -78,6 +83,18 @@ on 6149
 		Assert.True(m_Game.RunUntil(() => IGameUI<ItemEquipDetailMain>.Instance(false) != null), "composed piece's detail");
 		Assert.Equal(31001u, RoleItem.GetPlayerEquip("a79e1").m_Config.m_uID);
 		Assert.Null(RoleItem.GetPlayerCommodity(31101));
+
+		// the array-shard tab: ten Dragon Array shards compose (6149) its scroll, and the reply (6150)
+		// shows the array
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=49905 count=10 cretime=0} ]\nSC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=" + (int)EModule.ZhenFa + " isopen=true} ]");
+		m_Game.Server.Replies.Add("on 6149\n  SC_InventoryList operate=updateone items=[ {defineid=49905 count=0 cretime=0} ]\n  SC_InventoryItemSPCompose defineid=$req.defineid uuid=0");
+		m_Game.ToMainCity();
+		list = OpenBag(5);
+		Assert.EndsWith("10/10", GameFixture.RowText(list, 0, "txtitemdesc0"));
+		from = m_Game.Server.Received.Count;
+		m_Game.ClickRow(list, 0, "btnuse0");
+		Assert.Equal(40801u, ((CS_InventoryItemSPCompose)m_Game.Server.WaitFor(6149, 3000, from).Packet).defineid);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemZhenFaMain>.Instance(false) != null), "the array shown");
 	}
 
 	// The bag keeps the pieces earlier tests pushed: a tap on the cell holding this one.
@@ -148,6 +165,11 @@ on 6197
 		Assert.Equal("a79e3", ((CS_EquipOrFaBaoShengHong)req.Packet).uuid);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e3").m_uRedlv == 1), "step after advance");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txt_cost_item0").EndsWith("2/2")), "next step's cost shown");
+		// the steps' list (every 25th step of equip_shenghong.csv): stage 1's bonus
+		m_Game.Click(page, "btn_view");
+		UIList steps = (UIList)GameFixture.Panel("ui/uiequip_advance_attr.xml").GetObject("list_attr", UIObject.UIObjectType.List);
+		Assert.Single(steps.m_ListElement);
+		Assert.Contains("Red Edge: Attack +5%", GameFixture.RowText(steps, 0, "txt_attr"));
 	}
 
 	// Job 11: in the lineup, the role's empty weapon slot opens the picker; the sword tapped is put

@@ -98,6 +98,14 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => !GameFixture.Text(info, "txt_name").Contains("Dragon Knight")), "arrow_left turns to the hero before");
 		m_Game.Click(info, "arrow_right");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(info, "txt_name").Contains("Dragon Knight")), "arrow_right turns back");
+		// Job 33 from the hero: its biography icon (Manual.csv) opens the biography on it
+		m_Game.Server.Push("SC_Manual_SendData List=[ {defineid=22001 mType=1 show=2} ]");
+		Assert.True(m_Game.RunUntil(() => BiographyManager.GetManualData(1).Count == 1), "biography data");
+		m_Game.Click(info, "icon_zhuanji");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistory.xml") != null), "biography opens");
+		Assert.Equal("Dragon Knight", GameFixture.Text(GameFixture.Panel("ui/uistory.xml"), "title_text"));
+		m_Game.Click(GameFixture.Panel("ui/uistory.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_main.xml") != null), "back to the hero");
 		m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), "btnlevelup");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerLevelUp>.Instance(false) != null), "level-up page");
 		UIList content = (UIList)GameFixture.Panel("ui/uipartnerlevelup.xml").GetObject("list_content", UIObject.UIObjectType.List);
@@ -294,6 +302,13 @@ on 1797
 		Assert.NotNull(req);
 		Assert.Equal(2u, ((CS_FormationOperatePacket)req.Packet).partnerpos);
 		Assert.True(m_Game.RunUntil(() => FormationManager.IfPartnerOnFormation(HERO)), "hero in the lineup");
+		// beside the Hero (the role's own, in the lineup) the Dragon Knight shows their combined skill
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_heti_show.xml") != null), "combined skill shown");
+		UIPanel heti = GameFixture.Panel("ui/uipartner_heti_show.xml");
+		Assert.Equal("Dragon Vow Lv.1", GameFixture.Text(heti, "txt_name"));
+		Assert.Contains("Hero", GameFixture.Text(heti, "txt_name_2"));
+		m_Game.TapAt(640f, 700f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_heti_show.xml") == null), "combined skill closes");
 		// back to the one-hero lineup the other tests start from
 		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=2 mtype=1 uuid=\"\" operate=down");
 		Assert.True(m_Game.RunUntil(() => !FormationManager.IfPartnerOnFormation(HERO)), "hero out of the lineup");
@@ -327,6 +342,20 @@ on 6149
 		m_Game.ClickRow(list, nRow, "head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) != null), "shard info for too few");
 		Assert.Null(m_Game.Server.WaitFor(6149, 200, from));
+		// its get-ways (tavern, hero shop); its biography tab (Manual.csv) shows the hero's story
+		UIPanel chip = GameFixture.Panel("ui/uipartnerchipinfo1.xml");
+		Assert.Equal(2, ((UIList)chip.GetObject("listpartner", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(chip, "btn_type2");
+		Assert.StartsWith("The Dragon Knight rode out", GameFixture.Text(GameFixture.Panel("ui/uipartnerzuanji.xml"), "txt_desc"));
+		// back to the shard page; its combined-skill page (via page 4) names the Hero and the team skill
+		m_Game.Click(GameFixture.Panel("ui/uipartnerzuanji.xml"), "btn_type0");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btn_type3");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo4.xml"), "btn_type2");
+		UIPanel heji = GameFixture.Panel("ui/uipartnerchipinfo3.xml");
+		Assert.Contains("Hero", GameFixture.Text(heji, "txt_heji_partner1"));
+		Assert.StartsWith("The Dragon Knight and the Hero strike", GameFixture.Text(heji, "txt_heji_info"));
+		Assert.True(heji.GetObject("btn_preview").m_bVisible);
+		m_Game.Click(heji, "btn_type0");
 		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) == null), "shard info closes");
 
