@@ -405,6 +405,22 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
 	}
 
+	// The function strip on the chapter page: a recommended function's row opens its detail
+	// (config/newfunc.csv), which OK closes.
+	[Fact]
+	public void FunctionStripDetailClosesOnOk()
+	{
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_chapter.xml") != null && IGameUI<UIFuncTip>.Instance(false) != null), "chapter page and strip " + State());
+		UIList strip = (UIList)GameFixture.Panel("ui/ui_newopen.xml").GetObject("elist");
+		m_Game.Settle(strip);
+		((UIImage)GameFixture.RowObject(strip, 0, "ebutton")).m_pCallBack(); // the row lies off screen (x 2012)
+		UIPanel detail = GameFixture.Panel("ui/ui_newfuncdetail.xml");
+		Assert.Equal("Daily Trials", GameFixture.Text(detail, "name_text"));
+		m_Game.Click(detail, "okbutton");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UINewFunc>.Instance(false) == null, 30), "detail closed " + State());
+	}
+
 	// Foreign invasion: an invader pushed (1562) waits on the hard chapters (config/foeinvasion.csv);
 	// its challenge view fights it (1563), and the result (1564), sent with the recorded fight, counts
 	// the challenge and shows the rewards; the fight left, the hard chapters and invaders are back.
