@@ -53,6 +53,16 @@ on 6155
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40003).m_uCount == 2), "count after use");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuyitem.xml") == null), "count box closes");
 		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(IGameUI<BagMain>.Instance(false).m_List, 0, "txtitemnum0") == "x2"), "bag shows the new count");
+
+		// the bone tab's breakdown box: ten more (capped at the 3 owned) broken down in one request (1026)
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40601 count=3 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40601) != null), "bones pushed");
+		m_Game.ClickRow(OpenBag(4), 0, "btnuse0");
+		UIPanel breakdown = GameFixture.Panel("ui/uiBatchUse.xml");
+		m_Game.Click(breakdown, "tenUp");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(breakdown, "ok");
+		Assert.Equal("40601-3", ((CS_RecycleConfirm)m_Game.Server.WaitFor(1026, 3000, from).Packet).guidlist[0]);
 	}
 
 	// Job 10: on the fragments tab, enough sword shards compose (6149) the sword; the reply's new
