@@ -173,6 +173,15 @@ on 1024
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(page, "btnOK");
 		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("RECYCLE_NOT_SELECT_PARTNER"))), "nothing picked tip");
+		// the picker: the spare hero ticked, OK brings it back to the page
+		m_Game.Click(page, "btn_add_item0");
+		UIPanel picker = GameFixture.Panel("ui/uipartnerselect.xml");
+		UIList heroes = (UIList)picker.GetObject("listpartner", UIObject.UIObjectType.List);
+		m_Game.ClickRow(heroes, 0, "head0");
+		Assert.True(GameFixture.RowObject(heroes, 0, "chushou_gou0").m_bVisible, "ticked");
+		m_Game.Click(picker, "btnok");
+		page = GameFixture.Panel("ui/uirecyclepartner.xml");
+		Assert.True(page.GetObject("btn_cancel0").m_bVisible, "picked hero on the page");
 		m_Game.Click(page, "btn_autoadd");
 		m_Game.Click(page, "btnOK");
 		ReceivedRequest req = m_Game.Server.WaitFor(1024, 3000, from);
