@@ -336,8 +336,10 @@ on 6149
 		m_Game.ClickRow(list, nRow, "head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) != null), "shard info for too few");
 		Assert.Null(m_Game.Server.WaitFor(6149, 200, from));
-		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) == null), "shard info closes");
+		// its bonds tab, closed
+		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btn_type3");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo4.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) == null && IGameUI<UIPartnerChipInfo4>.Instance(false) == null), "shard info closes");
 
 		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=42201 count=10 cretime=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(42201).m_uCount == 10), "enough shards");
