@@ -466,7 +466,7 @@ public class ActivityTests
 		m_Game.Server.Push("SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=0 List=[]");
 		UIPanel top = GameFixture.Panel("ui/main_top.xml");
 		Assert.True(m_Game.RunUntil(() => top.GetObject("btnTuangou").m_bVisible), "group buy button");
-		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=0 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} {defineid=12 rate=50 nextrate=40 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=51 defineid=0 count=100 extinfo=\"\"} price={RewardType=51 defineid=0 count=20 extinfo=\"\"}} ]");
+		m_Game.Server.Replies.Add("on 5743\n  SC_XSTG_SendData startTime=0 endTime=4000000000 Dianjuan=0 Jifen=5 opentype=$req.opentype List=[ {defineid=11 rate=80 nextrate=70 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=52 defineid=0 count=1000 extinfo=\"\"} price={RewardType=51 defineid=0 count=50 extinfo=\"\"}} {defineid=12 rate=50 nextrate=40 useDianJuan=0 buyCount=2 buyPeople=5 nexBuyPeople=10 item={RewardType=51 defineid=0 count=100 extinfo=\"\"} price={RewardType=51 defineid=0 count=20 extinfo=\"\"}} ]");
 		m_Game.Server.Replies.Add("on 5745\n  SC_XSTG_Buy defineid=$req.defineid");
 		m_Game.Click(top, "btnTuangou");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) != null), "group buy screen");
@@ -482,6 +482,13 @@ public class ActivityTests
 		m_Game.Click(panel, "buy");
 		Assert.Contains("defineid=12", m_Game.Server.WaitFor(5745, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bought goods shown");
+		// the awards (5747 → 5748): the tier the 5 points reach claimed (5749)
+		m_Game.Server.Replies.Add("on 5747\n  SC_XSTG_GetEncData List=[ {defineid=3 NeedJifen=5 Type=0 itemlist=[ {RewardType=51 defineid=0 count=10 extinfo=\"\"} ]} ]");
+		m_Game.Click(panel, "awards");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiactivitylimittimeaward.xml") != null), "awards");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uiactivitylimittimeaward.xml").GetObject("awrdsList"), 0, "nu_lingqu");
+		Assert.Contains("defineid=3", m_Game.Server.WaitFor(5749, 3000, from).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uiactivitylimittimeaward.xml"), "btnclose");
 		m_Game.Click(panel, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIActivityLimitTimeToBuy>.Instance(false) == null), "closed");
 	}
