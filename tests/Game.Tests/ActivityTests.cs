@@ -832,8 +832,13 @@ public class ActivityTests
 		Assert.Contains("2", GameFixture.Text(rank, "txt_cur_rank"));
 		m_Game.Click(rank, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) == null), "ranking closed");
+		m_Game.Server.Replies.Add("on 5704\n  SC_NianShou_Battle oldrank=3 nowrank=2 hurtNum=500 BattleReward=[] KillReward=[]");
 		m_Game.Click(panel, "button_Fight");
 		Assert.NotNull(m_Game.Server.WaitFor(5704, 3000, from));
+		// its result (5705) shows the damage and goes on a tap
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouResult>.Instance(false) != null), "fight result");
+		Assert.Equal("500", GameFixture.Text(GameFixture.Panel("ui/uiActivityNianshouFightResult.xml"), "damage_num"));
+		m_Game.TapUntil(() => IGameUI<ActivityNianshouResult>.Instance(false) == null, "result closed");
 		CloseCentre();
 		m_Game.Server.Push("SC_NianShou_Close");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData == null), "event over");
