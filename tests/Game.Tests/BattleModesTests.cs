@@ -249,13 +249,17 @@ on 10496
 			// no camp yet: the vanguard entry offers the camps; the one taken is sent (10498) and
 			// the war screen shows the refresh cost of config/crosswar.csv.
 			long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
-			string open = "SC_OpenKFDlg begintime=" + (now - 3600) + " endtime=" + (now + 86400) + " arenabegintime=1 arenaendtime=2 camp=CAMP battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]";
+			string open = "SC_OpenKFDlg begintime=" + (now - 3600) + " endtime=" + (now + 86400) + " arenabegintime=1 arenaendtime=2 camp=CAMP battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[ {name=Ann playerId=p9 gsid=2 servername=North camp=1 model=20001 color=1 jifen=300 zdl=900 formationshow=\"\"} ] sortfirst=[]";
 			m_Game.Server.Replies.Add("on 10496\n  " + open.Replace("CAMP", "0") + "\non 10496\n  " + open.Replace("CAMP", "2"));
 			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1003 dnumber=0 dstr=\"" + DateTime.Now.ToString("yyyy-MM-dd") + " 12:00:00\"} ]");
 			Assert.True(m_Game.RunUntil(() => RoleInfo.getServerDateTimeNow().Hour == 12, 200), "server noon");
 			from = m_Game.Server.Received.Count;
 			OpenMenu(m_Game, UIStarMenu.MenuType.eServiceWar);
 			Assert.True(m_Game.RunUntil(() => ServiceWarManager.m_nEndTime > now, 200), "war open");
+			// an arena invitation (10525) goes on a tap
+			m_Game.Server.Push("SC_KFArenaInvite inviterank=5 gsid=2 servername=North");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarInvite>.Instance(false) != null, 100), "invitation");
+			m_Game.TapUntil(() => IGameUI<UIServiceWarInvite>.Instance(false) == null, "invitation closed");
 			// while the war runs its effect stands in for the entry's button
 			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "effect_war1");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarSelCamp>.Instance(false) != null, 30), "camp choice");
@@ -265,6 +269,12 @@ on 10496
 			Assert.Contains("camp=2", m_Game.Server.WaitFor(10498, 5000, from).Fields);
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWar1>.Instance(false) != null && ServiceWarManager.m_nCamp == 2, 200), "war screen");
 			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(GameFixture.Panel("ui/uiservice_war1.xml"), "txt_refresh_cost") ?? "").EndsWith("20"), 200), "refresh cost");
+			// the opponent tapped: a level-1 player is refused; a won fight's result (10500) goes on a tap
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war1.xml"), "obj_target");
+			Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("SERVICE_WAR_LEVEL_LIMIT")), 100), "opponent tapped");
+			m_Game.Server.Push("SC_KFBattle targetId=p9 win=1 jifen=360 wintimes=5 reward=[ {RewardType=65 defineid=0 count=20 extinfo=\"\"} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarWin>.Instance(false) != null, 100), "fight result");
+			m_Game.TapUntil(() => IGameUI<UIServiceWarWin>.Instance(false) == null, "result closed");
 			m_Game.ToMainCity();
 		}
 		finally
