@@ -48,6 +48,16 @@ on 1814
 
 		m_Game.Click(anmo, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
+		// ten massages reach the first chest (config/maid.csv): its glow claims it (1818)
+		m_Game.Server.Push("SC_MaidInfo kneadTimes=24 kneadBuyTimes=0 kneadTimesMax=25 kneadRecoverTime=0 showId=1 kneadInfo=[ {times=10} ] togetherInfo=[ {level=1 exp=0 status=0 way=0 lefttime=0} ] giftInfo=[ {level=1 exp=0} ]");
+		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times == 10, 200), "ten massages");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btanmo");
+		anmo = GameFixture.Panel("ui/uijewelryanmo.xml");
+		Assert.True(m_Game.RunUntil(() => ((UIObject3D)anmo.GetObject("gift0_get")).m_RenderInstance != null, 200), "chest ready");
+		m_Game.Click(anmo, "gift0_get");
+		Assert.Contains("chestindex=1", m_Game.Server.WaitFor(1818, 5000, from).Fields);
+		m_Game.Click(anmo, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 
 		// The gift screen shows the first maid; with roses (40201) in the bag the one-key gift
 		// sends 1824 and the closeness it gave shows (config/maidCloseExp.csv: 100 to level 2).
@@ -66,6 +76,11 @@ on 1824
 		Assert.Contains("index=1", req.Fields);
 		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.getJewelryShiNvSeverData(1).m_gift.exp == 30, 200), "closeness given");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(gift, "progress_txt") == "30/100", 100), "closeness shown");
+		// a gift that raises her level shows the level-up, which goes on a tap
+		m_Game.Server.Replies.Add("on 1824\n  SC_MaidGift index=$req.index level=2 exp=0");
+		m_Game.Click(gift, "songli");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryShiNvLevelUp>.Instance(false) != null, 200), "level-up");
+		m_Game.TapUntil(() => IGameUI<UIJewelryShiNvLevelUp>.Instance(false) == null, "level-up closed");
 		m_Game.Click(gift, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnclose");
