@@ -279,6 +279,19 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) == null), "treasure closed");
 			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) == null && IGameUI<GuildDupStageMain>.Instance(false) != null), "dungeon map again");
+			// The damage ranking (2355) lists the attackers; the clear rewards of dungeon 1, cleared, claimed (2356).
+			Answer(2354, () => m_Game.Click(around, "zhanjibtn"), "SC_FactionGetHurtRankRet myHurtRankOnOne=1 myHurtOnOne=120 HurtRankOnOne=[ {playerName=Ann playerDefineId=20001 playerVipLevel=1 atktimes=2 hurt=120} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupRank>.Instance(false) != null), "ranking");
+			Assert.Equal("Ann", GameFixture.RowText(GameFixture.Panel("ui/guildpaihang.xml"), "zhanjilist", 0, "name"));
+			m_Game.Click(GameFixture.Panel("ui/guildpaihang.xml"), "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupRank>.Instance(false) == null), "ranking closed");
+			m_Game.Server.Push(DUP_INFO.Replace("findupid=0", "findupid=1"));
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_dupBaseInfo.findupid == 1), "dungeon 1 cleared");
+			m_Game.Click(around, "jianglibtn");
+			UIList rewards = (UIList)GameFixture.Panel("ui/guildtongguanreward.xml").GetObject("reward_list");
+			Assert.Equal("x20000", GameFixture.RowText(rewards, 0, "etext2"));
+			Assert.Equal(1u, ((CS_FactionDupGetTGJL)Answer(2356, () => m_Game.ClickRow(rewards, 0, "lingqubtn"), null).Packet).dupid);
+			m_Game.Click(GameFixture.Panel("ui/guildtongguanreward.xml"), "closebtn");
 			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupAroundUI>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
