@@ -449,6 +449,16 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiResult>.Instance(false) == null), "result closed");
 			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40172 count=0 cretime=0} ]");
 
+			// The ranking (2384 → 2385): the guilds ranked, then the rank rewards (config/wenwuRank.csv).
+			Answer(2384, () => m_Game.Click(boss, "rankbtn"), "SC_WenWuBoss_GetSort rank=1 list=[ {rank=1 facname=Wolves viplevel=2 facicon=101 name=Ann faclevel=3 hit=50 gsid=1} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWentaoRank>.Instance(false) != null), "ranking");
+			UIPanel rank = GameFixture.Panel("ui/uijuntuan_wtrank.xml");
+			Assert.Equal("Ann", GameFixture.RowText(rank, "rivalList", 0, "jtz_name"));
+			m_Game.Click(rank, "btn_paihang1");
+			Assert.Equal("x300", GameFixture.RowText(rank, "reward_list", 0, "etext0"));
+			m_Game.Click(rank, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWentaoRank>.Instance(false) == null), "ranking closed");
+
 			m_Game.Click(boss, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWuLueMain>.Instance(false) == null), "boss screen closed");
 			m_Game.Server.Push("SC_WenWuTime Type=0 startTime=0 endTime=0");
