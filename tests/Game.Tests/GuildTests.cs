@@ -581,6 +581,20 @@ public class GuildTests
 			Assert.Equal("Invaded Ember", GameFixture.RowText((UIList)war.GetObject("ruqininfo_list"), 0, "yiqinru_txt"));
 			m_Game.Click(war, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+
+			// A star the guild holds opens its command view (2419 → 2420): its pirate, tapped, is fought (2421).
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "jt_jtz_icon"),
+				"SC_FB_GetBaseInfo battleType=0 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=1 tonzhi=false list=[ {defineid=1 Type=1 StarName=\"\" ZhanlingfacName=Dragons ZhanlingFacLevel=1 ZhanlingFacZdl=0 ZhanlingFacIcon=101 facLevelLimit=1 facGuid=g7} ] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null), "held star");
+			Answer(2419, () => m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "my_opbtn"),
+				"SC_FB_OpenMyZhanling defineid=1 zhian=50 leijiReward=[] haidaoNum=1 HaiDaoList=[ {haidaoId=h1 name=Pete gsid=1 zdl=900 isPlayer=false} ] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildRuqinMain>.Instance(false) != null), "command view");
+			UIList pirates = (UIList)GameFixture.Panel("ui/ui_jtruqinmain.xml").GetObject("enemy_list");
+			Assert.EndsWith("-Pete", GameFixture.RowText(pirates, 0, "starname0"));
+			Assert.Equal("h1", ((CS_FB_BattleHaiDao)Answer(2421, () => m_Game.ClickRow(pirates, 0, "star_icon0"), null).Packet).haidaoId);
+			m_Game.Click(GameFixture.Panel("ui/ui_jtruqinmain.xml"), "btnclose");
+			m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
 			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
