@@ -174,6 +174,13 @@ public class GuildTests
 		Assert.Equal("300", ((UIText)ann.GetObject("jt_gongxian_0")).m_strText);
 		// A member sees no invite button.
 		Assert.False(members.GetObject("btn_yaoqing").m_bVisible);
+		// Made master (the server's list again), the player appoints Ann vice master (2319, operate 1).
+		m_Game.Server.Push(Members().Replace("memposition=1", "memposition=0").Replace("memposition=3", "memposition=1").Replace("memposition=0", "memposition=3"));
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_Position == GuildManager.PositionType.Master), "master");
+		m_Game.Click(rows.m_ListElement.Find(e => ((UIText)e.m_Collection.GetObject("jt_name")).m_strText.EndsWith("Ann")).m_Collection.GetObject("rob5"));
+		ReceivedRequest req = Answer(2319, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_renming.xml"), "ebutton1"), null);
+		Assert.Equal("memid=r2 operate=1", req.Fields);
+		m_Game.TapAt(5f, 700f);
 
 		// Its close button goes back to the guild main screen.
 		m_Game.Click(members, "btnclose");
