@@ -174,6 +174,13 @@ public class GuildTests
 		Assert.Equal("300", ((UIText)ann.GetObject("jt_gongxian_0")).m_strText);
 		// A member sees no invite button.
 		Assert.False(members.GetObject("btn_yaoqing").m_bVisible);
+		// Made master (the server's list again), the player appoints Ann vice master (2319, operate 1).
+		m_Game.Server.Push(Members().Replace("memposition=1", "memposition=0").Replace("memposition=3", "memposition=1").Replace("memposition=0", "memposition=3"));
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_Position == GuildManager.PositionType.Master), "master");
+		m_Game.Click(rows.m_ListElement.Find(e => ((UIText)e.m_Collection.GetObject("jt_name")).m_strText.EndsWith("Ann")).m_Collection.GetObject("rob5"));
+		ReceivedRequest req = Answer(2319, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_renming.xml"), "ebutton1"), null);
+		Assert.Equal("memid=r2 operate=1", req.Fields);
+		m_Game.TapAt(5f, 700f);
 
 		// Its close button goes back to the guild main screen.
 		m_Game.Click(members, "btnclose");
@@ -279,6 +286,19 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) == null), "treasure closed");
 			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) == null && IGameUI<GuildDupStageMain>.Instance(false) != null), "dungeon map again");
+			// The damage ranking (2355) lists the attackers; the clear rewards of dungeon 1, cleared, claimed (2356).
+			Answer(2354, () => m_Game.Click(around, "zhanjibtn"), "SC_FactionGetHurtRankRet myHurtRankOnOne=1 myHurtOnOne=120 HurtRankOnOne=[ {playerName=Ann playerDefineId=20001 playerVipLevel=1 atktimes=2 hurt=120} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupRank>.Instance(false) != null), "ranking");
+			Assert.Equal("Ann", GameFixture.RowText(GameFixture.Panel("ui/guildpaihang.xml"), "zhanjilist", 0, "name"));
+			m_Game.Click(GameFixture.Panel("ui/guildpaihang.xml"), "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupRank>.Instance(false) == null), "ranking closed");
+			m_Game.Server.Push(DUP_INFO.Replace("findupid=0", "findupid=1"));
+			Assert.True(m_Game.RunUntil(() => GuildManager.m_dupBaseInfo.findupid == 1), "dungeon 1 cleared");
+			m_Game.Click(around, "jianglibtn");
+			UIList rewards = (UIList)GameFixture.Panel("ui/guildtongguanreward.xml").GetObject("reward_list");
+			Assert.Equal("x20000", GameFixture.RowText(rewards, 0, "etext2"));
+			Assert.Equal(1u, ((CS_FactionDupGetTGJL)Answer(2356, () => m_Game.ClickRow(rewards, 0, "lingqubtn"), null).Packet).dupid);
+			m_Game.Click(GameFixture.Panel("ui/guildtongguanreward.xml"), "closebtn");
 			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupAroundUI>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
@@ -436,6 +456,16 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDatiResult>.Instance(false) == null), "result closed");
 			m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40172 count=0 cretime=0} ]");
 
+			// The ranking (2384 → 2385): the guilds ranked, then the rank rewards (config/wenwuRank.csv).
+			Answer(2384, () => m_Game.Click(boss, "rankbtn"), "SC_WenWuBoss_GetSort rank=1 list=[ {rank=1 facname=Wolves viplevel=2 facicon=101 name=Ann faclevel=3 hit=50 gsid=1} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWentaoRank>.Instance(false) != null), "ranking");
+			UIPanel rank = GameFixture.Panel("ui/uijuntuan_wtrank.xml");
+			Assert.Equal("Ann", GameFixture.RowText(rank, "rivalList", 0, "jtz_name"));
+			m_Game.Click(rank, "btn_paihang1");
+			Assert.Equal("x300", GameFixture.RowText(rank, "reward_list", 0, "etext0"));
+			m_Game.Click(rank, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWentaoRank>.Instance(false) == null), "ranking closed");
+
 			m_Game.Click(boss, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildWuLueMain>.Instance(false) == null), "boss screen closed");
 			m_Game.Server.Push("SC_WenWuTime Type=0 startTime=0 endTime=0");
@@ -557,6 +587,20 @@ public class GuildTests
 			war = GameFixture.Panel("ui/uijt_xyzbmain.xml");
 			Assert.Equal("Invaded Ember", GameFixture.RowText((UIList)war.GetObject("ruqininfo_list"), 0, "yiqinru_txt"));
 			m_Game.Click(war, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+
+			// A star the guild holds opens its command view (2419 → 2420): its pirate, tapped, is fought (2421).
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "jt_jtz_icon"),
+				"SC_FB_GetBaseInfo battleType=0 nextTime=2000000000 Enroll_defineid=0 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=1 tonzhi=false list=[ {defineid=1 Type=1 StarName=\"\" ZhanlingfacName=Dragons ZhanlingFacLevel=1 ZhanlingFacZdl=0 ZhanlingFacIcon=101 facLevelLimit=1 facGuid=g7} ] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null), "held star");
+			Answer(2419, () => m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "my_opbtn"),
+				"SC_FB_OpenMyZhanling defineid=1 zhian=50 leijiReward=[] haidaoNum=1 HaiDaoList=[ {haidaoId=h1 name=Pete gsid=1 zdl=900 isPlayer=false} ] nextHour=20 isTomorrow=false");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildRuqinMain>.Instance(false) != null), "command view");
+			UIList pirates = (UIList)GameFixture.Panel("ui/ui_jtruqinmain.xml").GetObject("enemy_list");
+			Assert.EndsWith("-Pete", GameFixture.RowText(pirates, 0, "starname0"));
+			Assert.Equal("h1", ((CS_FB_BattleHaiDao)Answer(2421, () => m_Game.ClickRow(pirates, 0, "star_icon0"), null).Packet).haidaoId);
+			m_Game.Click(GameFixture.Panel("ui/ui_jtruqinmain.xml"), "btnclose");
+			m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
 			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
