@@ -837,7 +837,8 @@ public class ActivityTests
 	[Fact]
 	public void HolidayExchangeDone()
 	{
-		Events(ActivityList);
+		// with an item exchange (type 400, activity.csv 3005) and a double drop (type 4, 3006)
+		Events(ActivityList.Substring(0, ActivityList.Length - 1) + "{id=3005 avttype=400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3006 avttype=4 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]");
 		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
 		OpenCentre(ActivityType.JieRiDH);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
@@ -852,7 +853,12 @@ public class ActivityTests
 		Assert.Contains("avtid=3003", m_Game.Server.WaitFor(5649, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "exchange shown");
 		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
-		CloseCentre();
+		OpenCentre(ActivityType.Exchange);
+		Assert.Equal("Left 1/1", GameFixture.RowText(GameFixture.Panel("ui/uiActivityDaoju.xml"), "list_Award", 0, "text_Left_Times"));
+		OpenCentre(ActivityType.SJZDFanBei);
+		m_Game.Click(GameFixture.Panel("ui/uiSLXYActivity.xml"), "button_Go");
+		Assert.True(m_Game.RunUntil(() => IGameUI<FubenMain>.Instance(false) != null), "double drop's go: the campaign");
+		m_Game.ToMainCity();
 		Events(LoginEvents);
 	}
 	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab lists the
