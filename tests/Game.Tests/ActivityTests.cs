@@ -510,8 +510,13 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7Data[0].show == 3), "taken");
 		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
-		m_Game.Click(GameFixture.Panel("ui/ui7Daymain.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7DayHuodong>.Instance(false) == null), "closed");
+		// the help: the hero reward (day7.csv row 116) and the seven half-price offers
+		m_Game.TapUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, "reward closed");
+		m_Game.Click(panel, "button_help");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui7DayHelp.xml") != null), "7-day help");
+		Assert.Equal("X1", GameFixture.Text(GameFixture.Panel("ui/ui7DayHelp.xml"), "text_Hero_1_Num"));
+		Assert.Equal("Day 7: buy Dragon Knight shard x5", GameFixture.RowText(GameFixture.Panel("ui/ui7DayHelp.xml"), "list_Half_Info", 6, "text_Item_Info"));
+		m_Game.ToMainCity();
 		// the event over again, so the centre has no 7-day ranking tab in the other tests
 		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
