@@ -45,8 +45,23 @@ on 1814
 		Assert.Contains("index=1", req.Fields);
 		Assert.True(m_Game.RunUntil(() => JewelryStoreManage.m_leftAnMoTimes == 24, 200), "one attempt spent");
 		Assert.Equal(1, JewelryStoreManage.getJewelryShiNvSeverData(1).m_kead.times);
+		// the first chest (10 massages, maid.csv anmogift) shows what it holds
+		m_Game.Click(anmo, "gift0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uijewelryanmobox.xml") != null, 30), "chest's rewards");
+		Assert.Contains("Exp pill", GameFixture.Text(GameFixture.Panel("ui/uijewelryanmobox.xml"), "txt_hela_itemiconname1"));
+		m_Game.Click(GameFixture.Panel("ui/uijewelryanmobox.xml"), "common_x");
 
 		m_Game.Click(anmo, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
+
+		// cultivation (shengmingshuijing.csv): level 1 costs a training pill (40001); "xishou" sends 1799
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40001 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40001) != null), "training pill");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnxiulian");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uijewelryxiulian.xml") != null, 30), "cultivation");
+		m_Game.Click(GameFixture.Panel("ui/uijewelryxiulian.xml"), "xishou");
+		Assert.Contains("sgzlevel=0", m_Game.Server.WaitFor(1799, 5000, from).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uijewelryxiulian.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 
 		// The gift screen shows the first maid; with roses (40201) in the bag the one-key gift
