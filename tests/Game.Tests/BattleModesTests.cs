@@ -120,7 +120,7 @@ on 2048
 on 2055
   SC_GainJinDi landid=$req.landid RewardList=[ {RewardType=52 defineid=0 count=200 extinfo=""""} ]
 on 2050
-  SC_OpenJdxlLand landid=$req.landid lefttime=100 nexttime=0 bd=0 wjdefineid=20201 eventlist=[] guid=g2 tplevel=1 timetype=1 enclist=[]
+  SC_OpenJdxlLand landid=$req.landid lefttime=100 nexttime=0 bd=0 wjdefineid=20201 eventlist=[ {time=0 id=7 playername="""" bdevent=1 defineid=0 num=0} ] guid=g2 tplevel=1 timetype=1 enclist=[]
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
@@ -148,6 +148,9 @@ on 2050
 		Assert.Contains("landid=2", m_Game.Server.WaitFor(2050, 5000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoCheck>.Instance(false) != null, 200), "patrol view");
 		Assert.NotEqual("", GameFixture.Text(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "xunluozhongtime") ?? "");
+		// the patrolling Archer's model (render.csv 20201) and the riot (jdxlevent.csv type 3) in the events
+		Assert.NotNull(IGameUI<UIStarXunLuoCheck>.Instance(false).m_ObjectRender);
+		Assert.Contains("A riot broke out on the patrol of", GameFixture.RowText(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "awardsTipsList", 0, "tips"));
 		m_Game.ToMainCity();
 		AssertMainCity();
 	}
