@@ -268,6 +268,9 @@ on 10496
 			Assert.Contains("camp=2", m_Game.Server.WaitFor(10498, 5000, from).Fields);
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWar1>.Instance(false) != null && ServiceWarManager.m_nCamp == 2, 200), "war screen");
 			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(GameFixture.Panel("ui/uiservice_war1.xml"), "txt_refresh_cost") ?? "").EndsWith("20"), 200), "refresh cost");
+			// VIP 0 may buy one attempt (viptimes.csv uKFTimesBuy): add times offers it, not the charge box
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war1.xml"), "btn_add_times");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarAddTimes>.Instance(false) != null, 30), "add times");
 			m_Game.ToMainCity();
 		}
 		finally

@@ -279,6 +279,14 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) == null), "treasure closed");
 			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildStageDetail>.Instance(false) == null && IGameUI<GuildDupStageMain>.Instance(false) != null), "dungeon map again");
+			// VIP 0 may buy attacks (viptimes.csv facbuyatk); the clear rewards are faction_dup.csv's windup
+			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "addtimebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBuyAtkTime>.Instance(false) != null), "buy attacks");
+			m_Game.Click(GameFixture.Panel("ui/guildbuyatknum.xml"), "btnclose");
+			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "jianglibtn");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/guildtongguanreward.xml") != null), "clear rewards");
+			Assert.Equal("x5000", GameFixture.RowText(GameFixture.Panel("ui/guildtongguanreward.xml"), "reward_list", 0, "etext0"));
+			m_Game.Click(GameFixture.Panel("ui/guildtongguanreward.xml"), "closebtn");
 			m_Game.Click(GameFixture.Panel("ui/guild_dup_around.xml"), "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupAroundUI>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
