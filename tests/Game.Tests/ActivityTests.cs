@@ -863,6 +863,8 @@ public class ActivityTests
 		OpenCentre(ActivityType.SJZDFanBei);
 		m_Game.Click(GameFixture.Panel("ui/uiSLXYActivity.xml"), "button_Go");
 		Assert.True(m_Game.RunUntil(() => IGameUI<FubenMain>.Instance(false) != null), "double drop's go: the campaign");
+		// home, as the campaign's home key goes (OnButtonMain: the way back to the centre dropped)
+		GameUIManager.ClearAllSkipData();
 		m_Game.ToMainCity();
 		Events(LoginEvents);
 	}
