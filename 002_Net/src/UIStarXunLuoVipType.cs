@@ -217,7 +217,7 @@ internal class UIStarXunLuoVipType : IGameUI<UIStarXunLuoVipType>
 		switch (m_select)
 		{
 			case 0:
-				if (null != IGameUI<UIStarXunLuo>.Instance())
+				if (null != IGameUI<UIStarXunLuo>.Instance(false))
 				{
 					IGameUI<UIStarXunLuo>.Instance().setVipType(UIEStarXunLuoVipType.UIStarXunLuoVipType_1);
 				}
@@ -227,7 +227,7 @@ internal class UIStarXunLuoVipType : IGameUI<UIStarXunLuoVipType>
 				}
 				break;
 			case 1:
-				if (null != IGameUI<UIStarXunLuo>.Instance())
+				if (null != IGameUI<UIStarXunLuo>.Instance(false))
 				{
 					IGameUI<UIStarXunLuo>.Instance().setVipType(UIEStarXunLuoVipType.UIStarXunLuoVipType_2);
 				}
@@ -237,7 +237,7 @@ internal class UIStarXunLuoVipType : IGameUI<UIStarXunLuoVipType>
 				}
 				break;
 			case 2:
-				if (null != IGameUI<UIStarXunLuo>.Instance())
+				if (null != IGameUI<UIStarXunLuo>.Instance(false))
 				{
 					IGameUI<UIStarXunLuo>.Instance().setVipType(UIEStarXunLuoVipType.UIStarXunLuoVipType_3);
 				}
