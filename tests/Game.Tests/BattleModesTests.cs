@@ -143,6 +143,9 @@ on 2050
 		m_Game.TapUntil(() => IGameUI<StarBattleWin>.Instance(false) == null, "result closed");
 		if (IGameUI<UIStarZhanLing>.Instance(false) != null)
 			m_Game.Click(occupy, "btnclose");
+		// a locked land asks for the one before it
+		m_Game.Click(panel.GetObject("star_image_2", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Take Ice Star first."), 30), "locked land");
 
 		m_Game.Click(panel.GetObject("star_image_1", UIObject.UIObjectType.Icon));
 		Assert.Contains("landid=2", m_Game.Server.WaitFor(2050, 5000, from).Fields);
@@ -151,6 +154,39 @@ on 2050
 		// the patrolling Archer's model (render.csv 20201) and the riot (jdxlevent.csv type 3) in the events
 		Assert.NotNull(IGameUI<UIStarXunLuoCheck>.Instance(false).m_ObjectRender);
 		Assert.Contains("A riot broke out on the patrol of", GameFixture.RowText(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "awardsTipsList", 0, "tips"));
+		m_Game.ToMainCity();
+		AssertMainCity();
+	}
+
+	// One-key mining (the star screen's onekeyKaiCai): a land's patrol type chosen there opens no
+	// patrol screen; the server's answers to a save (2066) and a start (2068) say so.
+	[Fact]
+	public void StarOneKeyMiningTips()
+	{
+		m_Game.Server.Replies.Add(@"
+on 2048
+  SC_OpenJdxl targetid=r10001 isOpenUI=1 friendtimes=3 openui=1 landlist=[
+    {landid=1 open=1 gain=1 lefttime=-1 bd=0 guid=g1 xltype=0 timetype=0}
+  ]
+");
+		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStar>.Instance(false) != null && IGameUI<UIStar>.Instance(false).m_selfStarInfo != null, 200), "own star");
+		// an earlier test's tip over the key goes first
+		m_Game.RunUntil(() => IGameUI<UITipsMessage>.Instance(false) == null, 600);
+		m_Game.Click(GameFixture.Panel("ui/uistar.xml"), "onekeyKaiCai");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarOneKeyKaiCai>.Instance(false) != null, 30), "one-key mining");
+		UIPanel onekey = GameFixture.Panel("ui/uistaronekeykaicai.xml");
+		UIList lands = (UIList)onekey.GetObject("partnerList");
+		m_Game.Settle(lands);
+		m_Game.Click(lands.m_ListElement[0].m_Collection.GetObject("xunluoVipBtn", UIObject.UIObjectType.Button));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoVipType>.Instance(false) != null, 30), "patrol types");
+		m_Game.Click(GameFixture.Panel("ui/uistarxunluotype.xml"), "queren");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoVipType>.Instance(false) == null, 30), "type chosen");
+		Assert.Null(IGameUI<UIStarXunLuo>.Instance(false));
+		m_Game.Server.Push("SC_JdxlSaveReocrd");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Mining plan saved.")), "saved");
+		m_Game.Server.Push("SC_JdxlYiJiXiuLian");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Mining started.") && IGameUI<UIStarOneKeyKaiCai>.Instance(false) == null), "started");
 		m_Game.ToMainCity();
 		AssertMainCity();
 	}

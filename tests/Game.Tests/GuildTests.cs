@@ -202,6 +202,29 @@ public class GuildTests
 		SetGuild(false);
 	}
 
+	// The player Guild 7's master, Ann a member: her row's key opens the positions (GuildMemRenmin),
+	// whose keys read what they do: hand over (operate 6) and appoint a vice master (operate 1).
+	[Fact]
+	public void HandOverAndAppointKeys()
+	{
+		UIPanel main = OpenGuildMain();
+		string members = Members().Replace("memposition=1", "memposition=x").Replace("memposition=3", "memposition=1").Replace("memposition=x", "memposition=3");
+		Answer(2317, () => m_Game.Click(main, "yizhengting"), members);
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildInfo>.Instance(false) != null && GuildManager.m_Position == GuildManager.PositionType.Master), "guild info");
+		m_Game.Click(GameFixture.Panel("ui/uijuntuan_information.xml"), "btn_member");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemberList>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uijuntuan_memberlist.xml").GetObject("rivalList")).m_ListElement.Count == 2), "member list");
+		UIList rows = (UIList)GameFixture.Panel("ui/uijuntuan_memberlist.xml").GetObject("rivalList");
+		m_Game.Frames(30); // the rows come to rest
+		m_Game.ClickRow(rows, rows.m_ListElement.FindIndex(e => ((UIText)e.m_Collection.GetObject("jt_name")).m_strText.EndsWith("Ann")), "rob5");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemRenmin>.Instance(false) != null), "positions");
+		UIPanel renming = GameFixture.Panel("ui/uijuntuan_renming.xml");
+		Assert.Equal("Hand over", GameFixture.Text(renming, "etext0"));
+		Assert.Equal("Appoint", GameFixture.Text(renming, "etext1"));
+		Assert.Equal(1u, ((CS_FactionOperateMem)Answer(2319, () => m_Game.Click(renming, "ebutton1"), null).Packet).operate);
+		m_Game.ToMainCity();
+		SetGuild(false);
+	}
+
 	// The server's date (common-data slot 1003; its clock, slot 1002, comes at login) pushed as the
 	// server sends it, today noon (the dungeon opens 10:00–22:00 server time); taken out again after
 	// the test.
