@@ -517,8 +517,13 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7Data[0].show == 3), "taken");
 		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
-		m_Game.Click(GameFixture.Panel("ui/ui7Daymain.xml"), "btnclose");
-		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7DayHuodong>.Instance(false) == null), "closed");
+		// the help: the hero reward (day7.csv row 116) and the seven half-price offers
+		m_Game.TapUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, "reward closed");
+		m_Game.Click(panel, "button_help");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui7DayHelp.xml") != null), "7-day help");
+		Assert.Equal("X1", GameFixture.Text(GameFixture.Panel("ui/ui7DayHelp.xml"), "text_Hero_1_Num"));
+		Assert.Equal("Day 7: buy Dragon Knight shard x5", GameFixture.RowText(GameFixture.Panel("ui/ui7DayHelp.xml"), "list_Half_Info", 6, "text_Item_Info"));
+		m_Game.ToMainCity();
 		// the event over again, so the centre has no 7-day ranking tab in the other tests
 		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
@@ -849,7 +854,8 @@ public class ActivityTests
 	[Fact]
 	public void HolidayExchangeDone()
 	{
-		Events(ActivityList);
+		// with an item exchange (type 400, activity.csv 3005) and a double drop (type 4, 3006)
+		Events(ActivityList.Substring(0, ActivityList.Length - 1) + "{id=3005 avttype=400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3006 avttype=4 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]");
 		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
 		OpenCentre(ActivityType.JieRiDH);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
@@ -864,7 +870,14 @@ public class ActivityTests
 		Assert.Contains("avtid=3003", m_Game.Server.WaitFor(5649, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "exchange shown");
 		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
-		CloseCentre();
+		OpenCentre(ActivityType.Exchange);
+		Assert.Equal("Left 1/1", GameFixture.RowText(GameFixture.Panel("ui/uiActivityDaoju.xml"), "list_Award", 0, "text_Left_Times"));
+		OpenCentre(ActivityType.SJZDFanBei);
+		m_Game.Click(GameFixture.Panel("ui/uiSLXYActivity.xml"), "button_Go");
+		Assert.True(m_Game.RunUntil(() => IGameUI<FubenMain>.Instance(false) != null), "double drop's go: the campaign");
+		// home, as the campaign's home key goes (OnButtonMain: the way back to the centre dropped)
+		GameUIManager.ClearAllSkipData();
+		m_Game.ToMainCity();
 		Events(LoginEvents);
 	}
 	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab lists the

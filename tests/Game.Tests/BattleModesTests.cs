@@ -120,7 +120,7 @@ on 2048
 on 2055
   SC_GainJinDi landid=$req.landid RewardList=[ {RewardType=52 defineid=0 count=200 extinfo=""""} ]
 on 2050
-  SC_OpenJdxlLand landid=$req.landid lefttime=100 nexttime=0 bd=0 wjdefineid=20201 eventlist=[] guid=g2 tplevel=1 timetype=1 enclist=[]
+  SC_OpenJdxlLand landid=$req.landid lefttime=100 nexttime=0 bd=0 wjdefineid=20201 eventlist=[ {time=0 id=7 playername="""" bdevent=1 defineid=0 num=0} ] guid=g2 tplevel=1 timetype=1 enclist=[]
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
@@ -143,11 +143,50 @@ on 2050
 		m_Game.TapUntil(() => IGameUI<StarBattleWin>.Instance(false) == null, "result closed");
 		if (IGameUI<UIStarZhanLing>.Instance(false) != null)
 			m_Game.Click(occupy, "btnclose");
+		// a locked land asks for the one before it
+		m_Game.Click(panel.GetObject("star_image_2", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Take Ice Star first."), 30), "locked land");
 
 		m_Game.Click(panel.GetObject("star_image_1", UIObject.UIObjectType.Icon));
 		Assert.Contains("landid=2", m_Game.Server.WaitFor(2050, 5000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoCheck>.Instance(false) != null, 200), "patrol view");
 		Assert.NotEqual("", GameFixture.Text(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "xunluozhongtime") ?? "");
+		// the patrolling Archer's model (render.csv 20201) and the riot (jdxlevent.csv type 3) in the events
+		Assert.NotNull(IGameUI<UIStarXunLuoCheck>.Instance(false).m_ObjectRender);
+		Assert.Contains("A riot broke out on the patrol of", GameFixture.RowText(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "awardsTipsList", 0, "tips"));
+		m_Game.ToMainCity();
+		AssertMainCity();
+	}
+
+	// One-key mining (the star screen's onekeyKaiCai): a land's patrol type chosen there opens no
+	// patrol screen; the server's answers to a save (2066) and a start (2068) say so.
+	[Fact]
+	public void StarOneKeyMiningTips()
+	{
+		m_Game.Server.Replies.Add(@"
+on 2048
+  SC_OpenJdxl targetid=r10001 isOpenUI=1 friendtimes=3 openui=1 landlist=[
+    {landid=1 open=1 gain=1 lefttime=-1 bd=0 guid=g1 xltype=0 timetype=0}
+  ]
+");
+		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStar>.Instance(false) != null && IGameUI<UIStar>.Instance(false).m_selfStarInfo != null, 200), "own star");
+		// an earlier test's tip over the key goes first
+		m_Game.RunUntil(() => IGameUI<UITipsMessage>.Instance(false) == null, 600);
+		m_Game.Click(GameFixture.Panel("ui/uistar.xml"), "onekeyKaiCai");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarOneKeyKaiCai>.Instance(false) != null, 30), "one-key mining");
+		UIPanel onekey = GameFixture.Panel("ui/uistaronekeykaicai.xml");
+		UIList lands = (UIList)onekey.GetObject("partnerList");
+		m_Game.Settle(lands);
+		m_Game.Click(lands.m_ListElement[0].m_Collection.GetObject("xunluoVipBtn", UIObject.UIObjectType.Button));
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoVipType>.Instance(false) != null, 30), "patrol types");
+		m_Game.Click(GameFixture.Panel("ui/uistarxunluotype.xml"), "queren");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarXunLuoVipType>.Instance(false) == null, 30), "type chosen");
+		Assert.Null(IGameUI<UIStarXunLuo>.Instance(false));
+		m_Game.Server.Push("SC_JdxlSaveReocrd");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Mining plan saved.")), "saved");
+		m_Game.Server.Push("SC_JdxlYiJiXiuLian");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Mining started.") && IGameUI<UIStarOneKeyKaiCai>.Instance(false) == null), "started");
 		m_Game.ToMainCity();
 		AssertMainCity();
 	}
@@ -275,6 +314,9 @@ on 10496
 			m_Game.Server.Push("SC_KFBattle targetId=p9 win=1 jifen=360 wintimes=5 reward=[ {RewardType=65 defineid=0 count=20 extinfo=\"\"} ]");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarWin>.Instance(false) != null, 100), "fight result");
 			m_Game.TapUntil(() => IGameUI<UIServiceWarWin>.Instance(false) == null, "result closed");
+			// VIP 0 may buy one attempt (viptimes.csv uKFTimesBuy): add times offers it, not the charge box
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war1.xml"), "btn_add_times");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarAddTimes>.Instance(false) != null, 30), "add times");
 			m_Game.ToMainCity();
 		}
 		finally
