@@ -441,6 +441,15 @@ on 1552
 		m_Game.Frames(120);
 		m_Game.TapAt(20, 700);
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<FubenWaidiruqin>.Instance(false) != null), "back to the invaders " + State());
+
+		// the formation and back: the stage screen behind falls back on the login's chapter 1
+		m_Game.Frames(60);
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/fuben_waidiruqin.xml").GetObject("list_foe", UIObject.UIObjectType.List), 0, "button_challenge");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiWaidiTiaozhan.xml") != null), "challenge view " + State());
+		m_Game.Click(GameFixture.Panel("ui/uiWaidiTiaozhan.xml"), "button_Buzhen");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen.xml") != null), "formation " + State());
+		m_Game.Click(GameFixture.Panel("ui/uibuzhen.xml"), "btn_close");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiWaidiTiaozhan.xml") != null), "challenge view again " + State());
 	}
 
 	// Job 9, the guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
