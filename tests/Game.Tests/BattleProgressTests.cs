@@ -214,7 +214,7 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
 	}
 
-	// Job 1, the stage screen's extras: the chapter page's box glow opening the one-key claim, the chapter's star ranking (1548), its second star box
+	// Job 1, the stage screen's extras: the chapter page's box glow opening the one-key claim, the challenge tab's chapter 3 (its banner), the chapter's star ranking (1548), its second star box
 	// (4 stars of the 4 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
 	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552).
 	[Fact]
@@ -227,7 +227,7 @@ on 1546
 on 1552
   SC_DupUpdatePointTime Type=$req.Type DefineID=$req.DefineID UsedBuyCount=1 UsedCountLimit=0 ExtraCount=0 isBuyTime=true
 ");
-		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 CanGetPointBox=true ReceivedStar=4 TotalPassCount=2 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=1} ]");
+		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 CanGetPointBox=true ReceivedStar=4 TotalPassCount=2 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=1} ]\nSC_GetCheckPoints Type=4 ChapterID=3 Container=[ {DefineID=3001 Star=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101) != null && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 5), "stage state");
 		// the chapter's box glow (a box to claim, says the server) opens the one-key claim of its star boxes
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
@@ -235,7 +235,17 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<FubenOneKeyGet>.Instance(false) != null), "one-key claim");
 		Assert.Equal(2, ((UIList)GameFixture.Panel("ui/uionekeyget.xml").GetObject("elist")).m_ListElement.Count);
 		m_Game.Click(GameFixture.Panel("ui/uionekeyget.xml"), "btnclose");
-		m_Game.Click(Find(GameFixture.Panel("ui/fuben_chapter.xml"), o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
+		Func<uint, UIObject> chapterButton = id => Find(GameFixture.Panel("ui/fuben_chapter.xml"), o => o.m_bVisible && o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == id);
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_chapter.xml"), "instance_tiaozhan");
+		Assert.True(m_Game.RunUntil(() => chapterButton(3) != null), "challenge chapters");
+		m_Game.Click(chapterButton(3));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_zj_top.xml") != null), "challenge stage map " + State());
+		Assert.Equal("Cliff Trial", GameFixture.Text(GameFixture.Panel("ui/fuben_zj_top.xml"), "renwzhuanji2"));
+		m_Game.Click(GameFixture.Panel("ui/fuben_zj_bottom.xml"), "button_back");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/instance_entry_bottom_chapter.xml") != null), "back to the challenge chapters " + State());
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_chapter.xml"), "instance_juqing");
+		Assert.True(m_Game.RunUntil(() => chapterButton(1) != null), "campaign chapters");
+		m_Game.Click(chapterButton(1));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_stage.xml") != null), "stage map");
 		UIPanel stage = GameFixture.Panel("ui/fuben_stage.xml");
 
