@@ -482,15 +482,17 @@ on 1552
 		Assert.False(GuideManager.GuideExist(68));
 	}
 
-	// Job 3, a fight the client computes itself: the battle info carries no record, so the hero's
-	// normal attack (config/skill.csv, result.csv, spell/attack.txt) fells the bandit; the win is
-	// reported (CS_EndBattle) and the server's answer to it opens the result screen.
+	// Job 3, a fight the client computes itself: the battle info carries no record; the bandit
+	// speaks (config/battle/village_gate.xml), the hero's full rage casts skill 10 (config/skill.csv,
+	// result.csv: freeze and rage loss on the bandit, a heal and an attack buff on himself), then his
+	// normal attack (spell/attack.txt) fells the bandit; the win is reported (CS_EndBattle) and the
+	// server's answer to it opens the result screen.
 	[Fact]
 	public void ComputedFightReportsWinAndShowsResult()
 	{
 		m_Game.Server.Replies.Add(Chapter1 + @"on 1542
-  SC_BattleInfo battletype=1 battleid=b101 mapid=1001 info={batchData=[
-    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1]} ]} ]}
+  SC_BattleInfo battletype=1 battleid=b101 mapid=1001 config=config/battle/village_gate.xml info={batchData=[
+    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 anger=100 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1 10]} ]} ]}
     {camp=1 fighterData=[ {pos=1 name=Bandit definedID=20001 hp=10 maxhp=10 maxanger=100 attrData=[ {atk=1 def=1 mdef=1 skills=[1]} ]} ]}
   ]}
 on 1029
@@ -501,10 +503,14 @@ on 1029
 		m_Game.Click(fight, FightButton(fight));
 		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
 		Assert.Contains(EffectManager.m_ListCacheEffect, c => c.m_uID == BattleTop.DROPITEM_EFFECT); // effect.csv row found
+		Assert.Equal("None shall pass the gate!", GameFixture.Text(GameFixture.Panel("ui/headtalk.xml"), "text_1"));
+		AIFightObject hero = AIManager.m_FightObject[0], bandit = AIManager.m_FightObject[AIManager.SIDE_COUNT];
+		Assert.True(m_Game.RunUntil(() => bandit.Freezed()), "bandit frozen");
+		Assert.Contains(hero.m_ListBuff, b => b.m_Result.m_ResultType == SkillConfig.ResultType.IncAttack);
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Received.Skip(from).Any(r => r.Id == 1029), 1800), "CS_EndBattle " + State() + " round=" + AIManager.m_nRound);
 		string end = m_Game.Server.WaitFor(1029, 1000, from).Fields;
-		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=1 "), end);
+		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=2 "), end);
 		Assert.Equal(0, AIManager.m_FightObject[AIManager.SIDE_COUNT].m_nHP);
 		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen " + State());
 		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
