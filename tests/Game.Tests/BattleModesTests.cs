@@ -221,7 +221,8 @@ on 5893
 
 	// Job 64: the cross-server war's star-menu slot shows once its module is open; the screen
 	// takes the camp, score and rank the server sends; an event whose dates have passed shows as
-	// ended (no countdown). An open one lets a player with no camp take one.
+	// ended (no countdown). An open one lets a player with no camp take one; the arena's rank
+	// rewards show the champion's pack.
 	[Fact]
 	public void ServiceWarShowsOwnStanding()
 	{
@@ -265,6 +266,20 @@ on 10496
 			Assert.Contains("camp=2", m_Game.Server.WaitFor(10498, 5000, from).Fields);
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWar1>.Instance(false) != null && ServiceWarManager.m_nCamp == 2, 200), "war screen");
 			Assert.True(m_Game.RunUntil(() => (GameFixture.Text(GameFixture.Panel("ui/uiservice_war1.xml"), "txt_refresh_cost") ?? "").EndsWith("20"), 200), "refresh cost");
+			m_Game.ToMainCity();
+
+			OpenMenu(m_Game, UIStarMenu.MenuType.eServiceWar);
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiservice_war_main.xml") != null, 200), "war main screen");
+			// the arena's rank rewards (10520): the champion's first reward, a pack
+			// (config/crosskingallreward.csv), opens its gift view
+			m_Game.Server.Replies.Add("on 10520\n  SC_KFOpenArenaSortEnc cangetlist=[] getenclist=[] arenasortlist=[ {rank=1 playerId=p1 name=Champ gsid=1 servername=Local} ]\n");
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "btn_war2");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiservice_war2.xml") != null, 30), "arena screen");
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war2.xml"), "btn_reward");
+			UIList enc = (UIList)GameFixture.Panel("ui/uiservice_war_enc2.xml").GetObject("list_enc");
+			Assert.True(m_Game.RunUntil(() => enc.m_ListElement.Count == 1, 200), "rank rewards");
+			m_Game.ClickRow(enc, 0, "icon_enc");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigift_view.xml") != null, 30), "gift view");
 			m_Game.ToMainCity();
 		}
 		finally

@@ -20,14 +20,18 @@ public class ItemsHeroesTests
 	}
 
 
-	// Job 10: the bag shows the items the server pushed; "use" on an exp pill sends the use request
-	// and the reply's new count shows in its cell.
+	// Job 10: the bag shows the items the server pushed; the pill chest's "use" offers its pills
+	// (config/commoditysuse.csv, choose one), the gift pack's sends the use request and keeps the
+	// bag open; "use" on an exp pill sends the use request and the reply's new count shows in its cell.
 	[Fact]
 	public void BagShowsItemsAndUsesOne()
 	{
-		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=3 cretime=0} ]");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=3 cretime=0} {defineid=41100 count=1 cretime=0} {defineid=41201 count=1 cretime=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null), "items pushed");
 		m_Game.Server.Replies.Add(@"
+on 6155
+  SC_InventoryList operate=useitem items=[ {defineid=41100 count=0 cretime=0} ]
+  SC_InventoryUseItemRet errorcode=0 getlist=[]
 on 6155
   SC_InventoryList operate=useitem items=[ {defineid=40101 count=2 cretime=0} ]
   SC_InventoryUseItemRet errorcode=0 getlist=[]
@@ -37,7 +41,15 @@ on 6155
 		BagMain bag = IGameUI<BagMain>.Instance(false);
 		Assert.Single(bag.m_List.m_ListElement);
 		Assert.Equal("x3", GameFixture.RowText(bag.m_List, 0, "txtitemnum0"));
+		m_Game.ClickRow(bag.m_List, 0, "btnuse2");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISelectOneFromALL>.Instance(false) != null), "choose one");
+		m_Game.Click(GameFixture.Panel("ui/uiSelectOneFromALL.xml"), "button_Close");
 		int from = m_Game.Server.Received.Count;
+		m_Game.ClickRow(bag.m_List, 0, "btnuse1");
+		Assert.Contains("defineid=41100", m_Game.Server.WaitFor(6155, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(41100) == null), "pack used");
+		Assert.NotNull(IGameUI<BagMain>.Instance(false));
+		from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(bag.m_List, 0, "btnuse0");
 		ReceivedRequest req = m_Game.Server.WaitFor(6155, 3000, from);
 		Assert.NotNull(req);
