@@ -420,8 +420,8 @@ on 6428
 		LeaveChronicles(suiluan);
 	}
 
-	// Job 56: energy plunder: the four orbs are listed, among them the Fire Orb (config/equip.csv
-	// 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
+	// Job 56: energy plunder (an ordinary item in the bag): the four orbs are listed, among them the
+	// Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
 	// lacks, opens the rob screen, which asks for the rivals holding that shard and lists them;
 	// robbing one wins. With both shards held the orb is composed.
 	[Fact]
@@ -431,6 +431,8 @@ on 6428
 on 5376
   SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
 ");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null, 200), "item pushed");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
 		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");
