@@ -110,6 +110,14 @@ on 1282
 			Assert.True(m_Game.RunUntil(() => GameFixture.RowObject(shop, "list_goods", 1, "itme_shouqing" + nSlot).m_bVisible), "sold " + nSlot);
 		}
 
+		// No refresh left: the refresh offers VIP 1's daily refreshes (config/viptimes.csv uHdshop).
+		m_Game.Server.Push("SC_OpenShop shoptype=1 freerefreshtimes=0 refreshtimes=0 activityrate=1 item=[]");
+		m_Game.Frames(5);
+		m_Game.Click(shop, "btn_refresh");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null), "refresh box");
+		Assert.Equal("Reach VIP 1 for 10 refreshes a day.", GameFixture.Text(GameFixture.Panel("ui/uimessagebox.xml"), "txtcontent"));
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1");
+
 		// The hub's arena shop lists its exchange-table goods; one is bought with arena coins.
 		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=59 change=1000} ]");
 		m_Game.Server.Replies.Add("on 1290\n  SC_OpenMarket shoptype=$req.shoptype cond=0 buylist=[]");
