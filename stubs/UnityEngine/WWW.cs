@@ -108,7 +108,8 @@ namespace UnityEngine
 
 	// No art exists: a bundle's main asset is a blank object of the Unity type its bytes start with
 	// ("GameObject", "Texture2D", "Material", "AudioClip", "Font", "Mesh"), otherwise null; Load(name, type) answers a blank object of that type.
-	// A GameObject's further lines, if any, name its child objects (blank, one a line).
+	// A GameObject's further lines, if any, name its child objects (blank, one a line), or, as "clip NAME SECONDS",
+	// a clip of that length on its Animation.
 	public class AssetBundle : Object
 	{
 		byte[] m_Bytes;
@@ -138,7 +139,14 @@ namespace UnityEngine
 							m_MainAsset = Placeholder.Create(t, name);
 							if (t == typeof(GameObject))
 								foreach (string child in Encoding.UTF8.GetString(m_Bytes).Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)[1..])
-									GameObject.CreateAsset(child).transform.SetParent(((GameObject)m_MainAsset).transform, false);
+								{
+									string[] clip = child.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+									GameObject go = (GameObject)m_MainAsset;
+									if (clip.Length == 3 && clip[0] == "clip")
+										(go.GetComponent<Animation>() ?? go.AddComponent<Animation>()).AddClip(new AnimationClip { name = clip[1], length = float.Parse(clip[2], System.Globalization.CultureInfo.InvariantCulture) }, clip[1]);
+									else
+										GameObject.CreateAsset(child).transform.SetParent(go.transform, false);
+								}
 							break;
 						}
 				}

@@ -558,6 +558,24 @@ public class GuildTests
 			Assert.Equal("Invaded Ember", GameFixture.RowText((UIList)war.GetObject("ruqininfo_list"), 0, "yiqinru_txt"));
 			m_Game.Click(war, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+
+			// In the fight phase (battle type 3) the enrolled guild goes to its duels (2409); our hero
+			// beats theirs (2411), the attack and hit clips of the model placeholders (prefab/role)
+			// timing the blows, and the beaten one falls.
+			string fight = "SC_FB_GetBaseInfo battleType=3 nextTime=2000000000 Enroll_defineid=1 encType=0 RuqingData=[] MaxRuqin=3 todayRuqin=0 tonzhi=false list=[" + stars + " ] nextHour=20 isTomorrow=false";
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "jt_jtz_icon"), fight);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null), "fight phase");
+			string duelist = "{playerId=P pos=1 icon=0 zdl=100 name=P gsid=1 viplevel=0 color=1 model=20001}";
+			Answer(2409, () => m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "my_opbtn"), "SC_FB_GetFightInfo leftHp=10000 rightHp=10000 leftPos=1 rightPos=1 leftMAXHp=1000 rightMAXHp=1000 leftfacName=Ours rightfacName=Theirs leftList=[ "
+				+ duelist.Replace("P", "Me") + " ] RightList=[ " + duelist.Replace("P", "Foe") + " ] zhaobaoList=[] winSort=[]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFighting>.Instance(false) != null), "duel view");
+			m_Game.Server.Push("SC_FB_UpdateOneBattle leftPos=1 RightPos=1 leftwin=true winhp=6000 lastBattle=true winsortdata={gsid=1 num=1 playerId=Me name=Me}");
+			UIObject foe = GameFixture.Panel("ui/ui_jtfightmain.xml").GetObject("enemy_model");
+			Assert.True(m_Game.RunUntil(() => !foe.m_bVisible, 1500), "the beaten one falls");
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/ui_jtfightmain.xml"), "btnclose"), fight);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFighting>.Instance(false) == null && IGameUI<GuildFightMain>.Instance(false) != null), "fight phase again");
+			m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
 			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
