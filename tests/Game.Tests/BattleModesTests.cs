@@ -260,7 +260,8 @@ on 5893
 
 	// Job 64: the cross-server war's star-menu slot shows once its module is open; the screen
 	// takes the camp, score and rank the server sends; an event whose dates have passed shows as
-	// ended (no countdown). An open one lets a player with no camp take one.
+	// ended (no countdown). An open one lets a player with no camp take one; the arena's rank
+	// rewards show the champion's pack.
 	[Fact]
 	public void ServiceWarShowsOwnStanding()
 	{
@@ -317,6 +318,20 @@ on 10496
 			// VIP 0 may buy one attempt (viptimes.csv uKFTimesBuy): add times offers it, not the charge box
 			m_Game.Click(GameFixture.Panel("ui/uiservice_war1.xml"), "btn_add_times");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIServiceWarAddTimes>.Instance(false) != null, 30), "add times");
+			m_Game.ToMainCity();
+
+			OpenMenu(m_Game, UIStarMenu.MenuType.eServiceWar);
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiservice_war_main.xml") != null, 200), "war main screen");
+			// the arena's rank rewards (10520): the champion's first reward, a pack
+			// (config/crosskingallreward.csv), opens its gift view
+			m_Game.Server.Replies.Add("on 10520\n  SC_KFOpenArenaSortEnc cangetlist=[] getenclist=[] arenasortlist=[ {rank=1 playerId=p1 name=Champ gsid=1 servername=Local} ]\n");
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "btn_war2");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiservice_war2.xml") != null, 30), "arena screen");
+			m_Game.Click(GameFixture.Panel("ui/uiservice_war2.xml"), "btn_reward");
+			UIList enc = (UIList)GameFixture.Panel("ui/uiservice_war_enc2.xml").GetObject("list_enc");
+			Assert.True(m_Game.RunUntil(() => enc.m_ListElement.Count == 1, 200), "rank rewards");
+			m_Game.ClickRow(enc, 0, "icon_enc");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigift_view.xml") != null, 30), "gift view");
 			m_Game.ToMainCity();
 		}
 		finally
@@ -457,8 +472,8 @@ on 6428
 		LeaveChronicles(suiluan);
 	}
 
-	// Job 56: energy plunder: the four orbs are listed, among them the Fire Orb (config/equip.csv
-	// 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
+	// Job 56: energy plunder (an ordinary item in the bag): the four orbs are listed, among them the
+	// Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
 	// lacks, opens the rob screen, which asks for the rivals holding that shard and lists them;
 	// robbing one wins. With both shards held the orb is composed.
 	[Fact]
@@ -468,6 +483,8 @@ on 6428
 on 5376
   SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
 ");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null, 200), "item pushed");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
 		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");

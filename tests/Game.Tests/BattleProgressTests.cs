@@ -232,7 +232,7 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
 	}
 
-	// Job 1, the stage screen's extras: the chapter page's box glow opening the one-key claim, the chapter's star ranking (1548), its second star box
+	// Job 1, the stage screen's extras: the chapter page's box glow opening the one-key claim, the challenge tab's chapter 3 (its banner), the chapter's star ranking (1548), its second star box
 	// (4 stars of the 4 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
 	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552).
 	[Fact]
@@ -245,7 +245,7 @@ on 1546
 on 1552
   SC_DupUpdatePointTime Type=$req.Type DefineID=$req.DefineID UsedBuyCount=1 UsedCountLimit=0 ExtraCount=0 isBuyTime=true
 ");
-		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 CanGetPointBox=true ReceivedStar=4 TotalPassCount=2 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=1} ]");
+		m_Game.Server.Push("SC_GetChapters Type=1 Container=[ {DefineID=1 CanGetPointBox=true ReceivedStar=4 TotalPassCount=2 StarEncList=[]} ]\nSC_GetCheckPoints Type=1 ChapterID=1 Container=[ {DefineID=101 Star=3 UsedCountLimit=5} {DefineID=102 Star=1} ]\nSC_GetCheckPoints Type=4 ChapterID=3 Container=[ {DefineID=3001 Star=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101) != null && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 5), "stage state");
 		// the chapter's box glow (a box to claim, says the server) opens the one-key claim of its star boxes
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
@@ -253,7 +253,17 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<FubenOneKeyGet>.Instance(false) != null), "one-key claim");
 		Assert.Equal(2, ((UIList)GameFixture.Panel("ui/uionekeyget.xml").GetObject("elist")).m_ListElement.Count);
 		m_Game.Click(GameFixture.Panel("ui/uionekeyget.xml"), "btnclose");
-		m_Game.Click(Find(GameFixture.Panel("ui/fuben_chapter.xml"), o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
+		Func<uint, UIObject> chapterButton = id => Find(GameFixture.Panel("ui/fuben_chapter.xml"), o => o.m_bVisible && o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == id);
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_chapter.xml"), "instance_tiaozhan");
+		Assert.True(m_Game.RunUntil(() => chapterButton(3) != null), "challenge chapters");
+		m_Game.Click(chapterButton(3));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_zj_top.xml") != null), "challenge stage map " + State());
+		Assert.Equal("Cliff Trial", GameFixture.Text(GameFixture.Panel("ui/fuben_zj_top.xml"), "renwzhuanji2"));
+		m_Game.Click(GameFixture.Panel("ui/fuben_zj_bottom.xml"), "button_back");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/instance_entry_bottom_chapter.xml") != null), "back to the challenge chapters " + State());
+		m_Game.Click(GameFixture.Panel("ui/instance_entry_bottom_chapter.xml"), "instance_juqing");
+		Assert.True(m_Game.RunUntil(() => chapterButton(1) != null), "campaign chapters");
+		m_Game.Click(chapterButton(1));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_stage.xml") != null), "stage map");
 		UIPanel stage = GameFixture.Panel("ui/fuben_stage.xml");
 
@@ -475,6 +485,15 @@ on 1552
 		m_Game.Frames(120);
 		m_Game.TapAt(20, 700);
 		Assert.True(m_Game.RunUntil(() => !BattleManager.m_bOnBattle && IGameUI<FubenWaidiruqin>.Instance(false) != null), "back to the invaders " + State());
+
+		// the formation and back: the stage screen behind falls back on the login's chapter 1
+		m_Game.Frames(60);
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/fuben_waidiruqin.xml").GetObject("list_foe", UIObject.UIObjectType.List), 0, "button_challenge");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiWaidiTiaozhan.xml") != null), "challenge view " + State());
+		m_Game.Click(GameFixture.Panel("ui/uiWaidiTiaozhan.xml"), "button_Buzhen");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen.xml") != null), "formation " + State());
+		m_Game.Click(GameFixture.Panel("ui/uibuzhen.xml"), "btn_close");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiWaidiTiaozhan.xml") != null), "challenge view again " + State());
 	}
 
 	// Job 9, the guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
@@ -497,17 +516,18 @@ on 1552
 		Assert.False(GuideManager.GuideExist(68));
 	}
 
-	// Job 3, a fight the client computes itself: the battle info carries no record, so the hero's
-	// normal attack (config/skill.csv, result.csv, spell/attack.txt) fells the bandit; the win is
-	// reported (CS_EndBattle) and the server's answer to it opens the result screen. The Dragon
-	// Knight beside the Hero has their team skill (2203): the fight offers it (BattleQTE).
+	// Job 3, a fight the client computes itself: the battle info carries no record; the bandit
+	// speaks (config/battle/village_gate.xml), the hero's full rage casts skill 10 (config/skill.csv,
+	// result.csv: freeze and rage loss on the bandit, a heal and an attack buff on himself), the
+	// Knight beside him is offered their team skill (2203, BattleQTE), and the bandit falls; the win
+	// is reported (CS_EndBattle) and the server's answer to it opens the result screen.
 	[Fact]
 	public void ComputedFightReportsWinAndShowsResult()
 	{
 		m_Game.Server.Replies.Add(Chapter1 + @"on 1542
-  SC_BattleInfo battletype=1 battleid=b101 mapid=1001 info={batchData=[
-    {camp=0 fighterData=[ {pos=1 name=Knight definedID=22001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1 2203]} ]}
-      {pos=2 name=Hero definedID=20001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1]} ]} ]}
+  SC_BattleInfo battletype=1 battleid=b101 mapid=1001 config=config/battle/village_gate.xml info={batchData=[
+    {camp=0 fighterData=[ {pos=1 name=Hero definedID=20001 hp=1000 anger=100 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1 10]} ]}
+      {pos=2 name=Knight definedID=22001 hp=1000 maxhp=1000 maxanger=100 attrData=[ {atk=100 def=50 mdef=50 skills=[1 2203]} ]} ]}
     {camp=1 fighterData=[ {pos=1 name=Bandit definedID=20001 hp=10 maxhp=10 maxanger=100 attrData=[ {atk=1 def=1 mdef=1 skills=[1]} ]} ]}
   ]}
 on 1029
@@ -518,13 +538,17 @@ on 1029
 		m_Game.Click(fight, FightButton(fight));
 		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
 		Assert.Contains(EffectManager.m_ListCacheEffect, c => c.m_uID == BattleTop.DROPITEM_EFFECT); // effect.csv row found
+		Assert.Equal("None shall pass the gate!", GameFixture.Text(GameFixture.Panel("ui/headtalk.xml"), "text_1"));
+		AIFightObject hero = AIManager.m_FightObject[0], bandit = AIManager.m_FightObject[AIManager.SIDE_COUNT];
+		Assert.True(m_Game.RunUntil(() => bandit.Freezed()), "bandit frozen");
+		Assert.Contains(hero.m_ListBuff, b => b.m_Result.m_ResultType == SkillConfig.ResultType.IncAttack);
 		Assert.True(m_Game.RunUntil(() => IGameUI<BattleQTE>.Instance(false) != null), "team skill offered " + State());
 		m_Game.Click(GameFixture.Panel("ui/battle_qte.xml"), "skillicon");
 		Assert.True(BattleQTE.m_bUseQTE);
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Received.Skip(from).Any(r => r.Id == 1029), 1800), "CS_EndBattle " + State() + " round=" + AIManager.m_nRound);
 		string end = m_Game.Server.WaitFor(1029, 1000, from).Fields;
-		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=1 "), end);
+		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=2 "), end);
 		Assert.Equal(0, AIManager.m_FightObject[AIManager.SIDE_COUNT].m_nHP);
 		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen " + State());
 		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
