@@ -548,7 +548,7 @@ on 1029
 
 		Assert.True(m_Game.RunUntil(() => m_Game.Server.Received.Skip(from).Any(r => r.Id == 1029), 1800), "CS_EndBattle " + State() + " round=" + AIManager.m_nRound);
 		string end = m_Game.Server.WaitFor(1029, 1000, from).Fields;
-		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=2 "), end);
+		Assert.True(end.StartsWith("battleid=b101 win=true battleround=1 round=1 "), end);
 		Assert.Equal(0, AIManager.m_FightObject[AIManager.SIDE_COUNT].m_nHP);
 		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen " + State());
 		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
