@@ -96,6 +96,17 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
 		Assert.Equal(BattleManager.EBattleType.DupNormal, BattleManager.m_BattleType);
 		Assert.NotNull(IGameUI<BattleTop>.Instance(false));
+		// The danmu bar: a phrase and an emote tapped into the line, sent on channel 13.
+		m_Game.Click(GameFixture.Panel("ui/battle_bottom.xml"), "danmu");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIChatDanMu>.Instance(false) != null), "danmu bar");
+		UIPanel danmu = GameFixture.Panel("ui/uichatdanmu.xml");
+		m_Game.ClickRow((UIList)danmu.GetObject("list0"), 0, "image0");
+		m_Game.Click(danmu, "biaoqing");
+		m_Game.ClickRow((UIList)danmu.GetObject("list1"), 0, "image0");
+		Assert.Equal("Well fought!#0", ((UIEdit)danmu.GetObject("editChat")).m_strInput);
+		m_Game.Click(danmu, "send");
+		Assert.Contains("channeltype=13", m_Game.Server.WaitFor(4096, 5000, from).Fields);
+		m_Game.Click(danmu, "btnclose");
 
 		Assert.True(m_Game.RunUntil(() => IGameUI<BattleWinDuplicate>.Instance(false) != null), "result screen");
 		UIPanel win = GameFixture.Panel("ui/battle_win_duplicate.xml");
