@@ -291,6 +291,10 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_Jijin_Data != null && RoleInfo.m_uDiamond == 100), "fund state");
 		OpenCentre(ActivityType.KaiFuJJ);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityKaifu>.Instance(false) != null), "fund tab");
+		// the hostess's guide-girl tip
+		m_Game.Click(GameFixture.Panel("ui/uiActivityKaiFuMain.xml"), "girl_Effect");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitalktips.xml") != null), "hostess tip");
+		Assert.Equal(StringManager.GetString("SHOP_SHOW_GRIL_TIPS1"), GameFixture.Text(GameFixture.Panel("ui/uitalktips.xml"), "txt_tips"));
 		Assert.True(RoleInfo.m_uDiamond < 1000);
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.Panel("ui/uiActivityJijin.xml"), "button_buy_Jijin");
