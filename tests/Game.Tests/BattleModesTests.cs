@@ -457,6 +457,20 @@ on 5378
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
 
+		// The box (two held) used many: one use a round, Stop until both came back, then Close.
+		m_Game.Server.Replies.Add("on 6155\n  SC_InventoryUseItemRet errorcode=0 getlist=[ {type=bind defineid=0 count=5} ]\n");
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40019 count=2 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40019) != null, 200), "boxes held");
+		m_Game.Click(energy, "btn_shop");
+		m_Game.Click(GameFixture.Panel("ui/uibuyitem.xml"), "btn_add_one");
+		m_Game.Click(GameFixture.Panel("ui/uibuyitem.xml"), "use");
+		UIPanel sweep = GameFixture.Panel("ui/itemusesaodang.xml");
+		Assert.Equal("Stop", GameFixture.Text(sweep, "txt_saodang"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(sweep, "txt_saodang") == "Close", 300), "both used");
+		Assert.Equal(2, m_Game.Server.Received.Skip(from).Count(r => r.Id == 6155));
+		m_Game.Click(sweep, "common_x");
+		Assert.True(IGameUI<UIItemSaodang>.Instance(false) == null && IGameUI<UIEnergy>.Instance(false) != null, "use-many closed");
+
 		// Both shards held: composing sends 6149 for the orb, and the orb composed shows.
 		m_Game.Server.Replies.Add(@"
 on 6149
