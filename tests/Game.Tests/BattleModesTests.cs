@@ -427,6 +427,19 @@ on 5376
 		UIList shards = (UIList)energy.GetObject("mySP", UIObject.UIObjectType.List);
 		// the shards sit in the item table's (hash) order: the one in the first slot
 		string strShard = ((UIText)shards.m_ListElement[0].m_Collection.GetObject("image_name_0", UIObject.UIObjectType.Text)).m_strText.EndsWith("Shard A") ? "11105" : "11106";
+		// the orb in the middle (the row scrolled to it) opens its detail, whose shard tab puts the
+		// shard's page in its place
+		UIObject orb = shards.m_ListElement[0].m_Collection.GetObject("image_icon_6", UIObject.UIObjectType.Icon);
+		m_Game.Settle(shards);
+		shards.m_Scroll.m_fSlider = orb.m_fInitY - 10f;
+		m_Game.Frames(1);
+		m_Game.Click(orb);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetail>.Instance(false) != null, 30), "orb detail");
+		m_Game.Click(GameFixture.Panel("ui/ItemFabaoConfigDetailMain.xml"), "btnfabaoSp");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetail>.Instance(false) == null, 30), "shard tab");
+		m_Game.Click(GameFixture.Panel("ui/ItemFabaoConfigDetailMain.xml"), "btnclose");
+		shards.m_Scroll.m_fSlider = 0f;
+		m_Game.Frames(1);
 		m_Game.Server.Replies.Add(@"
 on 5378
   SC_FabaoMulctPkResult result={errorcode=0 success=" + strShard + @" getexp=10 getbind=20 FacSkillAddExp=0 droplist=[] cardreward=[]}
