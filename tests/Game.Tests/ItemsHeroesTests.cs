@@ -249,6 +249,13 @@ on 6157
 		Assert.NotNull(m_Game.Server.WaitFor(6157, 3000, from));
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e1").m_uLevel == 2), "level after strengthen");
 		Assert.Equal(9900u, RoleInfo.m_uMoney);
+		// its icon lists the equipment to pick another; the sword picked closes the list
+		m_Game.Click(GameFixture.Panel("ui/uiequipgaizao.xml"), "iconitem");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) != null), "equipment list");
+		UIList pick = (UIList)GameFixture.Panel("ui/uiGaizaoQiangHuaCheck.xml").GetObject("listequip");
+		Assert.Contains("Iron Sword", GameFixture.RowText(pick, 0, "txtname0"));
+		m_Game.ClickRow(pick, 0, "iconitem0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) == null), "sword picked");
 		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
 	}
 
