@@ -166,6 +166,7 @@ on 1831
 		from = m_Game.Server.Received.Count;
 		m_Game.Click(fashion, "btn_jinjie");
 		Assert.Equal(2u, ((CS_UpDressList)m_Game.Server.WaitFor(1831, 3000, from).Packet).Type);
+		Assert.True(m_Game.RunUntil(() => !FashionManager.GetDressData(10101).beUp), "taken off");
 
 		// Attribute view: the role's skills at the login's skill level 1 and the step to Lv.1 for 1000
 		// gold; strengthening sends 1833 and the reply's level shows.
@@ -180,6 +181,15 @@ on 1831
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui_fashionjjsuc.xml") != null), "strengthened box");
 		m_Game.Click(GameFixture.Panel("ui/ui_fashionjjsuc.xml"), "btnclose");
 
+		// Back to the cards: the second card's icon (the last of the cards' copies) brings it to the
+		// middle with its price; the sex switch shows its other-sex row, for display only.
+		m_Game.Click(fashion, "btn_shop");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIFashionMainList>.Instance(false) != null && !IGameUI<UIFashionMainList>.Instance(false).m_moving), "cards");
+		m_Game.Click(GameFixture.Panel("ui/ui_fashionmainlist.xml"), "fakelist_icon0");
+		Assert.True(m_Game.RunUntil(() => FashionManager.m_FashionIndex == 1 && GameFixture.RowText(fashion, "costlist", 0, "daoju_num").EndsWith("x800")), "second costume");
+		m_Game.Click(fashion, "btn_change");
+		Assert.True(m_Game.RunUntil(() => !fashion.GetObject("btn_jinjie").m_bVisible), "other sex shown");
+		m_Game.Click(fashion, "btn_change");
 		m_Game.Click(fashion, "btnclose");
 		BackToMainCity();
 	}
