@@ -224,8 +224,8 @@ on 1831
 
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.RowObject(ql, "elist", 0, "icon0"));
-		Assert.Equal(301u, ((QL_CS_Activate)m_Game.Server.WaitFor(9473, 3000, from).Packet).qlid);
-		Assert.True(m_Game.RunUntil(() => QlManager.CheckIsHad(301)), "activated");
+		Assert.Equal(31u, ((QL_CS_Activate)m_Game.Server.WaitFor(9473, 3000, from).Packet).qlid);
+		Assert.True(m_Game.RunUntil(() => QlManager.CheckIsHad(31)), "activated");
 		Assert.True(m_Game.RunUntil(() => GameFixture.RowText(ql, "elist", 0, "lv_num0") == "lv.1", 1500), "cell shows the level");
 		Assert.Contains("Azure Dragon", GameFixture.Text(ql, "qiling_name"));
 
@@ -239,8 +239,16 @@ on 1831
 		Assert.Equal("#c00f02a3/1", GameFixture.Text(op, "txt_qh_cost"));
 		from = m_Game.Server.Received.Count;
 		m_Game.Click(op, "btn_qh");
-		Assert.Equal(301u, ((QL_CS_QiangHua)m_Game.Server.WaitFor(9475, 3000, from).Packet).qlid);
+		Assert.Equal(31u, ((QL_CS_QiangHua)m_Game.Server.WaitFor(9475, 3000, from).Packet).qlid);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(op, "txt_qh_level") == "lv.2/5"), "level shown");
+		// The attribute tab's one-key inlay puts a held gem in its slot; the request carries the id
+		// in one byte.
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40701 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40701) == 1), "gem pushed");
+		m_Game.Click(op, "btn_shuxing");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(op, "btn_onekey");
+		Assert.Equal((byte)31, ((QL_CS_QLXiangQian)m_Game.Server.WaitFor((int)GamePacket.ID.QL_CS_QLXIANGQIAN, 3000, from).Packet).qlid);
 		m_Game.Click(op, "btnclose");
 		ql = GameFixture.Panel("ui/uiqilingmain.xml");
 
