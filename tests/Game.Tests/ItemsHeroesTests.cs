@@ -212,13 +212,21 @@ on 1024
 		CloseTo("ui/uipartner_redefine.xml", "btn_close");
 	}
 
-	// Job 23: MainBottom btnzrtj opens the recommended lineups.
+	// Job 23: MainBottom btnzrtj opens the recommended lineups; a card opens its lineup and helpers.
 	[Fact]
 	public void RecommendedLineupsOpen()
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btnzrtj");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "recommended lineups open");
-		CloseTo("ui/uitjzr_main.xml", "btnclose");
+		// the first card's helpers (gonglue_chapter.csv 501): heroes with a get-way show its button
+		m_Game.Frames(60);
+		m_Game.Click(GameFixture.Panel("ui/uitjzr_main.xml"), "btnbei");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail");
+		m_Game.Click(GameFixture.Panel("ui/uibuzhen_tjzr.xml"), "btnyz");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_yz.xml") != null), "helpers");
+		UIPanel yz = GameFixture.Panel("ui/uibuzhen_yz.xml");
+		Assert.True(yz.GetObject("getbtn3").m_bVisible && !yz.GetObject("getbtn0").m_bVisible, "Dragon Knight's recharge get-way");
+		m_Game.CloseAllTo("ui/uibuzhen_yz.xml", "ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
 	}
 
 
