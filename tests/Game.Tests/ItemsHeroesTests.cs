@@ -225,7 +225,7 @@ on 1024
 		m_Game.Click(GameFixture.Panel("ui/uibuzhen_tjzr.xml"), "btnyz");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_yz.xml") != null), "helpers");
 		UIPanel yz = GameFixture.Panel("ui/uibuzhen_yz.xml");
-		Assert.True(yz.GetObject("getbtn3").m_bVisible && !yz.GetObject("getbtn0").m_bVisible, "Dragon Knight's recharge get-way");
+		Assert.True(yz.GetObject("getbtn2").m_bVisible && !yz.GetObject("getbtn0").m_bVisible, "Tiger Guard's login get-way");
 		m_Game.CloseAllTo("ui/uibuzhen_yz.xml", "ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
 	}
 
