@@ -496,6 +496,19 @@ on 5376
 		UIList shards = (UIList)energy.GetObject("mySP", UIObject.UIObjectType.List);
 		// the shards sit in the item table's (hash) order: the one in the first slot
 		string strShard = ((UIText)shards.m_ListElement[0].m_Collection.GetObject("image_name_0", UIObject.UIObjectType.Text)).m_strText.EndsWith("Shard A") ? "11105" : "11106";
+		// the orb in the middle (the row scrolled to it) opens its detail, whose shard tab puts the
+		// shard's page in its place
+		UIObject orb = shards.m_ListElement[0].m_Collection.GetObject("image_icon_6", UIObject.UIObjectType.Icon);
+		m_Game.Settle(shards);
+		shards.m_Scroll.m_fSlider = orb.m_fInitY - 10f;
+		m_Game.Frames(1);
+		m_Game.Click(orb);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetail>.Instance(false) != null, 30), "orb detail");
+		m_Game.Click(GameFixture.Panel("ui/ItemFabaoConfigDetailMain.xml"), "btnfabaoSp");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetail>.Instance(false) == null, 30), "shard tab");
+		m_Game.Click(GameFixture.Panel("ui/ItemFabaoConfigDetailMain.xml"), "btnclose");
+		shards.m_Scroll.m_fSlider = 0f;
+		m_Game.Frames(1);
 		m_Game.Server.Replies.Add(@"
 on 5378
   SC_FabaoMulctPkResult result={errorcode=0 success=" + strShard + @" getexp=10 getbind=20 FacSkillAddExp=0 droplist=[] cardreward=[]}
@@ -525,6 +538,20 @@ on 5378
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
+
+		// The box (two held) used many: one use a round, Stop until both came back, then Close.
+		m_Game.Server.Replies.Add("on 6155\n  SC_InventoryUseItemRet errorcode=0 getlist=[ {type=bind defineid=0 count=5} ]\n");
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40019 count=2 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40019) != null, 200), "boxes held");
+		m_Game.Click(energy, "btn_shop");
+		m_Game.Click(GameFixture.Panel("ui/uibuyitem.xml"), "btn_add_one");
+		m_Game.Click(GameFixture.Panel("ui/uibuyitem.xml"), "use");
+		UIPanel sweep = GameFixture.Panel("ui/itemusesaodang.xml");
+		Assert.Equal("Stop", GameFixture.Text(sweep, "txt_saodang"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(sweep, "txt_saodang") == "Close", 300), "both used");
+		Assert.Equal(2, m_Game.Server.Received.Skip(from).Count(r => r.Id == 6155));
+		m_Game.Click(sweep, "common_x");
+		Assert.True(IGameUI<UIItemSaodang>.Instance(false) == null && IGameUI<UIEnergy>.Instance(false) != null, "use-many closed");
 
 		// Both shards held: composing sends 6149 for the orb, and the orb composed shows.
 		m_Game.Server.Replies.Add(@"

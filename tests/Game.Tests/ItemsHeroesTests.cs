@@ -232,13 +232,21 @@ on 1024
 		CloseTo("ui/uipartner_redefine.xml", "btn_close");
 	}
 
-	// Job 23: MainBottom btnzrtj opens the recommended lineups.
+	// Job 23: MainBottom btnzrtj opens the recommended lineups; a card opens its lineup and helpers.
 	[Fact]
 	public void RecommendedLineupsOpen()
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btnzrtj");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "recommended lineups open");
-		CloseTo("ui/uitjzr_main.xml", "btnclose");
+		// the first card's helpers (gonglue_chapter.csv 501): heroes with a get-way show its button
+		m_Game.Frames(60);
+		m_Game.Click(GameFixture.Panel("ui/uitjzr_main.xml"), "btnbei");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail");
+		m_Game.Click(GameFixture.Panel("ui/uibuzhen_tjzr.xml"), "btnyz");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_yz.xml") != null), "helpers");
+		UIPanel yz = GameFixture.Panel("ui/uibuzhen_yz.xml");
+		Assert.True(yz.GetObject("getbtn2").m_bVisible && !yz.GetObject("getbtn0").m_bVisible, "Tiger Guard's login get-way");
+		m_Game.CloseAllTo("ui/uibuzhen_yz.xml", "ui/uibuzhen_tjzr.xml", "ui/uitjzr_main.xml");
 	}
 
 
@@ -269,6 +277,13 @@ on 6157
 		Assert.NotNull(m_Game.Server.WaitFor(6157, 3000, from));
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e1").m_uLevel == 2), "level after strengthen");
 		Assert.Equal(9900u, RoleInfo.m_uMoney);
+		// its icon lists the equipment to pick another; the sword picked closes the list
+		m_Game.Click(GameFixture.Panel("ui/uiequipgaizao.xml"), "iconitem");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) != null), "equipment list");
+		UIList pick = (UIList)GameFixture.Panel("ui/uiGaizaoQiangHuaCheck.xml").GetObject("listequip");
+		Assert.Contains("Iron Sword", GameFixture.RowText(pick, 0, "txtname0"));
+		m_Game.ClickRow(pick, 0, "iconitem0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) == null), "sword picked");
 		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiequipdetail.xml", "ui/uibag.xml");
 	}
 
