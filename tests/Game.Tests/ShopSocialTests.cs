@@ -427,14 +427,20 @@ on 4096
 		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chattext", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("hello world"));
 		Assert.Contains(area.m_ListElement, e => e.m_Collection.GetObject("chatName", UIObject.UIObjectType.Text) is UIText t && t.m_strText != null && t.m_strText.EndsWith("Hero10001"));
 
-		edit.SetText("");
+		edit.SetText("hi");
 		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "lt_biaoqing"));
 		UIPanel faces = GameFixture.Panel("ui/uichatimage.xml");
 		Assert.Equal(2, ((UIList)faces.GetObject("chatImage")).m_ListElement.Count);
 		Assert.Equal("#1", GameFixture.RowText(faces, "chatImage", 0, "image1"));
 		m_Game.Frames(60);
 		m_Game.ClickRow((UIList)faces.GetObject("chatImage"), 0, "image1");
-		Assert.Equal("#1", edit.m_strInput);
+		Assert.Equal("hi#1", edit.m_strInput);
+		// the send key stays clear of the open face list (once the 5 s wait after a line is over)
+		System.Reflection.FieldInfo wait = typeof(UINewChat).GetField("m_waittingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+		Assert.True(m_Game.RunUntil(() => (float)wait.GetValue(IGameUI<UINewChat>.Instance(false)) <= 0f, 1000), "wait over");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.RowObject(chat, "chatsendlist", 0, "send"));
+		Assert.Contains("chatstring=\"hi#1\"", Sent(4096, n).Fields);
 
 		m_Game.Click(chat, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
