@@ -467,6 +467,15 @@ public class GuildTests
 			Assert.Equal("#cfff600B.#CSun", GameFixture.Text(quiz, "answer1"));
 			Assert.Equal("1~2", ((UIText)((UIList)quiz.GetObject("rewardlist")).m_ListElement[1].m_Collection.GetObject("etext")).m_strText);
 
+			// The guild chat beside the quiz (scaled 0.8): its face list opens, a guild line goes out.
+			UIPanel chat = GameFixture.Panel("ui/uicommonchat.xml");
+			Action<string> tapChat = name => { UIObject o = GameFixture.RowObject(chat, "chatsendlist", 0, name); m_Game.TapAt(chat.m_fX + (o.m_Rect.m_fLeft + o.m_Rect.m_fRight) / 2f * chat.m_vScale.x, chat.m_fY + (o.m_Rect.m_fTop + o.m_Rect.m_fBottom) / 2f * chat.m_vScale.y); };
+			m_Game.Frames(30);
+			tapChat("lt_biaoqing");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UICommonChatImage>.Instance(false) != null), "guild chat faces");
+			((UIEdit)GameFixture.RowObject(chat, "chatsendlist", 0, "editChat")).SetText("hello guild");
+			Assert.Contains("channeltype=2", Answer(4096, () => tapChat("send"), null).Fields);
+
 			// The bubble carrying the right answer (slot B's effect) is tapped (a model drifting over
 			// the screen: picked as its tap picks it).
 			UIObject3D bubble = (UIObject3D)quiz.m_ObjectCollection.m_ListObject.Find(o => o is UIObject3D && o.m_strName.StartsWith("paopao") && ((UIObject3D)o).m_uRenderID == 255);
