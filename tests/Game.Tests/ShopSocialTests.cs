@@ -49,6 +49,8 @@ public class ShopSocialTests : System.IDisposable
 	public void ShopBuyGoodsForGold()
 	{
 		Money(10000, 100);
+		m_Game.Server.Push(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_FormationActInfo .*").Value.Replace("shopOpen=false", "shopOpen=true"));
+		Assert.True(m_Game.RunUntil(() => QmdjManager.m_shopOpen), "Qimen shop open");
 		m_Game.Server.Replies.Add(@"
 on 1280
   SC_OpenShop shoptype=1 freerefreshtimes=10 refreshtimes=3 activityrate=1 item=[
@@ -121,8 +123,30 @@ on 1282
 		Assert.Contains("itemid=2", Sent(1292, n).Fields);
 		m_Game.Click(GameFixture.Panel("ui/uishopexchange.xml"), "btn_close");
 
+		// The item tab shows the store's goods (1287); one is bought (1288). The gift tab's VIP pack
+		// is bought (5664); the mystery tab (Qimen's shop open) shows its goods.
+		m_Game.Server.Push("SC_StoreItem shoptype=0 priceoff=1 item=[ {id=7 defineid=40101 count=1 price=10 buytimes=-1 total=0 type=0} ]");
+		UIList types = (UIList)GameFixture.Panel("ui/uishop_main.xml").GetObject("list_shop_type");
+		System.Action<E_SHOP_TYPE, string> tab = (type, layout) => { m_Game.ClickRow(types, types.m_ListElement.FindIndex(e => (E_SHOP_TYPE)e.m_UserData == type), "btn_type"); Assert.True(m_Game.RunUntil(() => GameFixture.Panel(layout) != null), layout); };
+		tab(E_SHOP_TYPE.E_ITEM, "ui/uishop_item.xml");
+		UIList items = (UIList)GameFixture.Panel("ui/uishop_item.xml").GetObject("list_goods");
+		Assert.Contains("Exp pill", GameFixture.RowText(items, 0, "txt_name1"));
+		m_Game.ClickRow(items, 0, "image_bg1_1");
+		n = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_ok");
+		Assert.Contains("id=7", Sent(1288, n).Fields);
+		tab(E_SHOP_TYPE.E_GIFT, "ui/uishop_gift.xml");
+		n = m_Game.Server.Received.Count;
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uishop_gift.xml").GetObject("list_gifts"), 0, "btn_buy");
+		Assert.Contains("level=0", Sent(5664, n).Fields);
+		tab(E_SHOP_TYPE.E_MYSTERY, "ui/uishop_zhenfa.xml");
+		m_Game.Server.Push("SC_OpenShop shoptype=4 refreshtimes=1 refreshmoney=20 item=[ {pos=0 itemtype=4 defineid=40101 num=2 moneytype=2 money=50 buycd=0} ]");
+		UIList mystery = (UIList)GameFixture.Panel("ui/uishop_zhenfa.xml").GetObject("list_goods");
+		Assert.True(m_Game.RunUntil(() => mystery.m_ListElement.Count > 0 && GameFixture.RowText(mystery, 0, "txt_name1").Contains("Exp pill")), "mystery goods");
+
 		m_Game.Click(GameFixture.Panel("ui/uishop_main.xml"), "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopMain>.Instance(false) == null && IGameUI<UIShopNormal>.Instance(false) == null), "shop closed");
+		m_Game.Server.Push(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_FormationActInfo .*").Value);
 	}
 
 	// ---- 37 hero recruitment: the diamond pool, ten pulls, the heroes of the reply shown.
