@@ -274,6 +274,12 @@ on 1314
 
 		m_Game.TapAt(640, 700);
 		Assert.Null(GameFixture.Panel("ui/uiqiling_lottery_result.xml"));
+		// Five draws today: the first chest's ready effect takes its tap.
+		m_Game.Server.Push("SC_QLCJSendData freeCD=0 freeNum=0 totalToday=5 nextEncCount=2 use=100 use10=900 zhekou=100 nextEnc={RewardType=4 defineid=40901 count=5 extinfo=\"\"} alreadyGetBox=[]");
+		Assert.True(m_Game.RunUntil(() => ((UIObject3D)lottery.GetObject("effect_can_get0")).m_uRenderID == 78), "chest ready");
+		m_Game.Click(lottery, "effect_can_get0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqiling_lottery_box.xml") != null), "ready chest opens");
+		m_Game.Click(GameFixture.Panel("ui/uiqiling_lottery_box.xml"), "btnclose");
 		m_Game.Click(lottery, "btn_close");
 		BackToMainCity();
 	}

@@ -777,6 +777,12 @@ on 1285
 		m_Game.Frames(30);
 		m_Game.Click(result, "btn_ok");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCampResult>.Instance(false) == null), "result closed");
+		// At 15 of 15 the ready chest's effect shows in place of the chest; a tap opens it.
+		m_Game.Server.Push("SC_ZhaoJiangZhenYingInfo camp=1 zjrate=60 lefttimes=9 chesttimes=15 freetimes=0 chestitemid=0 oncecost=50");
+		Assert.True(m_Game.RunUntil(() => camp.GetObject("effect_box").m_bVisible), "chest ready");
+		m_Game.Click(camp, "effect_box");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCampBox>.Instance(false) != null), "chest opened");
+		m_Game.Click(GameFixture.Panel("ui/uishop_camp_box.xml"), "btn_close");
 
 		// Closing with draws left asks first; OK closes, back to the recruit screen.
 		m_Game.Click(camp, "btn_close");
