@@ -405,6 +405,22 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
 	}
 
+	// The function preview (config/newfunc.csv) at the right edge of the campaign's stage map: a row
+	// of a function with no detail page tells its opening level.
+	[Fact]
+	public void FunctionPreviewRowTellsOpeningLevel()
+	{
+		m_Game.Server.Replies.Add(Chapter1);
+		OpenChapter1();
+		UIList list = (UIList)GameFixture.Panel("ui/ui_newopen.xml").GetObject("elist", UIObject.UIObjectType.List);
+		Assert.Equal("Guild", GameFixture.RowText(list, 2, "etext"));
+		m_Game.ClickRow(list, 2, "ebutton");
+		UIObject row = GameFixture.RowObject(list, 2, "ebutton");
+		Assert.True(row.m_pOwner.m_fX + row.m_Rect.m_fRight <= UIManager.m_fScreenWidth, "row on the screen");
+		Assert.True(GameFixture.TipShown("Guild" + StringManager.GetString("FUNCOPENTIP2") + "15" + StringManager.GetString("FUNCOPENTIP4")), "opening level told");
+		BackToCity();
+	}
+
 	// Foreign invasion: an invader pushed (1562) waits on the hard chapters (config/foeinvasion.csv);
 	// its challenge view fights it (1563), and the result (1564), sent with the recorded fight, counts
 	// the challenge and shows the rewards; the fight left, the hard chapters and invaders are back.
