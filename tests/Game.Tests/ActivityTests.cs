@@ -132,6 +132,36 @@ public class ActivityTests
 		Events(LoginEvents);
 	}
 
+	// Single recharge (type 200): a tier of two rewards reached; its claim (5649) is sent.
+	[Fact]
+	public void SingleRechargeTierClaimed()
+	{
+		Events("SC_ActivityDataList activitylist=[ {id=3005 avttype=200 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=60 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} {RewardType=51 defineid=0 count=20 extinfo=\"\"} ]} ]} ]");
+		OpenCentre(ActivityType.DanChong);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityCZSL>.Instance(false) != null), "single recharge tab");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityCZSL.xml").GetObject("list_Award", UIObject.UIObjectType.List);
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Item_Get");
+		Assert.Contains("avtid=3005", m_Game.Server.WaitFor(5649, 3000, from).Fields);
+		CloseCentre();
+		Events(LoginEvents);
+	}
+
+	// Treasure hunt (rob, type 500): a reached tier's claim (5649) is sent.
+	[Fact]
+	public void RobTierClaimed()
+	{
+		Events("SC_ActivityDataList activitylist=[ {id=3006 avttype=500 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=5 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ]} ]");
+		OpenCentre(ActivityType.DuoBao);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityRob>.Instance(false) != null), "rob tab");
+		UIList list = (UIList)GameFixture.Panel("ui/uiActivityRob.xml").GetObject("list_Award", UIObject.UIObjectType.List);
+		int from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_Get");
+		Assert.Contains("avtid=3006", m_Game.Server.WaitFor(5649, 3000, from).Fields);
+		CloseCentre();
+		Events(LoginEvents);
+	}
+
 	// A2: daily sign-in: today's cell claims (796), the reply marks the day signed, and a second tap
 	// on the signed day sends nothing (it shows the item instead).
 	[Fact]
@@ -770,8 +800,13 @@ public class ActivityTests
 		Assert.Contains("num=1", m_Game.Server.WaitFor(5727, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewardsForDaLeTou.xml") != null, 1500), "prize shown");
 		Assert.Equal(0u, ActivityManage.m_DaLeTouData.freeCount);
+		m_Game.Server.Replies.Add("on 5731\n  SC_SupperLotto_OpenRankEncShow List=[ {startRank=4 endRank=10 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} ]} ] KFList=[]");
 		m_Game.Click(panel, "button_ShowAward");
 		Assert.NotNull(m_Game.Server.WaitFor(5731, 3000, from));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityDaLeTouRewardRank.xml") != null), "prize pool");
+		UIPanel pool = GameFixture.Panel("ui/uiActivityDaLeTouRewardRank.xml");
+		Assert.Single(((UIList)pool.GetObject("list_players")).m_ListElement);
+		m_Game.Click(pool, "btnclose");
 		CloseCentre();
 		ActivityManage.m_DaLeTouData.endTime = 0;
 	}
