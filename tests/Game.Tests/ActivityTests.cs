@@ -540,6 +540,9 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7Data[0].show == 3), "taken");
 		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
+		m_Game.Click(panel, "button_help");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7DayHelp>.Instance(false) != null), "7-day help");
+		m_Game.Click(GameFixture.Panel("ui/ui7DayHelp.xml"), "button_OK");
 		m_Game.Click(GameFixture.Panel("ui/ui7Daymain.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7DayHuodong>.Instance(false) == null), "closed");
 		// the event over again, so the centre has no 7-day ranking tab in the other tests
