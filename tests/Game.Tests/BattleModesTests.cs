@@ -112,7 +112,7 @@ on 2048
   SC_OpenJdxl targetid=r10001 isOpenUI=1 friendtimes=3 openui=1 landlist=[
     {landid=1 open=1 gain=0 lefttime=0 bd=0 guid=g1 xltype=0 timetype=0}
     {landid=2 open=1 gain=1 lefttime=100 bd=0 guid=g2 xltype=0 timetype=1}
-    {landid=3 open=0 gain=0 lefttime=0 bd=0 guid=g3 xltype=0 timetype=0}
+    {landid=3 open=1 gain=1 lefttime=0 bd=0 guid=g3 xltype=0 timetype=0}
     {landid=4 open=0 gain=0 lefttime=0 bd=0 guid=g4 xltype=0 timetype=0}
     {landid=5 open=0 gain=0 lefttime=0 bd=0 guid=g5 xltype=0 timetype=0}
     {landid=6 open=0 gain=0 lefttime=0 bd=0 guid=g6 xltype=0 timetype=0}
@@ -131,6 +131,18 @@ on 2050
 		Assert.Equal(UIStarShowType.UIStarShowType_self, StarManage.m_showUiByType);
 		UIPanel panel = GameFixture.Panel("ui/uistar.xml");
 		Assert.EndsWith(" #C3", GameFixture.Text(panel, "zhengyatimes"));
+		// The explore button (a 3D control) asks for exploration (2098); the one-key collect (2061,
+		// below the money bar) shows the gains, whose confirm takes them (2063).
+		int before = m_Game.Server.Received.Count;
+		m_Game.Click(panel, "tansuo");
+		Assert.NotNull(m_Game.Server.WaitFor(2098, 3000, before));
+		m_Game.Server.Replies.Add("on 2061\n  SC_JdxlShowAllEnc enclist=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ]");
+		m_Game.Click(panel, "onekeyget");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistaronekeyget.xml") != null), "gains shown");
+		m_Game.Click(GameFixture.Panel("ui/uistaronekeyget.xml"), "sureBtn");
+		Assert.NotNull(m_Game.Server.WaitFor(2063, 3000, from));
+		if (GameFixture.Panel("ui/uistaronekeyget.xml") != null)
+			m_Game.Click(GameFixture.Panel("ui/uistaronekeyget.xml"), "btnclose");
 
 		m_Game.Click(panel.GetObject("star_image_0", UIObject.UIObjectType.Icon));
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarZhanLing>.Instance(false) != null, 30), "occupy screen");
