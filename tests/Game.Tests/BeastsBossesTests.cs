@@ -68,6 +68,11 @@ on 1824
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(gift, "progress_txt") == "30/100", 100), "closeness shown");
 		m_Game.Click(gift, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
+		// The maid (a 3D model) opens her hall; its close goes back to the store.
+		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "shinv");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryDaTing>.Instance(false) != null, 30), "maid's hall");
+		m_Game.Click(GameFixture.Panel("ui/uijewelrydating.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnclose");
 		m_Game.Frames(3);
 		GameFixture.Dump(m_Out, "end");
