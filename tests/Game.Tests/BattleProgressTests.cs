@@ -444,20 +444,27 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
 	}
 
-	// The function strip on the chapter page: a recommended function's row opens its detail
-	// (config/newfunc.csv), which OK closes.
+	// The function preview (config/newfunc.csv) at the right edge of the campaign's stage map: a
+	// recommended function's row opens its detail, which OK closes; a row of a function with no
+	// detail page tells its opening level.
 	[Fact]
-	public void FunctionStripDetailClosesOnOk()
+	public void FunctionPreviewRowsOpenDetailOrTellLevel()
 	{
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_chapter.xml") != null && IGameUI<UIFuncTip>.Instance(false) != null), "chapter page and strip " + State());
-		UIList strip = (UIList)GameFixture.Panel("ui/ui_newopen.xml").GetObject("elist");
-		m_Game.Settle(strip);
-		((UIImage)GameFixture.RowObject(strip, 0, "ebutton")).m_pCallBack(); // the row lies off screen (x 2012)
+		m_Game.Server.Replies.Add(Chapter1);
+		OpenChapter1();
+		UIList list = (UIList)GameFixture.Panel("ui/ui_newopen.xml").GetObject("elist", UIObject.UIObjectType.List);
+		m_Game.Settle(list);
+		m_Game.ClickRow(list, 0, "ebutton");
 		UIPanel detail = GameFixture.Panel("ui/ui_newfuncdetail.xml");
 		Assert.Equal("Daily Trials", GameFixture.Text(detail, "name_text"));
 		m_Game.Click(detail, "okbutton");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewFunc>.Instance(false) == null, 30), "detail closed " + State());
+		Assert.Equal("Guild", GameFixture.RowText(list, 2, "etext"));
+		m_Game.ClickRow(list, 2, "ebutton");
+		UIObject row = GameFixture.RowObject(list, 2, "ebutton");
+		Assert.True(row.m_pOwner.m_fX + row.m_Rect.m_fRight <= UIManager.m_fScreenWidth, "row on the screen");
+		Assert.True(GameFixture.TipShown("Guild" + StringManager.GetString("FUNCOPENTIP2") + "15" + StringManager.GetString("FUNCOPENTIP4")), "opening level told");
+		BackToCity();
 	}
 
 	// Foreign invasion: an invader pushed (1562) waits on the hard chapters (config/foeinvasion.csv);
