@@ -156,8 +156,8 @@ on 2050
 		if (IGameUI<UIStarZhanLing>.Instance(false) != null)
 			m_Game.Click(occupy, "btnclose");
 		// a locked land asks for the one before it
-		m_Game.Click(panel.GetObject("star_image_2", UIObject.UIObjectType.Icon));
-		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Take Ice Star first."), 30), "locked land");
+		m_Game.Click(panel.GetObject("star_image_3", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Take Fire Star first."), 30), "locked land");
 
 		m_Game.Click(panel.GetObject("star_image_1", UIObject.UIObjectType.Icon));
 		Assert.Contains("landid=2", m_Game.Server.WaitFor(2050, 5000, from).Fields);
