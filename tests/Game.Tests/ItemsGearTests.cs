@@ -261,6 +261,13 @@ on 6162
 			Console.SetOut(console);
 		}
 		Assert.DoesNotContain("ItemFabaoQianghua.", log.ToString());
+		// its icon lists the treasures to pick another; the orb picked closes the list
+		m_Game.Click(page, "iconitem");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) != null), "treasure list");
+		UIList pick = (UIList)GameFixture.Panel("ui/uiGaizaoQiangHuaCheck.xml").GetObject("listequip");
+		Assert.Contains("Fire Orb", GameFixture.RowText(pick, 0, "txtname0"));
+		m_Game.ClickRow(pick, 0, "iconitem0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) == null), "orb picked");
 	}
 
 	// Job 12: the treasure's advance page shows the next step's cost, and use sends 6197 for it;
