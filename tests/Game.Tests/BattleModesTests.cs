@@ -506,6 +506,8 @@ on 5376
 		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetail>.Instance(false) != null, 30), "orb detail");
 		m_Game.Click(GameFixture.Panel("ui/ItemFabaoConfigDetailMain.xml"), "btnfabaoSp");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ItemFabaoConfigDetail>.Instance(false) == null, 30), "shard tab");
+		UIList ways = (UIList)GameFixture.Panel("ui/uifabaospconfigdetail.xml").GetObject("listpartner");
+		Assert.Contains("Plunder", GameFixture.RowText(ways, 0, "txtname"));
 		m_Game.Click(GameFixture.Panel("ui/ItemFabaoConfigDetailMain.xml"), "btnclose");
 		shards.m_Scroll.m_fSlider = 0f;
 		m_Game.Frames(1);
