@@ -222,7 +222,9 @@ public class GuildTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemberList>.Instance(false) != null && ((UIList)GameFixture.Panel("ui/uijuntuan_memberlist.xml").GetObject("rivalList")).m_ListElement.Count == 2), "member list");
 		UIList rows = (UIList)GameFixture.Panel("ui/uijuntuan_memberlist.xml").GetObject("rivalList");
 		m_Game.Frames(30); // the rows come to rest
-		m_Game.ClickRow(rows, rows.m_ListElement.FindIndex(e => ((UIText)e.m_Collection.GetObject("jt_name")).m_strText.EndsWith("Ann")), "rob5");
+		int nAnn = rows.m_ListElement.FindIndex(e => ((UIText)e.m_Collection.GetObject("jt_name")).m_strText.EndsWith("Ann"));
+		Assert.Equal(("Positions", "Remove"), (GameFixture.RowText(rows, nAnn, "txt_saodang5"), GameFixture.RowText(rows, nAnn, "txt_saodang")));
+		m_Game.ClickRow(rows, nAnn, "rob5");
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemRenmin>.Instance(false) != null), "positions");
 		UIPanel renming = GameFixture.Panel("ui/uijuntuan_renming.xml");
 		Assert.Equal("Hand over", GameFixture.Text(renming, "etext0"));
