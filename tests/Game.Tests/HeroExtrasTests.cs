@@ -65,16 +65,12 @@ public class HeroExtrasTests
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(up, "txt_next_attr_level") == "3"), "next level shown");
 		Assert.Equal("2", GameFixture.Text(up, "txt_cur_attr_level"));
 
-		// Special tab: the six lineup slots (the server's order), three to a row, numbered.
-		const string Lineup = "SC_PlayerFormation sgz=0 usedress=0 partners=[ {pos=1 uuidlist=[ {mtype=1 uuid=r10001} ]} ] backpartners=[] dresslist=[] buzhen=[1 2 3 4 5 6] fightpet=\"\"";
-		m_Game.Server.Push(Lineup);
-		Assert.True(m_Game.RunUntil(() => FormationManager.m_PartnerBuZhen.Count == 6), "slot order");
+		// Special tab: the six lineup slots (the login's order), three to a row, numbered.
 		m_Game.Click(buzhen, "btn_special");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uizhenfa_special.xml") != null), "special tab");
 		UIList slots = (UIList)GameFixture.Panel("ui/uizhenfa_special.xml").GetObject("list_partner_info");
 		Assert.Equal(2, slots.m_ListElement.Count);
 		Assert.Equal("6", GameFixture.RowText(slots, 1, "txt_weihao2"));
-		m_Game.Server.Push(Lineup.Replace("[1 2 3 4 5 6]", "[]"));
 
 		m_Game.Click(buzhen, "btn_close");
 		BackToMainCity();

@@ -342,18 +342,14 @@ on 1797
 		if (GameFixture.Panel("ui/uichangepartner.xml") != null)
 			CloseTo("ui/uichangepartner.xml", "btnclose");
 
-		// Helpers: with the six helper places empty (as the server sends them), the first place's
+		// Helpers: with the six helper places empty (as the login sends them), the first place's
 		// "+" opens the hero picker for place 7.
-		const string Lineup = "SC_PlayerFormation sgz=0 usedress=0 partners=[ {pos=1 uuidlist=[ {mtype=1 uuid=r10001} ]} ] backpartners=[\"\" \"\" \"\" \"\" \"\" \"\"] dresslist=[] buzhen=[] fightpet=\"\"";
-		m_Game.Server.Push(Lineup);
-		Assert.True(m_Game.RunUntil(() => FormationManager.m_PartnerHelperUUID.Count == 6), "helper places");
 		m_Game.Click(GameFixture.Panel("ui/uipartnerconfig.xml"), "btnhelp");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerhelp.xml") != null), "helpers");
 		m_Game.Frames(5);
 		m_Game.Click(GameFixture.Panel("ui/uipartnerhelp.xml"), "effect_add0");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIChangePartner>.Instance(false) != null && IGameUI<UIChangePartner>.Instance(false).m_curChangePartnerPos == 7), "hero picker for a helper");
 		CloseTo("ui/uichangepartner.xml", "btnclose");
-		m_Game.Server.Push(Lineup.Replace("[\"\" \"\" \"\" \"\" \"\" \"\"]", "[]"));
 		CloseTo("ui/uipartnerhelp.xml", "btnclose");
 		CloseTo("ui/uipartnerconfig.xml", "btnclose");
 	}
