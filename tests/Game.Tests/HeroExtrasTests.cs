@@ -400,8 +400,11 @@ on 1314
 		m_Game.ClickRow(types, 2, "leftbtn");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibestrong_goto.xml") != null), "other advice");
 		Assert.Equal("Fight in the arena", GameFixture.RowText(GameFixture.Panel("ui/uibestrong_goto.xml"), "elist", 0, "titletext"));
-
-		m_Game.Click(GameFixture.Panel("ui/uibestrong.xml"), "btnclose");
+		// back to type 1 over the other advice; its hero-level row's go closes the screen for the leader
+		m_Game.ClickRow(types, 0, "leftbtn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/iwillbestrong.xml") != null && GameFixture.Panel("ui/uibestrong_goto.xml") == null), "hero advice again");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/iwillbestrong.xml").GetObject("elist", UIObject.UIObjectType.List), 0, "gotobutton0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibestrong.xml") == null && GameFixture.Panel("ui/iwillbestrong.xml") == null), "go closes the screen");
 		BackToMainCity();
 	}
 
