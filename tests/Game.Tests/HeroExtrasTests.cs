@@ -397,6 +397,9 @@ on 1314
 		m_Game.ClickRow(types, 1, "leftbtn");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibestrong_equip.xml") != null), "equipment advice");
 		Assert.Contains("Bronze Sword", GameFixture.Text(GameFixture.Panel("ui/uibestrong_equip.xml"), "name0"));
+		m_Game.Click(GameFixture.Panel("ui/uibestrong_equip.xml"), "equip0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipconfigdetail2.xml") != null), "piece detail");
+		m_Game.Click(GameFixture.Panel("ui/uiequipconfigdetail2.xml"), "btnclose");
 		m_Game.ClickRow(types, 2, "leftbtn");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibestrong_goto.xml") != null), "other advice");
 		Assert.Equal("Fight in the arena", GameFixture.RowText(GameFixture.Panel("ui/uibestrong_goto.xml"), "elist", 0, "titletext"));
