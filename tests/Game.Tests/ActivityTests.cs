@@ -557,6 +557,8 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui7DayHelp.xml") != null), "7-day help");
 		Assert.Equal("X1", GameFixture.Text(GameFixture.Panel("ui/ui7DayHelp.xml"), "text_Hero_1_Num"));
 		Assert.Equal("Day 7: buy Dragon Knight shard x5", GameFixture.RowText(GameFixture.Panel("ui/ui7DayHelp.xml"), "list_Half_Info", 6, "text_Item_Info"));
+		m_Game.Click(GameFixture.Panel("ui/ui7DayHelp.xml"), "button_OK");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui7DayHelp.xml") == null && IGameUI<Activity7DayHuodong>.Instance(false) != null), "help closed");
 		m_Game.ToMainCity();
 		// the event over again, so the centre has no 7-day ranking tab in the other tests
 		m_Game.Server.Push("SC_Day7Data endtime=0 encendtime=0 activityend=1 init=1 curday=1 datalist=[]");
