@@ -37,11 +37,12 @@ on 1538
 	}
 
 	// MainBottom "fuben" → chapter page → chapter 1's stage map.
-	UIPanel OpenChapter1()
+	UIPanel OpenChapter1(Action onChapters = null)
 	{
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "fuben");
 		UIPanel chapter = GameFixture.Panel("ui/fuben_chapter.xml");
 		Assert.True(chapter != null, "chapter page " + State());
+		onChapters?.Invoke();
 		m_Game.Click(Find(chapter, o => o.m_UserData is Duplicate.Chapter && ((Duplicate.Chapter)o.m_UserData).m_uID == 1));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/fuben_stage.xml") != null), "stage map");
 		return GameFixture.Panel("ui/fuben_stage.xml");
@@ -444,21 +445,24 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => IGameUI<UILevelUp>.Instance(false) == null, 300), "closed");
 	}
 
-	// The function preview (config/newfunc.csv) at the right edge of the campaign's stage map: a
-	// recommended function's row opens its detail, which OK closes; a row of a function with no
-	// detail page tells its opening level.
+	// The function preview (config/newfunc.csv) at the right edge of the campaign's chapter page: a
+	// recommended function's row opens its detail, which OK closes; on the stage map a row of a
+	// function with no detail page tells its opening level.
 	[Fact]
 	public void FunctionPreviewRowsOpenDetailOrTellLevel()
 	{
 		m_Game.Server.Replies.Add(Chapter1);
-		OpenChapter1();
-		UIList list = (UIList)GameFixture.Panel("ui/ui_newopen.xml").GetObject("elist", UIObject.UIObjectType.List);
-		m_Game.Settle(list);
-		m_Game.ClickRow(list, 0, "ebutton");
-		UIPanel detail = GameFixture.Panel("ui/ui_newfuncdetail.xml");
-		Assert.Equal("Daily Trials", GameFixture.Text(detail, "name_text"));
-		m_Game.Click(detail, "okbutton");
-		Assert.True(m_Game.RunUntil(() => IGameUI<UINewFunc>.Instance(false) == null, 30), "detail closed " + State());
+		UIList list = null;
+		OpenChapter1(() =>
+		{
+			list = (UIList)GameFixture.Panel("ui/ui_newopen.xml").GetObject("elist", UIObject.UIObjectType.List);
+			m_Game.ClickRow(list, 0, "ebutton");
+			UIPanel detail = GameFixture.Panel("ui/ui_newfuncdetail.xml");
+			Assert.True(detail != null, "detail " + State());
+			Assert.Equal("Daily Trials", GameFixture.Text(detail, "name_text"));
+			m_Game.Click(detail, "okbutton");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UINewFunc>.Instance(false) == null, 30), "detail closed " + State());
+		});
 		Assert.Equal("Guild", GameFixture.RowText(list, 2, "etext"));
 		m_Game.ClickRow(list, 2, "ebutton");
 		UIObject row = GameFixture.RowObject(list, 2, "ebutton");
