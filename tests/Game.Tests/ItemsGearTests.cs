@@ -84,7 +84,11 @@ on 6149
 		m_Game.ClickRow(list, 0, "imgitemicon0");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipspdetail.xml") != null), "shard detail");
 		Assert.Equal(2, ((UIList)GameFixture.Panel("ui/uiequipspdetail.xml").GetObject("listpartner", UIObject.UIObjectType.List)).m_ListElement.Count);
-		m_Game.Click(GameFixture.Panel("ui/uiequipspdetail.xml"), "btnclose");
+		// its strip's Equip tab puts the sword's page in its place, whose close closes both
+		m_Game.Click(GameFixture.Panel("ui/ItemEquipDetailMain.xml"), "Equip");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipconfigdetail2.xml") != null && GameFixture.Panel("ui/uiequipspdetail.xml") == null), "equipment page");
+		m_Game.Click(GameFixture.Panel("ui/uiequipconfigdetail2.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemEquipDetailMain>.Instance(false) == null && IGameUI<ItemEquipConfigDetail2>.Instance(false) == null), "both closed");
 		int from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(list, 0, "btnuse0");
 		ReceivedRequest req = m_Game.Server.WaitFor(6149, 3000, from);
