@@ -105,10 +105,18 @@ on 6149
 		m_Game.ToMainCity();
 		list = OpenBag(5);
 		Assert.EndsWith("10/10", GameFixture.RowText(list, 0, "txtitemdesc0"));
+		// the shard's array screen closes back to the bag
+		m_Game.ClickRow(list, 0, "imgitemicon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uizhenfa_item_sp.xml") != null), "the shard's array screen");
+		m_Game.Click(GameFixture.Panel("ui/uizhenfa_main.xml"), "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemZhenFaMain>.Instance(false) == null && IGameUI<UIItemZhenFaSp>.Instance(false) == null), "array screen closed");
 		from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(list, 0, "btnuse0");
 		Assert.Equal(40801u, ((CS_InventoryItemSPCompose)m_Game.Server.WaitFor(6149, 3000, from).Packet).defineid);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemZhenFaMain>.Instance(false) != null), "the array shown");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uizhenfa_item.xml") != null), "the array shown");
+		m_Game.Click(GameFixture.Panel("ui/uizhenfa_main.xml"), "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemZhenFaMain>.Instance(false) == null && IGameUI<UIItemZhenFa>.Instance(false) == null), "the array closed");
+		Assert.True(IGameUI<BagMain>.Instance(false) != null && IGameUI<UIItemInfo>.Instance(false) == null, "back to the bag");
 	}
 
 	// The bag keeps the pieces earlier tests pushed: a tap on the cell holding this one.
