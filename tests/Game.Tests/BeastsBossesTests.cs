@@ -64,14 +64,33 @@ on 1814
 		m_Game.Click(anmo, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 
-		// cultivation (shengmingshuijing.csv): level 1 costs a training pill (40001); "xishou" sends 1799
-		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40001 count=1 cretime=0} ]");
-		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40001) != null), "training pill");
+		// cultivation (shengmingshuijing.csv): level 1 costs a training pill (40001); with none, the
+		// cost's tap lists the pill's get-ways (commoditys.csv); with one, "xishou" sends 1799
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40001) == null), "no training pill");
 		m_Game.Click(GameFixture.Panel("ui/uijewelrystore.xml"), "btnxiulian");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uijewelryxiulian.xml") != null, 30), "cultivation");
-		m_Game.Click(GameFixture.Panel("ui/uijewelryxiulian.xml"), "xishou");
+		UIPanel xiulian = GameFixture.Panel("ui/uijewelryxiulian.xml");
+		m_Game.Click(xiulian.GetObject("needitemimage0", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemGetWay>.Instance(false) != null, 30), "pill's get-ways");
+		UIPanel getway = GameFixture.Panel("ui/uigetway.xml");
+		Assert.StartsWith("Daily Trials", GameFixture.RowText(getway, "listright", 0, "txtname"));
+		Assert.StartsWith("Arena Shop", GameFixture.RowText(getway, "listright", 1, "txtname"));
+		m_Game.Click(getway, "btnclose");
+		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40001 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40001) != null), "training pill");
+		m_Game.Click(xiulian, "xishou");
 		Assert.Contains("sgzlevel=0", m_Game.Server.WaitFor(1799, 5000, from).Fields);
-		m_Game.Click(GameFixture.Panel("ui/uijewelryxiulian.xml"), "btnclose");
+		// three crystals taken (1798): the fourth shows its award, exp pills, whose tap opens their info
+		m_Game.Server.Push("SC_PlayerFormationSgzLevel sgzlevel=3");
+		UIObject award = xiulian.GetObject("txt_awarditemImage", UIObject.UIObjectType.Icon);
+		Assert.True(m_Game.RunUntil(() => award.m_bVisible && award.m_UserData != null), "crystal IV's award");
+		m_Game.Click(award);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null, 30), "award's info");
+		IGameUI<UIItemInfo>.Close();
+		m_Game.Server.Push("SC_PlayerFormationSgzLevel sgzlevel=0");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_sgz == 0), "the login's crystals");
+		m_Game.Click(xiulian, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIJewelryStore>.Instance(false) != null, 30), "back to the store");
 
 		// The gift screen shows the first maid; with roses (40201) in the bag the one-key gift

@@ -64,6 +64,13 @@ public class HeroExtrasTests
 		Assert.Equal((byte)1, ((CS_UpLevelZF)m_Game.Server.WaitFor(9221, 3000, from).Packet).zflevel);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(up, "txt_next_attr_level") == "3"), "next level shown");
 		Assert.Equal("2", GameFixture.Text(up, "txt_cur_attr_level"));
+		// level 3 costs two scrolls, one held: the tap lists the scroll's get-ways (commoditys.csv) and sends nothing
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(up, "btn_levelup");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ItemGetWay>.Instance(false) != null), "scroll's get-ways");
+		Assert.StartsWith("Daily Trials", GameFixture.RowText(GameFixture.Panel("ui/uigetway.xml"), "listright", 0, "txtname"));
+		Assert.Null(m_Game.Server.WaitFor(9221, 200, from));
+		m_Game.Click(GameFixture.Panel("ui/uigetway.xml"), "btnclose");
 
 		// Special tab: the six lineup slots (the login's order), three to a row, numbered.
 		m_Game.Click(buzhen, "btn_special");
