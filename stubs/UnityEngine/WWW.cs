@@ -109,7 +109,7 @@ namespace UnityEngine
 	// No art exists: a bundle's main asset is a blank object of the Unity type its bytes start with
 	// ("GameObject", "Texture2D", "Material", "AudioClip", "Font", "Mesh"), otherwise null; Load(name, type) answers a blank object of that type.
 	// A GameObject's further lines, if any, name its child objects (blank, one a line), or, as "clip NAME SECONDS",
-	// a clip of that length on its Animation.
+	// a clip of that length on its Animation, or, as "box CX CY CZ SX SY SZ", a BoxCollider of that centre and size.
 	public class AssetBundle : Object
 	{
 		byte[] m_Bytes;
@@ -144,6 +144,13 @@ namespace UnityEngine
 									GameObject go = (GameObject)m_MainAsset;
 									if (clip.Length == 3 && clip[0] == "clip")
 										(go.GetComponent<Animation>() ?? go.AddComponent<Animation>()).AddClip(new AnimationClip { name = clip[1], length = float.Parse(clip[2], System.Globalization.CultureInfo.InvariantCulture) }, clip[1]);
+									else if (clip.Length == 7 && clip[0] == "box")
+									{
+										float[] f = Array.ConvertAll(clip[1..], v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture));
+										BoxCollider box = go.AddComponent<BoxCollider>();
+										box.center = new Vector3(f[0], f[1], f[2]);
+										box.size = new Vector3(f[3], f[4], f[5]);
+									}
 									else
 										GameObject.CreateAsset(child).transform.SetParent(go.transform, false);
 								}

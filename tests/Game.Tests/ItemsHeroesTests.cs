@@ -232,16 +232,30 @@ on 1024
 		CloseTo("ui/uipartner_redefine.xml", "btn_close");
 	}
 
-	// Job 23: MainBottom btnzrtj opens the recommended lineups; a card opens its lineup and helpers.
+	// Job 23: MainBottom btnzrtj opens the recommended lineups; a card opens its lineup (its heroes, the
+	// owned one marked, a hero's card on its tap) and helpers.
 	[Fact]
 	public void RecommendedLineupsOpen()
 	{
+		// the login's heroes (the Hero alone): those an earlier test gave go
+		m_Game.Server.Push("SC_InventoryPartnerList operate=remove items=[" + string.Concat(RolePartner.m_ListPartners.Where(h => h.uuid != "r10001").Select(h => " {uuid=" + h.uuid + "}")) + " ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.m_ListPartners.Count == 1), "the login's heroes");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "btnzrtj");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uitjzr_main.xml") != null), "recommended lineups open");
 		// the first card's helpers (gonglue_chapter.csv 501): heroes with a get-way show its button
 		m_Game.Frames(60);
 		m_Game.Click(GameFixture.Panel("ui/uitjzr_main.xml"), "btnbei");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_tjzr.xml") != null), "lineup detail");
+		// its six heroes (formation of 501): the Hero (slot 1) marked owned, the Dragon Knight (slot 4) with its recharge get-way
+		UIPanel tj = GameFixture.Panel("ui/uibuzhen_tjzr.xml");
+		Assert.True(tj.GetObject("hadimg1").m_bVisible && !tj.GetObject("getbtn1").m_bVisible, "Hero owned");
+		Assert.True(tj.GetObject("getbtn4").m_bVisible && !tj.GetObject("hadimg4").m_bVisible, "Dragon Knight's get-way");
+		// a tap on the Hero's model (slot 1 stands at 0,0,1.464) opens its card
+		UnityEngine.Vector3 hero = UnityEngine.Camera.main.WorldToScreenPoint(new UnityEngine.Vector3(0f, 1f, 1.464f));
+		m_Game.TapAt(hero.x / UIManager.m_fUIToPixel, (UnityEngine.Screen.height - hero.y) / UIManager.m_fUIToPixel);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerchipinfo2.xml") != null), "Hero's card");
+		Assert.Contains("Hero", GameFixture.Text(GameFixture.Panel("ui/uipartnerchipinfo2.xml"), "txt_partner_name"));
+		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo2.xml"), "btnclose");
 		m_Game.Click(GameFixture.Panel("ui/uibuzhen_tjzr.xml"), "btnyz");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibuzhen_yz.xml") != null), "helpers");
 		UIPanel yz = GameFixture.Panel("ui/uibuzhen_yz.xml");
