@@ -637,6 +637,15 @@ public class GuildTests
 			UIList pirates = (UIList)GameFixture.Panel("ui/ui_jtruqinmain.xml").GetObject("enemy_list");
 			Assert.EndsWith("-Pete", GameFixture.RowText(pirates, 0, "starname0"));
 			Assert.Equal("h1", ((CS_FB_BattleHaiDao)Answer(2421, () => m_Game.ClickRow(pirates, 0, "star_icon0"), null).Packet).haidaoId);
+			// the fold key lifts the info list by its own place in the row (under the money bar, the key alone in view) and back
+			UIList info = (UIList)GameFixture.Panel("ui/ui_jtruqinmain.xml").GetObject("info_list");
+			UIObject key = GameFixture.RowObject(info, 0, "zhedie_btn"), last = GameFixture.RowObject(info, 0, "etext");
+			float top = info.m_Rect.m_fTop;
+			m_Game.ClickRow(info, 0, "zhedie_btn");
+			Assert.True(m_Game.RunUntil(() => info.m_Rect.m_fTop == top - key.m_fInitY), "folded");
+			Assert.True(info.m_Rect.m_fTop + last.m_fInitY + last.m_fHeight <= 50 && info.m_Rect.m_fTop + key.m_fInitY >= 50, "only the key below the money bar");
+			m_Game.ClickRow(info, 0, "zhedie_btn");
+			Assert.True(m_Game.RunUntil(() => info.m_Rect.m_fTop == top), "unfolded");
 			m_Game.Click(GameFixture.Panel("ui/ui_jtruqinmain.xml"), "btnclose");
 			m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
