@@ -97,8 +97,9 @@ public class ActivityTests
 	}
 
 	// A1 (+ A7 cumulative recharge): the centre built from the server's list (the login's: 3001, no
-	// tier reached); the new flag is cleared with the server; with the test's events the
-	// cumulative-recharge tab shows the tier, its claim is sent and the reply marks the tier taken.
+	// tier reached), its tab with 3001's title and text; the new flag is cleared with the server;
+	// with the test's events the cumulative-recharge tab shows the tier, its claim is sent and the
+	// reply marks the tier taken.
 	[Fact]
 	public void CentreOpensFromListAndClaimsReward()
 	{
@@ -109,6 +110,8 @@ public class ActivityTests
 		Assert.Equal(3001u, ActivityManage.m_ActivityDataList[0].id);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLCSL>.Instance(false) != null), "recharge tab");
 		UIPanel lcsl = GameFixture.Panel("ui/uiActivityLCSL.xml");
+		Assert.Equal("Recharge Rewards", GameFixture.Text(lcsl, "text_Title"));
+		Assert.StartsWith("Recharge diamonds", GameFixture.Text(lcsl, "text_Top_1"));
 		UIList list = (UIList)lcsl.GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.Empty(list.m_ListElement);
 		CloseCentre();
@@ -132,17 +135,19 @@ public class ActivityTests
 		Events(LoginEvents);
 	}
 
-	// Single recharge (type 200): a tier of two rewards reached; its claim (5649) is sent.
+	// Single recharge (type 200, activity.csv 3009, its title shown): a tier of two rewards
+	// reached; its claim (5649) is sent.
 	[Fact]
 	public void SingleRechargeTierClaimed()
 	{
-		Events("SC_ActivityDataList activitylist=[ {id=3005 avttype=200 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=60 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} {RewardType=51 defineid=0 count=20 extinfo=\"\"} ]} ]} ]");
+		Events("SC_ActivityDataList activitylist=[ {id=3009 avttype=200 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=60 left=1 total=1 exchange=0 limit=0 gettype=0 reward=[ {RewardType=52 defineid=0 count=500 extinfo=\"\"} {RewardType=51 defineid=0 count=20 extinfo=\"\"} ]} ]} ]");
 		OpenCentre(ActivityType.DanChong);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityCZSL>.Instance(false) != null), "single recharge tab");
+		Assert.Equal("Single Recharge", GameFixture.Text(GameFixture.Panel("ui/uiActivityCZSL.xml"), "text_Title"));
 		UIList list = (UIList)GameFixture.Panel("ui/uiActivityCZSL.xml").GetObject("list_Award", UIObject.UIObjectType.List);
 		int from = m_Game.Server.Received.Count;
 		Tap(list, 0, "button_Item_Get");
-		Assert.Contains("avtid=3005", m_Game.Server.WaitFor(5649, 3000, from).Fields);
+		Assert.Contains("avtid=3009", m_Game.Server.WaitFor(5649, 3000, from).Fields);
 		CloseCentre();
 		Events(LoginEvents);
 	}
@@ -888,17 +893,20 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData == null), "event over");
 	}
 	// A12: the holiday exchange (type 401 in the list, its items in activityitem.csv): its tab
-	// lists the items it takes and the offer; the exchange (5649 → 5650) shows what was got and
-	// the offer sold out.
+	// shows its text and lists the items it takes and the offer; the exchange (5649 → 5650) shows
+	// what was got and the offer sold out. The item exchange and the double drop show their own
+	// texts, the double drop's go opens the campaign and the recruit event's the recruit screen.
 	[Fact]
 	public void HolidayExchangeDone()
 	{
-		// with an item exchange (type 400, activity.csv 3005) and a double drop (type 4, 3006)
-		Events(ActivityList.Substring(0, ActivityList.Length - 1) + "{id=3005 avttype=400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3006 avttype=4 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]");
+		// with an item exchange (type 400, activity.csv 3005), a double drop (type 4, 3006) and a
+		// recruit event (type 3, 3007)
+		Events(ActivityList.Substring(0, ActivityList.Length - 1) + "{id=3005 avttype=400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3006 avttype=4 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3007 avttype=3 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]");
 		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
 		OpenCentre(ActivityType.JieRiDH);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
 		UIPanel panel = GameFixture.Panel("ui/uiActivityJieRiDH.xml");
+		Assert.Equal("Exchange holiday items for rewards.", GameFixture.Text(panel, "text_Top_1"));
 		Assert.Contains("Gold", GameFixture.RowText(panel, "list_item", 0, "text_item_Name"));
 		UIList list = (UIList)panel.GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.Single(list.m_ListElement);
@@ -911,16 +919,27 @@ public class ActivityTests
 		Assert.Equal(0u, ActivityManage.m_ActivityDataList.Find(a => a.id == 3003).listitem[0].left);
 		OpenCentre(ActivityType.Exchange);
 		Assert.Equal("Left 1/1", GameFixture.RowText(GameFixture.Panel("ui/uiActivityDaoju.xml"), "list_Award", 0, "text_Left_Times"));
+		Assert.StartsWith("Exchange items", GameFixture.Text(GameFixture.Panel("ui/uiActivityDaoju.xml"), "text_Top_1"));
 		OpenCentre(ActivityType.SJZDFanBei);
-		m_Game.Click(GameFixture.Panel("ui/uiSLXYActivity.xml"), "button_Go");
+		UIPanel slxy = GameFixture.Panel("ui/uiSLXYActivity.xml");
+		Assert.Equal("Double Drops", GameFixture.Text(slxy, "text_Top1"));
+		Assert.StartsWith("Campaign stages drop double", GameFixture.Text(slxy, "text_Info"));
+		m_Game.Click(slxy, "button_Go");
 		Assert.True(m_Game.RunUntil(() => IGameUI<FubenMain>.Instance(false) != null), "double drop's go: the campaign");
 		// home, as the campaign's home key goes (OnButtonMain: the way back to the centre dropped)
 		GameUIManager.ClearAllSkipData();
 		m_Game.ToMainCity();
+		OpenCentre(ActivityType.ShenJiangZhaoMu);
+		UIPanel zhaomu = GameFixture.Panel("ui/uiActivityZhaomu.xml");
+		Assert.StartsWith("Recruit heroes", GameFixture.Text(zhaomu, "text_Top2"));
+		m_Game.Click(zhaomu, "button_Go");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopPartner>.Instance(false) != null), "recruit event's go: the recruit screen");
+		GameUIManager.ClearAllSkipData();
+		m_Game.ToMainCity();
 		Events(LoginEvents);
 	}
-	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab lists the
-	// days; today's reward is claimed (5699 → 5700), shown and marked taken.
+	// A12: the holiday login (type 2025 in the list, its days pushed with 5698): its tab shows its
+	// title and lists the days; today's reward is claimed (5699 → 5700), shown and marked taken.
 	[Fact]
 	public void HolidayLoginDayClaimed()
 	{
@@ -930,6 +949,7 @@ public class ActivityTests
 		m_Game.Server.Replies.Add("on 5699\n  SC_GetSpecialLoginReward errorcode=0 id=$req.id");
 		OpenCentre(ActivityType.JieRiDL);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDL>.Instance(false) != null), "holiday login tab");
+		Assert.Equal("Holiday Login", GameFixture.Text(GameFixture.Panel("ui/uiActivityJieRiDL.xml"), "text_Title"));
 		UIList list = (UIList)GameFixture.Panel("ui/uiActivityJieRiDL.xml").GetObject("list_Award", UIObject.UIObjectType.List);
 		Assert.Equal(2, list.m_ListElement.Count);
 
