@@ -78,25 +78,26 @@ public class HeroExtrasTests
 
 	// Job 29: Other → titles. An owned title, timed to end in a day of the server's clock, is worn
 	// with "use" in its category; the server's answer makes it the worn title, shown at the top of
-	// the screen.
+	// the screen. The achievement category (title.csv 201, key 4) is listed first.
 	[Fact]
 	public void TitleIsWorn()
 	{
 		long end = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 86400;
 		m_Game.Server.Push("SC_GetTitleData UsedTitleID=0 List=[ {TitleID=101 UseEndTime=" + end + "} ]\nSC_InventoryList operate=updateone items=[ {defineid=40130 count=1 cretime=0} ]");
-		m_Game.Server.Replies.Add("on 5123\n  SC_TitlePanelopenRet list=[]");
+		m_Game.Server.Replies.Add("on 5123\n  SC_TitlePanelopenRet list=[ {defineid=201 progressType=1 val=30} ]");
 		m_Game.Server.Replies.Add("on 5121\n  SC_TitleOperate Sucess=true OperateType=$req.OperateType TitleData={TitleID=$req.titleID UseEndTime=" + end + "}");
 		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(101) != null && RoleItem.GetPlayerCommodity(40130) != null), "titles and a seal pushed");
 		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
 		Assert.NotNull(m_Game.Server.WaitFor(5123, 3000));
 		m_Game.Frames(5);
-		Assert.Equal("Honour", GameFixture.RowText(title, "alltitleList", 0, "titleText"));
+		Assert.Equal("Achievement", GameFixture.RowText(title, "alltitleList", 0, "titleText"));
+		Assert.Equal("Honour", GameFixture.RowText(title, "alltitleList", 1, "titleText"));
 
 		if (!TitleManager.getTitleInfoById(101).m_zanKai)
-			m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
-		Assert.Contains("Brave One", GameFixture.RowText(title, "alltitleList", 1, "gettitle"));
+			m_Game.Click(GameFixture.RowObject(title, "alltitleList", 1, "backImage0"));
+		Assert.Contains("Brave One", GameFixture.RowText(title, "alltitleList", 2, "gettitle"));
 		int from = m_Game.Server.Received.Count;
-		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 1, "btnuse"));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 2, "btnuse"));
 		CS_TitleOperate req = (CS_TitleOperate)m_Game.Server.WaitFor(5121, 3000, from).Packet;
 		Assert.Equal((uint)TITLEOPERATETYPE.USE, req.OperateType);
 		Assert.Equal(101u, req.titleID);
@@ -104,10 +105,11 @@ public class HeroExtrasTests
 		Assert.Contains("Brave One", GameFixture.RowText(title, "owenTitleList", 0, "gettitle"));
 		Assert.Equal(1, TitleManager.getTitleState(TitleManager.getTitleInfoById(101)));
 
-		// a title activated by an item (title.csv 102): with its seal held, its row opens the
-		// activation, which sends it
+		// a title activated by an item (title.csv 102): with its seal held, its row's button reads
+		// as activation and opens it, which sends it
 		Assert.Equal(3, TitleManager.getTitleState(TitleManager.getTitleInfoById(102)));
-		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 2, "btnuse"));
+		Assert.Equal("Activate", GameFixture.RowText(title, "alltitleList", 3, "txtusename"));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 3, "btnuse"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uititleactive.xml") != null), "activation");
 		from = m_Game.Server.Received.Count;
 		m_Game.Click(GameFixture.Panel("ui/uititleactive.xml"), "btnuse");
@@ -115,6 +117,28 @@ public class HeroExtrasTests
 		Assert.Equal((uint)TITLEOPERATETYPE.ACTIVE, req.OperateType);
 		Assert.Equal(102u, req.titleID);
 		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(102) != null && GameFixture.Panel("ui/uititleactive.xml") == null), "title activated");
+
+		// the achievement title: listed, not yet owned, with no totals; its category (open with
+		// module 17) shows its progress from 5124; owned, its attributes add up in the totals
+		UIList chengjiu = (UIList)title.GetObject("chengjiuTitleList", UIObject.UIObjectType.List);
+		Assert.Single(chengjiu.m_ListElement);
+		Assert.True(title.GetObject("shuxingTips").m_bVisible);
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=17 isopen=true} ]");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.ChengJiuTitle)), "module");
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
+		Assert.Contains("Veteran", GameFixture.RowText(title, "alltitleList", 1, "gettitle"));
+		Assert.Equal("Wins 30/100", GameFixture.RowText(title, "alltitleList", 1, "jidutext"));
+		m_Game.Server.Push("SC_GetTitleData UsedTitleID=101 List=[ {TitleID=101 UseEndTime=" + end + "} {TitleID=102 UseEndTime=0} {TitleID=201 UseEndTime=0} ]");
+		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(201) != null), "achievement owned");
+		Assert.False(title.GetObject("shuxingTips").m_bVisible);
+		UIList totals = (UIList)title.GetObject("chengjiuTitleShuXingList", UIObject.UIObjectType.List);
+		Assert.EndsWith("Attack", GameFixture.RowText(totals, 0, "shuxingTitle0"));
+		Assert.EndsWith("+20", GameFixture.RowText(totals, 0, "shuxing0"));
+		Assert.EndsWith("HP", GameFixture.RowText(totals, 0, "shuxingTitle1"));
+		Assert.EndsWith("+200", GameFixture.RowText(totals, 0, "shuxing1"));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
+		m_Game.Server.Push(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_ModouleOpenStatue .*").Value);
+		Assert.True(m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.ChengJiuTitle)), "module back");
 
 		m_Game.Click(title, "btnclose");
 		BackToMainCity();
@@ -503,9 +527,9 @@ on 1314
 		UIPanel title = OpenOther(UIPopOtherMenu.MenuType.eChenhao, "ui/uititle.xml");
 		m_Game.Frames(5);
 		if (!TitleManager.getTitleInfoById(101).m_zanKai)
-			m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
+			m_Game.Click(GameFixture.RowObject(title, "alltitleList", 1, "backImage0"));
 		int from = m_Game.Server.Received.Count;
-		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 1, "btnuse"));
+		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 2, "btnuse"));
 		Assert.NotNull(m_Game.Server.WaitFor(5121, 3000, from));
 		m_Game.Frames(10);
 		Assert.Equal(0u, TitleManager.m_UesedTitleID);
