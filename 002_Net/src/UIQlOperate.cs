@@ -81,11 +81,13 @@ class UIQlOperate : IGameUI<UIQlOperate>
         m_txtClMoney = m_uiPanel.GetObject("txt_cl_money", UIObject.UIObjectType.Text) as UIText;
 
         SortListAndShowItem();
+        UIQiLingXiangQianBaoAnimation.Init();
     }
 
     protected override void OnDestroy()
     {
         m_uiPanel.Destroy();
+        UIQiLingXiangQianBaoAnimation.OnDestroy();
     }
 
     internal override void OnUpdate()
@@ -419,7 +421,9 @@ class UIQlOperate : IGameUI<UIQlOperate>
 
     void OnClickOneKeyXiangQian()
     {
-        QlManager.JudgeXiangQianBaoShi(m_curQlId);
+        List<QiLingxianqian> list = QlManager.JudgeXiangQianBaoShi(m_curQlId);
+        if (list != null)
+            UIQiLingXiangQianBaoAnimation.m_moveData = new QiLingxianqianMoveData { m_qiLingId = m_curQlId, m_xiangQianId = list };
     }
 
     static void ShowItemGetway(uint uItemID)

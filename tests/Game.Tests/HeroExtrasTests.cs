@@ -30,6 +30,16 @@ public class HeroExtrasTests
 		Assert.True(m_Game.RunUntil(() => list.m_ListElement.All(e => e.m_fAnim == 0f), 600), strList + " settles");
 	}
 
+	// The spirit weapon's first gem slot, tapped, names the gem set in it.
+	void SlotShows(UIPanel op, string strGem)
+	{
+		m_Game.Click(GameFixture.RowObject(op, "qilingbaoshilist", 0, "icon_0"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqilingxiangqianxiexia.xml") != null), "slot popup");
+		Assert.Contains(strGem, GameFixture.Text(GameFixture.Panel("ui/uiqilingxiangqianxiexia.xml"), "baoshiname"));
+		m_Game.TapAt(10f, 700f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqilingxiangqianxiexia.xml") == null), "slot popup closed");
+	}
+
 	void BackToMainCity()
 	{
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.All(p => p.m_strFileName == "namerender" || p.m_strFileName.StartsWith("ui/main_") || p.m_strFileName == "ui/ui_newopen.xml"), 1500),
@@ -260,14 +270,33 @@ on 1831
 		m_Game.Click(op, "btn_qh");
 		Assert.Equal(31u, ((QL_CS_QiangHua)m_Game.Server.WaitFor(9475, 3000, from).Packet).qlid);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(op, "txt_qh_level") == "lv.2/5"), "level shown");
-		// The attribute tab's one-key inlay puts a held gem in its slot; the request carries the id
-		// in one byte.
+		// The attribute tab: a held gem's inlay, then the one-key inlay (the better gem replaces it);
+		// each reply flies the gem into its slot, which then shows it, and tells so. The request
+		// carries the id in one byte.
 		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40701 count=1 cretime=0} ]");
-		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40701) == 1), "gem pushed");
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40702 count=1 cretime=0} ]");
+		m_Game.Server.Replies.Add(@"
+on 9485
+  SC_InventoryList operate=updateone items=[ {defineid=40701 count=0 cretime=0} ]
+  QL_SC_QLXiangQianRet errcode=0 qlid=31 shibnub=0 xqlist=[ {defineid=40701 index=1} ]
+on 9485
+  SC_InventoryList operate=updateone items=[ {defineid=40702 count=0 cretime=0} ]
+  QL_SC_QLXiangQianRet errcode=0 qlid=31 shibnub=0 xqlist=[ {defineid=40702 index=1} ]
+");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40702) == 1), "gems pushed");
 		m_Game.Click(op, "btn_shuxing");
+		UIList bag = (UIList)op.GetObject("baoshiitemlist");
+		m_Game.ClickRow(bag, 0, "baoshiicon1");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqilingxiangqian.xml")?.m_vScale.x == 1f), "gem popup");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uiqilingxiangqian.xml").GetObject("baoshi_list"), 0, "xiangqian");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Gem set.") && !GameFixture.RowObject(bag, 0, "baoshiicon1").m_bVisible, 300), "gem set");
+		SlotShows(op, "Piercing gem Lv1");
+		m_Game.RunUntil(() => IGameUI<UITipsMessage>.Instance(false) == null, 600);
 		from = m_Game.Server.Received.Count;
 		m_Game.Click(op, "btn_onekey");
 		Assert.Equal((byte)31, ((QL_CS_QLXiangQian)m_Game.Server.WaitFor((int)GamePacket.ID.QL_CS_QLXIANGQIAN, 3000, from).Packet).qlid);
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("Gem set.") && bag.m_ListElement.Count == 0, 300), "one-key set");
+		SlotShows(op, "Piercing gem Lv2");
 		m_Game.Click(op, "btnclose");
 		ql = GameFixture.Panel("ui/uiqilingmain.xml");
 
