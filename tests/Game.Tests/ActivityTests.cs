@@ -107,6 +107,7 @@ public class ActivityTests
 		Assert.NotNull(m_Game.Server.WaitFor(5652, 3000, from));
 		Assert.NotNull(m_Game.Server.WaitFor(5673, 3000, from));
 		Assert.Equal(3001u, ActivityManage.m_ActivityDataList[0].id);
+		Assert.True(m_Game.RunUntil(() => ((UIObject3D)GameFixture.Panel("ui/uiactiveButMain.xml").GetObject("guide")).m_RenderInstance.GetRenderObject() != null), "the guide's effect");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityLCSL>.Instance(false) != null), "recharge tab");
 		UIPanel lcsl = GameFixture.Panel("ui/uiActivityLCSL.xml");
 		UIList list = (UIList)lcsl.GetObject("list_Award", UIObject.UIObjectType.List);

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -555,10 +556,15 @@ on 1029
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(fight, FightButton(fight));
 		Assert.True(m_Game.RunUntil(() => BattleManager.m_State == BattleManager.EBattleState.Fighting), "battle");
-		Assert.Contains(EffectManager.m_ListCacheEffect, c => c.m_uID == BattleTop.DROPITEM_EFFECT); // effect.csv row found
+		EffectManager.EffectCache drop = EffectManager.m_ListCacheEffect.Find(c => c.m_uID == BattleTop.DROPITEM_EFFECT); // effect.csv row found
+		Assert.True(m_Game.RunUntil(() => drop.m_CacheInstance.GetRenderObject() != null), "its art loaded");
 		Assert.Equal("None shall pass the gate!", GameFixture.Text(GameFixture.Panel("ui/headtalk.xml"), "text_1"));
 		AIFightObject hero = AIManager.m_FightObject[0], bandit = AIManager.m_FightObject[AIManager.SIDE_COUNT];
 		Assert.True(m_Game.RunUntil(() => bandit.Freezed()), "bandit frozen");
+		// The hit's number is drawn from the damage sheet (uitexture/damage.png), its glyphs on it.
+		Assert.True(m_Game.RunUntil(() => DamageNumber.m_ListDamage.Count > 0), "hit number");
+		Texture2D sheet = (Texture2D)typeof(DamageNumber).GetField("m_Texture", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+		Assert.True(sheet != null && DamageNumber.m_ListDamage[0].m_Render.TrueForAll(r => r.xMax <= sheet.width && -r.y <= sheet.height), "number on the sheet");
 		Assert.Contains(hero.m_ListBuff, b => b.m_Result.m_ResultType == SkillConfig.ResultType.IncAttack);
 		Assert.True(m_Game.RunUntil(() => IGameUI<BattleQTE>.Instance(false) != null), "team skill offered " + State());
 		m_Game.Click(GameFixture.Panel("ui/battle_qte.xml"), "skillicon");

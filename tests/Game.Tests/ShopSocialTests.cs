@@ -639,6 +639,7 @@ on 777
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPlayerFormation>.Instance(false) != null), "line-up screen");
 		UIPanel look = GameFixture.Panel("ui/uiplayer_formation.xml");
 		Assert.Contains("Archer", GameFixture.Text(look, "role_name"));
+		Assert.True(m_Game.RunUntil(() => ((UIObject3D)look.GetObject("partner3d")).m_RenderInstance.GetRenderObject() != null), "the Archer's model");
 		Assert.Equal("30", GameFixture.Text(look, "role_level"));
 		Assert.Equal("9000", GameFixture.Text(look, "txt_attr0"));
 
