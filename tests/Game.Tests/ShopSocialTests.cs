@@ -148,9 +148,10 @@ on 1282
 		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uishop_gift.xml").GetObject("list_gifts"), 0, "btn_buy");
 		Assert.Contains("level=0", Sent(5664, n).Fields);
 		tab(E_SHOP_TYPE.E_MYSTERY, "ui/uishop_zhenfa.xml");
-		m_Game.Server.Push("SC_OpenShop shoptype=4 refreshtimes=1 refreshmoney=20 item=[ {pos=0 itemtype=4 defineid=40101 num=2 moneytype=2 money=50 buycd=0} ]");
+		// A line of three shows only when full.
+		m_Game.Server.Push("SC_OpenShop shoptype=4 refreshtimes=1 refreshmoney=20 item=[ {pos=0 itemtype=4 defineid=40101 num=2 moneytype=2 money=50 buycd=0} {pos=1 itemtype=4 defineid=40101 num=1 moneytype=2 money=30 buycd=0} {pos=2 itemtype=4 defineid=40101 num=3 moneytype=2 money=70 buycd=0} ]");
 		UIList mystery = (UIList)GameFixture.Panel("ui/uishop_zhenfa.xml").GetObject("list_goods");
-		Assert.True(m_Game.RunUntil(() => mystery.m_ListElement.Count > 0 && GameFixture.RowText(mystery, 0, "txt_name1").Contains("Exp pill")), "mystery goods");
+		Assert.True(m_Game.RunUntil(() => mystery.m_ListElement.Count > 0 && GameFixture.RowText(mystery, 0, "txt_name1").Contains("Exp pill") && GameFixture.RowObject(mystery, 0, "txt_name1").m_bVisible), "mystery goods");
 
 		m_Game.Click(GameFixture.Panel("ui/uishop_main.xml"), "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopMain>.Instance(false) == null && IGameUI<UIShopNormal>.Instance(false) == null), "shop closed");
