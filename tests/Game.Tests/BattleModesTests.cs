@@ -134,8 +134,21 @@ on 2050
 		// The explore button (a 3D control) asks for exploration (2098); the one-key collect (2061,
 		// below the money bar) shows the gains, whose confirm takes them (2063).
 		int before = m_Game.Server.Received.Count;
+		m_Game.Server.Replies.Add("on 2098\n  SC_JDPU_OpenUI isOpenUI=1 freeScanCount=1\non 2106\n  SC_JDPU_GetMyYaoqinglist yaoqingList=[ {defineid=1 starId=7 EndCDSec=60} ] playerList=[ {playerid=p2 name=Beta icon=0 color=1 power=900} ]");
 		m_Game.Click(panel, "tansuo");
 		Assert.NotNull(m_Game.Server.WaitFor(2098, 3000, before));
+		// the exploration opens; its win closes on a tap, and an invite's accept sends 2108
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") != null, 100), "exploration");
+		m_Game.Server.Push("SC_JDPU_EndBattle WinFlag=true exp=10 bind=20 Reward=[]");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) != null, 100), "explore win");
+		m_Game.TapUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) == null, "explore win closed");
+		m_Game.Click(GameFixture.Panel("ui/uistartansuo.xml"), "star_yaoqing");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarkaicaiyaoqing.xml") != null, 100), "invites");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uistarkaicaiyaoqing.xml").GetObject("firend"), 0, "tongyi");
+		Assert.Contains("starId=7", m_Game.Server.WaitFor(2108, 3000, before).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uistarkaicaiyaoqing.xml"), "btnclose");
+		m_Game.Click(GameFixture.Panel("ui/uistartansuo.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") == null, 30), "back to the star");
 		m_Game.Server.Replies.Add("on 2061\n  SC_JdxlShowAllEnc enclist=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ]");
 		m_Game.Click(panel, "onekeyget");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistaronekeyget.xml") != null), "gains shown");
