@@ -509,7 +509,8 @@ on 5376
   SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
 ");
 		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=1 cretime=0} ]");
-		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null, 200), "item pushed");
+		m_Game.Server.Push("SC_InventoryFabaoList operate=updateone items=[ {uuid=g5 defineid=11009 level=1 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null && RoleItem.GetPlayerFaBao("g5") != null, 200), "items pushed");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
 		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");
@@ -565,6 +566,22 @@ on 5378
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
+
+		// Smelting (a page over the plunder screen): its slot opens the picker, which lists the great
+		// orb (quality 5); the pick fills the slot, and smelting sends it for the first essence shard.
+		m_Game.Click(energy, "btnSmelting");
+		UIPanel smelting = GameFixture.Panel("ui/uismelting.xml");
+		m_Game.Click(smelting.GetObject("item_smeltingSp", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uicheckenergy.xml") != null, 30), "picker");
+		UIList picks = (UIList)GameFixture.Panel("ui/uicheckenergy.xml").GetObject("listequip");
+		Assert.True(m_Game.RunUntil(() => picks.m_ListElement.Count == 1, 30), "great orb listed");
+		Assert.False(GameFixture.RowObject(picks, 0, "therr38").m_bVisible, "empty cells hidden");
+		m_Game.ClickRow(picks, 0, "iconitem0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uicheckenergy.xml") == null, 30), "picked");
+		m_Game.Click(smelting.GetObject("ronglian", UIObject.UIObjectType.Button));
+		Assert.Contains("guid=g5", m_Game.Server.WaitFor(5384, 3000, from).Fields);
+		m_Game.Click(smelting.GetObject("btn_close", UIObject.UIObjectType.Button));
+		m_Game.Server.Push("SC_InventoryFabaoList operate=remove items=[ {uuid=g5 defineid=11009} ]");
 
 		// The box (two held) used many: one use a round, Stop until both came back, then Close.
 		m_Game.Server.Replies.Add("on 6155\n  SC_InventoryUseItemRet errorcode=0 getlist=[ {type=bind defineid=0 count=5} ]\n");
