@@ -186,6 +186,10 @@ on 1024
   SC_Recycle recycletype=1 guidlist=[ a78h3 ] recyclelist=[ {itemtype=4 id=50001 num=300} ]
 on 1024
   SC_Recycle recycletype=2 guidlist=[ a78e9 ] recyclelist=[ {itemtype=4 id=50001 num=20} ]
+on 1024
+  SC_Recycle recycletype=3 guidlist=[ a78h4 ] recyclelist=[ {itemtype=4 id=50001 num=40} ]
+on 1026
+  SC_RecycleOk guidlist=[ a78h4 ]
 ");
 		m_Game.OpenOther(UIPopOtherMenu.MenuType.eRecycling);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycle.xml") != null && GameFixture.Panel("ui/uirecyclepartner.xml") != null), "recycle opens");
@@ -218,6 +222,32 @@ on 1024
 		Assert.Contains("a78e9", ((CS_Recycle)req.Packet).guidlist);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleitems.xml") != null), "equipment result dialog");
 		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
+
+		// The rebirth tab: a trained hero (level 5) picked, OK sends it (1024, type 3), the returns'
+		// OK confirms (1026), and the result shows over the page and closes on a tap.
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=a78h4 defineid=20201 level=5 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h4") != null), "trained hero pushed");
+		UIList types = (UIList)GameFixture.Panel("ui/uirecycle.xml").GetObject("list_type", UIObject.UIObjectType.List);
+		m_Game.ClickRow(types, types.m_ListElement.FindIndex(e => (ERecycleType)e.m_UserData == ERecycleType.E_INIT_PARTNER), "btn_type");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiinitpartner.xml") != null), "rebirth page");
+		page = GameFixture.Panel("ui/uiinitpartner.xml");
+		m_Game.Click(page, "btn_add");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangepartner.xml") != null), "hero picker");
+		int nRow, nCol;
+		m_Game.FindCell((UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List), "txt_name", "Archer", out nRow, out nCol);
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List), nRow, "head" + nCol);
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btnOK");
+		req = m_Game.Server.WaitFor(1024, 3000, from);
+		Assert.Equal(3, (int)((CS_Recycle)req.Packet).recycletype);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleitems.xml") != null), "rebirth returns");
+		m_Game.Click(GameFixture.Panel("ui/uirecycleitems.xml"), "btn_ok");
+		Assert.NotNull(m_Game.Server.WaitFor(1026, 3000, from));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiinitpartner_result.xml") != null && UIManager.m_bUIClickEnable, 300), "rebirth result");
+		m_Game.TapAt(640f, 700f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiinitpartner_result.xml") == null, 30), "rebirth result closed");
+		Assert.True(page.GetObject("btn_add").m_bVisible, "the page's add shown again");
+		m_Game.Server.Push("SC_InventoryPartnerList operate=remove items=[ {uuid=a78h4} ]");
 		CloseTo("ui/uirecycle.xml", "btnclose");
 		m_Game.Server.Push("SC_InvertoryItemDel bagtype=2 itemuuid=a78e9");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null), "sword taken back");
