@@ -295,6 +295,7 @@ on 10496
   SC_OpenKFDlg begintime=1 endtime=2 arenabegintime=1 arenaendtime=2 camp=2 battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]
 ");
 		string restore = ModulePush(0);
+		const string HERO_LEVEL = "SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=LEVEL curexp=0 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]";
 		long lOldDeviation = RoleInfo.m_serveDeviation;
 		m_Game.Server.Push(ModulePush((int)EModule.KFJF));
 		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFJF), 200), "module open");
@@ -350,8 +351,19 @@ on 10496
 			// the arena's rank rewards (10520): the champion's first reward, a pack
 			// (config/crosskingallreward.csv), opens its gift view
 			m_Game.Server.Replies.Add("on 10520\n  SC_KFOpenArenaSortEnc cangetlist=[] getenclist=[] arenasortlist=[ {rank=1 playerId=p1 name=Champ gsid=1 servername=Local} ]\n");
+			m_Game.Server.Replies.Add("on 10508\n  SC_KFArenaSelectPlayer rank=5 kfarenalist=[ {playerId=p1 name=Ada gsid=1 servername=Local level=70 rank=1 zdl=9000 icon=0 model=20001 color=1} {playerId=p2 name=Bo gsid=1 servername=Local level=70 rank=2 zdl=8000 icon=0 model=20001 color=1} {playerId=p3 name=Cy gsid=1 servername=Local level=70 rank=3 zdl=7000 icon=0 model=20001 color=1} {playerId=p4 name=Dee gsid=1 servername=Local level=70 rank=4 zdl=6000 icon=0 model=20001 color=1} ]\n");
 			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "btn_war2");
 			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiservice_war2.xml") != null, 30), "arena screen");
+			// the arena lists its four opponents (the podium and a row of one); with the arena open
+			// (10527) and the role at level 60 the fourth's model is challenged (10510)
+			UIList players = (UIList)GameFixture.Panel("ui/uiservice_war2.xml").GetObject("list_players");
+			Assert.True(m_Game.RunUntil(() => players.m_ListElement.Count == 2 && GameFixture.RowText(players, 1, "txt_name_0") == "Dee", 200), "four opponents");
+			m_Game.Server.Push("SC_KFEnterGameInit begintime=1 endtime=2 arenabegintime=" + (now - 3600) + " arenaendtime=" + (now + 86400) + " battletimes=5 arenatimes=3 camp=2 wintimes=4 getlist=[]");
+			m_Game.Server.Push(HERO_LEVEL.Replace("LEVEL", "60"));
+			Assert.True(m_Game.RunUntil(() => RoleInfo.m_uLevel == 60 && ServiceWarManager.m_nArenaEndTime > now, 200), "arena open, level 60");
+			from = m_Game.Server.Received.Count;
+			m_Game.ClickRow(players, 1, "partner3d_0");
+			Assert.Contains("targetId=p4", m_Game.Server.WaitFor(10510, 3000, from).Fields);
 			m_Game.Click(GameFixture.Panel("ui/uiservice_war2.xml"), "btn_reward");
 			UIList enc = (UIList)GameFixture.Panel("ui/uiservice_war_enc2.xml").GetObject("list_enc");
 			Assert.True(m_Game.RunUntil(() => enc.m_ListElement.Count == 1, 200), "rank rewards");
@@ -363,7 +375,7 @@ on 10496
 		{
 			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1003);
 			RoleInfo.m_serveDeviation = lOldDeviation;
-			m_Game.Server.Push(restore);
+			m_Game.Server.Push(restore + "\n" + HERO_LEVEL.Replace("LEVEL", "1"));
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFJF), 200);
 		}
 	}
