@@ -307,6 +307,11 @@ public class GuildTests
 			Assert.Equal(3, ((CS_FactionDupOpenBox)box.Packet).duppos);
 			Assert.True(m_Game.RunUntil(() => GameFixture.Text(treasure, "gettip") == StringManager.GetString("GUILD_YILINGQUBZ")), "box opened");
 			Assert.EndsWith("Stamina pill#Cx4", GameFixture.RowText(treasure, "peoplelist", 0, "name0"));
+			// the chests' preview opens over the treasure and closes
+			m_Game.Click(treasure, "previewbtn");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/guildpreview.xml") != null), "chests' preview");
+			m_Game.Click(GameFixture.Panel("ui/guildpreview.xml"), "closebtn");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupPreview>.Instance(false) == null), "preview closed");
 			m_Game.Click(treasure, "closebtn");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDupBaoZang>.Instance(false) == null), "treasure closed");
 			Answer(2340, () => m_Game.Click(around, "closebtn"), DUP_INFO);
