@@ -134,10 +134,11 @@ on 2050
 		// The explore button (a 3D control) asks for exploration (2098); the one-key collect (2061,
 		// below the money bar) shows the gains, whose confirm takes them (2063).
 		int before = m_Game.Server.Received.Count;
-		m_Game.Server.Replies.Add("on 2098\n  SC_JDPU_OpenUI isOpenUI=1 freeScanCount=1\non 2106\n  SC_JDPU_GetMyYaoqinglist yaoqingList=[ {defineid=1 starId=7 EndCDSec=60} ] playerList=[ {playerid=p2 name=Beta icon=0 color=1 power=900} ]");
+		m_Game.Server.Replies.Add("on 2098\n  SC_JDPU_OpenUI isOpenUI=1 freeScanCount=1\non 2106\n  SC_JDPU_GetMyYaoqinglist yaoqingList=[ {defineid=1 starId=7 EndCDSec=60} ] playerList=[ {playerid=p2 name=Beta icon=0 color=1 power=900} ]\non 2106\n  SC_JDPU_GetMyYaoqinglist yaoqingList=[] playerList=[]");
 		m_Game.Click(panel, "tansuo");
 		Assert.NotNull(m_Game.Server.WaitFor(2098, 3000, before));
-		// the exploration opens; its win closes on a tap, and an invite's accept sends 2108
+		// the exploration opens; its win closes on a tap, an invite's accept sends 2108, and closing the
+		// invites asks for them again (none left)
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") != null, 100), "exploration");
 		m_Game.Server.Push("SC_JDPU_EndBattle WinFlag=true exp=10 bind=20 Reward=[]");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) != null, 100), "explore win");
