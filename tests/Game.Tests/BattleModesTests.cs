@@ -134,8 +134,22 @@ on 2050
 		// The explore button (a 3D control) asks for exploration (2098); the one-key collect (2061,
 		// below the money bar) shows the gains, whose confirm takes them (2063).
 		int before = m_Game.Server.Received.Count;
+		m_Game.Server.Replies.Add("on 2098\n  SC_JDPU_OpenUI isOpenUI=1 freeScanCount=1\non 2106\n  SC_JDPU_GetMyYaoqinglist yaoqingList=[ {defineid=1 starId=7 EndCDSec=60} ] playerList=[ {playerid=p2 name=Beta icon=0 color=1 power=900} ]\non 2106\n  SC_JDPU_GetMyYaoqinglist yaoqingList=[] playerList=[]");
 		m_Game.Click(panel, "tansuo");
 		Assert.NotNull(m_Game.Server.WaitFor(2098, 3000, before));
+		// the exploration opens; its win closes on a tap, an invite's accept sends 2108, and closing the
+		// invites asks for them again (none left)
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") != null, 100), "exploration");
+		m_Game.Server.Push("SC_JDPU_EndBattle WinFlag=true exp=10 bind=20 Reward=[]");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) != null, 100), "explore win");
+		m_Game.TapUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) == null, "explore win closed");
+		m_Game.Click(GameFixture.Panel("ui/uistartansuo.xml"), "star_yaoqing");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarkaicaiyaoqing.xml") != null, 100), "invites");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uistarkaicaiyaoqing.xml").GetObject("firend"), 0, "tongyi");
+		Assert.Contains("starId=7", m_Game.Server.WaitFor(2108, 3000, before).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uistarkaicaiyaoqing.xml"), "btnclose");
+		m_Game.Click(GameFixture.Panel("ui/uistartansuo.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") == null, 30), "back to the star");
 		m_Game.Server.Replies.Add("on 2061\n  SC_JdxlShowAllEnc enclist=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ]");
 		m_Game.Click(panel, "onekeyget");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistaronekeyget.xml") != null), "gains shown");
@@ -282,6 +296,7 @@ on 10496
   SC_OpenKFDlg begintime=1 endtime=2 arenabegintime=1 arenaendtime=2 camp=2 battletimes=5 arenatimes=3 jifen=340 buytimes=0 buyarenatimes=0 sortno=9 wintimes=4 playerlist=[] sortfirst=[]
 ");
 		string restore = ModulePush(0);
+		const string HERO_LEVEL = "SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=LEVEL curexp=0 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]";
 		long lOldDeviation = RoleInfo.m_serveDeviation;
 		m_Game.Server.Push(ModulePush((int)EModule.KFJF));
 		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.KFJF), 200), "module open");
@@ -337,8 +352,19 @@ on 10496
 			// the arena's rank rewards (10520): the champion's first reward, a pack
 			// (config/crosskingallreward.csv), opens its gift view
 			m_Game.Server.Replies.Add("on 10520\n  SC_KFOpenArenaSortEnc cangetlist=[] getenclist=[] arenasortlist=[ {rank=1 playerId=p1 name=Champ gsid=1 servername=Local} ]\n");
+			m_Game.Server.Replies.Add("on 10508\n  SC_KFArenaSelectPlayer rank=5 kfarenalist=[ {playerId=p1 name=Ada gsid=1 servername=Local level=70 rank=1 zdl=9000 icon=0 model=20001 color=1} {playerId=p2 name=Bo gsid=1 servername=Local level=70 rank=2 zdl=8000 icon=0 model=20001 color=1} {playerId=p3 name=Cy gsid=1 servername=Local level=70 rank=3 zdl=7000 icon=0 model=20001 color=1} {playerId=p4 name=Dee gsid=1 servername=Local level=70 rank=4 zdl=6000 icon=0 model=20001 color=1} ]\n");
 			m_Game.Click(GameFixture.Panel("ui/uiservice_war_main.xml"), "btn_war2");
 			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiservice_war2.xml") != null, 30), "arena screen");
+			// the arena lists its four opponents (the podium and a row of one); with the arena open
+			// (10527) and the role at level 60 the fourth's model is challenged (10510)
+			UIList players = (UIList)GameFixture.Panel("ui/uiservice_war2.xml").GetObject("list_players");
+			Assert.True(m_Game.RunUntil(() => players.m_ListElement.Count == 2 && GameFixture.RowText(players, 1, "txt_name_0") == "Dee", 200), "four opponents");
+			m_Game.Server.Push("SC_KFEnterGameInit begintime=1 endtime=2 arenabegintime=" + (now - 3600) + " arenaendtime=" + (now + 86400) + " battletimes=5 arenatimes=3 camp=2 wintimes=4 getlist=[]");
+			m_Game.Server.Push(HERO_LEVEL.Replace("LEVEL", "60"));
+			Assert.True(m_Game.RunUntil(() => RoleInfo.m_uLevel == 60 && ServiceWarManager.m_nArenaEndTime > now, 200), "arena open, level 60");
+			from = m_Game.Server.Received.Count;
+			m_Game.ClickRow(players, 1, "partner3d_0");
+			Assert.Contains("targetId=p4", m_Game.Server.WaitFor(10510, 3000, from).Fields);
 			m_Game.Click(GameFixture.Panel("ui/uiservice_war2.xml"), "btn_reward");
 			UIList enc = (UIList)GameFixture.Panel("ui/uiservice_war_enc2.xml").GetObject("list_enc");
 			Assert.True(m_Game.RunUntil(() => enc.m_ListElement.Count == 1, 200), "rank rewards");
@@ -350,7 +376,7 @@ on 10496
 		{
 			RoleInfo.m_ComDatalist.RemoveAll(d => d.dpos == 1003);
 			RoleInfo.m_serveDeviation = lOldDeviation;
-			m_Game.Server.Push(restore);
+			m_Game.Server.Push(restore + "\n" + HERO_LEVEL.Replace("LEVEL", "1"));
 			m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.KFJF), 200);
 		}
 	}
@@ -496,7 +522,8 @@ on 5376
   SC_FabaoMulctRequestList errorcode=0 fabaospid=$req.fabaospid mulctlist=[ {mtype=2 mlevel=8 mname=Raider mpartners=[20001]} ]
 ");
 		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40101 count=1 cretime=0} ]");
-		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null, 200), "item pushed");
+		m_Game.Server.Push("SC_InventoryFabaoList operate=updateone items=[ {uuid=g5 defineid=11009 level=1 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(40101) != null && RoleItem.GetPlayerFaBao("g5") != null, 200), "items pushed");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eLueduo);
 		UIPanel energy = GameFixture.Panel("ui/uienergy.xml");
@@ -552,6 +579,22 @@ on 5378
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");
+
+		// Smelting (a page over the plunder screen): its slot opens the picker, which lists the great
+		// orb (quality 5); the pick fills the slot, and smelting sends it for the first essence shard.
+		m_Game.Click(energy, "btnSmelting");
+		UIPanel smelting = GameFixture.Panel("ui/uismelting.xml");
+		m_Game.Click(smelting.GetObject("item_smeltingSp", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uicheckenergy.xml") != null, 30), "picker");
+		UIList picks = (UIList)GameFixture.Panel("ui/uicheckenergy.xml").GetObject("listequip");
+		Assert.True(m_Game.RunUntil(() => picks.m_ListElement.Count == 1, 30), "great orb listed");
+		Assert.False(GameFixture.RowObject(picks, 0, "therr38").m_bVisible, "empty cells hidden");
+		m_Game.ClickRow(picks, 0, "iconitem0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uicheckenergy.xml") == null, 30), "picked");
+		m_Game.Click(smelting.GetObject("ronglian", UIObject.UIObjectType.Button));
+		Assert.Contains("guid=g5", m_Game.Server.WaitFor(5384, 3000, from).Fields);
+		m_Game.Click(smelting.GetObject("btn_close", UIObject.UIObjectType.Button));
+		m_Game.Server.Push("SC_InventoryFabaoList operate=remove items=[ {uuid=g5 defineid=11009} ]");
 
 		// The box (two held) used many: one use a round, Stop until both came back, then Close.
 		m_Game.Server.Replies.Add("on 6155\n  SC_InventoryUseItemRet errorcode=0 getlist=[ {type=bind defineid=0 count=5} ]\n");
