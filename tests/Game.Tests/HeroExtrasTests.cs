@@ -322,7 +322,8 @@ on 1314
 	}
 
 	// Job 25: MainBottom conquest → star menu → Qimen Dunjia. The screen shows the boss the login
-	// names (2088) and its recommended power; the challenge goes to the server.
+	// names (2088) and its recommended power; ready chests are claimed; the challenge goes to the
+	// server and its win screen shows the reward.
 	[Fact]
 	public void QimenShowsTheBoss()
 	{
@@ -351,13 +352,41 @@ on 1314
 		Assert.NotNull(m_Game.Server.WaitFor(2091, 3000, from));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") != null, 1500), "reward shown");
 		Assert.Contains("Exp pill", GameFixture.RowText(GameFixture.Panel("ui/uigetrewards.xml"), "list_Award", 0, "text_Award_Name"));
+		// Twenty draws: two chests are ready; the wheel's first takes the tap and is claimed (2093),
+		// and the second's on the Qimen screen opens it.
+		string info = System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_FormationActInfo .*").Value;
+		m_Game.Server.Push(info.Replace("luckyTimes=0", "luckyTimes=20").Replace("luckyChestStatus=[0 0 0]", "luckyChestStatus=[1 1 0]"));
+		Assert.True(m_Game.RunUntil(() => ((UIObject3D)wheel.GetObject("effect_can_get0")).m_uRenderID == 78), "chest ready");
+		m_Game.Server.Replies.Add("on 2093\n  SC_FormationActLuckyChest error=0 result=1");
+		m_Game.Click(wheel, "effect_can_get0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqmdjrewardbox.xml") != null), "ready chest opens");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uiqmdjrewardbox.xml"), "btn_lingqu");
+		Assert.Contains("index=1", m_Game.Server.WaitFor(2093, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => QmdjManager.m_luckyChestStatus[0] == 2), "chest claimed");
 		m_Game.Click(wheel, "btnclose");
 		Assert.Null(GameFixture.Panel("ui/uiqimencj.xml"));
+		m_Game.Click(qimen, "effect_can_get1");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiqmdjrewardbox.xml") != null), "second chest opens");
+		m_Game.Click(GameFixture.Panel("ui/uiqmdjrewardbox.xml"), "btnclose");
+		m_Game.Server.Push(info);
 
 		from = m_Game.Server.Received.Count;
 		m_Game.Click(qimen, "tiaozhan");
 		Assert.NotNull(m_Game.Server.WaitFor(2089, 3000, from));
 		Assert.Equal(1u, QmdjManager.m_monsterIdBeforeFight);
+		// The win (2090): its reward's info opens from its icon, and a tap on the screen closes it.
+		m_Game.Server.Push("SC_FormationActAtkEnd win=true");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/qmdj_result.xml") != null), "win screen");
+		UIPanel result = GameFixture.Panel("ui/qmdj_result.xml");
+		Assert.True(m_Game.RunUntil(() => result.GetObject("iconwupin1").m_bVisible, 600), "reward shown");
+		Assert.Equal("x3", GameFixture.Text(result, "numwupin1"));
+		m_Game.Click(result, "iconwupin1");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemInfo.xml") != null), "reward info");
+		Assert.Contains("Azure Dragon Shard", GameFixture.Text(GameFixture.Panel("ui/uiitemInfo.xml"), "itemName"));
+		m_Game.TapAt(640, 700);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemInfo.xml") == null), "reward info closes");
+		m_Game.TapUntil(() => IGameUI<QmdjResult>.Instance(false) == null, "win screen closes");
 
 		m_Game.Click(qimen, "btnclose");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarmenu.xml") != null), "back to the star menu");
