@@ -183,7 +183,8 @@ on 6197
 	}
 
 	// Job 11: in the lineup, the role's empty weapon slot opens the picker; the sword tapped is put
-	// on (1797), and the reply puts it in the slot the lineup shows.
+	// on (1797), and the reply puts it in the slot the lineup shows; the worn piece's and a worn
+	// treasure's details change them for spare ones (1797, change).
 	[Fact]
 	public void LineupWeaponSlotWearsPiece()
 	{
@@ -209,9 +210,48 @@ on 1797
 		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a79e4")), "piece worn");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(lineup, "itemname0").Contains("Iron Sword")), "slot shows the piece");
 		Assert.Equal("3", GameFixture.Text(lineup, "itemlevel0"));
-		// back to the bare role the other tests start from
-		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=" + op.mtype + " uuid=\"\" operate=down");
-		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a79e4")), "piece off");
+		// the worn sword's detail changes it for the Golden Blade (1797, change)
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e5 defineid=31002 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e5") != null), "blade pushed");
+		m_Game.Click(lineup, "item0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "worn piece's detail");
+		Assert.Equal(("a79e5", 1u, "change"), ChangeTo(GameFixture.Panel("ui/uiequipdetail.xml"), "Golden Blade"));
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a79e5")), "blade worn");
+		// the worn Fire Orb's detail lists the spare attack treasure (Storm Orb) and changes it
+		m_Game.Server.Push(@"SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f3 defineid=11005 level=1 jllevel=0 exp=0 totalexp=0}
+  {uuid=a79f4 defineid=11007 level=1 jllevel=0 exp=0 totalexp=0} ]
+SC_PlayerFormationOneChange partnerpos=1 mtype=6 uuid=a79f3 operate=up");
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfFaBaoOnFormation("a79f3")), "orb worn");
+		// (the change went back to the lineup, made anew)
+		lineup = GameFixture.Panel("ui/uipartnerconfig.xml");
+		m_Game.Click(lineup, "item4");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "worn treasure's detail");
+		Assert.Equal(("a79f4", 1u, "change"), ChangeTo(GameFixture.Panel("ui/uifabaodetail.xml"), "Storm Orb"));
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfFaBaoOnFormation("a79f4")), "storm orb worn");
+		// back to the bare role the other tests start from, the blade and the orbs gone
+		m_Game.Server.Push(@"SC_PlayerFormationOneChange partnerpos=1 mtype=" + op.mtype + @" uuid="""" operate=down
+SC_PlayerFormationOneChange partnerpos=1 mtype=6 uuid="""" operate=down
+SC_InvertoryItemDel bagtype=2 itemuuid=a79e5
+SC_InvertoryItemDel bagtype=3 itemuuid=a79f3
+SC_InvertoryItemDel bagtype=3 itemuuid=a79f4");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f4") == null), "pieces off");
+	}
+
+	// A worn piece's detail: change opens the picker, where the cell of the piece named sends 1797.
+	(string, uint, string) ChangeTo(UIPanel detail, string strName)
+	{
+		m_Game.Click(detail, "btnchange");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangeequip.xml") != null), "change picker");
+		UIList list = (UIList)GameFixture.Panel("ui/uichangeequip.xml").GetObject("listequip", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		m_Game.FindCell(list, "txtname", strName, out nRow, out nCol);
+		int from = m_Game.Server.Received.Count;
+		m_Game.ClickRow(list, nRow, "iconitem" + nCol);
+		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
+		Assert.NotNull(req);
+		CS_FormationOperatePacket op = (CS_FormationOperatePacket)req.Packet;
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangeequip.xml") == null), "picker closes");
+		return (op.uuid, op.partnerpos, op.operate);
 	}
 
 	// The bag's treasure tab, the pushed treasure (and a lesser one to feed it) tapped: its detail.
@@ -268,6 +308,9 @@ on 6162
 		Assert.Contains("Fire Orb", GameFixture.RowText(pick, 0, "txtname0"));
 		m_Game.ClickRow(pick, 0, "iconitem0");
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) == null), "orb picked");
+		// its attributes tab: the treasure's detail
+		m_Game.Click(page, "btn_shuxing");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "attributes");
 	}
 
 	// Job 12: the treasure's advance page shows the next step's cost, and use sends 6197 for it;
@@ -291,6 +334,12 @@ on 6163
 		ReceivedRequest req = m_Game.Server.WaitFor(6197, 3000, from);
 		Assert.NotNull(req);
 		Assert.Equal(("fabao", "a79f1"), (((CS_EquipOrFaBaoShengHong)req.Packet).itype, ((CS_EquipOrFaBaoShengHong)req.Packet).uuid));
+		// its attributes tab: the treasure's detail, which opens the advance page again
+		m_Game.Click(advance, "btn_attr");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "attributes");
+		m_Game.Click(GameFixture.Panel("ui/uifabaodetail.xml"), "btnpartnerjinghua");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabao_advance.xml") != null), "advance page again");
+		advance = GameFixture.Panel("ui/uifabao_advance.xml");
 		m_Game.Click(advance, "btn_jinglian");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaojinglian.xml") != null), "refine page");
 		UIPanel page = GameFixture.Panel("ui/uifabaojinglian.xml");
