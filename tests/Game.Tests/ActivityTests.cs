@@ -855,7 +855,7 @@ public class ActivityTests
 		ActivityManage.m_HaiwaiJifenData.endEncTime = 0;
 	}
 	// A12: the New-Year beast (state push 5701): its tab shows the boss; the ranking (5706 →
-	// 5707) opens with the player's rank; a fight is asked for (5704).
+	// 5707) opens with the player's rank; a firecracker is bought (5710); a fight is asked for (5704).
 	[Fact]
 	public void NewYearBeastFoughtAndRanked()
 	{
@@ -876,6 +876,15 @@ public class ActivityTests
 		Assert.Contains("2", GameFixture.Text(rank, "txt_cur_rank"));
 		m_Game.Click(rank, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) == null), "ranking closed");
+		// a firecracker: its box asks for the diamonds, OK buys it (5710 → 5711) and the box closes
+		m_Game.Server.Replies.Add("on 5710\n  SC_NianShou_BuyAttr TodayBuyAttrCount=1 TodayBuyAttrCost=20 addAttr=5");
+		m_Game.Click(panel, "button_Bianpao");
+		UIPanel tips = GameFixture.Panel("ui/uiActivityNianShouTips.xml");
+		Assert.Equal("Spend 10 diamonds for a firecracker?", GameFixture.Text(tips, "text_Info"));
+		m_Game.Click(tips, "button_OK");
+		Assert.NotNull(m_Game.Server.WaitFor(5710, 3000, from));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityNianShouTips.xml") == null), "firecracker bought");
+		Assert.Equal(5u, ActivityManage.m_NianShouSendData.addAttr);
 		m_Game.Server.Replies.Add("on 5704\n  SC_NianShou_Battle oldrank=3 nowrank=2 hurtNum=500 BattleReward=[] KillReward=[]");
 		m_Game.Click(panel, "button_Fight");
 		Assert.NotNull(m_Game.Server.WaitFor(5704, 3000, from));
@@ -889,12 +898,27 @@ public class ActivityTests
 	}
 	// A12: the holiday exchange (type 401 in the list, its items in activityitem.csv): its tab
 	// lists the items it takes and the offer; the exchange (5649 → 5650) shows what was got and
-	// the offer sold out.
+	// the offer sold out. The Fu exchange's box opens its count picker.
 	[Fact]
 	public void HolidayExchangeDone()
 	{
-		// with an item exchange (type 400, activity.csv 3005) and a double drop (type 4, 3006)
-		Events(ActivityList.Substring(0, ActivityList.Length - 1) + "{id=3005 avttype=400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3006 avttype=4 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} ]");
+		// with an item exchange (type 400, activity.csv 3005), a double drop (type 4, 3006) and the
+		// Fu exchange (type 402, 3012: its first box for a Fu character)
+		Events(ActivityList.Substring(0, ActivityList.Length - 1) + "{id=3005 avttype=400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=1 total=1 exchange=1 limit=1 gettype=0 reward=[ {RewardType=52 defineid=0 count=100 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} {id=3006 avttype=4 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[]} {id=3012 avttype=402 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"\" liststrid=0 listitem=[ {no=1 show=2 param=0 left=5 total=5 exchange=1 limit=5 gettype=0 reward=[ {RewardType=4 defineid=40126 count=1 extinfo=\"\"} {RewardType=4 defineid=40101 count=1 extinfo=\"\"} ]} ]} ]");
+		// the Fu exchange's box, with two Fu characters: its count picker names the box and the
+		// two exchanges left
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40126 count=2 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodityCount(40126) == 2), "Fu characters");
+		OpenCentre(ActivityType.FuZiDH);
+		Tap((UIList)GameFixture.Panel("ui/uifzdhactivity.xml").GetObject("list_Award", UIObject.UIObjectType.List), 0, "button_Get");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityFZDHbaoxiang.xml") != null), "Fu box");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityFZDHbaoxiang.xml"), "instance_xinbutton");
+		UIPanel pick = GameFixture.Panel("ui/uiBuyNum.xml");
+		Assert.EndsWith("Fortune box", GameFixture.Text(pick, "txt_name"));
+		Assert.Equal("Tries left: 2", GameFixture.Text(pick, "txt_left_times"));
+		m_Game.Click(pick, "btn_cancel");
+		CloseCentre();
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40126 count=0 cretime=0} ]");
 		m_Game.Server.Replies.Add("on 5649\n  SC_ActivityGetEncRet avtid=$req.avtid no=$req.no encno=$req.encno num=1");
 		OpenCentre(ActivityType.JieRiDH);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityJieRiDH>.Instance(false) != null), "exchange tab");
