@@ -320,7 +320,8 @@ on 6178
 	}
 
 	// Job 20: holding the arm bone, the bone-implant page offers it for the first slot; auto-add
-	// sends the hero (6176) and the reply's filled slot shows, with the upgrade button back.
+	// sends the hero (6176) and the reply's filled slot shows, with the upgrade button back; a
+	// slot's wear box wears its bone.
 	[Fact]
 	public void BoneImplantIsAdded()
 	{
@@ -349,6 +350,22 @@ on 6176
 		Assert.True(string.IsNullOrEmpty(GameFixture.Text(page, "iteminfo0")));
 		Assert.True(page.GetObject("btnOK").m_bVisible);
 		Assert.False(page.GetObject("btnAutoAdd").m_bVisible);
+		// a chest bone got: its slot's box reads Wear and its OK wears it (6176, slot 3)
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40603 count=1 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "iteminfo2") == "#c2ae626" + StringManager.GetString("EQUIP_CAN")), "chest bone can be worn");
+		m_Game.Click(page, "item2");
+		UIPanel box = GameFixture.Panel("ui/uipartnerguwuequip.xml");
+		Assert.Equal("Wear", GameFixture.Text(box, "txt_ok"));
+		m_Game.Server.Replies.Add(@"
+on 6176
+  SC_InventoryList operate=updateone items=[ {defineid=40603 count=0 cretime=0} ]
+  SC_InventoryPartnerList operate=addjxitem items=[ {uuid=$req.uuid defineid=22001 level=1 curexp=0 tmlevel=1 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[40601 0 40603 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(box, "btn_ok");
+		Assert.Equal(3u, ((CS_PartnerAddJXItem)m_Game.Server.WaitFor(6176, 3000, from).Packet).jxitem);
+		Assert.Null(GameFixture.Panel("ui/uipartnerguwuequip.xml"));
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).jxitems[2] == 40603), "chest bone worn");
 		// the next five levels' bones (partnerjuexing.csv), and the leg bone's recipe composed (6151)
 		m_Game.Click(page, "btnview");
 		Assert.Equal(5, ((UIList)GameFixture.Panel("ui/uipartnerguwuequipview.xml").GetObject("listequip", UIObject.UIObjectType.List)).m_ListElement.Count);
@@ -362,8 +379,8 @@ on 6176
 	}
 
 	// Job 21: Other → gene redefine. The hero and a same-camp target are picked through the
-	// picker, the cost shows, the confirm box sends both (6184) and the reply turns the hero into
-	// the target, the picks cleared.
+	// picker (the hero again through its model), the cost shows, the confirm box sends both (6184)
+	// and the reply turns the hero into the target, the picks cleared.
 	[Fact]
 	public void GeneRedefineTurnsHeroIntoTarget()
 	{
@@ -396,6 +413,11 @@ on 6184
 		m_Game.ClickRow(list, 0, "btn_sel");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") == null), "picker closes");
 		Assert.Equal("#c84ff29200", GameFixture.Text(page, "txt_cost_money1"));
+		// the hero's model (its add key now hidden) opens the picker again
+		m_Game.Click(page, "obj_from");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") != null), "hero picked again");
+		m_Game.ClickRow(List("ui/uipartner_redefine_sel.xml", "list_players"), 0, "btn_sel");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_sel.xml") == null), "picker closes");
 		m_Game.Click(page, "btn_OK");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_redefine_ok.xml") != null), "confirm box");
 		int from = m_Game.Server.Received.Count;
