@@ -135,13 +135,11 @@ public class HeroExtrasTests
 		Assert.Equal(102u, req.titleID);
 		Assert.True(m_Game.RunUntil(() => TitleManager.getOwnTitleInfo(102) != null && GameFixture.Panel("ui/uititleactive.xml") == null), "title activated");
 
-		// the achievement title: listed, not yet owned, with no totals; its category (open with
-		// module 17) shows its progress from 5124; owned, its attributes add up in the totals
+		// the achievement title: listed, not yet owned, with no totals; its category (module 17, open
+		// at login) shows its progress from 5124; owned, its attributes add up in the totals
 		UIList chengjiu = (UIList)title.GetObject("chengjiuTitleList", UIObject.UIObjectType.List);
 		Assert.Single(chengjiu.m_ListElement);
 		Assert.True(title.GetObject("shuxingTips").m_bVisible);
-		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=17 isopen=true} ]");
-		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.ChengJiuTitle)), "module");
 		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
 		Assert.Contains("Veteran", GameFixture.RowText(title, "alltitleList", 1, "gettitle"));
 		Assert.Equal("Wins 30/100", GameFixture.RowText(title, "alltitleList", 1, "jidutext"));
@@ -154,8 +152,6 @@ public class HeroExtrasTests
 		Assert.EndsWith("HP", GameFixture.RowText(totals, 0, "shuxingTitle1"));
 		Assert.EndsWith("+200", GameFixture.RowText(totals, 0, "shuxing1"));
 		m_Game.Click(GameFixture.RowObject(title, "alltitleList", 0, "backImage0"));
-		m_Game.Server.Push(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_ModouleOpenStatue .*").Value);
-		Assert.True(m_Game.RunUntil(() => !ModuleManager.GetModuleState(EModule.ChengJiuTitle)), "module back");
 
 		m_Game.Click(title, "btnclose");
 		BackToMainCity();
