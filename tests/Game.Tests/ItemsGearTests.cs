@@ -209,6 +209,12 @@ on 1797
 		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a79e4")), "piece worn");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(lineup, "itemname0").Contains("Iron Sword")), "slot shows the piece");
 		Assert.Equal("3", GameFixture.Text(lineup, "itemlevel0"));
+		// the worn piece's refine, from the bag: the page (with its wearer's gear row) replaces the detail
+		m_Game.ToMainCity();
+		ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip("a79e4"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "worn piece's detail");
+		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerchips");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipjinglian.xml") != null && GameFixture.Panel("ui/uiequipdetail.xml") == null), "refine page, detail closed");
 		// back to the bare role the other tests start from
 		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=" + op.mtype + " uuid=\"\" operate=down");
 		Assert.True(m_Game.RunUntil(() => !FormationManager.IfEquipOnFormation("a79e4")), "piece off");
