@@ -203,14 +203,21 @@ on 1024
 		Assert.Equal("x300", GameFixture.RowText(result, 0, "txtnum0"));
 		CloseTo("ui/uirecycleitems.xml", "btn_cancel");
 
-		// The equipment tab: auto-add picks the spare sword, OK sends it (1024, type 2).
+		// The equipment tab: the first slot's picker takes the spare sword, its OK puts it on the
+		// page; OK sends it (1024, type 2).
 		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateone items=[ {uuid=a78e9 defineid=31001 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") != null), "spare sword pushed");
 		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uirecycle.xml").GetObject("list_type", UIObject.UIObjectType.List), 1, "btn_type");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleequip.xml") != null), "equipment page");
+		m_Game.Click(GameFixture.Panel("ui/uirecycleequip.xml"), "icon_item0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipselect.xml") != null), "equipment picker");
+		UIPanel picker = GameFixture.Panel("ui/uiequipselect.xml");
+		m_Game.ClickRow((UIList)picker.GetObject("listequip", UIObject.UIObjectType.List), 0, "iconitem0");
+		Assert.Equal("Chosen: 1", GameFixture.Text(picker, "txt_tips"));
+		m_Game.Click(picker, "btnOK");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uirecycleequip.xml") != null && GameFixture.Text(GameFixture.Panel("ui/uirecycleequip.xml"), "txt_item0").Contains("Iron Sword")), "sword on the page");
 		page = GameFixture.Panel("ui/uirecycleequip.xml");
 		from = m_Game.Server.Received.Count;
-		m_Game.Click(page, "btn_autoadd");
 		m_Game.Click(page, "btnOK");
 		req = m_Game.Server.WaitFor(1024, 3000, from);
 		Assert.NotNull(req);
