@@ -166,6 +166,22 @@ on 2050
 		// the patrolling Archer's model (render.csv 20201) and the riot (jdxlevent.csv type 3) in the events
 		Assert.NotNull(IGameUI<UIStarXunLuoCheck>.Instance(false).m_ObjectRender);
 		Assert.Contains("A riot broke out on the patrol of", GameFixture.RowText(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "awardsTipsList", 0, "tips"));
+		// land 2's techs (keji.csv 3, 4; none studied): Deep Drill is studied (2096), and with it at
+		// level 1 Rich Vein can be studied too
+		m_Game.Server.Push("SC_Jdxl_kejiList List=[ {defineid=3 level=0} {defineid=4 level=0} ]");
+		m_Game.Server.Replies.Add("on 2096\n  SC_Jdxl_UpLevel defineid=$req.defineid level=1");
+		Assert.True(m_Game.RunUntil(() => StarManage.m_severKeJiLevelData.Count == 2), "techs pushed");
+		m_Game.Click(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "star_keji");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarkeji.xml") != null), "techs");
+		UIList techs = (UIList)GameFixture.Panel("ui/uistarkeji.xml").GetObject("kejiList", UIObject.UIObjectType.List);
+		Assert.False(GameFixture.RowObject(techs, 1, "xuxi").m_bVisible);
+		m_Game.ClickRow(techs, 0, "xuxi");
+		Assert.Contains("defineid=3", m_Game.Server.WaitFor(2096, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => StarManage.GetKeJiLevel(3) == 1 && GameFixture.RowObject(techs, 1, "xuxi").m_bVisible), "Rich Vein open");
+		from = m_Game.Server.Received.Count;
+		m_Game.ClickRow(techs, 1, "xuxi");
+		Assert.Contains("defineid=4", m_Game.Server.WaitFor(2096, 3000, from).Fields);
+		m_Game.Server.Push("SC_Jdxl_kejiList List=[]");
 		m_Game.ToMainCity();
 		AssertMainCity();
 	}
@@ -182,7 +198,7 @@ on 2048
   ]
 ");
 		OpenMenu(m_Game, UIStarMenu.MenuType.eKaicai);
-		Assert.True(m_Game.RunUntil(() => IGameUI<UIStar>.Instance(false) != null && IGameUI<UIStar>.Instance(false).m_selfStarInfo != null, 200), "own star");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStar>.Instance(false) != null && IGameUI<UIStar>.Instance(false).m_selfStarInfo != null && IGameUI<UIStar>.Instance(false).m_selfStarInfo.m_landlist.Count == 1, 200), "own star");
 		// an earlier test's tip over the key goes first
 		m_Game.RunUntil(() => IGameUI<UITipsMessage>.Instance(false) == null, 600);
 		m_Game.Click(GameFixture.Panel("ui/uistar.xml"), "onekeyKaiCai");
