@@ -194,7 +194,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
             // The change screen takes a 1-based position.
             IGameUI<UIChangePartner>.Instance(false).m_curChangePartnerPos = (uint)(idx + 1);
             IGameUI<UIChangePartner>.Instance(false).m_strOperation = "up";
-            IGameUI<UIChangePartner>.Instance(false).OpenUI();
+            IGameUI<UIChangePartner>.Instance(false).OpenUI(0);
             PostInfo.Post(PostInfo.EPostType.HUOBAN_SHANGZHEN);
 
             // Remembered so OnShangzZhenBack can reselect this slot.

@@ -396,6 +396,20 @@ on 1314
 		Assert.True(m_Game.RunUntil(() => BeStrongManager.m_zdllist.Count == 1), "power list");
 		Assert.Equal(GameCommon.changeWan(1200, 100), GameFixture.Text(strong, "curpower"));
 		Assert.Equal(GameCommon.changeWan(5000, 100), GameFixture.Text(strong, "tjzltext"));
+		// the empty second slot's pick of a spare hero asks to put it in the lineup (1797)
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=a7bh1 defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a7bh1") != null), "spare hero pushed");
+		m_Game.Click(strong, "kuangimg1");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangepartner.xml") != null), "hero picker");
+		UIList heroes = (UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		m_Game.FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
+		from = m_Game.Server.Received.Count;
+		m_Game.ClickRow(heroes, nRow, "head" + nCol);
+		CS_FormationOperatePacket up = (CS_FormationOperatePacket)m_Game.Server.WaitFor(1797, 3000, from).Packet;
+		Assert.Equal(("a7bh1", 2u, "up"), (up.uuid, up.partnerpos, up.operate));
+		m_Game.Server.Push("SC_InvertoryItemDel bagtype=1 itemuuid=a7bh1");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a7bh1") == null && GameFixture.Panel("ui/uichangepartner.xml") == null), "picker closed, spare hero gone");
 		Assert.Equal("Hero growth", GameFixture.RowText(GameFixture.Panel("ui/uibestrong.xml"), "btnlist", 0, "lefttext"));
 		// the equipment type shows the level's four pieces (equip.csv 10001-10004); type 3 its ways
 		UIList types = (UIList)GameFixture.Panel("ui/uibestrong.xml").GetObject("btnlist", UIObject.UIObjectType.List);
