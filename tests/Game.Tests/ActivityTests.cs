@@ -889,6 +889,10 @@ public class ActivityTests
 		UIPanel rank = GameFixture.Panel("ui/uiActivityNianshouRank.xml");
 		Assert.Equal(2, ((UIList)rank.GetObject("list_players", UIObject.UIObjectType.List)).m_ListElement.Count);
 		Assert.Contains("2", GameFixture.Text(rank, "txt_cur_rank"));
+		// its third tab: the rewards for taking part and for the kill
+		m_Game.Click(rank, "btn_tab2");
+		UIList rewards = (UIList)rank.GetObject("list_players", UIObject.UIObjectType.List);
+		Assert.Equal(("Reward for taking part", "Reward for the kill"), (GameFixture.RowText(rewards, 0, "text_Item_1"), GameFixture.RowText(rewards, 1, "text_Item_1")));
 		m_Game.Click(rank, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouRank>.Instance(false) == null), "ranking closed");
 		m_Game.Server.Replies.Add("on 5704\n  SC_NianShou_Battle oldrank=3 nowrank=2 hurtNum=500 BattleReward=[] KillReward=[]");

@@ -105,6 +105,7 @@ on 6149
 		m_Game.ClickRow(list, 0, "btnuse0");
 		Assert.Equal(40801u, ((CS_InventoryItemSPCompose)m_Game.Server.WaitFor(6149, 3000, from).Packet).defineid);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemZhenFaMain>.Instance(false) != null), "the array shown");
+		Assert.True(GameFixture.TipShown(GameCommon.GetQualityColor("Dragon Array Scroll", 3) + " Composed!"), "compose tip");
 	}
 
 	// The bag keeps the pieces earlier tests pushed: a tap on the cell holding this one.
