@@ -114,6 +114,7 @@ on 6149
 		m_Game.ClickRow(list, 0, "btnuse0");
 		Assert.Equal(40801u, ((CS_InventoryItemSPCompose)m_Game.Server.WaitFor(6149, 3000, from).Packet).defineid);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uizhenfa_item.xml") != null), "the array shown");
+		Assert.True(GameFixture.TipShown(GameCommon.GetQualityColor("Dragon Array Scroll", 3) + " Composed!"), "compose tip");
 		m_Game.Click(GameFixture.Panel("ui/uizhenfa_main.xml"), "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemZhenFaMain>.Instance(false) == null && IGameUI<UIItemZhenFa>.Instance(false) == null), "the array closed");
 		Assert.True(IGameUI<BagMain>.Instance(false) != null && IGameUI<UIItemInfo>.Instance(false) == null, "back to the bag");
@@ -195,7 +196,8 @@ on 6197
 	}
 
 	// Job 11: in the lineup, the role's empty weapon slot opens the picker; the sword tapped is put
-	// on (1797), and the reply puts it in the slot the lineup shows; the worn piece's and a worn
+	// on (1797), and the reply puts it in the slot the lineup shows, its refine opens from the bag;
+	// the worn piece's and a worn
 	// treasure's details change them for spare ones (1797, change).
 	[Fact]
 	public void LineupWeaponSlotWearsPiece()
@@ -222,6 +224,16 @@ on 1797
 		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a79e4")), "piece worn");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(lineup, "itemname0").Contains("Iron Sword")), "slot shows the piece");
 		Assert.Equal("3", GameFixture.Text(lineup, "itemlevel0"));
+		// the worn piece's refine, from the bag: the page (with its wearer's gear row) replaces the detail
+		m_Game.ToMainCity();
+		ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip("a79e4"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "worn piece's detail");
+		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerchips");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipjinglian.xml") != null && GameFixture.Panel("ui/uiequipdetail.xml") == null), "refine page, detail closed");
+		m_Game.ToMainCity();
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "zhenrong");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerconfig.xml") != null), "lineup opens");
+		lineup = GameFixture.Panel("ui/uipartnerconfig.xml");
 		// the worn sword's detail changes it for the Golden Blade (1797, change)
 		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateone items=[ {uuid=a79e5 defineid=31002 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a79e5") != null), "blade pushed");
