@@ -258,7 +258,7 @@ class UIBuyItem : IGameUI<UIBuyItem>
             StoreItem it = ShopManager.GetGoodsInfo((uint)type);
             if (it != null) 
             {
-                IGameUI<UIShopSelectNum>.Instance().OpenSelectNumNocallBack(it, ShopManager.m_StorePriceOff);
+                IGameUI<UIShopSelectNum>.Instance().OpenSelectNumNocallBack(it, ShopManager.m_StorePriceOff, 1);
             }
             return;
         }

@@ -487,7 +487,8 @@ on 6428
 	// Job 56: energy plunder (an ordinary item in the bag): the four orbs are listed, among them the
 	// Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
 	// lacks, opens the rob screen, which asks for the rivals holding that shard and lists them;
-	// robbing one wins. With both shards held the orb is composed.
+	// robbing one wins; with no energy a rob buys an energy pill. With both shards held the orb is
+	// composed.
 	[Fact]
 	public void PlunderListsRivalsForAShard()
 	{
@@ -549,6 +550,19 @@ on 5378
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "txt_huobi2") == "20", 300), "coins counted up");
 		Assert.Equal("10", GameFixture.Text(win, "txt_huobi1"));
 		m_Game.TapUntil(() => IGameUI<UIEnergyBattleWin>.Instance(false) == null, "win screen closed");
+
+		// With no energy a rob offers the energy pill of the store list sent at login; its count
+		// box, over the rob screen, buys it (1288).
+		m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=8 curcount=0 recovertime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uEnergy == 0, 200), "no energy");
+		m_Game.Click(rob.m_rivalList.m_ListElement[0].m_Collection.GetObject("rob", UIObject.UIObjectType.Button));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopselectnum.xml") != null, 30), "energy pill offered");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_ok");
+		Assert.Contains("id=2", m_Game.Server.WaitFor(1288, 3000, from).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_cancel");
+		m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=8 curcount=30 recovertime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uEnergy == 30, 200), "energy back");
 
 		m_Game.Click(GameFixture.Panel("ui/uirobenergysp.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIRobEnergySp>.Instance(false) == null, 30), "rob screen closed");

@@ -245,7 +245,8 @@ on 1538
 
 	// Job 1, the stage screen's extras: the chapter page's box glow opening the one-key claim, the challenge tab's chapter 3 (its banner), the chapter's star ranking (1548), its second star box
 	// (4 stars of the 4 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
-	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552).
+	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552),
+	// and with no stamina a stamina pill bought (1288).
 	[Fact]
 	public void StarRankStarBoxAndBoughtAttempt()
 	{
@@ -307,6 +308,18 @@ on 1552
 		m_Game.Click(buy, "yes0");
 		Assert.True(m_Game.Server.WaitFor(1552, 3000, from) != null, "CS_DupBuyTimes");
 		Assert.True(m_Game.RunUntil(() => RoleDuplicate.GetStageInfo(101).m_uUsedBuyCount == 1 && RoleDuplicate.GetStageInfo(101).m_uUsedCountLimit == 0), "attempt bought");
+		// with no stamina the fight offers the stamina pill of the store list sent at login; its
+		// count box, over the fight screen, buys it (1288)
+		m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=5 curcount=0 recovertime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uStrength == 0), "no stamina");
+		m_Game.Click(fight, FightButton(fight));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishopselectnum.xml") != null), "stamina pill offered");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_ok");
+		Assert.Contains("id=1", m_Game.Server.WaitFor(1288, 3000, from).Fields);
+		m_Game.Click(GameFixture.Panel("ui/uishopselectnum.xml"), "btn_cancel");
+		m_Game.Server.Push("SC_PlayerAutoInc operate=update AutoIncList=[ {oritype=5 curcount=60 recovertime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uStrength == 60), "stamina back");
 		m_Game.Click(fight, "common_x");
 		BackToCity();
 	}
