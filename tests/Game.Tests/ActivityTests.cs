@@ -750,7 +750,7 @@ public class ActivityTests
 	}
 	// A8: the VIP free gift (state push 5635, rows in activityvipenc.csv): its tab lists the gift
 	// of the VIP level held and the next level's top-up; the claim (5636 → 5637, 5635) shows the
-	// gift taken.
+	// gift taken; a weekly bundle above the VIP level held offers the top-up (770).
 	[Fact]
 	public void VipDailyGiftClaimed()
 	{
@@ -770,7 +770,15 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_VIP_Data.daybuylist.Count == 1), "claimed");
 		list = (UIList)GameFixture.Panel("ui/uiActivityVIPMRFL.xml").GetObject("list_MeiRi", UIObject.UIObjectType.List);
 		Assert.True(GameFixture.RowObject(list, 1, "image_Get_Over").m_bVisible);
-		CloseCentre();
+		// the weekly tab: the VIP 1 bundle (above the player's VIP 0) opens the top-up box, whose
+		// Go asks for the recharge goods (770)
+		m_Game.Click(GameFixture.Panel("ui/uiActivityVIPMain.xml"), "button_MZLB_2");
+		Tap((UIList)GameFixture.Panel("ui/uiActivityVIPMZLB.xml").GetObject("list_VIP_Choose", UIObject.UIObjectType.List), 1, "button_Get");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityVIPWeekTips.xml") != null), "top-up box");
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(GameFixture.Panel("ui/uiActivityVIPWeekTips.xml"), "button_Go");
+		Assert.NotNull(m_Game.Server.WaitFor(770, 3000, from));
+		m_Game.ToMainCity();
 	}
 	// A10: buy-back (module 30, push 858): the top bar's button opens the missed resources; buying
 	// one for diamonds (854 → 855) shows it and marks it bought.
