@@ -563,14 +563,15 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_encendtime == 0), "event over");
 	}
 	// A3: the 14-day event (state push 5720, rows in day14.csv): the top bar's button opens it; the
-	// claimable task is claimed (5721 → 5722) and then shows as taken.
+	// claimable task is claimed (5721 → 5722) and then shows as taken; the day's other tabs show
+	// their rows: the heroes' goal, the discount and the half-price offer, each bought (5721).
 	[Fact]
 	public void FourteenDayTaskClaimed()
 	{
-		m_Game.Server.Push("SC_Day14Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[ {day=1 tabno=1 defineid=201 show=2 process=1} ]");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_7_2encendtime == 4000000000u && ActivityManage.m_ListDay7_2Data.Count == 1), "14-day state");
+		m_Game.Server.Push("SC_Day14Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[ {day=1 tabno=1 defineid=201 show=2 process=1} {day=1 tabno=2 defineid=202 show=1 process=0} {day=1 tabno=3 defineid=203 show=2 process=0} {day=1 tabno=4 defineid=204 show=2 process=0} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_7_2encendtime == 4000000000u && ActivityManage.m_ListDay7_2Data.Count == 4), "14-day state");
 		ReturnToMainCity();
-		m_Game.Server.Replies.Add("on 5721\n  SC_Day14GetEnc oneenc={day=1 tabno=1 defineid=$req.defineid show=3 process=1}");
+		m_Game.Server.Replies.Add("on 5721\n  SC_Day14GetEnc oneenc={day=1 tabno=$req.tabno defineid=$req.defineid show=3 process=1}");
 		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn7_2day");
 		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) != null), "14-day screen");
 		UIPanel panel = GameFixture.Panel("ui/ui7_2DayHuodong.xml");
@@ -581,9 +582,33 @@ public class ActivityTests
 		int from = m_Game.Server.Received.Count;
 		Tap(list, 1, "button_7DayLingqu");
 		Assert.Contains("defineid=201", m_Game.Server.WaitFor(5721, 3000, from).Fields);
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7_2Data[0].show == 3), "taken");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7_2Data.Find(d => d.defineid == 201).show == 3), "taken");
 		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
 		Assert.True(list.m_ListElement[1].m_Collection.GetObject("image_YiLingqu").m_bVisible);
+		m_Game.TapUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, "reward closed");
+
+		m_Game.Click(panel, "button_Btn_Top2");
+		list = (UIList)panel.GetObject("list_7Day_2", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => list.m_bVisible && list.m_ListElement.Count == 1), "heroes tab");
+		Assert.Contains("Gain 1 hero", GameFixture.RowText(list, 0, "text_TopItem"));
+		m_Game.Click(panel, "button_Btn_Top3");
+		list = (UIList)panel.GetObject("list_7Day", UIObject.UIObjectType.List);
+		Assert.True(m_Game.RunUntil(() => list.m_bVisible && list.m_ListElement.Count == 1), "discount tab");
+		Assert.Contains("20% off", GameFixture.RowText(list, 0, "text_TopItem"));
+		from = m_Game.Server.Received.Count;
+		Tap(list, 0, "button_7DayLingqu");
+		Assert.Contains("defineid=203", m_Game.Server.WaitFor(5721, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7_2Data.Find(d => d.defineid == 203).show == 3), "discount bought");
+		m_Game.TapUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, "bought shown");
+		m_Game.Click(panel, "button_Btn_Top4");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/ui7DayHalf.xml") != null), "half-price tab");
+		UIPanel half = GameFixture.Panel("ui/ui7DayHalf.xml");
+		Assert.Equal("100", GameFixture.Text(half, "text_PriceNow"));
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(half, "button_Buy_Half");
+		Assert.Contains("defineid=204", m_Game.Server.WaitFor(5721, 3000, from).Fields);
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ListDay7_2Data.Find(d => d.defineid == 204).show == 3), "half-price bought");
+		m_Game.TapUntil(() => GameFixture.Panel("ui/uigetrewards.xml") == null, "bought shown");
 		m_Game.Click(GameFixture.Panel("ui/ui7_2Daymain.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) == null), "closed");
 	}
