@@ -114,7 +114,7 @@ on 1824
 	// time (the server's date, common-data slot 1003, pushed here): a player with no faction
 	// picks one (5903); the boss and the player's state come from the server; a tap on the boss
 	// attacks (5907) and the result shows the rewards it gave; an honour reward reached is claimed.
-	// An attack is bought first (5916).
+	// An attack is bought first (5916). The honour ranking's reward tab lists the rank rewards.
 	[Fact]
 	public void WorldBossInfoAndAttackRewards()
 	{
@@ -191,6 +191,20 @@ on 5918
 			Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "reward shown");
 			m_Game.Click(GameFixture.Panel("ui/uianimalsworldbossawads.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossAwards>.Instance(false) == null, 30), "rewards closed");
+
+			// The honour ranking (5914, camp 1 first); its reward tab lists the rank rewards of
+			// config/MBossReward.csv.
+			m_Game.Server.Replies.Add("on 5914\n  SC_MBossGetRankRet ranktype=$req.ranktype zy=1 ranklist=[ {name=Ann color=2 icon=20001 zdl=5000 faction=\"\" value=300} ]");
+			m_Game.Click(boss, "rongyu");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossRank>.Instance(false) != null, 30), "ranking");
+			UIPanel rank = GameFixture.Panel("ui/uiworldbossrank.xml");
+			UIList players = (UIList)rank.GetObject("list_players", UIObject.UIObjectType.List);
+			Assert.True(m_Game.RunUntil(() => players.m_ListElement.Count == 1, 200), "ranked player");
+			m_Game.Click(rank.GetObject("btn_4", UIObject.UIObjectType.Icon));
+			Assert.True(m_Game.RunUntil(() => players.m_ListElement.Count == 3, 30), "rank rewards");
+			Assert.Equal("X500", GameFixture.RowText(players, 0, "num_0"));
+			m_Game.Click(rank, "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossRank>.Instance(false) == null, 30), "ranking closed");
 
 			BossToMainCity(boss, "btnclose", 30);
 		}
