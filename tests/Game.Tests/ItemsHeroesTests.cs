@@ -151,12 +151,15 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 	}
 
 	// Job 13: MainBottom qianghua opens the strengthen-all hub on the lineup's first hero (the role);
-	// its equipment strengthen opens on the armour the role wears.
+	// its equipment strengthen opens on the armour the role wears; a portrait's tap shows its hero.
 	[Fact]
 	public void StrengthenAllOpens()
 	{
-		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e9 defineid=32001 level=2 jllevel=0 jlexp=0 exdata=[]} ]\nSC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=a78e9 operate=up");
-		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a78e9")), "armour worn");
+		PushHero();
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e9 defineid=32001 level=2 jllevel=0 jlexp=0 exdata=[]} ]\nSC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=a78e9 operate=up\nSC_PlayerFormationOneChange partnerpos=2 mtype=1 uuid=" + HERO + " operate=up");
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a78e9") && GameFixture.Panel("ui/uipartner_heti_show.xml") != null), "armour worn, hero in slot 2 (the combined skill shown)");
+		m_Game.TapAt(640f, 700f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_heti_show.xml") == null), "combined skill closes");
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "qianghua");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiAllQingHuang.xml") != null), "strengthen-all opens");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(GameFixture.Panel("ui/uiAllQingHuang.xml"), "partner_name").EndsWith(RoleInfo.m_strName)), "role shown");
@@ -167,10 +170,17 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		m_Game.Click(button);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "equipment strengthen opens");
 		Assert.Equal("a78e9", IGameUI<ItemEquiQianghua>.Instance(false).m_Item.m_uuid);
-		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiAllQingHuang.xml");
-		// taken off and out of the bag, so that the bag tests after it see their own pieces
-		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=\"\" operate=down\nSC_InvertoryItemDel bagtype=2 itemuuid=a78e9");
-		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null && !FormationManager.IfEquipOnFormation("a78e9")), "armour gone");
+		m_Game.Click(GameFixture.Panel("ui/uiequipgaizao.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") == null), "equipment strengthen closes");
+		// the lineup's portraits on their arc: the second (the Dragon Knight in slot 2) shows that hero
+		UIList portraits = (UIList)GameFixture.Panel("ui/uiAllQingHuang.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		m_Game.ClickRow(portraits, 1, "image_color");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(GameFixture.Panel("ui/uiAllQingHuang.xml"), "partner_name").EndsWith("Dragon Knight")), "hero shown");
+		m_Game.CloseAllTo("ui/uiAllQingHuang.xml");
+		// taken off and out of the bag, so that the bag tests after it see their own pieces, and the
+		// hero out of the lineup
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=3 uuid=\"\" operate=down\nSC_InvertoryItemDel bagtype=2 itemuuid=a78e9\nSC_PlayerFormationOneChange partnerpos=2 mtype=1 uuid=\"\" operate=down");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null && !FormationManager.IfEquipOnFormation("a78e9") && !FormationManager.IfPartnerOnFormation(HERO)), "armour and hero gone");
 	}
 
 	// Job 14: other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
