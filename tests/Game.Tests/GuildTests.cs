@@ -135,6 +135,15 @@ public class GuildTests
 		Assert.True(pray.GetObject("yizhanbu0").m_bVisible);
 		Assert.False(pray.GetObject("btn_zhanbu").m_bVisible);
 
+		// The first chest (36 prayer points at level 2, config/faction.csv) is reached: its glow
+		// opens it, and its claim is sent (2338).
+		m_Game.Click(pray, "effect_can_get0");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuBox>.Instance(false) != null), "prayer chest");
+		ReceivedRequest claim = Answer(2338, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_zhanbubox.xml"), "btn_lingqu"), null);
+		Assert.Equal(1u, ((CS_FactionOpenPrayBox)claim.Packet).boxid);
+		m_Game.Click(GameFixture.Panel("ui/uijuntuan_zhanbubox.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuBox>.Instance(false) == null), "prayer chest closed");
+
 		// Its close button goes back to the main city (the close callback is not asked for).
 		m_Game.Click(pray, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<GuildZhanBuTai>.Instance(false) == null), "prayer closed");
@@ -210,7 +219,8 @@ public class GuildTests
 	}
 
 	// The player Guild 7's master, Ann a member: her row's key opens the positions (GuildMemRenmin),
-	// whose keys read what they do: hand over (operate 6) and appoint a vice master (operate 1).
+	// whose keys read what they do: hand over (operate 6) and appoint a vice master (operate 1); the
+	// master's own key disbands (2311).
 	[Fact]
 	public void HandOverAndAppointKeys()
 	{
@@ -230,6 +240,21 @@ public class GuildTests
 		Assert.Equal("Hand over", GameFixture.Text(renming, "etext0"));
 		Assert.Equal("Appoint", GameFixture.Text(renming, "etext1"));
 		Assert.Equal(1u, ((CS_FactionOperateMem)Answer(2319, () => m_Game.Click(renming, "ebutton1"), null).Packet).operate);
+		m_Game.TapAt(5f, 700f);
+		Assert.True(m_Game.RunUntil(() => IGameUI<GuildMemRenmin>.Instance(false) == null), "positions closed");
+
+		// The master's own key disbands: in the legion's first day its tip says no; after it, OK
+		// in the box asks to disband (2311).
+		int nMe = rows.m_ListElement.FindIndex(e => ((UIText)e.m_Collection.GetObject("jt_name")).m_strText.EndsWith(RoleInfo.m_strName));
+		m_Game.Server.Push(BASE_INFO + " createtime=$TIME");
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_uCreatetime != 0), "a new legion");
+		m_Game.ClickRow(rows, nMe, "rob5");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown("The legion cannot be disbanded in its first day."), 60), "first-day tip");
+		m_Game.Server.Push(BASE_INFO);
+		Assert.True(m_Game.RunUntil(() => GuildManager.m_uCreatetime == 0), "an old legion");
+		m_Game.ClickRow(rows, nMe, "rob5");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIMessageBox>.Instance(false) != null), "disband box");
+		Assert.Equal(7u, ((CS_FactionDelete)Answer(2311, () => m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn1"), null).Packet).facid);
 		m_Game.ToMainCity();
 		SetGuild(false);
 	}
@@ -431,6 +456,12 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => ((UIText)rows.m_ListElement[0].m_Collection.GetObject("curpiece_num")).m_strText == "4/10"), "row updated");
 			Assert.EndsWith("1/5", ((UIText)rows.m_ListElement[0].m_Collection.GetObject("niyijz_txt")).m_strText);
 			Assert.Equal(4, GuildManager.m_factionDonateOpenRet.donatelist[0].curnum);
+			// The row's info key shows who gave (2392); the box's close answers.
+			Answer(2392, () => m_Game.Click(rows.m_ListElement[0].m_Collection.GetObject("info_btn")),
+				"SC_FactionDonateLogRet errorcode=0 donatelog=[ {donatername=Hero10001 color=1 facpos=1 spid=40951 spnum=1} ]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDonateInfo>.Instance(false) != null), "donation info");
+			m_Game.Click(GameFixture.Panel("ui/uijuntuan_jzinfo.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDonateInfo>.Instance(false) == null), "donation info closed");
 
 			m_Game.Click(donate, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildDonate>.Instance(false) == null), "donation closed");
