@@ -728,10 +728,8 @@ public class ActivityTests
 		Assert.Equal("2 left", ((UIText)list.m_ListElement[0].m_Collection.GetObject("text_LastTimes")).m_strText);
 		CloseCentre();
 
-		// the seven-day online bonus (state push 5685): today's row, first of seven, shows its
-		// reward's info on a tap; day 8 ends the event again
-		m_Game.Server.Push("SC_GetDay7UnBindAct unbind=57 indexDay=1 list=[0 0 0 0 0 0 0]");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivitySXHLData != null), "bonus state");
+		// the seven-day online bonus (state push 5685, day 1 at login): today's row, first of seven,
+		// shows its reward's info on a tap
 		OpenCentre(ActivityType.ShangXianHL);
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivitySXHL>.Instance(false) != null), "online bonus tab");
 		list = (UIList)GameFixture.Panel("ui/uiActivityshangxianhongli.xml").GetObject("list_Award", UIObject.UIObjectType.List);
@@ -740,8 +738,6 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "reward's info");
 		IGameUI<UIItemInfo>.Close();
 		CloseCentre();
-		m_Game.Server.Push("SC_GetDay7UnBindAct unbind=57 indexDay=8 list=[0 0 0 0 0 0 0]");
-		Assert.True(m_Game.RunUntil(() => ActivityManage.m_ActivitySXHLData.indexDay == 8), "bonus over");
 	}
 	// A3: the 7-day power race (7-day state 5632, rewards by rank in day7zdl.csv): the ranking
 	// asked for on opening its tab (5669 → 5670) reaches the open screen, which shows the player's

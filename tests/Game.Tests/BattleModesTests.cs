@@ -180,11 +180,9 @@ on 2050
 		// the patrolling Archer's model (render.csv 20201) and the riot (jdxlevent.csv type 3) in the events
 		Assert.NotNull(IGameUI<UIStarXunLuoCheck>.Instance(false).m_ObjectRender);
 		Assert.Contains("A riot broke out on the patrol of", GameFixture.RowText(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "awardsTipsList", 0, "tips"));
-		// land 2's techs (keji.csv 3, 4; none studied): Deep Drill is studied (2096), and with it at
-		// level 1 Rich Vein can be studied too
-		m_Game.Server.Push("SC_Jdxl_kejiList List=[ {defineid=3 level=0} {defineid=4 level=0} ]");
+		// land 2's techs (keji.csv 3, 4; none studied at login): Deep Drill is studied (2096), and
+		// with it at level 1 Rich Vein can be studied too
 		m_Game.Server.Replies.Add("on 2096\n  SC_Jdxl_UpLevel defineid=$req.defineid level=1");
-		Assert.True(m_Game.RunUntil(() => StarManage.m_severKeJiLevelData.Count == 2), "techs pushed");
 		m_Game.Click(GameFixture.Panel("ui/uistarXunLuoCheck.xml"), "star_keji");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarkeji.xml") != null), "techs");
 		UIList techs = (UIList)GameFixture.Panel("ui/uistarkeji.xml").GetObject("kejiList", UIObject.UIObjectType.List);
@@ -195,7 +193,7 @@ on 2050
 		from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(techs, 1, "xuxi");
 		Assert.Contains("defineid=4", m_Game.Server.WaitFor(2096, 3000, from).Fields);
-		m_Game.Server.Push("SC_Jdxl_kejiList List=[]");
+		m_Game.Server.Push(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_Jdxl_kejiList .*").Value);
 		m_Game.ToMainCity();
 		AssertMainCity();
 	}
