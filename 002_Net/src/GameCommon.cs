@@ -379,7 +379,7 @@ static class GameCommon
             return nRt;
         else
         {
-            BagMain main = IGameUI<BagMain>.Instance();
+            BagMain main = IGameUI<BagMain>.Instance(false);
             if (main != null)
             {
                 // While selling, the m_uJLlevel key is skipped, so items are ordered by m_uLevel
@@ -438,7 +438,7 @@ static class GameCommon
             return nRt;
         else 
         {
-            BagMain main = IGameUI<BagMain>.Instance();
+            BagMain main = IGameUI<BagMain>.Instance(false);
             if (main != null)
             {
                 if (!main.m_bSelling)

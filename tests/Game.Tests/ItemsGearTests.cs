@@ -304,6 +304,9 @@ on 6162
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page");
 		UIPanel page = GameFixture.Panel("ui/uifabaogaizao.xml");
 		m_Game.Click(page, "btnyijianadd");
+		// an orb of the Fire Orb's quality, come after the auto-add
+		m_Game.Server.Push("SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f5 defineid=11006 level=1 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f5") != null), "ice orb pushed");
 		int from = m_Game.Server.Received.Count;
 		System.IO.TextWriter console = Console.Out;
 		System.IO.StringWriter log = new System.IO.StringWriter();
@@ -325,16 +328,32 @@ on 6162
 			Console.SetOut(console);
 		}
 		Assert.DoesNotContain("ItemFabaoQianghua.", log.ToString());
-		// its icon lists the treasures to pick another; the orb picked closes the list
+		// its icon lists the treasures to pick another (the two orbs sorted); the orb picked closes
+		// the list
 		m_Game.Click(page, "iconitem");
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) != null), "treasure list");
 		UIList pick = (UIList)GameFixture.Panel("ui/uiGaizaoQiangHuaCheck.xml").GetObject("listequip");
 		Assert.Contains("Fire Orb", GameFixture.RowText(pick, 0, "txtname0"));
 		m_Game.ClickRow(pick, 0, "iconitem0");
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) == null), "orb picked");
-		// its attributes tab: the treasure's detail
+		// its attributes tab: the treasure's detail, whose strengthen opens the page again (no bag
+		// left under it by the sort), and that page's attributes tab too
 		m_Game.Click(page, "btn_shuxing");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "attributes");
+		m_Game.Click(GameFixture.Panel("ui/uifabaodetail.xml"), "btnpartnerlist");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page again");
+		m_Game.Click(GameFixture.Panel("ui/uifabaogaizao.xml"), "btn_shuxing");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null && GameFixture.Panel("ui/uifabaogaizao.xml") == null), "attributes again");
+		// the strengthen page closed, the bag is made again over the function strip: the treasure's
+		// cell opens its detail
+		m_Game.Click(GameFixture.Panel("ui/uifabaodetail.xml"), "btnpartnerlist");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page");
+		m_Game.Click(GameFixture.Panel("ui/uifabaogaizao.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null && GameFixture.Panel("ui/ui_newopen.xml") != null), "bag again");
+		ClickBagCell(IGameUI<BagMain>.Instance(false).m_List, RoleItem.GetPlayerFaBao("a79f1"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail from the bag made again");
+		m_Game.Server.Push("SC_InvertoryItemDel bagtype=3 itemuuid=a79f5");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f5") == null), "ice orb gone");
 	}
 
 	// Job 12: the treasure's advance page shows the next step's cost, and use sends 6197 for it;
@@ -344,6 +363,8 @@ on 6162
 	public void TreasureRefineRaisesRefineLevel()
 	{
 		m_Game.Server.Push("SC_InventoryList operate=updateall items=[ {defineid=40017 count=3 cretime=0} ]\nSC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=29 isopen=true} ]");
+		// an orb of the Fire Orb's quality, which the refine page sorts with it
+		m_Game.Server.Push("SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f5 defineid=11006 level=1 jllevel=0 exp=0 totalexp=0} ]");
 		m_Game.Server.Replies.Add(@"
 on 6163
   SC_InventoryList operate=updateone items=[ {defineid=40017 count=1 cretime=0} ]
@@ -375,5 +396,13 @@ on 6163
 		Assert.Equal("a79f1", ((CS_FabaoJinglian)req.Packet).uuid);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f1").m_uJLlevel == 1), "refine level");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "num2").EndsWith("1/2")), "stones left shown");
+		// its advance tab: the advance page (no bag left under it by the sort), whose attributes
+		// tab answers
+		m_Game.Click(page, "btnpartnerjinghua");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabao_advance.xml") != null), "advance page from the refine");
+		m_Game.Click(GameFixture.Panel("ui/uifabao_advance.xml"), "btn_attr");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "attributes from that page");
+		m_Game.Server.Push("SC_InvertoryItemDel bagtype=3 itemuuid=a79f5");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f5") == null), "ice orb gone");
 	}
 }

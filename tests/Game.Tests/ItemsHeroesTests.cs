@@ -456,6 +456,16 @@ on 6149
 		m_Game.Click(heji, "btn_type0");
 		m_Game.Click(GameFixture.Panel("ui/uipartnerchipinfo1.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) == null), "shard info closes");
+		// its first way, the tavern, opens the recruit screen, whose close makes the hero list again
+		// (over the function strip, which the summon below is not to reach)
+		m_Game.ClickRow(list, nRow, "head" + nCol);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerChipInfo1>.Instance(false) != null), "shard info again");
+		UIList ways = (UIList)GameFixture.Panel("ui/uipartnerchipinfo1.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		Assert.Equal("Tavern", GameFixture.RowText(ways, 0, "txtname"));
+		m_Game.ClickRow(ways, 0, "qianwang");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uishop_partner.xml") != null), "recruit screen");
+		m_Game.Click(GameFixture.Panel("ui/uishop_partner.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null && GameFixture.Panel("ui/ui_newopen.xml") != null), "hero list again");
 
 		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=42201 count=10 cretime=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerCommodity(42201).m_uCount == 10), "enough shards");
