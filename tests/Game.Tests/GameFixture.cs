@@ -192,6 +192,15 @@ public class GameFixture : IDisposable
 		Click(obj);
 	}
 
+	// The bag keeps the items earlier tests pushed: a tap on the cell holding this one (on its icon,
+	// or on another of the cell's controls).
+	internal void ClickBagCell(UIList list, object item, string strName = "imgitemicon")
+	{
+		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
+			RowObject(list, c / 4, strName + c % 4).m_UserData == item);
+		ClickRow(list, nCell / 4, strName + nCell % 4);
+	}
+
 	// The row and column (of four) whose visible text control strName+column shows strText.
 	internal void FindCell(UIList list, string strName, string strText, out int nRow, out int nCol)
 	{

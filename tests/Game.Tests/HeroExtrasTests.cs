@@ -158,9 +158,7 @@ public class HeroExtrasTests
 		// the seal's "use" in the bag opens the titles on its own
 		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "bag");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null), "bag opens");
-		UIList bag = IGameUI<BagMain>.Instance(false).m_List;
-		int nCell = Enumerable.Range(0, bag.m_ListElement.Count * 4).First(c => GameFixture.RowObject(bag, c / 4, "btnuse" + c % 4).m_UserData == RoleItem.GetPlayerCommodity(40130));
-		m_Game.ClickRow(bag, nCell / 4, "btnuse" + nCell % 4);
+		m_Game.ClickBagCell(IGameUI<BagMain>.Instance(false).m_List, RoleItem.GetPlayerCommodity(40130), "btnuse");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uititle.xml") != null && GameFixture.Panel("ui/uibag.xml") == null), "titles from the seal");
 		Assert.Contains("Dragon Slayer", GameFixture.RowText(GameFixture.Panel("ui/uititle.xml"), "alltitleList", 3, "gettitle"));
 		m_Game.CloseAllTo("ui/uititle.xml", "ui/uibag.xml");

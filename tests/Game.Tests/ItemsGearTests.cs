@@ -120,20 +120,12 @@ on 6149
 		Assert.True(IGameUI<BagMain>.Instance(false) != null && IGameUI<UIItemInfo>.Instance(false) == null, "back to the bag");
 	}
 
-	// The bag keeps the pieces earlier tests pushed: a tap on the cell holding this one.
-	void ClickBagCell(UIList list, object item)
-	{
-		int nCell = Enumerable.Range(0, list.m_ListElement.Count * 4).First(c =>
-			GameFixture.RowObject(list, c / 4, "imgitemicon" + c % 4).m_UserData == item);
-		m_Game.ClickRow(list, nCell / 4, "imgitemicon" + nCell % 4);
-	}
-
 	// The bag's equipment tab, the pushed piece tapped: its detail screen.
 	UIPanel OpenEquipDetail(string strUuid, uint uDefineID)
 	{
 		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=" + strUuid + " defineid=" + uDefineID + " level=1 jllevel=0 jlexp=0 exdata=[]} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip(strUuid) != null), "equipment pushed");
-		ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip(strUuid));
+		m_Game.ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip(strUuid));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "equipment detail");
 		return GameFixture.Panel("ui/uiequipdetail.xml");
 	}
@@ -226,7 +218,7 @@ on 1797
 		Assert.Equal("3", GameFixture.Text(lineup, "itemlevel0"));
 		// the worn piece's refine, from the bag: the page (with its wearer's gear row) replaces the detail
 		m_Game.ToMainCity();
-		ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip("a79e4"));
+		m_Game.ClickBagCell(OpenBag(0), RoleItem.GetPlayerEquip("a79e4"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipdetail.xml") != null), "worn piece's detail");
 		m_Game.Click(GameFixture.Panel("ui/uiequipdetail.xml"), "btnpartnerchips");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipjinglian.xml") != null && GameFixture.Panel("ui/uiequipdetail.xml") == null), "refine page, detail closed");
@@ -284,7 +276,7 @@ SC_InvertoryItemDel bagtype=3 itemuuid=a79f4");
 		m_Game.Server.Push(@"SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f1 defineid=11005 level=3 jllevel=0 exp=0 totalexp=0}
   {uuid=a79f2 defineid=11001 level=1 jllevel=0 exp=0 totalexp=0} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f2") != null), "treasures pushed");
-		ClickBagCell(OpenBag(2), RoleItem.GetPlayerFaBao("a79f1"));
+		m_Game.ClickBagCell(OpenBag(2), RoleItem.GetPlayerFaBao("a79f1"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail");
 		return GameFixture.Panel("ui/uifabaodetail.xml");
 	}
@@ -350,7 +342,7 @@ on 6162
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaogaizao.xml") != null), "strengthen page");
 		m_Game.Click(GameFixture.Panel("ui/uifabaogaizao.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uibag.xml") != null && GameFixture.Panel("ui/ui_newopen.xml") != null), "bag again");
-		ClickBagCell(IGameUI<BagMain>.Instance(false).m_List, RoleItem.GetPlayerFaBao("a79f1"));
+		m_Game.ClickBagCell(IGameUI<BagMain>.Instance(false).m_List, RoleItem.GetPlayerFaBao("a79f1"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uifabaodetail.xml") != null), "treasure detail from the bag made again");
 		m_Game.Server.Push("SC_InvertoryItemDel bagtype=3 itemuuid=a79f5");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f5") == null), "ice orb gone");
