@@ -523,9 +523,17 @@ public class ActivityTests
 		Assert.Contains("defineid=12", m_Game.Server.WaitFor(5745, 3000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => UIManager.m_ListPanel.Count(p => p.m_strFileName == "ui/uigetrewards.xml") > nPanels), "bought goods shown");
 		// the awards (5747 → 5748): the tier the 5 points reach claimed (5749)
-		m_Game.Server.Replies.Add("on 5747\n  SC_XSTG_GetEncData List=[ {defineid=3 NeedJifen=5 Type=0 itemlist=[ {RewardType=51 defineid=0 count=10 extinfo=\"\"} ]} ]");
+		m_Game.Server.Replies.Add("on 5747\n  SC_XSTG_GetEncData List=[ {defineid=3 NeedJifen=5 Type=0 itemlist=[ {RewardType=51 defineid=0 count=10 extinfo=\"\"} {RewardType=52 defineid=0 count=20 extinfo=\"\"} ]} ]");
 		m_Game.Click(panel, "awards");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiactivitylimittimeaward.xml") != null), "awards");
+		// the tier's two rewards show in their slots (the third hidden), and an icon opens its info
+		UIList tiers = (UIList)GameFixture.Panel("ui/uiactivitylimittimeaward.xml").GetObject("awrdsList");
+		Assert.Equal(new[] { "x10", "x20" }, new[] { GameFixture.RowText(tiers, 0, "num0"), GameFixture.RowText(tiers, 0, "num1") });
+		Assert.NotEmpty(GameFixture.RowText(tiers, 0, "name1"));
+		Assert.False(GameFixture.RowObject(tiers, 0, "icon2").m_bVisible);
+		m_Game.ClickRow(tiers, 0, "icon1");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIItemInfo>.Instance(false) != null), "reward's info");
+		IGameUI<UIItemInfo>.Close();
 		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uiactivitylimittimeaward.xml").GetObject("awrdsList"), 0, "nu_lingqu");
 		Assert.Contains("defineid=3", m_Game.Server.WaitFor(5749, 3000, from).Fields);
 		m_Game.Click(GameFixture.Panel("ui/uiactivitylimittimeaward.xml"), "btnclose");
