@@ -78,11 +78,11 @@ on 6155
 			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
 	}
 
-	void PushHero()
+	void PushHero(int nJxLevel = 0)
 	{
-		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
+		m_Game.Server.Push(@"SC_InventoryPartnerList operate=updateone items=[ {uuid=" + HERO + @" defineid=22001 level=1 curexp=0 jxlevel=" + nJxLevel + @" tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]
 SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
-		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO) != null), "hero pushed");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO) != null && RolePartner.GetPlayerPartner(HERO).jxlevel == nJxLevel), "hero pushed");
 	}
 
 	// UIPartnerMain's close (and the hero list's, if it comes back) to the main city.
@@ -126,6 +126,16 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("LEVEL_UP_LIMIT"))), "level limit tip");
 		Assert.Null(m_Game.Server.WaitFor(6164, 200, from));
 		CloseHero();
+		// awakened to jxlevel 20 (a star each ten), the hero's cell lights two of its five stars
+		PushHero(20);
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
+		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(k => GameFixture.RowObject(list, nRow, "star" + nCol + "_" + k).m_bVisible));
+		CloseTo("ui/uipartnerlist.xml", "btnclose");
+		PushHero();
 	}
 
 	// Jobs 16-20: each tab of the hero page opens its screen on the chosen hero.
@@ -371,7 +381,7 @@ on 6157
 	[Fact]
 	public void LineupPutsHeroIntoSlot()
 	{
-		PushHero();
+		PushHero(20);
 		m_Game.Server.Replies.Add(@"
 on 1797
   SC_PlayerFormationOneChange partnerpos=$req.partnerpos mtype=1 uuid=$req.uuid operate=$req.operate
@@ -384,6 +394,8 @@ on 1797
 		UIList heroes = (UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
 		m_Game.FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
+		// awakened to jxlevel 20, the hero lights two of its five stars here too
+		Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(k => GameFixture.RowObject(heroes, nRow, "star" + nCol + "_" + k).m_bVisible));
 		int from = m_Game.Server.Received.Count;
 		m_Game.ClickRow(heroes, nRow, "head" + nCol);
 		ReceivedRequest req = m_Game.Server.WaitFor(1797, 3000, from);
@@ -397,9 +409,10 @@ on 1797
 		Assert.Contains("Hero", GameFixture.Text(heti, "txt_name_2"));
 		m_Game.TapAt(640f, 700f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_heti_show.xml") == null), "combined skill closes");
-		// back to the one-hero lineup the other tests start from
+		// back to the one-hero lineup (and the hero unawakened) the other tests start from
 		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=2 mtype=1 uuid=\"\" operate=down");
 		Assert.True(m_Game.RunUntil(() => !FormationManager.IfPartnerOnFormation(HERO)), "hero out of the lineup");
+		PushHero();
 		if (GameFixture.Panel("ui/uichangepartner.xml") != null)
 			CloseTo("ui/uichangepartner.xml", "btnclose");
 
