@@ -180,6 +180,8 @@ class UISuiLuanExploreWin : IGameUI<UISuiLuanExploreWin>
                 UIText txt_num = (UIText)element.m_Collection.GetObject("txt_num", UIObject.UIObjectType.Text);
 
                 icon_item.LoadItem(item, true);
+                icon_item.m_UserData = item;
+                icon_item.m_pCallBack = OnClickItemIcon;
                 txt_num.SetText("x" + GameCommon.changeWan(enclist[i].count, 100));
             }
         }

@@ -140,6 +140,24 @@ on 2050
 		// the exploration opens; its win closes on a tap, an invite's accept sends 2108, and closing the
 		// invites asks for them again (none left)
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") != null, 100), "exploration");
+		// a scan (2100) finds the Wreck (jdxl_pub.csv 1): its tips show the star's first rewards, whose
+		// icon opens the info over the tips; a tap outside closes the info only, and the tips' close
+		// gives up the star (2103)
+		m_Game.Server.Replies.Add("on 2100\n  SC_JDPU_ScanOnce freeScanCount=0 useUnBind=20 ScanStarId=5 defineid=1 EndCDSec=0 itemList=[] playerList=[]");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uistartansuo.xml").GetObject("starmenu"), 0, "tansuo");
+		Assert.NotNull(m_Game.Server.WaitFor(2100, 3000, before));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuotips.xml") != null, 600), "scan tips");
+		UIPanel tips = GameFixture.Panel("ui/uistartansuotips.xml");
+		Assert.EndsWith("Wreck", GameFixture.Text(tips, "xqname"));
+		Assert.Equal("x300", GameFixture.Text(tips, "txt_num0"));
+		m_Game.Click(tips, "icon_item0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemInfo.xml") != null, 30), "award's info");
+		m_Game.TapAt(640, 700);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemInfo.xml") == null, 30), "info closes");
+		Assert.NotNull(IGameUI<UIStarTanSuoTips>.Instance(false));
+		m_Game.Click(tips, "btnclose");
+		Assert.Contains("ScanStarId=5", m_Game.Server.WaitFor(2103, 3000, before).Fields);
+		Assert.Null(IGameUI<UIStarTanSuoTips>.Instance(false));
 		m_Game.Server.Push("SC_JDPU_EndBattle WinFlag=true exp=10 bind=20 Reward=[]");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) != null, 100), "explore win");
 		m_Game.TapUntil(() => IGameUI<UIStarKaiCaiZhanLingWin>.Instance(false) == null, "explore win closed");
@@ -508,7 +526,15 @@ on 6428
 		m_Game.Click(fight, "btn_fight");
 		Assert.Contains("id=7", m_Game.Server.WaitFor(6426, 5000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreWin>.Instance(false) != null, 200), "win screen");
-		Assert.Equal("x300", GameFixture.RowText(GameFixture.Panel("ui/uisuiluan_explore_win.xml"), "list_reward", 0, "txt_num"));
+		UIPanel win = GameFixture.Panel("ui/uisuiluan_explore_win.xml");
+		Assert.Equal("x300", GameFixture.RowText(win, "list_reward", 0, "txt_num"));
+		// the reward's icon opens its info over the win screen, and a tap outside it closes the info only
+		Assert.True(m_Game.RunUntil(() => win.GetObject("list_reward").m_bVisible, 300), "rewards shown");
+		m_Game.ClickRow((UIList)win.GetObject("list_reward"), 0, "icon_item");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemInfo.xml") != null, 30), "reward's info");
+		m_Game.TapAt(640, 700);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiitemInfo.xml") == null, 30), "info closes");
+		Assert.NotNull(IGameUI<UISuiLuanExploreWin>.Instance(false));
 		m_Game.TapUntil(() => IGameUI<UISuiLuanExploreWin>.Instance(false) == null, "win screen closed");
 		m_Game.Click(fight, "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreFight>.Instance(false) == null && explore.GetObject("img_event_battle_0") == null, 60), "fight gone");
