@@ -65,17 +65,25 @@ on 6155
 	// so every tab is open) tapped, then the tab button of UIPartnerMain.
 	void OpenHero(string strTab)
 	{
-		PushHero();
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
-		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
-		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		UIList list = OpenHeroList(0, out nRow, out nCol);
 		Assert.Equal("LV1", GameFixture.RowText(list, nRow, "txtlevel" + nCol));
 		m_Game.ClickRow(list, nRow, "hb_head" + nCol);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIPartnerMain>.Instance(false) != null), "hero screen opens");
 		if (strTab != null)
 			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
+	}
+
+	// The hero pushed at that awakening level, then the hero list opened from the main city and
+	// the hero's cell found.
+	UIList OpenHeroList(int nJxLevel, out int nRow, out int nCol)
+	{
+		PushHero(nJxLevel);
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
+		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		return list;
 	}
 
 	void PushHero(int nJxLevel = 0)
@@ -127,12 +135,8 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.Null(m_Game.Server.WaitFor(6164, 200, from));
 		CloseHero();
 		// awakened to jxlevel 20 (a star each ten), the hero's cell lights two of its five stars
-		PushHero(20);
-		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "huoban");
-		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlist.xml") != null), "hero list opens");
-		UIList list = (UIList)GameFixture.Panel("ui/uipartnerlist.xml").GetObject("listpartner", UIObject.UIObjectType.List);
 		int nRow, nCol;
-		m_Game.FindCell(list, "txtname", "Dragon Knight", out nRow, out nCol);
+		UIList list = OpenHeroList(20, out nRow, out nCol);
 		Assert.Equal(new[] { true, true, false }, new[] { 0, 1, 2 }.Select(k => GameFixture.RowObject(list, nRow, "star" + nCol + "_" + k).m_bVisible));
 		CloseTo("ui/uipartnerlist.xml", "btnclose");
 		PushHero();
