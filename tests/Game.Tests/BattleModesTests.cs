@@ -166,6 +166,26 @@ on 2050
 		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uistarkaicaiyaoqing.xml").GetObject("firend"), 0, "tongyi");
 		Assert.Contains("starId=7", m_Game.Server.WaitFor(2108, 3000, before).Fields);
 		m_Game.Click(GameFixture.Panel("ui/uistarkaicaiyaoqing.xml"), "btnclose");
+		// with another player's star held (40), the tips' take key asks over the tips first, and the
+		// box's first button takes the scanned star (2103, isOpenUI 2) and closes both
+		m_Game.Server.Push("SC_JDPU_OpenUI isOpenUI=0 freeScanCount=1 ScanStarId=40");
+		m_Game.Server.Replies.Add("on 2100\n  SC_JDPU_ScanOnce freeScanCount=0 useUnBind=20 ScanStarId=6 defineid=1 EndCDSec=0 itemList=[] playerList=[]");
+		Assert.True(m_Game.RunUntil(() => StarManage.m_starSveverData.ScanStarId == 40, 100), "star held");
+		int scan = m_Game.Server.Received.Count;
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uistartansuo.xml").GetObject("starmenu"), 0, "tansuo");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuotips.xml") != null, 600), "scan tips again");
+		tips = GameFixture.Panel("ui/uistartansuotips.xml");
+		Assert.Equal("Occupy", GameFixture.Text(tips, "kaicaitxt"));
+		m_Game.Click(tips, "kaicai");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uimessagebox.xml") != null, 30), "take asks");
+		UIPanel box = GameFixture.Panel("ui/uimessagebox.xml");
+		Assert.Equal("Leave the star you occupy for this one?", GameFixture.Text(box, "txtcontent"));
+		Assert.Equal("Occupy", GameFixture.Text(box, "btntext0"));
+		m_Game.Click(box, "btn0");
+		CS_JDPU_SaveScanStar take = (CS_JDPU_SaveScanStar)m_Game.Server.WaitFor(2103, 3000, scan).Packet;
+		Assert.Equal(6, (int)take.ScanStarId);
+		Assert.Equal(2, (int)take.isOpenUI);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIStarTanSuoTips>.Instance(false) == null && IGameUI<UIMessageBox>.Instance(false) == null, 30), "tips and box closed");
 		m_Game.Click(GameFixture.Panel("ui/uistartansuo.xml"), "btnclose");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistartansuo.xml") == null, 30), "back to the star");
 		m_Game.Server.Replies.Add("on 2061\n  SC_JdxlShowAllEnc enclist=[ {RewardType=52 defineid=0 count=300 extinfo=\"\"} ]");
