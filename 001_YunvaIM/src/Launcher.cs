@@ -608,7 +608,7 @@ public class Launcher : MonoBehaviour
                                     break ;
                                 }
 
-                                if ( m_OBB.GetValue ( "obblist" ) != "2" )
+                                if ( m_OBB != null && m_OBB.GetValue ( "obblist" ) != "2" )
                                 {
                                     m_eLauncherState = ELauncherState.DownloadingOBB ;
                                     break;
