@@ -160,7 +160,7 @@ public class LauncherRender
 						i += 8;
 					}
 				}
-				else if (i < str.Length - 2)
+				if (i < str.Length - 2)
 				{
 					if (str[i] == '#' && str[i + 1] == 'C')
 					{
@@ -193,11 +193,12 @@ public class LauncherRender
 				{
 					maxHegiht = newRect.bottom - newRect.y;
 				}
+			}
 
                 // A line ends when it reaches width, at the last character, or before a '\n'. Its
                 // glyphs then shift for alignment, e.g. centring a 400-wide line in 1280 moves it
                 // by 440.
-                if (((width > 0 && (drawx - x) >= width) || i == str.Length - 1) || 
+                if (((width > 0 && (drawx - x) >= width) || (i == str.Length - 1 && str[i] != '\n')) || 
                     (i < str.Length - 1 && str[i + 1] == '\n'))
                 {
 					float fModifyX = 0;
@@ -222,7 +223,6 @@ public class LauncherRender
 					drawy += maxHegiht + 4;
 					maxHegiht = 0;
 				}
-			}
 		}
 
 		// Vertical alignment moves every glyph added by this call by the same amount, using the
