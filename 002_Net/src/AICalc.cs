@@ -191,7 +191,7 @@ internal static class AICalc
                 long nSkillHurtValue = parmeter[2];
 
                 long nPVPAdd = attacker.m_ValueResult.m_nAddPVPHurt;
-                long nPVPSub = attacker.m_ValueResult.m_nSubPVPHurt;
+                long nPVPSub = target.m_ValueResult.m_nSubPVPHurt;
 
                 long nCampDamAdd = 0;
                 switch (target.m_nZhenying)
