@@ -168,11 +168,10 @@ class AIFightObject
         // 1, side pos 2, row 0, pos 8.
         m_nCamp = nIndex < 6 ? 0 : 1;
         m_nSidePos = nIndex < 6 ? nIndex : nIndex - 6;
-        // The row divides by 3 but the column takes modulo 2, so the two do not come from the same
-        // grid width. Side pos 4 gives row 1, col 0. Check both before relying on row/col as a
-        // grid coordinate.
+        // The row divides by 3 and the column takes modulo 3, so both come from the same grid
+        // width. Side pos 4 gives row 1, col 1.
         m_nRow = m_nSidePos / 3;
-        m_nCol = m_nSidePos % 2;
+        m_nCol = m_nSidePos % 3;
         m_nPos = m_nSidePos;
         if (m_nCamp == 1)
         {
