@@ -387,9 +387,8 @@ internal static class AISelectObject
             default:
                 for (int i = 0; i < AIManager.m_FightObject.Length; i++)
                 {
-                    // Unlike the camp cases, this uses >= 0, so fighters at exactly zero HP are
-                    // also candidates.
-                    if (AIManager.m_FightObject[i].m_nHP >= 0)
+                    // Like the camp cases, only fighters with HP above zero are candidates.
+                    if (AIManager.m_FightObject[i].m_nHP > 0)
                     {
                         if (CanSelectObject(AIManager.m_FightObject[i]))
                         {
@@ -416,8 +415,9 @@ internal static class AISelectObject
                 switch (target)
                 {
                     case SkillConfig.SkillTarget.STT_Property:
+                    case SkillConfig.SkillTarget.STT_MinHpDiffTarget:
                         {
-                            // Only Property ordering compares anything; other target types leave
+                            // Only Property and MinHpDiffTarget ordering compare anything; other target types leave
                             // m_Temp in its scan order. An HPMax of zero gives a non-finite ratio
                             // rather than an exception, since the division is in double.
                             bOrder = (double)m_Temp[i].m_nHP / m_Temp[i].m_ValueResult.m_nHPMax >
@@ -738,9 +738,8 @@ internal static class AISelectObject
                 if (m_nTemp > 0)
                 {
                     Sort(target);
-                    // This compares with whatever m_Target[0] holds from before the count was
-                    // reset, so it excludes the previously chosen first target.
-                    if (m_Target[0] != m_Temp[0])
+                    // This compares with the main target, so the main target is excluded.
+                    if (m_MainTarget != m_Temp[0])
                     {
                         m_Target[0] = m_Temp[0];
                         m_nTarget = 1;
