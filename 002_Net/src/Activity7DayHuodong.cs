@@ -255,7 +255,10 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 		ActivityManage.setActivity7DayData(this);
 		this.dealDataList();
 		this.m_Move_Btn_Bool = true;
-		this.m_starPos = new Vector2(this.m_button_Day_Array[6].m_fInitX, this.m_button_Day_Array[6].m_fInitY);
+		if (this.m_button_Day_Array.Count > 6)
+		{
+			this.m_starPos = new Vector2(this.m_button_Day_Array[6].m_fInitX, this.m_button_Day_Array[6].m_fInitY);
+		}
 		List<UIMoneyInfoList.MoneyType> moneyTypes = new List<UIMoneyInfoList.MoneyType>();
 		moneyTypes.Add(UIMoneyInfoList.MoneyType.E_VIPNAME);
 		moneyTypes.Add(UIMoneyInfoList.MoneyType.E_MONEY);

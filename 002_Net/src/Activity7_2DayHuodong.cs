@@ -159,9 +159,12 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
 
         m_Move_Btn_Bool = true;
         
-        // This indexes the seventh day button, so dealDataList must have filled all seven buttons
-        // before this line.
-        m_starPos = new Vector2(m_button_Day_Array[6].m_fInitX, m_button_Day_Array[6].m_fInitY);
+        // This indexes the seventh day button, so it runs only when dealDataList has filled all
+        // seven buttons.
+        if (m_button_Day_Array.Count > 6)
+        {
+            m_starPos = new Vector2(m_button_Day_Array[6].m_fInitX, m_button_Day_Array[6].m_fInitY);
+        }
 
         List<UIMoneyInfoList.MoneyType> moneyinfolist0 = new List<UIMoneyInfoList.MoneyType>();
         moneyinfolist0.Add(UIMoneyInfoList.MoneyType.E_VIPNAME);
