@@ -936,7 +936,8 @@ class ActivityDaoju : IGameUI<ActivityDaoju>
 
 
     /// <summary>
-    /// The protocol's encno is 1-based, so choice index 0 is sent as 1. limit 1 sends immediately.
+    /// choose_Num is the 1-based choice among the goods, and encno the 1-based entry in reward, so
+    /// the exchange price entries before the goods are added. limit 1 sends immediately.
     /// Otherwise the quantity view opens, capped only by left, with reward[0].count as the unit
     /// cost.
     /// </summary>
@@ -945,7 +946,7 @@ class ActivityDaoju : IGameUI<ActivityDaoju>
         m_send_msg = new CS_ActivityGetEnc();
         m_send_msg.avtid = m_Data_List.id;
         m_send_msg.no = m_4_1_Item.no;
-        m_send_msg.encno = choose_Num + 1; //只有一个钻石，客户端自己设为2，协议中从1开始
+        m_send_msg.encno = (uint)m_4_1_Item.exchange + choose_Num; //只有一个钻石，客户端自己设为2，协议中从1开始
         m_send_msg.num = 1; 
 
 
@@ -955,7 +956,7 @@ class ActivityDaoju : IGameUI<ActivityDaoju>
             m_send_msg = null;
         }
         else
-            IGameUI<UIBuyNumSelect>.Instance(true).ShowBuyNumView(m_4_1_Item.reward[(int)choose_Num].defineid, m_4_1_Item.reward[(int)choose_Num].count, m_4_1_Item.reward[(int)choose_Num].RewardType, m_4_1_Item.left, m_4_1_Item.reward[0].count);//弹窗选择购买花费的次数
+            IGameUI<UIBuyNumSelect>.Instance(true).ShowBuyNumView(m_4_1_Item.reward[(int)choose_Num - 1 + m_4_1_Item.exchange].defineid, m_4_1_Item.reward[(int)choose_Num - 1 + m_4_1_Item.exchange].count, m_4_1_Item.reward[(int)choose_Num - 1 + m_4_1_Item.exchange].RewardType, m_4_1_Item.left, m_4_1_Item.reward[0].count);//弹窗选择购买花费的次数
         
     }
 
