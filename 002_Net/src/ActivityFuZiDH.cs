@@ -106,12 +106,16 @@ class ActivityFuZiDH : IGameUI<ActivityFuZiDH>
 
         m_list_Award = (UIList)(m_uiPanel.GetObject("list_Award", UIObject.UIObjectType.List));
         m_Data_List = null;
-        // If no entry matches m_Btn_ActivityId, m_Data_List stays null and reading endtime below
-        // throws.
+        // If no entry matches m_Btn_ActivityId, m_Data_List stays null and only createListView
+        // runs, which clears the red flag and returns.
         for (int i = 0; i < m_ActivityDataList.Count; i++) {
             if (m_ActivityDataList[i].id == ActivityButMain.m_Btn_ActivityId) {
                 m_Data_List = m_ActivityDataList[i];
             }
+        }
+        if (m_Data_List == null) {
+            createListView();
+            return;
         }
         UIText time_upvalue = (UIText)(m_uiPanel.GetObject("text_Time", UIObject.UIObjectType.Text));
         uint time_endvalue = m_Data_List.endtime;
@@ -632,6 +636,10 @@ class ActivityFuZiDH : IGameUI<ActivityFuZiDH>
     private void OnUpdateDuihuan(GaldevioPacket p)
     {
         Debug.Log("OnUpdateDuihuan");
+        if (m_uiPanel == null)
+        {
+            return;
+        }
         SC_ActivityGetEncRet ret = new SC_ActivityGetEncRet(p);
 
         // Any encno above 10 is treated as a failure reply. A tip is shown and nothing changes.
@@ -780,6 +788,7 @@ class ActivityFuZiDH : IGameUI<ActivityFuZiDH>
         // The panel is destroyed here. The network handler registered in OnCreate is not removed
         // in this method.
         m_uiPanel.Destroy();
+        m_uiPanel = null;
         if (m_uiPanel_Choose != null)
         {
             m_uiPanel_Choose.Destroy();
