@@ -177,8 +177,8 @@ internal class ActivityFuZiDHbaoxiang : IGameUI<ActivityFuZiDHbaoxiang>
 			float num3 = this.m_fIconX + num2 + num * (float)i;
 			itemInfo.m_Icon.SetPosition(num3, itemInfo.m_Icon.m_Rect.m_fTop);
 			itemInfo.m_IconBg.SetPosition(num3 - 8f, itemInfo.m_IconBg.m_Rect.m_fTop);
-			itemInfo.m_Name.SetPosition(num3 - this.m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
-			itemInfo.m_Count.SetPosition(num3 - this.m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
+			itemInfo.m_Name.SetPosition(num3 + this.m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
+			itemInfo.m_Count.SetPosition(num3 + this.m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
 			itemInfo.m_Effect.SetPosition(num3, itemInfo.m_Icon.m_Rect.m_fTop);
 			itemInfo.m_EffectUp.SetPosition(num3 - 8f, itemInfo.m_Icon.m_Rect.m_fTop - 2f);
 		}
