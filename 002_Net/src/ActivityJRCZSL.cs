@@ -45,6 +45,8 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
     /// </summary>
     private uint m_msg_no = 0;
 
+    private bool m_bDestroyed = false;
+
     protected override void OnCreate()
     {
         // Claim replies on message 5650 arrive in OnUpdateGetLeiChnong for as long as this panel
@@ -439,6 +441,10 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
     private void OnUpdateGetLeiChnong(GaldevioPacket p)
     {
         Debug.Log("OnUpdateDuihuan");
+        if (m_bDestroyed)
+        {
+            return;
+        }
         SC_ActivityGetEncRet m_data = new SC_ActivityGetEncRet(p);
 
         // encno above 10 is ignored; no popup and no refresh.
@@ -609,6 +615,7 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
     {
         // Clears the cached LJDL data reference in ActivityManage when the panel closes.
         ActivityManage.setActivityDataLJDL(null);
+        m_bDestroyed = true;
         m_uiPanel.Destroy();
     }
 
