@@ -787,7 +787,7 @@ internal class ActivityJieRiDH : IGameUI<ActivityJieRiDH>
         else
         {
             // The quantity picker is capped by the row's remaining stock, not by holdings.
-            IGameUI<UIBuyNumSelect>.Instance().ShowBuyNumView(m_4_1_Item.reward[(int)choose_Num].defineid, m_4_1_Item.reward[(int)choose_Num].count, m_4_1_Item.reward[(int)choose_Num].RewardType, m_4_1_Item.left, m_4_1_Item.reward[0].count);
+            IGameUI<UIBuyNumSelect>.Instance().ShowBuyNumView(m_4_1_Item.reward[(int)choose_Num - 1 + m_4_1_Item.exchange].defineid, m_4_1_Item.reward[(int)choose_Num - 1 + m_4_1_Item.exchange].count, m_4_1_Item.reward[(int)choose_Num - 1 + m_4_1_Item.exchange].RewardType, m_4_1_Item.left, m_4_1_Item.reward[0].count);
         }
 
     }
