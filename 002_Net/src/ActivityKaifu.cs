@@ -923,7 +923,14 @@ class ActivityKaifu : IGameUI<ActivityKaifu> {
                 // rebuild, so the row moves to the claimed group and the red dot is recomputed.
                 RoleInfo.m_fundbacklist.Add(tmpdefineid);
 
-                createJijinList();  // 更新按钮
+                if (m_uiPanel_Jijin != null)
+                {
+                    createJijinList();  // 更新按钮
+                }
+                else
+                {
+                    judgeRed();
+                }
             }
         }
     }
@@ -964,7 +971,14 @@ class ActivityKaifu : IGameUI<ActivityKaifu> {
                 // rebuilt, which also re-sorts it and refreshes the red dots.
                 RoleInfo.m_fundrewardlist.Add(tmpdefineid);
 
-                createFuliList();   // 更新按钮
+                if (m_uiPanel_Fuli != null)
+                {
+                    createFuliList();   // 更新按钮
+                }
+                else
+                {
+                    judgeRed();
+                }
             }
         }
     }
