@@ -90,6 +90,7 @@ class ActivityLevelAward : IGameUI<ActivityLevelAward>
                 else
                 {
                     listCanGet.Add(ActivityManage.m_PlayerlvGiftAward[i]);
+                    m_red_bool = true;
                 }
             }
         }
