@@ -13,7 +13,7 @@ internal class ActivityLiPinMa : IGameUI<ActivityLiPinMa>
   private uint m_nShowWordIndex = 1;
   private float m_fActionTime = 0.0f;
   private bool m_bNextSpecial = false;
-  private bool m_bMoveGirl = true;
+  private bool m_bMoveGirl = false;
   /// <summary>
   /// Index 0 is the idle pose. Indices 1 to 4 are the special animations picked at random.
   /// </summary>
