@@ -424,10 +424,13 @@ class ActivityMammon : IGameUI<ActivityMammon>
 			{
 				button_MoneyBag.Load("nh_fudai0", "nh_fudai0", "nh_fudai0");
                 Debug.Log("get MoneyBag success");
-				UIButton uIButton = (UIButton)m_uiPanel_Bag.GetObject("button_GetBag", UIObject.UIObjectType.Button);
-				// Disables the claim button so the same bag cannot be claimed twice from the open
-				// view.
-				uIButton.SetState(2);
+				if (m_uiPanel_Bag != null)
+				{
+					UIButton uIButton = (UIButton)m_uiPanel_Bag.GetObject("button_GetBag", UIObject.UIObjectType.Button);
+					// Disables the claim button so the same bag cannot be claimed twice from the open
+					// view.
+					uIButton.SetState(2);
+				}
 				// Asks for fresh data so the total and badge reflect the claimed bag.
 				CS_GetMammonData cS_GetMammonData = new CS_GetMammonData();
 				Network.Send(cS_GetMammonData);
