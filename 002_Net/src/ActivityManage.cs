@@ -363,11 +363,10 @@ internal static class ActivityManage
 			ActiveDHConfig activeDHConfig = new ActiveDHConfig();
 			activeDHConfig.m_id = cSVReader2.NextUInt();
 			string text = cSVReader2.NextString();
-			// A row with no item text stops loading, leaving m_activeDH with only the rows before
-			// it. The shouchong config below is then not loaded.
+			// A row with no item text is skipped and loading goes on with the next row.
 			if (text == null)
 			{
-				return;
+				continue;
 			}
 			string[] array = text.Split(';');
 			List<Item.Config> list = new List<Item.Config>();
@@ -976,7 +975,7 @@ internal static class ActivityManage
 		}
 		if (IGameUI<ActivityLeiJiXH>.Instance(false) != null)
 		{
-			m_ActivityLeiJiXH.dealDataList(m_ActivityDataList);
+			IGameUI<ActivityLeiJiXH>.Instance(false).dealDataList(m_ActivityDataList);
 		}
 		if (m_ActivityLCSL != null)
 		{
@@ -1090,6 +1089,9 @@ internal static class ActivityManage
 			List<UIImage> red = IGameUI<ActivityButMain>.Instance(false).m_red;
 			List<UIImage> xin = IGameUI<ActivityButMain>.Instance(false).m_xin;
 			List<int> nItemIndex = IGameUI<ActivityButMain>.Instance(false).m_nItemIndex;
+			int sortCount = m_activitySort_list.Count;
+			int redCount = m_activitySort_Red_list.Count;
+			int notRedCount = m_activitySort_NOT_Red_list.Count;
 			for (int i = 0; i < activityId.Count; i++)
 			{
 				if (activityId[i] != activity.id)
@@ -1129,6 +1131,9 @@ internal static class ActivityManage
 					red[i].SetVisible(judgeLXSLRed(activity.id));
 				}
 			}
+			m_activitySort_list.RemoveRange(sortCount, m_activitySort_list.Count - sortCount);
+			m_activitySort_Red_list.RemoveRange(redCount, m_activitySort_Red_list.Count - redCount);
+			m_activitySort_NOT_Red_list.RemoveRange(notRedCount, m_activitySort_NOT_Red_list.Count - notRedCount);
 		}
 	}
 
