@@ -25,11 +25,14 @@ class ActivityNianshou:IGameUI<ActivityNianshou>
         m_text_BossHPProgress = (UIText)m_uiPanel.GetObject("text_BossHPProgress", UIObject.UIObjectType.Text);
         m_BossHPprogress = (UIProgress)m_uiPanel.GetObject("BossHPprogress", UIObject.UIObjectType.Progress);
 
-        // Requests the current boss state right away; the reply goes to OnUpdateNianShouUpdate,
-        // which was registered above, before this send.
-        CS_NianShou_Update SendData = new CS_NianShou_Update();
-        SendData.BossLevel = ActivityManage.m_NianShouSendData.BossLevel;
-        Network.Send(SendData);
+        // Requests the current boss state right away when the shared data is present; the reply goes
+        // to OnUpdateNianShouUpdate, which was registered above, before this send.
+        if (ActivityManage.m_NianShouSendData != null)
+        {
+            CS_NianShou_Update SendData = new CS_NianShou_Update();
+            SendData.BossLevel = ActivityManage.m_NianShouSendData.BossLevel;
+            Network.Send(SendData);
+        }
 
         UIButton button_help = (UIButton)m_uiPanel.GetObject("button_help", UIObject.UIObjectType.Button);
         button_help.m_pCallBack = delegate() { OnBtnHelp(); };
