@@ -337,8 +337,8 @@ internal class ActivityOnLineGift : IGameUI<ActivityOnLineGift>
 
         if (msg != null)
         {
-            // Any nonzero error code ends handling here, before the data or the list is touched.
-            if (msg.errorcode != 0)
+            // Any nonzero error code other than 1 or 2 ends handling here, before the data or the list is touched.
+            if (msg.errorcode != 0 && msg.errorcode != 1 && msg.errorcode != 2)
             {
                 return;
             }
@@ -347,6 +347,7 @@ internal class ActivityOnLineGift : IGameUI<ActivityOnLineGift>
             {
                 ActivityManage.m_ActivityOnlineGiftData.giftid = msg.giftid;
                 ActivityManage.m_ActivityOnlineGiftData.gettime = msg.gettime;
+                dealDataList();
             }
             else
             {
