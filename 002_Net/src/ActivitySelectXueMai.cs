@@ -388,11 +388,10 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
   {
     ActivitySelectXueMai.m_nUiFrom = uiCode;
     this.m_strUi = strUi;
-    // Mode 3 shares the live partner list itself, unsorted, instead of building a copy.
-    // UpdatePartnerList later clears m_PartnerListData, so a mode-3 open followed by another mode
-    // would empty that list.
+    // Mode 3 shows an unsorted copy of the live partner list.
+    // UpdatePartnerList later clears m_PartnerListData, which leaves the live list untouched.
     if (ActivitySelectXueMai.m_nUiFrom == 3)
-      this.m_PartnerListData = RolePartner.m_ListPartners;
+      this.m_PartnerListData = new List<RolePartner.PartnerItem>((IEnumerable<RolePartner.PartnerItem>) RolePartner.m_ListPartners);
     else
       this.UpdatePartnerList();
     this.ShowPartnerList();
