@@ -415,7 +415,7 @@ class ActivityShare : IGameUI<ActivityShare>
     
     protected override void OnDestroy()
     {
-        ActivityManage.setActivityDataRob(null);
+        ActivityManage.setActivityDataShare(null);
         m_uiPanel.Destroy();
     }
 
