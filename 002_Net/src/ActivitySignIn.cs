@@ -271,9 +271,9 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                             rInfo.itemtype = System.Convert.ToByte(type);
                             rInfo.num = num;
                             listReward.Add(rInfo);
-                            if (sif.m_vipLevel > 0)
+                            if (m_signInlist[i + j].m_vipLevel > 0)
                             {//VIP等级奖励
-                                if (RoleInfo.m_uVipLevel >= sif.m_vipLevel)
+                                if (RoleInfo.m_uVipLevel >= m_signInlist[i + j].m_vipLevel)
                                 {
                                     UIGetRewards.RewardInfo rInfo1 = new UIGetRewards.RewardInfo();
                                     rInfo1.id = numId;
@@ -353,6 +353,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
 
         string id = "";
         m_uiList.Clear();
+        m_rewardInfo1.Clear();
         // Rows hold five days each, rounded up. For example, 31 config rows give 7 list lines, and
         // the last line shows 1 day and hides its other 4 slots.
         int len = m_signInlist.Count % 5 == 0 ? m_signInlist.Count / 5 : m_signInlist.Count / 5 + 1;
