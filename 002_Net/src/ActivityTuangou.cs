@@ -375,7 +375,7 @@ class ActivityTuangou : IGameUI<ActivityTuangou>
 	/// </summary>
 	private void showPruductInfo()
 	{
-		if(m_BuyerNum_List.Count == 0)
+		if(m_BuyerNum_List == null || m_BuyerNum_List.Count == 0)
 		{
 			// With no buyers reported, tier 1 applies and the next threshold is Limit1.
 			int maxNum_1 = getNextLimitNum(0);
@@ -417,21 +417,25 @@ class ActivityTuangou : IGameUI<ActivityTuangou>
 					m_text_BuyerNum.SetVisible(true);
 
 					float discout = getDisCount(m_BuyerNum_List[i].Count);
+					if (discout == -1)
+					{
+						discout = m_TuangouBuyConfig[m_Cur_idx - 2].m_DisCount5;
+					}
 
 					float f = discout * 100;
 					uint zheKou = (uint)f;
 					uint newPrice = m_TuangouBuyConfig[m_Cur_idx - 2].m_OrgPrice* zheKou / 100;
 					m_text_OldPrice_Num.SetText(m_TuangouBuyConfig[m_Cur_idx - 2].m_OrgPrice.ToString());
 					m_text_NewPrice_Num.SetText(newPrice.ToString());
-					// In this branch the image index is offset by +1, unlike the zero-buyer
+					// The image index is derived the same way as in the zero-buyer
 					// branches.
-					m_image_ZhekouNum.Load("nh_" + (zheKou / 10+1), false);
+					m_image_ZhekouNum.Load("nh_" + (zheKou / 10), false);
 
 					float nextdiscount = getNextDisCount(discout);
 
 					float f_2 = nextdiscount * 10;
 					uint zheKou_2 = (uint)f_2;
-					m_image_ZhekouNum_2.Load("nh_" + (zheKou_2+1), false);
+					m_image_ZhekouNum_2.Load("nh_" + zheKou_2, false);
 					m_image_ZhekouNum_2.SetVisible(true);
 					// -1 from getNextDisCount means no tier follows. The next-tier text and image
 					// are then hidden after being set.
