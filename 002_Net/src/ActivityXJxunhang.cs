@@ -441,9 +441,9 @@ class ActivityXJxunhang : IGameUI<ActivityXJxunhang>
             }
             else if(m_recieveType == DiceType.NomalTenDice)
             {
-                // lastPoint is used here minus 1 as a list index, so a value of 0 would fail.
-                m_image_Hero.m_fInitX = m_iconList[(int)m_lastPoint - 1].m_fInitX;
-                m_image_Hero.m_fInitY = m_iconList[(int)m_lastPoint - 1].m_fInitY;
+                // lastPoint is used here directly as a list index, as in the single-roll path.
+                m_image_Hero.m_fInitX = m_iconList[(int)m_lastPoint].m_fInitX;
+                m_image_Hero.m_fInitY = m_iconList[(int)m_lastPoint].m_fInitY;
                 m_placeNow = (int)m_lastPoint;
 
                 float r = m_list_Map.m_Rect.m_fRight - m_list_Map.m_Rect.m_fLeft;
