@@ -448,8 +448,15 @@ internal static class AnimalsWorldBossManage
 				The_MBossInfo the_MBossInfo = AnimalsWorldBossManage.m_upinfolist[0];
 				// Damage is subtracted from the locally cached HP without waiting for a server
 				// refresh. curhp is compared with 0u elsewhere, so it is unsigned and a hit larger
-				// than the remaining HP wraps around.
-				the_MBossInfo.curhp -= sC_MBossBroadcast.hurtvalue;
+				// than the remaining HP leaves it at zero.
+				if (sC_MBossBroadcast.hurtvalue >= the_MBossInfo.curhp)
+				{
+					the_MBossInfo.curhp = 0u;
+				}
+				else
+				{
+					the_MBossInfo.curhp -= sC_MBossBroadcast.hurtvalue;
+				}
 				if (IGameUI<UIAnimalsWorldBoss>.Instance(false) != null)
 				{
 					IGameUI<UIAnimalsWorldBoss>.Instance(false).updateBossInfo();
