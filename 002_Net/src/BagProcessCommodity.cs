@@ -503,11 +503,11 @@ class BagProcessCommodity : IBagProcess
 					    if(retTempStr.Length >= 3)
 					    {
                                          int vipLv = System.Convert.ToInt32(retTempStr[1]);
-                                         // The item is refused when the level in part 1 of the
-                                         // first entry is below the player's VIP level. When that
+                                         // The item is refused when the player's VIP level is
+                                         // below the level in part 1 of the first entry. When that
                                          // entry is empty or short, bCanUse stays false and
                                          // nothing happens.
-                                         if (vipLv < RoleInfo.m_uVipLevel)//等级不足
+                                         if (RoleInfo.m_uVipLevel < vipLv)//等级不足
                                          {
                                             TipsManage.ShowTips(StringManager.GetString("CURR_VIP_LEVEL_ERROR_0"));
                                              bCanUse = false;
