@@ -220,7 +220,7 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 	/// </summary>
 	private void sellBack(int btnIdnex)
 	{
-		if (btnIdnex == 0)
+		if (btnIdnex == 0 && this.m_item != null && this.m_element != null)
 		{
 			this.m_ListSellEquipItem.Add(this.m_item);
 			UIImage uiimage = (UIImage)this.m_element.m_Collection.GetObject("itembg" + this.m_nObjectIndex, UIObject.UIObjectType.Image);
