@@ -559,6 +559,12 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 			strEmpty = StringManager.GetString("BAG_EMPTY_2");
 			uitext.SetText(strEmpty);
 		}
+		else
+		{
+			this.m_emptyBagImage0.SetVisible(false);
+			this.m_emptyBagImage1.SetVisible(false);
+			this.m_sellList.m_bRollEnable = true;
+		}
 		if (!this.m_isFirst)
 		{
 			this.m_isFirst = true;

@@ -317,7 +317,7 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
 
 	void sellBack(int btnIdnex) 
 	{
-		if (btnIdnex == 0)
+		if (btnIdnex == 0 && m_element != null)
 		{
 			m_ListSellFabaoItem.Add(m_item);
 			UIImage img = (UIImage)m_element.m_Collection.GetObject("itembg" + m_nObjectIndex, UIObject.UIObjectType.Image);
@@ -632,8 +632,15 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
 	bool m_isFirst = false;
     private void judgeNull()
     {
-        // The empty-bag view is built only once per instance because of m_isShow, which nothing
-        // here resets. A second empty refresh therefore does not add another line.
+        // The empty-bag view is built only once while the bag stays empty because of m_isShow,
+        // which a non-empty refresh resets. A second empty refresh in a row therefore does not add another line.
+        if (m_ListFabaoItem.Count > 0 && m_isShow)
+        {
+            m_isShow = false;
+            m_emptyBagImage0.SetVisible(false);
+            m_emptyBagImage1.SetVisible(false);
+            m_sellList.m_bRollEnable = true;
+        }
         if (m_ListFabaoItem.Count < 1)
         {
 			// Returns before the m_isFirst check, so a repeated empty refresh also skips the list
