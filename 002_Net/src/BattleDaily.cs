@@ -219,6 +219,8 @@ internal class BattleDaily : IGameUI<BattleDaily>
     private void ShowBtnList()
     {
         m_listBtns.Clear();
+        m_BtnBattle.Clear();
+        m_spotsRed.Clear();
         UIObjectCollection prefab = null; ;
         for (int i = 0; i < m_tabRow; i++)//获得UIList添加的格子
         {
