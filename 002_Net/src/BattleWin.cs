@@ -120,7 +120,7 @@ class BattleWin : IGameUI<BattleWin>
                 m_fProgressExp += uAddExp;
 
                 // 真实的等级已经计算出来了， 这边是一个过场动画
-                while (m_fProgressExp >= uLevelExp)
+                while (uLevelExp > 0 && m_fProgressExp >= uLevelExp)
                 {
                     m_fProgressExp -= uLevelExp;
                     m_uProgressLevel++;
