@@ -380,7 +380,6 @@ internal static class CGManager
         }
         m_ListRenderObject.Clear();
         m_ListSelect.Clear();
-        m_ListFighter.Clear();
 
         // Only when the map ID is at least 1000 and the battle is a guide fight is the skip UI
         // kept with its black borders hidden. In every other case it is closed.
@@ -401,7 +400,7 @@ internal static class CGManager
 
         if (BattleManager.IsBattleing())
         {
-            // This has no effect, because m_ListFighter was already emptied above.
+            // This shows the fighters that the CG last selected again.
             for (int i = m_ListFighter.Count - 1; i >= 0; i--)
             {
                 AIFightObject fightObj = m_ListFighter[i];
@@ -421,6 +420,7 @@ internal static class CGManager
                 }
             }
         }
+        m_ListFighter.Clear();
 
         if (bEndBattle)
             BattleManager.Stop();
