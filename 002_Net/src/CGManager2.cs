@@ -341,7 +341,7 @@ internal static class CGManager2
 			if (child.Tag == "cgobject")
 			{
 				CGObject obj = new CGObject();
-				obj.m_nParent = GameFile.GetXMLIntValue(child, "parent", 0, Int32.MaxValue);
+				obj.m_nParent = GameFile.GetXMLIntValue(child, "parent", -1, Int32.MaxValue);
 				obj.m_strParentName = GameFile.GetXMLString(child, "parentname", "");
 				obj.m_strFilename = GameFile.GetXMLString(child, "filename", "");
 				obj.m_nStartFrame = GameFile.GetXMLIntValue(child, "start", 0, Int32.MaxValue);
@@ -673,7 +673,7 @@ internal static class CGManager2
 				AIFightObject fightObject = AIManager.m_FightObject[nObjectType];
 				// Borrows the existing battle renderer and resets its parent transform so curve
 				// positions act in world space.
-				if (fightObject.m_Object != null)
+				if (fightObject != null && fightObject.m_Object != null)
 				{
 					fightObject.m_Object.m_ObjectRender.m_RendererParent.SetVisible(true);
 					fightObject.m_Object.m_ObjectRender.m_RendererParent.SetPosition(Vector3.zero);
@@ -694,7 +694,7 @@ internal static class CGManager2
 					bCreateShadow = true;
 				}
 
-				if (obj.m_nParent >= 0 && obj.m_nParent > m_ListObject.Count && m_ListObject[obj.m_nParent].m_Render != null)
+				if (obj.m_nParent >= 0 && obj.m_nParent < m_ListObject.Count && m_ListObject[obj.m_nParent].m_Render != null)
 				{
 					obj.m_Render.SetParent(m_ListObject[obj.m_nParent].m_Render);
 					obj.m_Render.SetParentGameObject(obj.m_strParentName);
