@@ -100,7 +100,7 @@ internal class CGTalk : IGameUI<CGTalk>
             }
         }
         // While Guaji is active, closes the box 2 s after the full text is shown.
-        if (GuajiManager.m_isGuajiIng && m_Text.m_strText == m_str)
+        if (GuajiManager.m_isGuajiIng && m_Text != null && m_Text.m_strText == m_str)
         {
             if (m_fTextCompleteTime == 0)
             {
@@ -117,7 +117,7 @@ internal class CGTalk : IGameUI<CGTalk>
             InputManager.InputState state = InputManager.m_InputState[i];
             // Clicks are ignored while a continue callback is set; progress then goes through the
             // space callback.
-            if (state.m_bClickedLast == true && state.m_bClicked == false && m_ContinueCallBack == null)
+            if (state.m_bClickedLast == true && state.m_bClicked == false && m_ContinueCallBack == null && m_Text != null)
             {
                 // The first click completes the text and a second click closes it; under
                 // m_bForceRequestClose it only sets m_bRequestClose.
@@ -195,6 +195,18 @@ internal class CGTalk : IGameUI<CGTalk>
         }
         else
         {
+            UIText pText = (UIText)m_uiPanel.GetObject("txt_right_longname", UIObject.UIObjectType.Text);
+            if(pText != null)
+            {
+                pText.SetText(strName);
+                pText.SetVisible(true);
+            }
+            m_Text = (UIText)m_uiPanel.GetObject("txt_right_longcontent", UIObject.UIObjectType.Text);
+            if(m_Text != null)
+            {
+                m_Text.SetVisible(true);
+                m_Text.Clear();
+            }
             strShow = "left";
         }
         // The skip button is hidden during a GuideFight battle.
