@@ -59,7 +59,7 @@ class CSVReader
     {
         if (m_nReadEnd != -1)
         {
-            m_nReadPosition = m_nReadEnd + 1;
+            m_nReadPosition = (m_nReadEnd < m_Data.Length && m_Data[m_nReadEnd] == ',') ? m_nReadEnd + 1 : m_nReadEnd;
         }
 
         m_nReadEnd = m_nReadPosition;
@@ -173,7 +173,7 @@ class CSVReader
 
         if (str.Length > 0)
         {
-            float.TryParse(str, out value);
+            float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value);
         }
 
         return value;
@@ -193,7 +193,7 @@ class CSVReader
 
             for (int i = 0; i < strValues.Length; ++i)
             {
-                float.TryParse(strValues[i], out value[i]);
+                float.TryParse(strValues[i], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value[i]);
             }
         }
 
@@ -215,13 +215,13 @@ class CSVReader
             // the first part is used.
             if (strValue.Length >= 3)
             {
-                float.TryParse(strValue[0], out value.x);
-                float.TryParse(strValue[1], out value.y);
-                float.TryParse(strValue[2], out value.z);
+                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
+                float.TryParse(strValue[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.y);
+                float.TryParse(strValue[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.z);
             }
             else
             {
-                float.TryParse(strValue[0], out value.x);
+                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
                 value.y = value.z = value.x;
             }
         }
@@ -242,12 +242,12 @@ class CSVReader
             // A single number fills both axes, so "3" gives (3, 3).
             if (strValue.Length >= 2)
             {
-                float.TryParse(strValue[0], out value.x);
-                float.TryParse(strValue[1], out value.y);
+                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
+                float.TryParse(strValue[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.y);
             }
             else
             {
-                float.TryParse(strValue[0], out value.x);
+                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
                 value.y = value.x;
             }
         }
@@ -300,7 +300,7 @@ class CSVReader
             {
                 value[i] = new Item.ItemAttribute();
                 value[i].m_strAttrName = temp[0];
-                float.TryParse(temp[1], out value[i].m_fValue);
+                float.TryParse(temp[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value[i].m_fValue);
             }
         }
 
