@@ -45,7 +45,7 @@ internal class CSVReader
 
     public float NextFloat()
     {
-        return Convert.ToSingle(this.NextString());
+        return Convert.ToSingle(this.NextString(), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public int NextInt()
