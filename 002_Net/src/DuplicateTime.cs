@@ -43,7 +43,7 @@ internal static class DuplicateTime
 
     internal static DuplicateTime.TimeCtrl GetTime(Duplicate.NodeType nodeType)
     {
-        if (((int) nodeType) < m_TimeCtrl.Length)
+        if (((int) nodeType) >= 1 && ((int) nodeType) <= m_TimeCtrl.Length)
         {
             return m_TimeCtrl[((int) nodeType) - 1];
         }
