@@ -278,7 +278,7 @@ namespace EG
 			config.m_vPosition = vPosition;
 			config.m_vScale = vScale;
 			config.m_UserData = userData;
-			config.m_strName = null;
+			config.m_strName = strName;
 			config.m_fClickScale = fClickScale;
 			config.m_fAnimStartTime = fAnimStartTime;
 			config.m_fAnimPos = 0f;
