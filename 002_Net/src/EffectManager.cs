@@ -504,10 +504,9 @@ static class EffectManager
                 // not on the same frame.
                 if (effect1.m_fStartTime < GameRoot.m_fTimeSinceGameStart)
                 {
-                    // Passing a delay of 0 still adds the configured delay again, so an effect
-                    // with a configured delay is queued once more under a new id instead of
-                    // playing.
-                    uint uNewEffect = PlayEffect(effect1.m_uConfigID, effect1.m_vStartPos, effect1.m_vEndPos, effect1.m_uStartPosBindObjectID, effect1.m_uEndPosBindObjectID, 0.0f, effect1.m_fSpeed, 0.0f, effect1.m_bBattleEffect);
+                    // The delay has already been waited out, so a delay of float.MaxValue is
+                    // passed to skip the delay step and play at once.
+                    uint uNewEffect = PlayEffect(effect1.m_uConfigID, effect1.m_vStartPos, effect1.m_vEndPos, effect1.m_uStartPosBindObjectID, effect1.m_uEndPosBindObjectID, float.MaxValue, effect1.m_fSpeed, 0.0f, effect1.m_bBattleEffect);
                     effect = GetEffect(uNewEffect);
                     if (effect != null)
                     {
