@@ -1292,6 +1292,8 @@ static class FormationManager
         string[] arrJB = pData.m_Config.m_strJiBan.Split('-');
         for (int j = 0; j < arrJB.Length; ++j)
         {
+            if (arrJB[j] == "none")
+                break;
             uint nTypID = uint.Parse(arrJB[j]);
             JiBan.JiBanItem jbData = JiBan.GetPartnerJiBan(nTypID);
             // Bonds already in yflist are skipped; a hint is given only when CheckJiBanState

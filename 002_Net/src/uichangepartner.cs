@@ -341,8 +341,9 @@ class UIChangePartner: IGameUI<UIChangePartner>
                     string[] strJiBan = partner.m_Config.m_strJiBan.Split(new char[] { '-' });
                     foreach (string strRelation in strJiBan)
                     {
-                        // uint.Parse throws on "none", unlike GetPartnerJiBanNum, which stops at
-                        // it.
+                        // "none" ends the list, as in GetPartnerJiBanNum.
+                        if (strRelation == "none")
+                            break;
                         jbid = uint.Parse(strRelation);
                         jiban = JiBan.GetPartnerJiBan(jbid);
                         if (jiban != null && jiban.m_strType == "partner")
