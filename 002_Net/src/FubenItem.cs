@@ -28,6 +28,7 @@ class FubenItem : IGameUI<FubenItem>
     private Duplicate.Chapter	m_StarItem = null;
     private Duplicate.StageItem m_StageItem = null;
     private UIText				m_lingqu_Text = null;
+    private int					m_nUsedSlots = ICON_COUNT;
 
     uint m_uChapterItemStar = 0;
     protected override void OnCreate()
@@ -75,6 +76,7 @@ class FubenItem : IGameUI<FubenItem>
     private void SetItem(Duplicate.DropItem[] dropitem)
     {
         float fIconSpace = m_fIconWidth / ICON_COUNT;
+        m_nUsedSlots = dropitem.Length;
         // Centres the used slots in the row. Example: width 600 with 3 items gives a spacing of
         // 100 and an offset of 150.
         float fOffsetX = (m_fIconWidth - fIconSpace * dropitem.Length) / 2;
@@ -116,8 +118,8 @@ class FubenItem : IGameUI<FubenItem>
             float fx = m_fIconX + fOffsetX + fIconSpace * i;
             itemInfo.m_Icon.SetPosition(fx, itemInfo.m_Icon.m_Rect.m_fTop);
             itemInfo.m_IconBg.SetPosition(fx - 8, itemInfo.m_IconBg.m_Rect.m_fTop);
-            itemInfo.m_Name.SetPosition(fx - m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
-            itemInfo.m_Count.SetPosition(fx - m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
+            itemInfo.m_Name.SetPosition(fx + m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
+            itemInfo.m_Count.SetPosition(fx + m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
             itemInfo.m_Effect.SetPosition(fx, itemInfo.m_Icon.m_Rect.m_fTop);
             itemInfo.m_EffectUp.SetPosition(fx - 8, itemInfo.m_Icon.m_Rect.m_fTop - 2);
         }
@@ -280,7 +282,7 @@ class FubenItem : IGameUI<FubenItem>
 
     private void showEffect()
     {
-        for (int i = 0; i < m_ItemInfo.Length; i++)
+        for (int i = 0; i < m_ItemInfo.Length && i < m_nUsedSlots; i++)
         {
             if (m_ItemInfo[i].m_Effect != null && m_ItemInfo[i].m_EffectUp != null)
             {
