@@ -167,6 +167,10 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
         {
             return;
         }
+        if (m_Chapter == null || m_Chapter.m_Chapter.m_ListStarReward.Count < m_ChapterBox.Length)
+        {
+            return;
+        }
         m_movestars.SetVisible(true);
 
         m_speedTime++;
@@ -237,6 +241,8 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
         {
             m_movestars.SetVisible(false);
             RoleDuplicate.m_moveStarNum = 0;
+            m_speedTime = 0;
+            m_txtAddTime = 0;
             // The bar animates to the real total over m_ProgressAddTime, then the text pulse
             // starts.
             m_Progress.m_fAnimTime = m_ProgressAddTime;
