@@ -240,13 +240,13 @@ internal static class VipLevel
 	}
 
 	/// <summary>
-	/// Returns 0 for unknown IDs and also for the last row: the guard is vip &gt;= Length - 1. For
-	/// example, with 16 rows, VIP 15 gets 0.
+	/// Returns 0 for unknown IDs and for a VIP level beyond the last row: the guard is
+	/// vip &gt;= Length. For example, with 16 rows, VIP 16 gets 0.
 	/// </summary>
 	internal static uint getVipTimesById(uint vip, uint id)
 	{
 		uint result = 0u;
-		if (vip >= m_VipLevel.Length - 1)
+		if (vip >= m_VipLevel.Length)
 		{
 			return result;
 		}
