@@ -625,7 +625,7 @@ static class GuideManager
         UIManager.AddPanel(m_uiPanel);
         if (m_Guide != null)
         {
-            if (m_Guide.m_uGuideID != 66 || m_Guide.m_uGuideID != 35 || m_Guide.m_uGuideID != 52 || m_Guide.m_uGuideID !=36 || m_Guide.m_uGuideID != 58 ||
+            if (m_Guide.m_uGuideID != 66 && m_Guide.m_uGuideID != 35 && m_Guide.m_uGuideID != 52 && m_Guide.m_uGuideID !=36 && m_Guide.m_uGuideID != 58 &&
                 m_Guide.m_uGuideID != 37)
             {
                 Getway.showJumpBool = false;
@@ -1247,47 +1247,57 @@ static class GuideManager
         for (int i = 0; i < m_ListCurrentList.Count; i++)
         {
             //中止聊天界面开启
-            if (IGameUI<UIRedEnvelope>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIRedEnvelope>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIRedEnvelope>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIRedEnvelope>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIRedEnvelope>.Instance(false).DestroyController();
             }
-            if (IGameUI<UINewChat>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UINewChat>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UINewChat>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UINewChat>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UINewChat>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIChatPlayerInfo>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIChatPlayerInfo>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIChatPlayerInfo>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIChatPlayerInfo>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIChatPlayerInfo>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIPlayerFormation>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIPlayerFormation>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIPlayerFormation>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIPlayerFormation>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIPlayerFormation>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIChatPlayerEmail>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIChatPlayerEmail>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIChatPlayerEmail>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIChatPlayerEmail>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIChatPlayerEmail>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIChatDanMu>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIChatDanMu>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIChatDanMu>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIChatDanMu>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIChatDanMu>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIChatDanMuSetSize>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIChatDanMuSetSize>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIChatDanMuSetSize>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIChatDanMuSetSize>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIChatDanMuSetSize>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIChatDanMuSetColor>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIChatDanMuSetColor>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIChatDanMuSetColor>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIChatDanMuSetColor>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIChatDanMuSetColor>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIOpenRedEnvelope>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIOpenRedEnvelope>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIOpenRedEnvelope>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIOpenRedEnvelope>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIOpenRedEnvelope>.Instance(false).DestroyController();
             }
-            if (IGameUI<UIValentineDayItemGiving>.Instance(false) != null && m_ListCurrentList[i].m_strBindUIFileName != IGameUI<UIValentineDayItemGiving>.Instance(false).m_uiPanel.m_strFileName)
+            if (IGameUI<UIValentineDayItemGiving>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIValentineDayItemGiving>.Instance(false).m_uiPanel.m_strFileName))
             {
                 IGameUI<UIValentineDayItemGiving>.Instance(false).DestroyController();
             }
         }
+    }
+
+    private static bool IsPanelBoundByStep(string strFileName)
+    {
+        for (int i = 0; i < m_ListCurrentList.Count; i++)
+        {
+            if (m_ListCurrentList[i].m_strBindUIFileName == strFileName)
+                return true;
+        }
+        return false;
     }
 
     /// <summary>
