@@ -182,6 +182,7 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 	{
 		m_NianShouBattleData = data;
 		m_RewardList.Clear();
+		m_skillRewardList.Clear();
 		m_skillRewardList.SetVisible(true);
 		m_jishajiangli.SetVisible(true);
 		// Damage is passed through changeWan with 100 for display.
