@@ -358,6 +358,7 @@ class GuildDonate : IGameUI<GuildDonate>
 
     void ShowDonateList()
     {
+        m_donateList.Clear();
         for (int i = 0; i < m_OpenDataMsg.donatelist.Count; i++)
         {
             DonateItem itemConfig = (DonateItem)m_OpenDataMsg.donatelist[i];
