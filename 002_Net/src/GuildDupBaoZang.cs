@@ -133,7 +133,7 @@ class GuildDupBaoZang : IGameUI<GuildDupBaoZang>
     }
     /// <summary>
     /// Expects at least three entries in both duplist and openboxlist, indexed by stage 0 to 2;
-    /// stores the info, then selects stage 0.
+    /// stores the info, then selects stage 0 and forces its refresh.
     /// </summary>
     internal void ShowUI(OneFactionDupInfo oneFactionDupInfo)
     {
@@ -216,7 +216,7 @@ class GuildDupBaoZang : IGameUI<GuildDupBaoZang>
                 m_ylqImgs[i].SetVisible(false);
             }
         }
-        ShowBaoZangList(0);
+        ShowBaoZangList(0, true);
     }
     /// <summary>
     /// Skips rework when the same stage is reselected; pass forceUpdate after data changes, as
