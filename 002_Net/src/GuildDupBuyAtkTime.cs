@@ -59,7 +59,7 @@ class GuildDupBuyAtkTime : IGameUI<GuildDupBuyAtkTime>
     }
 
     /// <summary>
-    /// Adds num to the chosen count and clamps it to at least 1 and at most the remaining
+    /// Adds num to the chosen count and clamps it to at least 1, then to at most the remaining
     /// allowance. It then sums the tiered prices from the next unbought index and trims the count
     /// to what the player's diamonds cover. Example: with 2 already bought, choosing 2 costs
     /// 30+30=60.
@@ -70,7 +70,7 @@ class GuildDupBuyAtkTime : IGameUI<GuildDupBuyAtkTime>
         m_buyTimeNum += num;
         if (m_buyTimeNum <= 1)
             m_buyTimeNum = 1;
-        else if (m_buyTimeNum + GuildManager.m_alreadyBuyTime >= m_maxBuyTime)
+        if (m_buyTimeNum + GuildManager.m_alreadyBuyTime >= m_maxBuyTime)
         {
             m_buyTimeNum = (int)m_maxBuyTime - (int)GuildManager.m_alreadyBuyTime;
         }
