@@ -31,8 +31,8 @@ class GuildDupPreview : IGameUI<GuildDupPreview>
             m_shipBtn[i].m_pCallBack = () =>
             {	
                 // A chest shows a tip instead of opening once five or more draws have been
-                // recorded for it; openboxlist is read at idx + 1.
-                if (m_oneFactionDupInfo == null || (int)m_oneFactionDupInfo.openboxlist[idx + 1].list.Count < 5)
+                // recorded for it; openboxlist is read at idx.
+                if (m_oneFactionDupInfo == null || (int)m_oneFactionDupInfo.openboxlist[idx].list.Count < 5)
                 {
                     ShowBaoZangInfo(idx);
                 }
