@@ -54,8 +54,8 @@ internal class GuildDupReset : IGameUI<GuildDupReset>
 			this.OnReset(1u);
 		};
 		this.ShowUIInfo();
-		// Set after ShowUIInfo, so opening the panel always starts with the normal choice.
-		this.m_resetType = GuildDupReset.RESET_TYPE.NONE;
+		// Set after ShowUIInfo, so opening the panel starts with the server's current mode.
+		this.m_resetType = (GuildManager.m_dupBaseInfo.setdupid == 1) ? GuildDupReset.RESET_TYPE.BACK_RESET : GuildDupReset.RESET_TYPE.NONE;
 	}
 
 	protected override void OnDestroy()
