@@ -215,6 +215,9 @@ class GuildFightMain : IGameUI<GuildFightMain>
         {
             m_noZlStarTip.SetVisible(false);
             m_ruqinInfoList.Clear();
+            m_myStarName.SetVisible(true);
+            m_stateImg.SetVisible(true);
+            m_myStar.SetVisible(true);
             m_myStarName.SetText(starNode.ZhanlingfacName + ":");
             m_stateImg.Load("jtz_yizhanling", false);
             m_myOpBtn.SetVisible(true);
