@@ -870,8 +870,8 @@ class GuildFighting : IGameUI<GuildFighting>
         m_CenterZbUI.m_myIcon = (UIIcon)m_curCenterCollection.GetObject("my_icon", UIObject.UIObjectType.Icon);
         m_CenterZbUI.m_enemyGuildName = (UIText)m_curCenterCollection.GetObject("enemy_guildname", UIObject.UIObjectType.Text);
         m_CenterZbUI.m_myGuildName = (UIText)m_curCenterCollection.GetObject("my_guildname", UIObject.UIObjectType.Text);
-        // This reads leftList[0] and needs at least one sign-up on our side.
-        m_CenterZbUI.m_myGuildName.SetText(ServiceWarManager.GetServerName(m_FightInfoMsg.leftList[0].gsid) + "-" + m_FightInfoMsg.leftfacName);
+        // The server prefix is read from leftList[0] when our side has at least one sign-up.
+        m_CenterZbUI.m_myGuildName.SetText((m_FightInfoMsg.leftList.Count > 0 ? ServiceWarManager.GetServerName(m_FightInfoMsg.leftList[0].gsid) + "-" : "") + m_FightInfoMsg.leftfacName);
         m_CenterZbUI.m_myGuildNum.SetText(StringManager.GetString("GUILD_JOINNUM") + m_FightInfoMsg.leftList.Count.ToString());
         // The icon id divided by 100 picks the emblem. Ids outside 100..599 keep the current icon.
         switch (m_FightInfoMsg.leftfaciconid / 100)
@@ -1002,15 +1002,15 @@ class GuildFighting : IGameUI<GuildFighting>
         System.Collections.Generic.List<FB_PlayerBattleInfo> rights = m_FightInfoMsg.RightList;
         FB_PlayerBattleInfo leftInfo = GetPlayerBattleInfo(m_FightInfoMsg.leftPos, lefts);
         FB_PlayerBattleInfo rightInfo = GetPlayerBattleInfo(m_FightInfoMsg.rightPos, rights);
-        Debug.Log("rightInfo : " + rightInfo.name);
-        if (isLeftReloadModel)
+        Debug.Log("rightInfo : " + (rightInfo != null ? rightInfo.name : ""));
+        if (isLeftReloadModel && leftInfo != null)
         {
             m_myModel.Load(leftInfo.model, true, 0);
             this.m_myModel.m_RenderInstance.SetAnimSpeed(m_fAnimSpeed);
             this.m_myModel.m_bChangeAnim = false;
             this.m_myModel.m_fObjectRotate = 270f;
         }
-        if (isRightReloadModel)
+        if (isRightReloadModel && rightInfo != null)
         {
             m_enemyModel.Load(rightInfo.model, true, 0);
             this.m_enemyModel.m_bChangeAnim = false;
