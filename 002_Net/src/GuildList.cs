@@ -80,9 +80,10 @@ class GuildList : IGameUI<GuildList>
     {
         // Asks for more only when rows were added since the last request, for example with 10 rows
         // the request starts at rank 11; otherwise shows that nothing more exists.
-        if (m_RequestIndex >= 0 && m_RequestIndex != m_List.m_ListElement.Count)
+        int iCount = Math.Max(m_List.m_ListElement.Count - 1, 0);
+        if (m_RequestIndex >= 0 && m_RequestIndex != iCount)
         {
-            m_RequestIndex = m_List.m_ListElement.Count;
+            m_RequestIndex = iCount;
             Network.Send(new CS_FactionGetList() { rankType = 1, rankBegin = (uint)(m_RequestIndex + 1) });
         }
         else
