@@ -15,7 +15,7 @@ class GuildLog : IGameUI<GuildLog>
     /// Paging cursor for the log request; the server reply sets it, and -1 means there are no more
     /// pages, so no further request is sent.
     /// </summary>
-    private sbyte m_begin = 0;
+    private static sbyte m_begin = 0;
     protected override void OnCreate()
     {
         m_uiPanel = UIManager.CreatePanel("ui/uijuntuan_trends.xml");
