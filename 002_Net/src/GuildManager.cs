@@ -596,11 +596,15 @@ internal static class GuildManager
             }
             else if (packet.operate == (uint)SC_FactionOperateMemRet.GuildOperateType.Refuse)//拒绝成功， 变为on member
             {
-                member.m_uPosition = (uint)PositionType.NormalMember;
+                member.m_uPosition = (uint)PositionType.None;
+                if (m_uExamcount != 0)
+                {
+                    m_uExamcount--;
+                }
             }
             else if (packet.operate == (uint)SC_FactionOperateMemRet.GuildOperateType.DisMiss)//撤销委任
             {
-                member.m_uPosition = (uint)PositionType.None;
+                member.m_uPosition = (uint)PositionType.NormalMember;
             }
             else if (packet.operate == (uint)SC_FactionOperateMemRet.GuildOperateType.Remove)//移除
             {
@@ -866,14 +870,15 @@ internal static class GuildManager
         MemberInfo mInfo = GetMemberInfo(packet.mguid);
         if (mInfo != null)
         {
+            uint oldPosition = mInfo.m_uPosition;
             mInfo.m_uPosition = packet.position;
             if (mInfo.m_strID == RoleInfo.m_strGuid)
             {
                 m_Position = (PositionType)packet.position;
             }
-            // A known member moving to NormalMember is counted as an approved applicant, so the
-            // applicant count drops by one.
-            if (packet.position == (uint)PositionType.NormalMember)
+            // A known applicant moving to NormalMember is counted as approved, so the applicant
+            // count drops by one.
+            if (packet.position == (uint)PositionType.NormalMember && oldPosition == (uint)PositionType.ExamMember && m_uExamcount != 0)
             {
                 m_uExamcount--;
             }
@@ -1405,7 +1410,7 @@ internal static class GuildManager
             {
                 if (time.dnumber > RoleInfo.getServerTimeNow())
                 {
-                   var timestr = GameCommon.GetTimeStringByNum((int)(RoleInfo.getServerTimeNow() - time.dnumber), 1,true);
+                   var timestr = GameCommon.GetTimeStringByNum((int)(time.dnumber - RoleInfo.getServerTimeNow()), 1,true);
                     TipsManage.ShowTips(timestr+ StringManager.GetString("GUILD_JIARUCON"));
                     return;
                 }
@@ -1458,7 +1463,7 @@ internal static class GuildManager
             {
                 if (time.dnumber > RoleInfo.getServerTimeNow())
                 {
-                    var timestr = GameCommon.GetTimeStringByNum((int)(RoleInfo.getServerTimeNow() - time.dnumber), 1, true);
+                    var timestr = GameCommon.GetTimeStringByNum((int)(time.dnumber - RoleInfo.getServerTimeNow()), 1, true);
                     TipsManage.ShowTips(timestr + StringManager.GetString("GUILD_JIARUCON"));
                     return;
                 }
