@@ -209,6 +209,7 @@ class GuildRank : IGameUI<GuildRank>
             m_txtTabs[i].SetFontSize(state ? (uint)28 : (uint)32);
         }
 
-        UpdateRank();
+        if (m_RankInfo != null)
+            UpdateRank();
     }
 }
