@@ -54,7 +54,10 @@ internal class GuildWentaoRank : IGameUI<GuildWentaoRank>
             m_rankType = type;
 
             m_uiPanel.SetText("jtz_name", GuildManager.m_strName);
-            m_uiPanel.SetText("my_rank", m_rankMsg.rank.ToString());
+            if(m_rankMsg != null)
+            {
+                m_uiPanel.SetText("my_rank", m_rankMsg.rank.ToString());
+            }
             m_norankTip.SetVisible(false);
 
             if(m_rankType == RankType.Rival)
