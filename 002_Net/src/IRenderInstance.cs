@@ -116,9 +116,9 @@ internal class IRenderInstance
             m_ListChild.Remove( instance );
             if (m_RenderObject != null && instance.GetRenderObject() != null)
             {
-                // Only detach when this parent still owns the transform, so a child already moved
-                // under another object is left alone.
-                if(instance.GetRenderObject().transform.parent == m_RenderObject.transform)
+                // Only detach when this parent's hierarchy still holds the transform, so a child
+                // already moved under another object is left alone.
+                if(instance.GetRenderObject().transform.IsChildOf(m_RenderObject.transform))
                 {
                     instance.GetRenderObject().transform.parent = null;
                 }
@@ -803,26 +803,24 @@ internal class IRenderInstance
                         {
                             // Each call clones fresh material instances from the shared materials,
                             // replacing any earlier instanced materials.
-                            if(r.materials == null || r.materials.Length != r.sharedMaterials.Length)
+                            Material[] mats = new Material[r.sharedMaterials.Length];
+                            for( int j = 0;j < mats.Length;++j )
                             {
-                                r.materials = new Material[r.sharedMaterials.Length];
-                            }
-                            for( int j = 0;j < r.materials.Length;++j )
-                            {
-                                r.materials[j] = new Material(r.sharedMaterials[j]);
+                                mats[j] = new Material(r.sharedMaterials[j]);
                                 // These three mobile shaders map to the plain colour-percent
                                 // shader; every other shader gets the blend variant.
                                 if (r.sharedMaterials[j].shader.name == "Mobile/Diffuse" || r.sharedMaterials[j].shader.name == "Mobile/RimLight" || r.sharedMaterials[j].shader.name == "Mobile/RimRef" )
                                 {
-                                    r.materials[j].shader = shader;
+                                    mats[j].shader = shader;
                                 }
                                 else
                                 {
-                                    r.materials[j].shader = shaderSkined;
+                                    mats[j].shader = shaderSkined;
                                 }
-                                r.materials[j].SetColor("_Color", color);
-                                r.materials[j].SetFloat("_Percent", (1.0f - fPercent));
+                                mats[j].SetColor("_Color", color);
+                                mats[j].SetFloat("_Percent", (1.0f - fPercent));
                             }
+                            r.materials = mats;
                         }
                     }
                 }
