@@ -255,10 +255,10 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 			}
 			UIText uIText5 = (UIText)element3.m_Collection.GetObject("txttao2", UIObject.UIObjectType.Text);
 			// The third line holds the three-piece bonus and appends the fourth attribute when
-			// present; with fewer than three attributes it reuses whatever text held last,
-			// possibly the slot label.
+			// present; with fewer than three attributes it stays empty.
 			if (uIText5 != null)
 			{
+				text = string.Empty;
 				if (taozhuang.m_Attr.Length >= 3)
 				{
 					text = string.Concat(new object[]
@@ -283,7 +283,7 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 						GameCommon.changeShuXin(taozhuang.m_Attr[3].m_fValue)
 					});
 				}
-				uIText5.SetText(text3 + text);
+				uIText5.SetText((text.Length > 0) ? (text3 + text) : text);
 			}
 			// Also fills a combined description of all set attributes.
 			element3.m_Collection.SetText("txttao", Item.GetAttributeDesc(taozhuang.m_Attr));
