@@ -346,11 +346,11 @@ class ItemEquipDetail : IGameUI<ItemEquipDetail>
 				int Count = shenzhu.Length % 2 == 0 ? shenzhu.Length / 2 : shenzhu.Length / 2 + 1;
 				if (Count > 1) {
 					for (int j = 1; j < Count; j++) {
-						// Each extra row clones txtgongjuTips0 twice, into slots 2j and 2j+1, and
-						// shifts them 35 down. The element size grows to match so the list makes
-						// room for them.
+						// Each extra row clones txtgongjuTips0 and txtgongjuTips1, into slots 2j and
+						// 2j+1, and shifts them 35 down. The element size grows to match so the list
+						// makes room for them.
 						UIObject o_tip = star_level.m_Collection.CloneObject (star_level.m_Collection.GetObject ("txtgongjuTips0"), "txtgongjuTips" + j * 2);
-						UIObject o = star_level.m_Collection.CloneObject (star_level.m_Collection.GetObject ("txtgongjuTips0"), "txtgongjuTips" + (j * 2 + 1));
+						UIObject o = star_level.m_Collection.CloneObject (star_level.m_Collection.GetObject ("txtgongjuTips1"), "txtgongjuTips" + (j * 2 + 1));
 						o_tip.m_fInitY += 35 * j;
 						o.m_fInitY += 35 * j;
 						star_level.m_fSize += 35f;
@@ -611,10 +611,9 @@ class ItemEquipDetail : IGameUI<ItemEquipDetail>
 	private void OnButtonQianghuaUi()
 	{
 		BagMain cur = IGameUI<BagMain>.Instance(false);
-		if( cur != null )
+		if( cur != null && m_Item != null )
 		{
-			// m_Item is read here before the null check below, so this line needs a set item
-			// whenever BagMain is open.
+			// The uuid is passed on to BagMain only when an item is set.
 			cur.m_itemUuid = m_Item.m_uuid;
 		}
 		m_qianHua.SetState(2);
@@ -638,7 +637,7 @@ class ItemEquipDetail : IGameUI<ItemEquipDetail>
 		if (!OpenLimit.TipsLevelOrVipInsufficient (18))
 			return;
 		BagMain cur = IGameUI<BagMain>.Instance(false);
-		if( cur != null )
+		if( cur != null && m_Item != null )
 		{
 			cur.m_itemUuid = m_Item.m_uuid;
 		}
