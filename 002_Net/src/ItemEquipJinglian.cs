@@ -332,6 +332,11 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             m_teXiaoLeftTime[nIndex] = m_teXiaoPlayTime;
         }
 
+        if (m_Item == null)
+        {
+            return;
+        }
+
         // The level is above the snapshot taken in JingLianRet, so this refresh crossed at least
         // one refine level.
         if (m_item_uJLlevel < m_Item.m_uJLlevel)
@@ -1736,7 +1741,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 use = (uint)(tempNum - m_Item.m_uJLexp);
                 break;
             }
-            else if (i == max && temp < num + m_Item.m_uJLexp - tempNum)
+            else if (i == max && temp <= num + m_Item.m_uJLexp - tempNum)
             {
                 max1 = (uint)i;
                 use = tempNum + temp - m_Item.m_uJLexp;
