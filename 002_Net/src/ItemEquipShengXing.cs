@@ -482,6 +482,8 @@ class ItemEquipShengXing : IGameUI<ItemEquipShengXing>
 	//刷新装备信息
 	void OnRefreshEquip()
 	{
+		if (m_Item == null)
+			return;
 		showEuipInfo();
 	}
 	
@@ -793,9 +795,8 @@ class ItemEquipShengXing : IGameUI<ItemEquipShengXing>
 								equipShuXing = comdCount >=  Convert.ToUInt32(use[i]) ? GameCommon.GetQualityColor(2) : GameCommon.GetQualityColor(6);
 								string temp = equipShuXing + use[i] + "/" + comdCount;
 								equipShuXing = "";
-								// commodityConfig is dereferenced here even when the lookup above
-								// returned null.
-								equipShuXing = string.Format(StringManager.GetString("EQUIP_SHENGXING_8"), temp, GameCommon.GetQualityColor(commodityConfig.m_uQuality) + commodityConfig.m_strName);
+								// The material name is left empty when the lookup above returned null.
+								equipShuXing = string.Format(StringManager.GetString("EQUIP_SHENGXING_8"), temp, commodityConfig != null ? GameCommon.GetQualityColor(commodityConfig.m_uQuality) + commodityConfig.m_strName : "");
 								shengxingtypetips[i].SetText(equipShuXing);
 							}
 						
