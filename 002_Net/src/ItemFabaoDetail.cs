@@ -325,13 +325,13 @@ class ItemFabaoDetail : IGameUI<ItemFabaoDetail>
                 int l_size = l_strMemory.Length % 2 == 0 ? l_strMemory.Length / 2 : l_strMemory.Length / 2 + 1;
                 if (l_size > 1)
                 {
-                    // Row 0 already exists in the template. Each extra row clones the first label
-                    // twice, as slots 2i and 2i + 1, moves both clones down 35 * i, and grows the
+                    // Row 0 already exists in the template. Each extra row clones its two labels
+                    // as slots 2i and 2i + 1, moves both clones down 35 * i, and grows the
                     // element by 35 so AdjustSize leaves room for them.
                     for (int i = 1; i < l_size; ++i)
                     {
                         UIObject l_objLeft = l_3Element.m_Collection.CloneObject(l_3Element.m_Collection.GetObject("txtgongjuTips0", UIObject.UIObjectType.TypeMax), "txtgongjuTips" + i * 2);
-                        UIObject l_objRight = l_3Element.m_Collection.CloneObject(l_3Element.m_Collection.GetObject("txtgongjuTips0", UIObject.UIObjectType.TypeMax), "txtgongjuTips" + i * 2 + 1);
+                        UIObject l_objRight = l_3Element.m_Collection.CloneObject(l_3Element.m_Collection.GetObject("txtgongjuTips1", UIObject.UIObjectType.TypeMax), "txtgongjuTips" + (i * 2 + 1));
                         l_objLeft.m_fInitY = l_objLeft.m_fInitY + 35 * i;
                         l_objRight.m_fInitY = l_objRight.m_fInitY + 35 * i;
                         l_3Element.m_fSize += 35f;
@@ -504,10 +504,9 @@ class ItemFabaoDetail : IGameUI<ItemFabaoDetail>
 
     void OnButtonQianghuaUi()
     {
-        // Records the item uuid on an open bag screen before switching. Note that m_Item is
-        // dereferenced here before the null check below.
+        // Records the item uuid on an open bag screen before switching, when an item is set.
         BagMain l_bag = IGameUI<BagMain>.Instance(false);
-        if(l_bag != null)
+        if(l_bag != null && m_Item != null)
         {
             l_bag.m_itemUuid = m_Item.m_uuid;
         }
@@ -542,14 +541,14 @@ class ItemFabaoDetail : IGameUI<ItemFabaoDetail>
         if (!OpenLimit.TipsLevelOrVipInsufficient((int)EModule.kaiguangbaowu))
             return;
 
-        if(m_Item.m_Config.m_uQuality != (uint)EItemQuality.EIQ_RED)
+        if(m_Item != null && m_Item.m_Config.m_uQuality != (uint)EItemQuality.EIQ_RED)
         {
             TipsManage.ShowTips(StringManager.GetString("UIENERGYGAIZAO_NOTJINHUA"), 2);
             return;
         }
 
         BagMain l_bag = IGameUI<BagMain>.Instance(false);
-        if (l_bag != null)
+        if (l_bag != null && m_Item != null)
         {
             l_bag.m_itemUuid = m_Item.m_uuid;
         }
@@ -577,7 +576,7 @@ class ItemFabaoDetail : IGameUI<ItemFabaoDetail>
         }
 
         BagMain l_bag = IGameUI<BagMain>.Instance(false);
-        if (l_bag != null)
+        if (l_bag != null && m_Item != null)
         {
             l_bag.m_itemUuid = m_Item.m_uuid;
         }
