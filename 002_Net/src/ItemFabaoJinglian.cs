@@ -1181,6 +1181,21 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			arrowImage0.SetVisible(false);
 			arrowImage1.SetVisible(false);
 			arrowImage2.SetVisible(false);
+			uint maxLevel = (uint)this.m_name0.m_UserData;
+			if (maxLevel != 0u)
+			{
+				List<Item.AttrTemp> maxAttrs = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, maxLevel, null, 0u);
+				if (maxAttrs.Count >= 1)
+				{
+					UIText maxText0 = this.m_uiPanel.SetText("txtattr0", GameCommon.changeShuXin(maxAttrs[0].m_fValue));
+					maxText0.SetFontScale(1f);
+				}
+				if (maxAttrs.Count >= 2)
+				{
+					UIText maxText1 = this.m_uiPanel.SetText("txtattr1", GameCommon.changeShuXin(maxAttrs[1].m_fValue));
+					maxText1.SetFontScale(1f);
+				}
+			}
 		}
 		else
 		{
