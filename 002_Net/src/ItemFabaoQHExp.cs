@@ -82,8 +82,9 @@ class ItemFabaoQHExp
             for (int i = 0; i < m_Config.Length; i++)
             {
                 Config config = m_Config[i];
-                // No range check here: quality below 2 wraps the unsigned index and quality above
-                // 6 runs past the array.
+                // Quality outside 2..6 has no column in the table, so it yields level 0.
+                if (uQuality <= 1 || uQuality - 2 >= config.m_Exp.Length)
+                    return 0;
                 allexp += config.m_Exp[uQuality - 2];
                 if (exp <= allexp)
                 {
