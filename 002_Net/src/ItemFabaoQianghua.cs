@@ -1596,6 +1596,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                         break;
                     }
                 }
+                break;
             }
         }
         // When nothing lies to the right, this wraps to the first eligible item other than the
