@@ -193,6 +193,8 @@ class ItemFabaoQianghuaSelect : IGameUI<ItemFabaoQianghuaSelect>
 
 
         m_List.Clear();
+        m_selectTrue.Clear();
+        m_selectBackTrue.Clear();
         List<RoleItem.FabaoItem> listEquip = new List<RoleItem.FabaoItem>();
         List<RoleItem.FabaoItem> listExp = new List<RoleItem.FabaoItem>();
 
