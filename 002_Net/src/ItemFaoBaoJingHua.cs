@@ -432,10 +432,16 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
             m_itemJingLianShuXingText1[0].SetText("+0");
         }
 
-        // The current treasure's config id must be a key in the evolution table. The value is
+        // The current treasure's config id is looked up in the evolution table, and without an
+        // entry the result column is not drawn. The value is
         // stored boxed as uint, so it is unboxed as uint and the key is looked up as int, matching
         // how the pairs were added.
-        uint id = (uint)m_jingHuaTable[(int)m_Item.m_Config.m_uID];
+        object idValue = m_jingHuaTable[(int)m_Item.m_Config.m_uID];
+        if (idValue == null)
+        {
+            return;
+        }
+        uint id = (uint)idValue;
         ItemFabao.Config itemConfig = ItemFabao.GetFabao(id);
         if (itemConfig == null)
         {
