@@ -241,6 +241,13 @@ internal static class ItemGetWayManage
                 {
                     //次数已用完
                 }
+                else if (stage.m_nTili <= 0)
+                {
+                    if (nCount > 10)
+                    {
+                        nCount = 10;
+                    }
+                }
                 else if ((long)RoleInfo.m_uStrength / stage.m_nTili == 0 && stage.m_nMaxFight - (long)pStageInfo.m_uUsedCountLimit > 10)
                 {
                     nCount = 10;
