@@ -744,6 +744,7 @@ internal static partial class JewelryStoreManage
         JewelryStoreManage.m_shengMing = 0u;
         JewelryStoreManage.m_gongJie = 0u;
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryXiuLianData.Keys);
+        arrayList.Sort();
         if (arrayList.Count <= 0)
         {
             return;
@@ -753,8 +754,8 @@ internal static partial class JewelryStoreManage
             JewelryXiuLianConfig jewelryXiuLianConfig = (JewelryXiuLianConfig)JewelryStoreManage.m_JewelryXiuLianData[num];
             if (jewelryXiuLianConfig != null)
             {
-                // Hashtable key order is not sorted, so stopping at the first level above m_sgz
-                // can skip lower levels that come later in the enumeration.
+                // The keys are sorted by level, so stopping at the first level above m_sgz
+                // skips no lower levels.
                 if (jewelryXiuLianConfig.m_level > RoleInfo.m_sgz)
                 {
                     break;
@@ -911,6 +912,7 @@ internal static partial class JewelryStoreManage
     {
         List<string> list = new List<string>();
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryXiuLianData.Keys);
+        arrayList.Sort();
         if (arrayList.Count <= 0)
         {
             return list;
