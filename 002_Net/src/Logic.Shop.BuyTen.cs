@@ -89,7 +89,8 @@ class UIShopBuyTen : IGameUI<UIShopBuyTen>
             // revealed below.
             if (m_reultList.Count == 1 || m_reultList.Count == 0)
             {
-                m_bStartShow = false;
+                if (m_reultList.Count == 0)
+                    m_bStartShow = false;
                 m_btnOK.SetVisible(true);
                 m_txtOk.SetVisible(true);
             }
