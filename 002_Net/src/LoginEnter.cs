@@ -108,6 +108,10 @@ internal class LoginEnter : IGameUI<LoginEnter>
         m_enterGame.SetState(2); //按钮设置裂纹显示
 
         ServerListParser tSelfComponent = ISingleton<ServerListParser>.Instance(false);
+        if (tSelfComponent == null || tSelfComponent.m_SelectServer == null)
+        {
+            return;
+        }
         ServerListParser.ServerInfo tSelectServer = tSelfComponent.m_SelectServer;
         // An empty IP or port 0 counts as a stopped server. The player gets a tip, and the button
         // stays locked until the cooldown runs out.
