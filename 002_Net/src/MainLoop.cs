@@ -95,7 +95,7 @@ public class MainLoop : ILoopInterface
 
     static void ProcessDebugKey()
     {
-        if (Input.mouseScrollDelta != Vector3.zero)
+        if (Input.mouseScrollDelta != Vector2.zero)
         {
             if (CameraManager.m_CameraType == CameraManager.CameraType.SlideRotate)
             {

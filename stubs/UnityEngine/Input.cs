@@ -43,8 +43,7 @@ namespace UnityEngine
 		static Touch[] s_Touches = new Touch[0];
 
 		public static Vector3 mousePosition { get; set; }
-		// Unity's is a Vector2; a Vector3 here so `mouseScrollDelta != Vector3.zero` compiles.
-		public static Vector3 mouseScrollDelta { get; set; }
+		public static Vector2 mouseScrollDelta { get; set; }
 		public static bool multiTouchEnabled { get; set; }
 		public static bool anyKey { get { return s_Held.Count > 0; } }
 		public static Touch[] touches { get { return (Touch[])s_Touches.Clone(); } }
@@ -55,7 +54,7 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool held) { if (held) s_Held.Add(key); else s_Held.Remove(key); }
 		public static void SetMouseButton(int button, bool held) { SetKey(KeyCode.Mouse0 + button, held); }
 		// Releases every key and button and forgets the touches.
-		public static void ResetInputAxes() { s_Held.Clear(); s_Touches = new Touch[0]; mouseScrollDelta = Vector3.zero; }
+		public static void ResetInputAxes() { s_Held.Clear(); s_Touches = new Touch[0]; mouseScrollDelta = Vector2.zero; }
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
