@@ -251,7 +251,7 @@ namespace Message.Data.AI
             while (m_nReplayIndex < m_ReplayQueue.battlequeue.Count)
             {
                 OneBattleQueue queue = m_ReplayQueue.battlequeue[m_nReplayIndex];
-                if(AIManager.m_nRound > queue.round || queue.upSection >= BattleManager.m_nBattleRound)
+                if(queue.round > AIManager.m_nRound || queue.upSection >= BattleManager.m_nBattleRound)
                 {
                     return null;
                 }
