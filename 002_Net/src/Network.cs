@@ -251,6 +251,8 @@ static class Network
 			}
 			if (recved == 0)
 			{
+				if (errcode == SocketError.Success)
+					return "ReceiveHeader closed";
 				bWaiting = true;
 				return null;
 			}
@@ -296,6 +298,8 @@ static class Network
 			}
 			if (recved == 0)
 			{
+				if (errcode == SocketError.Success)
+					return "ReceiveData closed";
 				bWaiting = true;
 				return null;
 			}
