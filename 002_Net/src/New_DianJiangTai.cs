@@ -18,6 +18,7 @@ internal class UIBeStrong : IGameUI<UIBeStrong> {
     internal uint m_lastIdx = 0;
     List<UIButton> m_btns = new List<UIButton>();
     List<UIImage> m_icons = new List<UIImage>();
+    List<uint> m_types = new List<uint>();
     Vector2 m_baseVec = new Vector2();
 
 
@@ -67,8 +68,8 @@ internal class UIBeStrong : IGameUI<UIBeStrong> {
             // Copied into a loop-local variable so each delegate captures its own type; capturing
             // i directly would give every button the final value.
             int type = i + 1;
-            // Type 14 is skipped while the ZhenFa module is off. After a skip, the lists
-            // m_btns/m_icons no longer line up with type - 1.
+            // Type 14 is skipped while the ZhenFa module is off. m_types keeps each button's
+            // type, since after a skip the list position no longer lines up with type - 1.
             if (type == 14
                  && ModuleManager.GetModuleState(EModule.ZhenFa) == false)
                 continue;
@@ -80,6 +81,7 @@ internal class UIBeStrong : IGameUI<UIBeStrong> {
 
             m_btns.Add(btn);
             m_icons.Add(image);
+            m_types.Add((uint)type);
 
             StrengthConfig.NameAndIconStr name = StrengthConfig.GetNameByTpye((uint)type);
             text.SetText(name.m_name);
@@ -100,9 +102,9 @@ internal class UIBeStrong : IGameUI<UIBeStrong> {
         for (int i = 0; i < m_btns.Count; i++) {
             float x, y;
             m_icons[i].GetWorldPosition(out x, out y);
-            // Buttons are matched by list position (idx - 1), which matches the type only while no
-            // earlier type was skipped.
-            if (idx - 1 == i) {
+            // Buttons are matched by the type recorded for each list position, so skipped types
+            // do not shift the match.
+            if (m_types[i] == (uint)idx) {
                 m_btns[i].Load("nbq_zuobutton0", "nbq_zuobutton0", "nbq_zuobutton0");
                 // The selected icon is nudged 10 units right of the shared base X; all others snap
                 // back to the base.
