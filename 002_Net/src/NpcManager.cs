@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using engine;
 using engine.helper;
@@ -108,16 +109,16 @@ static class NpcManager
                 // pos and retation hold three numbers split by '|'; fewer parts or text that is
                 // not a number throws here.
                 string[] posKB = posion.Split('|');
-                float xPosion = (float)System.Convert.ToDouble(posKB[0]);
-                float yPosion = (float)System.Convert.ToDouble(posKB[1]);
-                float zPosion = (float)System.Convert.ToDouble(posKB[2]);
+                float xPosion = (float)System.Convert.ToDouble(posKB[0], CultureInfo.InvariantCulture);
+                float yPosion = (float)System.Convert.ToDouble(posKB[1], CultureInfo.InvariantCulture);
+                float zPosion = (float)System.Convert.ToDouble(posKB[2], CultureInfo.InvariantCulture);
                 Vector3 pos = new Vector3(xPosion, yPosion, zPosion);
 
                 string angle = data.retation;
                 string[] angleKB = angle.Split('|');
-                float xAngle = (float)System.Convert.ToDouble(angleKB[0]);
-                float yAngle = (float)System.Convert.ToDouble(angleKB[1]);
-                float zAngle = (float)System.Convert.ToDouble(angleKB[2]);
+                float xAngle = (float)System.Convert.ToDouble(angleKB[0], CultureInfo.InvariantCulture);
+                float yAngle = (float)System.Convert.ToDouble(angleKB[1], CultureInfo.InvariantCulture);
+                float zAngle = (float)System.Convert.ToDouble(angleKB[2], CultureInfo.InvariantCulture);
                 Quaternion andle = Quaternion.Euler(new Vector3(xAngle, yAngle, zAngle));
                 SceneObject obj = ObjectManager.CreateObject("NPC_" + data.defid, data.name, ObjectManager.ObjectType.NPC, 1, true);
                 obj.m_ObjectRender.m_uForceRenderer = data.readid;
