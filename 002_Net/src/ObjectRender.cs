@@ -126,6 +126,11 @@ class ObjectRender
                             m_EffectInstance.SetScale(rc.m_vEffectScale[index]);
                         }
                     }
+                    else if (m_EffectInstance != null)
+                    {
+                        m_EffectInstance.Destroy();
+                        m_EffectInstance = null;
+                    }
                 }
                 else
                 {
