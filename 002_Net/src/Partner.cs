@@ -103,10 +103,10 @@ internal class Partner
         {
             Partner.Config config = key.Value as Partner.Config;
 
-            // Plain substring match on the skill-id string: skill 12 also matches a row listing
+            // Whole-id match on the '-'-separated skill ids: skill 12 does not match a row listing
             // 120 or 312. Iteration order of the Hashtable is unspecified, so with several matches
             // any one may be returned.
-            if (config.m_strSkillIDs.Contains(uSkillID.ToString()))
+            if (Array.IndexOf(config.m_strSkillIDs.Split('-'), uSkillID.ToString()) >= 0)
             {
                 return config;
             }

@@ -109,9 +109,9 @@ internal class UIPartnerHeTiShow : IGameUI<UIPartnerHeTiShow>{
                       
                         Partner.Config p0 = Partner.GetPartnerItem(teams[0]);
                         Partner.Config p1 = Partner.GetPartnerItem(teams[1]);
-                        // The partner whose skill id list contains this skill goes in slot 1. This
-                        // is a substring check on the id string, so id 12 also matches "123".
-                        if (p0.m_strSkillIDs.Contains(nSkillID.ToString()))
+                        // The partner whose '-'-separated skill ids include this skill goes in
+                        // slot 1; id 12 does not match "123".
+                        if (Array.IndexOf(p0.m_strSkillIDs.Split('-'), nSkillID.ToString()) >= 0)
                         {
                             m_iconHead1.LoadItem(p0);
                             m_iconHead2.LoadItem(p1);
