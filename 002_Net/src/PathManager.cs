@@ -478,7 +478,9 @@ internal static class PathManager
 	private static Vector3 IntersectNearestLine(Vector3 v1, Vector3 v2, Vector3 vPos)
 	{
 		// Foot of the perpendicular from vPos onto the line in X-Z, with slope k. A vertical edge
-		// (equal x) makes k infinite and the result NaN. Y is returned as 0.
+		// (equal x) is handled separately. Y is returned as 0.
+		if (v2.x == v1.x)
+			return new Vector3(v1.x, 0.0f, vPos.z);
 		float k = (v2.z - v1.z) / (v2.x - v1.x);
 		float x = (k * k * v1.x + k * (vPos.z - v1.z) + vPos.x) / (k * k + 1);
 		float z = k * (x - v1.x) + v1.z;
@@ -493,9 +495,9 @@ internal static class PathManager
 		float minZ = v1.z < v2.z ? v1.z : v2.z;
 		float maxZ = v1.z > v2.z ? v1.z : v2.z;
 
-		// Strict bounds: a point on an axis-aligned edge fails this test and snaps to the nearer
-		// end point.
-		if (vPos.x > minX && vPos.x < maxX && vPos.z > minZ && vPos.z < maxZ)
+		// Inclusive bounds, so a point on an axis-aligned edge stays on it; points outside snap
+		// to the nearer end point.
+		if (vPos.x >= minX && vPos.x <= maxX && vPos.z >= minZ && vPos.z <= maxZ)
 		{
 			float length = GetLength2D(vPos, v1);
 			Vector3 dir = v2 - v1;
@@ -694,7 +696,7 @@ internal static class PathManager
 		if (iTriangleLineIndex >= 0)
 		{
 			//边界线与起点的距离
-			float fBoderLineLen = GetLength2D(vStart, vIntersect);
+			float fBoderLineLen = fTriangleLineDis;
 			//原来的移动距离
 			float fMoveLen = fMoveLength;
 			//如果起点离边界线不是很近
