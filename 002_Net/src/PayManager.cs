@@ -119,10 +119,10 @@ static class PayManager
         }
         else // 其他币种单位：0.01分
         {
-            // fPrice.ToString() follows the current culture, so the decimal separator can differ
-            // between devices.
+            // fPrice is formatted with the invariant culture, so the decimal separator is the same
+            // on every device.
             float fPrice = price.m_nSDKBuyPrice / 100f;
-            GameRoot.AddJson(ref json, "item_price", fPrice.ToString());
+            GameRoot.AddJson(ref json, "item_price", fPrice.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
         GameRoot.AddJson(ref json, "order", mp.order);
         GameRoot.AddJson(ref json, "serial", mp.serial);
@@ -166,7 +166,7 @@ static class PayManager
         else // 其他币种单位：0.01分
         {
             float fPrice = price.m_nSDKBuyPrice / 100f;
-            GameRoot.AddJson(ref json, "item_price", fPrice.ToString());
+            GameRoot.AddJson(ref json, "item_price", fPrice.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
         GameRoot.AddJson(ref json, "name", price.m_DisplayName);
         GameRoot.AddJson(ref json, "desc", price.m_DisplayDesc);
