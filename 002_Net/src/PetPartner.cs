@@ -301,10 +301,11 @@ internal static class PetPartner
                 // Stars are capped at 5. Going over leaves Next equal to Now.
                 if (!(maxStar > 5))
                 {
-                    m_atk += petItem.baseData.m_atkCZ * upLv *10;
-                    m_def += petItem.baseData.m_defCZ * upLv * 10;
-                    m_maxHp += petItem.baseData.m_maxHpCZ * upLv * 10;
-                    m_mdef += petItem.baseData.m_mdefCZ * upLv * 10;
+                    uint starAdd = petItem.starLevel > 1 ? upLv : (maxStar > 1 ? maxStar : 0);
+                    m_atk += petItem.baseData.m_atkCZ * starAdd *10;
+                    m_def += petItem.baseData.m_defCZ * starAdd * 10;
+                    m_maxHp += petItem.baseData.m_maxHpCZ * starAdd * 10;
+                    m_mdef += petItem.baseData.m_mdefCZ * starAdd * 10;
                 }
                 break;
             case 3:
