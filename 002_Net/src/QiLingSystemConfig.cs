@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using GameFramework;
 using Protocol;
 class QiLingSystemConfig
@@ -36,21 +37,21 @@ class QiLingSystemConfig
                 switch (ints[0])
                 {
                     case "destroydefr":        //无视防御百分比
-                        qlData.m_ignoredefr += (float)Convert.ToDouble(ints[1]);
+                        qlData.m_ignoredefr += (float)Convert.ToDouble(ints[1], CultureInfo.InvariantCulture);
                         break;
                     case "destroydefv":        //无视防御警告
                         // This is stored in hundredths with the fraction truncated. For example,
                         // 0.15 becomes 15, which is later shown as "15%".
-                        qlData.m_ignoredefh += (UInt32)(Convert.ToDouble(ints[1]) * 100);
+                        qlData.m_ignoredefh += (UInt32)(Convert.ToDecimal(ints[1], CultureInfo.InvariantCulture) * 100);
                         break;
                     case "reoverpower":        //初始化能量
                         qlData.m_reoverpower += Convert.ToUInt32(ints[1]);
                         break;
                     case "controlratio":       //控制时长
-                        qlData.m_controlratio += (float)Convert.ToDouble(ints[1]);
+                        qlData.m_controlratio += (float)Convert.ToDouble(ints[1], CultureInfo.InvariantCulture);
                         break;
                     case "recoverhp":          //每次恢复量
-                        qlData.m_recoverhp += (float)Convert.ToDouble(ints[1]);
+                        qlData.m_recoverhp += (float)Convert.ToDouble(ints[1], CultureInfo.InvariantCulture);
                         break;
                     default:
                         break;
