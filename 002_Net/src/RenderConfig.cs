@@ -91,9 +91,8 @@ static class RenderConfig
 				pConfig.m_vEffectScale[i] = reader.NextVector3();
 			}
 
-			// This holds the literal text "ANIM_SPECIALIDLE", not the animation name stored in
-			// that constant.
-			pConfig.m_strBattleBoneAnim = "ANIM_SPECIALIDLE";
+			// This holds the animation name stored in the ANIM_SPECIALIDLE constant.
+			pConfig.m_strBattleBoneAnim = ANIM_SPECIALIDLE;
 			pConfig.m_uBattleBoneEffect = 22;
 
 			// If the normal file name is missing, the battle file name is used in its place.
