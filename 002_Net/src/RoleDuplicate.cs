@@ -238,11 +238,16 @@ internal static class RoleDuplicate
         SC_DupResult dupResult = new SC_DupResult(packet);
 
         StageInfo stageInfo = GetStageInfo(dupResult.DefineID);
+        // A stage whose chapter is not cached has no record; the daily and loss screens need none.
+        if (stageInfo == null && dupResult.WinFlag && BattleManager.m_BattleType != BattleManager.EBattleType.DupDaily)
+        {
+            return;
+        }
 
-        m_OldStarCount = stageInfo.m_uStar;
+        m_OldStarCount = stageInfo != null ? stageInfo.m_uStar : 0;
 
         //save old star count
-        uint oldStarCount = stageInfo.m_uStar;
+        uint oldStarCount = m_OldStarCount;
 
         // Stars only ever rise: a result with the same or fewer stars than already stored leaves
         // the record, the dots and the next-point list untouched.
@@ -314,7 +319,7 @@ internal static class RoleDuplicate
 
         // The totals are rebuilt from the per-stage stars, not adjusted by a delta. For example,
         // stages with 3, 2 and 0 stars give a received-star count of 5 and a pass count of 2.
-        ChapterInfo chapter = GetChapterInfo(stageInfo.m_Stage.m_Parent.m_uID);
+        ChapterInfo chapter = stageInfo != null ? GetChapterInfo(stageInfo.m_Stage.m_Parent.m_uID) : null;
         // Chapters whose stage data was never requested keep the totals the server sent, except
         // Zhuanji chapters, which are always rebuilt here.
         if (chapter != null && (chapter.m_bRequested || chapter.m_Chapter.m_NodeType == Duplicate.NodeType.ChapterZhuanji))
@@ -774,7 +779,7 @@ internal static class RoleDuplicate
         bool canGetReward = false;
         // The dot stays on only if another box stage in the same chapter has stars while its
         // owner's box is still unopened; otherwise it turns off.
-        for (int j = 0; j < m_redBoxCheck.Count; ++j)
+        for (int j = 0; stageTem != null && j < m_redBoxCheck.Count; ++j)
         {
             if (stageTem.m_Stage.m_uID == m_redBoxCheck[j].uStateuID)
             {      
@@ -796,7 +801,7 @@ internal static class RoleDuplicate
                 }
             }           
         }
-        for (int i = 0; i < m_ChapterRedInfo.Count; ++i)
+        for (int i = 0; stageTem != null && i < m_ChapterRedInfo.Count; ++i)
         {
             if (m_ChapterRedInfo[i].m_chapterID == stageTem.m_Stage.m_Parent.m_uID)
             {
