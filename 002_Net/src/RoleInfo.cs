@@ -428,6 +428,14 @@ internal static class RoleInfo
 																{
 																	RoleInfo.m_uXYMoney = (uint)current.change;
 																}
+																else
+																{
+																	bool flag15 = current.mtype == 70u;
+																	if (flag15)
+																	{
+																		RoleInfo.m_uPetShouHun = (uint)current.change;
+																	}
+																}
 															}
 														}
 													}
