@@ -71,9 +71,13 @@ internal static class RoleItem
 			CommodityItem plyitem = GetPlayerCommodity(it.defineid);
 			if (plyitem == null)
 			{
-				// Unlike the "updateall" branch, this lookup is not checked for null.
-				// m_Config.m_strName below assumes the define id exists in the commodity table.
+				// As in the "updateall" branch, an unknown define id is logged and skipped.
 				ItemCommodity.Config comm = ItemCommodity.GetCommodity(it.defineid);
+				if (comm == null)
+				{
+					MainLoop .LogError("can not find bagitem:" + it.defineid);
+					return;
+				}
 
 				CommodityItem item = new CommodityItem();
 				item.m_Config = comm;
@@ -176,6 +180,11 @@ internal static class RoleItem
 			if (plyitem == null)
 			{
 				ItemEquip.Config equip = ItemEquip.GetEquip(it.defineid);
+				if (equip == null)
+				{
+					MainLoop .LogError("can not find bagequip:" + it.defineid);
+					return;
+				}
 
 				plyitem = new EquipItem();
 				plyitem.m_Config = equip;
@@ -302,6 +311,11 @@ internal static class RoleItem
 			if (plyitem == null)
 			{
 				ItemFabao.Config fabao = ItemFabao.GetFabao(it.defineid);
+				if (fabao == null)
+				{
+					MainLoop .LogError("can not find bagequip:" + it.defineid);
+					return;
+				}
 
 				plyitem = new FabaoItem();
 				plyitem.m_Config = fabao;
