@@ -487,10 +487,10 @@ internal class SceneManager
                             MeshCollider meshC = obj.GetRenderObject().GetComponentInChildren(typeof(MeshCollider)) as MeshCollider;
                             if (meshC != null)
                             {
-                                // When a mesh collider exists, the box is disabled so physics
-                                // raycasts hit the exact mesh. PickObject and IntersectStandable
-                                // call the box's own Raycast, which still works while disabled.
-                                boxC.enabled = false;
+                                // When a mesh collider exists, the box is moved off the scene layer
+                                // so physics raycasts hit the exact mesh. PickObject and
+                                // IntersectStandable call the box's own Raycast, so it stays enabled.
+                                boxC.gameObject.layer = (int)RenderLayer.None;
                                 meshC.gameObject.layer = (int)RenderLayer.SceneObject;
                             }
                         }
