@@ -127,10 +127,10 @@ class SystemSet : IGameUI<SystemSet>
         ConfigManager.m_UserData.m_nMusicVolume = (int)System.Math.Round(m_musicSlider.m_fValue * 100.0f);
         ConfigManager.m_UserData.m_nAudioVolume = (int)System.Math.Round(m_audioSlider.m_fValue * 100.0f);
         int value = (int)System.Math.Round(m_pbplayerSlider.m_fValue * 100.0f);
-        // Player count is the slider snapped to whole percent, then scaled to 0..30 and truncated.
+        // Player count is the slider snapped to whole percent, then scaled to 0..30 and rounded.
         // For example a slider at 0.5 gives 50, then 15. A slider at 0.99 gives 99, then 29.7,
-        // stored as 29.
-        ConfigManager.m_UserData.m_nRobotCount = (int)((value / 100.0f) * (float)30);
+        // stored as 30.
+        ConfigManager.m_UserData.m_nRobotCount = (int)System.Math.Round((value / 100.0f) * (float)30);
         m_pbplayerTxt.SetText(ConfigManager.m_UserData.m_nRobotCount.ToString());
 
         // Label X is interpolated between the left and right marker X by count/30. At 15 of 30 it
@@ -141,8 +141,8 @@ class SystemSet : IGameUI<SystemSet>
 
         m_robotRed.SetWorldPosition(offS2,m_pPrPosY);
 
-        // The progress bar shows the rounded percent, not the truncated count, so it can sit
-        // slightly past the label.
+        // The progress bar shows the rounded percent, not the rounded count, so it can sit
+        // slightly off the label.
         m_pbplayerPro.SetValue(value / 100.0f);
 
         m_musicNum.SetText(ConfigManager.m_UserData.m_nMusicVolume.ToString());
