@@ -178,14 +178,17 @@ internal class UIActivityLimitTimeToBuy : IGameUI<UIActivityLimitTimeToBuy>
                 icon=item;
  
             }
-            else if (m_selectIdx==-1&&i==0)
+            else if (m_selectIdx==-1&&icon==null)
             {
                 selectIDx=idx;
                 icon=item;
             }
         }
         m_listItem.AdjustSize();
-        OnItemClick(selectIDx, icon,refresh);
+        if (icon != null)
+        {
+            OnItemClick(selectIDx, icon,refresh);
+        }
         JudgeRewardRed();
     }
 
