@@ -286,7 +286,7 @@ class UIAnimalsBossInfo : IGameUI<UIAnimalsBossInfo>
 
             // Seconds since the boss was created, clamped to at least 0, then taken away from the
             // lifetime for its colour. Example: colour 3, lifetime 3600, created 600 s ago, leaves
-            // 3000. The result can go negative, and the countdown then does nothing.
+            // 3000. A result at or below 0 is shown as 0 and the attack buttons are disabled.
             m_left_time = (int)RoleInfo.getServerTimeNow() - (int)m_bossInfo.m_cretime;
             if (m_left_time < 0)
             {
@@ -294,6 +294,12 @@ class UIAnimalsBossInfo : IGameUI<UIAnimalsBossInfo>
             }
 
             m_left_time = animals != null ? m_bossLeaveTimeCount[(int)animals.m_color] - m_left_time : 0;
+            if (animals != null && m_left_time <= 0)
+            {
+                m_left_time = 0;
+                m_fire1.SetState(2);
+                m_fire2.SetState(2);
+            }
         }
         m_bossLevel.SetText(string.Format(StringManager.GetString("LEVEL_JI"), m_bossInfo.m_monsterlevel));
         string timeString = GameCommon.GetTimeStringByNum(m_left_time);
