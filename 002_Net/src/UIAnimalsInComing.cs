@@ -705,10 +705,13 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                             {
                                 progree = 0;
                             }
-                            progree = UIAnimalsBossInfo.m_bossLeaveTimeCount[boss.m_color] - progree;
-                            string progreeStr = GameCommon.GetTimeStringByNum(progree, 0, true);
-                            string textColor = progree > 600 ? GameCommon.GetQualityColor(2) : GameCommon.GetQualityColor(6);
-                            left.SetText(textColor +  (string)StringManager.GetString("TAOPAOSHIJIAN") + progreeStr);
+                            if (boss != null)
+                            {
+                                progree = UIAnimalsBossInfo.m_bossLeaveTimeCount[boss.m_color] - progree;
+                                string progreeStr = GameCommon.GetTimeStringByNum(progree, 0, true);
+                                string textColor = progree > 600 ? GameCommon.GetQualityColor(2) : GameCommon.GetQualityColor(6);
+                                left.SetText(textColor +  (string)StringManager.GetString("TAOPAOSHIJIAN") + progreeStr);
+                            }
                             left.m_UserData = info;
                             m_showLeftTime.Add(left);
 
@@ -902,8 +905,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
 
     /// <summary>
     /// Updates the HP of the first boss with the same owner id, then re-evaluates the living state.
-    /// The call passes no ownerid, so only bosses with an empty owner id take the "just fought"
-    /// branch.
+    /// The owner id is passed on, so only the matching boss takes the update branch.
     /// </summary>
     internal void chargeBossInfo(AnimalsMonsterInfo bossInfo)
     {
@@ -915,7 +917,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                 break;
             }
         }
-        refreshBossList();
+        refreshBossList(bossInfo.m_ownerid);
     }
     /// <summary>
     /// Only the boss matching ownerid is updated on screen; the loop stops there. Bosses before it
@@ -931,9 +933,10 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
             float curPercent = 0.0f;
             if (ownerid == UIAnimalsBattleManager.m_monsterlist[i].m_ownerid)
             {
-                // The index i is used into m_listBlood, m_listObj3D and m_showLeftTime. It is
-                // guarded only against the first two lists' counts.
-                if (i < m_listBlood.Count && i < m_listObj3D.Count)
+                // The model index is used into m_listBlood and m_listObj3D, and i into
+                // m_showLeftTime. It is guarded only against the first two lists' counts.
+                int modelIndex = GetModelIndex(i);
+                if (modelIndex >= 0 && modelIndex < m_listBlood.Count && modelIndex < m_listObj3D.Count)
                 {
                     curPercent = (float)UIAnimalsBattleManager.m_monsterlist[i].m_curhp / (float)UIAnimalsBattleManager.m_monsterlist[i].m_maxhp;
                     if (curPercent <= 0)
@@ -945,14 +948,14 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                         // next frame (0.01 s).
                         if (m_died != null)
                         {
-                            m_listObj3D[i].m_RenderInstance.PlayAnim("siwang", 0.3f, 0.3f, true);
-                            m_listObj3D[i].m_bChangeAnim = false;
-                            m_listObj3D[i].SetColorPercent(0.0f);
-                            m_diedList.Add(m_listObj3D[i]);
+                            m_listObj3D[modelIndex].m_RenderInstance.PlayAnim("siwang", 0.3f, 0.3f, true);
+                            m_listObj3D[modelIndex].m_bChangeAnim = false;
+                            m_listObj3D[modelIndex].SetColorPercent(0.0f);
+                            m_diedList.Add(m_listObj3D[modelIndex]);
                         }
                         else
                         {
-                            m_died = m_listObj3D[i];
+                            m_died = m_listObj3D[modelIndex];
                             m_diedTime = 0.01f;
                             
                         }
@@ -962,7 +965,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                     {
                         isLivelive = true;
                     }
-                    m_listBlood[i].SetValue(curPercent);
+                    m_listBlood[modelIndex].SetValue(curPercent);
                 }
                 break;
             }
@@ -1062,6 +1065,26 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
         bossOnClick(info);
     }
 
+
+    private int GetModelIndex(int listIndex)
+    {
+        int index = 0;
+        for (int k = 0; k <= listIndex; k++)
+        {
+            AnimalsMonsterInfo info = UIAnimalsBattleManager.m_monsterlist[k];
+            AnimalsBossInfo boss = info != null ? UIAnimalsBattleManager.getBossInfo(info.m_upid) : null;
+            bool hasModel = boss != null && Partner.GetPartnerItem(boss.m_modelId) != null;
+            if (k == listIndex)
+            {
+                return hasModel ? index : -1;
+            }
+            if (hasModel)
+            {
+                index++;
+            }
+        }
+        return -1;
+    }
 
     internal void showAwardsRed()
     {
