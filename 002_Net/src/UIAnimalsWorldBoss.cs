@@ -443,7 +443,7 @@ class UIAnimalsWorldBoss : IGameUI<UIAnimalsWorldBoss>
         for (int i = 0; i < resultData.ranklist.Count; i++)
         {
             element = m_paiWeiList.AddLine(0);
-            UIImage paiWei = (UIImage)element.m_Collection.GetObject("paiwei", UIObject.UIObjectType.Text);
+            UIText paiWei = (UIText)element.m_Collection.GetObject("paiwei", UIObject.UIObjectType.Text);
             UIText name = (UIText)element.m_Collection.GetObject("name", UIObject.UIObjectType.Text);
             if (name != null)
             {
