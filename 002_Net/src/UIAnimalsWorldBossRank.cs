@@ -126,12 +126,13 @@ internal class UIAnimalsWorldBossRank : IGameUI<UIAnimalsWorldBossRank>
     }
 
     /// <summary>
-    /// Sets the ranking type and always asks for camp 1 first; the cache is not cleared here, so
-    /// lists stored under the old type can still be shown.
+    /// Sets the ranking type, clears the cached lists of the old type and always asks for camp 1
+    /// first.
     /// </summary>
     internal void SetShowType(WORLDBOSSRANK type)
     {
         m_type = type;
+        m_rankData.Clear();
         if(m_type == WORLDBOSSRANK.WORLDBOSSRANK_HURT)
         {
             m_title.SetText("#cfea700" + StringManager.GetString("WORLDBOSS_5"));
@@ -180,10 +181,14 @@ internal class UIAnimalsWorldBossRank : IGameUI<UIAnimalsWorldBossRank>
         m_rankText[2].SetText("");
         m_rankText[3].SetText("");
         m_rankText[3].SetText("");
-        if(m_type == WORLDBOSSRANK.WORLDBOSSRANK_HURT)
+        if(AnimalsWorldBossManage.m_myinfoexlist.Count < 1)
         {
-            // Reads the first entry without a count check, unlike ShowRankByZY, so the list must
-            // not be empty here. A rank below 1 means unranked and shows a placeholder text.
+            m_rankText[1].SetText(StringManager.GetString("ANIMALSINCOMMING_14"));
+        }
+        else if(m_type == WORLDBOSSRANK.WORLDBOSSRANK_HURT)
+        {
+            // The list is known not to be empty here. A rank below 1 means unranked and shows a
+            // placeholder text.
             if(AnimalsWorldBossManage.m_myinfoexlist[0].shrank < 1)
             {
                 m_rankText[1].SetText(StringManager.GetString("ANIMALSINCOMMING_14"));
