@@ -116,6 +116,7 @@ internal class UIArena : IGameUI<UIArena>
 				HideInvisiblePartner();
 			}
 		}
+		UpdateMessageTalk();
 	}
 	void SetArenaBGSlider(float fSlider)
 	{
