@@ -179,14 +179,17 @@ class UIArenaRank : IGameUI<UIArenaRank>
                 // 奖励
                 ArenaConfig.ArenaReward tmpReward = ArenaConfig.GetArenaReward((uint)data.value);
                 // Each reward string is split on '-' and its third part is shown, so it must have
-                // at least three parts. A row's reward is looked up by its value field, and the
-                // result is not null-checked here, unlike the current-rank lookup below.
-                string[] str = tmpReward.m_strReward[0].Split('-');
-                text = (UIText)element.m_Collection.GetObject("txt_reward1", UIObject.UIObjectType.Text);
-                text.SetText(str[2]);
-                str = tmpReward.m_strReward[1].Split('-');
-                text = (UIText)element.m_Collection.GetObject("txt_reward2", UIObject.UIObjectType.Text);
-                text.SetText(str[2]);
+                // at least three parts. A row's reward is looked up by its value field, and when no
+                // bracket matches, the row's reward texts are left unset.
+                if (tmpReward != null)
+                {
+                    string[] str = tmpReward.m_strReward[0].Split('-');
+                    text = (UIText)element.m_Collection.GetObject("txt_reward1", UIObject.UIObjectType.Text);
+                    text.SetText(str[2]);
+                    str = tmpReward.m_strReward[1].Split('-');
+                    text = (UIText)element.m_Collection.GetObject("txt_reward2", UIObject.UIObjectType.Text);
+                    text.SetText(str[2]);
+                }
 
             }
 
