@@ -173,7 +173,7 @@ class UIArenaWin : IGameUI<UIArenaWin>
                     for (int i = 0; i < m_uiPanel.m_ObjectCollection.m_ListObject.Count; ++i)
                     {
                         UIObject obj = m_uiPanel.m_ObjectCollection.m_ListObject[i];
-                        if (obj != null)
+                        if (obj != null && obj != m_jtAddText)
                         {
                             obj.SetVisible(true);
                         }
