@@ -31,8 +31,11 @@ class UIBagSpSyntheticInfo : IGameUI<UIBagSpSyntheticInfo>
             if (m_leftTime <= 0)
             {
                 // Restores the bag that setSpSyntheticInfo shrank to zero scale.
-                m_bag.m_uiPanel.m_vScale = new Vector3(1.0f, 1.0f, 1.0f);
-                m_bag.ShowOrHideJianTou(true);
+                if (m_bag != null)
+                {
+                    m_bag.m_uiPanel.m_vScale = new Vector3(1.0f, 1.0f, 1.0f);
+                    m_bag.ShowOrHideJianTou(true);
+                }
                 AudioManager.Play("audio/yinxiao_tishi1.wav.audio", false);
                 // Instance(true) is used here, so the detail screen is obtained before the item is
                 // set.
@@ -54,7 +57,7 @@ class UIBagSpSyntheticInfo : IGameUI<UIBagSpSyntheticInfo>
         if(item == null)
             return;
         m_item = item;
-        // The timer starts even if the bag is absent; OnUpdate would then use a null m_bag when it
+        // The timer starts even if the bag is absent; OnUpdate then skips restoring the bag when it
         // runs out.
         m_leftTime = 1.3f;
         m_bag = IGameUI<BagMain>.Instance(false);
