@@ -110,6 +110,7 @@ class UIBattleDanMu : IGameUI<UIBattleDanMu>
         string[] tContent = tShowContent.Split('&');
         if (tContent.Length < 4)
         {
+            m_showDanMuData.RemoveAt(0);
             return;
         }
          
@@ -118,8 +119,13 @@ class UIBattleDanMu : IGameUI<UIBattleDanMu>
         {
             name = ChatManage.GetRandomName();
         }
-        uint size = Convert.ToUInt32(tContent[1].Trim());
-        uint color = Convert.ToUInt32(tContent[2].Trim());
+        uint size;
+        uint color;
+        if (!uint.TryParse(tContent[1].Trim(), out size) || !uint.TryParse(tContent[2].Trim(), out color))
+        {
+            m_showDanMuData.RemoveAt(0);
+            return;
+        }
         string content = Convert.ToString(tContent[3]).Trim();
         content = name + "#C" + content;
         // Size codes 0, 1 and 2 map to 24, 22 and 20. Any other value is used as a pixel size as
