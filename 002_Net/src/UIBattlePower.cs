@@ -127,9 +127,9 @@ class UIBattlePower : IGameUI<UIBattlePower>
             AddNum(m_listImageNum[i], imageLast, strResName);
         }
 
-        // The difference digits start after every image already in the list, not directly after
-        // strPre.Length, so they come after any earlier images left in the list.
-        int startCount = m_listImageNum.Count;
+        // The difference digits start directly after strPre.Length, reusing any earlier images
+        // left in the list.
+        int startCount = strPre.Length;
         for (int i = 0; i < strChange.Length; i++)
         {
             if (startCount + i >= m_listImageNum.Count)
