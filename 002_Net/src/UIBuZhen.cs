@@ -780,7 +780,7 @@ internal class UIBuZhen:IGameUI<UIBuZhen>
                     }
                     UpdateEnablePos(listPos);
                 }
-                else
+                else if (m_bShowModel)
                 {
                     UpdateEnablePos(null);
                 }
