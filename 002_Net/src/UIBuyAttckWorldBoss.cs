@@ -92,11 +92,10 @@ class UIBuyAttckWorldBoss : IGameUI<UIBuyAttckWorldBoss>
     {
         m_buy_Num += addNum;
 
-        // Capping at m_totle_Num can push the count under 1 when no buys are left, as addNumber
-        // does not enforce the lower bound.
+        // Capping at m_totle_Num never takes the count under 1, even when no buys are left.
         if (m_totle_Num < m_buy_Num)
         {
-            m_buy_Num = m_totle_Num;
+            m_buy_Num = Mathf.Max(m_totle_Num, 1);
         }
         ShowBuyNumView();
     }
