@@ -411,7 +411,7 @@ class UIBuyItem : IGameUI<UIBuyItem>
     //道具数量
     private void useMax() 
     {
-        // Config id 1 is read for strength refills and id 2 for energy refills. Bag items 40003
+        // Config id 1 is read for strength refills and id 3 for energy refills. Bag items 40003
         // and 40002 map onto those same ids. Any other type leaves 0.
         uint type = 0;
         if (m_buyType == EItemBuyType.EItemBuyType_TILI)
@@ -420,7 +420,7 @@ class UIBuyItem : IGameUI<UIBuyItem>
         }
         else if (m_buyType == EItemBuyType.EItemBuyType_ENERGY)
         {
-            type = 2;
+            type = 3;
         }
         else if (m_buyType == EItemBuyType.EItemBuyType_BAGUSE)
         {
@@ -430,7 +430,7 @@ class UIBuyItem : IGameUI<UIBuyItem>
             }
             else if (m_itemData.m_uID == 40002)
             {
-                type = 2;
+                type = 3;
             }
         }
 
@@ -443,8 +443,8 @@ class UIBuyItem : IGameUI<UIBuyItem>
             {
                 // Strength needed per use is 25; e.g. cap 150 and strength 100 gives (150-100)/25
                 // = 2 uses. The uint subtraction is done before the cast, so a value already above
-                // the cap wraps to a large number, and the cast then yields a negative or
-                // oversized count.
+                // the cap wraps to a large number, and the cast then yields a negative count,
+                // which is raised to 0 below.
                 useNum = (int)(config.m_uOverLimit - RoleInfo.m_uStrength) / 25;
             }
             else if (m_buyType == EItemBuyType.EItemBuyType_ENERGY)
@@ -465,6 +465,10 @@ class UIBuyItem : IGameUI<UIBuyItem>
                 }
             }
 
+            if (useNum < 0)
+            {
+                useNum = 0;
+            }
             // The cap is the smaller of the refill room and the stock. So 2 uses of room with 5
             // owned caps at 2, and 10 uses of room with 3 owned caps at 3.
             if (useNum < m_have_num)
