@@ -497,6 +497,10 @@ internal class ItemFabaoConfigDetailMain : IGameUI<ItemFabaoConfigDetailMain>
 
     internal void addDetailUI(EFabaoType type, IGameUIController pUI)
     {
+        if (m_ListGameUI[type] == (object)pUI)
+        {
+            m_ListGameUI.Remove(type);
+        }
         removeOtherDetailUI();
         m_ListGameUI.Add(type, pUI);
     }
