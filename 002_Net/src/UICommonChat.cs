@@ -399,7 +399,7 @@ internal class UICommonChat : IGameUI<UICommonChat>
                     }
     
                 }
-                else if (ChatManage.m_ChatLayerShowID == info.m_playerId || ChatManage.m_ChatLayerShowID == info.m_listenerId)
+                else if ((ChatManage.m_ChatLayerShowID == info.m_playerId && info.m_listenerId != RoleInfo.m_strGuid) || ChatManage.m_ChatLayerShowID == info.m_listenerId)
                 {
                     if (info.m_recordUrl.Length > 1)
                     {
@@ -410,8 +410,8 @@ internal class UICommonChat : IGameUI<UICommonChat>
                         addWorldOrGuildListLine(info);
                     }
                 }
-                // This can add the same line a second time when the partner tab is open and the
-                // message is to this player. The first branch above already matches that case.
+                // A message from the open partner tab's player to this player is added here. The
+                // branch above leaves that case to this one.
                 if ((info.m_playerId == ChatManage.m_ChatLayerShowID && info.m_listenerId == RoleInfo.m_strGuid))
                 {
                     if (info.m_recordUrl.Length > 1)
@@ -1655,10 +1655,17 @@ internal class UICommonChat : IGameUI<UICommonChat>
             {
                 TipsManage.ShowTips(StringManager.GetString("REDIO_PLAYER_ERROR"));
             }
-            // Dereferences the current playback state. Stopping and clearing that state while a
-            // clip plays comes before this callback in StopPlayRecordAndClear.
-            m_recordPlayData.m_leftTime = 0;
-            RefreshPlayRecordText();
+            // Ends the current playback state. StopPlayRecordAndClear may already have cleared
+            // that state before this callback, and then only game audio is resumed.
+            if (null != m_recordPlayData)
+            {
+                m_recordPlayData.m_leftTime = 0;
+                RefreshPlayRecordText();
+            }
+            else
+            {
+                AudioManager.ResumeAll();
+            }
         });   
     }
 
@@ -1679,6 +1686,7 @@ internal class UICommonChat : IGameUI<UICommonChat>
         // entry.
         m_recordSelfData[fileId] = recordData;
 
+        string playid = (null != m_recordingBtn) ? (string)m_recordingBtn.m_UserData : null;
         YunvaIM.MonoSingleton<YunvaIM.YunVaImSDK>.instance.SpeechStartRequest(recordPath, fileId, (YunvaIM.ImSpeechStopResp data3) =>
         {
             if (data3.result == 0)  //语音识别成功
@@ -1688,6 +1696,7 @@ internal class UICommonChat : IGameUI<UICommonChat>
                     RecordData temp = (RecordData)m_recordSelfData[data3.ext];
                     if (null != temp)
                     {
+                        m_yuYingPlayId = playid;
                         SendYuYingInfo(temp.m_recordPath, data3.url, temp.m_time, data3.text);
                     }
                     m_recordSelfData.Remove(data3.ext);
@@ -1704,6 +1713,7 @@ internal class UICommonChat : IGameUI<UICommonChat>
                         // Random.Range with ints excludes the upper bound, so the index is 0 to 4.
                         int random = UnityEngine.Random.Range(0, 5);
                         string errorText = StringManager.GetString("YUYINGTIPSERROR_" + random);
+                        m_yuYingPlayId = playid;
                         SendYuYingInfo(temp.m_recordPath, data3.url, temp.m_time, errorText);
                     }
                     m_recordSelfData.Remove(data3.ext);
@@ -1744,16 +1754,19 @@ internal class UICommonChat : IGameUI<UICommonChat>
     }
 
     /// <summary>
-    /// Sends a voice chat message to the tab stored on the voice button when it was built. The
+    /// Sends a voice chat message to the tab whose voice button was shown when transcription was
+    /// requested, or else to the tab stored on the current voice button. The
     /// routing matches sendChatInfo: partner ids and "4" go private, "1" world, "3" guild, and
     /// anything else is dropped.
     /// </summary>
     private void SendYuYingInfo(string recordPath, string recordUrl, uint time, string content)
     {
-        if (null == m_recordingBtn)
+        string playid = m_yuYingPlayId;
+        m_yuYingPlayId = null;
+        if (null == playid && null != m_recordingBtn)
+            playid = (string)m_recordingBtn.m_UserData;
+        if (null == playid)
             return;
-
-        string playid = (string)m_recordingBtn.m_UserData;
         CS_ChatRequest reqSmash;
         if (playid == "4" || playid.Length > 1)
         {
@@ -2318,6 +2331,10 @@ internal class UICommonChat : IGameUI<UICommonChat>
     private bool m_touchRecordingState = false;
     private UIButton m_recordingBtn = null;
     private UIText m_leftTimeText = null;
+    /// <summary>
+    /// Tab id captured when a recording was sent for transcription, read once by SendYuYingInfo.
+    /// </summary>
+    private string m_yuYingPlayId = null;
     /// <summary>
     /// File id mapped to RecordData for recordings waiting on transcription or upload.
     /// </summary>

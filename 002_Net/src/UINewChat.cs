@@ -2057,7 +2057,8 @@ class UINewChat : IGameUI<UINewChat>
 
     /// <summary>
     /// Plays a local voice file through the voice SDK after silencing game audio. The finish
-    /// callback always ends the current clip, and a non-zero result only adds an error tip.
+    /// callback ends the current clip, or only resumes game audio when StopPlayRecordAndClear has
+    /// already dropped it, and a non-zero result only adds an error tip.
     /// </summary>
     internal void PlayRecord(string recordPath = "")
     {
@@ -2080,8 +2081,15 @@ class UINewChat : IGameUI<UINewChat>
             }
             // Forcing the countdown to zero makes RefreshPlayRecordText restore the idle bubble
             // and either start the queued clip or resume game audio.
-            m_recordPlayData.m_leftTime = 0;
-            RefreshPlayRecordText();
+            if (m_recordPlayData != null)
+            {
+                m_recordPlayData.m_leftTime = 0;
+                RefreshPlayRecordText();
+            }
+            else
+            {
+                AudioManager.ResumeAll();
+            }
         });
     }
 
@@ -2100,6 +2108,7 @@ class UINewChat : IGameUI<UINewChat>
         // missing is ignored.
         m_recordSelfData[_tmpStrCallId] = _tmpData;
 
+        string strPlayId = (m_recordingBtn != null) ? (string)m_recordingBtn.m_UserData : null;
         MonoSingleton<YunVaImSDK>.instance.SpeechStartRequest(recordPath, _tmpStrCallId, delegate(ImSpeechStopResp data3)
         {
             if (data3.result == 0)
@@ -2109,7 +2118,7 @@ class UINewChat : IGameUI<UINewChat>
                     RecordData _tmpData2 = (RecordData)m_recordSelfData[data3.ext];
                     if (_tmpData2 != null)
                     {
-                        SendYuYingInfo(_tmpData2.m_recordPath, data3.url, _tmpData2.m_time, data3.text);
+                        SendYuYingInfo(_tmpData2.m_recordPath, data3.url, _tmpData2.m_time, data3.text, strPlayId);
                     }
 
                     m_recordSelfData.Remove(data3.ext);
@@ -2127,7 +2136,7 @@ class UINewChat : IGameUI<UINewChat>
                         // returns 0 to 4.
                         int _tmpRandom1 = UnityEngine.Random.Range(0, 5);
                         string _str = StringManager.GetString("YUYINGTIPSERROR_" + _tmpRandom1);
-                        SendYuYingInfo(_tmpData2.m_recordPath, data3.url, _tmpData2.m_time, _str);
+                        SendYuYingInfo(_tmpData2.m_recordPath, data3.url, _tmpData2.m_time, _str, strPlayId);
                     }
 
                     m_recordSelfData.Remove(data3.ext);
@@ -2166,20 +2175,21 @@ class UINewChat : IGameUI<UINewChat>
     }
 
     /// <summary>
-    /// Posts a voice message to the channel the record button belongs to. The button's m_UserData
-    /// decides the target, so the send goes where the player started recording even if the reply
-    /// arrives later.
+    /// Posts a voice message to the channel the record button belonged to when the clip went to
+    /// speech-to-text (strPlayId), or else to the current record button's channel, so the send
+    /// goes where the player recorded even if the reply arrives after a channel switch.
     /// </summary>
-    private void SendYuYingInfo(string recordPath, string recordUrl, uint time, string content)
+    private void SendYuYingInfo(string recordPath, string recordUrl, uint time, string content, string strPlayId = null)
     {
-        // The button is cleared whenever the send bar is rebuilt, for example on the system
-        // channel. A late SDK reply then sends nothing.
-        if (m_recordingBtn == null)
+        string strBtnPlayerId = strPlayId;
+        if (strBtnPlayerId == null && m_recordingBtn != null)
+        {
+            strBtnPlayerId = (string)m_recordingBtn.m_UserData;
+        }
+        if (strBtnPlayerId == null)
         {
             return;
         }
-
-        string strBtnPlayerId = (string)m_recordingBtn.m_UserData;
 
         // Channel ids are the single characters "1" to "4". Any longer id is a private
         // conversation keyed by player id. Both "4" and player ids use private channel type 3.
