@@ -238,7 +238,7 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
                 m_fProgressExp += fAddProgressExp;
                 // The loop carries leftover experience into the next level, so one large frame can
                 // pass several levels.
-                while (m_fProgressExp > uMax)
+                while (uMax > 0 && m_fProgressExp > uMax)
                 {
                     m_fProgressExp -= uMax;
                     m_uProgressLevel++;
