@@ -348,7 +348,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 		{
 			if (m_type == HallOfFameType.HallOfFameType_0)
 			{
-				for (int i = 0; i < UIHallOfFameManage.m_PowerList.Count; ++i)
+				for (int i = 0; i < UIHallOfFameManage.m_PowerList.Count && i < 6; ++i)
 				{
 					MessageText info = new MessageText ();
 					info.m_image = m_messageBack[i];
@@ -367,7 +367,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 			}
 			else
 			{
-				for (int i = 0; i < UIHallOfFameManage.m_LevelList.Count; ++i)
+				for (int i = 0; i < UIHallOfFameManage.m_LevelList.Count && i < 6; ++i)
 				{
 					MessageText info = new MessageText ();
 					info.m_image = m_messageBack[i];
@@ -480,7 +480,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 			// The bubble queue is rebuilt for this tab with the same staggered 1 s, 5 s, 9 s...
 			// start times used by messageTextShow.
 			m_MessageTextList.Clear ();
-			for (int i = 0; i < UIHallOfFameManage.m_PowerList.Count; ++i) 
+			for (int i = 0; i < UIHallOfFameManage.m_PowerList.Count && i < 6; ++i) 
 			{
 				MessageText info = new MessageText ();
 				info.m_image = m_messageBack [i];
@@ -532,7 +532,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 		}
 		setMessageVisibale (false);
 		m_MessageTextList.Clear ();
-		for (int i = 0; i < UIHallOfFameManage.m_LevelList.Count; ++i) 
+		for (int i = 0; i < UIHallOfFameManage.m_LevelList.Count && i < 6; ++i) 
 		{
 			MessageText info = new MessageText();
 			info.m_image = m_messageBack[i];
@@ -778,7 +778,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 			if(UIHallOfFameManage.m_PowerList[i].PlayerID == RoleInfo.m_strGuid)
 			{
 				UIHallOfFameManage.m_PowerList[i].Message = message;
-				if (!bUpdateMessage && m_type == HallOfFameType.HallOfFameType_0)
+				if (!bUpdateMessage && m_type == HallOfFameType.HallOfFameType_0 && i < 6)
 				{
 					MessageText info = new MessageText ();
 					info.m_image = m_messageBack [i];
@@ -796,13 +796,16 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 					bUpdateMessage = true;
 				}
 			}
-			
+		}
+		
+		for(int i = 0; i < UIHallOfFameManage.m_LevelList.Count; ++i)
+		{
 			if (UIHallOfFameManage.m_LevelList[i].PlayerID == RoleInfo.m_strGuid)
 			{
 				if (UIHallOfFameManage.m_LevelList[i].PlayerID == RoleInfo.m_strGuid)
 				{ 
 					UIHallOfFameManage.m_LevelList[i].Message = message;
-					if (!bUpdateMessage && m_type == HallOfFameType.HallOfFameType_1)
+					if (!bUpdateMessage && m_type == HallOfFameType.HallOfFameType_1 && i < 6)
 					{
 						MessageText info = new MessageText();
 						info.m_image = m_messageBack[i];
