@@ -69,6 +69,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         // fight of 24000 then yields 0.8.
         for (int i = 0; i < m_partnerlist.Count; i++)
         {
+            if (m_partnerlist[i] == null) continue;
             //这里上的人一定有等级表的，算过了,主角的等级根据人物等级
             float zdl = (float)StrengthConfig.GetTjZDL((int)RoleInfo.m_uLevel);
             dengjiPower += zdl;
@@ -132,8 +133,9 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
                 if (uuid_other != "")
                 {
                     RolePartner.PartnerItem job_other = RolePartner.GetPlayerPartner(uuid_other);
-                    // Entries are appended in slot order, so the list index matches the slot index
-                    // only while the filled slots come first.
+                    // Empty slots before this one are padded with null, so the list index matches
+                    // the slot index.
+                    while (m_partnerlist.Count < i) m_partnerlist.Add(null);
                     m_partnerlist.Add(job_other);
                     m_headKuangs[i].Load("zhenrong_headkuang" + job_other.m_Config.m_uQuality, false);
                     m_headIcons[i].Load(job_other.m_Config.m_strIcon);
@@ -252,8 +254,8 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         // The parent screen's index is updated even for empty slots.
         IGameUI<UIBeStrong>.Instance(false).m_roleIdx = m_curIdx;
 
-        // Slots beyond the filled list only move the highlight.
-        if (idx >= m_partnerlist.Count)
+        // Empty slots only move the highlight.
+        if (idx >= m_partnerlist.Count || m_partnerlist[idx] == null)
         {
             return;
         }
@@ -298,6 +300,10 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
     internal void UpdateProInfo()
     {
         // Expects m_curIdx to point into m_partnerlist, as set by an earlier OnClickHead.
+        if (m_partnerlist[m_curIdx] == null)
+        {
+            return;
+        }
         string uuid_other = m_partnerlist[m_curIdx].uuid;
         if (uuid_other == "")
         {
