@@ -282,7 +282,7 @@ class UIIcon : UIObject
                 //判断碎片是否被装备
                 string strQualityName = "common_kuang" + config.m_uQuality;
                 // A partner fragment's frame and emblem come from the partner it composes into.
-                // That partner's lookup result goes to GetCampRender with no null check.
+                // That partner's lookup result goes to GetCampRender only when it is found.
                 ItemCommodity.Config sPinfo = (ItemCommodity.Config)config;
                 Partner.Config pConfig = Partner.GetPartnerItem(sPinfo.m_uComposeTarget);
                 ChangeBetterQuality(pConfig, ref strQualityName);
@@ -310,7 +310,8 @@ class UIIcon : UIObject
             {
                 ItemCommodity.Config data = (ItemCommodity.Config)config;
                 Partner.Config conf = Partner.GetPartnerItem(data.m_uComposeTarget);
-                m_RenderCamp = UIManager.GetRenderConfig(GetCampRender(conf.m_uCampType));
+                if (conf != null)
+                    m_RenderCamp = UIManager.GetRenderConfig(GetCampRender(conf.m_uCampType));
             }
         }
 
