@@ -150,10 +150,12 @@ class UIImage : UIObject
             if (bOriginal && pRender != null)
             {
                 // Resizes the rect to the texture's own UV size while keeping its center fixed.
-                m_Rect.m_fLeft = m_Rect.m_fLeft - (pRender.GetUVWidth() * 0.5f) + (m_Rect.GetWidth() * 0.5f);
-                m_Rect.m_fTop = m_Rect.m_fTop - (pRender.GetUVHeight() * 0.5f) + (m_Rect.GetHeight() * 0.5f);
-                m_Rect.m_fRight = m_Rect.m_fRight + (pRender.GetUVWidth() * 0.5f) - (m_Rect.GetWidth() * 0.5f);
-                m_Rect.m_fBottom = m_Rect.m_fBottom + (pRender.GetUVHeight() * 0.5f) - (m_Rect.GetHeight() * 0.5f);
+                float fWidth = m_Rect.GetWidth();
+                float fHeight = m_Rect.GetHeight();
+                m_Rect.m_fLeft = m_Rect.m_fLeft - (pRender.GetUVWidth() * 0.5f) + (fWidth * 0.5f);
+                m_Rect.m_fTop = m_Rect.m_fTop - (pRender.GetUVHeight() * 0.5f) + (fHeight * 0.5f);
+                m_Rect.m_fRight = m_Rect.m_fRight + (pRender.GetUVWidth() * 0.5f) - (fWidth * 0.5f);
+                m_Rect.m_fBottom = m_Rect.m_fBottom + (pRender.GetUVHeight() * 0.5f) - (fHeight * 0.5f);
             }
             UIMeshBuilder.AddBuildMesh(m_pOwner);
         }
