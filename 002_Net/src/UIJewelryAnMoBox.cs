@@ -60,7 +60,7 @@ class UIJewelryAnMoBox : IGameUI<UIJewelryAnMoBox>
         m_fIconWidth = m_ItemInfo[ICON_COUNT - 1].m_Icon.m_Rect.m_fRight - m_fIconX;
 
         // Offsets of the name and count from the icon, taken from the layout. ShowGiftItem
-        // subtracts them from each new icon x.
+        // adds them to each new icon x.
         m_fIconNameOffset = itemFirst.m_Name.m_Rect.m_fLeft - m_fIconX;
         m_fIconCountOffset = itemFirst.m_Count.m_Rect.m_fLeft - m_fIconX;
 
@@ -128,8 +128,8 @@ class UIJewelryAnMoBox : IGameUI<UIJewelryAnMoBox>
             float iconX = m_fIconX + (iconStartOffset + iconWidth * i);
             itemInfo.m_Icon.SetPosition(iconX, itemInfo.m_Icon.m_Rect.m_fTop);
             itemInfo.m_IconBg.SetPosition(iconX - 8, itemInfo.m_IconBg.m_Rect.m_fTop);
-            itemInfo.m_Name.SetPosition(iconX - m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
-            itemInfo.m_Count.SetPosition(iconX - m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
+            itemInfo.m_Name.SetPosition(iconX + m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
+            itemInfo.m_Count.SetPosition(iconX + m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
             itemInfo.m_Effect.SetPosition(iconX, itemInfo.m_Icon.m_Rect.m_fTop);
             itemInfo.m_EffectUp.SetPosition(iconX - 8, itemInfo.m_Icon.m_Rect.m_fTop - 2);
         }
