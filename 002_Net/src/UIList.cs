@@ -125,13 +125,13 @@ internal class UIList : UIObject {
                 UIMeshBuilder.UIBuildingRenderRect rect = UIMeshBuilder.AddBuildingRenderRect(this);
                 rect.m_pRender = m_pSelectLineRender;
                 if (m_bHorizontal) {
-                    rect.m_rc.m_fLeft = 0f;
+                    rect.m_rc.m_fLeft = m_Rect.m_fLeft + element.m_fOffset;
                     rect.m_rc.m_fTop = 0f;
                     rect.m_rc.m_fRight = rect.m_rc.m_fLeft + element.m_fSize;
                     rect.m_rc.m_fBottom = m_Rect.m_fBottom;
                 } else {
                     rect.m_rc.m_fLeft = 0f;
-                    rect.m_rc.m_fTop = 0f;
+                    rect.m_rc.m_fTop = m_Rect.m_fTop + element.m_fOffset;
                     rect.m_rc.m_fRight = m_Rect.m_fRight;
                     rect.m_rc.m_fBottom = rect.m_rc.m_fTop + element.m_fSize;
                 }
