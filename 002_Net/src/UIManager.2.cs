@@ -128,8 +128,10 @@ class UIManager
 				UIMeshBuilder.AddBuildMesh(pPanel);	
 				GuideManager.OnPanelCreate(pPanel);
 				UpdateScenePanel();
-				// This path returns before the OpenUI event is raised, so only a panel appended at
-				// the end triggers OpenUI.
+				// This path raises the OpenUI event before returning, like a panel appended at
+				// the end.
+				EventManager.m_ParameterObject	= pPanel.m_strFileName;
+				EventManager.OnEvent(EventManager.EventType.OpenUI);
 				return ;
 			}
 		}
@@ -216,8 +218,8 @@ class UIManager
 	internal static void AddRenderConfig(UIRender pRender)
 	{
 		// The first render registered under a key wins, and later renders with the same key are
-		// dropped. A null key would throw in ContainsKey before the null check below.
-		if (m_ListRenderSearch.ContainsKey(pRender.m_strKey))
+		// dropped. A null key is not looked up and is skipped by the check below.
+		if (pRender.m_strKey != null && m_ListRenderSearch.ContainsKey(pRender.m_strKey))
 		{
 			return ;
 		}
