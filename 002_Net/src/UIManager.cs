@@ -24,6 +24,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
     private UIList m_paiHangList = null;
     internal List<SortData> m_PowerList = new List<SortData>();
     internal List<SortData> m_LevelList = new List<SortData>();
+    private bool m_LevelReceived = false;
     /// <summary>
     /// Starts as neither tab, so the first call to either tab handler passes its "already showing"
     /// guard.
@@ -126,7 +127,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
         }
         // The level ranking is fetched only on first use. The tab state stays unchanged until the
         // reply arrives, and OnGetRankMsg then calls this method again with the list filled.
-        if (m_LevelList.Count <= 0)
+        if (m_LevelList.Count <= 0 && !m_LevelReceived)
         {
             CS_GetSortData msg = new CS_GetSortData();
             msg.index = 1;
@@ -140,8 +141,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
         m_btnFireText.SetFontScale(1);
         m_btnFireText.SetDefaultColor(0xFFD6D1CB);
         m_type = HallOfFameType.HallOfFameType_1;
-        // Past the early return above, the level list is non-empty here, so the tips text is
-        // hidden.
+        // An empty level list from the server shows the tips text instead of rebuilding the rows.
         if (m_LevelList.Count > 0)
         {
             m_paiHangTips.SetVisible(false);
@@ -469,6 +469,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
         if (msg.index == 1)
         {
             m_LevelList = msg.sortlist;
+            m_LevelReceived = true;
             btnLevelOnClick();
         }
         else

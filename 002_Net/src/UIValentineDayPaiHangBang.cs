@@ -25,6 +25,7 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
     /// </summary>
     internal List<SortData> m_PowerList = new List<SortData>();
     internal List<SortData> m_LevelList = new List<SortData>();
+    private bool m_LevelReceived = false;
     /// <summary>
     /// Starts at a value that matches neither tab, so the first click or server reply is not
     /// swallowed by the "already selected" guards.
@@ -127,9 +128,9 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
         if (m_type == HallOfFameType.HallOfFameType_1)
             return;
 
-        // An empty reply keeps the list empty, so every later click sends the request again, and
-        // the tab never switches.
-        if (m_LevelList.Count <= 0)
+        // Only the first click sends the request; after a reply, even an empty one, the tab
+        // switches.
+        if (m_LevelList.Count <= 0 && !m_LevelReceived)
         {
             CS_GetSortData send = new CS_GetSortData();
             send.index = 1;
@@ -144,8 +145,8 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
             m_btnMeiLiText.SetFontScale(1.0f);
             m_btnMeiLiText.SetDefaultColor(0xFFD6D1CB);
             m_type = HallOfFameType.HallOfFameType_1;
-            // Inside this branch the list is always non-empty, so the tips branch below never
-            // runs.
+            // An empty level list from the server shows the tips text instead of rebuilding the
+            // rows.
             if (m_LevelList.Count > 0)
             {
                 m_paiHangTips.SetVisible(false);
@@ -481,6 +482,7 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
         if (rankFightNum.index == 1)
         {
             m_LevelList = rankFightNum.sortlist;
+            m_LevelReceived = true;
             btnLevelOnClick();
         }
         else
