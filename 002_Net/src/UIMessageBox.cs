@@ -109,10 +109,9 @@ internal class UIMessageBox : IGameUI<UIMessageBox>
                 offsetX = m_position[2].x;
                 offsetY = m_position[2].y;
             }
-            else if (isChargePos)
+            else if (isChargePos && i < 2)
             {
-                // Swaps slots 0 and 1 for two buttons. With three buttons and isChargePos, i = 2
-                // gives index -1 and throws.
+                // Swaps slots 0 and 1; a third button keeps its own slot.
                 offsetX = m_position[1 - i].x;
                 offsetY = m_position[1 - i].y;
             }
@@ -215,7 +214,7 @@ internal class UIMessageBox : IGameUI<UIMessageBox>
                 offsetX = m_position[2].x;
                 offsetY = m_position[2].y;
             }
-            else if (isChargePos)
+            else if (isChargePos && i < 2)
             {
                 offsetX = m_position[1 - i].x;
                 offsetY = m_position[1 - i].y;
