@@ -169,6 +169,7 @@ internal class UIObject3D : UIObject
 	{
 		UIObject3D uIObject3D = (UIObject3D)obj;
 		m_uRenderID = uIObject3D.m_uRenderID;
+		m_uiType = uIObject3D.m_uiType;
 		m_nClickType = uIObject3D.m_nClickType;
 		m_nAlignX = uIObject3D.m_nAlignX;
 		m_nAlignY = uIObject3D.m_nAlignY;
@@ -448,6 +449,16 @@ internal class UIObject3D : UIObject
 	{
 		m_uiType = EUIType.E_MODEL;
 		m_fNextChangeAnim = 0f;
+		if (m_EquipEffectInstance != null)
+		{
+			m_EquipEffectInstance.Destroy();
+			m_EquipEffectInstance = null;
+		}
+		if (m_RenderInstance != null)
+		{
+			m_RenderInstance.Destroy();
+			m_RenderInstance = null;
+		}
 		if (strFileName.Contains(";"))
 		{
 			string[] array = strFileName.Split(';');
@@ -608,6 +619,11 @@ internal class UIObject3D : UIObject
 					m_EquipEffectInstance.SetLayer(GetLayer());
 				}
 			}
+			else if (m_EquipEffectInstance != null)
+			{
+				m_EquipEffectInstance.Destroy();
+				m_EquipEffectInstance = null;
+			}
 		}
 		else if (m_EquipEffectInstance != null)
 		{
@@ -656,7 +672,7 @@ internal class UIObject3D : UIObject
 				}
 				else
 				{
-					Vector3 scale2 = Vector3.Scale(Vector3.one * m_fObjectScale * m_fClickScale, m_vObjectVec);
+					Vector3 scale2 = Vector3.Scale(Vector3.one * m_fObjectScale * m_fClickScale * 230f, m_vObjectVec);
 					m_RenderInstance.SetScale(scale2);
 				}
 			}
@@ -665,7 +681,8 @@ internal class UIObject3D : UIObject
 	}
 
 	/// <summary>
-	/// With bInit set, this records the current shader and rim power and switches to Mobile/RimRef.
+	/// With bInit set, this records the current shader and rim power (unless a highlight is still
+	/// pending) and switches to Mobile/RimRef.
 	/// Otherwise it restores the recorded shader with the given power. Only skinned mesh renderers
 	/// are touched, and the recorded values come from the last material visited.
 	/// </summary>
@@ -700,6 +717,10 @@ internal class UIObject3D : UIObject
 			{
 				if (bInit)
 				{
+					if (m_ChangeRimTime > 0f)
+					{
+						goto apply;
+					}
 					m_initShader = renderer.materials[j].shader;
 					m_initRimPower = renderer.materials[j].GetFloat("_RimPower");
 				}
@@ -707,6 +728,7 @@ internal class UIObject3D : UIObject
 				{
 					shader = m_initShader;
 				}
+				apply:
 				renderer.materials[j] = new Material(renderer.sharedMaterials[j]);
 				renderer.materials[j].shader = shader;
 				renderer.materials[j].SetFloat("_RimPower", fPower);
