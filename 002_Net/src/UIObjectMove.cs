@@ -120,7 +120,7 @@ internal static class UIObjectMove
 				break;	
 				
 			case MoveObjectType.MoveObjectType_bottom:
-				moveData.m_moveDir = screenHeight - obj.m_Rect.m_fBottom;
+				moveData.m_moveDir = screenHeight + obj.m_Rect.m_fBottom;
 				moveData.m_Rect.m_fLeft = obj.m_Rect.m_fLeft;
 				moveData.m_Rect.m_fRight = obj.m_Rect.m_fRight;
 				moveData.m_Rect.m_fTop = obj.m_Rect.m_fTop - moveData.m_moveDir;
