@@ -243,22 +243,20 @@ internal class UIPartnerAttribute : IGameUI<UIPartnerAttribute>
         // A power rating is shown only for indices 0 to 5, and only when the partner is on the
         // formation and the server list has an entry at that index. Otherwise all digit images and
         // the background are hidden.
-        if (m_nIndex >= 0 && m_nIndex < 6)
+        if (m_nIndex >= 0 && m_nIndex < 6
+           && FormationManager.IfPartnerOnFormation(m_listPartnerInfo[m_nIndex].uuid)
+           && m_nIndex < BeStrongManager.m_zdllist.Count)
         {
-            if (FormationManager.IfPartnerOnFormation(m_listPartnerInfo[m_nIndex].uuid)
-               && m_nIndex < BeStrongManager.m_zdllist.Count)
+            m_uiPanel.SetObjectVisible("image_zdl_bg", true);
+            ShowFightImage(BeStrongManager.m_zdllist[m_nIndex]);
+        }
+        else
+        {
+            for (int i = 0; i < m_listImageNum.Count; i++)
             {
-                m_uiPanel.SetObjectVisible("image_zdl_bg", true);
-                ShowFightImage(BeStrongManager.m_zdllist[m_nIndex]);
+                m_listImageNum[i].SetVisible(false);
             }
-            else
-            {
-                for (int i = 0; i < m_listImageNum.Count; i++)
-                {
-                    m_listImageNum[i].SetVisible(false);
-                }
-                m_uiPanel.SetObjectVisible("image_zdl_bg", false);
-            }
+            m_uiPanel.SetObjectVisible("image_zdl_bg", false);
         }
     }
     /// <summary>
