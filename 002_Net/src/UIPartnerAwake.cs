@@ -327,7 +327,8 @@ class UIPartnerAwake : IGameUI<UIPartnerAwake>
                         strLevelNext = StringManager.GetString("PARTNER_QUALITY" + pConfigNext.m_uQuality) + strLevelNext;
                     }
                     m_txtLevelNext.SetText(strLevelNext);
-                    m_txtLevelNext.SetDefaultColor(GameCommon.GetColor(pConfigNext.m_uQuality));
+                    if (pConfigNext != null)
+                        m_txtLevelNext.SetDefaultColor(GameCommon.GetColor(pConfigNext.m_uQuality));
 
                     //属性增加
                     string[] strCurAttrArray = new string[4];
