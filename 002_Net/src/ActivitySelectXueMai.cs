@@ -285,9 +285,8 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
       if ((int) FormationManager.m_FormationDataList[index].m_nIndex != (int) this.m_curChangePartnerPos)
       {
         RolePartner.PartnerItem playerPartner = RolePartner.GetPlayerPartner(FormationManager.m_FormationDataList[index].GetPosData(FormationManager.FormationPosType.partner));
-        // This is a substring match on the combo text, so an ID that is part of a longer ID also
-        // matches (24 would match 245).
-        if (playerPartner != null && playerPartner.m_Config.m_strHeJi.Contains(nPID.ToString()))
+        // Each '-' entry of the combo list is compared whole with the ID text (24 does not match 245).
+        if (playerPartner != null && Array.IndexOf(playerPartner.m_Config.m_strHeJi.Split('-'), nPID.ToString()) >= 0)
           return playerPartner.m_Config;
       }
     }

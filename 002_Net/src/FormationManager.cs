@@ -449,7 +449,7 @@ static class FormationManager
         for (int j = 0; j < m_FormationDataList.Count; ++j)
         {
             RolePartner.PartnerItem p = RolePartner.GetPlayerPartner(m_FormationDataList[j].GetPosData(FormationPosType.partner));
-            if (p != null && p.m_Config.m_strHeJi.Contains(nPID.ToString()))
+            if (p != null && Array.IndexOf(p.m_Config.m_strHeJi.Split('-'), nPID.ToString()) >= 0)
             {
                 return p.m_Config;
             }

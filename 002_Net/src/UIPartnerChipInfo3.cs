@@ -315,9 +315,9 @@ class UIPartnerChipInfo3 : IGameUI<UIPartnerChipInfo3>
         foreach(DictionaryEntry de in Partner.m_PartnerItem)
         {
             Partner.Config config = (Partner.Config)de.Value;
-            // This is a substring match on the ID text, so ID 1 also matches lists that contain 11
-            // or 21; the first match in hashtable order is returned.
-            if (config.m_strHeJi.Contains(nPID.ToString()))
+            // Each '-' entry of the list is compared whole with the ID text; the first match in
+            // hashtable order is returned.
+            if (Array.IndexOf(config.m_strHeJi.Split('-'), nPID.ToString()) >= 0)
             {
                 return config;
             }

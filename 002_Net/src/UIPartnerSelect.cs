@@ -485,8 +485,8 @@ class UIPartnerSelect : IGameUI<UIPartnerSelect>
         for (int i = 0; i < FormationManager.m_FormationDataList.Count; i++)
         {
             RolePartner.PartnerItem temp = RolePartner.GetPlayerPartner(FormationManager.m_FormationDataList[i].GetPosData(FormationManager.FormationPosType.partner));
-            // Substring match on the ID text, so ID 1 also matches entries like 12.
-            if (temp != null && temp.m_Config.m_strHeJi.Contains(nPID.ToString()))
+            // Each '-' entry is compared whole with the ID text, so ID 1 does not match 12.
+            if (temp != null && Array.IndexOf(temp.m_Config.m_strHeJi.Split('-'), nPID.ToString()) >= 0)
             {
                 return temp.m_Config;
             }

@@ -388,9 +388,9 @@ class UIPartnerSell : IGameUI<UIPartnerSell>
         for (int i = 0; i < FormationManager.m_FormationDataList.Count; ++i)
         {
             RolePartner.PartnerItem p = RolePartner.GetPlayerPartner(FormationManager.m_FormationDataList[i].GetPosData(FormationManager.FormationPosType.partner));
-            // This is a substring match on the id text, so an id that appears inside a longer id
-            // also matches.
-            if (p != null && p.m_Config.m_strHeJi.Contains(nPID.ToString()))
+            // Each '-' entry is compared whole with the id text, so an id inside a longer id does
+            // not match.
+            if (p != null && System.Array.IndexOf(p.m_Config.m_strHeJi.Split('-'), nPID.ToString()) >= 0)
             {
                 return p.m_Config;
             }
