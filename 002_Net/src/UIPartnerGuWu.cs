@@ -707,7 +707,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                 uIObject3D.LoadUIEffect(17u,0.0f);
                 m_effectList.Add(uIObject3D);
                 m_bEffectWear = true;
-                m_fEffectStartTime = Time.time + m_fEffectStartTime * 200f;
+                m_fEffectStartTime = GameRoot.m_fTimeSinceGameStart + GameRoot.m_fTimeSinceLastFrame * 200f;
             }
         }
     }
