@@ -184,6 +184,7 @@ class UIPartnerGuWuCompose : IGameUI<UIPartnerGuWuCompose>
     internal void ShowCompose(uint uID)
     {
         m_listCompose.Clear();
+        m_effectCompose.Clear();
         m_lisetGetWay.Clear();
         m_lisetGetWay.SetVisible(false);
         m_listCompose.m_bRollEnable = false;
