@@ -27,6 +27,7 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
     private UIButton[]  m_btnPracticeTimes          = new UIButton[3];
     private UIText[]    m_txtOpenVips				= new UIText[3];
     private int			m_nPracticeTimes			= 1;
+    private int			m_nPrevPracticeTimes		= 1;
     private int			m_nCuSelPracticetype		= 1;
     private int			m_nCostMoney				= 3000;
     private int			m_nCostDiamond				= 5;
@@ -285,6 +286,7 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
     private void OnClickSelectTimes()
     {
         m_uiPanelTimes = UIManager.CreatePanel("ui/uipartnerpracticetimes.xml");
+        m_nPrevPracticeTimes = m_nPracticeTimes;
         m_uiPanelTimes.SetCallBack("btn_ok", OnClickSeletTimesOK);
         m_uiPanelTimes.SetCallBack("btn_close", OnCloseSeletTimes);
         for (int i = 0; i < 3; ++i)
@@ -303,14 +305,15 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
     }
     private void OnCloseSeletTimes()
     {
+        m_nPracticeTimes = m_nPrevPracticeTimes;
         m_uiPanelTimes.Destroy();
     }
     private void OnClickSeletTimesOK()
     {
         m_uiPanelTimes.Destroy();
         m_txtPracticeTimes.SetText(string.Format(StringManager.GetString("PRACTICE_TIMES"), m_nPracticeTimes));
-        // Cost labels are refreshed only on OK, but picking a row already changed m_nPracticeTimes
-        // even if the panel is then closed.
+        // Cost labels are refreshed only on OK. Closing the panel instead puts back the count
+        // that was in use when it opened.
         SetCostNum(m_nPracticeTimes);
 	}
 
