@@ -349,6 +349,10 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
 				}
 				// Only claimable chests pass the camp and a 1-based chest number. Claimed and
 				// locked chests pass 0, 0, so the dialog only displays rewards.
+				if (index > 3)
+				{
+					index = 3;
+				}
 				uint numb = (uint)(i + 1);
 				m_effectCanGet[i].m_pCallBack = delegate { OnClickRewardBox(allRewards[index], isHadGet, canGet1, camp, numb); };
 				
