@@ -324,12 +324,12 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
                 if(i == m_nCurSelAttrType - 1)
                 {
                     m_xPara = XueMai.GetPartnerXueMai((int)pData.tmlist[i]);
-                    XueMai.XueMaiParameter xNext = XueMai.GetPartnerXueMai((int)pData.tmlist[i] + 1);
+                    XueMai.XueMaiParameter xNext = XueMai.GetPartnerXueMai((int)data.tmlist[i] + 1);
 
                     if (xNext != null)
                     {
-                        m_txtExp[i].SetText(pData.tmexplist[i] + "/" + xNext.m_nMaxExp);
-                        m_proAttrExp[i].SetValue((float)pData.tmexplist[i] / xNext.m_nMaxExp);
+                        m_txtExp[i].SetText(data.tmexplist[i] + "/" + xNext.m_nMaxExp);
+                        m_proAttrExp[i].SetValue((float)data.tmexplist[i] / xNext.m_nMaxExp);
                     }
                     else
                     {
