@@ -65,8 +65,8 @@ class UIPetCLAnimation
 				if (pos == i)
 				{
 					data.m_moveIcon = tmpIcon;
-					// The icon's layout position is the flight target; the start point is set
-					// separately below.
+					// The icon's layout position is where the flight begins; the point it flies
+					// to is set separately below.
 					Vector2 end = new Vector2(tmpIcon.m_fInitX,tmpIcon.m_fInitY);
 					data.m_end = end;
 					ItemCommodity.Config config = ItemCommodity.GetCommodity(id);
@@ -102,6 +102,11 @@ class UIPetCLAnimation
 
 		// Start is centred horizontally on x 640 at y 600; for example a 100 wide icon starts at x
 		// 590.
+		if (data.m_moveIcon == null)
+		{
+			showPanel.Destroy();
+			return;
+		}
 		Vector2 start = new Vector2(640-data.m_moveIcon.m_fWidth/2,600);
 		data.m_start = start;
 		data.m_rect = new UIRect();
@@ -161,8 +166,8 @@ class UIPetCLAnimation
 
 		if (data.m_start.x >= data.m_end.x)
         {
-			// Both branches give start plus (end minus start) times rate, so position equals start
-			// at rate 1 and end at rate 0.
+			// Both branches give start plus (end minus start) times rate, so position equals end
+			// at rate 1 and start at rate 0.
 			curPos.x = data.m_start.x - (data.m_start.x - data.m_end.x)*iconRate;
         }
         else
