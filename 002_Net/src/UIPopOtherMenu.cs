@@ -395,7 +395,7 @@ internal class UIPopOtherMenu : IGameUI<UIPopOtherMenu>
                             bBtnContain = true;
                             break;
                         }
-                        if (it.m_title.PointInObject(px, py))
+                        if (it.m_title != null && it.m_title.PointInObject(px, py))
                         {
                             bBtnContain = true;
                             break;
