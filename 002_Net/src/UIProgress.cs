@@ -35,6 +35,10 @@ class UIProgress : UIObject
 
         m_RenderBG          = Clone.m_RenderBG;
         m_RenderProgress    = Clone.m_RenderProgress;
+        m_RenderIncrease    = Clone.m_RenderIncrease;
+        m_RenderDecrease    = Clone.m_RenderDecrease;
+        m_fAnimTime         = Clone.m_fAnimTime;
+        m_bHorizontal       = Clone.m_bHorizontal;
     }
 
     internal override void LoadConfig(SecurityElement node, ref float fPositionZ)
@@ -103,12 +107,21 @@ class UIProgress : UIObject
         if( render2 != null )
         {
             //修正条的中间颜色
-            m_rcClip.m_fLeft = fX;
-            // This band is always computed along the horizontal axis, even when m_bHorizontal is
-            // false.
-            m_rcClip.m_fTop = m_Rect.m_fTop;
-            m_rcClip.m_fRight = m_Rect.m_fLeft + (m_Rect.m_fRight - m_Rect.m_fLeft) * fValue2;
-            m_rcClip.m_fBottom = m_Rect.m_fBottom;
+            // This band is computed along the same axis as the fill, following m_bHorizontal.
+            if(m_bHorizontal)
+            {
+                m_rcClip.m_fLeft = fX;
+                m_rcClip.m_fTop = m_Rect.m_fTop;
+                m_rcClip.m_fRight = m_Rect.m_fLeft + (m_Rect.m_fRight - m_Rect.m_fLeft) * fValue2;
+                m_rcClip.m_fBottom = m_Rect.m_fBottom;
+            }
+            else
+            {
+                m_rcClip.m_fLeft = m_Rect.m_fLeft;
+                m_rcClip.m_fTop = m_Rect.m_fBottom - m_Rect.GetHeight() * fValue2;
+                m_rcClip.m_fRight = m_Rect.m_fRight;
+                m_rcClip.m_fBottom = fX;
+            }
             UIMeshBuilder.PushClipRect(m_rcClip);
 
             Element = UIMeshBuilder.AddBuildingRenderRect(this);
