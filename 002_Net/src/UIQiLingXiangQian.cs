@@ -571,24 +571,27 @@ internal class UIQiLingXiangQian : IGameUI<UIQiLingXiangQian>
                     uint num = System.Convert.ToUInt32(cast[2]) * m_compose;
 
                     Item.Config config = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
-                    // Unlike OnHeChengClick, there is no null check on config here.
-                    m_castImage0.Load(config.m_strIcon);
-
-                    uint myNum = 0;
-                    if (type > 50)
+                    // As in OnHeChengClick, a cost without an item config is skipped.
+                    if (config != null)
                     {
-                        myNum = RoleInfo.GetMoneyCount((RewardManager.ERewardType)type);
-                    }
-                    else
-                    {
-                        myNum = RoleItem.GetPlayerCommodityCount(config.m_uID);
-                    }
+                        m_castImage0.Load(config.m_strIcon);
 
-                    string color = myNum >= num ? "#c00ff00" : "#cff0000";
-                    m_castText0.SetText(color +"x"+ GameCommon.changeShiWan(num));
+                        uint myNum = 0;
+                        if (type > 50)
+                        {
+                            myNum = RoleInfo.GetMoneyCount((RewardManager.ERewardType)type);
+                        }
+                        else
+                        {
+                            myNum = RoleItem.GetPlayerCommodityCount(config.m_uID);
+                        }
 
-                    m_castImage0.SetVisible(true);
-                    m_castText0.SetVisible(true);
+                        string color = myNum >= num ? "#c00ff00" : "#cff0000";
+                        m_castText0.SetText(color +"x"+ GameCommon.changeShiWan(num));
+
+                        m_castImage0.SetVisible(true);
+                        m_castText0.SetVisible(true);
+                    }
                 }
             }
 
@@ -602,23 +605,26 @@ internal class UIQiLingXiangQian : IGameUI<UIQiLingXiangQian>
                     uint num = System.Convert.ToUInt32(cast[2]) * m_compose;
 
                     Item.Config config = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
-                    m_castImage1.Load(config.m_strIcon);
-
-                    uint myNum = 0;
-                    if (type > 50)
+                    if (config != null)
                     {
-                        myNum = RoleInfo.GetMoneyCount((RewardManager.ERewardType)type);
-                    }
-                    else
-                    {
-                        myNum = RoleItem.GetPlayerCommodityCount(config.m_uID);
-                    }
+                        m_castImage1.Load(config.m_strIcon);
 
-                    string color = myNum >= num ? "#c00ff00" : "#cff0000";
-                    m_castText1.SetText(color + "x" + GameCommon.changeShiWan(num));
+                        uint myNum = 0;
+                        if (type > 50)
+                        {
+                            myNum = RoleInfo.GetMoneyCount((RewardManager.ERewardType)type);
+                        }
+                        else
+                        {
+                            myNum = RoleItem.GetPlayerCommodityCount(config.m_uID);
+                        }
 
-                    m_castImage1.SetVisible(true);
-                    m_castText1.SetVisible(true);
+                        string color = myNum >= num ? "#c00ff00" : "#cff0000";
+                        m_castText1.SetText(color + "x" + GameCommon.changeShiWan(num));
+
+                        m_castImage1.SetVisible(true);
+                        m_castText1.SetVisible(true);
+                    }
                 }
             }
         }
