@@ -126,6 +126,12 @@ class UIQimenmain : IGameUI<UIQimenmain>
                         ShowItemInfo(rewardItem);
                     };
                 }
+                for (int i = exps.Length; i < m_jlBgImgs.Length; i++)
+                {
+                    m_jlBgImgs[i].SetVisible(false);
+                    m_jlCountTxts[i].SetVisible(false);
+                    m_jlIcons[i].SetVisible(false);
+                }
             }
 
             /* model info*/
@@ -207,8 +213,8 @@ class UIQimenmain : IGameUI<UIQimenmain>
                         string btnName = "juntuan_bxopen" + (i + 1);
                         m_extraRewards[i].Load(btnName, btnName, btnName);
                         m_extraRewards[i].SetVisible(true);
-                        // The effect objects are destroyed without the reference being cleared. A
-                        // later claimable state calls LoadUIEffect on that same object.
+                        // Destroy only releases the effect instance, which also stops its taps.
+                        // A later claimable state loads it again with LoadUIEffect.
                         if (m_canGetEfcs[i] != null)
                         {
                             m_canGetEfcs[i].Destroy();
