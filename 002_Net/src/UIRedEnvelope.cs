@@ -716,6 +716,10 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
     /// </summary>
     internal void HidePanelScale()
     {
+        if (m_scaleDownTime > 0)
+        {
+            return;
+        }
         bool isRedPacketTime = false;
         System.DateTime serverTime = RoleInfo.getServerDateTimeNow();
         string time = serverTime.ToString("H:m:s");
