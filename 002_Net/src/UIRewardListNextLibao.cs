@@ -75,7 +75,7 @@ class UIRewardListNextLibao : IGameUI<UIRewardListNextLibao>
     {
         m_des.SetText(string.Format(StringManager.GetString("FUNCOPENTIP7"), levelLimit));
 
-        for (int i = 0; i < rewardItem_List.Count; i++)
+        for (int i = 0; i < rewardItem_List.Count && i < itemIcon_List.Count; i++)
         {
             // Copied into locals inside the loop, so each click delegate captures its own item and
             // count rather than the loop variable.
