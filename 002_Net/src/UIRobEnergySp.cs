@@ -395,7 +395,7 @@ internal class UIRobEnergySp : IGameUI<UIRobEnergySp>
                     };
                     if (j == 0)
                     {
-                        tName.SetText(GameCommon.GetQualityColor(pInfo.m_uQuality) + data.m_rival_name);
+                        tName.SetText((pInfo != null ? GameCommon.GetQualityColor(pInfo.m_uQuality) : "") + data.m_rival_name);
                     }
                 }
             }
