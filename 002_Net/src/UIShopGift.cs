@@ -156,7 +156,7 @@ class UIShopGift : IGameUI<UIShopGift>
             textVipLevel.SetText(string.Format(StringManager.GetString("SHOP_VIP_BUY"), vipLevel));
 
             UIText textItems = (UIText)ele.m_Collection.GetObject("txt_gift_items", UIObject.UIObjectType.Text);
-            textItems.SetText(StringManager.GetString("SHOP_VIP_GIFT") + ": " + strVipItem.Remove(strVipItem.LastIndexOf(",")));
+            textItems.SetText(StringManager.GetString("SHOP_VIP_GIFT") + ": " + strVipItem.TrimEnd(','));
 
             UIText textOldPrice = (UIText)ele.m_Collection.GetObject("txt_old_price", UIObject.UIObjectType.Text);
             textOldPrice.SetText("#cff0103" + level.m_uPrice.ToString());
