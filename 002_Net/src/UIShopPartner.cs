@@ -57,7 +57,7 @@ internal class UIShopPartner : IGameUI<UIShopPartner>
 	/// </summary>
 	internal override void OnUpdate()
 	{
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < 4; i++)
 		{
 			if (m_cdTime[i] > 0.0)
 			{
