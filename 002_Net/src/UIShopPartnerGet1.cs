@@ -426,13 +426,31 @@ class UIShopPartnerGet1 : IGameUI<UIShopPartnerGet1>
         {
             if (pConfig.m_uID == m_listShowModels[i]._uDefineID)
             {
-                // Re-roll while the picked partner is already on screen; this recursion only ends
-                // if the pool holds a partner not currently shown.
+                // Re-roll while the picked partner is already on screen; when every pool partner
+                // is shown, no partner is returned.
+                if (!HasUnshownPartner()) return null;
                 return GetRandShowPartner();
             }
         }
 
         return pConfig;
+    }
+    private bool HasUnshownPartner()
+    {
+        for (int j = 0; j < m_listShowPartnerIDs.Count; ++j)
+        {
+            bool bShown = false;
+            for (int k = 0; k < m_listShowModels.Count; ++k)
+            {
+                if (m_listShowModels[k]._uDefineID == m_listShowPartnerIDs[j])
+                {
+                    bShown = true;
+                    break;
+                }
+            }
+            if (!bShown) return true;
+        }
+        return false;
     }
     internal void UpdateInfo()
     {
