@@ -258,6 +258,7 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
             return;
         }        
         m_bShopEquip = false;
+        m_useSkip = 0;
         m_nType = item.m_nType;
         m_nGoodsID = item.m_nID;
         m_nItemID = item.m_nItemID;
@@ -296,6 +297,8 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
     /// </summary>
     void ShowInfo1()
     {
+        if (m_nTimes != -1 && m_nNum > m_nTimes)
+            m_nNum = (uint)Math.Max(1, m_nTimes);
         Item.Config iConfig = RewardManager.GetRewardItem((RewardManager.ERewardType)m_nType, m_nItemID);
         if (null != iConfig)
         {
@@ -354,6 +357,8 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
     /// </summary>
     void ShowInfo2()
     {
+        if (m_nTimes != -1 && m_nNum > m_nTimes)
+            m_nNum = (uint)Math.Max(1, m_nTimes);
         Item.Config iConfig = Item.GetItem(m_nItemID);
         if (null != iConfig)
         {
@@ -480,6 +485,9 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
         m_nItemID = item.defineid;        
         m_MoneyType1 = RewardManager.ERewardType.unbind;
         m_nPrice1 = (uint)item.price;
+        m_nPrice2 = 0;
+        m_imageMoney2.SetVisible(false);
+        m_txtCostMoney2.SetVisible(false);
         m_nTimes = (int)item.buytimes;
         m_nTotalBuy = (uint)item.total;
         // 0 returns the amount to the caller, 1 sends the buy and then reopens UIBuyItem, 2 sends
