@@ -277,11 +277,10 @@ class UIShopZhenFa : IGameUI<UIShopZhenFa>
 						image_state2.SetVisible(false);
 					}
 				}
-				else
+				else if (j == 0)
 				{
-					// An empty slot hides every object in the whole line collection, not just this
-					// column. That only works because slots are filled in order, so once one slot
-					// is empty the rest of the line is empty too.
+					// An empty first slot means the whole line is empty, because slots are filled
+					// in order, so every object in the line collection is hidden.
 					for (int k = 0;k<e.m_Collection.m_ListObject.Count;k++)
 					{
 						if (e.m_Collection.m_ListObject[k] != null)
@@ -290,9 +289,23 @@ class UIShopZhenFa : IGameUI<UIShopZhenFa>
 						}
 					}
 				}
+				else
+				{
+					HideSlot(e, j + 1);
+				}
 			}
 		}
 		m_listGoods.AdjustSize();
+	}
+
+	void HideSlot(UIList.Element e, int col)
+	{
+		string[] names = new string[] { "icon_item" + col, "image_cost" + col, "txt_cost" + col, "txt_name" + col, "txt_count" + col,
+			"dazhe_bg" + col, "dazhe_bg" + col + "_2", "image_dazhe_" + col + "_0", "image_dazhe_" + col + "_1", "image_dazhe_" + col + "_2",
+			"image_state" + col, "image_state" + col + "_2", "effect_good" + col, "itme_shouqing" + col,
+			"image_bg" + col + "_1", "image_bg" + col + "_2", "image_bg" + col + "_3", "image_bg" + col + "_4" };
+		foreach (string name in names)
+			e.m_Collection.SetObjectVisible(name, false);
 	}
 
 	string GetGoodsStateImg(uint type)
