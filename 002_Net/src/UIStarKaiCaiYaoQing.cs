@@ -257,12 +257,12 @@ class UIStarKaiCaiYaoQing : IGameUI<UIStarKaiCaiYaoQing>
     }
 
     /// <summary>
-    /// m_yaoqingList is only appended to, never cleared, so calling this again leaves flags from
-    /// the earlier data at the same indices.
+    /// m_yaoqingList is cleared and refilled with one unaccepted flag per invitation on every call.
     /// </summary>
     internal void ShowList(SC_JDPU_GetMyYaoqinglist resultData)
     {
         m_resultData = resultData;
+        m_yaoqingList.Clear();
         for (int i = 0; i < resultData.yaoqingList.Count; i++)
         {
             m_yaoqingList.Add(false);
