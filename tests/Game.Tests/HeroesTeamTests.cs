@@ -133,6 +133,8 @@ on 6166
 on 6172
   SC_InventoryList operate=updateone items=[ {defineid=40012 count=2 cretime=0} ]
   SC_PartnerTianming uuid=$req.uuid tmlevel=1 tmday=0 tmskilllevel=1 tmlist=[1 0 0 0] tmexplist=[0 0 0 0] shengji=1
+on 6172
+  SC_PartnerTianming uuid=$req.uuid tmlevel=1 tmday=0 tmskilllevel=1 tmlist=[1 0 0 0] tmexplist=[4 0 0 0] shengji=0
 ");
 		OpenHero("btnxuemai");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerxuemai.xml") != null), "bloodline page");
@@ -150,7 +152,16 @@ on 6172
 		Assert.Equal(strName + "LV.1:", GameFixture.Text(page, "txt_attr_name_0"));
 		Assert.Equal("+5%#c7ef44c(+5%)#C", GameFixture.Text(page, "txt_attr_0"));
 		Assert.Equal("x2", GameFixture.Text(page, "txt_has_num"));
-		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		// A second pill only adds exp: the bar's text shows the reply's exp, not the one before.
+		from = m_Game.Server.Received.Count;
+		m_Game.Click(page, "btn_use");
+		Assert.NotNull(m_Game.Server.WaitFor(6172, 3000, from));
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner(HERO).tmexplist[0] == 4), "exp after the reply");
+		Assert.Equal("4/20", GameFixture.Text(page, "txt_pro_exp_0"));
+		// Leaving with exp short of a level asks first.
+		m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), "btnclose");
+		m_Game.Click(GameFixture.Panel("ui/uimessagebox.xml"), "btn0");
+		m_Game.CloseAllTo("ui/uipartnerlist.xml");
 	}
 
 	// Job 15 (skills): with the bloodline master level the skill asks for and its pill held,
