@@ -280,6 +280,14 @@ on 6170
 		UIPanel page = GameFixture.Panel("ui/uipartnerpractice.xml");
 		Assert.Equal("0", GameFixture.Text(page, "txt_num0"));
 		Assert.Equal("/800", GameFixture.Text(page, "txt_max_num0"));
+		// The times panel: the five-times row picked, then closed instead of OK keeps one time.
+		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=4 allnum=0 curnum=0 nextnum=0");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 4), "VIP 4");
+		m_Game.Click(page, "btn_select_times");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerpracticetimes.xml"), "btn_time1");
+		m_Game.Click(GameFixture.Panel("ui/uipartnerpracticetimes.xml"), "btn_close");
+		m_Game.Server.Push("SC_VipLevelAnsEnterGame level=0 allnum=0 curnum=0 nextnum=0");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uVipLevel == 0), "VIP back");
 		int from = m_Game.Server.Received.Count;
 		m_Game.Click(page, "btnpractice");
 		ReceivedRequest req = m_Game.Server.WaitFor(6168, 3000, from);
