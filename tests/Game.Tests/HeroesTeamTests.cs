@@ -336,6 +336,16 @@ on 6178
 		m_Game.TapAt(600f, 710f);
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_jiban_show.xml") == null), "bond show closes");
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+
+		// A quality-5 hero whose bond list is "none" (Storm Knight, config/partnerbase.csv) opens too,
+		// with no bond dot.
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=a78h9 defineid=22002 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h9") != null), "bondless hero pushed");
+		OpenHero(null, "Storm Knight");
+		Assert.False(GameFixture.Panel("ui/uipartner_main.xml").GetObject("image_reddot_jiban").m_bVisible);
+		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
+		m_Game.Server.Push("SC_InventoryPartnerList operate=remove items=[ {uuid=a78h9} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h9") == null), "bondless hero gone");
 	}
 
 	// Job 20: holding the arm bone, the bone-implant page offers it for the first slot; auto-add
