@@ -703,6 +703,19 @@ public class GuildTests
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFighting>.Instance(false) == null && IGameUI<GuildFightMain>.Instance(false) != null), "fight phase again");
 			m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
+
+			// In the waiting phase (battle type 2), before anyone of ours has signed up, the duel view
+			// opens with our guild's name.
+			string wait = fight.Replace("battleType=3", "battleType=2");
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "jt_jtz_icon"), wait);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) != null), "waiting phase");
+			Answer(2409, () => m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "my_opbtn"), "SC_FB_GetFightInfo leftHp=10000 rightHp=10000 leftPos=1 rightPos=1 leftMAXHp=1000 rightMAXHp=1000 leftfacName=Ours rightfacName=\"\" leftList=[] RightList=[] zhaobaoList=[] winSort=[]");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFighting>.Instance(false) != null), "waiting view");
+			Assert.Equal("Ours", GameFixture.RowText(GameFixture.Panel("ui/ui_jtfightmain.xml"), "center_list", 0, "my_guildname"));
+			Answer(2401, () => m_Game.Click(GameFixture.Panel("ui/ui_jtfightmain.xml"), "btnclose"), wait);
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFighting>.Instance(false) == null && IGameUI<GuildFightMain>.Instance(false) != null), "waiting phase again");
+			m_Game.Click(GameFixture.Panel("ui/uijt_xyzbmain.xml"), "btnclose");
+			Assert.True(m_Game.RunUntil(() => IGameUI<GuildFightMain>.Instance(false) == null && IGameUI<GuildHappyMain>.Instance(false) != null), "fun hub again");
 			m_Game.Click(GameFixture.Panel("ui/uijuntuan_happymain.xml"), "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<GuildHappyMain>.Instance(false) == null && IGameUI<GuildMain>.Instance(false) != null), "guild main again");
 			CloseGuildMain();
