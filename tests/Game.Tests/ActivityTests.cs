@@ -584,6 +584,16 @@ public class ActivityTests
 	[Fact]
 	public void FourteenDayTaskClaimed()
 	{
+		// running with no rows yet: the screen still opens
+		m_Game.Server.Push("SC_Day14Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_7_2encendtime == 4000000000u && ActivityManage.m_ListDay7_2Data.Count == 0), "14-day state, no rows");
+		ReturnToMainCity();
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btn7_2day");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) != null), "empty 14-day screen");
+		// it is built to the end: its currency bar is up
+		Assert.NotNull(IGameUI<UIMoneyInfoList>.Instance(false));
+		m_Game.Click(GameFixture.Panel("ui/ui7_2Daymain.xml"), "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<Activity7_2DayHuodong>.Instance(false) == null), "empty screen closed");
 		m_Game.Server.Push("SC_Day14Data endtime=4000000000 encendtime=4000000000 activityend=0 init=1 curday=1 datalist=[ {day=1 tabno=1 defineid=201 show=2 process=1} {day=1 tabno=2 defineid=202 show=1 process=0} {day=1 tabno=3 defineid=203 show=2 process=0} {day=1 tabno=4 defineid=204 show=2 process=0} ]");
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_7_2encendtime == 4000000000u && ActivityManage.m_ListDay7_2Data.Count == 4), "14-day state");
 		ReturnToMainCity();
