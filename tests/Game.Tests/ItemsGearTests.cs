@@ -328,6 +328,16 @@ on 6162
 		Assert.Contains("Fire Orb", GameFixture.RowText(pick, 0, "txtname0"));
 		m_Game.ClickRow(pick, 0, "iconitem0");
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiGaizaoQiangHuaCheck>.Instance(false) == null), "orb picked");
+		// with two more orbs after it, the right arrow steps one treasure on, so the left comes back
+		m_Game.Server.Push("SC_InventoryFabaoList operate=updateall items=[ {uuid=a79f6 defineid=11007 level=1 jllevel=0 exp=0 totalexp=0} {uuid=a79f7 defineid=11008 level=1 jllevel=0 exp=0 totalexp=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f7") != null), "two orbs pushed");
+		string strShown = IGameUI<ItemFabaoQianghua>.Instance(false).m_Item.m_uuid;
+		m_Game.Click(page, "btn_youjiantou");
+		Assert.NotEqual(strShown, IGameUI<ItemFabaoQianghua>.Instance(false).m_Item.m_uuid);
+		m_Game.Click(page, "btn_zuojiantou");
+		Assert.Equal(strShown, IGameUI<ItemFabaoQianghua>.Instance(false).m_Item.m_uuid);
+		m_Game.Server.Push("SC_InvertoryItemDel bagtype=3 itemuuid=a79f6\nSC_InvertoryItemDel bagtype=3 itemuuid=a79f7");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f7") == null), "two orbs gone");
 		// its attributes tab: the treasure's detail, whose strengthen opens the page again (no bag
 		// left under it by the sort), and that page's attributes tab too
 		m_Game.Click(page, "btn_shuxing");
