@@ -225,6 +225,10 @@ on 5918
 			m_Game.Click(rank, "btnclose");
 			Assert.True(m_Game.RunUntil(() => IGameUI<UIAnimalsWorldBossRank>.Instance(false) == null, 30), "ranking closed");
 
+			// Another player's hit (5909) larger than the HP left brings the boss to 0.
+			m_Game.Server.Push("SC_MBossBroadcast playername=Ann hurtvalue=6000");
+			Assert.True(m_Game.RunUntil(() => GameFixture.Text(boss, "bosshp") == "0/10000", 200), "boss at 0");
+
 			BossToMainCity(boss, "btnclose", 30);
 		}
 		finally
