@@ -559,6 +559,12 @@ on 6180
 		Assert.Equal("a78e2", ((CS_SoldItems)req.Packet).soldlist[0]);
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e2") == null), "sold piece gone");
 		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(string.Format(StringManager.GetString("GET_MONEY_NUM"), 500))), "money tip");
+		// the emptied bag shows its empty-bag art; a piece coming in hides it again
+		Assert.True(m_Game.RunUntil(() => sell.GetObject("bag_kongbg").m_bVisible), "empty-bag art");
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e3 defineid=31002 level=1 jllevel=0 jlexp=0 exdata=[]} ]");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e3") != null && !sell.GetObject("bag_kongbg").m_bVisible), "empty-bag art hidden");
+		m_Game.Server.Push("SC_InvertoryItemDel bagtype=2 itemuuid=a78e3");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e3") == null), "bag emptied again");
 		m_Game.CloseAllTo("ui/uiitemsell.xml", "ui/uibag.xml");
 	}
 }
