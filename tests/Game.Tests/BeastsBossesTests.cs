@@ -146,6 +146,8 @@ on 5916
   SC_MBossBuyTimesRet buycount=$req.buycount
 on 5907
   SC_MBossQuestPkRet err=0 giveunbind=50 givezg=2 giverongyu=30
+on 5920
+  SC_MBossGetTop5Ret ranklist=[ {name=Ann color=2 icon=20001 zdl=5000 faction="""" value=300} ]
 ");
 		long lOldDeviation = RoleInfo.m_serveDeviation;
 		m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1003 dnumber=0 dstr=\"2025-01-01 14:00:00\"} ]");
@@ -169,6 +171,9 @@ on 5907
 			Assert.Equal(900u, AnimalsWorldBossManage.m_myinfoexlist[0].shvalue);
 			UIPanel boss = GameFixture.Panel("ui/uianimalsworldboss.xml");
 			Assert.Equal("5000/10000", GameFixture.Text(boss, "bosshp"));
+			// the faction's top list (5920) asked for once the faction is taken
+			UIList top = (UIList)boss.GetObject("paieiList", UIObject.UIObjectType.List);
+			Assert.True(m_Game.RunUntil(() => top.m_ListElement.Count == 1 && GameFixture.RowText(top, 0, "name") == "Ann", 200), "faction top list");
 
 			// Buying attacks (VIP 0 may buy one, config/viptimes.csv mboss): 5916 for 20 diamonds,
 			// and the bought attack shows on the boss screen (10 + 2 hours + 1 - 3 used).
