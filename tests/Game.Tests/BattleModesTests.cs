@@ -47,7 +47,7 @@ public class BattleModesTests
 		m_Game.Server.Replies.Add(@"
 on 4609
   SC_ArenaPlayerList List=[
-    {Rank=1 PlayerID=p1 Robot=true Name=Alpha Level=20 Color=1 Model=20001 Power=5000}
+    {Rank=1 PlayerID=p1 Robot=true Name=Alpha Level=20 Color=1 Model=20001 Power=5000 Msg=Hi}
     {Rank=2 PlayerID=r10001 Robot=false Name=Hero10001 Level=1 Color=1 Model=20001 Power=1000}
     {Rank=3 PlayerID=p3 Robot=true Name=Gamma Level=5 Color=1 Model=20001 Power=800}
   ]
@@ -62,6 +62,9 @@ on 4611
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(arena, "txt_cur_rank") == "2", 200), "own rank");
 		Assert.Equal("Alpha", GameFixture.RowText(arena, "list_players", 0, "txt_name_0"));
 		Assert.Equal("Gamma", GameFixture.RowText(arena, "list_players", 0, "txt_name_2"));
+		// Alpha's message floats up in a bubble over its slot
+		Assert.True(m_Game.RunUntil(() => GameFixture.RowObject(arena, "list_players", 0, "txt_message_0").m_bVisible, 200), "message bubble");
+		Assert.Equal("Hi", GameFixture.RowText(arena, "list_players", 0, "txt_message_0"));
 
 		UIObject3D o3 = (UIObject3D)GameFixture.RowObject(arena, "list_players", 0, "partner3d_0");
 		m_Game.Click(o3);
