@@ -66,7 +66,11 @@ public class AccountTests
 	public void EffectSettingIsSavedAndReadBack()
 	{
 		bool bBefore = ConfigManager.m_UserData.m_bEnableAdvanceEffect;
+		// the player count stored (7) is shown and kept while the slider is not touched
+		ConfigManager.m_UserData.m_nRobotCount = 7;
 		UIPanel settings = OpenSettings();
+		m_Game.Frames(3);
+		Assert.Equal("7", GameFixture.Text(settings, "pbplayer_txt"));
 		Assert.DoesNotContain("KEFUZHONGXIN", GameFixture.Text(settings, "kefutext"));
 		m_Game.Click(settings, "effectimg");
 		m_Game.Click(settings, "closebtn");
@@ -76,6 +80,8 @@ public class AccountTests
 		ConfigManager.ReadDefaultConfig();
 		ConfigManager.Init();
 		Assert.Equal(!bBefore, ConfigManager.m_UserData.m_bEnableAdvanceEffect);
+		Assert.Equal(7, ConfigManager.m_UserData.m_nRobotCount);
+		ConfigManager.m_UserData.m_nRobotCount = 15;
 	}
 
 	[Fact]
