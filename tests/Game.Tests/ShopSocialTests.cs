@@ -618,6 +618,25 @@ on 4866
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
 	}
 
+	// ---- 47 hall of fame: with seven top players the six slots show the first six, and a new
+	// count of likes used shows on the open screen.
+	[Fact]
+	public void HallOfFameSevenPlayers()
+	{
+		string players = string.Concat(Enumerable.Range(1, 7).Select(i => "{PlayerID=r4100" + i + " Name=P" + i + " Job=1 Level=30 Power=50000 BeWorshipedTime=0 Message=Hi FactionName=Clan Icon=20201 Color=3 Model=20001 vip=0} "));
+		string data = "SC_GetHallOfFameData AutoSend=false WorshipTime=0 LevelList=[] PowerList=[ " + players + "]";
+		m_Game.Server.Push(data);
+		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_PowerList.Count == 7), "hall of fame data");
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eShenBing);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) != null), "hall of fame");
+		UIPanel hall = GameFixture.Panel("ui/uihalloffame.xml");
+		Assert.EndsWith("P6", GameFixture.Text(hall, "name_5"));
+		m_Game.Server.Push(data.Replace("WorshipTime=0", "WorshipTime=2"));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Text(hall, "dianzan") == string.Format(StringManager.GetString("HALLOFFAME_0"), 3)), "likes left");
+		m_Game.Click(hall, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
+	}
+
 	// ---- 46 another player: from the hall of fame, the player's line-up looked at.
 	[Fact]
 	public void ViewAnotherPlayer()
