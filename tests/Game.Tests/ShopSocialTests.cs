@@ -637,6 +637,33 @@ on 4866
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
 	}
 
+	// ---- 47 hall of fame, ranking: an empty level ranking is asked for once and its tip shown.
+	[Fact]
+	public void RankingEmptyLevelListAskedOnce()
+	{
+		m_Game.Server.Push(HallOfFame);
+		m_Game.Server.Replies.Add(@"
+on 774
+  SC_GetSortData index=$req.index sortlist=[]");
+		Assert.True(m_Game.RunUntil(() => UIHallOfFameManage.m_PowerList.Count == 1), "hall of fame data");
+		m_Game.OpenOther(UIPopOtherMenu.MenuType.eShenBing);
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) != null), "hall of fame");
+		UIPanel hall = GameFixture.Panel("ui/uihalloffame.xml");
+		m_Game.Click(hall, "paihang");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uihalloffamePaihangbang.xml") != null), "ranking");
+		UIPanel rank = GameFixture.Panel("ui/uihalloffamePaihangbang.xml");
+		m_Game.Frames(10);
+		int n = m_Game.Server.Received.Count;
+		m_Game.Click(rank, "btnlevel");
+		m_Game.Frames(30);
+		Assert.Single(m_Game.Server.Received.Skip(n), r => r.Id == 774);
+		Assert.True(rank.GetObject("paihangbangtips").m_bVisible, "empty-list tip");
+		m_Game.Click(rank, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFamePaiHangBang>.Instance(false) == null), "ranking closed");
+		m_Game.Click(hall, "btnclose");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UIHallOfFame>.Instance(false) == null), "closed");
+	}
+
 	// ---- 46 another player: from the hall of fame, the player's line-up looked at.
 	[Fact]
 	public void ViewAnotherPlayer()
