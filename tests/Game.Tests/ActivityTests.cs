@@ -310,7 +310,7 @@ public class ActivityTests
 		int from = m_Game.Server.Received.Count;
 		Tap(list, 0, "kai");
 		Assert.NotNull(m_Game.Server.WaitFor(834, 3000, from));
-		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=" + (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 600));
+		m_Game.Server.Push("SC_OnlineGiftTime giftid=1 gettime=" + ((long)RoleInfo.getServerTimeNow() + 600));
 		Assert.True(m_Game.RunUntil(() => ActivityManage.m_onlineGift_Type == 2), "gift due");
 		Assert.InRange(ActivityManage.m_onlineGift_RemainTime, 500, 600);
 		m_Game.Click(panel, "button_close");
