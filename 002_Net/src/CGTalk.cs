@@ -177,38 +177,21 @@ internal class CGTalk : IGameUI<CGTalk>
         }
 
         string strShow;
-        if(uRenderLocation == 1)
+        // The name and text show on the portrait's side: left for location 1, else right.
+        string strSide = uRenderLocation == 1 ? "left" : "right";
+        UIText pText = (UIText)m_uiPanel.GetObject("txt_" + strSide + "_longname", UIObject.UIObjectType.Text);
+        if(pText != null)
         {
-            UIText pText = (UIText)m_uiPanel.GetObject("txt_left_longname", UIObject.UIObjectType.Text);
-            if(pText != null)
-            {
-                pText.SetText(strName);
-                pText.SetVisible(true);
-            }
-            m_Text = (UIText)m_uiPanel.GetObject("txt_left_longcontent", UIObject.UIObjectType.Text);
-            if(m_Text != null)
-            {
-                m_Text.SetVisible(true);
-                m_Text.Clear();
-            }
-            strShow = "right";
+            pText.SetText(strName);
+            pText.SetVisible(true);
         }
-        else
+        m_Text = (UIText)m_uiPanel.GetObject("txt_" + strSide + "_longcontent", UIObject.UIObjectType.Text);
+        if(m_Text != null)
         {
-            UIText pText = (UIText)m_uiPanel.GetObject("txt_right_longname", UIObject.UIObjectType.Text);
-            if(pText != null)
-            {
-                pText.SetText(strName);
-                pText.SetVisible(true);
-            }
-            m_Text = (UIText)m_uiPanel.GetObject("txt_right_longcontent", UIObject.UIObjectType.Text);
-            if(m_Text != null)
-            {
-                m_Text.SetVisible(true);
-                m_Text.Clear();
-            }
-            strShow = "left";
+            m_Text.SetVisible(true);
+            m_Text.Clear();
         }
+        strShow = uRenderLocation == 1 ? "right" : "left";
         // The skip button is hidden during a GuideFight battle.
         if (BattleManager.m_BattleType == BattleManager.EBattleType.GuideFight)
         {
