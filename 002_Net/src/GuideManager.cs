@@ -1244,7 +1244,7 @@ static class GuideManager
     {
         // Closes chat and similar panels that could cover the guide, unless a step in the active
         // list is bound to that panel.
-        for (int i = 0; i < m_ListCurrentList.Count; i++)
+        if (m_ListCurrentList.Count > 0)
         {
             //中止聊天界面开启
             if (IGameUI<UIRedEnvelope>.Instance(false) != null && !IsPanelBoundByStep(IGameUI<UIRedEnvelope>.Instance(false).m_uiPanel.m_strFileName))
