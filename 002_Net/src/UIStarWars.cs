@@ -140,14 +140,18 @@ internal class UIStarWars : IGameUI<UIStarWars> {
     }
     void OnGetTargetListData(GaldevioPacket p) {
         S2C_GetSubmitArenaPlayer msg = new S2C_GetSubmitArenaPlayer(p);
-        // Slots beyond the returned list are hidden; filled slots are not made visible again here,
-        // so a slot hidden by a shorter list stays hidden on later refreshes.
+        // Slots beyond the returned list are hidden; filled slots are made visible again here,
+        // so a slot hidden by a shorter list shows again on later refreshes.
         for (int i = 0; i < 4; i++) {
             if (i < msg.List.Count) {
                 SubmitArenaPlayerItem oneData = msg.List[i];
                 // The ID is copied into a local so each click closure challenges its own player,
                 // not the last one in the loop.
                 string strPlayerID = oneData.PlayerID;
+                m_objPlayerModel[i].SetVisible(true);
+                m_txtPlayerScore[i].SetVisible(true);
+                m_txtPlayerName[i].SetVisible(true);
+                m_txtPlayerPower[i].SetVisible(true);
                 m_objPlayerModel[i].Load(oneData.Model, false, 0);
                 m_objPlayerModel[i].m_pCallBack = () => { OnClickPlayer(strPlayerID); };
                 m_txtPlayerScore[i].SetText(StringManager.GetString("STAR_WARS_CAN_ROB") + ": " + oneData.MobileBounty);
