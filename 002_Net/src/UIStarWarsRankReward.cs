@@ -200,12 +200,27 @@ class UIStarWarsRankReward : IGameUI<UIStarWarsRankReward>
             }
             else
             {
-                m_uiPanel.SetObjectVisible("txt_cur_rank", false);
                 m_uiPanel.SetObjectVisible("txt_cur_reward_title", false);
                 m_uiPanel.SetObjectVisible("txt_cur_reward1", false);
                 m_uiPanel.SetObjectVisible("txt_cur_reward2", false);
                 m_uiPanel.SetObjectVisible("image_cur_reward1", false);
                 m_uiPanel.SetObjectVisible("image_cur_reward2", false);
+
+                rankReward = StarWarsConfig.GetLastRankReward();
+                if (rankReward != null)
+                {
+                    m_txtNextRank.SetText(StringManager.GetString("ARENA_TARGET_RANK") + ": " + rankReward.m_uEndRank);
+                    ShowRankReward(rankReward, m_txtNextReward);
+                }
+                else
+                {
+                    m_uiPanel.SetObjectVisible("txt_next_rank", false);
+                    m_uiPanel.SetObjectVisible("txt_next_reward_title", false);
+                    m_uiPanel.SetObjectVisible("txt_next_reward1", false);
+                    m_uiPanel.SetObjectVisible("txt_next_reward2", false);
+                    m_uiPanel.SetObjectVisible("image_next_reward1", false);
+                    m_uiPanel.SetObjectVisible("image_next_reward2", false);
+                }
             }
         }
         else
