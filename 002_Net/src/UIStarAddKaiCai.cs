@@ -86,10 +86,10 @@ class UIStarAddKaiCai : IGameUI<UIStarAddKaiCai>
         m_mingJiangTips.SetText(awardTips);
 
         List<StarKeJiInfo> starKeJiInfoList = StarManage.getStarKeJiInfoByIdx(m_landInfo.m_landid);
-        // With no tech list for the land, the hero and item rewards below are also skipped.
+        // With no tech list for the land, only the hero and item rewards below are listed.
         if (starKeJiInfoList == null)
         {
-            return;
+            starKeJiInfoList = new List<StarKeJiInfo>();
         }
          //起始武将
         for (int i = 0; i < starKeJiInfoList.Count; i++)

@@ -105,12 +105,12 @@ internal class UIStarXunLuo : IGameUI<UIStarXunLuo>
 
         m_tipsTitle.SetText(StringManager.GetString("STAR_ADDXUNLUO_8"));
 
-        // With no tech data the method returns before the companion line exists, so m_xunLuoNum
-        // keeps its old value and setSelect is never called.
+        // With no tech data both tech passes are skipped and only the companion line and the
+        // exploit rewards are listed.
         System.Collections.Generic.List<StarKeJiInfo> kejiInfo = StarManage.getStarKeJiInfoByIdx(m_landInfo.m_landid);
         if (kejiInfo == null)
         {
-            return;
+            kejiInfo = new System.Collections.Generic.List<StarKeJiInfo>();
         }
         // Only the first tech entry of type 3 is used; the break after the block ends the search
         // even when it has no level or award.
