@@ -386,9 +386,9 @@ internal class UIStarXunLuoCheck : IGameUI<UIStarXunLuoCheck>
                 m_showObjectRenderLeftTime = 0.0f;
                 m_ObjectRender.PlayAnim("daiji_zhandou", 0.3f, 0, true);
                 m_caiKuangTime = m_caiKuangTotalTime;
-                // Only when the model moves to a new spot does the spot it left regrow. Index 0 is
-                // left out by the "> 0" test.
-                if (m_lastPos != m_currPos && m_lastPos > 0)
+                // Only when the model moves to a new spot does the spot it left regrow. The initial
+                // -1 is left out by the ">= 0" test.
+                if (m_lastPos != m_currPos && m_lastPos >= 0)
                 {
                     m_kuangZhangTime = m_kuangZhangTotalTime;
                 }
