@@ -222,6 +222,11 @@ class UIStory : IGameUI<UIStory>
             if (baseData == null)
             {
                 Debug.Log("manualData[i].defineid:" + manualData[i].defineid);
+                for (int j = 0; j < element.m_Collection.m_ListObject.Count; j++)
+                {
+                    element.m_Collection.m_ListObject[j].SetVisible(false);
+                }
+                continue;
             }
             var rpt = Partner.GetPartnerItem(manualData[i].defineid);
 
@@ -625,7 +630,7 @@ class UIStory : IGameUI<UIStory>
             for(int i = 0;i < m_ManualData.Count;i++)
             {
                 var baseData = BiographyConfig.GetBaseData(m_ManualData[i].defineid);
-                if(baseData.m_faction == 1)
+                if(baseData != null && baseData.m_faction == 1)
                 {
                     manualData.Add(m_ManualData[i]);
                 }
@@ -636,7 +641,7 @@ class UIStory : IGameUI<UIStory>
             for (int i = 0; i < m_ManualData.Count; i++)
             {
                 var baseData = BiographyConfig.GetBaseData(m_ManualData[i].defineid);
-                if (baseData.m_faction == 3)
+                if (baseData != null && baseData.m_faction == 3)
                 {
                     manualData.Add(m_ManualData[i]);
                 }
@@ -647,7 +652,7 @@ class UIStory : IGameUI<UIStory>
             for (int i = 0; i < m_ManualData.Count; i++)
             {
                 var baseData = BiographyConfig.GetBaseData(m_ManualData[i].defineid);
-                if (baseData.m_faction == 2)
+                if (baseData != null && baseData.m_faction == 2)
                 {
                     manualData.Add(m_ManualData[i]);
                 }

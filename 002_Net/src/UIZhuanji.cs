@@ -191,6 +191,14 @@ internal class UIZhuanji : IGameUI<UIZhuanji>
    
 
             var baseData = BiographyConfig.GetBaseData(manualData[i].defineid);
+            if (baseData == null)
+            {
+                for (int j = 0; j < ele.m_Collection.m_ListObject.Count; j++)
+                {
+                    ele.m_Collection.m_ListObject[j].SetVisible(false);
+                }
+                continue;
+            }
             int idx = i;
             // The define id is stored on the background image so SetChoseImg can highlight the
             // chosen row by id. m_bgImgs is never cleared, so it also keeps the images from rows
