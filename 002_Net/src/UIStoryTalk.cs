@@ -73,7 +73,6 @@ internal class UIStoryTalk : IGameUI<UIStoryTalk>
         {            
             float fTime = (GameRoot.m_fTimeSinceGameStart-m_fTimeStart)/(m_fTimeEnd-m_fTimeStart);
             int num = (int)(m_str.Length * fTime);
-            fTime = 2;
             if (fTime > 1.0f)
             {
                 num = m_str.Length;
