@@ -939,6 +939,8 @@ class UISuiLuan : IGameUI<UISuiLuan>
             };
 
             m_txtPassState[0].SetText(uRecentPass0 + "");
+            m_imgPassState[0].SetVisible(true);
+            m_txtPassState[0].SetVisible(true);
 
             float fDeltaY = 0;
 
@@ -986,6 +988,8 @@ class UISuiLuan : IGameUI<UISuiLuan>
             };
 
             m_txtPassState[1].SetText(uRecentPass1 + "");
+            m_imgPassState[1].SetVisible(true);
+            m_txtPassState[1].SetVisible(true);
 
             float fDeltaY = 0;
 
