@@ -109,7 +109,7 @@ class UISuiLuanExplore : IGameUI<UISuiLuanExplore>
             {
                 m_effectScan.Destroy();
             }
-            else if (m_fScanTime < 0.3f && m_fPopTime <= 0)
+            if (m_fScanTime < 0.3f && m_fPopTime <= 0)
             {
                 m_fPopTime = POP_TIME_INTERVAL;
                 for (int iobj = 0; iobj < m_imgEvents.Count; iobj++)
