@@ -134,13 +134,13 @@ internal class UIText : UIObject
 
 	internal override void OnUpdate()
 	{
-		// Animation steps every 0.2 s. The time is advanced by a fixed step, so after a stall,
-		// frames catch up one per update.
+		// Animation steps every 0.2 s. The next step is timed from the current time, so after a
+		// stall, frames do not catch up.
 		if (m_fNextAnimTime > GameRoot.m_fTimeSinceGameStart)
 		{
 			return;
 		}
-		m_fNextAnimTime += 0.20f;
+		m_fNextAnimTime = GameRoot.m_fTimeSinceGameStart + 0.20f;
 
 		for (int i = 0; i < m_nRenderCount; i++)
 		{
