@@ -183,9 +183,8 @@ internal static class UITextGenerator
 			{
 				UITextGenerator.m_pParseText.m_fRenderWidth = num2;
 			}
-			// Walks to the end of the array, not just to m_nRenderCount, so stale slots past the
-			// count are shifted too; the null check skips empty slots.
-			for (uint num3 = UITextGenerator.m_uParseLineStart; num3 < (uint)((ulong)UITextGenerator.m_pParseText.m_Render.LongLength); num3 += 1u)
+			// Walks up to m_nRenderCount only; the null check skips empty slots.
+			for (uint num3 = UITextGenerator.m_uParseLineStart; num3 < (uint)UITextGenerator.m_pParseText.m_nRenderCount; num3 += 1u)
 			{
 				UIText.TextElementRender textElementRender = UITextGenerator.m_pParseText.m_Render[(int)((UIntPtr)num3)];
 				if (textElementRender != null)
@@ -221,7 +220,13 @@ internal static class UITextGenerator
 			// lines down.
 			UITextGenerator.m_fParseY = UITextGenerator.m_pParseText.m_fRenderHeight + UITextGenerator.m_pParseText.m_fLineSpace;
 			// Must run before m_fLineHeight is reset, since it uses that height.
+			int nRenderCount = UITextGenerator.m_pParseText.m_nRenderCount;
+			if (RoleInfo.m_language == "EN" && UITextGenerator.m_nPrevSpace > (int)UITextGenerator.m_uParseLineStart && UITextGenerator.m_nPrevSpace < nRenderCount)
+			{
+				UITextGenerator.m_pParseText.m_nRenderCount = UITextGenerator.m_nPrevSpace;
+			}
 			UITextGenerator.AdjustLine();
+			UITextGenerator.m_pParseText.m_nRenderCount = nRenderCount;
 			UITextGenerator.m_fLineHeight = 0f;
 			// English wraps by word: everything from the last space onward moves to the new line
 			// instead of breaking mid-word.
@@ -693,7 +698,7 @@ internal static class UITextGenerator
 						if (i < strText.Length - 5)
 						{
 							string s3 = strText.Substring(i, 5);
-							float.TryParse(s3, out UITextGenerator.m_fParseScale);
+							float.TryParse(s3, NumberStyles.Float, CultureInfo.InvariantCulture, out UITextGenerator.m_fParseScale);
 							i += 5;
 							if ((double)UITextGenerator.m_fParseScale == 0.0)
 							{
