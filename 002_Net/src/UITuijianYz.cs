@@ -24,8 +24,8 @@ class UITuijianYz : IGameUI<UITuijianYz>
 	private Vector3        m_vOffSet           = Vector3.zero;
 	private IRenderInstance m_objEffect        = null;
 	/// <summary>
-	/// Holds one id per slot, read by slot index in OnSelect. ShowFormation appends to it and never
-	/// clears it, so a second call leaves the old ids at indices 0-5.
+	/// Holds one id per slot, read by slot index in OnSelect. ShowFormation clears it and then
+	/// appends, so it holds only the ids of the current formation.
 	/// </summary>
 	private List<uint>      m_roleId          = new List<uint>(); 
 	internal int            m_curPage         = -1;
@@ -292,6 +292,12 @@ class UITuijianYz : IGameUI<UITuijianYz>
 	private void ShowFormation(string yzFormation)
 	{		 
 		string[] arrPart = yzFormation.Split('-');
+		m_roleId.Clear();
+		for (int j = 0; j < m_listAllModel.Count; ++j)
+		{
+			if (m_listAllModel[j] != null)
+				m_listAllModel[j].SetVisible(false);
+		}
 		for (int i = 0; i < 6; ++i)
 		{
 			uint uId = Convert.ToUInt32(arrPart[i]);
@@ -351,6 +357,7 @@ class UITuijianYz : IGameUI<UITuijianYz>
 				// Position is set after creation or reuse, so a reused model moves to its new
 				// slot.
 				obj.SetPosition(m_vPos[i], false);				
+				obj.SetVisible(true);
 				m_objPartner[i] = obj;
 			}
 			else
