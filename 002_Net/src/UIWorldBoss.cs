@@ -151,7 +151,7 @@ class UIWorldBoss : IGameUI<UIWorldBoss>
         if (!m_bOpen && m_bShowBoss && AnimalsKuaFuBossManage.m_nShowBossOpenTime != 0)
         {
             double diffTime = AnimalsKuaFuBossManage.m_nShowBossOpenTime - now;
-            m_txtCountTime.SetText(GameCommon.ChangeTime((uint)diffTime));
+            m_txtCountTime.SetText(GameCommon.ChangeTime((uint)Math.Max(0, diffTime)));
             // Fires only in the first second after the open time passes, so the boss is requested
             // once or a few times rather than every frame.
             if (diffTime <= 0 && Math.Abs(diffTime) < 1)
