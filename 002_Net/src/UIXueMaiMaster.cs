@@ -200,6 +200,18 @@ class UIXueMaiMaster : IGameUI<UIXueMaiMaster>
                     m_uiPanel.SetObjectVisible("txt_10_level", true);
                 }
             }
+            else
+            {
+                for (int i = 0; i < 4; ++i)
+                {
+                    m_txtAttr[i].SetVisible(true);
+                    m_txtAttrNext[i].SetVisible(true);
+                    m_txtAttr10[i].SetVisible(false);
+                }
+                m_txtCurLevel.SetVisible(true);
+                m_uiPanel.SetObjectVisible("zf_lv_bg0", true);
+                m_uiPanel.SetObjectVisible("zf_jiantou0", true);
+            }
         }
     }
 
