@@ -108,9 +108,8 @@ internal class UIZhenFaSpecial : IGameUI<UIZhenFaSpecial>
 
         if (zhenFa != null && enableZF != null)
         {
-            // lowestSpecial is dereferenced without a null check in this branch, so a formation
-            // that is enabled has to resolve to a battle stage.
-            m_uCurShowSpecial = lowestSpecial.m_uDefineID;
+            // A formation with no special stages has no battle stage; then no stage is shown.
+            m_uCurShowSpecial = lowestSpecial != null ? lowestSpecial.m_uDefineID : 0;
 
             if (nextSpecial != null)
             {
