@@ -129,6 +129,7 @@ internal class UIZhuanji : IGameUI<UIZhuanji>
         m_showPageType = pageType;
 
         m_storyList.Clear();
+        m_redImgs.Clear();
         switch (pageType)
         {
             case ShowPageType.All:
@@ -249,7 +250,7 @@ internal class UIZhuanji : IGameUI<UIZhuanji>
              };
             // With no forced id, the first entry after sorting is selected. A forced id wins over
             // that whenever it matches, and if it matches nothing the first entry is kept.
-            if(i ==0 && forceShowId ==-1)
+            if(i ==0)
             {
                 firstManual = manualData[idx];
                 firstIndex = idx;
