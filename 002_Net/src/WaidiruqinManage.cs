@@ -60,15 +60,17 @@ static class WaidiruqinManage
 		if (msg != null)
 		{
 			m_FoeInfoData = msg.FoeInfoData;
-			// Sorts by FoeID ascending. The comparer never returns 0, so equal ids have no defined
+			// Sorts by FoeID ascending. The sort is unstable, so equal ids have no defined
 			// order.
 			m_FoeInfoData.Sort((DupFoeInfo a, DupFoeInfo b) =>
 			   {
 				   // small at first order
 					  if (a.FoeID < b.FoeID)
 						  return -1;
-					  else
+					  else if (a.FoeID > b.FoeID)
 						  return 1;
+					  else
+						  return 0;
 			   }
 			);
 		}
