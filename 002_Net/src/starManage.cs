@@ -393,23 +393,22 @@ internal static class StarManage
 	}
 	/// <summary>
 	/// Friends with offlinetime below 1 come first. The others follow with the larger offlinetime
-	/// first. The third branch can never be reached, since either of its conditions already matched
-	/// above.
+	/// first. Two friends with offlinetime below 1 compare as equal.
 	/// </summary>
 	private static int SortFunction(OneFriend a, OneFriend b)
 	{
 		int value = 0;
-        if (b.offlinetime < 1)
+        if (b.offlinetime < 1 && a.offlinetime >= 1)
 		{
 			value = 1;
         }
-        else if (a.offlinetime < 1)
+        else if (a.offlinetime < 1 && b.offlinetime >= 1)
 		{
 			value = -1;
         }
         else if (a.offlinetime < 1 && b.offlinetime < 1)
 		{
-			value = -1;
+			value = 0;
         }
 		else
 		{
