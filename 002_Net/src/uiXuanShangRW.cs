@@ -89,7 +89,7 @@ class uiXuanShangRW : IGameUI<uiXuanShangRW>
 	{
 		m_text_RefreshCost.SetText(MissionManager.m_listXuanShangPercentConfig[0].m_freshunbind.ToString());
 		//CDEndTime
-		int freetime = (int)((float)MissionManager.m_XuanShangData.freetime - (float)RoleInfo.getServerTimeNow());
+		int freetime = (int)MissionManager.m_XuanShangData.freetime - (int)RoleInfo.getServerTimeNow();
 		if (freetime > 0)
 		{
 			string strTime = uiXuanShangRWDeal.GetOnlineStringByNum(freetime);
@@ -150,11 +150,11 @@ class uiXuanShangRW : IGameUI<uiXuanShangRW>
 			{
 				notClickList.Add(MissionManager.m_XuanShangData.tasklist[i]);
 			}
-			else if (MissionManager.m_XuanShangData.tasklist[i].finishtime <= (float)RoleInfo.getServerTimeNow())//完成
+			else if (MissionManager.m_XuanShangData.tasklist[i].finishtime <= (uint)RoleInfo.getServerTimeNow())//完成
 			{
 				canGetRewardList.Add(MissionManager.m_XuanShangData.tasklist[i]);
 			}
-			else if (MissionManager.m_XuanShangData.tasklist[i].finishtime > (float)RoleInfo.getServerTimeNow())//进行中
+			else if (MissionManager.m_XuanShangData.tasklist[i].finishtime > (uint)RoleInfo.getServerTimeNow())//进行中
 			{
 				InTheTaskList.Add(MissionManager.m_XuanShangData.tasklist[i]);
 			}
@@ -264,7 +264,7 @@ class uiXuanShangRW : IGameUI<uiXuanShangRW>
 						};
 
 					} 
-					else if (MissionManager.m_XuanShangData.tasklist[i].finishtime <= (float)RoleInfo.getServerTimeNow())//完成
+					else if (MissionManager.m_XuanShangData.tasklist[i].finishtime <= (uint)RoleInfo.getServerTimeNow())//完成
 					{
 						button_GetAward.SetVisible(true);
 						text_GetAward.SetVisible(true);
@@ -274,7 +274,7 @@ class uiXuanShangRW : IGameUI<uiXuanShangRW>
 							GetTaskReward(taskInfo);
 						};
 					} 
-					else if (MissionManager.m_XuanShangData.tasklist[i].finishtime > (float)RoleInfo.getServerTimeNow())//进行中
+					else if (MissionManager.m_XuanShangData.tasklist[i].finishtime > (uint)RoleInfo.getServerTimeNow())//进行中
 					{
 						image_ReceiveOver.SetVisible(true);
 					}	

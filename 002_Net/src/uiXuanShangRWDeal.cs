@@ -167,7 +167,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				// Remaining seconds are the task's finish time minus the current server time, cast
 				// down to whole seconds.
-				num = (int)((float)MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
+				num = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
 				break;
 			}
 		}
