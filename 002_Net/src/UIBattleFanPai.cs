@@ -501,12 +501,10 @@ class UIBattleFanPai : IGameUI<UIBattleFanPai>
             else
             {
                 // Loops until a non-empty entry is drawn, so a config whose items are all empty
-                // strings would never finish. Range(int, int) excludes the upper bound, so the
-                // last item is never chosen. With only one item the range becomes (0, 0) and
-                // returns 0.
+                // strings would never finish.
                 while (reward.Length < 1)
                 {
-                    int idx = UnityEngine.Random.Range(0, m_random_cardReward[k].m_item.Length - 1);
+                    int idx = UnityEngine.Random.Range(0, m_random_cardReward[k].m_item.Length);
                     if (idx < m_random_cardReward[k].m_item.Length)
                     {
                         reward = m_random_cardReward[k].m_item[idx];
@@ -604,7 +602,7 @@ class UIBattleFanPai : IGameUI<UIBattleFanPai>
             {
                 while (reward.Length < 1)
                 {
-                    int idx = UnityEngine.Random.Range(0, m_random_cardReward[k].m_item.Length - 1);
+                    int idx = UnityEngine.Random.Range(0, m_random_cardReward[k].m_item.Length);
                     if (idx < m_random_cardReward[k].m_item.Length)
                     {
                         reward = m_random_cardReward[k].m_item[idx];

@@ -844,7 +844,7 @@ class UIBattleAllFanPai : IGameUI<UIBattleAllFanPai>
             // at least one such entry for this loop to end.
             while (true)
             {
-                ncd = UnityEngine.Random.Range(0, m_random_cardReward[i].m_item.Length - 1);
+                ncd = UnityEngine.Random.Range(0, m_random_cardReward[i].m_item.Length);
                 if (ncd < m_random_cardReward[i].m_item.Length)
                 {
                     temTable[i] = m_random_cardReward[i].m_item[ncd];
