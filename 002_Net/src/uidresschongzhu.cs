@@ -387,7 +387,7 @@ class UIDressChongZhu : IGameUI<UIDressChongZhu>
                 // Builds three "type-id-num" entries split by ';': the outfit item, item 40063 of
                 // type 4 with the getitem count, and type 52 with the getbind count. Example:
                 // getitem 5 gives "4-40063-5".
-                string chuanshizhuang = curDress.m_comid+"-0-1;";
+                string chuanshizhuang = "4-"+curDress.m_comid+"-1;";
                 string shenzhufu = "4-40063-"+curPacket.getitem+";";
                 string bdzs = "52-0-"+curPacket.getbind;
                 string curcontent = chuanshizhuang + shenzhufu + bdzs;
