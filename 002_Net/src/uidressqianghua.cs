@@ -372,12 +372,8 @@ class UIDressQiangHua : IGameUI<UIDressQiangHua>
         //是否已经拥有该时装
         //role have this cloth
         RoleItem.ShizhuangItem player_dress = GetShizhuangItem(m_dressConfig[m_curDressIdx]);
-        // m_curDressIdx is already updated here. Choosing an unowned dress stops before the stats,
-        // cost and model are touched.
-        if (player_dress == null)
-        {
-            return;
-        }
+        // An unowned dress reads its bonus row at level 1 and takes the unowned branch below.
+        uint curLevel = player_dress != null ? player_dress.m_level : 1;
 
         //--------------
         List<uint> attrLv = new List<uint>();
@@ -393,7 +389,7 @@ class UIDressQiangHua : IGameUI<UIDressQiangHua>
         int qhLv = 0;
         for (int i = 0; i < attrLv.Count; ++i)
         {// get the attr and it's index in index
-            if (attrLv[i] > player_dress.m_level)
+            if (attrLv[i] > curLevel)
             {
                 qhLv = i;
                 break;
@@ -628,12 +624,16 @@ class UIDressQiangHua : IGameUI<UIDressQiangHua>
         SC_FormationQhDressRet receive1 = new SC_FormationQhDressRet(p);
         if (receive1 != null)
         {
-            // Uses the row selected now, so the reply is applied to whatever dress is highlighted
-            // when it arrives.
-            RoleItem.ShizhuangItem player_dress = GetShizhuangItem(m_dressConfig[m_curDressIdx]);
-            player_dress.m_level = receive1.level;
+            // Uses the row of the dress the reply names, whichever row is highlighted when it
+            // arrives.
+            int sentIdx = m_dressConfig.FindIndex(d => d.m_defineid == receive1.dressid);
+            if (sentIdx >= 0)
+            {
+                RoleItem.ShizhuangItem player_dress = GetShizhuangItem(m_dressConfig[sentIdx]);
+                player_dress.m_level = receive1.level;
 
-            m_dressListBtn[m_curDressIdx].level.SetText("lv:" + player_dress.m_level.ToString());
+                m_dressListBtn[sentIdx].level.SetText("lv:" + player_dress.m_level.ToString());
+            }
             //reflash the level
             int idx = m_curDressIdx;
             m_curDressIdx = -1;
