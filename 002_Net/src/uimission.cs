@@ -597,14 +597,18 @@ internal class UIMission : IGameUI<UIMission>
                 continue;
             }
 
-            // With no rewards configured the string is empty, and the split below yields one empty
-            // part, so Convert.ToUInt32 gets an empty string and strs[1] does not exist.
+            // With no rewards configured the string is empty and no item is looked up, so the
+            // row falls back to the mission icon.
             string strReward = missionReward.m_strRewards.Length > 0 ? missionReward.m_strRewards[0] : "";
-            string[] strs = strReward.Split('-');
-            uint type = Convert.ToUInt32(strs[0]);
-            uint id = Convert.ToUInt32(strs[1]);
-            uint num = Convert.ToUInt32(strs[2]);
-            Item.Config itemConfig = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
+            Item.Config itemConfig = null;
+            if (strReward != "")
+            {
+                string[] strs = strReward.Split('-');
+                uint type = Convert.ToUInt32(strs[0]);
+                uint id = Convert.ToUInt32(strs[1]);
+                uint num = Convert.ToUInt32(strs[2]);
+                itemConfig = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
+            }
 
             element = m_listMission.AddLine();
             iconMission = (UIIcon)element.m_Collection.GetObject("icon_mission", UIObject.UIObjectType.Icon);
@@ -723,6 +727,10 @@ internal class UIMission : IGameUI<UIMission>
             for (int i = 0, length = missionReward.m_strRewards.Length; i < length; ++i)
             {
                 string strReward = missionReward.m_strRewards[i]; // type-itemid-num
+                if (strReward == "")
+                {
+                    continue;
+                }
                 string[] strs = strReward.Split('-');
                 uint type = Convert.ToUInt32(strs[0]);
                 uint id = Convert.ToUInt32(strs[1]);
@@ -836,14 +844,18 @@ internal class UIMission : IGameUI<UIMission>
                 continue;
             }
 
-            // Same first-reward parse as the mission list; an entry with no rewards reaches the
-            // conversions with an empty string.
+            // Same first-reward parse as the mission list; an entry with no rewards skips the
+            // conversions and shows the mission icon.
             string strReward = missionReward.m_strRewards.Length > 0 ? missionReward.m_strRewards[0] : "";
-            string[] strs = strReward.Split('-');
-            uint type = Convert.ToUInt32(strs[0]);
-            uint id = Convert.ToUInt32(strs[1]);
-            uint num = Convert.ToUInt32(strs[2]);
-            Item.Config itemConfig = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
+            Item.Config itemConfig = null;
+            if (strReward != "")
+            {
+                string[] strs = strReward.Split('-');
+                uint type = Convert.ToUInt32(strs[0]);
+                uint id = Convert.ToUInt32(strs[1]);
+                uint num = Convert.ToUInt32(strs[2]);
+                itemConfig = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
+            }
 
             element = m_listAchieve.AddLine();
             iconMission = (UIIcon)element.m_Collection.GetObject("icon_mission", UIObject.UIObjectType.Icon);
