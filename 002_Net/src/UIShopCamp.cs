@@ -296,7 +296,7 @@ internal class UIShopCamp : IGameUI<UIShopCamp>
                 // The activity desc is a fraction scaled by 10 and truncated, e.g. "0.8" gives 8
                 // and loads zhaomu_zhekou_num8; values that give 0 or 10 and above hide the
                 // discount. float.Parse throws on text that is not a number.
-                float discont = (float.Parse(campShopActivity.desc) * 10);
+                float discont = (float.Parse(campShopActivity.desc, System.Globalization.CultureInfo.InvariantCulture) * 10);
                 int discontNum = (int)discont;
                 if (discontNum > 0 && discontNum < 10)//折扣1-9
                 {

@@ -251,7 +251,7 @@ internal class UIShopCampResult : IGameUI<UIShopCampResult>
                 // Activity desc is read as a fraction, e.g. "0.8" gives 8 and loads discount image
                 // number 8; only 1 to 9 show the badge, so 0 or a full price hides it. A desc that
                 // is not a number makes float.Parse throw.
-                float fCur = float.Parse(item.desc) * 10;
+                float fCur = float.Parse(item.desc, System.Globalization.CultureInfo.InvariantCulture) * 10;
                 int nCur = (int)fCur;
                 if(nCur > 0 && nCur < 10)
                 {
@@ -298,7 +298,7 @@ internal class UIShopCampResult : IGameUI<UIShopCampResult>
             ActivityOneItem item = ActivityManage.GetCampShopActivity();
             if (item != null && item.desc != "")
             {
-                float fCur = float.Parse(item.desc) * 10;
+                float fCur = float.Parse(item.desc, System.Globalization.CultureInfo.InvariantCulture) * 10;
                 int nCur = (int)fCur;
                 if (nCur > 0 && nCur < 10)
                 {
