@@ -103,9 +103,9 @@ internal class UIShopMenu : IGameUI<UIShopMenu>
 
             m_uiPanel.SetPosition(fX , fY);
             UIMeshBuilder.AddBuildMesh(m_uiPanel);
-            // Stops within 0.1 of the target. On closing, the menu is destroyed once the scale
-            // reaches about 0.1.
-            if (Mathf.Abs(m_fDestScale - scale) < 0.1f)
+            // Stops once the interval has elapsed and the scale is on target. On closing, the menu
+            // is destroyed once the scale reaches 0.
+            if (m_fAnimTime >= m_fInterval)
             {
                 m_bStartAnim = false;
                 if (m_fDestScale == 0.0f)
