@@ -262,6 +262,7 @@ class UIShopPartnerGet2 : IGameUI<UIShopPartnerGet2>
         // Camp and counts must be set before these run, because both filter on m_nCampType.
         ShowItems();
         ShowTips();
+        m_bSetIcon = false;
 
     }
 
@@ -416,8 +417,8 @@ class UIShopPartnerGet2 : IGameUI<UIShopPartnerGet2>
                 }
             }
 
-            // Reads list[i] for all eight cards, so the camp must supply at least eight partners.
-            for (int i = 0; i < 8; ++i)
+            // Reads list[i] for up to eight cards; cards beyond the camp's partner count are left as they are.
+            for (int i = 0; i < 8 && i < list.Count; ++i)
             {
                 GameObject obj = m_objCard.GetRenderObject().transform.FindChild("card/card_" + i).gameObject;
                 if (obj != null)
