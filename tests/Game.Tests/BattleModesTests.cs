@@ -117,7 +117,7 @@ on 2048
     {landid=2 open=1 gain=1 lefttime=100 bd=0 guid=g2 xltype=0 timetype=1}
     {landid=3 open=1 gain=1 lefttime=0 bd=0 guid=g3 xltype=0 timetype=0}
     {landid=4 open=0 gain=0 lefttime=0 bd=0 guid=g4 xltype=0 timetype=0}
-    {landid=5 open=0 gain=0 lefttime=0 bd=0 guid=g5 xltype=0 timetype=0}
+    {landid=5 open=1 gain=1 lefttime=-1 bd=0 guid=g5 xltype=0 timetype=0}
     {landid=6 open=0 gain=0 lefttime=0 bd=0 guid=g6 xltype=0 timetype=0}
   ]
 on 2055
@@ -134,6 +134,23 @@ on 2050
 		Assert.Equal(UIStarShowType.UIStarShowType_self, StarManage.m_showUiByType);
 		UIPanel panel = GameFixture.Panel("ui/uistar.xml");
 		Assert.EndsWith(" #C3", GameFixture.Text(panel, "zhengyatimes"));
+		// land 5 (no techs in keji.csv) with no patrol: its rewards (jdxl.csv 5) list, and a hero
+		// picked for its patrol shows his line, whose count follows the option chosen
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=s1 defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		m_Game.Click(panel.GetObject("star_image_4", UIObject.UIObjectType.Icon));
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistaraddkaicai.xml") != null && RolePartner.GetPlayerPartner("s1") != null, 30), "land 5");
+		Assert.Equal(2, ((UIList)GameFixture.Panel("ui/uistaraddkaicai.xml").GetObject("awardsList", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(GameFixture.Panel("ui/uistaraddkaicai.xml"), "star_addkaicai");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarAddXunLuolist.xml") != null, 30), "hero picker");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uistarAddXunLuolist.xml").GetObject("chooseHeroList"), 0, "icon0");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistarXunLuo.xml") != null, 30), "patrol screen");
+		UIPanel patrol = GameFixture.Panel("ui/uistarXunLuo.xml");
+		m_Game.Click(patrol.GetObject("select_2", UIObject.UIObjectType.Button));
+		Assert.Equal("x(2-3)", GameFixture.RowText(patrol, "awardsList", 0, "num"));
+		m_Game.Click(patrol, "btnclose");
+		m_Game.Click(GameFixture.Panel("ui/uistaraddkaicai.xml"), "btnclose");
+		m_Game.Server.Push("SC_InventoryPartnerList operate=remove items=[ {uuid=s1} ]");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistaraddkaicai.xml") == null && RolePartner.GetPlayerPartner("s1") == null, 30), "back to the star");
 		// The explore button (a 3D control) asks for exploration (2098); the one-key collect (2061,
 		// below the money bar) shows the gains, whose confirm takes them (2063).
 		int before = m_Game.Server.Received.Count;
@@ -508,6 +525,14 @@ on 6402
 		Assert.Equal("x500", GameFixture.RowText(list, 0, "txtnum0"));
 		m_Game.Click(chests, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanRewardView>.Instance(false) == null, 30), "chests closed");
+		// From floor 4 only floor 6's chest is ahead, so the second marker hides; back on floor 2 it shows again.
+		string state = "SC_OpenSjzd currlevel=FLOOR totalstar=12 todaylevel=4 lastlevel=6 todaystar=9 leftstar=5 freetimes=1 unfreetimes=2 done=1 fanbei=0 resetmoney=50 property=0 totalreward=[] jyfightcount=0 jybuycount=0 chestfree=false chestlefttimes=0 jytotallevel=0 attrlist=[] starnum=[] zdl=0";
+		m_Game.Server.Push(state.Replace("FLOOR", "4"));
+		Assert.True(m_Game.RunUntil(() => !suiluan.GetObject("img_pass_state_1").m_bVisible, 200), "one chest ahead");
+		m_Game.Server.Push(state.Replace("FLOOR", "2"));
+		Assert.True(m_Game.RunUntil(() => SuiLuanManager.m_nCurPass == 2, 200), "back on floor 2");
+		Assert.True(suiluan.GetObject("img_pass_state_1").m_bVisible, "second chest marker");
+		Assert.Equal("6", GameFixture.Text(suiluan, "txt_pass_state_1"));
 		LeaveChronicles(suiluan);
 	}
 

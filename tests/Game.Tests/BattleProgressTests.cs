@@ -392,6 +392,21 @@ on 1552
 		Assert.Contains("parterlist=[r10001] taskid=2", m_Game.Server.WaitFor(4359, 3000, from).ToString());
 		Assert.True(m_Game.RunUntil(() => IGameUI<uiXuanShangRWDeal>.Instance(false) == null && MissionManager.m_XuanShangData.tasklist[0].parterlist.Count == 1), "task taken");
 
+		// A task ending a minute from now is still running, not yet to be claimed (the server clock
+		// set to 1800000000, a whole 128 s step that a float cannot tell from a minute later).
+		long lOldDeviation = RoleInfo.m_serveDeviation;
+		try
+		{
+			m_Game.Server.Push("SC_PlayerComData operate=update datalist=[ {dpos=1002 dnumber=0 dstr=1800000000} ]\nSC_MissionXSInfo freetime=0 tasklist=[ {taskid=2 finishtime=1800000060 success=false parterlist=[20001] reward={RewardType=4 DefineID=40001 Count=1}} ]");
+			Assert.True(m_Game.RunUntil(() => MissionManager.m_XuanShangData.tasklist[0].finishtime == 1800000060u), "task running");
+			Assert.True(GameFixture.RowObject(list, 0, "image_ReceiveOver").m_bVisible);
+			Assert.False(GameFixture.RowObject(list, 0, "button_GetAward").m_bVisible);
+		}
+		finally
+		{
+			RoleInfo.m_serveDeviation = lOldDeviation;
+		}
+
 		m_Game.Click(mission, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null && IGameUI<uiXuanShangRW>.Instance(false) == null), "closed");
 	}

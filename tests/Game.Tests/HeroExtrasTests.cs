@@ -560,8 +560,44 @@ on 1314
 		UIPanel bio = GameFixture.Panel("ui/uizjmain.xml");
 		Assert.True(bio.GetObject("things_red").m_bVisible);
 		Assert.False(bio.GetObject("people_red").m_bVisible);
-		m_Game.Click(bio, "btnclose");
+		// entries that config/Manual.csv lacks keep a blank line: the stories open with theirs,
+		// their faction tab finds none, and the people open with theirs
+		m_Game.Click(bio, "thingsBtn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uistory.xml") != null), "stories");
+		UIPanel story = GameFixture.Panel("ui/uistory.xml");
+		Assert.Equal(9 + 2 + 8, ((UIList)story.GetObject("elist", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(story, "btnsen");
+		Assert.True(m_Game.RunUntil(() => GameFixture.TipShown(StringManager.GetString("ZJ_NOTENOUGH_CONDITION"))), "no story of that faction");
+		m_Game.Click(story, "btnclose");
+		IGameUI<UIBiographyMain>.Instance();
+		m_Game.Click(GameFixture.Panel("ui/uizjmain.xml"), "peopleBtn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uizhuanji.xml") != null), "people");
+		UIPanel people = GameFixture.Panel("ui/uizhuanji.xml");
+		Assert.Equal(9 + 1 + 8, ((UIList)people.GetObject("elist", UIObject.UIObjectType.List)).m_ListElement.Count);
+		m_Game.Click(people, "btnclose");
+		if (GameFixture.Panel("ui/uizjmain.xml") != null)
+			m_Game.Click(GameFixture.Panel("ui/uizjmain.xml"), "btnclose");
 		BackToMainCity();
+	}
+
+	// Job 33, people: on the unlocked tab a claimed biography (2112/2113) loses the red dot of its
+	// row (row 9, after the list's nine filler rows).
+	[Fact]
+	public void ZhuanjiClaimClearsRedDotOnOtherTab()
+	{
+		m_Game.Server.Push("SC_Manual_SendData List=[ {defineid=22001 mType=2 show=1} ]");
+		m_Game.Server.Replies.Add("on 2112\n  SC_Manual_GetEnc errorCode=0 defineid=$req.defineid");
+		Assert.True(m_Game.RunUntil(() => BiographyManager.GetManualData(2).Count == 1), "biography data");
+		IGameUI<UIBiographyMain>.Instance();
+		m_Game.Click(GameFixture.Panel("ui/uizjmain.xml"), "peopleBtn");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uizhuanji.xml") != null), "people biography");
+		UIPanel zj = GameFixture.Panel("ui/uizhuanji.xml");
+		m_Game.Click(zj, "btnunlock");
+		Assert.True(GameFixture.RowObject(zj, "elist", 9, "redimg").m_bVisible);
+		m_Game.Click(zj, "getbtn");
+		Assert.True(m_Game.RunUntil(() => BiographyManager.m_manualData[0].show == 2), "claimed");
+		m_Game.Frames(2);
+		Assert.False(GameFixture.RowObject(zj, "elist", 9, "redimg").m_bVisible);
 	}
 
 	// Jobs 30 and 31: pets and crystal stay hidden in the main menus (the pet button is always off,

@@ -830,6 +830,21 @@ on 1285
 		Assert.Contains("Archer", GameFixture.Text(result, "txt_name0"));
 		Assert.Equal("x1", GameFixture.Text(result, "txt_num0"));
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(camp, "txt_left_times") == "9/15"), "times after the draw");
+		// A camp discount (activity 1400, desc "0.8") shows badge 8 on both screens, also where the
+		// phone's locale writes decimals with a comma.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			m_Game.Server.Push("SC_ActivityDataList activitylist=[ {id=3014 avttype=1400 IsNewAct=0 endtime=$TIME encendtime=$TIME desc=\"0.8\" liststrid=0 listitem=[]} ]");
+			m_Game.Server.Push("SC_ZhaoJiangZhenYingInfo camp=1 zjrate=60 lefttimes=9 chesttimes=3 freetimes=0 chestitemid=0 oncecost=50");
+			Assert.True(m_Game.RunUntil(() => result.GetObject("zhaomu_zhekou_zhe").m_bVisible && camp.GetObject("zhaomu_zhekou_zhe").m_bVisible, 200), "discount badge");
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+		m_Game.Server.Push(System.Text.RegularExpressions.Regex.Match(m_Game.LoginReplies, "SC_ActivityDataList .*").Value);
 		m_Game.Frames(30);
 		m_Game.Click(result, "btn_ok");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIShopCampResult>.Instance(false) == null), "result closed");
