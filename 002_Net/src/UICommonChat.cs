@@ -1696,8 +1696,7 @@ internal class UICommonChat : IGameUI<UICommonChat>
                     RecordData temp = (RecordData)m_recordSelfData[data3.ext];
                     if (null != temp)
                     {
-                        m_yuYingPlayId = playid;
-                        SendYuYingInfo(temp.m_recordPath, data3.url, temp.m_time, data3.text);
+                        SendYuYingInfo(temp.m_recordPath, data3.url, temp.m_time, data3.text, playid);
                     }
                     m_recordSelfData.Remove(data3.ext);
                 }
@@ -1713,8 +1712,7 @@ internal class UICommonChat : IGameUI<UICommonChat>
                         // Random.Range with ints excludes the upper bound, so the index is 0 to 4.
                         int random = UnityEngine.Random.Range(0, 5);
                         string errorText = StringManager.GetString("YUYINGTIPSERROR_" + random);
-                        m_yuYingPlayId = playid;
-                        SendYuYingInfo(temp.m_recordPath, data3.url, temp.m_time, errorText);
+                        SendYuYingInfo(temp.m_recordPath, data3.url, temp.m_time, errorText, playid);
                     }
                     m_recordSelfData.Remove(data3.ext);
                 }
@@ -1759,10 +1757,8 @@ internal class UICommonChat : IGameUI<UICommonChat>
     /// routing matches sendChatInfo: partner ids and "4" go private, "1" world, "3" guild, and
     /// anything else is dropped.
     /// </summary>
-    private void SendYuYingInfo(string recordPath, string recordUrl, uint time, string content)
+    private void SendYuYingInfo(string recordPath, string recordUrl, uint time, string content, string playid = null)
     {
-        string playid = m_yuYingPlayId;
-        m_yuYingPlayId = null;
         if (null == playid && null != m_recordingBtn)
             playid = (string)m_recordingBtn.m_UserData;
         if (null == playid)
@@ -2331,10 +2327,6 @@ internal class UICommonChat : IGameUI<UICommonChat>
     private bool m_touchRecordingState = false;
     private UIButton m_recordingBtn = null;
     private UIText m_leftTimeText = null;
-    /// <summary>
-    /// Tab id captured when a recording was sent for transcription, read once by SendYuYingInfo.
-    /// </summary>
-    private string m_yuYingPlayId = null;
     /// <summary>
     /// File id mapped to RecordData for recordings waiting on transcription or upload.
     /// </summary>
