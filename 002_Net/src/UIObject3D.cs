@@ -717,18 +717,16 @@ internal class UIObject3D : UIObject
 			{
 				if (bInit)
 				{
-					if (m_ChangeRimTime > 0f)
+					if (m_ChangeRimTime <= 0f)
 					{
-						goto apply;
+						m_initShader = renderer.materials[j].shader;
+						m_initRimPower = renderer.materials[j].GetFloat("_RimPower");
 					}
-					m_initShader = renderer.materials[j].shader;
-					m_initRimPower = renderer.materials[j].GetFloat("_RimPower");
 				}
 				else if (m_initShader != null)
 				{
 					shader = m_initShader;
 				}
-				apply:
 				renderer.materials[j] = new Material(renderer.sharedMaterials[j]);
 				renderer.materials[j].shader = shader;
 				renderer.materials[j].SetFloat("_RimPower", fPower);
