@@ -45,8 +45,6 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
     /// </summary>
     private uint m_msg_no = 0;
 
-    private bool m_bDestroyed = false;
-
     protected override void OnCreate()
     {
         // Claim replies on message 5650 arrive in OnUpdateGetLeiChnong for as long as this panel
@@ -441,7 +439,7 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
     private void OnUpdateGetLeiChnong(GaldevioPacket p)
     {
         Debug.Log("OnUpdateDuihuan");
-        if (m_bDestroyed)
+        if (m_uiPanel == null)
         {
             return;
         }
@@ -615,8 +613,8 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
     {
         // Clears the cached LJDL data reference in ActivityManage when the panel closes.
         ActivityManage.setActivityDataLJDL(null);
-        m_bDestroyed = true;
         m_uiPanel.Destroy();
+        m_uiPanel = null;
     }
 
 }
