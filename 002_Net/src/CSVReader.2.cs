@@ -173,10 +173,18 @@ class CSVReader
 
         if (str.Length > 0)
         {
-            float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value);
+            TryParseFloat(str, out value);
         }
 
         return value;
+    }
+
+    /// <summary>
+    /// Table floats use '.' as the decimal point, whatever the device's culture.
+    /// </summary>
+    static bool TryParseFloat(string str, out float value)
+    {
+        return float.TryParse(str, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value);
     }
 
     internal float[] NextFloatArray()
@@ -193,7 +201,7 @@ class CSVReader
 
             for (int i = 0; i < strValues.Length; ++i)
             {
-                float.TryParse(strValues[i], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value[i]);
+                TryParseFloat(strValues[i], out value[i]);
             }
         }
 
@@ -215,13 +223,13 @@ class CSVReader
             // the first part is used.
             if (strValue.Length >= 3)
             {
-                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
-                float.TryParse(strValue[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.y);
-                float.TryParse(strValue[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.z);
+                TryParseFloat(strValue[0], out value.x);
+                TryParseFloat(strValue[1], out value.y);
+                TryParseFloat(strValue[2], out value.z);
             }
             else
             {
-                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
+                TryParseFloat(strValue[0], out value.x);
                 value.y = value.z = value.x;
             }
         }
@@ -242,12 +250,12 @@ class CSVReader
             // A single number fills both axes, so "3" gives (3, 3).
             if (strValue.Length >= 2)
             {
-                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
-                float.TryParse(strValue[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.y);
+                TryParseFloat(strValue[0], out value.x);
+                TryParseFloat(strValue[1], out value.y);
             }
             else
             {
-                float.TryParse(strValue[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value.x);
+                TryParseFloat(strValue[0], out value.x);
                 value.y = value.x;
             }
         }
@@ -300,7 +308,7 @@ class CSVReader
             {
                 value[i] = new Item.ItemAttribute();
                 value[i].m_strAttrName = temp[0];
-                float.TryParse(temp[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out value[i].m_fValue);
+                TryParseFloat(temp[1], out value[i].m_fValue);
             }
         }
 
