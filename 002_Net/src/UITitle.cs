@@ -1162,3 +1162,5 @@ class UITitle : IGameUI<UITitle>
 
     float               m_addTime               = 0;
 }
+internal enum TITLEOPERATETYPE : int { USE = 1, UNUSE, ADD, REMOVE, ACTIVE }
+internal enum TITLSIGNTYPE { TITLSIGNTYPE_NOMAL = 1, TITLSIGNTYPE_CHENGJIU, TITLSIGNTYPE_ACTIVITY }

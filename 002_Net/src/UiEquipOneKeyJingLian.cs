@@ -343,3 +343,4 @@ class UiEquipOneKeyJingLian : IGameUI<UiEquipOneKeyJingLian>
     UIImage m_nextLevelImage = null;
     UIText m_nextText = null;
 }
+internal enum UIEQUIPONEKEYJINGLIAN { UIEQUIPONEKEYJINGLIAN_1, UIEQUIPONEKEYJINGLIAN_2, UIEQUIPONEKEYJINGLIAN_3, UIEQUIPONEKEYJINGLIAN_4 }
