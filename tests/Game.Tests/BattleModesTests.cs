@@ -39,7 +39,7 @@ public class BattleModesTests
 		Assert.Null(IGameUI<UIStarMenu>.Instance(false));
 	}
 
-	// Job 55: the arena lists its opponents with the player's own rank; challenging the first one
+	// The arena lists its opponents with the player's own rank; challenging the first one
 	// wins, and the result screen shows the rank going from 2 to 1.
 	[Fact]
 	public void ArenaListsOpponentsAndChallengeRaisesRank()
@@ -103,7 +103,7 @@ on 4611
 		AssertMainCity();
 	}
 
-	// Job 59: star mining opens the player's own star; its six lands and patrol count from the
+	// Star mining opens the player's own star; its six lands and patrol count from the
 	// server are held by the screen and shown. A tap on land 1 (open, not mined) opens its boss
 	// (config/jdxl.csv), whose challenge (2055) wins the land's rewards; a tap on land 2 (mined,
 	// 100 s left) asks for its patrol (2050), whose time shows.
@@ -289,7 +289,7 @@ on 2048
 		AssertMainCity();
 	}
 
-	// Job 60: the beast list shows the player's own beast with its name, level and HP, and a
+	// The beast list shows the player's own beast with its name, level and HP, and a
 	// rival's beast beside it; a tap on the rival's beast opens it; attacking without a token
 	// sends nothing (the token purchase is offered instead), with tokens it sends the attack
 	// (5893), whose damage shows.
@@ -356,7 +356,7 @@ on 5893
 		return "SC_ModouleOpenStatue ModuleStatueList=[ " + items + " ]";
 	}
 
-	// Job 64: the cross-server war's star-menu slot shows once its module is open; the screen
+	// The cross-server war's star-menu slot shows once its module is open; the screen
 	// takes the camp, score and rank the server sends; an event whose dates have passed shows as
 	// ended (no countdown). An open one lets a player with no camp take one; the arena's rank
 	// rewards show the champion's pack.
@@ -480,7 +480,7 @@ on 10496
 		AssertMainCity();
 	}
 
-	// Job 57: chronicles: a new account's run shows floor 1; the floor, stars and resets the server
+	// Chronicles: a new account's run shows floor 1; the floor, stars and resets the server
 	// then sends are held, and the chronicles screen shows the stars left. Floor 1's fight (config/sjzdmonster.csv: 200 gold
 	// and 50 silver) is won with a 60 gold bonus; the three buffs offered then show their values;
 	// the run's chests show what they hold.
@@ -536,7 +536,7 @@ on 6402
 		LeaveChronicles(suiluan);
 	}
 
-	// Job 58: the secret realm (chronicles' explore button) takes its attempts from the server;
+	// The secret realm (chronicles' explore button) takes its attempts from the server;
 	// exploring with attempts left sends the scan, which lists a fight and the find it locks; the
 	// fight is won and shows its reward, then the find gives its own.
 	[Fact]
@@ -598,7 +598,7 @@ on 6428
 		LeaveChronicles(suiluan);
 	}
 
-	// Job 56: energy plunder (an ordinary item in the bag): the four orbs are listed, among them the
+	// Energy plunder (an ordinary item in the bag): the four orbs are listed, among them the
 	// Fire Orb (config/equip.csv 11005, shards 11105 and 11106 in spcompose.csv); tapping its first shard, which the player
 	// lacks, opens the rob screen, which asks for the rivals holding that shard and lists them;
 	// robbing one wins; with no energy a rob buys an energy pill. With both shards held the orb is

@@ -124,7 +124,7 @@ on 1538
 		BackToCity();
 	}
 
-	// Job 3, a loss: the lose screen with its advice row (recruit / train heroes); a tap on its
+	// A loss: the lose screen with its advice row (recruit / train heroes); a tap on its
 	// background leaves the battle.
 	[Fact]
 	public void StageLossShowsLoseAdvice()
@@ -146,7 +146,7 @@ on 1538
 		BackToCity();
 	}
 
-	// Job 6: the story task on the MainTop task bar; a tap reports it (CS_StudyTaskComplete,
+	// The story task on the MainTop task bar; a tap reports it (CS_StudyTaskComplete,
 	// logged) and goes to its stage's chapter; a story-talk task's tap walks to its NPC and talks.
 	[Fact]
 	public void StoryTaskBarReportsAndOpensCampaign()
@@ -193,7 +193,7 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => MissionManager.m_nCurTaskID == 0), "no task");
 	}
 
-	// Job 7: MainTop "btnrichang" opens the daily missions; a finished mission's reward is claimed,
+	// MainTop "btnrichang" opens the daily missions; a finished mission's reward is claimed,
 	// then the first activity chest (reached: its glow shows) opens its reward and claims it.
 	[Fact]
 	public void DailyMissionClaimed()
@@ -245,7 +245,7 @@ on 1538
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null), "closed");
 	}
 
-	// Job 1, the stage screen's extras: the chapter page's box glow opening the one-key claim, the challenge tab's chapter 3 (its banner), the chapter's star ranking (1548), its second star box
+	// The stage screen's extras: the chapter page's box glow opening the one-key claim, the challenge tab's chapter 3 (its banner), the chapter's star ranking (1548), its second star box
 	// (4 stars of the 4 the chapter list gave) claimed (1546), and, with the day's 5 fights used,
 	// one more bought from the fight screen at the first price of config/dup_time_ctrl.csv (1552),
 	// and with no stamina a stamina pill bought (1288).
@@ -326,7 +326,7 @@ on 1552
 		BackToCity();
 	}
 
-	// Job 2: a three-star stage is swept from its fight screen: CS_DupCleanUp for the attempts
+	// A three-star stage is swept from its fight screen: CS_DupCleanUp for the attempts
 	// left (5; stamina 60 would allow 10), and the runs the reply carried listed.
 	[Fact]
 	public void SweepListsEachRun()
@@ -353,7 +353,7 @@ on 1552
 		m_Game.Click(fight, "common_x");
 		BackToCity();
 	}
-	// Job 8: the bounty tab of the daily missions lists the tasks the login pushed (4358); a paid
+	// The bounty tab of the daily missions lists the tasks the login pushed (4358); a paid
 	// refresh (CS_MissionXSFresh) replaces them with the reply's list, and a task is taken with a hero.
 	[Fact]
 	public void BountyTasksListedAndRefreshed()
@@ -410,7 +410,7 @@ on 1552
 		m_Game.Click(mission, "btnclose");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UIMission>.Instance(false) == null && IGameUI<uiXuanShangRW>.Instance(false) == null), "closed");
 	}
-	// Job 4: the star menu's daily entry opens the daily dungeons; each of the daily chapter's
+	// The star menu's daily entry opens the daily dungeons; each of the daily chapter's
 	// stages (the login's 1539) is a row with its fights left and stamina cost.
 	// A row's challenge opens its difficulties (config/dup_daliy.csv); one is entered (CS_EnterDup,
 	// type 3), fought, and its result screen shows the item the reply carried.
@@ -450,7 +450,7 @@ on 1552
 		m_Game.Frames(60);
 	}
 
-	// Job 9: a level-up (pushed 809) shows the level screen with the next functions to open
+	// A level-up (pushed 809) shows the level screen with the next functions to open
 	// (config/newfunc.csv), then, on a tap, the function that the new level opens
 	// (config/OpenFunction.csv); a second tap lets it fade and the screen go.
 	[Fact]
@@ -547,7 +547,7 @@ on 1552
 		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiWaidiTiaozhan.xml") != null), "challenge view again " + State());
 	}
 
-	// Job 9, the guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
+	// The guide: the guide state (807) leaves step 68 (the level gift) undone, so the next
 	// bag update (config/guide.xml) shows it over the top bar; a tap reports it done (808) and closes it.
 	[Fact]
 	public void GuideStepShownAndReported()
@@ -567,7 +567,7 @@ on 1552
 		Assert.False(GuideManager.GuideExist(68));
 	}
 
-	// Job 3, a fight the client computes itself: the battle info carries no record; the bandit
+	// A fight the client computes itself: the battle info carries no record; the bandit
 	// speaks (config/battle/village_gate.xml), the hero's full rage casts skill 10 (config/skill.csv,
 	// result.csv: freeze and rage loss on the bandit, a heal and an attack buff on himself), the
 	// Knight beside him is offered their team skill (2203, BattleQTE), and the bandit falls; the win
@@ -616,7 +616,7 @@ on 1029
 		BackToCity();
 	}
 
-	// Job 9, skipping the tutorial: the account holds a level-30 role on a listed server (273) and
+	// Skipping the tutorial: the account holds a level-30 role on a listed server (273) and
 	// the guide state (807) leaves only the skip prompt (step 900) undone, so a new player opening
 	// chapter 1 with stage 101 not cleared is asked; "queren" skips every guide (842).
 	[Fact]

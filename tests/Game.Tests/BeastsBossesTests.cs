@@ -20,7 +20,7 @@ public class BeastsBossesTests
 		m_Out = output;
 	}
 
-	// Job 66: the jewelry store (MainBottom zhubaodian) takes the maid state the login sent (massages
+	// The jewelry store (MainBottom zhubaodian) takes the maid state the login sent (massages
 	// full); a massage spends one of the attempts; a gift raises the maid's closeness.
 	[Fact]
 	public void JewelryStoreMassageSpendsAnAttempt()
@@ -129,7 +129,7 @@ on 1824
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 	}
 
-	// Job 61: the world boss (beasts screen, boss button), open on Wednesdays from 12:00 server
+	// The world boss (beasts screen, boss button), open on Wednesdays from 12:00 server
 	// time (the server's date, common-data slot 1003, pushed here): a player with no faction
 	// picks one (5903); the boss and the player's state come from the server; a tap on the boss
 	// attacks (5907) and the result shows the rewards it gave; an honour reward reached is claimed.
@@ -244,7 +244,7 @@ on 5918
 		}
 	}
 
-	// Job 62: the cross-server boss: its entry on the beasts screen shows once the module is open
+	// The cross-server boss: its entry on the beasts screen shows once the module is open
 	// and today's bosses are known (pushed at enter-game); its screen asks for the current boss and
 	// holds the boss, its HP and the player's damage and rank from the reply. With the server's
 	// clock (common-data slot 1002, sent at login) inside the boss's open hour, the fight button

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Xunit;
 
-// The guild jobs (jobs.md §E 48–54): from the main city's guild button to the guild's own screens,
+// The guild jobs: from the main city's guild button to the guild's own screens,
 // with the server stand-in answering each request as it arrives.
 [Collection("Game")]
 public class GuildTests

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Hero extras (jobs.md §E 24–35): battle arrays, Qimen Dunjia, spirit weapons and their lottery,
+// Hero extras: battle arrays, Qimen Dunjia, spirit weapons and their lottery,
 // fashion, titles, pets, crystal, the handbook, the biography, become-stronger, the strategy guide.
 [Collection("Game")]
 public class HeroExtrasTests
@@ -46,7 +46,7 @@ public class HeroExtrasTests
 			"back at the main city: " + string.Join(", ", UIManager.m_ListPanel.Select(p => p.m_strFileName)));
 	}
 
-	// Job 24: Other → battle arrays. The array held as a scroll can be activated; the reply's level
+	// Other → battle arrays. The array held as a scroll can be activated; the reply's level
 	// shows in its list row and the manager holds it.
 	[Fact]
 	public void ZhenFaActivates()
@@ -93,7 +93,7 @@ public class HeroExtrasTests
 		BackToMainCity();
 	}
 
-	// Job 29: Other → titles. An owned title, timed to end in a day of the server's clock, is worn
+	// Other → titles. An owned title, timed to end in a day of the server's clock, is worn
 	// with "use" in its category; the server's answer makes it the worn title, shown at the top of
 	// the screen. The achievement category (title.csv 201, key 4) is listed first.
 	[Fact]
@@ -164,7 +164,7 @@ public class HeroExtrasTests
 		m_Game.CloseAllTo("ui/uititle.xml", "ui/uibag.xml");
 	}
 
-	// Job 32: Other → handbook. It opens on the login's state (no partner met, no box taken); the
+	// Other → handbook. It opens on the login's state (no partner met, no box taken); the
 	// server's record of partners met then fills the camp's count; the first collection box is
 	// then open to take, and the server's answer marks it taken.
 	[Fact]
@@ -193,7 +193,7 @@ public class HeroExtrasTests
 		BackToMainCity();
 	}
 
-	// Job 28: MainBottom fashion. The login's dress list (1829) opens the fashion screen on its first
+	// MainBottom fashion. The login's dress list (1829) opens the fashion screen on its first
 	// costume, priced in gold; it is bought, then worn, each as the server answers.
 	[Fact]
 	public void FashionIsBoughtAndWorn()
@@ -257,7 +257,7 @@ on 1831
 		BackToMainCity();
 	}
 
-	// Job 26: MainBottom spirit weapons. With all its shards held, a spirit weapon is activated from
+	// MainBottom spirit weapons. With all its shards held, a spirit weapon is activated from
 	// its cell; the server's answer adds it and the cell then shows its level.
 	[Fact]
 	public void QiLingActivates()
@@ -338,7 +338,7 @@ on 9485
 		BackToMainCity();
 	}
 
-	// Job 27: MainTop spirit-weapon lottery. The screen shows the server's state (one free draw)
+	// MainTop spirit-weapon lottery. The screen shows the server's state (one free draw)
 	// and the first chest's rewards; the free draw is taken and, after the altar's effect, the
 	// result screen shows what was drawn.
 	[Fact]
@@ -384,7 +384,7 @@ on 1314
 		BackToMainCity();
 	}
 
-	// Job 25: MainBottom conquest → star menu → Qimen Dunjia. The screen shows the boss the login
+	// MainBottom conquest → star menu → Qimen Dunjia. The screen shows the boss the login
 	// names (2088) and its recommended power; ready chests are claimed; the challenge goes to the
 	// server and its win screen shows the reward.
 	[Fact]
@@ -457,7 +457,7 @@ on 1314
 		BackToMainCity();
 	}
 
-	// Job 34: MainHead become-stronger. Once the server opens the module (841) the main city,
+	// MainHead become-stronger. Once the server opens the module (841) the main city,
 	// rebuilt on the way home, shows the button; the screen asks the lineup's power (831) and
 	// compares the server's figure with the level's recommended power.
 	[Fact]
@@ -513,7 +513,7 @@ on 1314
 		BackToMainCity();
 	}
 
-	// Job 35: the strategy guide. Its Other-menu entry is hidden by the code, so the guide opens from
+	// The strategy guide. Its Other-menu entry is hidden by the code, so the guide opens from
 	// the code path that exists (UIStrategyMain); a question opens its detail page, a battle
 	// question the battle rules, and each closes back to the guide.
 	[Fact]
@@ -545,7 +545,7 @@ on 1314
 		BackToMainCity();
 	}
 
-	// Job 33: the biography. Its data comes as push 2111 (also asked for by the campaign stage
+	// The biography. Its data comes as push 2111 (also asked for by the campaign stage
 	// screen's "zuanji" button, 2115); no code path opens UIBiographyMain itself (GameUIManager's
 	// restore case for it is empty), so it is opened as its own screen and shows the red dots the
 	// data gives.
@@ -580,7 +580,7 @@ on 1314
 		BackToMainCity();
 	}
 
-	// Job 33, people: on the unlocked tab a claimed biography (2112/2113) loses the red dot of its
+	// People: on the unlocked tab a claimed biography (2112/2113) loses the red dot of its
 	// row (row 9, after the list's nine filler rows).
 	[Fact]
 	public void ZhuanjiClaimClearsRedDotOnOtherTab()

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Heroes and team (jobs.md §E 15–23): a hero's level-up, break-through, skills and sale, and each
+// Heroes and team: a hero's level-up, break-through, skills and sale, and each
 // hero page's own request (awakening, training, bloodline, bonds, bone implants, gene redefine,
 // recommended lineups) with the reply shown.
 [Collection("Game")]
@@ -47,7 +47,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]
 			m_Game.Click(GameFixture.Panel("ui/uipartner_main.xml"), strTab);
 	}
 
-	// Job 15: with the role above the hero's level and an exp stone held, "use one" on the level-up
+	// With the role above the hero's level and an exp stone held, "use one" on the level-up
 	// page sends the stone; the reply's level and attributes show on the page and in the roster.
 	[Fact]
 	public void HeroLevelUpRaisesLevelAndAttributes()
@@ -81,7 +81,7 @@ on 6164
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 15: the break-through page shows the rank-1 cost (gold only); its button sends the
+	// The break-through page shows the rank-1 cost (gold only); its button sends the
 	// hero (6166) and, once the reply's rank is applied, the result shows the old and new rank's
 	// attributes and the talent it opens.
 	[Fact]
@@ -115,7 +115,7 @@ on 6166
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 18: the role's own hero opens the bloodline page on the login's state (every attribute at
+	// The role's own hero opens the bloodline page on the login's state (every attribute at
 	// level 0); then, for a hero, the first attribute is picked and one pill used (6172); the
 	// reply's new attribute level shows with its bonus and the level-up tip.
 	[Fact]
@@ -164,7 +164,7 @@ on 6172
 		m_Game.CloseAllTo("ui/uipartnerlist.xml");
 	}
 
-	// Job 15 (skills): with the bloodline master level the skill asks for and its pill held,
+	// Skills: with the bloodline master level the skill asks for and its pill held,
 	// "activate" sends the hero (6174); the reply's skill level shows on the page and in the
 	// skill level-up dialog.
 	[Fact]
@@ -198,7 +198,7 @@ on 6174
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 15 (sell): the hero list's sell screen lists the spare hero with its price; tapping it
+	// Sell: the hero list's sell screen lists the spare hero with its price; tapping it
 	// picks it, "sell" sends it (6180) and the reply removes it from the roster and the list.
 	[Fact]
 	public void SpareHeroIsSold()
@@ -233,7 +233,7 @@ on 6180
 		m_Game.CloseAllTo("ui/uipartnersell.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 16: a rank-7 hero's awakening page shows the gold cost and the next seal; "awaken" sends
+	// A rank-7 hero's awakening page shows the gold cost and the next seal; "awaken" sends
 	// the hero (6195) and, after the reply and its effect, the page shows the last stage reached.
 	[Fact]
 	public void HeroAwakens()
@@ -261,7 +261,7 @@ on 6195
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 17: a training run (6168) shows the rolled changes; keeping it (6170) saves the reply's
+	// A training run (6168) shows the rolled changes; keeping it (6170) saves the reply's
 	// trained values on the hero and the page.
 	[Fact]
 	public void TrainingRunIsSaved()
@@ -306,7 +306,7 @@ on 6170
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 19: with the comrade in the handbook record (push 5668), the bond page offers "activate"
+	// With the comrade in the handbook record (push 5668), the bond page offers "activate"
 	// at its diamond cost; after its effect the request (6178) goes out and the reply marks the
 	// bond active, with the bond shown.
 	[Fact]
@@ -348,7 +348,7 @@ on 6178
 		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a78h9") == null), "bondless hero gone");
 	}
 
-	// Job 20: holding the arm bone, the bone-implant page offers it for the first slot; auto-add
+	// Holding the arm bone, the bone-implant page offers it for the first slot; auto-add
 	// sends the hero (6176) and the reply's filled slot shows, with the upgrade button back; a
 	// slot's wear box wears its bone.
 	[Fact]
@@ -407,7 +407,7 @@ on 6176
 		m_Game.CloseAllTo("ui/uipartner_main.xml", "ui/uipartnerlist.xml");
 	}
 
-	// Job 21: Other → gene redefine. The hero and a same-camp target are picked through the
+	// Other → gene redefine. The hero and a same-camp target are picked through the
 	// picker (the hero again through its model), the cost shows, the confirm box sends both (6184)
 	// and the reply turns the hero into the target, the picks cleared.
 	[Fact]
@@ -462,7 +462,7 @@ on 6184
 		m_Game.CloseAllTo("ui/uipartner_redefine.xml");
 	}
 
-	// Job 23: MainBottom btnzrtj → the first card opens the recommended lineup of its table
+	// MainBottom btnzrtj → the first card opens the recommended lineup of its table
 	// chapter; its second tab shows the next chapter, and "fight" asks for that chapter's demo
 	// fight (1031, showtype 1), which plays and goes back to the city and the lineup it came from.
 	[Fact]

@@ -26,7 +26,7 @@ public class ItemsGearTests
 		return IGameUI<BagMain>.Instance(false).m_List;
 	}
 
-	// Job 10: "use" on a stack opens the count box; two more and use sends the count in one request,
+	// "use" on a stack opens the count box; two more and use sends the count in one request,
 	// and the reply's count shows in the bag as the box closes.
 	[Fact]
 	public void BagBatchUseSendsCount()
@@ -65,7 +65,7 @@ on 6155
 		Assert.Equal("40601-3", ((CS_RecycleConfirm)m_Game.Server.WaitFor(1026, 3000, from).Packet).guidlist[0]);
 	}
 
-	// Job 10: on the fragments tab, enough sword shards compose (6149) the sword; the reply's new
+	// On the fragments tab, enough sword shards compose (6149) the sword; the reply's new
 	// piece is in the bag and its detail opens after the effect.
 	[Fact]
 	public void BagFragmentsComposeEquipment()
@@ -130,7 +130,7 @@ on 6149
 		return GameFixture.Panel("ui/uiequipdetail.xml");
 	}
 
-	// Job 11: the detail's refine tab; a tap on the first refining stone sends 6161 with that stone,
+	// The detail's refine tab; a tap on the first refining stone sends 6161 with that stone,
 	// and the reply's refine level shows on the screen.
 	[Fact]
 	public void EquipmentRefineRaisesRefineLevel()
@@ -155,7 +155,7 @@ on 6161
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(page, "txtjingliannum0") == "2"), "stones left shown");
 	}
 
-	// Job 11: the detail's advance tab (升红) shows the stones the next step costs; use sends 6197
+	// The detail's advance tab (升红) shows the stones the next step costs; use sends 6197
 	// for the piece, and the reply's new step and stones show in the cost.
 	[Fact]
 	public void EquipmentAdvanceRaisesStep()
@@ -187,7 +187,7 @@ on 6197
 		Assert.Contains("Red Edge: Attack +5%", GameFixture.RowText(steps, 0, "txt_attr"));
 	}
 
-	// Job 11: in the lineup, the role's empty weapon slot opens the picker; the sword tapped is put
+	// In the lineup, the role's empty weapon slot opens the picker; the sword tapped is put
 	// on (1797), and the reply puts it in the slot the lineup shows, its refine opens from the bag;
 	// the worn piece's and a worn
 	// treasure's details change them for spare ones (1797, change).
@@ -281,7 +281,7 @@ SC_InvertoryItemDel bagtype=3 itemuuid=a79f4");
 		return GameFixture.Panel("ui/uifabaodetail.xml");
 	}
 
-	// Job 12: the treasure's strengthen page; auto-add puts the lesser treasure in, strengthen sends
+	// The treasure's strengthen page; auto-add puts the lesser treasure in, strengthen sends
 	// it (6162), and the reply's level is the treasure's while the fed one is gone; the page plays
 	// the level-up and refreshes without an exception in the log.
 	[Fact]
@@ -358,7 +358,7 @@ on 6162
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerFaBao("a79f5") == null), "ice orb gone");
 	}
 
-	// Job 12: the treasure's advance page shows the next step's cost, and use sends 6197 for it;
+	// The treasure's advance page shows the next step's cost, and use sends 6197 for it;
 	// its refine tab shows the stones refining costs; refine sends 6163 for it, and the reply's
 	// refine level and stones left show.
 	[Fact]

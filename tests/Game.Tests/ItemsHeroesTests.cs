@@ -20,7 +20,7 @@ public class ItemsHeroesTests
 	}
 
 
-	// Job 10: the bag shows the items the server pushed; the pill chest's "use" offers its pills
+	// The bag shows the items the server pushed; the pill chest's "use" offers its pills
 	// (config/commoditysuse.csv, choose one), the gift pack's sends the use request and keeps the
 	// bag open; "use" on an exp pill sends the use request and the reply's new count shows in its cell.
 	[Fact]
@@ -104,7 +104,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 	}
 
-	// Job 15: the hero list shows the heroes; a hero's page shows it; level-up to above the
+	// The hero list shows the heroes; a hero's page shows it; level-up to above the
 	// role's level is refused with its tip and sends nothing.
 	[Fact]
 	public void HeroListOpensHeroAndRefusesLevelAboveRole()
@@ -118,7 +118,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => !GameFixture.Text(info, "txt_name").Contains("Dragon Knight")), "arrow_left turns to the hero before");
 		m_Game.Click(info, "arrow_right");
 		Assert.True(m_Game.RunUntil(() => GameFixture.Text(info, "txt_name").Contains("Dragon Knight")), "arrow_right turns back");
-		// Job 33 from the hero: its biography icon (Manual.csv) opens the biography on it
+		// From the hero: its biography icon (Manual.csv) opens the biography on it
 		m_Game.Server.Push("SC_Manual_SendData List=[ {defineid=22001 mType=1 show=2} ]");
 		Assert.True(m_Game.RunUntil(() => BiographyManager.GetManualData(1).Count == 1), "biography data");
 		m_Game.Click(info, "icon_zhuanji");
@@ -164,7 +164,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.NotNull(IGameUI<MainBottom>.Instance(false));
 	}
 
-	// Job 13: MainBottom qianghua opens the strengthen-all hub on the lineup's first hero (the role);
+	// MainBottom qianghua opens the strengthen-all hub on the lineup's first hero (the role);
 	// its equipment strengthen opens on the armour the role wears; a portrait's tap shows its hero.
 	[Fact]
 	public void StrengthenAllOpens()
@@ -197,7 +197,7 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null && !FormationManager.IfEquipOnFormation("a78e9") && !FormationManager.IfPartnerOnFormation(HERO)), "armour and hero gone");
 	}
 
-	// Job 14: other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
+	// Other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
 	// with its tip; auto-add picks the spare quality-3 hero, OK sends it (1024) and the reply's
 	// returns show in the result dialog.
 	[Fact]
@@ -284,7 +284,7 @@ on 1026
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null), "sword taken back");
 	}
 
-	// Job 21: other → gene redefine opens UIPartnerRedefine.
+	// Other → gene redefine opens UIPartnerRedefine.
 	[Fact]
 	public void GeneRedefineOpens()
 	{
@@ -293,7 +293,7 @@ on 1026
 		CloseTo("ui/uipartner_redefine.xml", "btn_close");
 	}
 
-	// Job 23: MainBottom btnzrtj opens the recommended lineups; a card opens its lineup (its heroes, the
+	// MainBottom btnzrtj opens the recommended lineups; a card opens its lineup (its heroes, the
 	// owned one marked, a hero's card on its tap) and helpers.
 	[Fact]
 	public void RecommendedLineupsOpen()
@@ -325,7 +325,7 @@ on 1026
 	}
 
 
-	// Job 11: the bag's equipment tab shows the pushed sword; its detail's strengthen page sends the
+	// The bag's equipment tab shows the pushed sword; its detail's strengthen page sends the
 	// request and the reply's new level and money are applied.
 	[Fact]
 	public void EquipmentStrengthenRaisesLevel()
@@ -363,7 +363,7 @@ on 6157
 	}
 
 
-	// Job 12: the bag's treasure tab shows the pushed treasure; its detail shows its description and
+	// The bag's treasure tab shows the pushed treasure; its detail shows its description and
 	// strengthen level.
 	[Fact]
 	public void TreasureDetailShowsTreasure()
@@ -381,7 +381,7 @@ on 6157
 		m_Game.CloseAllTo("ui/uifabaodetail.xml", "ui/uibag.xml");
 	}
 
-	// Job 22: a hero put into lineup slot 2 through the hero picker; the formation reply is applied.
+	// A hero put into lineup slot 2 through the hero picker; the formation reply is applied.
 	[Fact]
 	public void LineupPutsHeroIntoSlot()
 	{
@@ -432,7 +432,7 @@ on 1797
 		CloseTo("ui/uipartnerconfig.xml", "btnclose");
 	}
 
-	// Job 15: on the fragments tab, too few shards open the shard's info and send nothing; with
+	// On the fragments tab, too few shards open the shard's info and send nothing; with
 	// enough, a tap summons the hero (6149) and the reply's new hero is in the roster.
 	[Fact]
 	public void HeroSummonedFromEnoughFragments()
@@ -515,7 +515,7 @@ on 6149
 		return IGameUI<BagMain>.Instance(false).m_List;
 	}
 
-	// Job 11 rules: strengthening past the money held is refused (the gold get-way opens, nothing
+	// Rules: strengthening past the money held is refused (the gold get-way opens, nothing
 	// is sent); selling a piece from the bag sends its uuid and the reply removes it, with the
 	// money tip.
 	[Fact]

@@ -1,8 +1,8 @@
 using System.Linq;
 using Xunit;
 
-// Shops, recruiting and payment (jobs.md §E 36–42); chat, friends, mail, other players and the hall
-// of fame (§E 43–47). Each test opens its screen from the main city and closes it again.
+// Shops, recruiting and payment; chat, friends, mail, other players and the hall
+// of fame. Each test opens its screen from the main city and closes it again.
 [Collection("Game")]
 public class ShopSocialTests : System.IDisposable
 {
