@@ -137,8 +137,8 @@ internal class ActivityFuZiDHbaoxiang : IGameUI<ActivityFuZiDHbaoxiang>
 		}
 		// The six-slot width is split into equal cells and the used cells are centred. Example:
 		// width 600 gives cells of 100; with 4 items the margin is (600 - 400) / 2 = 100.
-		float num = this.m_fIconWidth / 6f;
-		float num2 = (this.m_fIconWidth - num * (float)this.m_showItemList.Count) / 2f;
+		float cellWidth = this.m_fIconWidth / 6f;
+		float margin = (this.m_fIconWidth - cellWidth * (float)this.m_showItemList.Count) / 2f;
 		// More than six shown rewards would run past m_ItemInfo and throw.
 		for (int i = 0; i < this.m_showItemList.Count; i++)
 		{
@@ -174,13 +174,13 @@ internal class ActivityFuZiDHbaoxiang : IGameUI<ActivityFuZiDHbaoxiang>
 				itemInfo.m_Effect.SetVisible(false);
 				itemInfo.m_EffectUp.SetVisible(false);
 			}
-			float num3 = this.m_fIconX + num2 + num * (float)i;
-			itemInfo.m_Icon.SetPosition(num3, itemInfo.m_Icon.m_Rect.m_fTop);
-			itemInfo.m_IconBg.SetPosition(num3 - 8f, itemInfo.m_IconBg.m_Rect.m_fTop);
-			itemInfo.m_Name.SetPosition(num3 + this.m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
-			itemInfo.m_Count.SetPosition(num3 + this.m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
-			itemInfo.m_Effect.SetPosition(num3, itemInfo.m_Icon.m_Rect.m_fTop);
-			itemInfo.m_EffectUp.SetPosition(num3 - 8f, itemInfo.m_Icon.m_Rect.m_fTop - 2f);
+			float iconX = this.m_fIconX + margin + cellWidth * (float)i;
+			itemInfo.m_Icon.SetPosition(iconX, itemInfo.m_Icon.m_Rect.m_fTop);
+			itemInfo.m_IconBg.SetPosition(iconX - 8f, itemInfo.m_IconBg.m_Rect.m_fTop);
+			itemInfo.m_Name.SetPosition(iconX + this.m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);
+			itemInfo.m_Count.SetPosition(iconX + this.m_fIconCountOffset, itemInfo.m_Count.m_Rect.m_fTop);
+			itemInfo.m_Effect.SetPosition(iconX, itemInfo.m_Icon.m_Rect.m_fTop);
+			itemInfo.m_EffectUp.SetPosition(iconX - 8f, itemInfo.m_Icon.m_Rect.m_fTop - 2f);
 		}
 		// Unused slots are hidden; their effects keep whatever visibility showEffect gave them.
 		for (int i = this.m_showItemList.Count; i < 6; i++)
@@ -226,8 +226,8 @@ internal class ActivityFuZiDHbaoxiang : IGameUI<ActivityFuZiDHbaoxiang>
 		for (int i = 0; i < this.m_ItemBaoxiang.exchange; i++)
 		{
 			Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)this.m_ItemBaoxiang.reward[i].RewardType, this.m_ItemBaoxiang.reward[i].defineid);
-			uint num = this.itemHaveNum(rewardItem);
-			list.Add(num);
+			uint haveNum = this.itemHaveNum(rewardItem);
+			list.Add(haveNum);
 		}
 		// After sorting, list[0] is the smallest owned count. An exchange of 0 leaves the list
 		// empty, and indexing it throws.

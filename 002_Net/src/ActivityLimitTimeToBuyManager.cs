@@ -111,15 +111,15 @@ internal static class ActivityLimitTimeToBuyManage
 	}
 	internal static void RefreshMianTopPanel()
 	{
-		bool flag = ActivityLimitTimeToBuyManage.JudgeRed();
-		bool flag2 = ActivityLimitTimeToBuyManage.JudgeOpenActivity();
+		bool hasRed = ActivityLimitTimeToBuyManage.JudgeRed();
+		bool isOpen = ActivityLimitTimeToBuyManage.JudgeOpenActivity();
 		if (IGameUI<MainTop>.Instance(false) != null)
 		{
-			IGameUI<MainTop>.Instance(false).UpdateLimitBuyUi(flag2, flag);
+			IGameUI<MainTop>.Instance(false).UpdateLimitBuyUi(isOpen, hasRed);
 		}
 		if (IGameUI<UIActivityLimitTimeToBuy>.Instance(false) != null)
 		{
-			IGameUI<UIActivityLimitTimeToBuy>.Instance(false).JudgeShowRed(flag);
+			IGameUI<UIActivityLimitTimeToBuy>.Instance(false).JudgeShowRed(hasRed);
 		}
 	}
 	/// <summary>
@@ -351,14 +351,14 @@ internal static class ActivityLimitTimeToBuyManage
 	/// </summary>
 	internal static int LimitTimeReawardSortFunction(LimitTimeReawardData a, LimitTimeReawardData b)
 	{
-		int num = a.m_defindeid.CompareTo(b.m_defindeid);
+		int compare = a.m_defindeid.CompareTo(b.m_defindeid);
 		int result;
-		if (num != 0)
+		if (compare != 0)
 		{
-			result = num;
+			result = compare;
 			return result;
 		}
-		result = num;
+		result = compare;
 		return result;
 	}
 }

@@ -103,8 +103,8 @@ class ActivityMammon : IGameUI<ActivityMammon>
         Debug.Log("777777777777 WorshipTimeTotal:" + stGetMammonData.WorshipTimeTotal.ToString());
         Debug.Log("777777777777 AccumulateReward:" + stGetMammonData.AccumulateReward.ToString());
         Debug.Log("777777777777 GetAccumulateReward:" + stGetMammonData.GetAccumulateReward.ToString());
-		string text = GetOnlineStringByNum((int)stGetMammonData.LastWorshipTime);
-		text_EndTime.SetText(text);
+		string endTimeText = GetOnlineStringByNum((int)stGetMammonData.LastWorshipTime);
+		text_EndTime.SetText(endTimeText);
 		UIText uIText = (UIText)m_uiPanel.GetObject("text_Down1", UIObject.UIObjectType.Text);
 		if (stGetMammonData.WorshipTimeCurDay == 3u)
 		{
@@ -139,19 +139,19 @@ class ActivityMammon : IGameUI<ActivityMammon>
 			m_buttonBool = false;
 		}
 		judgeCurDay();
-		int num = 0;
+		int leftTimes = 0;
 		// Worships left until the bag is full, e.g. total 4 gives 2; total 0 or 6 both give 6.
-		num = 6 - (int)stGetMammonData.WorshipTimeTotal % 6;
-		string text2 = null;
+		leftTimes = 6 - (int)stGetMammonData.WorshipTimeTotal % 6;
+		string topText = null;
 		if (stGetMammonData.AccumulateReward.Count == 0)
 		{
-			text2 = string.Format(StringManager.GetString("MAMMON_2"), 0, num);
+			topText = string.Format(StringManager.GetString("MAMMON_2"), 0, leftTimes);
 		}
 		else
 		{
-			text2 = string.Format(StringManager.GetString("MAMMON_2"), stGetMammonData.AccumulateReward[0].Count, num);
+			topText = string.Format(StringManager.GetString("MAMMON_2"), stGetMammonData.AccumulateReward[0].Count, leftTimes);
 		}
-		text_Top.SetText(text2);
+		text_Top.SetText(topText);
 		// A full bag that has been claimed shows the empty bag image instead of the six-worship
 		// one.
 		if (m_WorshipTimeTotal == 6 && ActivityManage.m_Mammon_Data.data.GetAccumulateReward)
@@ -255,37 +255,37 @@ class ActivityMammon : IGameUI<ActivityMammon>
 		};
 		UIIcon uIIcon = (UIIcon)m_uiPanel_Bag.GetObject("icon_Money", UIObject.UIObjectType.Icon);
 		UIText uIText2 = (UIText)m_uiPanel_Bag.GetObject("text_IconNum", UIObject.UIObjectType.Text);
-		uint num = 0u;
-		uint num2 = 0u;
+		uint itemId = 0u;
+		uint rewardCount = 0u;
 		// A bag that was already claimed shows a count of zero, not the last reward amount.
 		if (m_WorshipTimeTotal == 6 && ActivityManage.m_Mammon_Data.data.GetAccumulateReward)
 		{
-			num2 = 0u;
+			rewardCount = 0u;
 		}
 		else
 		{
 			if (ActivityManage.m_Mammon_Data.data.AccumulateReward.Count == 0)
 			{
-				num2 = 0u;
+				rewardCount = 0u;
 			}
 			else
 			{
 				// Only the first accumulated reward entry is shown in the bag view.
-				num2 = ActivityManage.m_Mammon_Data.data.AccumulateReward[0].Count;
+				rewardCount = ActivityManage.m_Mammon_Data.data.AccumulateReward[0].Count;
 			}
 		}
-		uint num3 = 52u;
-		Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)num3, num);
+		uint rewardType = 52u;
+		Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, itemId);
 		uIIcon.LoadItem(rewardItem, true);
 		uIIcon.m_pCallBack = delegate
 		{
 			showAwardsInfo(rewardItem);
 		};
-		uIText2.SetText("X" + num2.ToString());
+		uIText2.SetText("X" + rewardCount.ToString());
 		UIText uIText3 = (UIText)m_uiPanel_Bag.GetObject("text_Info", UIObject.UIObjectType.Text);
-		string text = null;
-		text = string.Format(StringManager.GetString("MAMMON_3"), countNumFudai());
-		uIText3.SetText(text);
+		string infoText = null;
+		infoText = string.Format(StringManager.GetString("MAMMON_3"), countNumFudai());
+		uIText3.SetText(infoText);
 	}
 
 	/// <summary>
@@ -344,19 +344,19 @@ class ActivityMammon : IGameUI<ActivityMammon>
 	internal string GetOnlineStringByNum(int timeNum)
 	{
 		string result = "";
-		int num5 = timeNum % 3600 / 60;
-		int num6 = timeNum % 60;
-		string text = num5.ToString() + ":";
-		string text2 = num6.ToString();
-		if (num5 < 10)
+		int minutes = timeNum % 3600 / 60;
+		int seconds = timeNum % 60;
+		string minuteText = minutes.ToString() + ":";
+		string secondText = seconds.ToString();
+		if (minutes < 10)
 		{
-			text = "0" + num5.ToString() + ":";
+			minuteText = "0" + minutes.ToString() + ":";
 		}
-		if (num6 < 10)
+		if (seconds < 10)
 		{
-			text2 = "0" + num6.ToString();
+			secondText = "0" + seconds.ToString();
 		}
-		result = "00:" + text + text2;
+		result = "00:" + minuteText + secondText;
 		return result;
 	}
 

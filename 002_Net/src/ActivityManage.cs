@@ -362,23 +362,23 @@ internal static class ActivityManage
 		{
 			ActiveDHConfig activeDHConfig = new ActiveDHConfig();
 			activeDHConfig.m_id = cSVReader2.NextUInt();
-			string text = cSVReader2.NextString();
+			string itemText = cSVReader2.NextString();
 			// A row with no item text is skipped and loading goes on with the next row.
-			if (text == null)
+			if (itemText == null)
 			{
 				continue;
 			}
-			string[] array = text.Split(';');
+			string[] pieces = itemText.Split(';');
 			List<Item.Config> list = new List<Item.Config>();
 			// The last split piece is skipped, which fits text ending in ';'. Each piece is
 			// "type-id-count". Count is parsed and must be numeric, but it is not stored.
-			for (int i = 0; i < array.Length - 1; i++)
+			for (int i = 0; i < pieces.Length - 1; i++)
 			{
-				string[] array2 = array[i].Split('-');
-				uint num = Convert.ToUInt32(array2[1]);
-				uint num2 = Convert.ToUInt32(array2[2]);
-				uint refType = Convert.ToUInt32(array2[0]);
-				Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)refType, num);
+				string[] parts = pieces[i].Split('-');
+				uint defineId = Convert.ToUInt32(parts[1]);
+				uint count = Convert.ToUInt32(parts[2]);
+				uint refType = Convert.ToUInt32(parts[0]);
+				Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)refType, defineId);
 				list.Add(rewardItem);
 			}
 			activeDHConfig.m_item = list;
@@ -475,11 +475,11 @@ internal static class ActivityManage
 		{
 			return;
 		}
-		int num = -1;
+		int noGiftId = -1;
 		double serverTimeNow = RoleInfo.getServerTimeNow();
 		// A gift id of -1, cast from the unsigned field, means no gift remains. Otherwise state 2
 		// counts down to gettime, and state 1 means claimable with 0 remaining.
-		if (num == (int)m_ActivityOnlineGiftData.giftid)
+		if (noGiftId == (int)m_ActivityOnlineGiftData.giftid)
 		{
 			m_onlineGift_Type = 0;
 			return;
@@ -568,11 +568,11 @@ internal static class ActivityManage
 		m_add_FuLi_time += GameRoot.m_fTimeSinceLastFrame;
 		if (!(m_add_FuLi_time < 1f))
 		{
-			int num = (int)m_ActivityFuLiLXData.encendtime;
-			if (num > 0)
+			int leftSeconds = (int)m_ActivityFuLiLXData.encendtime;
+			if (leftSeconds > 0)
 			{
 				string onlineStringByNum = GetOnlineStringByNum((int)m_ActivityFuLiLXData.encendtime);
-				m_ActivityFuLiLXData.encendtime = (uint)(num - 1);
+				m_ActivityFuLiLXData.encendtime = (uint)(leftSeconds - 1);
 			}
 			m_add_FuLi_time -= 1f;
 		}
@@ -607,23 +607,23 @@ internal static class ActivityManage
 	internal static string GetOnlineStringByNum(int timeNum)
 	{
 		string empty = string.Empty;
-		int num = timeNum / 86400 / 28;
-		int num2 = timeNum / 86400 / 7;
-		int num3 = timeNum / 86400;
-		int num4 = timeNum / 3600 % 24;
-		int num5 = timeNum % 3600 / 60;
-		int num6 = timeNum % 60;
-		string text = num5 + ":";
-		string text2 = num6.ToString();
-		if (num5 < 10)
+		int months = timeNum / 86400 / 28;
+		int weeks = timeNum / 86400 / 7;
+		int days = timeNum / 86400;
+		int hours = timeNum / 3600 % 24;
+		int minutes = timeNum % 3600 / 60;
+		int seconds = timeNum % 60;
+		string minuteText = minutes + ":";
+		string secondText = seconds.ToString();
+		if (minutes < 10)
 		{
-			text = "0" + num5 + ":";
+			minuteText = "0" + minutes + ":";
 		}
-		if (num6 < 10)
+		if (seconds < 10)
 		{
-			text2 = "0" + num6;
+			secondText = "0" + seconds;
 		}
-		return empty = "00:" + text + text2;
+		return empty = "00:" + minuteText + secondText;
 	}
 
 	internal static void clearThreeActivity()
@@ -697,8 +697,8 @@ internal static class ActivityManage
 		if (sC_OnlineGiftTime != null)
 		{
 			m_ActivityOnlineGiftData = sC_OnlineGiftTime;
-			int num = -1;
-			if (num == (int)m_ActivityOnlineGiftData.giftid)
+			int noGiftId = -1;
+			if (noGiftId == (int)m_ActivityOnlineGiftData.giftid)
 			{
 				m_onlineGift_Type = 0;
 				if (IGameUI<ActivityOnLineGift>.Instance(false) != null)
@@ -801,8 +801,8 @@ internal static class ActivityManage
 			tuangouAwardConfig.m_Reward = cSVReader.NextString();
 			list.Add(tuangouAwardConfig);
 		}
-		bool flag = false;
-		int num = 0;
+		bool showRed = false;
+		int reachedCount = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			// This counts reward tiers whose threshold the player's points have reached. More
@@ -810,18 +810,18 @@ internal static class ActivityManage
 			// re-read from disk on each call.
 			if (!(RoleInfo.m_uTuangouJifen < list[i].m_defineid))
 			{
-				num++;
+				reachedCount++;
 			}
 		}
-		if (num > m_GroupBuyData.AchievementList.Count)
+		if (reachedCount > m_GroupBuyData.AchievementList.Count)
 		{
-			flag = true;
+			showRed = true;
 		}
 		else
 		{
-			flag = false;
+			showRed = false;
 		}
-		m_showTuangouRed = flag;
+		m_showTuangouRed = showRed;
 		if (IGameUI<MainTop>.Instance(false) != null)
 		{
 			IGameUI<MainTop>.Instance(false).setTuangouRed(m_showTuangouRed);
@@ -830,7 +830,7 @@ internal static class ActivityManage
 		{
 			IGameUI<ActivityTuangou>.Instance(false).setTuangouRed(m_showTuangouRed);
 		}
-		return flag;
+		return showRed;
 	}
 
 	internal static void mammonDataCallback(GaldevioPacket p)
@@ -1035,24 +1035,24 @@ internal static class ActivityManage
 			}
 			else
 			{
-				bool flag = false;
+				bool hasNewId = false;
 				for (j = 0; j < list.Count; j++)
 				{
-					bool flag2 = false;
+					bool found = false;
 					for (int k = 0; k < m_daojuRedJudgeList.Count; k++)
 					{
 						if (list[j].m_id == m_daojuRedJudgeList[k].m_id)
 						{
-							flag2 = true;
+							found = true;
 						}
 					}
-					if (!flag2)
+					if (!found)
 					{
-						flag = true;
+						hasNewId = true;
 						break;
 					}
 				}
-				if (flag)
+				if (hasNewId)
 				{
 					m_daojuRedJudgeList.Clear();
 					m_daojuRedJudgeList = null;
@@ -1154,7 +1154,7 @@ internal static class ActivityManage
 		// 4, 5 and 6 come first, then the grab types, both sorted by id descending, then
 		// everything else in server order.
 		dealSameTypeAct(sC_ActivityDataList.activitylist);
-		bool flag = false;
+		bool listChanged = false;
 		List<ActivityOneItem> activityDataList = m_ActivityDataList;
 		if (activityDataList != null)
 		{
@@ -1171,14 +1171,14 @@ internal static class ActivityManage
 				{
 					if (activityDataList[i].id != sC_ActivityDataList.activitylist[i].id)
 					{
-						flag = true;
+						listChanged = true;
 						break;
 					}
 				}
 			}
 			else
 			{
-				flag = true;
+				listChanged = true;
 			}
 		}
 		// The stored list is swapped only after the change check, because the check needs the old
@@ -1204,11 +1204,11 @@ internal static class ActivityManage
 				}
 			}
 		}
-		if (flag)
+		if (listChanged)
 		{
 			if (IGameUI<ActivityButMain>.Instance(false) != null)
 			{
-				bool flag2 = false;
+				bool found = false;
 				for (int k = 0; k < sC_ActivityDataList.activitylist.Count; k++)
 				{
 					if (sC_ActivityDataList.activitylist[k].avttype != (uint)ActivityButMain.m_showType)
@@ -1219,7 +1219,7 @@ internal static class ActivityManage
 					// which all use id 1. Those are matched by type instead of by id.
 					if (ActivityButMain.m_NowActivityId == 1)
 					{
-						flag2 = true;
+						found = true;
 						for (int l = 0; l < m_activitySort_list.Count; l++)
 						{
 							if (m_activitySort_list[l].m_ActivityType == ActivityButMain.m_showType)
@@ -1230,7 +1230,7 @@ internal static class ActivityManage
 					}
 					else if (sC_ActivityDataList.activitylist[k].id == ActivityButMain.m_NowActivityId)
 					{
-						flag2 = true;
+						found = true;
 						for (int m = 0; m < m_activitySort_list.Count; m++)
 						{
 							if (m_activitySort_list[m].m_ActivityId == ActivityButMain.m_NowActivityId)
@@ -1242,7 +1242,7 @@ internal static class ActivityManage
 				}
 				// The previously selected activity is gone from the new list, so selection falls
 				// back to the first tab.
-				if (!flag2)
+				if (!found)
 				{
 					IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(0, true);
 				}
@@ -1260,11 +1260,11 @@ internal static class ActivityManage
 			}
 			if (IGameUI<ActivityButMain>.Instance(false) != null)
 			{
-				for (int num = 0; num < m_activitySort_list.Count; num++)
+				for (int tabIndex = 0; tabIndex < m_activitySort_list.Count; tabIndex++)
 				{
-					if (m_activitySort_list[num].m_ActivityId == ActivityButMain.m_NowActivityId)
+					if (m_activitySort_list[tabIndex].m_ActivityId == ActivityButMain.m_NowActivityId)
 					{
-						IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(num, true);
+						IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(tabIndex, true);
 						break;
 					}
 				}
@@ -1319,9 +1319,9 @@ internal static class ActivityManage
 		// Every activity in the packet gets its per-row red marker refreshed. The partner-shop
 		// markers are turned off first, so that judgeGuYongHLRed can turn them back on for the one
 		// matching activity.
-		for (int num2 = 0; num2 < sC_ActivityDataList.activitylist.Count; num2++)
+		for (int actIndex = 0; actIndex < sC_ActivityDataList.activitylist.Count; actIndex++)
 		{
-			judgeButMainRedImg(sC_ActivityDataList.activitylist[num2]);
+			judgeButMainRedImg(sC_ActivityDataList.activitylist[actIndex]);
 			if (IGameUI<UIShopPartnerGet1>.Instance(false) != null)
 			{
 				IGameUI<UIShopPartnerGet1>.Instance(false).setRedVisible(false);
@@ -1330,11 +1330,11 @@ internal static class ActivityManage
 			{
 				IGameUI<UIShopPartnerShow2>.Instance(false).setRedVisible(false);
 			}
-			if (sC_ActivityDataList.activitylist[num2].id == m_GuYongHL_ID)
+			if (sC_ActivityDataList.activitylist[actIndex].id == m_GuYongHL_ID)
 			{
 				judgeGuYongHLRed();
 			}
-			if (sC_ActivityDataList.activitylist[num2].id == m_nQiLingActivityID && IGameUI<UIQiLingLottery>.Instance(false) != null)
+			if (sC_ActivityDataList.activitylist[actIndex].id == m_nQiLingActivityID && IGameUI<UIQiLingLottery>.Instance(false) != null)
 			{
 				IGameUI<UIQiLingLottery>.Instance(false).UpdateActivityState();
 			}
@@ -1347,7 +1347,7 @@ internal static class ActivityManage
 		{
 			return false;
 		}
-		bool flag = false;
+		bool hasClaimable = false;
 		for (int i = 0; i < m_ActivityDataList.Count; i++)
 		{
 			if (m_ActivityDataList[i].id != m_GuYongHL_ID)
@@ -1358,20 +1358,20 @@ internal static class ActivityManage
 			{
 				if (m_ActivityDataList[i].listitem[j].show == 2)
 				{
-					flag = true;
+					hasClaimable = true;
 					break;
 				}
 			}
 		}
 		if (IGameUI<UIShopPartnerGet1>.Instance(false) != null)
 		{
-			IGameUI<UIShopPartnerGet1>.Instance(false).setRedVisible(flag);
+			IGameUI<UIShopPartnerGet1>.Instance(false).setRedVisible(hasClaimable);
 		}
 		if (IGameUI<UIShopPartnerShow2>.Instance(false) != null)
 		{
-			IGameUI<UIShopPartnerShow2>.Instance(false).setRedVisible(flag);
+			IGameUI<UIShopPartnerShow2>.Instance(false).setRedVisible(hasClaimable);
 		}
-		return flag;
+		return hasClaimable;
 	}
 
 	internal static bool judgeQiLingLotteryRed()
@@ -1749,7 +1749,7 @@ internal static class ActivityManage
 	/// </summary>
 	internal static void judgeShouChong(bool open = false)
 	{
-		int num = 0;
+		int redState = 0;
 		bool flag = false;
 		for (int i = 0; i < m_Shouchong_GetList.Count; i++)
 		{
@@ -1757,19 +1757,19 @@ internal static class ActivityManage
 			// flag is 0 and the total charge reaches config row i's money.
 			if (m_Shouchong_GetList[i] == 0 && m_Shouchong_Charge >= m_listShouchongConfig[i].money)
 			{
-				num = 1;
+				redState = 1;
 				ActivityShouchong.m_redAfter_bool = true;
 				break;
 			}
 		}
 		if (m_Shouchong_Charge == 0)
 		{
-			num = 0;
+			redState = 0;
 			ActivityShouchong.m_redAfter_bool = false;
 		}
-		else if (m_Shouchong_Charge > 0 && num == 0)
+		else if (m_Shouchong_Charge > 0 && redState == 0)
 		{
-			num = 2;
+			redState = 2;
 			ActivityShouchong.m_redAfter_bool = false;
 		}
 		if (IGameUI<ActivityShouchong>.Instance(false) != null)
@@ -1789,7 +1789,7 @@ internal static class ActivityManage
 			// sets the end times.
 			if (sC_Day14Data.init == 0)
 			{
-				bool flag = false;
+				bool matched = false;
 				for (int i = 0; i < sC_Day14Data.datalist.Count; i++)
 				{
 					if (m_ListDay7_2Data != null)
@@ -1799,19 +1799,19 @@ internal static class ActivityManage
 							if (m_ListDay7_2Data[j].defineid == sC_Day14Data.datalist[i].defineid)
 							{
 								m_ListDay7_2Data[j] = sC_Day14Data.datalist[i];
-								flag = true;
+								matched = true;
 							}
 						}
 					}
 					else
 					{
 						m_ListDay7_2Data = sC_Day14Data.datalist;
-						flag = true;
+						matched = true;
 					}
 				}
 				// The flag is set by any match. A packet that mixes known and new defineids
 				// updates the known ones and does not append the new ones.
-				if (!flag)
+				if (!matched)
 				{
 					m_ListDay7_2Data.AddRange(sC_Day14Data.datalist);
 				}
@@ -1852,7 +1852,7 @@ internal static class ActivityManage
 		{
 			if (sC_Day7Data.init == 0)
 			{
-				bool flag = false;
+				bool matched = false;
 				for (int i = 0; i < sC_Day7Data.datalist.Count; i++)
 				{
 					if (m_ListDay7Data != null)
@@ -1862,17 +1862,17 @@ internal static class ActivityManage
 							if (m_ListDay7Data[j].defineid == sC_Day7Data.datalist[i].defineid)
 							{
 								m_ListDay7Data[j] = sC_Day7Data.datalist[i];
-								flag = true;
+								matched = true;
 							}
 						}
 					}
 					else
 					{
 						m_ListDay7Data = sC_Day7Data.datalist;
-						flag = true;
+						matched = true;
 					}
 				}
-				if (!flag)
+				if (!matched)
 				{
 					m_ListDay7Data.AddRange(sC_Day7Data.datalist);
 				}
@@ -2058,16 +2058,16 @@ internal static class ActivityManage
 			{
 				break;
 			}
-			bool flag = true;
+			bool notClaimed = true;
 			for (int j = 0; j < m_PlayerGetList.Count; j++)
 			{
 				if (m_PlayerGetList[j] == m_PlayerlvGiftAward[i].id)
 				{
-					flag = false;
+					notClaimed = false;
 					break;
 				}
 			}
-			if (flag)
+			if (notClaimed)
 			{
 				return true;
 			}
@@ -2125,40 +2125,40 @@ internal static class ActivityManage
 		m_activitySort_list.Clear();
 		m_activitySort_Red_list.Clear();
 		m_activitySort_NOT_Red_list.Clear();
-		bool flag = false;
-		bool flag2 = false;
-		flag2 = analyseSign();
-		if (flag2)
+		bool anyRed = false;
+		bool isRed = false;
+		isRed = analyseSign();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseOnLineList();
-		if (flag2)
+		isRed = analyseOnLineList();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (m_SpecialLogin_Data != null)
 		{
-			flag2 = analyseJieRiDL();
-			if (flag2)
+			isRed = analyseJieRiDL();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
 		if (m_NianShouSendData != null)
 		{
-			flag2 = analyseNianShou();
-			if (flag2)
+			isRed = analyseNianShou();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
 		if (m_DaLeTouData != null)
 		{
-			flag2 = analyseDaLeTou();
-			if (flag2)
+			isRed = analyseDaLeTou();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
 		// Only one of the two recharge-rebate variants adds a tab. While m_ChongZhiFL_Get is true,
@@ -2167,146 +2167,146 @@ internal static class ActivityManage
 		{
 			if (m_ChongZhiFL_Bindnum != 0)
 			{
-				flag2 = analyseChongZhiFLReward();
-				if (flag2)
+				isRed = analyseChongZhiFLReward();
+				if (isRed)
 				{
-					flag = true;
+					anyRed = true;
 				}
 			}
 		}
 		else
 		{
-			flag2 = analyseChongZhiFL();
-			if (flag2)
+			isRed = analyseChongZhiFL();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
-		flag2 = analyseJieRiCZ();
-		if (flag2)
+		isRed = analyseJieRiCZ();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseCZSL();
-		if (flag2)
+		isRed = analyseCZSL();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseLJDL();
-		if (flag2)
+		isRed = analyseLJDL();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseFuZiDH();
-		if (flag2)
+		isRed = analyseFuZiDH();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseJieRiDH();
-		if (flag2)
+		isRed = analyseJieRiDH();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseDaoju();
-		if (flag2)
+		isRed = analyseDaoju();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseLCSL();
-		if (flag2)
+		isRed = analyseLCSL();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseLXSL();
-		if (flag2)
+		isRed = analyseLXSL();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseRob();
-		if (flag2)
+		isRed = analyseRob();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		flag2 = analyseLeiJiXF();
-		if (flag2)
+		isRed = analyseLeiJiXF();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
 		// the events whose state the server pushes apart from the list (5677, 5686, 5685, 5691,
 		// 5674, 5639; the god of wealth checks its own)
 		if (m_ActivityXueMaiData != null && analyseXueMaiGW())
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (m_MonthFundData != null && analyseYueJijin())
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (analyseMammon())
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (m_ActivityFuLiLXData != null && analyseFuLiLX())
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (m_ActivitySXHLData != null && analyseSXHL())
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (m_Activity15WanActData != null && analyseSongZuanShi())
 		{
-			flag = true;
+			anyRed = true;
 		}
 		analyseRedEnvelope();
 		analyseSLXY();
 		analyseSuperDiscount();
 		analyseZhaomu();
-		flag2 = analyseYueKa();
-		if (flag2)
+		isRed = analyseYueKa();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
 		// The upper bound keeps an end time read back as a near-wrapped unsigned value from
 		// counting as a live seven-day event. Only a nonzero end time up to 4294800000 lets the
 		// ranking entry be built.
 		if (m_encendtime != 0 && m_encendtime <= 4294800000u)
 		{
-			flag2 = analyseDay7zdl();
-			if (flag2)
+			isRed = analyseDay7zdl();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
 		if (m_HaiwaiJifenData != null && m_HaiwaiJifenData.endEncTime > (uint)RoleInfo.getServerTimeNow())
 		{
-			flag2 = analyseHaiWaiJF();
-			if (flag2)
+			isRed = analyseHaiWaiJF();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
 		// The VIP gift tab is left out for the THAI language setting and for any language tag
 		// containing CNN. The fund tab below is left out only for CNN.
 		if (RoleInfo.m_language != "THAI" && !RoleInfo.m_language.Contains("CNN"))
 		{
-			flag2 = analyseVIPGift();
-			if (flag2)
+			isRed = analyseVIPGift();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
-		flag2 = analyseCharge();
-		if (flag2)
+		isRed = analyseCharge();
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
 		if (!RoleInfo.m_language.Contains("CNN"))
 		{
-			flag2 = analyseKaifu();
-			if (flag2)
+			isRed = analyseKaifu();
+			if (isRed)
 			{
-				flag = true;
+				anyRed = true;
 			}
 		}
 		if (ModuleManager.GetModuleState(EModule.INVITECODE) && m_InviteData != null)
@@ -2324,12 +2324,12 @@ internal static class ActivityManage
 			m_activitySort_list.AddRange(m_activitySort_Red_list);
 			m_activitySort_list.AddRange(m_activitySort_NOT_Red_list);
 		}
-		if (flag2)
+		if (isRed)
 		{
-			flag = true;
+			anyRed = true;
 		}
-		m_red_MainTop = flag;
-		return flag;
+		m_red_MainTop = anyRed;
+		return anyRed;
 	}
 
 	private static void analyseZhaomu()
@@ -2397,12 +2397,12 @@ internal static class ActivityManage
 
 	private static bool analyseSign()
 	{
-		bool flag = false;
+		bool isRed = false;
 		for (int i = 0; i < m_signInlist.Count; i++)
 		{
 			if (m_signInlist[i].alreaydtimes != m_signInlist[i].curtimes && m_signInlist[i].signtype == 1)
 			{
-				flag = true;
+				isRed = true;
 				break;
 			}
 		}
@@ -2410,7 +2410,7 @@ internal static class ActivityManage
 		activitySort.m_ActivityId = 1u;
 		activitySort.m_ActivityType = ActivityType.Daily;
 		activitySort.m_IsNewAct = 0;
-		if (flag)
+		if (isRed)
 		{
 			activitySort.m_Red_Bool = true;
 			if (anzhao_Bool)
@@ -2434,7 +2434,7 @@ internal static class ActivityManage
 				m_activitySort_list.Add(activitySort);
 			}
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static bool analyseChongZhiFLReward()
@@ -2498,19 +2498,19 @@ internal static class ActivityManage
 	/// </summary>
 	private static bool analyseFuLiLX()
 	{
-		bool flag = false;
-		bool flag2 = false;
+		bool isRed = false;
+		bool hasReward = false;
 		for (int i = 0; i < m_ActivityFuLiLXData.typelist11.Count; i++)
 		{
 			if (m_ActivityFuLiLXData.typelist11[i].num != 0)
 			{
 				if (m_FuLiLX_Show)
 				{
-					flag2 = false;
+					hasReward = false;
 				}
 				else
 				{
-					flag2 = true;
+					hasReward = true;
 				}
 				break;
 			}
@@ -2521,11 +2521,11 @@ internal static class ActivityManage
 		activitySort.m_IsNewAct = 0;
 		if (anzhao_Bool)
 		{
-			if (m_ActivityFuLiLXData.encendtime > 0 && flag2)
+			if (m_ActivityFuLiLXData.encendtime > 0 && hasReward)
 			{
 				activitySort.m_Red_Bool = true;
 				m_activitySort_Red_list.Add(activitySort);
-				flag = true;
+				isRed = true;
 			}
 			else
 			{
@@ -2533,11 +2533,11 @@ internal static class ActivityManage
 				m_activitySort_NOT_Red_list.Add(activitySort);
 			}
 		}
-		else if (m_ActivityFuLiLXData.encendtime > 0 && flag2)
+		else if (m_ActivityFuLiLXData.encendtime > 0 && hasReward)
 		{
 			activitySort.m_Red_Bool = true;
 			m_activitySort_list.Add(activitySort);
-			flag = true;
+			isRed = true;
 		}
 		else
 		{
@@ -2548,7 +2548,7 @@ internal static class ActivityManage
 		{
 			return false;
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static bool analyseXueMaiGW()
@@ -2819,12 +2819,12 @@ internal static class ActivityManage
 
 	private static bool analyseSXHL()
 	{
-		bool flag = false;
+		bool isRed = false;
 		// Days past 7 add no tab. In the non-red-first path, the result is finally taken from
 		// ActivitySXHL.m_ShowShangXianHLRed, overriding the per-day check.
 		if (m_ActivitySXHLData.indexDay > 7)
 		{
-			return flag;
+			return isRed;
 		}
 		ActivitySort activitySort = new ActivitySort();
 		activitySort.m_ActivityId = 1u;
@@ -2838,13 +2838,13 @@ internal static class ActivityManage
 			{
 				activitySort.m_Red_Bool = true;
 				m_activitySort_Red_list.Add(activitySort);
-				flag = true;
+				isRed = true;
 			}
 			else
 			{
 				activitySort.m_Red_Bool = false;
 				m_activitySort_NOT_Red_list.Add(activitySort);
-				flag = false;
+				isRed = false;
 			}
 		}
 		else
@@ -2853,18 +2853,18 @@ internal static class ActivityManage
 			if (m_ActivitySXHLData.list[index] == 0)
 			{
 				activitySort.m_Red_Bool = true;
-				flag = true;
+				isRed = true;
 			}
 			else
 			{
 				activitySort.m_Red_Bool = false;
-				flag = false;
+				isRed = false;
 			}
 			activitySort.m_Red_Bool = ActivitySXHL.m_ShowShangXianHLRed;
-			flag = ActivitySXHL.m_ShowShangXianHLRed;
+			isRed = ActivitySXHL.m_ShowShangXianHLRed;
 			m_activitySort_list.Add(activitySort);
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static void analyseShare()
@@ -2907,31 +2907,31 @@ internal static class ActivityManage
 			jijinConfig.m_backunbind = cSVReader.NextUInt();
 			list.Add(jijinConfig);
 		}
-		bool flag = false;
+		bool isRed = false;
 		OneComData oneComDataByType = RoleInfo.getOneComDataByType(CommonEnum.COMDATA_ENUM.hadfund);
-		bool flag2 = false;
+		bool hadFund = false;
 		if (oneComDataByType != null && oneComDataByType.dnumber == 1)
 		{
-			flag2 = true;
+			hadFund = true;
 		}
 		for (int i = 0; i < list.Count; i++)
 		{
-			if (!flag2)
+			if (!hadFund)
 			{
 				continue;
 			}
-			bool flag3 = false;
+			bool claimed = false;
 			for (int j = 0; j < RoleInfo.m_fundbacklist.Count; j++)
 			{
 				if (list[i].m_defineid == RoleInfo.m_fundbacklist[j])
 				{
-					flag3 = true;
+					claimed = true;
 					break;
 				}
 			}
-			if (!flag3 && !(RoleInfo.m_uLevel < list[i].m_needlevel))
+			if (!claimed && !(RoleInfo.m_uLevel < list[i].m_needlevel))
 			{
-				flag = true;
+				isRed = true;
 			}
 		}
 		CSVReader cSVReader2 = new CSVReader("config/fundreward.csv");
@@ -2947,23 +2947,23 @@ internal static class ActivityManage
 		}
 		for (int k = 0; k < list2.Count; k++)
 		{
-			bool flag4 = true;
+			bool notClaimed = true;
 			for (int l = 0; l < RoleInfo.m_fundrewardlist.Count; l++)
 			{
 				if (RoleInfo.m_fundrewardlist[l] == list2[k].m_defineid)
 				{
-					flag4 = false;
+					notClaimed = false;
 					break;
 				}
 			}
-			if (m_Jijin_Data.buycount >= list2[k].m_neednum && flag4 && !(RoleInfo.m_uLevel < list2[k].m_levellimit))
+			if (m_Jijin_Data.buycount >= list2[k].m_neednum && notClaimed && !(RoleInfo.m_uLevel < list2[k].m_levellimit))
 			{
-				flag = true;
+				isRed = true;
 			}
 		}
 		if (isAddActivity)
 		{
-			if (flag)
+			if (isRed)
 			{
 				activitySort.m_ActivityId = 1u;
 				activitySort.m_ActivityType = ActivityType.KaiFuJJ;
@@ -2994,13 +2994,13 @@ internal static class ActivityManage
 				}
 			}
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static bool analyseMammon()
 	{
 		ActivitySort activitySort = new ActivitySort();
-		bool flag = false;
+		bool isRed = false;
 		if (m_Mammon_Data == null)
 		{
 			return false;
@@ -3009,14 +3009,14 @@ internal static class ActivityManage
 		// made today, or when 6 total worships were made and the accumulated reward is unclaimed.
 		if (m_Mammon_Data.data.LastWorshipTime == 0 && m_Mammon_Data.data.WorshipTimeCurDay != 3)
 		{
-			flag = true;
+			isRed = true;
 		}
 		if (m_Mammon_Data.data.WorshipTimeTotal == 6 && !m_Mammon_Data.data.GetAccumulateReward)
 		{
-			flag = true;
+			isRed = true;
 		}
 		activitySort.m_IsNewAct = 0;
-		if (flag)
+		if (isRed)
 		{
 			activitySort.m_ActivityId = 1u;
 			activitySort.m_ActivityType = ActivityType.Mammon;
@@ -3044,13 +3044,13 @@ internal static class ActivityManage
 				m_activitySort_list.Add(activitySort);
 			}
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static bool analyseVIPGift()
 	{
 		ActivitySort activitySort = new ActivitySort();
-		bool flag = false;
+		bool isRed = false;
 		if (m_VIP_Data == null)
 		{
 			return false;
@@ -3060,18 +3060,18 @@ internal static class ActivityManage
 		// yesterday's wraps to a huge bound.
 		if ((long)m_VIP_Data.daybuylist.Count < (long)(ulong)(RoleInfo.m_uVipLevel - m_VIP_Data.yesterdayvip + 1))
 		{
-			flag = true;
+			isRed = true;
 		}
 		// The weekly pack marker can be suppressed by m_MZLB_bool. The daily one cannot.
 		if ((long)m_VIP_Data.weekbuylist.Count < (long)(ulong)(RoleInfo.m_uVipLevel + 1))
 		{
 			if (!m_MZLB_bool)
 			{
-				flag = true;
+				isRed = true;
 			}
 		}
 		activitySort.m_IsNewAct = 0;
-		if (flag)
+		if (isRed)
 		{
 			activitySort.m_ActivityId = 1u;
 			activitySort.m_ActivityType = ActivityType.VipGift;
@@ -3099,18 +3099,18 @@ internal static class ActivityManage
 				m_activitySort_list.Add(activitySort);
 			}
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static bool analyseHaiWaiJF()
 	{
 		ActivitySort activitySort = new ActivitySort();
-		bool flag = false;
+		bool isRed = false;
 		if (m_HaiwaiJifenData.buttonType == 1)
 		{
-			flag = true;
+			isRed = true;
 		}
-		if (flag)
+		if (isRed)
 		{
 			activitySort.m_ActivityId = 1u;
 			activitySort.m_ActivityType = ActivityType.HaiWaiJF;
@@ -3138,21 +3138,21 @@ internal static class ActivityManage
 				m_activitySort_list.Add(activitySort);
 			}
 		}
-		return flag;
+		return isRed;
 	}
 
 	private static bool analyseDay7zdl()
 	{
 		bool result = false;
 		ActivitySort activitySort = new ActivitySort();
-		bool flag = false;
+		bool inRanking = false;
 		if (m_GetList != null)
 		{
 			for (int i = 0; i < m_GetList.list.Count; i++)
 			{
 				if (RoleInfo.m_strGuid == m_GetList.list[i].playerId)
 				{
-					flag = true;
+					inRanking = true;
 				}
 			}
 		}
@@ -3160,7 +3160,7 @@ internal static class ActivityManage
 		// The ranking reward is flagged only after the ranking phase ended (m_endtime 0), the
 		// claim window is still open, the player appears in the ranking list and the common-data
 		// flag says not yet claimed.
-		if (flag && m_endtime == 0 && m_encendtime > 0 && oneComDataByType.dnumber == 0)
+		if (inRanking && m_endtime == 0 && m_encendtime > 0 && oneComDataByType.dnumber == 0)
 		{
 			activitySort.m_ActivityId = 1u;
 			activitySort.m_ActivityType = ActivityType.Day7zdl;
@@ -3201,24 +3201,24 @@ internal static class ActivityManage
 		{
 			return false;
 		}
-		bool flag = false;
+		bool isRed = false;
 		for (int i = 0; i < m_list_Yueka.Count; i++)
 		{
 			// Card type 2 needs days left and an unclaimed reward. Card type 3 is flagged only
 			// when exactly 2 is left.
 			if (m_list_Yueka[i].enctype == 2 && m_list_Yueka[i].left > 0 && m_list_Yueka[i].get == 0)
 			{
-				flag = true;
+				isRed = true;
 				break;
 			}
 			if (m_list_Yueka[i].enctype == 3 && m_list_Yueka[i].left == 2 && m_list_Yueka[i].get == 0)
 			{
-				flag = true;
+				isRed = true;
 				break;
 			}
 		}
 		activitySort.m_IsNewAct = 0;
-		if (flag)
+		if (isRed)
 		{
 			activitySort.m_ActivityId = 1u;
 			activitySort.m_ActivityType = ActivityType.MonthCard;
@@ -3476,16 +3476,16 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 					break;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -3541,12 +3541,12 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 					break;
 				}
 			}
@@ -3560,7 +3560,7 @@ internal static class ActivityManage
 			{
 				m_nQiLingActivityID = m_ActivityDataList[i].id;
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -3636,16 +3636,16 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 					break;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -3699,16 +3699,16 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 					break;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -3763,7 +3763,7 @@ internal static class ActivityManage
 			}
 			for (int j = 0; j < m_ActivityDataList[i].listitem.Count; j++)
 			{
-				bool flag = true;
+				bool canExchange = true;
 				List<OneReward> reward = m_ActivityDataList[i].listitem[j].reward;
 				// Only the first `exchange` entries of the reward list are the cost of the
 				// exchange. Every one must be covered by the player's holdings for the row to
@@ -3771,16 +3771,16 @@ internal static class ActivityManage
 				for (int k = 0; k < m_ActivityDataList[i].listitem[j].exchange; k++)
 				{
 					uint refType = reward[k].RewardType;
-					uint num = reward[k].defineid;
+					uint defineId = reward[k].defineid;
 					uint count = reward[k].count;
-					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)refType, num);
-					uint num2 = itemHaveNum(rewardItem);
-					if (num2 < count)
+					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)refType, defineId);
+					uint haveCount = itemHaveNum(rewardItem);
+					if (haveCount < count)
 					{
-						flag = false;
+						canExchange = false;
 					}
 				}
-				if (flag)
+				if (canExchange)
 				{
 					result = true;
 					return result;
@@ -3808,7 +3808,7 @@ internal static class ActivityManage
 			}
 			for (int j = 0; j < m_ActivityDataList[i].listitem.Count; j++)
 			{
-				bool flag = true;
+				bool canExchange = true;
 				// A row with left 0 can no longer be exchanged, so its costs are not checked.
 				if (m_ActivityDataList[i].listitem[j].left != 0)
 				{
@@ -3816,21 +3816,21 @@ internal static class ActivityManage
 					for (int k = 0; k < m_ActivityDataList[i].listitem[j].exchange; k++)
 					{
 						uint refType = reward[k].RewardType;
-						uint num = reward[k].defineid;
+						uint defineId = reward[k].defineid;
 						uint count = reward[k].count;
-						Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)refType, num);
-						uint num2 = itemHaveNum(rewardItem);
-						if (num2 < count)
+						Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)refType, defineId);
+						uint haveCount = itemHaveNum(rewardItem);
+						if (haveCount < count)
 						{
-							flag = false;
+							canExchange = false;
 						}
 					}
 				}
 				else
 				{
-					flag = false;
+					canExchange = false;
 				}
-				if (flag)
+				if (canExchange)
 				{
 					result = true;
 					return result;
@@ -3847,59 +3847,59 @@ internal static class ActivityManage
 	/// </summary>
 	internal static uint itemHaveNum(Item.Config item)
 	{
-		uint num = 0u;
+		uint haveCount = 0u;
 		if (item.m_Type == Item.ItemType.Partner)
 		{
-			num = RolePartner.BagGetPartnerCount(item.m_uID);
+			haveCount = RolePartner.BagGetPartnerCount(item.m_uID);
 		}
 		else if (item.m_Type == Item.ItemType.Equip)
 		{
-			num = RoleItem.GetPlayerEquipCount(item.m_uID);
+			haveCount = RoleItem.GetPlayerEquipCount(item.m_uID);
 		}
 		else if (item.m_Type == Item.ItemType.Fabao)
 		{
-			num = RoleItem.GetPlayerFabaoCount(item.m_uID);
+			haveCount = RoleItem.GetPlayerFabaoCount(item.m_uID);
 		}
 		else if (item.m_Type == Item.ItemType.AutoUse)
 		{
 			if (item.m_uID == 50001)
 			{
-				num = RoleInfo.m_uMoney;
+				haveCount = RoleInfo.m_uMoney;
 			}
 			else if (item.m_uID == 50002)
 			{
-				num = RoleInfo.m_uDiamond;
+				haveCount = RoleInfo.m_uDiamond;
 			}
 			else if (item.m_uID == 50003)
 			{
-				num = RoleInfo.m_uCanjuan;
+				haveCount = RoleInfo.m_uCanjuan;
 			}
 			else if (item.m_uID == 50004)
 			{
-				num = RoleInfo.m_uYongMoney;
+				haveCount = RoleInfo.m_uYongMoney;
 			}
 			else if (item.m_uID == 50005)
 			{
-				num = RoleInfo.m_uJunGong;
+				haveCount = RoleInfo.m_uJunGong;
 			}
 			else if (item.m_uID == 50013)
 			{
-				num = RoleInfo.m_uJuntuan;
+				haveCount = RoleInfo.m_uJuntuan;
 			}
 			else if (item.m_uID == 50006)
 			{
-				num = RoleInfo.m_uDreamMoney;
+				haveCount = RoleInfo.m_uDreamMoney;
 			}
 			else if (item.m_uID == 50007)
 			{
-				num = RoleInfo.m_uPrestige;
+				haveCount = RoleInfo.m_uPrestige;
 			}
 		}
 		else
 		{
-			num = RoleItem.GetPlayerCommodityCount(item.m_uID);
+			haveCount = RoleItem.GetPlayerCommodityCount(item.m_uID);
 		}
-		return num;
+		return haveCount;
 	}
 
 	private static bool analyseFuZiDH()
@@ -3917,10 +3917,10 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
-			flag = judgeFuZiDHRed();
-			result = flag;
-			if (flag)
+			bool isRed = false;
+			isRed = judgeFuZiDHRed();
+			result = isRed;
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -3983,10 +3983,10 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
-			flag = judgeJieRiDHRed();
-			result = flag;
-			if (flag)
+			bool isRed = false;
+			isRed = judgeJieRiDHRed();
+			result = isRed;
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -4046,15 +4046,15 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < m_daojuRedJudgeList.Count; j++)
 			{
 				if (m_daojuRedJudgeList[j].m_id == m_ActivityDataList[i].id && !m_daojuRedJudgeList[j].m_red_bool)
 				{
-					flag = true;
+					isRed = true;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -4141,16 +4141,16 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 					break;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -4229,16 +4229,16 @@ internal static class ActivityManage
 			{
 				continue;
 			}
-			bool flag = false;
+			bool isRed = false;
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;
@@ -4288,7 +4288,7 @@ internal static class ActivityManage
 			return false;
 		}
 		ActivitySort activitySort = new ActivitySort();
-		bool flag = false;
+		bool isRed = false;
 		TimeSpan serverTimeSpanNow = RoleInfo.getServerTimeSpanNow();
 		int hours = serverTimeSpanNow.Hours;
 		if (m_chargeType == 0)
@@ -4296,21 +4296,21 @@ internal static class ActivityManage
 		}
 		else if (m_chargeType == 1 && m_Breakfast == 0)
 		{
-			flag = true;
+			isRed = true;
 		}
 		else if (m_chargeType == 2 && m_Lunch == 0)
 		{
-			flag = true;
+			isRed = true;
 		}
 		else if (m_chargeType == 3 && m_Dinner == 0)
 		{
-			flag = true;
+			isRed = true;
 		}
 		else if (m_chargeType == 4 && m_Supper == 0)
 		{
-			flag = true;
+			isRed = true;
 		}
-		if (flag)
+		if (isRed)
 		{
 			activitySort.m_ActivityId = 1u;
 			activitySort.m_ActivityType = ActivityType.Wine;
@@ -4340,7 +4340,7 @@ internal static class ActivityManage
 				m_activitySort_list.Add(activitySort);
 			}
 		}
-		return flag;
+		return isRed;
 	}
 
 	internal static bool JudgeRewardBagFull(List<UIGetRewards.RewardInfo> listItems)
@@ -4474,16 +4474,16 @@ internal static class ActivityManage
 				continue;
 			}
 			List<ActivityListItem> listitem = m_ActivityDataList[i].listitem;
-			bool flag = false;
+			bool isRed = false;
 			for (int j = 0; j < listitem.Count; j++)
 			{
 				if (listitem[j].show == 2)
 				{
-					flag = true;
+					isRed = true;
 					break;
 				}
 			}
-			if (flag)
+			if (isRed)
 			{
 				activitySort = new ActivitySort();
 				activitySort.m_ActivityId = m_ActivityDataList[i].id;

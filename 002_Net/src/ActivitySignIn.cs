@@ -183,11 +183,11 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                         for (int k = 0; k < strArry.Length / 3; k++)
                         {
                             uint numId = Convert.ToUInt32(strArry[k * 3 + 1]);
-                            uint num = Convert.ToUInt32(strArry[k * 3 + 2]);
+                            uint count = Convert.ToUInt32(strArry[k * 3 + 2]);
                             uint type = Convert.ToUInt32(strArry[k * 3]);
                             // The bag check runs per item, before anything is sent. One full bag
                             // type cancels the whole request.
-                            if (GameCommon.checkBagFull((Item.ItemType)type, num))
+                            if (GameCommon.checkBagFull((Item.ItemType)type, count))
                             {
                                 TipsManage.ShowTips(StringManager.GetString("BUQIAN_BEIBAO_FULL"), 2, false);
                                 return;
@@ -195,7 +195,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                             UIGetRewards.RewardInfo rInfo = new UIGetRewards.RewardInfo();
                             rInfo.id = numId;
                             rInfo.itemtype = System.Convert.ToByte(type);
-                            rInfo.num = num;
+                            rInfo.num = count;
                             listReward.Add(rInfo);
                             // A VIP player at or above the row's level gets a second, identical
                             // entry rather than a doubled count.
@@ -206,7 +206,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                                     UIGetRewards.RewardInfo rInfo1 = new UIGetRewards.RewardInfo();
                                     rInfo1.id = numId;
                                     rInfo1.itemtype = System.Convert.ToByte(type);
-                                    rInfo1.num = num;
+                                    rInfo1.num = count;
                                     listReward.Add(rInfo1);
                                 }
                             }
@@ -259,9 +259,9 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                         for (int k = 0; k < strArry.Length / 3; k++)
                         {
                             uint numId = Convert.ToUInt32(strArry[k * 3 + 1]);
-                            uint num = Convert.ToUInt32(strArry[k * 3 + 2]);
+                            uint count = Convert.ToUInt32(strArry[k * 3 + 2]);
                             uint type = Convert.ToUInt32(strArry[k * 3]);
-                            if (GameCommon.checkBagFull((Item.ItemType)type, num))
+                            if (GameCommon.checkBagFull((Item.ItemType)type, count))
                             {
                                 TipsManage.ShowTips(StringManager.GetString("BUQIAN_BEIBAO_FULL"), 2, false);
                                 return;
@@ -269,7 +269,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                             UIGetRewards.RewardInfo rInfo = new UIGetRewards.RewardInfo();
                             rInfo.id = numId;
                             rInfo.itemtype = System.Convert.ToByte(type);
-                            rInfo.num = num;
+                            rInfo.num = count;
                             listReward.Add(rInfo);
                             if (m_signInlist[i + j].m_vipLevel > 0)
                             {//VIP等级奖励
@@ -278,7 +278,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                                     UIGetRewards.RewardInfo rInfo1 = new UIGetRewards.RewardInfo();
                                     rInfo1.id = numId;
                                     rInfo1.itemtype = System.Convert.ToByte(type);
-                                    rInfo1.num = num;
+                                    rInfo1.num = count;
                                     listReward.Add(rInfo1);
                                 }
                             }
@@ -365,7 +365,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                 int idx = i * 5 + j;
 
                 id = "tianshu_" + j;
-                UIText text = (UIText)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Text);
+                UIText dayText = (UIText)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Text);
                 id = "iconkuang_" + j;
                 UIImage imageBox = (UIImage)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Image);
 
@@ -373,7 +373,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                 UIIcon icon = (UIIcon)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Icon);
 
                 id = "num_" + j;
-                UIText num = (UIText)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Text);
+                UIText countText = (UIText)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Text);
 
                 id = "vipTipsBack_" + j;
                 UIImage vipTipsBack = (UIImage)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Image);
@@ -389,7 +389,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                 id = "vipTipsBackdiban_" + j;
                 UIImage vipTipsBackdiban_ = (UIImage)pItem.m_Collection.GetObject(id, UIObject.UIObjectType.Image);
                 // A cell missing any of its parts is skipped entirely.
-                if (text == null || icon == null || num == null || vipTipsBack == null || qiandao == null || imageBox == null ||
+                if (dayText == null || icon == null || countText == null || vipTipsBack == null || qiandao == null || imageBox == null ||
                     vipTipsBackdiban_==null ||iconkuang_Black_==null ||iconkuang_yiqiandao_==null )
                     continue;
                 qiandao.m_nClickType = 0;
@@ -402,24 +402,24 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                     if (sif == null) continue;
 
                     string t = string.Format(StringManager.GetString("SINGIN_4"), sif.m_id);
-                    text.SetText(t);
+                    dayText.SetText(t);
                     // The state is decided from the two server counters. Days up to alreaydtimes
                     // are claimed, days up to curtimes are claimable, and later days are locked.
                     int isSign = 0;//0可签到 1已签到 2不可签到
                     if (sif.m_id <= m_nomalSignOneData.alreaydtimes)
                     {
                         isSign = 1;
-                        text.SetText("#c676363" + t);
+                        dayText.SetText("#c676363" + t);
                     }
                     else if (sif.m_id > m_nomalSignOneData.alreaydtimes && sif.m_id <= m_nomalSignOneData.curtimes)
                     {
                         isSign = 0;
-                        text.SetText("#cad2b11" + t);
+                        dayText.SetText("#cad2b11" + t);
                     }
                     else
                     {
                         isSign = 2;
-                        text.SetText("#c5f3c5e" + t);
+                        dayText.SetText("#c5f3c5e" + t);
                     }
 
                     // Only the first triplet of a day is drawn in its cell, even if the string
@@ -428,7 +428,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                     if (strArry.Length >= 3)
                     {
                         uint numId = Convert.ToUInt32(strArry[1]);
-                        uint num1 = Convert.ToUInt32(strArry[2]);
+                        uint itemCount = Convert.ToUInt32(strArry[2]);
                         uint type = Convert.ToUInt32(strArry[0]);
                         Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)type, numId);
                         if (rewardItem != null)
@@ -437,7 +437,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                             // cell's click keeps its own state and item.
                             icon.m_pCallBack = () => { showAwardsInfo(isSign, rewardItem); };
                             icon.LoadItem(rewardItem);
-                            num.SetText("X" + num1);
+                            countText.SetText("X" + itemCount);
                         }
 
                         if (sif.m_vipLevel != 0)
@@ -461,12 +461,12 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                         if (strArry.Length >= 3)
                         {
                             uint numId = Convert.ToUInt32(strArry[1]);
-                            uint num1 = Convert.ToUInt32(strArry[2]);
+                            uint itemCount = Convert.ToUInt32(strArry[2]);
                             uint type = Convert.ToUInt32(strArry[0]);
                             UIGetRewards.RewardInfo rInfo = new UIGetRewards.RewardInfo();
                             rInfo.id = numId;
                             rInfo.itemtype = (byte)type;
-                            rInfo.num = num1;
+                            rInfo.num = itemCount;
                             // This collects the rewards of claimable cells so that showAwardsInfo
                             // can check bag space before claiming.
                             m_rewardInfo1.Add(rInfo);
@@ -500,9 +500,9 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                     iconkuang_Black_.SetVisible(false);
                     iconkuang_yiqiandao_.SetVisible(false);
                     imageBox.SetVisible(false);
-                    text.SetVisible(false);
+                    dayText.SetVisible(false);
                     icon.SetVisible(false);
-                    num.SetVisible(false);
+                    countText.SetVisible(false);
                     vipTipsBack.SetVisible(false);
                     vipTipsBackdiban_.SetVisible(false);
                     qiandao.Destroy();
@@ -680,12 +680,12 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                         for (int k = 0; k < strArry.Length / 3; k++)
                         {
                             uint numId = Convert.ToUInt32(strArry[k * 3 + 1]);
-                            uint num = Convert.ToUInt32(strArry[k * 3 + 2]);
+                            uint count = Convert.ToUInt32(strArry[k * 3 + 2]);
                             uint type = Convert.ToUInt32(strArry[k * 3]);
                             UIGetRewards.RewardInfo rInfo = new UIGetRewards.RewardInfo();
                             rInfo.id = numId;
                             rInfo.itemtype = System.Convert.ToByte(type);
-                            rInfo.num = num;
+                            rInfo.num = count;
                             listReward.Add(rInfo);
                         }
                         UIGetRewards.ShowResult(listReward);
@@ -734,12 +734,12 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                             for (int k = 0; k < strArry.Length / 3; k++)
                             {
                                 uint numId = Convert.ToUInt32(strArry[k * 3 + 1]);
-                                uint num = Convert.ToUInt32(strArry[k * 3 + 2]);
+                                uint count = Convert.ToUInt32(strArry[k * 3 + 2]);
                                 uint type = Convert.ToUInt32(strArry[k * 3]);
                                 UIGetRewards.RewardInfo rInfo = new UIGetRewards.RewardInfo();
                                 rInfo.id = numId;
                                 rInfo.itemtype = System.Convert.ToByte(type);
-                                rInfo.num = num;
+                                rInfo.num = count;
                                 listReward.Add(rInfo);
                                 if (sif.m_vipLevel > 0)
                                 {//VIP等级奖励
@@ -748,7 +748,7 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                                         UIGetRewards.RewardInfo rInfo1 = new UIGetRewards.RewardInfo();
                                         rInfo1.id = numId;
                                         rInfo1.itemtype = System.Convert.ToByte(type);
-                                        rInfo1.num = num;
+                                        rInfo1.num = count;
                                         listReward.Add(rInfo1);
                                     }
                                 }
@@ -767,12 +767,12 @@ internal class ActivitySignIn : IGameUI<ActivitySignIn>
                         for (int k = 0; k < strArry.Length / 3; k++)
                         {
                             uint numId = Convert.ToUInt32(strArry[k * 3 + 1]);
-                            uint num = Convert.ToUInt32(strArry[k * 3 + 2]);
+                            uint count = Convert.ToUInt32(strArry[k * 3 + 2]);
                             uint type = Convert.ToUInt32(strArry[k * 3]);
                             UIGetRewards.RewardInfo rInfo = new UIGetRewards.RewardInfo();
                             rInfo.id = numId;
                             rInfo.itemtype = System.Convert.ToByte(type);
-                            rInfo.num = num;
+                            rInfo.num = count;
                             listReward.Add(rInfo);
                         }
                         UIGetRewards.ShowResult(listReward);

@@ -355,15 +355,15 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                 this.m_WeekListGet.Sort();
                 for (int l = 0; l < 13; l++)
                 {
-                    bool flag = false;
+                    bool isBought = false;
                     for (int m = 0; m < this.m_WeekListGet.Count; m++)
                     {
                         if (l == this.m_WeekListGet[m])
                         {
-                            flag = true;
+                            isBought = true;
                         }
                     }
-                    if (!flag)
+                    if (!isBought)
                     {
                         this.m_WeekListNotGet.Add(l);
                     }
@@ -445,17 +445,17 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         uIButton2.SetVisible(false);
         uIButton3.SetVisible(false);
         uIImage4.SetVisible(false);
-        bool flag = false;
+        bool isBought = false;
         for (int i = 0; i < this.m_WeekListGet.Count; i++)
         {
             if (index == this.m_WeekListGet[i])
             {
-                flag = true;
+                isBought = true;
                 break;
             }
         }
         // Bought rows hide the buy button, prices and diamond icons, and show the bought mark.
-        if (flag)
+        if (isBought)
         {
             uIButton.SetVisible(false);
             uIImage4.SetVisible(true);
@@ -488,33 +488,33 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         this.m_index_week = VipLv;
         uint icon_Cost = this.m_Vip_Config[VipLv].m_weekcost;
         string weekenc = this.m_Vip_Config[VipLv].m_weekenc;
-        string[] array = weekenc.Split(new char[]
+        string[] parts = weekenc.Split(new char[]
 		{
 			'-'
 		});
-        uint id = Convert.ToUInt32(array[1]);
-        uint num2 = Convert.ToUInt32(array[2]);
-        uint type = Convert.ToUInt32(array[0]);
+        uint id = Convert.ToUInt32(parts[1]);
+        uint count = Convert.ToUInt32(parts[2]);
+        uint type = Convert.ToUInt32(parts[0]);
         Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
         this.m_icon_Award_week.LoadItem(rewardItem, true);
         this.m_icon_Award_week.m_pCallBack = delegate
         {
             this.showAwardsInfo(rewardItem);
         };
-        this.m_text_Icon_Num.SetText("X" + num2.ToString());
+        this.m_text_Icon_Num.SetText("X" + count.ToString());
         this.m_text_Price_Now.SetText(string.Format(StringManager.GetString("VIPGIFT_2"), this.m_Vip_Config[VipLv].m_weekcost));
         this.m_text_Price_Old.SetText(string.Format(StringManager.GetString("VIPGIFT_3"), this.m_Vip_Config[VipLv].m_weekcost * 2u));
         this.m_text_Info_1.SetText(string.Format(StringManager.GetString("VIPGIFT_5"), VipLv));
-        bool flag = false;
+        bool isBought = false;
         // Decides bought status from the server list directly, independent of m_WeekListGet.
         for (int i = 0; i < ActivityManage.m_VIP_Data.weekbuylist.Count; i++)
         {
             if (VipLv == ActivityManage.m_VIP_Data.weekbuylist[i])
             {
-                flag = true;
+                isBought = true;
             }
         }
-        if (flag)
+        if (isBought)
         {
             this.m_button_Week_Buy.SetState(2);
             this.m_Text_Buy.SetText(string.Format(StringManager.GetString("SHOP_HAS_BUY"), new object[0]));
@@ -554,43 +554,43 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
     {
         this.m_list_MeiRi.Clear();
         UIList.Element element = null;
-        bool flag = false;
+        bool topClaimed = false;
         List<int> list = new List<int>();
         List<int> list2 = new List<int>();
-        int num = 0;
+        int rowCount = 0;
         // Level 12 on both days with nothing claimed: the count is 0 here and level 12 is added
         // below.
         if (RoleInfo.m_uVipLevel == 12u && ActivityManage.m_VIP_Data.yesterdayvip == 12 && ActivityManage.m_VIP_Data.daybuylist.Count == 0)
         {
-            num = 0;
+            rowCount = 0;
         }
         else if (RoleInfo.m_uVipLevel == 12u && ActivityManage.m_VIP_Data.yesterdayvip != 12)
         {
             // Row count = today - yesterday + 1, e.g. yesterday 3, today 5 gives levels 3, 4, 5.
             // The uint subtraction expects today to be at least yesterday.
-            num = (int)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1);
+            rowCount = (int)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1);
         }
         else
         {
-            num = (int)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1);
+            rowCount = (int)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1);
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < rowCount; i++)
         {
-            bool flag2 = false;
+            bool isClaimed = false;
             for (int j = 0; j < ActivityManage.m_VIP_Data.daybuylist.Count; j++)
             {
                 // Once level 12 has been claimed, no next-level row is added.
                 if (ActivityManage.m_VIP_Data.daybuylist[j] == 12)
                 {
-                    flag = true;
+                    topClaimed = true;
                 }
                 if (ActivityManage.m_VIP_Data.daybuylist[j] == ActivityManage.m_VIP_Data.yesterdayvip + i)
                 {
-                    flag2 = true;
+                    isClaimed = true;
                     break;
                 }
             }
-            if (flag2)
+            if (isClaimed)
             {
                 list2.Add(ActivityManage.m_VIP_Data.yesterdayvip + i);
             }
@@ -604,7 +604,7 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             list.Add((int)RoleInfo.m_uVipLevel);
         }
         list2.Sort();
-        if (flag)
+        if (topClaimed)
         {
 
         }
@@ -698,7 +698,7 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             // unmatched rows keep the prefab's default visibility.
             if (ActivityManage.m_VIP_Data.daybuylist.Count != 0 && i < ActivityManage.m_VIP_Data.daybuylist.Count)
             {
-                bool flag = false;
+                bool isClaimed = false;
                 for (int j = 0; j < ActivityManage.m_VIP_Data.daybuylist.Count; j++)
                 {
                     if (day_Get_Lsit[index] == ActivityManage.m_VIP_Data.daybuylist[j])
@@ -711,11 +711,11 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                         uIButton2.SetVisible(false);
                         uIButton3.SetVisible(false);
                         uIText2.SetVisible(false);
-                        flag = true;
+                        isClaimed = true;
                         break;
                     }
                 }
-                if (flag)
+                if (isClaimed)
                 {
                     break;
                 }
@@ -749,46 +749,46 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         }
         List<UIIcon> list = this.setItemIcon(element);
         List<UIText> list2 = this.setItemIconNum(element);
-        string text = null;
+        string rewardText = null;
         // m_dayenc holds reward triples joined by '-': "type-id-count-type-id-count...". Its
         // length / 3 is the number of rewards, and any leftover fields are ignored.
         string dayenc = this.m_Vip_Config[VipLv].m_dayenc;
-        string[] array = dayenc.Split(new char[]
+        string[] fields = dayenc.Split(new char[]
 		{
 			'-'
 		});
         // Only six icon slots exist, so more than six triples would index past the slot lists.
-        int num = array.Length / 3;
+        int rewardCount = fields.Length / 3;
         int j2;
-        for (j2 = 0; j2 < num; j2++)
+        for (j2 = 0; j2 < rewardCount; j2++)
         {
-            text += string.Concat(new string[]
+            rewardText += string.Concat(new string[]
 			{
-				array[j2 * 3],
+				fields[j2 * 3],
 				"-",
-				array[j2 * 3 + 1],
+				fields[j2 * 3 + 1],
 				"-",
-				array[j2 * 3 + 2],
+				fields[j2 * 3 + 2],
 				";"
 			});
         }
-        string[] array2 = text.Split(new char[]
+        string[] entries = rewardText.Split(new char[]
 		{
 			';'
 		});
-        for (j2 = 0; j2 < num; j2++)
+        for (j2 = 0; j2 < rewardCount; j2++)
         {
-            string[] array3 = array2[j2].Split(new char[]
+            string[] parts = entries[j2].Split(new char[]
 			{
 				'-'
 			});
-            // text ends with ';', so splitting adds one empty trailing entry; the loop stops at
-            // num and never reaches it.
-            if (array3.Length >= 3)
+            // rewardText ends with ';', so splitting adds one empty trailing entry; the loop stops at
+            // rewardCount and never reaches it.
+            if (parts.Length >= 3)
             {
-                uint id = Convert.ToUInt32(array3[1]);
-                uint num2 = Convert.ToUInt32(array3[2]);
-                uint type = Convert.ToUInt32(array3[0]);
+                uint id = Convert.ToUInt32(parts[1]);
+                uint count = Convert.ToUInt32(parts[2]);
+                uint type = Convert.ToUInt32(parts[0]);
                 Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
                 if (rewardItem == null)
                 {
@@ -802,7 +802,7 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                 {
                     this.showAwardsInfo(rewardItem);
                 };
-                list2[j2].SetText("X" + num2.ToString());
+                list2[j2].SetText("X" + count.ToString());
             }
         }
     }
@@ -914,23 +914,23 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
     /// </summary>
     internal string GetOnlineStringByNum(int timeNum)
     {
-        string text = "";
-        int num3 = timeNum / 86400;
-        int num4 = timeNum / 3600 % 24;
-        int num5 = timeNum % 3600 / 60;
-        int num6 = timeNum % 60;
-        text = string.Concat(new string[]
+        string timeText = "";
+        int days = timeNum / 86400;
+        int hours = timeNum / 3600 % 24;
+        int minutes = timeNum % 3600 / 60;
+        int seconds = timeNum % 60;
+        timeText = string.Concat(new string[]
 		{
-			num3.ToString(),
+			days.ToString(),
 			StringManager.GetString("TIME_DAY"),
-			num4.ToString(),
+			hours.ToString(),
 			StringManager.GetString("TIME_HOUR"),
-			num5.ToString(),
+			minutes.ToString(),
 			StringManager.GetString("TIME_MINUTE"),
-			num6.ToString(),
+			seconds.ToString(),
 			StringManager.GetString("TIME_SECOND")
 		});
-        return text;
+        return timeText;
     }
 
     internal override void OnUpdate()
@@ -940,17 +940,17 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         // Only runs when a show model exists; m_objShowGirl is never assigned in this class.
         if (null != this.m_objShowGirl && this.m_objShowGirl.m_RenderInstance.m_bComplete)
         {
-            float num = GameRoot.m_fTimeSinceGameStart - this.m_fActionTime;
-            if (num > 0f)
+            float elapsed = GameRoot.m_fTimeSinceGameStart - this.m_fActionTime;
+            if (elapsed > 0f)
             {
                 if (this.m_bNextSpecial)
                 {
 
                     // Range(int, int) excludes the upper bound, so only the special actions at
                     // indices 1..4 are picked.
-                    int num2 = UnityEngine.Random.Range(1, 5);
-                    this.m_objShowGirl.m_RenderInstance.PlayAnim(this.m_strActions[num2], 0f, 0f, false);
-                    this.m_fActionTime = GameRoot.m_fTimeSinceGameStart + this.m_objShowGirl.m_RenderInstance.GetAnimLength(this.m_strActions[num2]);
+                    int actionIndex = UnityEngine.Random.Range(1, 5);
+                    this.m_objShowGirl.m_RenderInstance.PlayAnim(this.m_strActions[actionIndex], 0f, 0f, false);
+                    this.m_fActionTime = GameRoot.m_fTimeSinceGameStart + this.m_objShowGirl.m_RenderInstance.GetAnimLength(this.m_strActions[actionIndex]);
                     this.m_bNextSpecial = false;
                 }
                 else
@@ -970,8 +970,8 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         // The cast to int makes a wrapped or zero reset time show all zeros.
         if ((int)ActivityManage.m_VIP_Data.weekresettime <= 0)
         {
-            string text = "0" + StringManager.GetString("TIME_DAY") + "0" + StringManager.GetString("TIME_HOUR") + "0" + StringManager.GetString("TIME_MINUTE") + "0" + StringManager.GetString("TIME_SECOND");
-            uIText.SetText(text);
+            string zeroText = "0" + StringManager.GetString("TIME_DAY") + "0" + StringManager.GetString("TIME_HOUR") + "0" + StringManager.GetString("TIME_MINUTE") + "0" + StringManager.GetString("TIME_SECOND");
+            uIText.SetText(zeroText);
         }
         else
         {
@@ -1204,42 +1204,42 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             // index.
             if (this.m_Vip_Config[i].m_defineid == (uint)level && enctype == 1u)
             {
-                string text = null;
+                string dayText = null;
                 string dayenc = this.m_Vip_Config[(int)level].m_dayenc;
-                string[] array = dayenc.Split(new char[]
+                string[] dayFields = dayenc.Split(new char[]
 				{
 					'-'
 				});
-                int num = array.Length / 3;
+                int dayCount = dayFields.Length / 3;
                 int j;
-                for (j = 0; j < num; j++)
+                for (j = 0; j < dayCount; j++)
                 {
-                    text = string.Concat(new string[]
+                    dayText = string.Concat(new string[]
 					{
-						text,
-						array[j * 3],
+						dayText,
+						dayFields[j * 3],
 						"-",
-						array[j * 3 + 1],
+						dayFields[j * 3 + 1],
 						"-",
-						array[j * 3 + 2],
+						dayFields[j * 3 + 2],
 						";"
 					});
                 }
-                string[] array2 = text.Split(new char[]
+                string[] dayEntries = dayText.Split(new char[]
 				{
 					';'
 				});
-                for (j = 0; j < num; j++)
+                for (j = 0; j < dayCount; j++)
                 {
-                    string[] array3 = array2[j].Split(new char[]
+                    string[] dayParts = dayEntries[j].Split(new char[]
 					{
 						'-'
 					});
-                    if (array3.Length >= 3)
+                    if (dayParts.Length >= 3)
                     {
-                        uint id = Convert.ToUInt32(array3[1]);
-                        uint num2 = Convert.ToUInt32(array3[2]);
-                        uint type = Convert.ToUInt32(array3[0]);
+                        uint id = Convert.ToUInt32(dayParts[1]);
+                        uint count = Convert.ToUInt32(dayParts[2]);
+                        uint type = Convert.ToUInt32(dayParts[0]);
                         Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
                         if (rewardItem == null)
                         {
@@ -1249,7 +1249,7 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                         }
                         UIGetRewards.RewardInfo rewardInfo = new UIGetRewards.RewardInfo();
                         rewardInfo.id = id;
-                        rewardInfo.num = num2;
+                        rewardInfo.num = count;
                         rewardInfo.itemtype = (byte)type;
                         list.Add(rewardInfo);
                     }
@@ -1260,42 +1260,42 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                 // Rebuilds from ActivityManage data, so that data must already include this
                 // purchase for the tier to show as bought.
                 this.createWeekList(true);
-                string text2 = null;
+                string weekText = null;
                 string weekenc = this.m_Vip_Config[(int)level].m_weekenc;
-                string[] array4 = weekenc.Split(new char[]
+                string[] weekFields = weekenc.Split(new char[]
 				{
 					'-'
 				});
-                int num3 = array4.Length / 3;
+                int weekCount = weekFields.Length / 3;
                 int j;
-                for (j = 0; j < num3; j++)
+                for (j = 0; j < weekCount; j++)
                 {
-                    text2 = string.Concat(new string[]
+                    weekText = string.Concat(new string[]
 					{
-						text2,
-						array4[j * 3],
+						weekText,
+						weekFields[j * 3],
 						"-",
-						array4[j * 3 + 1],
+						weekFields[j * 3 + 1],
 						"-",
-						array4[j * 3 + 2],
+						weekFields[j * 3 + 2],
 						";"
 					});
                 }
-                string[] array5 = text2.Split(new char[]
+                string[] weekEntries = weekText.Split(new char[]
 				{
 					';'
 				});
-                for (j = 0; j < num3; j++)
+                for (j = 0; j < weekCount; j++)
                 {
-                    string[] array6 = array5[j].Split(new char[]
+                    string[] weekParts = weekEntries[j].Split(new char[]
 					{
 						'-'
 					});
-                    if (array6.Length >= 3)
+                    if (weekParts.Length >= 3)
                     {
-                        uint id = Convert.ToUInt32(array6[1]);
-                        uint num2 = Convert.ToUInt32(array6[2]);
-                        uint type = Convert.ToUInt32(array6[0]);
+                        uint id = Convert.ToUInt32(weekParts[1]);
+                        uint count = Convert.ToUInt32(weekParts[2]);
+                        uint type = Convert.ToUInt32(weekParts[0]);
                         Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)type, id);
                         if (rewardItem == null)
                         {
@@ -1303,7 +1303,7 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                         }
                         UIGetRewards.RewardInfo rewardInfo = new UIGetRewards.RewardInfo();
                         rewardInfo.id = id;
-                        rewardInfo.num = num2;
+                        rewardInfo.num = count;
                         rewardInfo.itemtype = (byte)type;
                         list.Add(rewardInfo);
                     }

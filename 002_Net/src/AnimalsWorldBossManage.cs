@@ -198,15 +198,15 @@ internal static class AnimalsWorldBossManage
 		DateTime dateTime = RoleInfo.getServerDateTimeNow();
 		// The allowance grows by one per server hour past noon. Before noon this is negative, so
 		// at 09:00 it is -3.
-		int num = dateTime.Hour - 12;
+		int hoursPastNoon = dateTime.Hour - 12;
 		// Purchased attacks add to the allowance. With no personal info yet, both purchases and
 		// used attacks count as zero.
-		int num2 = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : ((int)AnimalsWorldBossManage.m_myinfolist[0].buytimes);
+		int boughtTimes = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : ((int)AnimalsWorldBossManage.m_myinfolist[0].buytimes);
 		// Example: at 15:00 with 2 bought and 4 used, the result is 10 + 3 + 2 - 4 = 11. Nothing
 		// clamps the result, so callers can see zero or negative values.
-		int num3 = 10 + num + num2;
-		int num4 = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : ((int)AnimalsWorldBossManage.m_myinfolist[0].atktimes);
-		return num3 - num4;
+		int totalTimes = 10 + hoursPastNoon + boughtTimes;
+		int usedTimes = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : ((int)AnimalsWorldBossManage.m_myinfolist[0].atktimes);
+		return totalTimes - usedTimes;
 	}
 
 	internal static void getWorldBossInfo()
@@ -575,37 +575,37 @@ internal static class AnimalsWorldBossManage
 		}
 		// The enum value doubles as the index into m_awardNeed, m_award and m_GetAwards, so types
 		// 0 and 1 must stay 0 and 1.
-		uint num = (uint)award_type;
-		uint num2 = 0u;
+		uint typeIndex = (uint)award_type;
+		uint progress = 0u;
 		if (award_type == WORLDBOSSAWARD_TYPE.WORLDBOSSAWARD_TYPE_0)
 		{
-			num2 = AnimalsWorldBossManage.m_myinfoexlist[0].ryvalue;
+			progress = AnimalsWorldBossManage.m_myinfoexlist[0].ryvalue;
 		}
 		else if (AnimalsWorldBossManage.m_upinfolist[0].level != 0u)
 		{
-			num2 = AnimalsWorldBossManage.m_upinfolist[0].level - 1u;
+			progress = AnimalsWorldBossManage.m_upinfolist[0].level - 1u;
 		}
 		else
 		{
-			num2 = 0u;
+			progress = 0u;
 		}
 		for (int i = 0; i < AnimalsWorldBossManage.m_WorldBossAwardsEXInfo.Count; i++)
 		{
 			WorldBossAwardsEXInfo worldBossAwardsEXInfo = AnimalsWorldBossManage.m_WorldBossAwardsEXInfo[i];
-			if (worldBossAwardsEXInfo != null && worldBossAwardsEXInfo.m_award[(int)num].Length > 0 && worldBossAwardsEXInfo.m_awardNeed[(int)num] != 0u)
+			if (worldBossAwardsEXInfo != null && worldBossAwardsEXInfo.m_award[(int)typeIndex].Length > 0 && worldBossAwardsEXInfo.m_awardNeed[(int)typeIndex] != 0u)
 			{
 				// Any non-zero value here means "not yet claimed". Finding the id in the claimed
 				// list sets it to 0.
-				uint num3 = 1000u;
-				for (int j = 0; j < AnimalsWorldBossManage.m_GetAwards[(int)num].Count; j++)
+				uint unclaimed = 1000u;
+				for (int j = 0; j < AnimalsWorldBossManage.m_GetAwards[(int)typeIndex].Count; j++)
 				{
-					if (worldBossAwardsEXInfo.m_id == (uint)AnimalsWorldBossManage.m_GetAwards[(int)num][j])
+					if (worldBossAwardsEXInfo.m_id == (uint)AnimalsWorldBossManage.m_GetAwards[(int)typeIndex][j])
 					{
-						num3 = 0u;
+						unclaimed = 0u;
 						break;
 					}
 				}
-				if (num3 != 0u && num2 >= worldBossAwardsEXInfo.m_awardNeed[(int)num])
+				if (unclaimed != 0u && progress >= worldBossAwardsEXInfo.m_awardNeed[(int)typeIndex])
 				{
 					return true;
 				}
@@ -619,11 +619,11 @@ internal static class AnimalsWorldBossManage
 	/// </summary>
 	internal static bool JudgeAwardRed()
 	{
-		bool flag = AnimalsWorldBossManage.checkCanGet(WORLDBOSSAWARD_TYPE.WORLDBOSSAWARD_TYPE_0);
-		if (!flag)
+		bool canGet = AnimalsWorldBossManage.checkCanGet(WORLDBOSSAWARD_TYPE.WORLDBOSSAWARD_TYPE_0);
+		if (!canGet)
 		{
-			flag = AnimalsWorldBossManage.checkCanGet(WORLDBOSSAWARD_TYPE.WORLDBOSSAWARD_TYPE_1);
+			canGet = AnimalsWorldBossManage.checkCanGet(WORLDBOSSAWARD_TYPE.WORLDBOSSAWARD_TYPE_1);
 		}
-		return flag;
+		return canGet;
 	}
 }

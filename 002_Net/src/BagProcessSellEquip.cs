@@ -67,22 +67,22 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 		this.m_ListEquipItem.AddRange(list2);
 		this.m_nColCount = 4;
 		this.m_nItemCount = this.m_ListEquipItem.Count;
-		int num = 0;
+		int row = 0;
 		UIList.Element element = null;
 		for (int j = 0; j < this.m_nItemCount; j++)
 		{
 			// The column within the row. A new line is added whenever the column wraps to 0, so
 			// item 5 goes to row 2, column 0.
-			int num2 = j % this.m_nColCount;
-			if (num2 == 0)
+			int col = j % this.m_nColCount;
+			if (col == 0)
 			{
 				element = this.m_sellList.AddLine(0, false, true, -1);
-				num++;
+				row++;
 			}
 			RoleItem.EquipItem item = this.m_ListEquipItem[j];
 			BagProcessSellEquip.ListElementData listElementData = new BagProcessSellEquip.ListElementData();
-			listElementData.m_x = num;
-			listElementData.m_y = num2;
+			listElementData.m_x = row;
+			listElementData.m_y = col;
 			listElementData.m_item = item;
 			listElementData.m_element = element;
 			if (j + 1 < this.m_nItemCount)
@@ -95,8 +95,8 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 			}
 			this.m_ListElement.Add(item.m_uuid, listElementData);
 			UIList.Element element1 = element;
-			int idx = num2;
-			UIImage uiimage = (UIImage)element1.m_Collection.GetObject("itembg" + num2, UIObject.UIObjectType.Image);
+			int idx = col;
+			UIImage uiimage = (UIImage)element1.m_Collection.GetObject("itembg" + col, UIObject.UIObjectType.Image);
 			// UserData on the background image holds the pick state: 0 means not picked and 1
 			// means picked. OnImageClickSell and sellBack read and write it.
 			uiimage.m_UserData = 0;
@@ -104,30 +104,30 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 			{
 				this.OnImageClickSell(element1, idx, item);
 			};
-			this.SetTitle(element1, num2, item.m_Config, item.m_Config.m_strName);
-			this.SetIcon(element1, num2, item.m_Config, delegate()
+			this.SetTitle(element1, col, item.m_Config, item.m_Config.m_strName);
+			this.SetIcon(element1, col, item.m_Config, delegate()
 			{
 				this.OnImageClickSell(element1, idx, item);
 			}, item);
-			this.SetLevel(element1, num2, item.m_Config, item.m_uLevel);
-			this.SetShuXingImage(element1, num2);
+			this.SetLevel(element1, col, item.m_Config, item.m_uLevel);
+			this.SetShuXingImage(element1, col);
 			// The sale price is the item's recycle value plus a bonus taken from m_ESellPrice by
 			// quality. A quality of 8 or more would index outside the eight-entry table.
 			uint uPrice = item.m_uRecyclebind + this.m_ESellPrice[item.m_Config.m_uQuality];
-			this.SetSellPrice(element1, num2, item.m_Config, uPrice);
-			this.SetAttr(element1, num2, item.m_Config, Item.GetAttributeDesc(item.m_Config.m_AttrBase, item.m_Config.m_AttrQH, item.m_uLevel - 1u, item.m_Config.m_AttrJL, item.m_uJLlevel, -1));
-			this.ShowJinglianAndJiban(element1, num2, item);
-			this.setElementSellImageVisible(element1, num2, false);
+			this.SetSellPrice(element1, col, item.m_Config, uPrice);
+			this.SetAttr(element1, col, item.m_Config, Item.GetAttributeDesc(item.m_Config.m_AttrBase, item.m_Config.m_AttrQH, item.m_uLevel - 1u, item.m_Config.m_AttrJL, item.m_uJLlevel, -1));
+			this.ShowJinglianAndJiban(element1, col, item);
+			this.setElementSellImageVisible(element1, col, false);
 		}
 		if (this.m_sellList.m_ListElement.Count > 0)
 		{
 			// When the last row is only partly filled, every object whose name ends in an unused
 			// column index gets hidden. For example, 10 items give a remainder of 2, so columns 2
 			// and 3 of the last row are hidden.
-			int num3 = this.m_nItemCount % this.m_nColCount;
-			if (num3 > 0)
+			int lastRowCount = this.m_nItemCount % this.m_nColCount;
+			if (lastRowCount > 0)
 			{
-				for (int k = num3; k < this.m_nColCount; k++)
+				for (int k = lastRowCount; k < this.m_nColCount; k++)
 				{
 					int count2 = element.m_Collection.m_ListObject.Count;
 					for (int l = 0; l < count2; l++)
@@ -174,8 +174,8 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 		UIImage uiimage = (UIImage)element.m_Collection.GetObject("itembg" + nObjectIndex, UIObject.UIObjectType.Image);
 		if (uiimage != null)
 		{
-			int num = (int)uiimage.m_UserData;
-			if (num < 1)
+			int pickState = (int)uiimage.m_UserData;
+			if (pickState < 1)
 			{
 				if (item.m_Config.m_uQuality > 4u)
 				{
@@ -288,24 +288,24 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 	internal void SetAttr(UIList.Element element, int nObjectIndex, Item.Config item, string str)
 	{
 		List<string> list = new List<string>();
-		string[] array = str.Split(new char[]
+		string[] lines = str.Split(new char[]
 		{
 			'\n'
 		});
-		if (array.Length >= 1)
+		if (lines.Length >= 1)
 		{
 			UIText uitext = (UIText)element.m_Collection.GetObject("txtitemattr" + nObjectIndex, UIObject.UIObjectType.Text);
-			uitext.SetText(array[0]);
+			uitext.SetText(lines[0]);
 		}
-		if (array.Length >= 2)
+		if (lines.Length >= 2)
 		{
 			UIText uitext2 = (UIText)element.m_Collection.GetObject("txtitemattrOther" + nObjectIndex, UIObject.UIObjectType.Text);
-			uitext2.SetText(array[1]);
+			uitext2.SetText(lines[1]);
 		}
 		int i;
 		string uiObjectName;
 		UIImage uiimage;
-		if (array.Length <= 0)
+		if (lines.Length <= 0)
 		{
 			uiObjectName = "daxinxikuang" + nObjectIndex;
 			uiimage = (UIImage)element.m_Collection.GetObject(uiObjectName, UIObject.UIObjectType.Image);
@@ -314,15 +314,15 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 			uiimage = (UIImage)element.m_Collection.GetObject(uiObjectName, UIObject.UIObjectType.Image);
 			uiimage.SetVisible(false);
 		}
-		else if (array.Length <= 1)
+		else if (lines.Length <= 1)
 		{
 			uiObjectName = "zhongxinxikuang" + nObjectIndex;
 			uiimage = (UIImage)element.m_Collection.GetObject(uiObjectName, UIObject.UIObjectType.Image);
 			uiimage.SetVisible(false);
 		}
-		for (i = 0; i < array.Length; i++)
+		for (i = 0; i < lines.Length; i++)
 		{
-			if (array[i].Length <= 0)
+			if (lines[i].Length <= 0)
 			{
 				if (i == 0)
 				{
@@ -520,13 +520,13 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 	private void showSellInfo()
 	{
 		this.m_sellCount.SetText(this.m_ListSellEquipItem.Count.ToString() + "/" + this.m_ListEquipItem.Count.ToString());
-		uint num = 0u;
+		uint totalPrice = 0u;
 		for (int i = 0; i < this.m_ListSellEquipItem.Count; i++)
 		{
 			// uint addition, so a very large total would wrap around instead of failing.
-			num += this.m_ListSellEquipItem[i].m_uRecyclebind + this.m_ESellPrice[this.m_ListSellEquipItem[i].m_Config.m_uQuality];
+			totalPrice += this.m_ListSellEquipItem[i].m_uRecyclebind + this.m_ESellPrice[this.m_ListSellEquipItem[i].m_Config.m_uQuality];
 		}
-		this.m_moneyCount.SetText(num.ToString());
+		this.m_moneyCount.SetText(totalPrice.ToString());
 	}
 
 	/// <summary>

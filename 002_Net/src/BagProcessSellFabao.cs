@@ -226,17 +226,17 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
             {
                 //最后一个元素
                 UIList.Element lastElement = m_sellList.m_ListElement[m_sellList.m_ListElement.Count - 1];
-                UIObject obj;
+                UIObject cellObject;
                 for (int i = value; i < m_nColCount; ++i)
                 {
                     // m_element still refers to the last line added by the loop above.
                     int count1 = m_element.m_Collection.m_ListObject.Count;
                     for (int j = 0; j < count1; j++)
                     {
-                        obj = m_element.m_Collection.m_ListObject[j] as UIObject;
-                        if (obj.m_strName.EndsWith(i.ToString()))
+                        cellObject = m_element.m_Collection.m_ListObject[j] as UIObject;
+                        if (cellObject.m_strName.EndsWith(i.ToString()))
                         {
-                            obj.SetVisible(false);
+                            cellObject.SetVisible(false);
                         }
                     }
                 }
@@ -386,17 +386,17 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
         // txtitemattrOther. A frame is hidden when its line is missing or empty: daxinxikuang for
         // line 0 and zhongxinxikuang for line 1.
         string[] list = str.Split(new char[] { '\n' });
-        UIText text1;
+        UIText attrText;
         UIImage image;
         if (list.Length >= 1)
         {
-            text1 = (UIText)element.m_Collection.GetObject("txtitemattr" + nObjectIndex, UIObject.UIObjectType.Text);
-            text1.SetText(list[0]);
+            attrText = (UIText)element.m_Collection.GetObject("txtitemattr" + nObjectIndex, UIObject.UIObjectType.Text);
+            attrText.SetText(list[0]);
         }
         if (list.Length >= 2)
         {
-            text1 = (UIText)element.m_Collection.GetObject("txtitemattrOther" + nObjectIndex, UIObject.UIObjectType.Text);
-            text1.SetText(list[1]);
+            attrText = (UIText)element.m_Collection.GetObject("txtitemattrOther" + nObjectIndex, UIObject.UIObjectType.Text);
+            attrText.SetText(list[1]);
         }
         // Split always returns at least one element, so the first branch is never taken. The
         // second branch hides the middle frame when the text has no newline.
@@ -450,8 +450,8 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
 
     internal void SetAttrExt(UIList.Element element, int nObjectIndex, string str)
     {
-        UIText text1 = (UIText)element.m_Collection.GetObject("txtitemattrOtherTwo" + nObjectIndex, UIObject.UIObjectType.Text);
-        text1.SetText(str);
+        UIText attrText = (UIText)element.m_Collection.GetObject("txtitemattrOtherTwo" + nObjectIndex, UIObject.UIObjectType.Text);
+        attrText.SetText(str);
         // An empty string hides the small frame. Nothing here makes it visible again for a cell
         // that is filled later.
         if (str.Length <= 0)
@@ -464,10 +464,10 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
 
     internal void SetTitle(UIList.Element element, int nObjectIndex, Item.Config item, string strTitle)
     {
-        UIText text1 = (UIText)element.m_Collection.GetObject("txt_title" + nObjectIndex, UIObject.UIObjectType.Text);
+        UIText titleText = (UIText)element.m_Collection.GetObject("txt_title" + nObjectIndex, UIObject.UIObjectType.Text);
 
         string itemColor = Item.GetColor(item.m_uQuality);
-        text1.SetText("#" + itemColor + strTitle);
+        titleText.SetText("#" + itemColor + strTitle);
     }
 
     internal void SetIcon(UIList.Element element, int nObjectIndex, Item.Config item, UIManager.UICallBackDelegate pCallBack, System.Object pUserData)
@@ -480,9 +480,9 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
 
     internal void SetLevel(UIList.Element element, int nObjectIndex, Item.Config item, uint uLevel)
     {
-        UIText text1 = (UIText)element.m_Collection.GetObject("txtlevel" + nObjectIndex, UIObject.UIObjectType.Text);
-        if (text1 == null) text1 = (UIText)element.m_Collection.GetObject("txtlevel" + nObjectIndex, UIObject.UIObjectType.Text);
-        text1.SetText(uLevel.ToString());
+        UIText levelText = (UIText)element.m_Collection.GetObject("txtlevel" + nObjectIndex, UIObject.UIObjectType.Text);
+        if (levelText == null) levelText = (UIText)element.m_Collection.GetObject("txtlevel" + nObjectIndex, UIObject.UIObjectType.Text);
+        levelText.SetText(uLevel.ToString());
     }
 
     internal void SetShuXingImage(UIList.Element element, int nObjectIndex)
@@ -496,8 +496,8 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
 
     internal void SetSellPrice(UIList.Element element, int nObjectIndex, Item.Config item, uint uPrice)
     {
-        UIText text1 = (UIText)element.m_Collection.GetObject("txt_price" + nObjectIndex, UIObject.UIObjectType.Text);
-        text1.SetText(uPrice.ToString());
+        UIText priceText = (UIText)element.m_Collection.GetObject("txt_price" + nObjectIndex, UIObject.UIObjectType.Text);
+        priceText.SetText(uPrice.ToString());
     }
 
     protected override void OnDestroy()
@@ -577,7 +577,7 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
         // overlay are reset before the qualifying items are picked again.
         m_ListSellFabaoItem.Clear();
         
-        int num = 0;
+        int pickedCount = 0;
         int lineindex = 0;
         UIList.Element element = null;
         // Walks the grid in the same order showFabaoSell built it, so item i sits on line i / 4 at
@@ -605,11 +605,11 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
             if (item.m_Config.m_uQuality <= 3 && item.m_uLevel == 1 && item.m_uJLlevel == 0)
             {
                 OnImageClickSell(element, m_nObjectIndex, item);
-                num++;
+                pickedCount++;
             }
 
         }
-        if (num < 1)
+        if (pickedCount < 1)
         {
             TipsManage.ShowTips(StringManager.GetString("BAG_SELL_NO_FABAO"), 2);
         }

@@ -71,24 +71,24 @@ class BattleSkillSkip : IGameUI<BattleSkillSkip>
             // Indexes all 12 fight slots without a null check, so every slot must hold an object.
             for (int i = 0; i < 12; i++)
             {
-                AIFightObject obj = AIManager.m_FightObject[i];
+                AIFightObject fightObject = AIManager.m_FightObject[i];
                 // Puts every fighter back at its start position, facing its main target.
-                obj.SetPosition(obj.m_vInitPos, obj.GetMainTargetRotation());
-                if (obj.m_Object != null)
+                fightObject.SetPosition(fightObject.m_vInitPos, fightObject.GetMainTargetRotation());
+                if (fightObject.m_Object != null)
                 {
-                    if (obj.m_Object.m_Action != null && obj.m_Object.m_Action is ActionAttack)
+                    if (fightObject.m_Object.m_Action != null && fightObject.m_Object.m_Action is ActionAttack)
                     {
-                        ActionAttack act = (ActionAttack)obj.m_Object.m_Action;
+                        ActionAttack act = (ActionAttack)fightObject.m_Object.m_Action;
                         // Clear the attack's processing flag before the switch to idle.
                         act.m_bProcessing = false;
                     }
 
-                    ActionIdle idle = obj.m_Object.SetAction<ActionIdle>();
+                    ActionIdle idle = fightObject.m_Object.SetAction<ActionIdle>();
                     if (idle != null)
                     {
                         // The idle animation plays only when the switch to idle returned an
                         // action.
-                        obj.m_Object.m_ObjectRender.PlayAnim("daiji_zhandou", 0.0f, 0.0f, true);
+                        fightObject.m_Object.m_ObjectRender.PlayAnim("daiji_zhandou", 0.0f, 0.0f, true);
                     }
                 }
             }
@@ -395,19 +395,19 @@ class BattleAllLose : IGameUI<BattleAllLose>
             m_BackBut[1].SetVisible(false);
         }
 
-        UIText text1 = element.m_Collection.SetText("txt_jinbi", uCoin.ToString());
-        UIText text3 = element.m_Collection.SetText("txt_exp", uExp.ToString());
+        UIText coinText = element.m_Collection.SetText("txt_jinbi", uCoin.ToString());
+        UIText expText = element.m_Collection.SetText("txt_exp", uExp.ToString());
 
-        UIText text5 = element.m_Collection.SetText("txt_other0", other.ToString());
+        UIText otherText = element.m_Collection.SetText("txt_other0", other.ToString());
         UIImage image = (UIImage)element.m_Collection.GetObject("other0");
         // With no extra reward, its icon and text are both hidden.
         if (other == 0)
         {
-            text5.SetVisible(false);
+            otherText.SetVisible(false);
             image.SetVisible(false);
         }
 
-        UIText text4 = (UIText)element.m_Collection.GetObject("textexp");
+        UIText expProgressText = (UIText)element.m_Collection.GetObject("textexp");
         UIProgress pro = (UIProgress)element.m_Collection.GetObject("level_jindu");
 
         // Experience needed for the next level. If the role already has that much or more, the bar
@@ -416,12 +416,12 @@ class BattleAllLose : IGameUI<BattleAllLose>
         if (RoleInfo.m_uExp < uCurLevelExp)
         {
             pro.SetValue((float)RoleInfo.m_uExp / (float)uCurLevelExp);
-            text4.SetText(RoleInfo.m_uExp.ToString() + "/" + uCurLevelExp.ToString());
+            expProgressText.SetText(RoleInfo.m_uExp.ToString() + "/" + uCurLevelExp.ToString());
         }
         else
         {
             pro.SetValue(1.0f);
-            text4.SetText(RoleInfo.m_uExp.ToString() + "/" + RoleInfo.m_uExp.ToString());
+            expProgressText.SetText(RoleInfo.m_uExp.ToString() + "/" + RoleInfo.m_uExp.ToString());
         }
 
         showGongGongInfo(element);

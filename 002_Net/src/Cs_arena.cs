@@ -42,8 +42,8 @@ internal class SC_ArenaHighestRankReward : ISerializePacket
 	{
 		OrgHighestRank = r.ReadUInt();
 		NewHighestRank = r.ReadUInt();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint index = 0u; index < count; index++)
 		{
 			ArenaRewardItem arenaRewardItem = new ArenaRewardItem();
 			arenaRewardItem.Deserialize(r);
@@ -104,8 +104,8 @@ internal class SC_ArenaPlayerList : ISerializePacket
 
 	internal override void Deserialize(GaldevioPacket r)
 	{
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint index = 0u; index < count; index++)
 		{
 			ArenaPlayerInfo arenaPlayerInfo = new ArenaPlayerInfo();
 			arenaPlayerInfo.Deserialize(r);
@@ -215,15 +215,15 @@ internal class SC_ArenaEnterBattle : ISerializePacket
 		// both lists.
 		CleanUp = r.ReadBool();
 		FacSkillAddExp = r.ReadUInt();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint rewardCount = r.ReadUInt();
+		for (uint rewardIndex = 0u; rewardIndex < rewardCount; rewardIndex++)
 		{
 			ArenaRewardItem arenaRewardItem = new ArenaRewardItem();
 			arenaRewardItem.Deserialize(r);
 			Reward.Add(arenaRewardItem);
 		}
-		uint num3 = r.ReadUInt();
-		for (uint num4 = 0u; num4 < num3; num4++)
+		uint cardCount = r.ReadUInt();
+		for (uint cardIndex = 0u; cardIndex < cardCount; cardIndex++)
 		{
 			Arena_CardReward arena_CardReward = new Arena_CardReward();
 			arena_CardReward.Deserialize(r);

@@ -67,8 +67,8 @@ internal class SC_EquipQuickQianghuaRet : ISerializePacket
 	{
 		// A count of zero yields an empty list. Deserialize only appends, so calling it twice on
 		// one instance doubles the entries.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i++)
 		{
 			stEquipQuickQiangHuaRet item = new stEquipQuickQiangHuaRet();
 			item.Deserialize(r);
@@ -157,8 +157,8 @@ internal class CS_FabaoQianghua : ISerializePacket
 	internal override void Deserialize(GaldevioPacket r)
 	{
 		uuid = r.ReadString();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i++)
 		{
 			costuuidlist.Add(r.ReadString());
 		}

@@ -226,9 +226,9 @@ internal class EffectNormal : IEffect
 
 	internal override bool Update()
 	{
-		float num = ((!m_bBattleEffect) ? GameRoot.m_fTimeSinceGameStart : BattleManager.m_fBattleTime);
+		float currentTime = ((!m_bBattleEffect) ? GameRoot.m_fTimeSinceGameStart : BattleManager.m_fBattleTime);
 		// A lifetime of 0 or less means the effect never expires by time.
-		if (m_fLifeTime > 0f && num - m_fStartTime > m_fLifeTime)
+		if (m_fLifeTime > 0f && currentTime - m_fStartTime > m_fLifeTime)
 		{
 			return false;
 		}
@@ -251,14 +251,14 @@ internal class EffectNormal : IEffect
 		if (m_fFlyTime > 0f)
 		{
 			// Progress along the path is clamped to 1 so the effect stops at the end point.
-			float num2 = (num - m_fStartTime) / m_fLifeTime;
-			if (num2 > 1f)
+			float progress = (currentTime - m_fStartTime) / m_fLifeTime;
+			if (progress > 1f)
 			{
-				num2 = 1f;
+				progress = 1f;
 			}
 			BindObjectData bindObjectData = (m_Data.m_bPathReverse ? m_EndData : m_StartData);
 			BindObjectData bindObjectData2 = (m_Data.m_bPathReverse ? m_StartData : m_EndData);
-			Vector3 position = Vector3.Lerp(bindObjectData.m_Position, bindObjectData2.m_Position, num2);
+			Vector3 position = Vector3.Lerp(bindObjectData.m_Position, bindObjectData2.m_Position, progress);
 			GameObject renderObject = m_RenderInstance.GetRenderObject();
 			renderObject.transform.position = position;
 			if (renderObject.transform.localScale != bindObjectData.m_Scale)

@@ -110,12 +110,12 @@ internal static class FubenNode
 		// texture width, so a 200-unit gap with a 50-wide texture gives scale 4, turned by the
 		// angle from start to target.
 		float uVWidth = renderConfig.GetUVWidth();
-		float num = renderConfig.GetUVHeight();
-		float num2 = UIMatrix.CalcRotateTo(vFrom, vTarget);
+		float uVHeight = renderConfig.GetUVHeight();
+		float angle = UIMatrix.CalcRotateTo(vFrom, vTarget);
 		float f = Vector2.Distance(vFrom, vTarget) / uVWidth;
 		UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
 		uIImage.InitRenderRect(vFrom, renderConfig, 1f);
-		uIImage.SetMatrix(num2, f, 1f, 0f, 0f, 0f, 0f);
+		uIImage.SetMatrix(angle, f, 1f, 0f, 0f, 0f, 0f);
 		uIImage.m_Render = renderConfig;
 	}
 
@@ -210,54 +210,54 @@ internal static class FubenNode
 		// always uses the same effect.
 		if (stage.m_Parent.m_NodeType == Duplicate.NodeType.ChapterTiaozhan)
 		{
-			int num;
+			int effectId;
 			if (bTarget)
 			{
-				num = 165;
+				effectId = 165;
 			}
 			else
 			{
-				num = 134;
+				effectId = 134;
 			}
 			float width = rc.GetWidth();
 			float height = rc.GetHeight();
 			uIObject3D.m_Rect.SetSize(rc.m_fLeft, rc.m_fTop - height / 2f - 5f, width, height);
 			uIObject3D.InitPosition();
-			uIObject3D.LoadUIEffect((uint)num, 0f);
+			uIObject3D.LoadUIEffect((uint)effectId, 0f);
 		}
 		else if (stage.m_StageType != Duplicate.Stage.StageType.Normal)
 		{
-			int num;
+			int effectId;
 			if (bTarget)
 			{
-				num = 165;
+				effectId = 165;
 			}
 			else
 			{
-				num = 134;
+				effectId = 134;
 			}
 			float width = rc.GetWidth();
 			float height = rc.GetHeight();
 			uIObject3D.m_Rect.SetSize(rc.m_fLeft, rc.m_fTop - height / 2f - 5f, width, height);
 			uIObject3D.InitPosition();
-			uIObject3D.LoadUIEffect((uint)num, 0f);
+			uIObject3D.LoadUIEffect((uint)effectId, 0f);
 		}
 		else
 		{
-			int num;
+			int effectId;
 			if (bTarget)
 			{
-				num = 165;
+				effectId = 165;
 			}
 			else
 			{
-				num = 133;
+				effectId = 133;
 			}
 			float width = rc.GetWidth();
 			float height = rc.GetHeight();
 			uIObject3D.m_Rect.SetSize(rc.m_fLeft, rc.m_fTop - height / 2f - 3f, width, height);
 			uIObject3D.InitPosition();
-			uIObject3D.LoadUIEffect((uint)num, 0f);
+			uIObject3D.LoadUIEffect((uint)effectId, 0f);
 		}
 		// The highlight is only applied when the effect loaded and the stage screen exists;
 		// otherwise the arrow is still placed and the index still advances.
@@ -301,10 +301,10 @@ internal static class FubenNode
 	internal static UIButton AddStageNameStar(Duplicate.Stage stage, string strStageIndex, UIPanel uiPanel, UIObjectCollection collection, ref int nButtonIndex, ref int nImageIndex, ref int nTextIndex, UIManager.UICallBackDelegate pCallBack)
 	{
 		RoleDuplicate.StageInfo stageInfo = RoleDuplicate.GetStageInfo(stage);
-		int num = (stageInfo != null) ? ((int)stageInfo.m_uStar) : 0;
-		bool flag = RoleDuplicate.StageValid(stage);
+		int starCount = (stageInfo != null) ? ((int)stageInfo.m_uStar) : 0;
+		bool isValid = RoleDuplicate.StageValid(stage);
 		string strTex = "ni_putongyuanpan0";
-		if (flag)
+		if (isValid)
 		{
 			if (stage.m_Parent.m_NodeType == Duplicate.NodeType.ChapterNormal)
 			{
@@ -342,24 +342,24 @@ internal static class FubenNode
 		float uVWidth = renderConfig.GetUVWidth();
 		float uVHeight = renderConfig.GetUVHeight();
 		// The disc's horizontal centre; the star row, labels and model are all centred on it.
-		float num2 = stage.m_vUI.x + uVWidth / 2f;
-		float num3 = stage.m_vUI.y - uVHeight / 2f;
-		if (num > 0)
+		float centerX = stage.m_vUI.x + uVWidth / 2f;
+		float centerY = stage.m_vUI.y - uVHeight / 2f;
+		if (starCount > 0)
 		{
 			UIRender renderConfig2 = UIManager.GetRenderConfig("fuben_xingxingdi");
 			float uVWidth2 = renderConfig2.GetUVWidth();
 			float uVHeight2 = renderConfig2.GetUVHeight();
 			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage.m_Rect.SetSize(num2 - uVWidth2 / 2f, stage.m_vUI.y + uVHeight - 9f, uVWidth2, uVHeight2);
+			uIImage.m_Rect.SetSize(centerX - uVWidth2 / 2f, stage.m_vUI.y + uVHeight - 9f, uVWidth2, uVHeight2);
 			uIImage.InitPosition();
 			uIImage.m_Render = renderConfig2;
 			// Only earned stars are drawn, each 23 units to the right of the last; three stars
 			// start at offsets 2, 25 and 48 from the backing's left edge.
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < starCount; i++)
 			{
-				UIRender renderConfig3 = UIManager.GetRenderConfig((num > i) ? "ni_xingxing" : "ni_xingxing");
+				UIRender renderConfig3 = UIManager.GetRenderConfig((starCount > i) ? "ni_xingxing" : "ni_xingxing");
 				UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-				uIImage2.m_Rect.SetSize(num2 - uVWidth2 / 2f + (float)(i * 23) + 2f, stage.m_vUI.y + uVHeight - 10f, renderConfig3.GetUVWidth(), renderConfig3.GetUVHeight());
+				uIImage2.m_Rect.SetSize(centerX - uVWidth2 / 2f + (float)(i * 23) + 2f, stage.m_vUI.y + uVHeight - 10f, renderConfig3.GetUVWidth(), renderConfig3.GetUVHeight());
 				uIImage2.InitPosition();
 				uIImage2.m_Render = renderConfig3;
 			}
@@ -367,17 +367,17 @@ internal static class FubenNode
 		UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
 		if (stage.m_StageType == Duplicate.Stage.StageType.Normal)
 		{
-			uIText.m_Rect.SetSize(num2 - 100f, stage.m_vUI.y + 8f, 200f, 200f);
+			uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y + 8f, 200f, 200f);
 		}
 		else
 		{
-			uIText.m_Rect.SetSize(num2 - 100f, stage.m_vUI.y + 18f, 200f, 200f);
+			uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y + 18f, 200f, 200f);
 		}
 		uIText.InitPosition();
 		uIText.m_uFontSize = 24u;
 		uIText.m_uAlign = 320u;
 		uIText.m_fShadow = 0f;
-		if (flag)
+		if (isValid)
 		{
 			uIText.m_uColor = 0u;
 		}
@@ -403,7 +403,7 @@ internal static class FubenNode
 			uIObject3D.m_nClickType = 1;
 			uIObject3D.m_pCallBack = pCallBack;
 			uIObject3D.m_UserData = stage;
-			uIObject3D.m_Rect.SetSize(num2 - uVWidth / 2f, stage.m_vUI.y - 170f, uVWidth, 200f);
+			uIObject3D.m_Rect.SetSize(centerX - uVWidth / 2f, stage.m_vUI.y - 170f, uVWidth, 200f);
 			uIObject3D.InitPosition();
 			uIObject3D.Load(stage.m_uMeshID, false, 0);
 			string strText = stage.m_strName;
@@ -422,11 +422,11 @@ internal static class FubenNode
 			}
 			// The plate height follows the model's name height and scale; with name height 1.2 and
 			// scale 0.5 it sits 120 units above, and without a config it sits 180 units above.
-			float num4 = 180f;
+			float nameHeight = 180f;
 			RenderConfig.Render config = RenderConfig.GetConfig(stage.m_uMeshID);
 			if (config != null)
 			{
-				num4 = config.m_fNameHeight * stage.m_fMeshScale * 200f;
+				nameHeight = config.m_fNameHeight * stage.m_fMeshScale * 200f;
 			}
 			UIRender renderConfig4 = UIManager.GetRenderConfig(strTex2);
 			float uVWidth3 = renderConfig4.GetUVWidth();
@@ -434,11 +434,11 @@ internal static class FubenNode
 			// The -400 offset sets the plate and its text apart in depth from the other images and
 			// texts of the stage.
 			UIImage uIImage3 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, -400f);
-			uIImage3.m_Rect.SetSize(num2 - uVWidth3 / 2f + 10f, stage.m_vUI.y - num4, uVWidth3, uVHeight3);
+			uIImage3.m_Rect.SetSize(centerX - uVWidth3 / 2f + 10f, stage.m_vUI.y - nameHeight, uVWidth3, uVHeight3);
 			uIImage3.InitPosition();
 			uIImage3.m_Render = renderConfig4;
 			uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, -400f);
-			uIText.m_Rect.SetSize(num2 - 100f, stage.m_vUI.y - num4 - 10f, 200f, uVHeight3);
+			uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - nameHeight - 10f, 200f, uVHeight3);
 			uIText.InitPosition();
 			uIText.m_uFontSize = 24u;
 			uIText.m_uAlign = 448u;
@@ -451,15 +451,15 @@ internal static class FubenNode
 			UIRender renderConfig5 = UIManager.GetRenderConfig(stage.m_strHeadIcon);
 			if (renderConfig5 != null)
 			{
-				float num5 = 64f;
-				float num6 = 64f;
+				float portraitWidth = 64f;
+				float portraitHeight = 64f;
 				UIRender renderConfig6 = UIManager.GetRenderConfig("instance_txkjiantou");
 				if (renderConfig6 != null)
 				{
 					float uVWidth5 = renderConfig6.GetUVWidth();
 					float uVHeight5 = renderConfig6.GetUVHeight();
 					UIImage uIImage4 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage4.m_Rect.SetSize(num2 - uVWidth5 / 2f, stage.m_vUI.y, uVWidth5, uVHeight5);
+					uIImage4.m_Rect.SetSize(centerX - uVWidth5 / 2f, stage.m_vUI.y, uVWidth5, uVHeight5);
 					uIImage4.InitPosition();
 					uIImage4.m_Render = renderConfig6;
 				}
@@ -467,14 +467,14 @@ internal static class FubenNode
 				if (renderConfig7 != null)
 				{
 					UIImage uIImage5 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage5.m_Rect.SetSize(num2 - num5 / 2f - 10f, stage.m_vUI.y - num6 - 15f, num5 + 20f, num6 + 20f);
+					uIImage5.m_Rect.SetSize(centerX - portraitWidth / 2f - 10f, stage.m_vUI.y - portraitHeight - 15f, portraitWidth + 20f, portraitHeight + 20f);
 					uIImage5.InitPosition();
 					uIImage5.m_Render = renderConfig7;
 					uIImage5.m_pCallBack = pCallBack;
 					uIImage5.m_UserData = stage;
 				}
 				UIImage uIImage6 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-				uIImage6.m_Rect.SetSize(num2 - num5 / 2f, stage.m_vUI.y - num6 - 5f, num5, num6);
+				uIImage6.m_Rect.SetSize(centerX - portraitWidth / 2f, stage.m_vUI.y - portraitHeight - 5f, portraitWidth, portraitHeight);
 				uIImage6.InitPosition();
 				uIImage6.m_Render = renderConfig5;
 				// The portrait is masked and scales on click, and shares the stage callback with
@@ -487,12 +487,12 @@ internal static class FubenNode
 				if (renderConfig8 != null)
 				{
 					UIImage uIImage7 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage7.m_Rect.SetSize(num2 - num5 / 2f - 4f, stage.m_vUI.y - num6 - 9f, num5 + 8f, num6 + 8f);
+					uIImage7.m_Rect.SetSize(centerX - portraitWidth / 2f - 4f, stage.m_vUI.y - portraitHeight - 9f, portraitWidth + 8f, portraitHeight + 8f);
 					uIImage7.InitPosition();
 					uIImage7.m_Render = renderConfig8;
 				}
 				uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-				uIText.m_Rect.SetSize(num2 - 100f, stage.m_vUI.y - num6 - 40f, 200f, 32f);
+				uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - portraitHeight - 40f, 200f, 32f);
 				uIText.InitPosition();
 				uIText.m_uFontSize = 18u;
 				uIText.m_uAlign = 448u;
@@ -509,11 +509,11 @@ internal static class FubenNode
 	internal static UIButton AddTiaoZhanStageName(Duplicate.Stage stage, Duplicate.Stage lastStage, UIPanel uiPanel, UIObjectCollection collection, ref int nButtonIndex, ref int nImageIndex, ref int nTextIndex, UIManager.UICallBackDelegate pCallBack)
 	{
 		RoleDuplicate.StageInfo stageInfo = RoleDuplicate.GetStageInfo(stage);
-		bool flag = RoleDuplicate.CheckStageCanFight(stage);
-		string strTex = flag ? "ni_bossyuanpan3" : "ni_bossyuanpan0";
+		bool canFight = RoleDuplicate.CheckStageCanFight(stage);
+		string strTex = canFight ? "ni_bossyuanpan3" : "ni_bossyuanpan0";
 		if (stage.m_uID == stage.m_Parent.m_ListStage[stage.m_Parent.m_ListStage.Count - 1].m_uID)
 		{
-			strTex = (flag ? "ni_bossdayuanpan3" : "ni_bossdayuanpan0");
+			strTex = (canFight ? "ni_bossdayuanpan3" : "ni_bossdayuanpan0");
 		}
 		UIButton uIButton = FubenNode.AddButton(stage.m_vUI, strTex, 1f, uiPanel, collection, ref nButtonIndex);
 		if (uIButton == null)
@@ -525,8 +525,8 @@ internal static class FubenNode
 		UIRender renderConfig = UIManager.GetRenderConfig(strTex);
 		float uVWidth = renderConfig.GetUVWidth();
 		float uVHeight = renderConfig.GetUVHeight();
-		float num = stage.m_vUI.x + uVWidth / 2f;
-		float num2 = stage.m_vUI.y - uVHeight / 2f;
+		float centerX = stage.m_vUI.x + uVWidth / 2f;
+		float centerY = stage.m_vUI.y - uVHeight / 2f;
 		UIObject3D uIObject3D = (UIObject3D)collection.GetObject("boss_mesh" + stage.m_uID, UIObject.UIObjectType.Object3D);
 		if (uIObject3D == null)
 		{
@@ -540,44 +540,44 @@ internal static class FubenNode
 		uIObject3D.m_nClickType = 1;
 		uIObject3D.m_pCallBack = pCallBack;
 		uIObject3D.m_UserData = stage;
-		uIObject3D.m_Rect.SetSize(num - uVWidth / 2f, stage.m_vUI.y - 170f, uVWidth, 200f);
+		uIObject3D.m_Rect.SetSize(centerX - uVWidth / 2f, stage.m_vUI.y - 170f, uVWidth, 200f);
 		uIObject3D.InitPosition();
 		uIObject3D.Load(stage.m_uMeshID, false, 0);
-		if (uIObject3D.m_RenderInstance != null && !flag)
+		if (uIObject3D.m_RenderInstance != null && !canFight)
 		{
 			uIObject3D.m_RenderInstance.SetColorPercent(0f, Color.white);
 		}
-		string text = stage.m_strName;
+		string stageName = stage.m_strName;
 		if (stageInfo == null || stageInfo.m_uStar == 0u)
 		{
 			// The markup is kept for the stage passed as lastStage even before it has stars.
 			if (lastStage == null || stage.m_uID != lastStage.m_uID)
 			{
-				if (text.StartsWith("#c"))
+				if (stageName.StartsWith("#c"))
 				{
-					text = stage.m_strName.Substring(8);
-					text = text.Substring(0, text.Length - 2);
+					stageName = stage.m_strName.Substring(8);
+					stageName = stageName.Substring(0, stageName.Length - 2);
 				}
 			}
 		}
-		float num3 = 180f;
+		float nameHeight = 180f;
 		RenderConfig.Render config = RenderConfig.GetConfig(stage.m_uMeshID);
 		if (config != null)
 		{
-			num3 = config.m_fNameHeight * stage.m_fMeshScale * 200f;
+			nameHeight = config.m_fNameHeight * stage.m_fMeshScale * 200f;
 		}
 		UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, -400f);
-		uIText.m_Rect.SetSize(num - 100f, stage.m_vUI.y - num3, 200f, 32f);
+		uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - nameHeight, 200f, 32f);
 		uIText.InitPosition();
 		uIText.m_uFontSize = 20u;
 		uIText.m_uAlign = 448u;
-		uIText.SetText(text);
+		uIText.SetText(stageName);
 		RoleDuplicate.StageInfo stageInfo2 = RoleDuplicate.GetStageInfo(stage);
 		// The badge shows only when the used count equals the maximum exactly.
 		if (stageInfo2 != null && stage.m_nMaxFight - (long)((ulong)stageInfo2.m_uUsedCountLimit) == 0L)
 		{
 			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, -450f);
-			uIImage.m_Rect.SetSize(num - 50f, stage.m_vUI.y + 20f, 100f, 50f);
+			uIImage.m_Rect.SetSize(centerX - 50f, stage.m_vUI.y + 20f, 100f, 50f);
 			uIImage.InitPosition();
 			uIImage.m_Render = UIManager.GetRenderConfig("fuben_yitiaozhan");
 		}
@@ -620,61 +620,61 @@ internal static class FubenNode
 		{
 			float uVWidth = renderConfig.GetUVWidth();
 			float uVWidth2 = renderConfig2.GetUVWidth();
-			float num = uVWidth + uVWidth2;
-			float num2 = renderConfig.GetUVHeight();
+			float plateWidth = uVWidth + uVWidth2;
+			float plateHeight = renderConfig.GetUVHeight();
 			if (info != null)
 			{
 				// Opened chapters get a plate twice the texture height, making room for the
 				// counter row; unopened ones get half.
-				num2 *= 2f;
+				plateHeight *= 2f;
 			}
 			else
 			{
-				num2 /= 2f;
+				plateHeight /= 2f;
 			}
 			Vector2 uI = chapter.m_vUI;
-			uI.x += (chapter.m_vTexSize.x - num) / 2f;
+			uI.x += (chapter.m_vTexSize.x - plateWidth) / 2f;
 			uI.y += chapter.m_vTexSize.y - 50f;
 			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, num2);
+			uIImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, plateHeight);
 			uIImage.InitPosition();
 			uIImage.m_Render = renderConfig;
 			UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage2.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, num2);
+			uIImage2.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, plateHeight);
 			uIImage2.InitPosition();
 			uIImage2.m_Render = renderConfig2;
 			if (info != null)
 			{
 				// Back to one texture height for the counter row, which is square; its icon is
 				// that high and wide.
-				num2 /= 2f;
+				plateHeight /= 2f;
 				UIRender renderConfig3 = UIManager.GetRenderConfig("instance_star0");
 				if (renderConfig3 != null)
 				{
 					UIImage uIImage3 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage3.m_Rect.SetSize(uI.x + uVWidth - num2 - 10f, uI.y + 2f, num2, num2);
+					uIImage3.m_Rect.SetSize(uI.x + uVWidth - plateHeight - 10f, uI.y + 2f, plateHeight, plateHeight);
 					uIImage3.InitPosition();
 					uIImage3.m_Render = renderConfig3;
 				}
 				UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-				uIText.m_Rect.SetSize(uI.x + uVWidth - 10f, uI.y, num, num2);
+				uIText.m_Rect.SetSize(uI.x + uVWidth - 10f, uI.y, plateWidth, plateHeight);
 				uIText.InitPosition();
 				uIText.m_uFontSize = 18u;
 				uIText.m_uAlign = 256u;
 				// Three stars are possible per child; 5 children give a total of 15.
-				uint num3 = Duplicate.GetChapterChildCount(chapter) * 3u;
+				uint maxStar = Duplicate.GetChapterChildCount(chapter) * 3u;
 				uIText.m_uColor = color;
 				uIText.SetText(string.Concat(new object[]
 				{
 					info.m_ReceivedStar,
 					"/",
-					num3
+					maxStar
 				}));
 			}
 			UIText uIText2 = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
 			// With a counter the title sits one row above it. The width is widened by 400 using
 			// the node constant, and the box is moved 200 left, which keeps it centred.
-			uIText2.m_Rect.SetSize(uI.x - 200f, (info != null) ? (uI.y + num2) : uI.y, num + FubenNode.m_fNodeDepth, num2);
+			uIText2.m_Rect.SetSize(uI.x - 200f, (info != null) ? (uI.y + plateHeight) : uI.y, plateWidth + FubenNode.m_fNodeDepth, plateHeight);
 			uIText2.InitPosition();
 			uIText2.m_uFontSize = 18u;
 			uIText2.m_uAlign = 448u;
@@ -727,12 +727,12 @@ internal static class FubenNode
 		UIRender renderConfig = null;
 		UIRender renderConfig2 = null;
 		uint color;
-		int num = -1;
+		int passCount = -1;
 		float shadow = 2f;
 		if (info != null)
 		{
-			num = (int)info.m_TotalPassCount;
-			if (num > 0)
+			passCount = (int)info.m_TotalPassCount;
+			if (passCount > 0)
 			{
 				renderConfig = UIManager.GetRenderConfig("ni_wzbg_lan0");
 				renderConfig2 = UIManager.GetRenderConfig("ni_wzbg_lan1");
@@ -757,45 +757,45 @@ internal static class FubenNode
 			renderConfig = UIManager.GetRenderConfig("ni_wzbg_hei0");
 			renderConfig2 = UIManager.GetRenderConfig("ni_wzbg_hei1");
 			color = 4294770432u;
-			num = 0;
+			passCount = 0;
 		}
 		if (renderConfig != null && renderConfig2 != null)
 		{
 			float uVWidth = renderConfig.GetUVWidth();
 			float uVWidth2 = renderConfig2.GetUVWidth();
-			float num2 = uVWidth + uVWidth2;
-			float num3 = renderConfig.GetUVHeight();
-			if (num >= 0)
+			float plateWidth = uVWidth + uVWidth2;
+			float plateHeight = renderConfig.GetUVHeight();
+			if (passCount >= 0)
 			{
-				num3 *= 2f;
+				plateHeight *= 2f;
 			}
-			else if (num == -2)
+			else if (passCount == -2)
 			{
-				num3 /= 2f;
+				plateHeight /= 2f;
 			}
 			Vector2 uI = chapter.m_vUI;
-			uI.x += (chapter.m_vTexSize.x - num2) / 2f;
+			uI.x += (chapter.m_vTexSize.x - plateWidth) / 2f;
 			uI.y += chapter.m_vTexSize.y - 50f;
 			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, num3);
+			uIImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, plateHeight);
 			uIImage.InitPosition();
 			uIImage.m_Render = renderConfig;
 			UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage2.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, num3);
+			uIImage2.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, plateHeight);
 			uIImage2.InitPosition();
 			uIImage2.m_Render = renderConfig2;
 			UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-			uIText.m_Rect.SetSize(uI.x - 200f, uI.y, num2 + FubenNode.m_fNodeDepth, num3);
+			uIText.m_Rect.SetSize(uI.x - 200f, uI.y, plateWidth + FubenNode.m_fNodeDepth, plateHeight);
 			uIText.InitPosition();
 			uIText.m_uFontSize = 18u;
 			uIText.m_uAlign = 192u;
 			uIText.m_uColor = color;
 			uIText.m_fShadow = shadow;
-			string text = "[" + chapter.m_strHead + "]";
-			if (num >= 0)
+			string headText = "[" + chapter.m_strHead + "]";
+			if (passCount >= 0)
 			{
-				uIText.SetText(text + chapter.m_strName);
-				if (num == 4)
+				uIText.SetText(headText + chapter.m_strName);
+				if (passCount == 4)
 				{
 					UIRender renderConfig3 = UIManager.GetRenderConfig("instance_tongguan");
 					if (renderConfig3 != null)
@@ -813,32 +813,32 @@ internal static class FubenNode
 					UIRender renderConfig4 = UIManager.GetRenderConfig("instance_jindushuzihui");
 					float uVWidth4 = renderConfig4.GetUVWidth();
 					float uVHeight2 = renderConfig4.GetUVHeight();
-					float num4 = uI.x + uVWidth - uVWidth4 / 2f;
-					float num5 = uI.y - uVHeight2;
+					float digitX = uI.x + uVWidth - uVWidth4 / 2f;
+					float digitY = uI.y - uVHeight2;
 					UIImage uIImage4 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage4.m_Rect.SetSize(num4, num5, uVWidth4, uVHeight2);
+					uIImage4.m_Rect.SetSize(digitX, digitY, uVWidth4, uVHeight2);
 					uIImage4.InitPosition();
 					uIImage4.m_Render = renderConfig4;
-					num4 += 6f;
-					num5 += 5f;
+					digitX += 6f;
+					digitY += 5f;
 					// Draws digit images 1 to the count left to right. Each texture
 					// "instance_jindushuzi0_N" must exist, or GetUVWidth is called on null.
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < passCount; i++)
 					{
 						UIRender renderConfig5 = UIManager.GetRenderConfig("instance_jindushuzi0_" + (i + 1));
 						float uVWidth5 = renderConfig5.GetUVWidth();
 						float uVHeight3 = renderConfig5.GetUVHeight();
 						UIImage uIImage5 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-						uIImage5.m_Rect.SetSize(num4, num5, uVWidth5, uVHeight3);
+						uIImage5.m_Rect.SetSize(digitX, digitY, uVWidth5, uVHeight3);
 						uIImage5.InitPosition();
 						uIImage5.m_Render = renderConfig5;
-						num4 += uVWidth5;
+						digitX += uVWidth5;
 					}
 				}
 			}
 			else
 			{
-				string text2 = null;
+				string lockTips = null;
 				Duplicate.Chapter chapter2 = Duplicate.GetChapter(chapter.m_uPreChapter);
 				if (chapter2 != null)
 				{
@@ -847,30 +847,30 @@ internal static class FubenNode
 					// stages. The second tip is used only when that one does not apply.
 					if (chapterInfo == null || (long)((ulong)chapterInfo.m_TotalPassCount) < (long)chapterInfo.m_Chapter.m_ListStage.Count)
 					{
-						text2 = string.Format(StringManager.GetString("DUP_TZLOCKTIPS"), chapter2.m_strName);
+						lockTips = string.Format(StringManager.GetString("DUP_TZLOCKTIPS"), chapter2.m_strName);
 					}
 				}
-				if (text2 == null)
+				if (lockTips == null)
 				{
 					Duplicate.Chapter previousChapter = Duplicate.GetPreviousChapter(chapter);
 					if (previousChapter != null && !RoleDuplicate.ChapterComplete(previousChapter))
 					{
-						text2 = string.Format(StringManager.GetString("DUP_TZLOCKTIPS2"), previousChapter.m_strName);
+						lockTips = string.Format(StringManager.GetString("DUP_TZLOCKTIPS2"), previousChapter.m_strName);
 					}
 				}
-				if (text2 != null)
+				if (lockTips != null)
 				{
 					uIText.SetText(string.Concat(new string[]
 					{
-						text,
+						headText,
 						chapter.m_strName,
 						"\n",
-						text2
+						lockTips
 					}));
 				}
 				else
 				{
-					uIText.SetText(text + chapter.m_strName);
+					uIText.SetText(headText + chapter.m_strName);
 				}
 			}
 		}
@@ -884,8 +884,8 @@ internal static class FubenNode
 	internal static void AddZhuanjiName(Duplicate.Chapter chapter, RoleDuplicate.ChapterInfo info, UIManager.UICallBackDelegate pCallBack, UIPanel uiPanel, UIObjectCollection collection, ref int nImageIndex, ref int nTextIndex, ref int nObject3DIndex)
 	{
 		// The badge and the offset of the cleared mark follow which texture the chapter uses.
-		bool flag = chapter.m_strTex == "zhangpengben_0";
-		UIRender renderConfig = UIManager.GetRenderConfig(flag ? "instance_yitongguanbjz" : "instance_yitongguanbjy");
+		bool isTex0 = chapter.m_strTex == "zhangpengben_0";
+		UIRender renderConfig = UIManager.GetRenderConfig(isTex0 ? "instance_yitongguanbjz" : "instance_yitongguanbjy");
 		if (renderConfig == null)
 		{
 			return;
@@ -919,7 +919,7 @@ internal static class FubenNode
 		if (info != null && info.m_ReceivedStar != 0u)
 		{
 			UIRender renderConfig2 = UIManager.GetRenderConfig("instance_yitongguan");
-			if (flag)
+			if (isTex0)
 			{
 				uI.x += 14f;
 				uI.y -= 15f;
@@ -937,10 +937,10 @@ internal static class FubenNode
 		{
 			uI = chapter.m_vUI;
 			uI.y += 40f;
-			bool flag2 = RoleDuplicate.PreviousComplte(chapter);
+			bool previousComplete = RoleDuplicate.PreviousComplte(chapter);
 			uint color = 4294967295u;
 			UIRender renderConfig3;
-			if (flag2)
+			if (previousComplete)
 			{
 				renderConfig3 = UIManager.GetRenderConfig("instance_zpbmzd1");
 			}
@@ -962,15 +962,15 @@ internal static class FubenNode
 			uIText.m_uAlign = 192u;
 			uIText.m_uColor = color;
 			uIText.m_fShadow = 1f;
-			string text = stage.m_strName;
+			string stageName = stage.m_strName;
 			// The "#c" markup is cut only while the earlier chapter is not complete, the same 8
 			// leading and 2 trailing characters as above.
-			if (!flag2 && text.StartsWith("#c"))
+			if (!previousComplete && stageName.StartsWith("#c"))
 			{
-				text = stage.m_strName.Substring(8);
-				text = text.Substring(0, text.Length - 2);
+				stageName = stage.m_strName.Substring(8);
+				stageName = stageName.Substring(0, stageName.Length - 2);
 			}
-			uIText.SetText(text);
+			uIText.SetText(stageName);
 		}
 	}
 

@@ -241,28 +241,28 @@ class FubenFightJump : IGameUI<FubenFightJump>
             button1.m_pCallBack = OnButtonFight;
         }
         UIButton button2 = m_uiPanel.GetObject("common_button_blue2", UIObject.UIObjectType.Button) as UIButton;
-        UIText text1 = ((UIText)m_uiPanel.GetObject("txt_challenge", UIObject.UIObjectType.Text));
-        UIText text2 = ((UIText)m_uiPanel.GetObject("txt_challenge2", UIObject.UIObjectType.Text));
-        text2.SetVisible(false);
+        UIText challengeText = ((UIText)m_uiPanel.GetObject("txt_challenge", UIObject.UIObjectType.Text));
+        UIText secondChallengeText = ((UIText)m_uiPanel.GetObject("txt_challenge2", UIObject.UIObjectType.Text));
+        secondChallengeText.SetVisible(false);
         if (button2 != null)
         {
             button2.m_pCallBack = OnButtonFight;
             button2.SetVisible(false);
         }
         m_Head3D = m_uiPanel.GetObject("instance_head3d", UIObject.UIObjectType.Object3D) as UIObject3D;
-        UIText text3 = ((UIText)m_uiPanel.GetObject("txt_name", UIObject.UIObjectType.Text));
-        UIText text4 = ((UIText)m_uiPanel.GetObject("txt_talk", UIObject.UIObjectType.Text));
-        UIText text5 = ((UIText)m_uiPanel.GetObject("txt_tili", UIObject.UIObjectType.Text));
-        UIText text6 = ((UIText)m_uiPanel.GetObject("txt_tilinum", UIObject.UIObjectType.Text));
-        UIText text7 = ((UIText)m_uiPanel.GetObject("txt_cishu", UIObject.UIObjectType.Text));
+        UIText nameText = ((UIText)m_uiPanel.GetObject("txt_name", UIObject.UIObjectType.Text));
+        UIText talkText = ((UIText)m_uiPanel.GetObject("txt_talk", UIObject.UIObjectType.Text));
+        UIText tiliText = ((UIText)m_uiPanel.GetObject("txt_tili", UIObject.UIObjectType.Text));
+        UIText tiliNumText = ((UIText)m_uiPanel.GetObject("txt_tilinum", UIObject.UIObjectType.Text));
+        UIText timesText = ((UIText)m_uiPanel.GetObject("txt_cishu", UIObject.UIObjectType.Text));
 
         UIText jingbi = ((UIText)m_uiPanel.GetObject("txt_jingbi", UIObject.UIObjectType.Text));
         UIText exp = ((UIText)m_uiPanel.GetObject("txt_exp", UIObject.UIObjectType.Text));
-        UIText text10 = ((UIText)m_uiPanel.GetObject("txt_expjiacheng", UIObject.UIObjectType.Text));
-        text10.SetVisible(false);
+        UIText expBonusText = ((UIText)m_uiPanel.GetObject("txt_expjiacheng", UIObject.UIObjectType.Text));
+        expBonusText.SetVisible(false);
 
-        UIText text11 = ((UIText)m_uiPanel.GetObject("txt_shousheng", UIObject.UIObjectType.Text));
-        UIText text12 = ((UIText)m_uiPanel.GetObject("txt_zuanshi", UIObject.UIObjectType.Text));
+        UIText shoushengText = ((UIText)m_uiPanel.GetObject("txt_shousheng", UIObject.UIObjectType.Text));
+        UIText zuanshiText = ((UIText)m_uiPanel.GetObject("txt_zuanshi", UIObject.UIObjectType.Text));
         UIImage imageZuanshi = m_uiPanel.GetObject("instance_zuanshi", UIObject.UIObjectType.Image) as UIImage;
         RoleDuplicate.StageInfo stageInfo = RoleDuplicate.GetStageInfo(m_Config);
         // The quick-clear count is the smallest of: attempts left, stamina divided by cost per
@@ -328,7 +328,7 @@ class FubenFightJump : IGameUI<FubenFightJump>
                         }
             }
         }
-        UIText text14 = ((UIText)m_uiPanel.GetObject("txt_stageNum", UIObject.UIObjectType.Text));
+        UIText stageNumText = ((UIText)m_uiPanel.GetObject("txt_stageNum", UIObject.UIObjectType.Text));
 
         // Only chapters other than special and challenge ones show a chapter-stage label. The
         // label is built from a 1-based chapter index and the 1-based position of this stage in
@@ -346,20 +346,20 @@ class FubenFightJump : IGameUI<FubenFightJump>
                 }
             }
 
-            text14.SetText(a1.ToString() + string.Format(StringManager.GetString("FIGHT_1")) + a2.ToString() + string.Format(StringManager.GetString("FIGHT_2")));
-            text14.SetVisible(true);
+            stageNumText.SetText(a1.ToString() + string.Format(StringManager.GetString("FIGHT_1")) + a2.ToString() + string.Format(StringManager.GetString("FIGHT_2")));
+            stageNumText.SetVisible(true);
         }
         else
         {
-            text14.SetVisible(false);
+            stageNumText.SetVisible(false);
             m_uiPanel.SetObjectVisible("tanchu_zhangjiebg", false);
         }
 		
 		
-        text3.SetText(StringManager.GetString(m_Config.m_strName));
-        text4.SetText(StringManager.GetString(m_Config.m_strDesc));
-        text5.SetText(StringManager.GetString("DUP_TILIXIAOHAO"));
-        text6.SetText(":" + m_Config.m_nTili.ToString());
+        nameText.SetText(StringManager.GetString(m_Config.m_strName));
+        talkText.SetText(StringManager.GetString(m_Config.m_strDesc));
+        tiliText.SetText(StringManager.GetString("DUP_TILIXIAOHAO"));
+        tiliNumText.SetText(":" + m_Config.m_nTili.ToString());
         // 10 * floor(x / 10) rounds the gold down to a multiple of 10; for example level 20 gives
         // 1405, shown as 1400. Unlike the invasion screen, stamina is not included here.
         int m1 = (int)(10 * Math.Floor((RoleInfo.m_uLevel * 54 + 325) / (double)10));
@@ -381,8 +381,8 @@ class FubenFightJump : IGameUI<FubenFightJump>
 				if(GuildManager.m_mySkills[i].skillID==9)
 				{
                     int fightPlus = (e2 * GuildManager.m_mySkills[i].skillLevel * 2) / 100;
-                    text10.SetText(fightPlus.ToString());
-                    text10.SetVisible(true);
+                    expBonusText.SetText(fightPlus.ToString());
+                    expBonusText.SetVisible(true);
 				}
 			}
 		}
@@ -503,7 +503,7 @@ class FubenFightJump : IGameUI<FubenFightJump>
         RoleDuplicate.StageInfo stageInfoCI = RoleDuplicate.GetStageInfo(m_Config);
         if (stageInfoCI != null)
         {
-            text7.SetText(StringManager.GetString("DUP_TIAOZHANCISHU") + ":" + (m_Config.m_nMaxFight - stageInfoCI.m_uUsedCountLimit) + "/" + m_Config.m_nMaxFight);
+            timesText.SetText(StringManager.GetString("DUP_TIAOZHANCISHU") + ":" + (m_Config.m_nMaxFight - stageInfoCI.m_uUsedCountLimit) + "/" + m_Config.m_nMaxFight);
             // Below three stars, quick-clear is hidden and only the second fight button is shown.
             // Challenge chapters always use this layout.
             if (m_DupInfo.Star < 3)
@@ -526,17 +526,17 @@ class FubenFightJump : IGameUI<FubenFightJump>
             m_uiPanel.SetObjectVisible("common_button_blue2", true);
             m_uiPanel.SetObjectVisible("txt_challenge2", true);
 
-            text11.SetVisible(true);
-            text12.SetVisible(true);
+            shoushengText.SetVisible(true);
+            zuanshiText.SetVisible(true);
             imageZuanshi.SetVisible(true);
             // Challenge chapters show the count of the first first-clear reward, so m_uFirstItem
             // must not be empty for them.
-            text12.SetText(m_Config.m_uFirstItem[0].m_uCount.ToString());
+            zuanshiText.SetText(m_Config.m_uFirstItem[0].m_uCount.ToString());
         }
         else
         {
-            text11.SetVisible(false);
-            text12.SetVisible(false);
+            shoushengText.SetVisible(false);
+            zuanshiText.SetVisible(false);
             imageZuanshi.SetVisible(false);
 
         }

@@ -39,11 +39,11 @@ internal class ZhanBu
 		CSVReader cSVReader = new CSVReader("config/zhenyingzb.csv");
 		while (cSVReader.NextLine())
 		{
-			uint num = cSVReader.NextUInt();
-			if (num != 0)
+			uint itemDefineId = cSVReader.NextUInt();
+			if (itemDefineId != 0)
 			{
 				ZhanBuItem zhanBuItem = new ZhanBuItem();
-				zhanBuItem.m_nDefineID = num;
+				zhanBuItem.m_nDefineID = itemDefineId;
 				zhanBuItem.m_nItemID = cSVReader.NextUInt();
 				zhanBuItem.m_nItemNum = cSVReader.NextUInt();
 				m_ZhanBuItemList.Add(zhanBuItem);
@@ -52,11 +52,11 @@ internal class ZhanBu
 		cSVReader = new CSVReader("config/zhenyingzbexchange.csv");
 		while (cSVReader.NextLine())
 		{
-			uint num2 = cSVReader.NextUInt();
-			if (num2 != 0)
+			uint exchangeDefineId = cSVReader.NextUInt();
+			if (exchangeDefineId != 0)
 			{
 				ZhanBuExchange zhanBuExchange = new ZhanBuExchange();
-				zhanBuExchange.m_nDefineID = num2;
+				zhanBuExchange.m_nDefineID = exchangeDefineId;
 				zhanBuExchange.m_nCampType = cSVReader.NextUInt();
 				zhanBuExchange.m_nItemList = cSVReader.NextUIntArray();
 				m_ZhanBuExchangeList.Add(zhanBuExchange);
@@ -250,33 +250,33 @@ internal static class VipLevel
 		{
 			return result;
 		}
-		uint num = id;
+		uint itemId = id;
 		// Each of these item IDs maps to one purchase-count column of the VIP row.
-		if (num == 40003)
+		if (itemId == 40003)
 		{
 			result = m_VipLevel[vip].m_uStaminabuy;
 		}
-		else if (num == 40002)
+		else if (itemId == 40002)
 		{
 			result = m_VipLevel[vip].m_uJinglidan;
 		}
-		else if (num == 24531)
+		else if (itemId == 24531)
 		{
 			result = m_VipLevel[vip].m_uJlbb;
 		}
-		else if (num == 40013)
+		else if (itemId == 40013)
 		{
 			result = m_VipLevel[vip].m_uTumoling;
 		}
-		else if (num == 40064)
+		else if (itemId == 40064)
 		{
 			result = m_VipLevel[vip].m_uBind;
 		}
-		else if (num == 40018)
+		else if (itemId == 40018)
 		{
 			result = m_VipLevel[vip].m_uOrangeequip;
 		}
-		else if (num == 40019)
+		else if (itemId == 40019)
 		{
 			result = m_VipLevel[vip].m_uOrangefabao;
 		}
@@ -504,8 +504,8 @@ internal static class SkillConfig
 		CSVReader cSVReader = new CSVReader("config/skill.csv");
 		while (cSVReader.NextLine())
 		{
-			uint num = cSVReader.NextUInt();
-			if (num == 0 || GetSkill(num) != null)
+			uint skillId = cSVReader.NextUInt();
+			if (skillId == 0 || GetSkill(skillId) != null)
 			{
 				continue;
 			}
@@ -513,30 +513,30 @@ internal static class SkillConfig
 			// The skill is added before its fields are filled in, and the later GetSkill duplicate
 			// check only needs the ID.
 			m_ListSkill.Add(skill);
-			skill.m_uConfigID = num;
+			skill.m_uConfigID = skillId;
 			skill.m_strIcon = cSVReader.NextString();
 			skill.m_SkillType = (SkillType)cSVReader.NextUInt();
-			string text = cSVReader.NextString();
+			string teamColumn = cSVReader.NextString();
 			// Team column format: groups separated by ';' and partner IDs within a group by '-'.
 			// For example, "1-2;3-4" gives [[1,2],[3,4]]. Empty or "0" leaves m_ListTeamID null.
-			if (text != null && text.Length > 0 && text != "0")
+			if (teamColumn != null && teamColumn.Length > 0 && teamColumn != "0")
 			{
-				string[] array = text.Split(';');
-				if (array.Length > 0)
+				string[] groups = teamColumn.Split(';');
+				if (groups.Length > 0)
 				{
 					skill.m_ListTeamID = new List<uint[]>();
-					for (int i = 0; i < array.Length; i++)
+					for (int i = 0; i < groups.Length; i++)
 					{
-						string[] array2 = array[i].Split('-');
-						if (array2 != null && array2.Length > 0)
+						string[] ids = groups[i].Split('-');
+						if (ids != null && ids.Length > 0)
 						{
-							uint[] array3 = new uint[array2.Length];
-							for (int j = 0; j < array2.Length; j++)
+							uint[] teamIds = new uint[ids.Length];
+							for (int j = 0; j < ids.Length; j++)
 							{
 								// A non-numeric entry parses as 0 instead of throwing.
-								uint.TryParse(array2[j], out array3[j]);
+								uint.TryParse(ids[j], out teamIds[j]);
 							}
-							skill.m_ListTeamID.Add(array3);
+							skill.m_ListTeamID.Add(teamIds);
 						}
 					}
 				}
@@ -549,14 +549,14 @@ internal static class SkillConfig
 		cSVReader = new CSVReader("config/result.csv");
 		while (cSVReader.NextLine())
 		{
-			uint num2 = cSVReader.NextUInt();
-			if (num2 == 0 || GetResult(num2) != null)
+			uint resultId = cSVReader.NextUInt();
+			if (resultId == 0 || GetResult(resultId) != null)
 			{
 				continue;
 			}
 			Result result = new Result();
 			m_ListResult.Add(result);
-			result.m_uConfigID = num2;
+			result.m_uConfigID = resultId;
 			result.m_ResultType = (ResultType)cSVReader.NextUInt();
 			result.m_TargetType = (SkillTargetType)cSVReader.NextUInt();
 			result.m_Target = (SkillTarget)cSVReader.NextUInt();
@@ -570,9 +570,9 @@ internal static class SkillConfig
 		cSVReader = new CSVReader("config/growSkillDesc.csv");
 		while (cSVReader.NextLine())
 		{
-			int num3 = cSVReader.NextInt();
+			int defineId = cSVReader.NextInt();
 			SkillDesc skillDesc = new SkillDesc();
-			skillDesc.m_nDefinID = num3;
+			skillDesc.m_nDefinID = defineId;
 			skillDesc.m_nSkillID = cSVReader.NextInt();
 			skillDesc.m_nSkillLevel = cSVReader.NextInt();
 			skillDesc.m_strName = cSVReader.NextString();
@@ -590,11 +590,11 @@ internal static class SkillConfig
 	/// </summary>
 	internal static Skill GetSkill(uint uID)
 	{
-		for (int num = m_ListSkill.Count - 1; num >= 0; num--)
+		for (int index = m_ListSkill.Count - 1; index >= 0; index--)
 		{
-			if (m_ListSkill[num].m_uConfigID == uID)
+			if (m_ListSkill[index].m_uConfigID == uID)
 			{
-				return m_ListSkill[num];
+				return m_ListSkill[index];
 			}
 		}
 		return null;
@@ -602,11 +602,11 @@ internal static class SkillConfig
 
 	internal static Result GetResult(uint uID)
 	{
-		for (int num = m_ListResult.Count - 1; num >= 0; num--)
+		for (int index = m_ListResult.Count - 1; index >= 0; index--)
 		{
-			if (m_ListResult[num].m_uConfigID == uID)
+			if (m_ListResult[index].m_uConfigID == uID)
 			{
-				return m_ListResult[num];
+				return m_ListResult[index];
 			}
 		}
 		return null;
@@ -663,12 +663,12 @@ internal static class SkillConfig
 		{
 			for (int i = 0; i < skill.m_ListTeamID.Count; i++)
 			{
-				uint[] array = skill.m_ListTeamID[i];
-				for (int j = 0; j < array.Length; j++)
+				uint[] teamIds = skill.m_ListTeamID[i];
+				for (int j = 0; j < teamIds.Length; j++)
 				{
-					if (array[j] == uAttacker)
+					if (teamIds[j] == uAttacker)
 					{
-						return array;
+						return teamIds;
 					}
 				}
 			}
@@ -683,22 +683,22 @@ internal static class SkillConfig
 	/// </summary>
 	internal static uint[] GetTeamID2(Skill skill, uint uAttacker, ref int nFindIndex)
 	{
-		int num = 0;
+		int foundCount = 0;
 		if (skill.m_ListTeamID != null)
 		{
 			for (int i = 0; i < skill.m_ListTeamID.Count; i++)
 			{
-				uint[] array = skill.m_ListTeamID[i];
-				for (int j = 0; j < array.Length; j++)
+				uint[] teamIds = skill.m_ListTeamID[i];
+				for (int j = 0; j < teamIds.Length; j++)
 				{
-					if (array[j] == uAttacker)
+					if (teamIds[j] == uAttacker)
 					{
-						if (num == nFindIndex)
+						if (foundCount == nFindIndex)
 						{
 							nFindIndex++;
-							return array;
+							return teamIds;
 						}
-						num++;
+						foundCount++;
 					}
 				}
 			}
@@ -713,43 +713,43 @@ internal static class SkillConfig
 	/// </summary>
 	internal static string GetTeamSkillPartner(Skill skillInfo, Partner.Config pTeamPartner = null, uint nCurPartnerID = 0u)
 	{
-		string text = "";
+		string partnerText = "";
 		if (skillInfo != null)
 		{
-			uint[] array = GetTeamID(skillInfo, nCurPartnerID);
-			if (array != null && array.Length > 0)
+			uint[] teamIds = GetTeamID(skillInfo, nCurPartnerID);
+			if (teamIds != null && teamIds.Length > 0)
 			{
 				if (pTeamPartner != null && pTeamPartner.m_uID != nCurPartnerID)
 				{
-					text = text + pTeamPartner.m_strName + ",";
+					partnerText = partnerText + pTeamPartner.m_strName + ",";
 				}
-				for (int i = 0; i < array.Length; i++)
+				for (int i = 0; i < teamIds.Length; i++)
 				{
-					if (array[i] == nCurPartnerID || (pTeamPartner != null && array[i] == pTeamPartner.m_uID))
+					if (teamIds[i] == nCurPartnerID || (pTeamPartner != null && teamIds[i] == pTeamPartner.m_uID))
 					{
 						continue;
 					}
-					Partner.Config partnerItem = Partner.GetPartnerItem(array[i]);
+					Partner.Config partnerItem = Partner.GetPartnerItem(teamIds[i]);
 					if (partnerItem != null)
 					{
-						text = text + partnerItem.m_strName + ",";
+						partnerText = partnerText + partnerItem.m_strName + ",";
 					}
 				}
 				// Drops the trailing comma left by the append loop.
-				text = text.TrimEnd(',');
-				if (text != "")
+				partnerText = partnerText.TrimEnd(',');
+				if (partnerText != "")
 				{
-					text = string.Format(StringManager.GetString("HEJI_SKILL_PARTNER"), text);
+					partnerText = string.Format(StringManager.GetString("HEJI_SKILL_PARTNER"), partnerText);
 				}
 				if (pTeamPartner != null)
 				{
-					text += ",";
-					text += string.Format(StringManager.GetString("HEJI_SKILL_LEADER"), pTeamPartner.m_strName);
+					partnerText += ",";
+					partnerText += string.Format(StringManager.GetString("HEJI_SKILL_LEADER"), pTeamPartner.m_strName);
 				}
-				text = "[" + text + "]";
+				partnerText = "[" + partnerText + "]";
 			}
 		}
-		return text;
+		return partnerText;
 	}
 }
 internal class PartnerGrowth
@@ -792,29 +792,29 @@ internal class PartnerGrowth
 		CSVReader cSVReader = new CSVReader("config/partnerchengzhang.csv");
 		while (cSVReader.NextLine())
 		{
-			int num = cSVReader.NextInt();
-			if (num == 0 || m_PartnerGrowth.ContainsKey(num))
+			int growthId = cSVReader.NextInt();
+			if (growthId == 0 || m_PartnerGrowth.ContainsKey(growthId))
 			{
 				continue;
 			}
 			GrowthParameter growthParameter = new GrowthParameter();
-			growthParameter.m_id = num;
-			string text = cSVReader.NextString();
-			string[] array = text.Split('|');
-			growthParameter.m_nAtkBase = Convert.ToInt32(array[0]);
-			growthParameter.m_nAtkLevel = Convert.ToInt32(array[1]);
-			text = cSVReader.NextString();
-			array = text.Split('|');
-			growthParameter.m_nHpBase = Convert.ToInt32(array[0]);
-			growthParameter.m_nHpLevel = Convert.ToInt32(array[1]);
-			text = cSVReader.NextString();
-			array = text.Split('|');
-			growthParameter.m_nDefBase = Convert.ToInt32(array[0]);
-			growthParameter.m_nDefLevel = Convert.ToInt32(array[1]);
-			text = cSVReader.NextString();
-			array = text.Split('|');
-			growthParameter.m_nMDefBase = Convert.ToInt32(array[0]);
-			growthParameter.m_nMDefLevel = Convert.ToInt32(array[1]);
+			growthParameter.m_id = growthId;
+			string column = cSVReader.NextString();
+			string[] parts = column.Split('|');
+			growthParameter.m_nAtkBase = Convert.ToInt32(parts[0]);
+			growthParameter.m_nAtkLevel = Convert.ToInt32(parts[1]);
+			column = cSVReader.NextString();
+			parts = column.Split('|');
+			growthParameter.m_nHpBase = Convert.ToInt32(parts[0]);
+			growthParameter.m_nHpLevel = Convert.ToInt32(parts[1]);
+			column = cSVReader.NextString();
+			parts = column.Split('|');
+			growthParameter.m_nDefBase = Convert.ToInt32(parts[0]);
+			growthParameter.m_nDefLevel = Convert.ToInt32(parts[1]);
+			column = cSVReader.NextString();
+			parts = column.Split('|');
+			growthParameter.m_nMDefBase = Convert.ToInt32(parts[0]);
+			growthParameter.m_nMDefLevel = Convert.ToInt32(parts[1]);
 			m_PartnerGrowth.Add(growthParameter.m_id, growthParameter);
 		}
 	}
@@ -860,11 +860,11 @@ internal class GaiZhao
 		CSVReader cSVReader = new CSVReader("config/qianghuadashi.csv");
 		while (cSVReader.NextLine())
 		{
-			uint num = cSVReader.NextUInt();
-			if (num != 0)
+			uint defineId = cSVReader.NextUInt();
+			if (defineId != 0)
 			{
 				GaiZhaoItem gaiZhaoItem = new GaiZhaoItem();
-				gaiZhaoItem.m_uDefineID = num;
+				gaiZhaoItem.m_uDefineID = defineId;
 				gaiZhaoItem.m_strName = cSVReader.NextString();
 				cSVReader.NextString();
 				gaiZhaoItem.m_strPos = cSVReader.NextString();

@@ -389,33 +389,33 @@ class Getway
                 IGameUI<ActivityMain>.Instance(true);
                 ActivityButMain.ActivityJump jump_case80 = ActivityButMain.m_Jump_MonthCard;
                 // Every activity whose type matches is clicked, not just the first.
-                for (int num = 0; num < ActivityManage.m_activitySort_list.Count; num++)
+                for (int index = 0; index < ActivityManage.m_activitySort_list.Count; index++)
                 {
-                    if (ActivityManage.m_activitySort_list[num].m_ActivityType == jump_case80.type)
+                    if (ActivityManage.m_activitySort_list[index].m_ActivityType == jump_case80.type)
                     {
-                        IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(num, true);
+                        IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(index, true);
                     }
                 }
                 break;
             case 81://开服基金(活动类型和主界面钻石获取共用跳转目标码)
                 IGameUI<ActivityMain>.Instance(true);
                 ActivityButMain.ActivityJump case81 = ActivityButMain.m_Jump_KaiFuJJ;
-                for (int num = 0; num < ActivityManage.m_activitySort_list.Count; num++)
+                for (int index = 0; index < ActivityManage.m_activitySort_list.Count; index++)
                 {
-                    if (ActivityManage.m_activitySort_list[num].m_ActivityType == case81.type)
+                    if (ActivityManage.m_activitySort_list[index].m_ActivityType == case81.type)
                     {
-                        IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(num, true);
+                        IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(index, true);
                     }
                 }
                 break;
             case 82://横财/发财金(活动类型和主界面钻石获取共用跳转目标码)
                 IGameUI<ActivityMain>.Instance(true);
                 ActivityButMain.ActivityJump case82 = ActivityButMain.m_Jump_Mammon;
-                for (int num = 0; num < ActivityManage.m_activitySort_list.Count; num++)
+                for (int index = 0; index < ActivityManage.m_activitySort_list.Count; index++)
                 {
-                    if (ActivityManage.m_activitySort_list[num].m_ActivityType == case82.type)
+                    if (ActivityManage.m_activitySort_list[index].m_ActivityType == case82.type)
                     {
-                        IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(num, true);
+                        IGameUI<ActivityButMain>.Instance(false).onBtnOnClick(index, true);
                     }
                 }
                 break;
@@ -475,7 +475,7 @@ class Getway
                         }    
                 break;
 	            case 101://首充(跳到首冲界面)
-                        bool flag2 = true;
+                        bool canOpen = true;
                         // The first-charge screen opens unless all three rewards are claimed and a
                         // charge exists, or the claim list is null. The list must hold at least
                         // three entries.
@@ -486,15 +486,15 @@ class Getway
                                     && (ActivityManage.m_Shouchong_GetList[2] == 1)
                                       && (ActivityManage.m_Shouchong_Charge != 0))
                             {
-                                flag2 = false;
+                                canOpen = false;
                             }   
                         }            
                         else
                       {
-                            flag2 = false;
+                            canOpen = false;
                        }
 
-                        if (flag2)
+                        if (canOpen)
                         {
                             IGameUI<ActivityShouchong>.Instance(true);
                         }

@@ -62,12 +62,12 @@ internal class GuWu
 		CSVReader cSVReader = new CSVReader("config/partnerjuexing.csv");
 		// Cleared before loading, so Init can be run again without duplicates.
 		GuWu.m_GuWuGrowthList.Clear();
-		int num;
+		int defineId;
 		while (cSVReader.NextLine())
 		{
-			num = cSVReader.NextInt();
+			defineId = cSVReader.NextInt();
 			// Rows whose ID is 0 are skipped whole.
-			if (num == 0)
+			if (defineId == 0)
 			{
 				continue;
 			}
@@ -76,7 +76,7 @@ internal class GuWu
 			for (int i = 1; i <= 50; i++)
 			{
 				GuWu.GuWuGrowthParameter guWuGrowthParameter = new GuWu.GuWuGrowthParameter();
-				guWuGrowthParameter.m_nDefinID = num;
+				guWuGrowthParameter.m_nDefinID = defineId;
 				guWuGrowthParameter.m_nGuWuLevel = i;
 				guWuGrowthParameter.m_strCostItems = cSVReader.NextString();
 				GuWu.m_GuWuGrowthList.Add(guWuGrowthParameter);
@@ -86,15 +86,15 @@ internal class GuWu
 		GuWu.m_GuWuAttrList.Clear();
 		while (cSVReader.NextLine())
 		{
-			num = cSVReader.NextInt();
-			if (num == 0)
+			defineId = cSVReader.NextInt();
+			if (defineId == 0)
 			{
 				continue;
 			}
 			for (int i = 1; i <= 50; i++)
 			{
 				GuWu.GuWuAddAttr guWuAddAttr = new GuWu.GuWuAddAttr();
-				guWuAddAttr.m_nDefinID = num;
+				guWuAddAttr.m_nDefinID = defineId;
 				guWuAddAttr.m_nGuWuLevel = i;
 				guWuAddAttr.m_strAddAttr = cSVReader.NextString();
 				GuWu.m_GuWuAttrList.Add(guWuAddAttr);
@@ -138,33 +138,33 @@ internal class GuWu
 			GuWu.GuWuAddAttr guWuAttrItem = GuWu.GetGuWuAttrItem((int)playerPartner.m_Config.m_njxattr, playerPartner.jxlevel);
 			if (guWuAttrItem != null)
 			{
-				string[] array = guWuAttrItem.m_strAddAttr.Split(new char[]
+				string[] attrValues = guWuAttrItem.m_strAddAttr.Split(new char[]
 				{
 					'-'
 				});
 				// The entry must be exactly four '-' separated values: atk, hp, def, mdef.
-				if (array.Length == 4)
+				if (attrValues.Length == 4)
 				{
-					float num = (float)playerPartner.m_Config.m_nZiZhi;
+					float aptitude = (float)playerPartner.m_Config.m_nZiZhi;
 					// A "first"-position partner's aptitude is raised to at least 20 before
 					// scaling.
 					if (playerPartner.m_Config.m_strPos == "first")
 					{
-						if (num < 20f)
+						if (aptitude < 20f)
 						{
-							num = 20f;
+							aptitude = 20f;
 						}
 					}
-					double num2 = System.Convert.ToDouble(array[0]);
+					double atkRate = System.Convert.ToDouble(attrValues[0]);
 					// Each value is the table value times the aptitude, cut toward zero. Example:
 					// 1.5 * 20 = 30.
-					uAttr.m_unAtk = (uint)(num2 * (double)num);
-					double num3 = System.Convert.ToDouble(array[1]);
-					uAttr.m_unHp = (uint)(num3 * (double)num);
-					double num4 = System.Convert.ToDouble(array[2]);
-					uAttr.m_unDef = (uint)(num4 * (double)num);
-					double num5 = System.Convert.ToDouble(array[3]);
-					uAttr.m_unMDef = (uint)(num5 * (double)num);
+					uAttr.m_unAtk = (uint)(atkRate * (double)aptitude);
+					double hpRate = System.Convert.ToDouble(attrValues[1]);
+					uAttr.m_unHp = (uint)(hpRate * (double)aptitude);
+					double defRate = System.Convert.ToDouble(attrValues[2]);
+					uAttr.m_unDef = (uint)(defRate * (double)aptitude);
+					double mdefRate = System.Convert.ToDouble(attrValues[3]);
+					uAttr.m_unMDef = (uint)(mdefRate * (double)aptitude);
 				}
 			}
 			return true;

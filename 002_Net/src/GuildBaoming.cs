@@ -46,49 +46,49 @@ internal class GuildBaoming : IGameUI<GuildBaoming>
 			m_curNum.SetText(StringManager.GetString("GUILD_CURBMNUM") + m_msg.list.Count + "/" + m_starBase.m_maxbmNum);
 			// Reward entries are "type-defineID-count" joined by ';', laid out two per row; a
 			// trailing half row hides its unused slots.
-			string[] array = m_starBase.m_encStr.Split(';');
-			int num = 2;
-			int num2 = array.Length;
+			string[] rewardEntries = m_starBase.m_encStr.Split(';');
+			int perRow = 2;
+			int entryCount = rewardEntries.Length;
 			// Rounds up: 5 entries give 5/2 = 2 rows plus 1 for the remainder, so 3 rows and one
 			// hidden slot.
-			int num3 = num2 / num;
-			if (num2 % num != 0)
+			int rowCount = entryCount / perRow;
+			if (entryCount % perRow != 0)
 			{
-				num3++;
+				rowCount++;
 			}
-			int num4 = 0;
-			for (int i = 0; i < num3; i++)
+			int entryIndex = 0;
+			for (int i = 0; i < rowCount; i++)
 			{
 				UIList.Element element = m_djList.AddLine(0, false, true, -1);
-				UIIcon[] array2 = new UIIcon[num];
-				UIText[] array3 = new UIText[num];
-				UIText[] array4 = new UIText[num];
-				for (int j = 0; j < num; j++)
+				UIIcon[] icons = new UIIcon[perRow];
+				UIText[] nameTexts = new UIText[perRow];
+				UIText[] countTexts = new UIText[perRow];
+				for (int j = 0; j < perRow; j++)
 				{
-					array2[j] = (UIIcon)element.m_Collection.GetObject("baoshiicon" + j, UIObject.UIObjectType.Icon);
-					array3[j] = (UIText)element.m_Collection.GetObject("dj_name" + j, UIObject.UIObjectType.Text);
-					array4[j] = (UIText)element.m_Collection.GetObject("baoshinum" + j, UIObject.UIObjectType.Text);
-					if (num4 > num2 - 1)
+					icons[j] = (UIIcon)element.m_Collection.GetObject("baoshiicon" + j, UIObject.UIObjectType.Icon);
+					nameTexts[j] = (UIText)element.m_Collection.GetObject("dj_name" + j, UIObject.UIObjectType.Text);
+					countTexts[j] = (UIText)element.m_Collection.GetObject("baoshinum" + j, UIObject.UIObjectType.Text);
+					if (entryIndex > entryCount - 1)
 					{
-						array2[j].SetVisible(false);
-						array3[j].SetVisible(false);
-						array4[j].SetVisible(false);
+						icons[j].SetVisible(false);
+						nameTexts[j].SetVisible(false);
+						countTexts[j].SetVisible(false);
 						continue;
 					}
-					string[] array5 = array[num4].Split('-');
-					uint type = Convert.ToUInt32(array5[0]);
-					uint defineID = Convert.ToUInt32(array5[1]);
+					string[] parts = rewardEntries[entryIndex].Split('-');
+					uint type = Convert.ToUInt32(parts[0]);
+					uint defineID = Convert.ToUInt32(parts[1]);
 					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)type, defineID);
-					array2[j].LoadItem(rewardItem, true);
-					array3[j].SetText(GameCommon.GetQualityColor(rewardItem.m_strName, rewardItem.m_uQuality));
-					array4[j].SetText("x" + array5[2]);
+					icons[j].LoadItem(rewardItem, true);
+					nameTexts[j].SetText(GameCommon.GetQualityColor(rewardItem.m_strName, rewardItem.m_uQuality));
+					countTexts[j].SetText("x" + parts[2]);
 					// rewardItem is declared inside the loop, so each icon's callback captures its
 					// own item.
-					array2[j].m_pCallBack = delegate
+					icons[j].m_pCallBack = delegate
 					{
 						ShowItemInfo(rewardItem);
 					};
-					num4++;
+					entryIndex++;
 				}
 			}
 			m_djList.AdjustSize();
@@ -162,13 +162,13 @@ internal class GuildBaoming : IGameUI<GuildBaoming>
 			// Already enrolled on another star: moving costs m_changeUnbind diamonds, so confirm
 			// first, naming the current star.
 			GuildFightConfig.StarBase baseData = GuildFightConfig.GetBaseData(GuildFightManager.m_FbBaseInfo.Enroll_defineid);
-			string text = string.Format(StringManager.GetString("GUILD_ISSURECHANGE"), baseData.m_name, m_starBase.m_changeUnbind);
+			string message = string.Format(StringManager.GetString("GUILD_ISSURECHANGE"), baseData.m_name, m_starBase.m_changeUnbind);
 			string[] bts = new string[2]
 			{
 				StringManager.GetString("OK"),
 				StringManager.GetString("CANCEL")
 			};
-			IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(text, bts, GotoCharge, "", true, false, true);
+			IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(message, bts, GotoCharge, "", true, false, true);
 		}
 		else
 		{

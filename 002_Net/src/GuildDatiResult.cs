@@ -135,9 +135,9 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 		{
 			return;
 		}
-		float num = 2f;
+		float animDuration = 2f;
 		// The animation window is 2 s; after it icons keep their last position.
-		if (fTime > num)
+		if (fTime > animDuration)
 		{
 			return;
 		}
@@ -147,16 +147,16 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 			ItemIcon itemIcon = m_ListItemIcon[i];
 			// Each icon starts 0.1 s after the previous one and slides for 0.1 s; t runs from 1
 			// (half a screen right) to 0 (initial spot). Icon 3 at fTime 0.35 gives t = 0.5.
-			float num2 = (fTime - 0.1f * (float)i) / 0.1f;
-			if (num2 < 0f)
+			float slideOffset = (fTime - 0.1f * (float)i) / 0.1f;
+			if (slideOffset < 0f)
 			{
-				num2 = 0f;
+				slideOffset = 0f;
 			}
-			if (num2 > 1f)
+			if (slideOffset > 1f)
 			{
-				num2 = 1f;
+				slideOffset = 1f;
 			}
-			num2 = 1f - num2;
+			slideOffset = 1f - slideOffset;
 			itemIcon.m_BG.SetVisible(true);
 			itemIcon.m_Count.SetVisible(true);
 			itemIcon.m_Icon.SetVisible(true);
@@ -171,10 +171,10 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 					}
 				}
 			}
-			SetObjectPos(itemIcon.m_BG, num2);
-			SetObjectPos(itemIcon.m_Count, num2);
-			SetObjectPos(itemIcon.m_Icon, num2);
-			SetObjectPos(itemIcon.m_instance_shuangbei, num2);
+			SetObjectPos(itemIcon.m_BG, slideOffset);
+			SetObjectPos(itemIcon.m_Count, slideOffset);
+			SetObjectPos(itemIcon.m_Icon, slideOffset);
+			SetObjectPos(itemIcon.m_instance_shuangbei, slideOffset);
 		}
 	}
 
@@ -193,19 +193,19 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 			// Both reward strings come from the first wenwu config row, as "type-defineID-count"
 			// entries split by ';'.
 			string killReward = GuildHappyGuConfig.m_WenwuBaseConfig[0].m_killReward;
-			string[] array = killReward.Split(';');
+			string[] killRewards = killReward.Split(';');
 			UIObjectCollection uIObjectCollection = null;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < killRewards.Length; i++)
 			{
 				uIObjectCollection = m_skillRewardList.AddLine().m_Collection;
 				UIIcon uIIcon = (UIIcon)uIObjectCollection.GetObject("eicon", UIObject.UIObjectType.Icon);
 				UIText uIText = (UIText)uIObjectCollection.GetObject("etext", UIObject.UIObjectType.Text);
-				string[] array2 = array[i].Split('-');
-				uint type = Convert.ToUInt32(array2[0]);
-				uint defineID = Convert.ToUInt32(array2[1]);
+				string[] killRewardParts = killRewards[i].Split('-');
+				uint type = Convert.ToUInt32(killRewardParts[0]);
+				uint defineID = Convert.ToUInt32(killRewardParts[1]);
 				global::Item.Config item = global::Item.GetItem(defineID);
 				uIIcon.Load(item.m_strIcon);
-				uIText.SetText("x" + array2[2]);
+				uIText.SetText("x" + killRewardParts[2]);
 			}
 			m_skillRewardList.AdjustSize();
 		}
@@ -215,20 +215,20 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 			m_jishajiangli.SetVisible(false);
 		}
 		string fightReward = GuildHappyGuConfig.m_WenwuBaseConfig[0].m_fightReward;
-		string[] array3 = fightReward.Split(';');
+		string[] fightRewards = fightReward.Split(';');
 		UIObjectCollection uIObjectCollection2 = null;
 		int j = 0;
-		for (; j < array3.Length; j++)
+		for (; j < fightRewards.Length; j++)
 		{
 			uIObjectCollection2 = m_RewardList.AddLine().m_Collection;
 			UIIcon uIIcon2 = (UIIcon)uIObjectCollection2.GetObject("eicon", UIObject.UIObjectType.Icon);
 			UIText uIText2 = (UIText)uIObjectCollection2.GetObject("etext", UIObject.UIObjectType.Text);
-			string[] array4 = array3[j].Split('-');
-			uint type = Convert.ToUInt32(array4[0]);
-			uint defineID = Convert.ToUInt32(array4[1]);
+			string[] fightRewardParts = fightRewards[j].Split('-');
+			uint type = Convert.ToUInt32(fightRewardParts[0]);
+			uint defineID = Convert.ToUInt32(fightRewardParts[1]);
 			global::Item.Config item2 = global::Item.GetItem(defineID);
 			uIIcon2.Load(item2.m_strIcon);
-			uIText2.SetText("x" + array4[2]);
+			uIText2.SetText("x" + fightRewardParts[2]);
 		}
 		m_RewardList.AdjustSize();
 	}

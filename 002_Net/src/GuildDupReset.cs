@@ -80,21 +80,21 @@ internal class GuildDupReset : IGameUI<GuildDupReset>
 		// findupid+1 and the back reset targets findupid. Otherwise both drop by one, e.g.
 		// findupid 4 gives 4 and 3.
 		GuildConfig.GuildDupData dupData = GuildConfig.GetDupData((uint)(guildDupBaseInfo.findupid + 1));
-		int num;
-		int num2;
+		int normalToId;
+		int backToId;
 		if (dupData == null || dupData.m_faclevel > GuildManager.m_uLevel)
 		{
-			num = guildDupBaseInfo.findupid;
-			num2 = guildDupBaseInfo.findupid - 1;
+			normalToId = guildDupBaseInfo.findupid;
+			backToId = guildDupBaseInfo.findupid - 1;
 		}
 		else
 		{
-			num = guildDupBaseInfo.findupid + 1;
-			num2 = guildDupBaseInfo.findupid;
+			normalToId = guildDupBaseInfo.findupid + 1;
+			backToId = guildDupBaseInfo.findupid;
 		}
-		this.m_normaltoText.SetText(StringManager.GetString("GUILD_RESETTO") + num.ToString() + StringManager.GetString("GUILD_ZANG"));
-		this.m_backtoText.SetText(StringManager.GetString("GUILD_RESETTO") + num2.ToString() + StringManager.GetString("GUILD_ZANG"));
-		this.m_highestText.SetText(StringManager.GetString("GUILD_HIGHESTZANG") + num.ToString() + StringManager.GetString("GUILD_ZANG"));
+		this.m_normaltoText.SetText(StringManager.GetString("GUILD_RESETTO") + normalToId.ToString() + StringManager.GetString("GUILD_ZANG"));
+		this.m_backtoText.SetText(StringManager.GetString("GUILD_RESETTO") + backToId.ToString() + StringManager.GetString("GUILD_ZANG"));
+		this.m_highestText.SetText(StringManager.GetString("GUILD_HIGHESTZANG") + normalToId.ToString() + StringManager.GetString("GUILD_ZANG"));
 	}
 
 	private void OnReset(uint idx)

@@ -25,14 +25,14 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 	/// </summary>
 	private UIObject CloneObject(string strObjectName, UIObject.UIObjectType eType, GuildConfig.GuildDupData dupData)
 	{
-		string[] array = dupData.m_UIZuoBiao.Split(new char[]
+		string[] coords = dupData.m_UIZuoBiao.Split(new char[]
 		{
 			';'
 		});
 		Vector2 vector = default(Vector2);
 		// Both parts must parse as floats; a missing ';' or bad number throws here.
-		vector.x = float.Parse(array[0]);
-		vector.y = float.Parse(array[1]);
+		vector.x = float.Parse(coords[0]);
+		vector.y = float.Parse(coords[1]);
 		UIObjectCollection objectSource = this.m_ObjectSource;
 		UIPanel externPanel = this.m_uiPanelScroll;
 		UIObject @object = objectSource.GetObject(strObjectName, eType);
@@ -109,25 +109,25 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 
 	internal void ShowDupStage(SC_FactionGetDupBaseInfoRet dupBaseData)
 	{
-		// findupid is the highest finished stage. num becomes findupid+1 when any listed stage is
+		// findupid is the highest finished stage. lastStage becomes findupid+1 when any listed stage is
 		// beyond it, which makes the loop below also draw the next, locked stage.
 		int findupid = dupBaseData.findupid;
 		List<OneFactionDupInfo> duplist = dupBaseData.duplist;
-		int num = 0;
-		num = findupid;
+		int lastStage = 0;
+		lastStage = findupid;
 		if (duplist.Count != 0)
 		{
 			for (int i = 0; i < duplist.Count; i++)
 			{
 				if (duplist[i].dupid > findupid)
 				{
-					num++;
+					lastStage++;
 					break;
 				}
 			}
 		}
 		float nOffsetX = 0f;
-		for (int i = 0; i < num + 1; i++)
+		for (int i = 0; i < lastStage + 1; i++)
 		{
 			// Stop at the end of the stage config even if the server reports more stages.
 			if (i > GuildConfig.m_guildDupConfig.Count - 1)
@@ -156,8 +156,8 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 				}
 				UIProgress uIProgress = (UIProgress)this.CloneObject("progress_bar", UIObject.UIObjectType.Progress, guildDupData);
 				UIText uIText3 = (UIText)this.CloneObject("progress_txt", UIObject.UIObjectType.Text, guildDupData);
-				float num2 = 0f;
-				float num3 = 0f;
+				float hp = 0f;
+				float maxHp = 0f;
 				OneFactionDupInfo oneFactionDupInfo2 = null;
 				for (int j = 0; j < duplist.Count; j++)
 				{
@@ -174,22 +174,22 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 						// Progress is remaining HP over max HP summed over all six positions of
 						// every fight in the stage; e.g. 300 left of 1200 shows 75%. A total max
 						// HP of zero gives NaN.
-						num2 += (float)oneFactionDupInfo2.duplist[j].pos1hp;
-						num2 += (float)oneFactionDupInfo2.duplist[j].pos2hp;
-						num2 += (float)oneFactionDupInfo2.duplist[j].pos3hp;
-						num2 += (float)oneFactionDupInfo2.duplist[j].pos4hp;
-						num2 += (float)oneFactionDupInfo2.duplist[j].pos5hp;
-						num2 += (float)oneFactionDupInfo2.duplist[j].pos6hp;
-						num3 += (float)oneFactionDupInfo2.duplist[j].pos1maxhp;
-						num3 += (float)oneFactionDupInfo2.duplist[j].pos2maxhp;
-						num3 += (float)oneFactionDupInfo2.duplist[j].pos3maxhp;
-						num3 += (float)oneFactionDupInfo2.duplist[j].pos4maxhp;
-						num3 += (float)oneFactionDupInfo2.duplist[j].pos5maxhp;
-						num3 += (float)oneFactionDupInfo2.duplist[j].pos6maxhp;
+						hp += (float)oneFactionDupInfo2.duplist[j].pos1hp;
+						hp += (float)oneFactionDupInfo2.duplist[j].pos2hp;
+						hp += (float)oneFactionDupInfo2.duplist[j].pos3hp;
+						hp += (float)oneFactionDupInfo2.duplist[j].pos4hp;
+						hp += (float)oneFactionDupInfo2.duplist[j].pos5hp;
+						hp += (float)oneFactionDupInfo2.duplist[j].pos6hp;
+						maxHp += (float)oneFactionDupInfo2.duplist[j].pos1maxhp;
+						maxHp += (float)oneFactionDupInfo2.duplist[j].pos2maxhp;
+						maxHp += (float)oneFactionDupInfo2.duplist[j].pos3maxhp;
+						maxHp += (float)oneFactionDupInfo2.duplist[j].pos4maxhp;
+						maxHp += (float)oneFactionDupInfo2.duplist[j].pos5maxhp;
+						maxHp += (float)oneFactionDupInfo2.duplist[j].pos6maxhp;
 					}
-					double num4 = Math.Round((double)(1f - num2 / num3), 2) * 100.0;
-					uIText3.SetText(num4.ToString() + "%");
-					uIProgress.SetValue(1f - num2 / num3);
+					double percent = Math.Round((double)(1f - hp / maxHp), 2) * 100.0;
+					uIText3.SetText(percent.ToString() + "%");
+					uIProgress.SetValue(1f - hp / maxHp);
 				}
 				UIImage uIImage2 = (UIImage)this.CloneObject("atk_image", UIObject.UIObjectType.Image, guildDupData);
 				UIText uIText4 = (UIText)this.CloneObject("atk_tip", UIObject.UIObjectType.Text, guildDupData);
@@ -202,15 +202,15 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 				};
 				DateTime dateTimeNow = RoleInfo.getServerDateTimeNow();
 				Debug.Log(dateTimeNow);
-				bool flag = false;
+				bool isOpenTime = false;
 				// Attacks are open from 10:00 to 21:59 server time. Outside that window the stage
 				// gets `true` as user data, which the click handler turns into the opening-hours
 				// tip.
 				if (dateTimeNow.Hour >= 10 && dateTimeNow.Hour < 22)
 				{
-					flag = true;
+					isOpenTime = true;
 				}
-				if (flag)
+				if (isOpenTime)
 				{
 					this.m_Scroll.AddObject(null, config.m_strFileName, config.m_vPosition, config.m_vRotate, config.m_vScale, userData, 1.1f, 0f);
 				}
@@ -251,7 +251,7 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 					this.m_Scroll.AddObject(null, config.m_strFileName, config.m_vPosition, config.m_vRotate, config.m_vScale, false, 1f, 0f);
 				}
 			}
-			else if (i == num)
+			else if (i == lastStage)
 			{
 				// Remember the locked stage's x position so the slider scrolls to it at the end.
 				nOffsetX = MeshConfig.GetConfig(guildDupData.m_meshid).m_vPosition.x;
@@ -310,33 +310,33 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 		List<OneDupStruct> duplist = oneFactionDupInfo.duplist;
 		for (int i = 0; i < 3; i++)
 		{
-			float num = 0f;
-			float num2 = 0f;
-			num += (float)duplist[i].pos1hp;
-			num += (float)duplist[i].pos2hp;
-			num += (float)duplist[i].pos3hp;
-			num += (float)duplist[i].pos4hp;
-			num += (float)duplist[i].pos5hp;
-			num += (float)duplist[i].pos6hp;
-			num2 += (float)duplist[i].pos1maxhp;
-			num2 += (float)duplist[i].pos2maxhp;
-			num2 += (float)duplist[i].pos3maxhp;
-			num2 += (float)duplist[i].pos4maxhp;
-			num2 += (float)duplist[i].pos5maxhp;
-			num2 += (float)duplist[i].pos6maxhp;
-			if (num <= 0f)
+			float hp = 0f;
+			float maxHp = 0f;
+			hp += (float)duplist[i].pos1hp;
+			hp += (float)duplist[i].pos2hp;
+			hp += (float)duplist[i].pos3hp;
+			hp += (float)duplist[i].pos4hp;
+			hp += (float)duplist[i].pos5hp;
+			hp += (float)duplist[i].pos6hp;
+			maxHp += (float)duplist[i].pos1maxhp;
+			maxHp += (float)duplist[i].pos2maxhp;
+			maxHp += (float)duplist[i].pos3maxhp;
+			maxHp += (float)duplist[i].pos4maxhp;
+			maxHp += (float)duplist[i].pos5maxhp;
+			maxHp += (float)duplist[i].pos6maxhp;
+			if (hp <= 0f)
 			{
 				List<OneOpenBoxInfo> list = oneFactionDupInfo.openboxlist[i].list;
-				bool flag = false;
+				bool isOpened = false;
 				for (int j = 0; j < list.Count; j++)
 				{
 					if (list[j].playername == RoleInfo.m_strName)
 					{
-						flag = true;
+						isOpened = true;
 						break;
 					}
 				}
-				if (!flag)
+				if (!isOpened)
 				{
 					return true;
 				}

@@ -156,46 +156,46 @@ internal static class GuildFubenNode {
         float uVWidth2 = uIRender2.GetUVWidth();
         // The label width is the two halves' widths together; it is centred over the chapter
         // texture.
-        float num = uVWidth + uVWidth2;
-        float num2 = uIRender.GetUVHeight();
+        float labelWidth = uVWidth + uVWidth2;
+        float labelHeight = uIRender.GetUVHeight();
         if (isHaveDupdata)
         {
             // Reached chapters use twice the texture height, others half.
-            num2 *= 2f;
+            labelHeight *= 2f;
         }
         else
         {
-            num2 /= 2f;
+            labelHeight /= 2f;
         }
         Vector2 vUI = chapter.m_vUI;
-        vUI.x += (chapter.m_vTexSize.x - num) / 2f;
+        vUI.x += (chapter.m_vTexSize.x - labelWidth) / 2f;
         vUI.y += (chapter.m_vTexSize.y - 50f);
         UIImage uIImage = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
-        float num3 = num2;
+        float leftHeight = labelHeight;
         // A label carrying a required-stage line is drawn twice as tall to fit the extra line.
         if (needPassName != "")
         {
-            num3 = 2f * num2;
+            leftHeight = 2f * labelHeight;
         }
-        uIImage.m_Rect.SetSize(vUI.x, vUI.y, uVWidth, num3);
+        uIImage.m_Rect.SetSize(vUI.x, vUI.y, uVWidth, leftHeight);
         uIImage.InitPosition();
         uIImage.m_Render = uIRender;
         UIImage uIImage2 = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
-        float num4 = num2;
+        float rightHeight = labelHeight;
         if (needPassName != "")
         {
-            num4 = 2f * num2;
+            rightHeight = 2f * labelHeight;
         }
-        uIImage2.m_Rect.SetSize(vUI.x + uVWidth, vUI.y, uVWidth2, num4);
+        uIImage2.m_Rect.SetSize(vUI.x + uVWidth, vUI.y, uVWidth2, rightHeight);
         uIImage2.InitPosition();
         uIImage2.m_Render = uIRender2;
         // Only reached and unfinished chapters show the tip text and progress bar.
         if (isHaveDupdata && !isComplete)
         {
             // Halved so the tip text and progress bar each take one half of the label height.
-            num2 /= 2f;
+            labelHeight /= 2f;
             UIText uIText = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
-            uIText.m_Rect.SetSize(vUI.x, vUI.y + num2, num, num2);
+            uIText.m_Rect.SetSize(vUI.x, vUI.y + labelHeight, labelWidth, labelHeight);
             uIText.InitPosition();
             uIText.m_uFontSize = 18u;
             uIText.m_uAlign = 256u;
@@ -209,12 +209,12 @@ internal static class GuildFubenNode {
             UIProgress uIProgress = object2 as UIProgress;
             uIProgress.m_RenderBG = UIManager.GetRenderConfig("instance_jindubghui");
             uIProgress.m_RenderProgress = UIManager.GetRenderConfig("instance_jindubglv");
-            uIProgress.m_Rect.SetSize(vUI.x, vUI.y - num2, num, num2);
+            uIProgress.m_Rect.SetSize(vUI.x, vUI.y - labelHeight, labelWidth, labelHeight);
             uIProgress.InitPosition();
             uIProgress.SetValue(proNum);
             UIText uIText2 = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
             uIText2.m_uAlign = 64u;
-            uIText2.m_Rect.SetSize(vUI.x, vUI.y - num2 + 3f, num, num2);
+            uIText2.m_Rect.SetSize(vUI.x, vUI.y - labelHeight + 3f, labelWidth, labelHeight);
             uIText2.InitPosition();
             uIText2.m_uFontSize = 14u;
             uIText2.m_uColor = 4294967295u;
@@ -222,10 +222,10 @@ internal static class GuildFubenNode {
         }
         else if (needPassName != "")
         {
-            num2 /= 2f;
+            labelHeight /= 2f;
             UIText uIText3 = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
             uIText3.m_uAlign = 64u;
-            uIText3.m_Rect.SetSize(vUI.x, vUI.y + num2 + 10f, num, num2);
+            uIText3.m_Rect.SetSize(vUI.x, vUI.y + labelHeight + 10f, labelWidth, labelHeight);
             uIText3.InitPosition();
             uIText3.m_uFontSize = 18u;
             uIText3.m_uColor = 4283124555u;
@@ -235,11 +235,11 @@ internal static class GuildFubenNode {
         UIText uIText4 = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
         if (needPassName != "")
         {
-            uIText4.m_Rect.SetSize(vUI.x - 200f, vUI.y + 5f, num + 400f, num2);
+            uIText4.m_Rect.SetSize(vUI.x - 200f, vUI.y + 5f, labelWidth + 400f, labelHeight);
         }
         else
         {
-            uIText4.m_Rect.SetSize(vUI.x - 200f, vUI.y, num + 400f, num2);
+            uIText4.m_Rect.SetSize(vUI.x - 200f, vUI.y, labelWidth + 400f, labelHeight);
         }
         uIText4.InitPosition();
         uIText4.m_uFontSize = 18u;

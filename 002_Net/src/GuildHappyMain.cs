@@ -186,40 +186,40 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
             double serverTimeNow = RoleInfo.getServerTimeNow();
             // Both times are truncated to whole seconds before subtracting. For example, nextTime
             // 5000.9 and now 1275.4 give 3725 seconds left.
-            int num2 = ((int) GuildFightManager.m_FbBaseInfo.nextTime) - ((int) serverTimeNow);
+            int leftSeconds = ((int) GuildFightManager.m_FbBaseInfo.nextTime) - ((int) serverTimeNow);
             // A negative remainder means the phase deadline has passed, so the countdown and its
             // background are hidden whatever the battle type.
-            if (num2 < 0)
+            if (leftSeconds < 0)
             {
                 this.m_uiPanel.SetObjectVisible("time_bgimg", false);
                 this.m_timeTxt.SetVisible(false);
             }
             else if (GuildFightManager.m_FbBaseInfo.battleType == 1)
             {
-                if (num2 >= 0)
+                if (leftSeconds >= 0)
                 {
-                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_BAOMINGEND1") + GameCommon.GetTimeStringByNum2(num2));
+                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_BAOMINGEND1") + GameCommon.GetTimeStringByNum2(leftSeconds));
                 }
             }
             else if (GuildFightManager.m_FbBaseInfo.battleType == 2)
             {
-                if (num2 >= 0)
+                if (leftSeconds >= 0)
                 {
-                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_FIGHTZHUNBEI1") + GameCommon.GetTimeStringByNum2(num2));
+                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_FIGHTZHUNBEI1") + GameCommon.GetTimeStringByNum2(leftSeconds));
                 }
             }
             else if (GuildFightManager.m_FbBaseInfo.battleType == 3)
             {
-                if (num2 >= 0)
+                if (leftSeconds >= 0)
                 {
-                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_FIGHTINGEND1") + GameCommon.GetTimeStringByNum2(num2));
+                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_FIGHTINGEND1") + GameCommon.GetTimeStringByNum2(leftSeconds));
                 }
             }
             else if (GuildFightManager.m_FbBaseInfo.battleType == 0)
             {
-                if (num2 >= 0)
+                if (leftSeconds >= 0)
                 {
-                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_QUQINANDZL1") + GameCommon.GetTimeStringByNum2(num2));
+                    this.m_timeTxt.SetText(StringManager.GetString("GUILD_QUQINANDZL1") + GameCommon.GetTimeStringByNum2(leftSeconds));
                 }
                 else
                 {
@@ -252,7 +252,7 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
                 // Eased offset: dir * (1 - cos(pi * t / T)) / 2. It runs smoothly from 0 to
                 // m_moveDir_zb over m_TotalTime. With dir 15 and T 2.5, t 0 gives 0, t 1.25 gives
                 // 7.5, and t 2.5 gives 15.
-                float num = this.m_moveDir_zb * (-0.5f * (((float)Math.Cos((double)(3.141593f * this.m_addTime_zb / this.m_TotalTime))) - 1f));
+                float offset = this.m_moveDir_zb * (-0.5f * (((float)Math.Cos((double)(3.141593f * this.m_addTime_zb / this.m_TotalTime))) - 1f));
                 UIRect rect = new UIRect();
                 UIRect rect2 = new UIRect();
                 // The rising phase lifts the badges from their base rect up to base - dir. The
@@ -262,23 +262,23 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
                 {
                     rect.m_fLeft = this.m_rectWw.m_fLeft;
                     rect.m_fRight = this.m_rectWw.m_fRight;
-                    rect.m_fTop = this.m_rectWw.m_fTop - num;
-                    rect.m_fBottom = this.m_rectWw.m_fBottom - num;
+                    rect.m_fTop = this.m_rectWw.m_fTop - offset;
+                    rect.m_fBottom = this.m_rectWw.m_fBottom - offset;
                     rect2.m_fLeft = this.m_rectJk.m_fLeft;
                     rect2.m_fRight = this.m_rectJk.m_fRight;
-                    rect2.m_fTop = this.m_rectJk.m_fTop - num;
-                    rect2.m_fBottom = this.m_rectJk.m_fBottom - num;
+                    rect2.m_fTop = this.m_rectJk.m_fTop - offset;
+                    rect2.m_fBottom = this.m_rectJk.m_fBottom - offset;
                 }
                 else
                 {
                     rect.m_fLeft = this.m_rectWw.m_fLeft;
                     rect.m_fRight = this.m_rectWw.m_fRight;
-                    rect.m_fTop = (this.m_rectWw.m_fTop + num) - this.m_moveDir_zb;
-                    rect.m_fBottom = (this.m_rectWw.m_fBottom + num) - this.m_moveDir_zb;
+                    rect.m_fTop = (this.m_rectWw.m_fTop + offset) - this.m_moveDir_zb;
+                    rect.m_fBottom = (this.m_rectWw.m_fBottom + offset) - this.m_moveDir_zb;
                     rect2.m_fLeft = this.m_rectJk.m_fLeft;
                     rect2.m_fRight = this.m_rectJk.m_fRight;
-                    rect2.m_fTop = (this.m_rectJk.m_fTop + num) - this.m_moveDir_zb;
-                    rect2.m_fBottom = (this.m_rectJk.m_fBottom + num) - this.m_moveDir_zb;
+                    rect2.m_fTop = (this.m_rectJk.m_fTop + offset) - this.m_moveDir_zb;
+                    rect2.m_fBottom = (this.m_rectJk.m_fBottom + offset) - this.m_moveDir_zb;
                 }
                 // This check comes after the rects are built, so the final frame of a phase is
                 // drawn at its full offset before the direction flips and the timer resets.

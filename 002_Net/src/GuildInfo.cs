@@ -147,32 +147,32 @@ class GuildInfo : IGameUI<GuildInfo>
         expText.SetText(GuildManager.m_uExp.ToString() + "/" + data.m_maxExp.ToString());
 
         UIList.Element line1 = this.m_infoList.AddLine(1, false, true,-1);
-        UIText text = (UIText)line1.m_Collection.GetObject("text_neirong");
+        UIText noticeText = (UIText)line1.m_Collection.GetObject("text_neirong");
         UIButton changeGGBtn = (UIButton)line1.m_Collection.GetObject("btn_xiugai0");
         UIText changeText0 = (UIText)line1.m_Collection.GetObject("btn_xiugaitxt0");
         changeGGBtn.m_pCallBack = OnClickChangeGG;
         // An empty notice or slogan falls back to the same placeholder string.
         if (GuildManager.m_strTips != "")
         {
-            text.SetText(GuildManager.m_strTips);
+            noticeText.SetText(GuildManager.m_strTips);
         }
         else
         {
-            text.SetText(StringManager.GetString("GUILD_JTZLAZY"));
+            noticeText.SetText(StringManager.GetString("GUILD_JTZLAZY"));
         }
         changeGGBtn.SetVisible(GuildManager.m_Position == GuildManager.PositionType.Master || GuildManager.m_Position == GuildManager.PositionType.ViceMaster);
         changeText0.SetVisible(GuildManager.m_Position == GuildManager.PositionType.Master || GuildManager.m_Position == GuildManager.PositionType.ViceMaster);
         UIList.Element line2 = this.m_infoList.AddLine(2, false, true,-1);
-        UIText text1 = (UIText)line2.m_Collection.GetObject("text_xuanyan");
+        UIText sloganText = (UIText)line2.m_Collection.GetObject("text_xuanyan");
         UIButton changeGGBtn1 = (UIButton)line2.m_Collection.GetObject("btn_xiugai1");
         UIText changeText1 = (UIText)line2.m_Collection.GetObject("btn_xiugaitxt1");
         if (GuildManager.m_strXuanyan != "")
         {
-            text1.SetText(GuildManager.m_strXuanyan);
+            sloganText.SetText(GuildManager.m_strXuanyan);
         }
         else
         {
-            text1.SetText(StringManager.GetString("GUILD_JTZLAZY"));
+            sloganText.SetText(StringManager.GetString("GUILD_JTZLAZY"));
         }
         changeGGBtn1.m_pCallBack = OnClickChangeXY;
         changeGGBtn1.SetVisible(GuildManager.m_Position == GuildManager.PositionType.Master || GuildManager.m_Position == GuildManager.PositionType.ViceMaster);
@@ -222,11 +222,11 @@ class GuildInfo : IGameUI<GuildInfo>
             TipsManage.ShowTips(StringManager.GetString("GUILD_UNBINDCON"), 2f);
             return;
         }
-        string text = StringManager.GetString("GUILD_DELETE_TIPS");
+        string disbandTips = StringManager.GetString("GUILD_DELETE_TIPS");
         string[] ButtonText = { StringManager.GetString("OK"), StringManager.GetString("CANCEL") };
         // Button index 0 is OK, matching the order in ButtonText; OnDisbandMessageBox only sends
         // the delete request for that index.
-        IGameUI<UIMessageBox>.Instance().ShowMessageBox(text, ButtonText, OnDisbandMessageBox);
+        IGameUI<UIMessageBox>.Instance().ShowMessageBox(disbandTips, ButtonText, OnDisbandMessageBox);
     }
       //成员列表
     private void OnClickMemberList()

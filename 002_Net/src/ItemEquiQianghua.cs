@@ -273,11 +273,11 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			// Linear progress from 0 to 1 over m_startMoveTotalCameraTime. Halfway through (0.2 s
 			// of 0.4 s) the camera is 0.4 back from m_vec, and it ends exactly at the position it
 			// had before setData.
-			float num = (this.m_startMoveTotalCameraTime - this.m_startMoveCameraTime) / this.m_startMoveTotalCameraTime * this.m_moveDir;
-			Vector3 position = new Vector3(this.m_vec.x, this.m_vec.y, this.m_vec.z - num);
+			float cameraOffset = (this.m_startMoveTotalCameraTime - this.m_startMoveCameraTime) / this.m_startMoveTotalCameraTime * this.m_moveDir;
+			Vector3 position = new Vector3(this.m_vec.x, this.m_vec.y, this.m_vec.z - cameraOffset);
 			Camera.mainCamera.transform.position = position;
-			float num2 = (this.m_startMoveTotalCameraTime - this.m_startMoveCameraTime) / this.m_startMoveTotalCameraTime * this.m_objMove;
-			this.m_item_back_Obj.SetPosition(this.m_objVec.x, this.m_objVec.y + num2);
+			float objOffset = (this.m_startMoveTotalCameraTime - this.m_startMoveCameraTime) / this.m_startMoveTotalCameraTime * this.m_objMove;
+			this.m_item_back_Obj.SetPosition(this.m_objVec.x, this.m_objVec.y + objOffset);
 		}
 	}
 
@@ -343,21 +343,21 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		// Cosine ease from 0 to m_moveDIr over m_TotalTime. At 1.25 s of 2.5 s the offset is 15 *
 		// 0.5 = 7.5. Going up it subtracts the offset from the rest position. Going down it starts
 		// 15 above and returns to rest, so the icon bobs without a jump.
-		float num = this.m_moveDIr * (-0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addTime / this.m_TotalTime)) - 1f));
+		float offset = this.m_moveDIr * (-0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addTime / this.m_TotalTime)) - 1f));
 		UIRect uIRect = new UIRect();
 		if (this.m_isUp)
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop - num;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - num;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop - offset;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - offset;
 		}
 		else
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop + num - this.m_moveDIr;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + num - this.m_moveDIr;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop + offset - this.m_moveDIr;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + offset - this.m_moveDIr;
 		}
 		// At the end of each half cycle the direction flips and the timer restarts, so the bob
 		// loops for as long as m_moveIcon is set.
@@ -563,17 +563,17 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			itemEquiQianghuaShuXing.m_uplevel += this.m_ItemEquiQianghuaShuXing[i].m_uplevel;
 			for (int j = 0; j < this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp.Count; j++)
 			{
-				bool flag = false;
-				for (int num = 0; num < itemEquiQianghuaShuXing.m_AttrTemp.Count; num++)
+				bool found = false;
+				for (int attrIndex = 0; attrIndex < itemEquiQianghuaShuXing.m_AttrTemp.Count; attrIndex++)
 				{
-					if (this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp[j].m_strAttrName == itemEquiQianghuaShuXing.m_AttrTemp[num].m_strAttrName)
+					if (this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp[j].m_strAttrName == itemEquiQianghuaShuXing.m_AttrTemp[attrIndex].m_strAttrName)
 					{
-						flag = true;
-						itemEquiQianghuaShuXing.m_AttrTemp[num].m_fValue += this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp[j].m_fValue;
+						found = true;
+						itemEquiQianghuaShuXing.m_AttrTemp[attrIndex].m_fValue += this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp[j].m_fValue;
 						break;
 					}
 				}
-				if (!flag)
+				if (!found)
 				{
 					AttrShuXing item = new AttrShuXing
 					{
@@ -584,18 +584,18 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 				}
 			}
 		}
-		bool flag2 = false;
+		bool hasGaizaoTips = false;
 		// If gaiZaoDaShi already queued a line containing GAIZHAO_EQUIP_TIPS1, the success, level
 		// and crit lines are left out and only the attribute lines are added.
 		for (int k = 0; k < this.m_strAttr.Count; k++)
 		{
 			if (this.m_strAttr[k].Contains(StringManager.GetString("GAIZHAO_EQUIP_TIPS1")))
 			{
-				flag2 = true;
+				hasGaizaoTips = true;
 				break;
 			}
 		}
-		if (!flag2)
+		if (!hasGaizaoTips)
 		{
 			if (itemEquiQianghuaShuXing.m_bjtimes > 0)
 			{
@@ -708,7 +708,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			this.m_obj.Destroy();
 			this.m_obj = null;
 		}
-		string text = "";
+		string shuXingText = "";
 		string str = this.m_Item.m_Config.m_strEquipPos;
 		if (str != null)
 		{
@@ -720,32 +720,32 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					{
 						if (str == "gridle")
 						{
-							text = StringManager.GetString("BAG_SHUXING4");
+							shuXingText = StringManager.GetString("BAG_SHUXING4");
 						}
 					}
 					else
 					{
-						text = StringManager.GetString("BAG_SHUXING3");
+						shuXingText = StringManager.GetString("BAG_SHUXING3");
 					}
 				}
 				else
 				{
-					text = StringManager.GetString("BAG_SHUXING2");
+					shuXingText = StringManager.GetString("BAG_SHUXING2");
 				}
 			}
 			else
 			{
-				text = StringManager.GetString("BAG_SHUXING1");
+				shuXingText = StringManager.GetString("BAG_SHUXING1");
 			}
 		}
-		text = string.Concat(new object[]
+		shuXingText = string.Concat(new object[]
 		{
 			GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality),
 			StringManager.GetString("ZIZHI"),
 			":",
 			Item.m_nZiZhi[(int)(this.m_Item.m_Config.m_uQuality - 1u)]
 		});
-		this.m_equipShuXing.SetText(text);
+		this.m_equipShuXing.SetText(shuXingText);
 		this.m_uiPanel.SetText("txttitle", GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + this.m_Item.m_Config.m_strName);
 		this.m_uiPanel.SetText("attrlv1", string.Concat(new object[]
 		{
@@ -804,8 +804,8 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			{
 				str2 = str2 + "#c66cd00+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue - attributeListDesc[0].m_fValue);
 			}
-			string text2 = (money <= RoleInfo.m_uMoney) ? Item.GetColor(Item.ColorType.Green) : Item.GetColor(Item.ColorType.Red);
-			this.m_uiPanel.SetText("txtusemoney", "#" + text2 + money);
+			string moneyColor = (money <= RoleInfo.m_uMoney) ? Item.GetColor(Item.ColorType.Green) : Item.GetColor(Item.ColorType.Red);
+			this.m_uiPanel.SetText("txtusemoney", "#" + moneyColor + money);
 		}
 		this.m_SuoFangTime = 0f;
 		if (!this.m_chargeItemShuXing)
@@ -822,13 +822,13 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			}
 			// Keeps only the plain number before the first '#', dropping the coloured "+delta".
 			// The new level goes into m_UserData so the count-up can animate toward it.
-			string[] array = this.m_txtattrTitle.m_strText.Split(new char[]
+			string[] parts = this.m_txtattrTitle.m_strText.Split(new char[]
 			{
 				'#'
 			});
-			if (array.Length > 0)
+			if (parts.Length > 0)
 			{
-				this.m_txtattrTitle.SetText(array[0]);
+				this.m_txtattrTitle.SetText(parts[0]);
 			}
 			this.m_txtattrTitle.m_UserData = this.m_Item.m_uLevel;
 		}
@@ -916,21 +916,21 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		}
 		// Same easing as iconMoveScale. It resumes the bob at the time and direction handed over
 		// by the screen that was open before, so the icon does not jump when screens change.
-		float num = this.m_moveDIr * (-0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addTime / this.m_TotalTime)) - 1f));
+		float offset = this.m_moveDIr * (-0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addTime / this.m_TotalTime)) - 1f));
 		UIRect uIRect = new UIRect();
 		if (this.m_isUp)
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop - num;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - num;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop - offset;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - offset;
 		}
 		else
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop + num - this.m_moveDIr;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + num - this.m_moveDIr;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop + offset - this.m_moveDIr;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + offset - this.m_moveDIr;
 		}
 		if (this.m_addTime >= this.m_TotalTime)
 		{
@@ -1141,7 +1141,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		FormationManager.PlayerFormationData formationPosData = FormationManager.GetFormationPosData(this.m_nIndex + 1);
 		if (formationPosData != null)
 		{
-			bool flag = false;
+			bool hasEquip = false;
 			this.m_nIndex++;
 			for (int i = 0; i < formationPosData.m_PosDataList.Count; i++)
 			{
@@ -1151,12 +1151,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					if (playerEquip != null)
 					{
 						this.SetEquip(playerEquip);
-						flag = true;
+						hasEquip = true;
 					}
 					break;
 				}
 			}
-			if (!flag)
+			if (!hasEquip)
 			{
 				this.showEmptyItemInfo(false);
 			}
@@ -1177,7 +1177,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		FormationManager.PlayerFormationData formationPosData = FormationManager.GetFormationPosData(this.m_nIndex - 1);
 		if (formationPosData != null)
 		{
-			bool flag = false;
+			bool hasEquip = false;
 			this.m_nIndex--;
 			for (int i = 0; i < formationPosData.m_PosDataList.Count; i++)
 			{
@@ -1187,12 +1187,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					if (playerEquip != null)
 					{
 						this.SetEquip(playerEquip);
-						flag = true;
+						hasEquip = true;
 					}
 					break;
 				}
 			}
-			if (!flag)
+			if (!hasEquip)
 			{
 				this.showEmptyItemInfo(false);
 			}
@@ -1285,7 +1285,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		FormationManager.PlayerFormationData formationPosData = FormationManager.GetFormationPosData(this.m_nIndex);
 		if (formationPosData != null)
 		{
-			bool flag = false;
+			bool hasEquip = false;
 			for (int i = 0; i < formationPosData.m_PosDataList.Count; i++)
 			{
 				// After a slot has been filled from this screen, the slot picked then takes
@@ -1301,7 +1301,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							if (playerEquip != null)
 							{
 								this.SetEquip(playerEquip);
-								flag = true;
+								hasEquip = true;
 							}
 							break;
 						}
@@ -1315,13 +1315,13 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 						if (playerEquip != null)
 						{
 							this.SetEquip(playerEquip);
-							flag = true;
+							hasEquip = true;
 						}
 						break;
 					}
 				}
 			}
-			if (!flag)
+			if (!hasEquip)
 			{
 				this.showEmptyItemInfo(false);
 			}
@@ -1330,7 +1330,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 
 	private void ShowPartnerEquip()
 	{
-		string text = "";
+		string objName = "";
 		this.m_chuanDaiList.Clear();
 		// Cleared on every refresh, so only a slot picked after this point affects
 		// OnPartnerChange.
@@ -1359,45 +1359,45 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			{
 				element = this.m_chuanDaiList.m_ListElement[0];
 			}
-			UIIcon[] array = new UIIcon[4];
-			UIImage[] array2 = new UIImage[4];
-			UIObject3D[] array3 = new UIObject3D[4];
-			UIText[] array4 = new UIText[4];
-			UIText[] array5 = new UIText[4];
-			UIImage[] array6 = new UIImage[4];
+			UIIcon[] icons = new UIIcon[4];
+			UIImage[] selectImages = new UIImage[4];
+			UIObject3D[] stateEffects = new UIObject3D[4];
+			UIText[] levelTexts = new UIText[4];
+			UIText[] nameTexts = new UIText[4];
+			UIImage[] redDots = new UIImage[4];
 			for (int i = 0; i < 4; i++)
 			{
-				text = "sp_" + i;
-				array[i] = (UIIcon)element.m_Collection.GetObject(text, UIObject.UIObjectType.Icon);
-				text = "select_sp_" + i;
-				array2[i] = (UIImage)element.m_Collection.GetObject(text, UIObject.UIObjectType.Image);
-				text = "state_effect" + i;
-				array3[i] = (UIObject3D)element.m_Collection.GetObject(text, UIObject.UIObjectType.Object3D);
-				text = "itemlevel" + i;
-				array4[i] = (UIText)element.m_Collection.GetObject(text, UIObject.UIObjectType.Text);
-				text = "item_name_" + i;
-				array5[i] = (UIText)element.m_Collection.GetObject(text, UIObject.UIObjectType.Text);
-				text = "reddot_" + i;
-				array6[i] = (UIImage)element.m_Collection.GetObject(text, UIObject.UIObjectType.Image);
+				objName = "sp_" + i;
+				icons[i] = (UIIcon)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Icon);
+				objName = "select_sp_" + i;
+				selectImages[i] = (UIImage)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Image);
+				objName = "state_effect" + i;
+				stateEffects[i] = (UIObject3D)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Object3D);
+				objName = "itemlevel" + i;
+				levelTexts[i] = (UIText)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Text);
+				objName = "item_name_" + i;
+				nameTexts[i] = (UIText)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Text);
+				objName = "reddot_" + i;
+				redDots[i] = (UIImage)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Image);
 				// All star images are hidden on every refresh before being turned back on, so
 				// stars from an item shown earlier never carry over.
 				for (int j = 0; j < 5; j++)
 				{
-					text = "starbgwu" + i + j;
-					this.m_starWuImage[i][j] = (UIImage)element.m_Collection.GetObject(text, UIObject.UIObjectType.Image);
+					objName = "starbgwu" + i + j;
+					this.m_starWuImage[i][j] = (UIImage)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Image);
 					this.m_starWuImage[i][j].SetVisible(false);
 					if (j < 3)
 					{
-						text = "starbgsan" + i + j;
-						this.m_starSanImage[i][j] = (UIImage)element.m_Collection.GetObject(text, UIObject.UIObjectType.Image);
+						objName = "starbgsan" + i + j;
+						this.m_starSanImage[i][j] = (UIImage)element.m_Collection.GetObject(objName, UIObject.UIObjectType.Image);
 						this.m_starSanImage[i][j].SetVisible(false);
 					}
 				}
-				array3[i].Destroy();
-				array2[i].SetVisible(false);
-				array[i].UnLoad();
-				array4[i].SetText("");
-				array6[i].SetVisible(false);
+				stateEffects[i].Destroy();
+				selectImages[i].SetVisible(false);
+				icons[i].UnLoad();
+				levelTexts[i].SetText("");
+				redDots[i].SetVisible(false);
 			}
 			UIImage uIImage = (UIImage)element.m_Collection.GetObject("role_0", UIObject.UIObjectType.Image);
 			UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("select_role_0", UIObject.UIObjectType.Image);
@@ -1422,23 +1422,23 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					RoleItem.EquipItem playerEquip2 = RoleItem.GetPlayerEquip(posData.m_uuid);
 					if (playerEquip2 != null)
 					{
-						array[0].LoadItem(playerEquip2.m_Config, true);
-						array[0].m_UserData = playerEquip2;
-						array[0].m_pCallBack = delegate
+						icons[0].LoadItem(playerEquip2.m_Config, true);
+						icons[0].m_UserData = playerEquip2;
+						icons[0].m_pCallBack = delegate
 						{
 							this.ListOnIconClick();
 						};
-						array5[0].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
-						uint num2 = 0u;
+						nameTexts[0].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
+						uint upStarLevel = 0u;
 						if (playerEquip2.m_exdata.Count > 0)
 						{
-							num2 = playerEquip2.m_exdata[0].upstarlevel;
+							upStarLevel = playerEquip2.m_exdata[0].upstarlevel;
 						}
 						uint eeuipMaxShengXingLevel = ItemAllUpManage.getEeuipMaxShengXingLevel(playerEquip2.m_Config.m_uID);
-						array4[0].SetText(playerEquip2.m_uLevel.ToString());
+						levelTexts[0].SetText(playerEquip2.m_uLevel.ToString());
 						if (this.m_Item != null && playerEquip2.m_uuid == this.m_Item.m_uuid)
 						{
-							array2[0].SetVisible(true);
+							selectImages[0].SetVisible(true);
 							this.m_item_posType = FormationManager.FormationPosType.weapon;
 						}
 						// A maximum of 5 or more uses the five-star row and a maximum of 3 or 4
@@ -1450,7 +1450,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (l < 5)
 								{
-									if (l < (int)num2)
+									if (l < (int)upStarLevel)
 									{
 										this.m_starWuImage[0][l].SetVisible(true);
 										this.m_starWuImage[0][l].Load("uibattlearray_guwustar0", false);
@@ -1464,7 +1464,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (l < 3)
 								{
-									if (l < (int)num2)
+									if (l < (int)upStarLevel)
 									{
 										this.m_starSanImage[0][l].SetVisible(true);
 										this.m_starSanImage[0][l].Load("uibattlearray_guwustar0", false);
@@ -1475,12 +1475,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					}
 					else
 					{
-						array5[0].SetText("");
-						array[0].m_pCallBack = delegate
+						nameTexts[0].SetText("");
+						icons[0].m_pCallBack = delegate
 						{
 							this.ListOnIconEmptyClick(posData, nIndex);
 						};
-						array6[0].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.weapon, 0u, ""));
+						redDots[0].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.weapon, 0u, ""));
 					}
 					break;
 				}
@@ -1489,23 +1489,23 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					RoleItem.EquipItem playerEquip2 = RoleItem.GetPlayerEquip(posData.m_uuid);
 					if (playerEquip2 != null)
 					{
-						array[1].LoadItem(playerEquip2.m_Config, true);
-						array[1].m_UserData = playerEquip2;
-						array[1].m_pCallBack = delegate
+						icons[1].LoadItem(playerEquip2.m_Config, true);
+						icons[1].m_UserData = playerEquip2;
+						icons[1].m_pCallBack = delegate
 						{
 							this.ListOnIconClick();
 						};
-						array5[1].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
-						uint num3 = 0u;
+						nameTexts[1].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
+						uint upStarLevel = 0u;
 						if (playerEquip2.m_exdata.Count > 0)
 						{
-							num3 = playerEquip2.m_exdata[0].upstarlevel;
+							upStarLevel = playerEquip2.m_exdata[0].upstarlevel;
 						}
 						uint eeuipMaxShengXingLevel2 = ItemAllUpManage.getEeuipMaxShengXingLevel(playerEquip2.m_Config.m_uID);
-						array4[1].SetText(playerEquip2.m_uLevel.ToString());
+						levelTexts[1].SetText(playerEquip2.m_uLevel.ToString());
 						if (this.m_Item != null && playerEquip2.m_uuid == this.m_Item.m_uuid)
 						{
-							array2[1].SetVisible(true);
+							selectImages[1].SetVisible(true);
 							this.m_item_posType = FormationManager.FormationPosType.body;
 						}
 						if (eeuipMaxShengXingLevel2 >= 5u)
@@ -1514,7 +1514,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (m < 5)
 								{
-									if (m < (int)num3)
+									if (m < (int)upStarLevel)
 									{
 										this.m_starWuImage[1][m].SetVisible(true);
 										this.m_starWuImage[1][m].Load("uibattlearray_guwustar0", false);
@@ -1528,7 +1528,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (m < 3)
 								{
-									if (m < (int)num3)
+									if (m < (int)upStarLevel)
 									{
 										this.m_starSanImage[1][m].SetVisible(true);
 										this.m_starSanImage[1][m].Load("uibattlearray_guwustar0", false);
@@ -1539,12 +1539,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					}
 					else
 					{
-						array5[1].SetText("");
-						array[1].m_pCallBack = delegate
+						nameTexts[1].SetText("");
+						icons[1].m_pCallBack = delegate
 						{
 							this.ListOnIconEmptyClick(posData, nIndex);
 						};
-						array6[1].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.body, 0u, ""));
+						redDots[1].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.body, 0u, ""));
 					}
 					break;
 				}
@@ -1553,23 +1553,23 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					RoleItem.EquipItem playerEquip2 = RoleItem.GetPlayerEquip(posData.m_uuid);
 					if (playerEquip2 != null)
 					{
-						array[2].LoadItem(playerEquip2.m_Config, true);
-						array[2].m_UserData = playerEquip2;
-						array[2].m_pCallBack = delegate
+						icons[2].LoadItem(playerEquip2.m_Config, true);
+						icons[2].m_UserData = playerEquip2;
+						icons[2].m_pCallBack = delegate
 						{
 							this.ListOnIconClick();
 						};
-						array5[2].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
-						uint num4 = 0u;
+						nameTexts[2].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
+						uint upStarLevel = 0u;
 						if (playerEquip2.m_exdata.Count > 0)
 						{
-							num4 = playerEquip2.m_exdata[0].upstarlevel;
+							upStarLevel = playerEquip2.m_exdata[0].upstarlevel;
 						}
 						uint eeuipMaxShengXingLevel3 = ItemAllUpManage.getEeuipMaxShengXingLevel(playerEquip2.m_Config.m_uID);
-						array4[2].SetText(playerEquip2.m_uLevel.ToString());
+						levelTexts[2].SetText(playerEquip2.m_uLevel.ToString());
 						if (this.m_Item != null && playerEquip2.m_uuid == this.m_Item.m_uuid)
 						{
-							array2[2].SetVisible(true);
+							selectImages[2].SetVisible(true);
 							this.m_item_posType = FormationManager.FormationPosType.head;
 						}
 						if (eeuipMaxShengXingLevel3 >= 5u)
@@ -1578,7 +1578,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (n < 5)
 								{
-									if (n < (int)num4)
+									if (n < (int)upStarLevel)
 									{
 										this.m_starWuImage[2][n].SetVisible(true);
 										this.m_starWuImage[2][n].Load("uibattlearray_guwustar0", false);
@@ -1592,7 +1592,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (n < 3)
 								{
-									if (n < (int)num4)
+									if (n < (int)upStarLevel)
 									{
 										this.m_starSanImage[2][n].SetVisible(true);
 										this.m_starSanImage[2][n].Load("uibattlearray_guwustar0", false);
@@ -1603,12 +1603,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					}
 					else
 					{
-						array5[2].SetText("");
-						array[2].m_pCallBack = delegate
+						nameTexts[2].SetText("");
+						icons[2].m_pCallBack = delegate
 						{
 							this.ListOnIconEmptyClick(posData, nIndex);
 						};
-						array6[2].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.head, 0u, ""));
+						redDots[2].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.head, 0u, ""));
 					}
 					break;
 				}
@@ -1617,23 +1617,23 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					RoleItem.EquipItem playerEquip2 = RoleItem.GetPlayerEquip(posData.m_uuid);
 					if (playerEquip2 != null)
 					{
-						array[3].LoadItem(playerEquip2.m_Config, true);
-						array[3].m_UserData = playerEquip2;
-						array[3].m_pCallBack = delegate
+						icons[3].LoadItem(playerEquip2.m_Config, true);
+						icons[3].m_UserData = playerEquip2;
+						icons[3].m_pCallBack = delegate
 						{
 							this.ListOnIconClick();
 						};
-						array5[3].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
-						uint num5 = 0u;
+						nameTexts[3].SetText(GameCommon.GetQualityColor(playerEquip2.m_Config.m_uQuality) + playerEquip2.m_Config.m_strName);
+						uint upStarLevel = 0u;
 						if (playerEquip2.m_exdata.Count > 0)
 						{
-							num5 = playerEquip2.m_exdata[0].upstarlevel;
+							upStarLevel = playerEquip2.m_exdata[0].upstarlevel;
 						}
 						uint eeuipMaxShengXingLevel4 = ItemAllUpManage.getEeuipMaxShengXingLevel(playerEquip2.m_Config.m_uID);
-						array4[3].SetText(playerEquip2.m_uLevel.ToString());
+						levelTexts[3].SetText(playerEquip2.m_uLevel.ToString());
 						if (this.m_Item != null && playerEquip2.m_uuid == this.m_Item.m_uuid)
 						{
-							array2[3].SetVisible(true);
+							selectImages[3].SetVisible(true);
 							this.m_item_posType = FormationManager.FormationPosType.gridle;
 						}
 						if (eeuipMaxShengXingLevel4 >= 5u)
@@ -1642,7 +1642,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (k2 < 5)
 								{
-									if (k2 < (int)num5)
+									if (k2 < (int)upStarLevel)
 									{
 										this.m_starWuImage[3][k2].SetVisible(true);
 										this.m_starWuImage[3][k2].Load("uibattlearray_guwustar0", false);
@@ -1656,7 +1656,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 							{
 								if (k2 < 3)
 								{
-									if (k2 < (int)num5)
+									if (k2 < (int)upStarLevel)
 									{
 										this.m_starSanImage[3][k2].SetVisible(true);
 										this.m_starSanImage[3][k2].Load("uibattlearray_guwustar0", false);
@@ -1667,12 +1667,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					}
 					else
 					{
-						array5[3].SetText("");
-						array[3].m_pCallBack = delegate
+						nameTexts[3].SetText("");
+						icons[3].m_pCallBack = delegate
 						{
 							this.ListOnIconEmptyClick(posData, nIndex);
 						};
-						array6[3].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.gridle, 0u, ""));
+						redDots[3].SetVisible(RoleItem.HasHighQuality(FormationManager.FormationPosType.gridle, 0u, ""));
 					}
 					break;
 				}
@@ -1682,7 +1682,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			// there.
 			if ((int)this.m_item_posType < 6 && (int)this.m_item_posType > 1)
 			{
-				array2[(int)this.m_item_posType - 2].SetVisible(true);
+				selectImages[(int)this.m_item_posType - 2].SetVisible(true);
 			}
 			this.m_nIndex = (int)(playerFormationData.m_nIndex - 1u);
 		}
@@ -1795,21 +1795,21 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			this.m_obj.Destroy();
 			this.m_obj = null;
 		}
-		// Level 0 is the marker for "nothing pending". In that case the existing text is left as
+		// Level 0 is the marker for "nothing pending". In that case the existing attrText is left as
 		// it is.
-		uint num = (uint)this.m_txtattrTitle.m_UserData;
-		if (num == 0u)
+		uint level = (uint)this.m_txtattrTitle.m_UserData;
+		if (level == 0u)
 		{
 			return;
 		}
-		string text = "";
-		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, num - 1u, null, 0u);
+		string attrText = "";
+		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, level - 1u, null, 0u);
 		if (attributeListDesc.Count > 0)
 		{
-			text = GameCommon.changeShuXin(attributeListDesc[0].m_fValue);
+			attrText = GameCommon.changeShuXin(attributeListDesc[0].m_fValue);
 		}
 		this.m_uiPanel.SetText("attrlvTips2MAX", "");
-		uint money = ItemEquipQHMoney.GetMoney(num + 1u, this.m_Item.m_Config.m_uQuality);
+		uint money = ItemEquipQHMoney.GetMoney(level + 1u, this.m_Item.m_Config.m_uQuality);
 		if (money == 0u)
 		{
 			this.m_uiPanel.SetText("txtusemoney", "0");
@@ -1831,15 +1831,15 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					this.m_obj.LoadUIEffect(120u, 0f);
 				}
 			}
-			List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, num, null, 0u);
+			List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, level, null, 0u);
 			if (attributeListDesc2.Count > 0)
 			{
-				text = text + "#c66cd00+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue - attributeListDesc[0].m_fValue);
+				attrText = attrText + "#c66cd00+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue - attributeListDesc[0].m_fValue);
 			}
-			string text2 = (money <= RoleInfo.m_uMoney) ? Item.GetColor(Item.ColorType.Green) : Item.GetColor(Item.ColorType.Red);
-			this.m_uiPanel.SetText("txtusemoney", "#" + text2 + money);
+			string moneyColor = (money <= RoleInfo.m_uMoney) ? Item.GetColor(Item.ColorType.Green) : Item.GetColor(Item.ColorType.Red);
+			this.m_uiPanel.SetText("txtusemoney", "#" + moneyColor + money);
 		}
-		this.m_txtattrTitle.SetText(text);
+		this.m_txtattrTitle.SetText(attrText);
 		this.m_txtattrTitle.SetFontScale(1f);
 		this.m_txtattrTitle.m_UserData = 0u;
 	}
@@ -1857,48 +1857,48 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			{
 				this.m_SuoFangTime = 0f;
 			}
-			float num = 1f;
+			float scale = 1f;
 			if (this.m_SuoFangTime < 0.3f && this.m_SuoFangTime > 0.15f)
 			{
 				// The pop lasts 0.5 s. The scale stays at 1 until 0.3 s are left, grows to 1.5 at
 				// 0.15 s, then shrinks back to 1. At 0.225 s left the scale is 1 + 0.075/0.15 *
 				// 0.5 = 1.25.
-				num = 1f + (0.3f - this.m_SuoFangTime) / 0.15f * 0.5f;
+				scale = 1f + (0.3f - this.m_SuoFangTime) / 0.15f * 0.5f;
 			}
 			else if (this.m_SuoFangTime < 0.15f && this.m_SuoFangTime > 0f)
 			{
-				num = 1f + this.m_SuoFangTime / 0.15f * 0.5f;
+				scale = 1f + this.m_SuoFangTime / 0.15f * 0.5f;
 			}
 			else if (this.m_SuoFangTime <= 0f)
 			{
 				// At zero the scale goes back to 1 and the panel is redrawn from the level held in
 				// m_UserData, which showItemShuXing then resets to 0.
-				this.m_txtattrTitle.SetFontScale(num);
+				this.m_txtattrTitle.SetFontScale(scale);
 				this.m_uuidSuoFan = "";
 				this.showItemShuXing();
 			}
-			if (num > 1f)
+			if (scale > 1f)
 			{
-				float num2 = 0f;
-				uint num3 = (uint)this.m_txtattrTitle.m_UserData;
-				List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, num3 - 1u, null, 0u);
+				float targetValue = 0f;
+				uint level = (uint)this.m_txtattrTitle.m_UserData;
+				List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, level - 1u, null, 0u);
 				if (attributeListDesc.Count > 0)
 				{
-					num2 = attributeListDesc[0].m_fValue;
+					targetValue = attributeListDesc[0].m_fValue;
 				}
-				string[] array = this.m_txtattrTitle.m_strText.Split(new char[]
+				string[] parts = this.m_txtattrTitle.m_strText.Split(new char[]
 				{
 					'#'
 				});
 				// The title text before the first '#' has to be a plain integer, because
 				// showEuipInfo strips the coloured "+delta" part before this runs.
-				float num4 = (float)Convert.ToInt32(array[0]);
+				float startValue = (float)Convert.ToInt32(parts[0]);
 				// Counts the shown number up from the value parsed out of the title toward the
 				// stat at the stored level over the last 0.3 s. For example, 100 going to 140
 				// shows 120 at 0.15 s left, since (1 - 0.15/0.3) * 40 = 20.
-				uint num5 = (uint)(num4 + (1f - this.m_SuoFangTime / 0.3f) * (float)((int)(num2 - num4)));
-				this.m_txtattrTitle.SetFontScale(num);
-				this.m_txtattrTitle.SetText(num5.ToString());
+				uint shownValue = (uint)(startValue + (1f - this.m_SuoFangTime / 0.3f) * (float)((int)(targetValue - startValue)));
+				this.m_txtattrTitle.SetFontScale(scale);
+				this.m_txtattrTitle.SetText(shownValue.ToString());
 			}
 		}
 	}

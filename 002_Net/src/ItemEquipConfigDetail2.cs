@@ -21,8 +21,8 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 		// once, leaving later images and the "anywhere" text unassigned.
 		for (int i = 1; i <= 9; i++)
 		{
-			string text = "common_dikuang0_" + i.ToString();
-			this.m_backImage[i - 1] = (UIImage)this.m_uiPanel.GetObject(text, UIObject.UIObjectType.Image);
+			string imageName = "common_dikuang0_" + i.ToString();
+			this.m_backImage[i - 1] = (UIImage)this.m_uiPanel.GetObject(imageName, UIObject.UIObjectType.Image);
 			if (this.m_backImage[i - 1] == null)
 			{
 				return;
@@ -107,10 +107,10 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 		{
 			return;
 		}
-		uint num = this.m_itemEuipSp.m_Config.m_uComposeTarget;
+		uint composeTargetId = this.m_itemEuipSp.m_Config.m_uComposeTarget;
 		// An unknown compose target leaves m_Item null, so OnGetWay later passes null to
 		// ShowGetway.
-		this.m_Item = ItemEquip.GetEquip(num);
+		this.m_Item = ItemEquip.GetEquip(composeTargetId);
 		if (this.m_Item == null)
 		{
 			return;
@@ -132,16 +132,16 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 		// Stays empty for slots other than weapon, body, head or gridle, which clears the slot
 		// label.
 		string text = string.Empty;
-		string text2 = item.m_strEquipPos;
-		if (text2 != null)
+		string equipPos = item.m_strEquipPos;
+		if (equipPos != null)
 		{
-			if (!(text2 == "weapon"))
+			if (!(equipPos == "weapon"))
 			{
-				if (!(text2 == "body"))
+				if (!(equipPos == "body"))
 				{
-					if (!(text2 == "head"))
+					if (!(equipPos == "head"))
 					{
-						if (text2 == "gridle")
+						if (equipPos == "gridle")
 						{
 							text = StringManager.GetString("BAG_SHUXING4");
 						}
@@ -224,7 +224,7 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 			}
 			// Colour prefix added in front of each set line; the following digit is the first
 			// character of the line.
-			string text3 = "#C";
+			string colorPrefix = "#C";
 			UIText uIText3 = (UIText)element3.m_Collection.GetObject("txttao0", UIObject.UIObjectType.Text);
 			if (uIText3 != null && taozhuang.m_Attr.Length >= 1)
 			{
@@ -237,7 +237,7 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 					"+",
 					GameCommon.changeShuXin(taozhuang.m_Attr[0].m_fValue)
 				});
-				uIText3.SetText(text3 + text);
+				uIText3.SetText(colorPrefix + text);
 			}
 			UIText uIText4 = (UIText)element3.m_Collection.GetObject("txttao1", UIObject.UIObjectType.Text);
 			if (uIText4 != null && taozhuang.m_Attr.Length >= 2)
@@ -251,7 +251,7 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 					"+",
 					GameCommon.changeShuXin(taozhuang.m_Attr[1].m_fValue)
 				});
-				uIText4.SetText(text3 + text);
+				uIText4.SetText(colorPrefix + text);
 			}
 			UIText uIText5 = (UIText)element3.m_Collection.GetObject("txttao2", UIObject.UIObjectType.Text);
 			// The third line holds the three-piece bonus and appends the fourth attribute when
@@ -273,24 +273,24 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 				}
 				if (taozhuang.m_Attr.Length >= 4)
 				{
-					string text4 = text;
+					string thirdLine = text;
 					text = string.Concat(new object[]
 					{
-						text4,
+						thirdLine,
 						" ",
 						StringManager.GetString(taozhuang.m_Attr[3].m_strAttrName.ToUpper()),
 						"+",
 						GameCommon.changeShuXin(taozhuang.m_Attr[3].m_fValue)
 					});
 				}
-				uIText5.SetText((text.Length > 0) ? (text3 + text) : text);
+				uIText5.SetText((text.Length > 0) ? (colorPrefix + text) : text);
 			}
 			// Also fills a combined description of all set attributes.
 			element3.m_Collection.SetText("txttao", Item.GetAttributeDesc(taozhuang.m_Attr));
 		}
-		string text5 = item.m_strDesc;
+		string desc = item.m_strDesc;
 		UIList.Element element4 = this.m_List.AddLine(3, false, true, -1);
-		element4.m_Collection.SetText("txtdesc", text5);
+		element4.m_Collection.SetText("txtdesc", desc);
 		this.m_List.AdjustSize();
 	}
 

@@ -947,11 +947,11 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             if (!m_chargeItemShuXing)
             {
                 strKey = "txtattr0";
-                UIText text = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+                UIText attrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
                 strKey = "txtattr1";
-                UIText text1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
-                m_name0.m_UserData = 0u; text.SetFontScale(1f);
-                text1.SetFontScale(1f);
+                UIText attrText1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
+                m_name0.m_UserData = 0u; attrText0.SetFontScale(1f);
+                attrText1.SetFontScale(1f);
             }
         }
         else if (attrList.Count >= 1)
@@ -961,8 +961,8 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             if (!m_chargeItemShuXing)
             {
                 strKey = "txtattr0";
-                UIText text = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
-                m_name0.m_UserData = 0u; text.SetFontScale(1f);
+                UIText attrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+                m_name0.m_UserData = 0u; attrText0.SetFontScale(1f);
             }
         }
         m_uiPanel.SetText("attrlvTips2MAX", "");
@@ -1011,7 +1011,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             {
                 // Next-level column. It shows the level after the current one and the values it
                 // would have.
-                UIText text = m_uiPanel.SetText("attrlvTips2", "#cffd700" + (m_Item.m_uJLlevel + 1).ToString() + StringManager.GetString("JINGLIANJIE"));
+                UIText nextLevelText = m_uiPanel.SetText("attrlvTips2", "#cffd700" + (m_Item.m_uJLlevel + 1).ToString() + StringManager.GetString("JINGLIANJIE"));
 
                 arrow0.SetVisible(true);
                 arrow1.SetVisible(true);
@@ -1024,17 +1024,17 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 if (attrList.Count >= 2)
                 {
                     strKey = "txtattradd0";
-                    UIText text1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+                    UIText nextAttrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
 
                     // Float targets for the level-up list, offset from the next-level value texts.
-                    xPos = text1.m_fInitX + 30;
-                    yPos = text1.m_fInitY - 27;
+                    xPos = nextAttrText0.m_fInitX + 30;
+                    yPos = nextAttrText0.m_fInitY - 27;
 
                     strKey = "txtattradd1";
-                    UIText text2 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
+                    UIText nextAttrText1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
 
-                    xPos1 = text2.m_fInitX + 30;
-                    yPos1 = text2.m_fInitY - 27;
+                    xPos1 = nextAttrText1.m_fInitX + 30;
+                    yPos1 = nextAttrText1.m_fInitY - 27;
 
                     // The item has one attribute now but gains a second at the next level. The
                     // second row shows 0, or 0% for a percentage value, with its name.
@@ -1061,12 +1061,12 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 else if (attrList.Count >= 1)
                 {
                     strKey = "txtattradd0";
-                    UIText text1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+                    UIText nextAttrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
 
                     // With a single attribute, the float target sits further right than the
                     // two-attribute layout.
-                    xPos = text1.m_fInitX + 140;
-                    yPos = text1.m_fInitY - 27;
+                    xPos = nextAttrText0.m_fInitX + 140;
+                    yPos = nextAttrText0.m_fInitY - 27;
                 }
             }
             else
@@ -1074,9 +1074,9 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 // During a level-up, the next-level values are cleared until the animation
                 // restores them.
                 strKey = "txtattradd0";
-                UIText text = m_uiPanel.SetText(strKey, "");
+                UIText nextAttrText0 = m_uiPanel.SetText(strKey, "");
                 strKey = "txtattradd1";
-                UIText text1 = m_uiPanel.SetText(strKey, "");
+                UIText nextAttrText1 = m_uiPanel.SetText(strKey, "");
             }
 
             uint uExp = ItemEquipJLExp.GetExp(m_Item.m_uJLlevel + 1, m_Item.m_Config.m_uQuality);
@@ -1130,13 +1130,13 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 icon1.m_UserData = partItem.m_Config.m_uID;
 
                 string str = "txtjingliannum" + i;
-                UIText num1 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
                 // Each count text resizes its background once after layout. The index tells the
                 // callback which background to move.
-                num1.m_pParseCallBack = calculateCharAreaContentHight;
+                countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
-                num1.m_UserData = m_index;
-                num1.SetText(partItem.m_uCount.ToString());
+                countText.m_UserData = m_index;
+                countText.SetText(partItem.m_uCount.ToString());
 
                 UIButton iconItem = (UIButton)m_uiPanel.GetObject("iconitembg" + i, UIObject.UIObjectType.Button);
                 if (iconItem != null)
@@ -1179,11 +1179,11 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 }
 
                 string str = "txtjingliannum" + i;
-                UIText num1 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
-                num1.m_pParseCallBack = calculateCharAreaContentHight;
+                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
-                num1.m_UserData = m_index;
-                num1.SetText("0");
+                countText.m_UserData = m_index;
+                countText.SetText("0");
             }
             string str1 = "txtjinglianadd" + i;
 
@@ -1519,11 +1519,11 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 icon1.m_UserData = partItem.m_Config.m_uID;
 
                 string str = "txtjingliannum" + i;
-                UIText num1 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
-                num1.m_pParseCallBack = calculateCharAreaContentHight;
+                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
-                num1.m_UserData = m_index;
-                num1.SetText(partItem.m_uCount.ToString());
+                countText.m_UserData = m_index;
+                countText.SetText(partItem.m_uCount.ToString());
 
                 UIButton iconItem = (UIButton)m_uiPanel.GetObject("iconitembg" + i, UIObject.UIObjectType.Button);
                 if (iconItem != null)
@@ -1566,11 +1566,11 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 }
 
                 string str = "txtjingliannum" + i;
-                UIText num1 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
-                num1.m_pParseCallBack = calculateCharAreaContentHight;
+                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
-                num1.m_UserData = m_index;
-                num1.SetText("0");
+                countText.m_UserData = m_index;
+                countText.SetText("0");
             }
             string str1 = "txtjinglianadd" + i;
 
@@ -1698,8 +1698,8 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             RoleItem.GetPlayerCommodity(40008), RoleItem.GetPlayerCommodity(40009),
             RoleItem.GetPlayerCommodity(40010), RoleItem.GetPlayerCommodity(40011)
         };
-        uint num = 0;
-        // Exp per stone: 5, 10, 25 and 50 for ids 40008–40011. num is the total exp of all owned
+        uint totalExp = 0;
+        // Exp per stone: 5, 10, 25 and 50 for ids 40008–40011. totalExp is the total exp of all owned
         // stones.
         uint[] ExpNum = new uint[4] { 0, 0, 0, 0 };
         for (uint i = 0; i < 4; ++i)
@@ -1709,10 +1709,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 count[i] = part[i].m_uCount;
                 switch ((40008 + i))
                 {
-                    case 40008: num += part[i].m_uCount * 5; ExpNum[i] = part[i].m_uCount * 5; break;
-                    case 40009: num += part[i].m_uCount * 10; ExpNum[i] = part[i].m_uCount * 10; break;
-                    case 40010: num += part[i].m_uCount * 25; ExpNum[i] = part[i].m_uCount * 25; break;
-                    case 40011: num += part[i].m_uCount * 50; ExpNum[i] = part[i].m_uCount * 50; break;
+                    case 40008: totalExp += part[i].m_uCount * 5; ExpNum[i] = part[i].m_uCount * 5; break;
+                    case 40009: totalExp += part[i].m_uCount * 10; ExpNum[i] = part[i].m_uCount * 10; break;
+                    case 40010: totalExp += part[i].m_uCount * 25; ExpNum[i] = part[i].m_uCount * 25; break;
+                    case 40011: totalExp += part[i].m_uCount * 50; ExpNum[i] = part[i].m_uCount * 50; break;
                     default: break;
                 }
             }
@@ -1735,13 +1735,13 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             uint temp = ItemEquipJLExp.GetExp((uint)i, m_Item.m_Config.m_uQuality);
             // Owned exp plus current exp cannot pay this level. The result stops one level below,
             // and use is the exp spent on the levels passed.
-            if ((temp > num + m_Item.m_uJLexp - tempNum))
+            if ((temp > totalExp + m_Item.m_uJLexp - tempNum))
             {
                 max1 = (uint)(i - 1);
                 use = (uint)(tempNum - m_Item.m_uJLexp);
                 break;
             }
-            else if (i == max && temp <= num + m_Item.m_uJLexp - tempNum)
+            else if (i == max && temp <= totalExp + m_Item.m_uJLexp - tempNum)
             {
                 max1 = (uint)i;
                 use = tempNum + temp - m_Item.m_uJLexp;
@@ -1790,7 +1790,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         }
 
         IGameUI<UiEquipOneKeyJingLian>.Instance(true).ShowNumInfo(m_Item, jinglian, count, max1 - m_Item.m_uJLlevel,
-            part, num, ExpNum);
+            part, totalExp, ExpNum);
     }
 
     /// <summary>
@@ -2559,21 +2559,21 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             m_name1.SetText("#ce9e6bb" + StringManager.GetString(attrList[1].m_strAttrName.ToUpper()));
             fromIndex = 2;
             strKey = "txtattr0";
-            UIText text = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+            UIText attrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
             strKey = "txtattr1";
-            UIText text1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
-            text.m_UserData = 0; text1.m_UserData = 0;
-            text.SetFontScale(1f);
-            text1.SetFontScale(1f);
+            UIText attrText1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
+            attrText0.m_UserData = 0; attrText1.m_UserData = 0;
+            attrText0.SetFontScale(1f);
+            attrText1.SetFontScale(1f);
         }
         else if (attrList.Count >= 1)
         {
             m_name0.SetText("#ce9e6bb" + StringManager.GetString(attrList[0].m_strAttrName.ToUpper()));
             fromIndex = 1;
             strKey = "txtattr0";
-            UIText text = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
-            text.m_UserData = 0;
-            text.SetFontScale(1f);
+            UIText attrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+            attrText0.m_UserData = 0;
+            attrText0.SetFontScale(1f);
         }
 
         if (m_Item.m_uJLlevel >= ItemEquipJLExp.GetJLMaxLevel())
@@ -2620,20 +2620,20 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             arrowImage2.SetVisible(true);
             m_oneKeyJingLian.SetState(0);
 
-            UIText text = m_uiPanel.SetText("attrlvTips2", "#cffd700" + (m_Item.m_uJLlevel + 1).ToString() + StringManager.GetString("JINGLIANJIE"));
+            UIText nextLevelText = m_uiPanel.SetText("attrlvTips2", "#cffd700" + (m_Item.m_uJLlevel + 1).ToString() + StringManager.GetString("JINGLIANJIE"));
 
             attrList = Item.GetAttributeListDesc(m_Item.m_Config.m_AttrBase, m_Item.m_Config.m_AttrJL, m_Item.m_uJLlevel + 1, null, 0);
             if (attrList.Count >= 2)
             {   
                 strKey = "txtattradd0";
-                UIText text1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
-                xPos = text1.m_fInitX + 30;
-                yPos = text1.m_fInitY - 27;
+                UIText nextAttrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+                xPos = nextAttrText0.m_fInitX + 30;
+                yPos = nextAttrText0.m_fInitY - 27;
 
                 strKey = "txtattradd1";
-                UIText text2 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
-                xPos1 = text2.m_fInitX + 30;
-                yPos1 = text2.m_fInitY - 27;
+                UIText nextAttrText1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[1].m_fValue));
+                xPos1 = nextAttrText1.m_fInitX + 30;
+                yPos1 = nextAttrText1.m_fInitY - 27;
 
                 if (fromIndex == 1)
                 {
@@ -2654,9 +2654,9 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             else if (attrList.Count >= 1)
             {
                 strKey = "txtattradd0";
-                UIText text1 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
-                xPos = text1.m_fInitX + 140;
-                yPos = text1.m_fInitY - 27;
+                UIText nextAttrText0 = m_uiPanel.SetText(strKey, GameCommon.changeShuXin(attrList[0].m_fValue));
+                xPos = nextAttrText0.m_fInitX + 140;
+                yPos = nextAttrText0.m_fInitY - 27;
             }
 
             uint uExp = ItemEquipJLExp.GetExp(m_Item.m_uJLlevel + 1, m_Item.m_Config.m_uQuality);
@@ -2711,13 +2711,13 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 }
 
                 float item_old0 = 0; float item_new0 = 0;
-                UIText text = null;
+                UIText attrText0 = null;
                 float item_old1 = 0; float item_new1 = 0;
-                UIText text1 = null;
+                UIText attrText1 = null;
                 str = "txtattr0";
-                text = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                attrText0 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
                 str = "txtattr1";
-                text1 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                attrText1 = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
 
                 // Values one level below the stored new level are the start of the count-up.
                 List<Item.AttrTemp> attrList = Item.GetAttributeListDesc(m_Item.m_Config.m_AttrBase, m_Item.m_Config.m_AttrJL, userID - 1, null, 0);
@@ -2750,15 +2750,15 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                     // Counts from the old value toward the new one as time runs out. Percentage
                     // values skip the count and show the final value.
                     float value = (float)(item_old0 + (1.0f - (m_SuoFangTime / 0.3f)) * add0);
-                    text.SetFontScale(temp);
+                    attrText0.SetFontScale(temp);
                     str = GameCommon.changeShuXin(item_new0);
                     if (str.Contains("%"))
                     {
-                        text.SetText(GameCommon.changeShuXin(item_new0));
+                        attrText0.SetText(GameCommon.changeShuXin(item_new0));
                     }
                     else
                     {
-                        text.SetText(GameCommon.changeShuXin((uint)value));
+                        attrText0.SetText(GameCommon.changeShuXin((uint)value));
                     }
                 }
 
@@ -2766,15 +2766,15 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 if (add1 > 0)
                 {
                     float value = (float)(item_old1 + (1.0f - (m_SuoFangTime / 0.3f)) * add1);
-                    text1.SetFontScale(temp);
+                    attrText1.SetFontScale(temp);
                     str = GameCommon.changeShuXin(item_new1);
                     if (str.Contains("%"))
                     {
-                        text1.SetText(GameCommon.changeShuXin(item_new1));
+                        attrText1.SetText(GameCommon.changeShuXin(item_new1));
                     }
                     else
                     {
-                        text1.SetText(GameCommon.changeShuXin((uint)value));
+                        attrText1.SetText(GameCommon.changeShuXin((uint)value));
                     }
                 }
             }

@@ -142,11 +142,11 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		}
 		this.m_addIcon = (UIIcon)this.m_uiPanel.GetObject("icon_additem", UIObject.UIObjectType.Icon);
 		this.m_addIcon.SetVisible(false);
-		string text = "";
+		string bgName = "";
 		for (int i = 1; i < 4; i++)
 		{
-			text = "iconitembg" + i;
-			this.m_item_backImage[i - 1] = (UIImage)this.m_uiPanel.GetObject(text, UIObject.UIObjectType.Image);
+			bgName = "iconitembg" + i;
+			this.m_item_backImage[i - 1] = (UIImage)this.m_uiPanel.GetObject(bgName, UIObject.UIObjectType.Image);
 			this.m_item_backImage[i - 1].SetVisible(false);
 		}
 		this.m_zouQie = (UIButton)this.m_uiPanel.GetObject("btn_zuojiantou", UIObject.UIObjectType.Button);
@@ -200,14 +200,14 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		// Eased vertical offset: 0 at the start of a half cycle, m_moveDIr at its end. With
 		// m_moveDIr 15 and m_TotalTime 2.5, at 1.25 s the offset is 15 * 0.5 * (1 - cos(pi/2)) =
 		// 7.5.
-		float num = this.m_moveDIr * (-0.5f * (Mathf.Cos(3.14159274f * this.m_addTime / this.m_TotalTime) - 1f));
+		float offset = this.m_moveDIr * (-0.5f * (Mathf.Cos(3.14159274f * this.m_addTime / this.m_TotalTime) - 1f));
 		UIRect uIRect = new UIRect();
 		if (this.m_isUp)
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop - num;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - num;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop - offset;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - offset;
 		}
 		else
 		{
@@ -215,8 +215,8 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
 			// On the way down the offset runs from -m_moveDIr back to 0. This mirrors the upward
 			// leg, so the icon returns to its stored rect without a jump when the direction flips.
-			uIRect.m_fTop = this.m_rectIcon.m_fTop + num - this.m_moveDIr;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + num - this.m_moveDIr;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop + offset - this.m_moveDIr;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + offset - this.m_moveDIr;
 		}
 		// The clamp above makes the last frame of a half cycle land exactly on the end position.
 		// Only then is the direction flipped and the timer restarted.
@@ -359,13 +359,13 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			int j;
 			for (j = 0; j < attributeListDesc.Count; j++)
 			{
-				bool flag = false;
+				bool found = false;
 				for (int k = 0; k < attributeListDesc2.Count; k++)
 				{
 					if (attributeListDesc2[k].m_strAttrName == attributeListDesc[j].m_strAttrName)
 					{
 						list.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(attributeListDesc[j].m_strAttrName.ToUpper()) + GameCommon.changeShuXin(attributeListDesc[j].m_fValue - attributeListDesc2[k].m_fValue));
-						flag = true;
+						found = true;
 						// Only the first attribute floats toward the first add-text position.
 						// Every later attribute uses the second one.
 						if (j < 1)
@@ -382,7 +382,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 					}
 				}
 				// An attribute absent at the old level is shown with its full value as the gain.
-				if (!flag)
+				if (!found)
 				{
 					list.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(attributeListDesc[j].m_strAttrName.ToUpper()) + GameCommon.changeShuXin(attributeListDesc[j].m_fValue));
 					Vector2 item = new Vector2(this.xPos, this.yPos);
@@ -537,30 +537,30 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		this.m_bStoneOK = true;
 		this.m_bFabaoOK = true;
 		this.m_bMoneyOK = true;
-		uint num = 0u;
-		uint num2 = 0u;
-		uint num3 = 0u;
+		uint stoneCost = 0u;
+		uint fabaoCost = 0u;
+		uint moneyCost = 0u;
 		ItemFabaoJLExp.Config exp = ItemFabaoJLExp.GetExp(this.m_Item.m_uJLlevel);
 		if (exp != null)
 		{
 			// Costs are indexed by quality minus 2, so quality 2 uses slot 0. A quality below 2
 			// would underflow the uint before the cast.
-			num = exp.m_Stone[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
-			num2 = (uint)exp.m_Fabao[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
-			num3 = exp.m_Money[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
+			stoneCost = exp.m_Stone[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
+			fabaoCost = (uint)exp.m_Fabao[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
+			moneyCost = exp.m_Money[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
 		}
 		string str = "#" + Item.GetColor(Item.ColorType.Green);
-		uint num4 = RoleItem.GetPlayerCommodityCount(40017u);
-		if (num4 < num)
+		uint stoneCount = RoleItem.GetPlayerCommodityCount(40017u);
+		if (stoneCount < stoneCost)
 		{
 			this.m_bStoneOK = false;
 			str = "#" + Item.GetColor(Item.ColorType.Red);
 		}
-		UIText uIText = this.m_uiPanel.SetText("num2", str + num4 + "/" + num);
-		UIText uIText2 = this.m_uiPanel.SetText("num3", str + num4 + "/" + num);
+		UIText uIText = this.m_uiPanel.SetText("num2", str + stoneCount + "/" + stoneCost);
+		UIText uIText2 = this.m_uiPanel.SetText("num3", str + stoneCount + "/" + stoneCost);
 		str = "#" + Item.GetColor(Item.ColorType.Green);
 		UIText uIText3 = (UIText)this.m_uiPanel.GetObject("icon_name0", UIObject.UIObjectType.Text);
-		uint num5 = 0u;
+		uint fabaoCount = 0u;
 		// From quality 6 upward, the duplicates to be fed are the artifact whose ID is 1000 lower.
 		// They are counted and displayed by that ID.
 		if (this.m_Item.m_Config.m_uQuality >= 6u)
@@ -574,25 +574,25 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 					uIText3.SetText(GameCommon.GetQualityColor(fabao.m_uQuality) + fabao.m_strName);
 				}
 			}
-			num5 = RoleItem.GetPlayerFabaoCount(this.m_Item.m_Config.m_uID - 1000u);
+			fabaoCount = RoleItem.GetPlayerFabaoCount(this.m_Item.m_Config.m_uID - 1000u);
 		}
 		else
 		{
 			// Below quality 6 the duplicates are counted by this artifact's own uuid.
-			num5 = RoleItem.GetPlayerFabaoCount(this.m_Item.m_uuid);
+			fabaoCount = RoleItem.GetPlayerFabaoCount(this.m_Item.m_uuid);
 			this.m_IconFabao_1.LoadItem(this.m_Item.m_Config, true);
 			if (uIText3 != null)
 			{
 				uIText3.SetText(GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + this.m_Item.m_Config.m_strName);
 			}
 		}
-		if (num5 < num2)
+		if (fabaoCount < fabaoCost)
 		{
 			this.m_bFabaoOK = false;
 			str = "#" + Item.GetColor(Item.ColorType.Red);
 		}
-		UIText fabaoNumText = this.m_uiPanel.SetText("num1", str + num5 + "/" + num2);
-		if (RoleInfo.m_uMoney < num3)
+		UIText fabaoNumText = this.m_uiPanel.SetText("num1", str + fabaoCount + "/" + fabaoCost);
+		if (RoleInfo.m_uMoney < moneyCost)
 		{
 			this.m_bMoneyOK = false;
 			str = "#" + Item.GetColor(Item.ColorType.Red);
@@ -601,7 +601,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		{
 			str = "#" + Item.GetColor(Item.ColorType.Green);
 		}
-		this.m_uiPanel.SetText("txtusemoney", str + num3);
+		this.m_uiPanel.SetText("txtusemoney", str + moneyCost);
 		// m_bMaxLevel is recomputed here on every redraw. OnClickJL and showItemShuXing read this
 		// value.
 		this.m_bMaxLevel = (this.m_Item.m_uJLlevel >= ItemFabaoJLExp.GetJLMaxLevel());
@@ -615,14 +615,14 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			uIIcon.SetVisible(true);
 		}
 		// m_nZiZhi is indexed by quality minus 1, so quality 1 reads slot 0.
-		string text2 = string.Concat(new object[]
+		string ziZhiText = string.Concat(new object[]
 		{
 			GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality),
 			StringManager.GetString("ZIZHI"),
 			":",
 			Item.m_nZiZhi[(int)(this.m_Item.m_Config.m_uQuality - 1u)]
 		});
-		this.m_FaBaoShuXing.SetText(text2);
+		this.m_FaBaoShuXing.SetText(ziZhiText);
 		this.m_uiPanel.SetText("txttitle", GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + this.m_Item.m_Config.m_strName + "(" + GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + StringManager.GetString("PINGZHI_" + this.m_Item.m_Config.m_uQuality) + ")");
 		UIText uIText4 = (UIText)this.m_uiPanel.GetObject("txtgaizao_jie", UIObject.UIObjectType.Text);
 		if (uIText4 != null)
@@ -630,16 +630,16 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			uIText4.SetText("#cffd700" + this.m_Item.m_uJLlevel + StringManager.GetString("JINGLIANJIE"));
 		}
 		this.m_uiPanel.SetText("attrlvTips2MAX", "");
-		int num6 = 0;
+		int shownAttrCount = 0;
 		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, this.m_Item.m_uJLlevel, null, 0u);
-		// The attribute panel has room for at most two attributes. num6 records how many current
+		// The attribute panel has room for at most two attributes. shownAttrCount records how many current
 		// values were written, so the next-level preview fills in only the missing slots with
 		// zero.
 		if (attributeListDesc.Count >= 2)
 		{
 			this.m_name0.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[0].m_strAttrName.ToUpper()) + ":");
 			this.m_name1.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[1].m_strAttrName.ToUpper()) + ":");
-			num6 = 2;
+			shownAttrCount = 2;
 			// While a level-up animation is pending, the current values are left as they are so
 			// the old numbers can grow into the new ones.
 			if (!this.m_chargeItemShuXing)
@@ -654,7 +654,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		else if (attributeListDesc.Count >= 1)
 		{
 			this.m_name0.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[0].m_strAttrName.ToUpper()) + ":");
-			num6 = 1;
+			shownAttrCount = 1;
 			if (!this.m_chargeItemShuXing)
 			{
 				UIText attrText0 = this.m_uiPanel.SetText("txtattr0", GameCommon.changeShuXin(attributeListDesc[0].m_fValue));
@@ -685,43 +685,43 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 				{
 					this.m_name0.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc2[0].m_strAttrName.ToUpper()) + ":");
 					this.m_name1.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc2[1].m_strAttrName.ToUpper()) + ":");
-					if (num6 == 0)
+					if (shownAttrCount == 0)
 					{
-						string text3 = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
+						string valueText = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
 						// An attribute with no value at this level is shown as zero, keeping a
 						// percent sign if the next-level value is formatted as a percentage.
-						if (text3.Contains("%"))
+						if (valueText.Contains("%"))
 						{
-							text3 = "0%";
+							valueText = "0%";
 						}
 						else
 						{
-							text3 = "0";
+							valueText = "0";
 						}
-						this.m_uiPanel.SetText("txtattr0", text3);
-						text3 = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
-						if (text3.Contains("%"))
+						this.m_uiPanel.SetText("txtattr0", valueText);
+						valueText = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
+						if (valueText.Contains("%"))
 						{
-							text3 = "0%";
+							valueText = "0%";
 						}
 						else
 						{
-							text3 = "0";
+							valueText = "0";
 						}
-						this.m_uiPanel.SetText("txtattr1", text3);
+						this.m_uiPanel.SetText("txtattr1", valueText);
 					}
-					else if (num6 == 1)
+					else if (shownAttrCount == 1)
 					{
-						string text3 = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
-						if (text3.Contains("%"))
+						string valueText = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
+						if (valueText.Contains("%"))
 						{
-							text3 = "0%";
+							valueText = "0%";
 						}
 						else
 						{
-							text3 = "0";
+							valueText = "0";
 						}
-						this.m_uiPanel.SetText("txtattr1", text3);
+						this.m_uiPanel.SetText("txtattr1", valueText);
 					}
 					UIText addText0 = this.m_uiPanel.SetText("txtattradd0", "+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue));
 					// Starting points for the floating gain texts in the popup, offset 20 right
@@ -735,18 +735,18 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 				else if (attributeListDesc2.Count >= 1)
 				{
 					this.m_name0.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc2[0].m_strAttrName.ToUpper()) + ":");
-					if (num6 == 0)
+					if (shownAttrCount == 0)
 					{
-						string text3 = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
-						if (text3.Contains("%"))
+						string valueText = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
+						if (valueText.Contains("%"))
 						{
-							text3 = "0%";
+							valueText = "0%";
 						}
 						else
 						{
-							text3 = "0";
+							valueText = "0";
 						}
-						this.m_uiPanel.SetText("txtattr0", text3);
+						this.m_uiPanel.SetText("txtattr0", valueText);
 					}
 					this.m_uiPanel.SetText("txtattradd0", "+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue));
 				}
@@ -777,7 +777,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		this.m_chargeItemShuXing = false;
 		// When no duplicates are required, only the third slot (stones) is shown. Otherwise the
 		// duplicate slot and the second stone slot are shown.
-		if (num2 < 1u)
+		if (fabaoCost < 1u)
 		{
 			this.m_IconFabao_1.SetVisible(false);
 			this.m_diBan_1.SetVisible(false);
@@ -887,21 +887,21 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		// Applies the same easing as iconMoveScale, once, using the phase handed over from the
 		// previous screen. The icon therefore continues from the same height instead of snapping
 		// back to its rest position.
-		float num = this.m_moveDIr * (-0.5f * (Mathf.Cos(3.14159274f * this.m_addTime / this.m_TotalTime) - 1f));
+		float offset = this.m_moveDIr * (-0.5f * (Mathf.Cos(3.14159274f * this.m_addTime / this.m_TotalTime) - 1f));
 		UIRect uIRect = new UIRect();
 		if (this.m_isUp)
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop - num;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - num;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop - offset;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom - offset;
 		}
 		else
 		{
 			uIRect.m_fLeft = this.m_rectIcon.m_fLeft;
 			uIRect.m_fRight = this.m_rectIcon.m_fRight;
-			uIRect.m_fTop = this.m_rectIcon.m_fTop + num - this.m_moveDIr;
-			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + num - this.m_moveDIr;
+			uIRect.m_fTop = this.m_rectIcon.m_fTop + offset - this.m_moveDIr;
+			uIRect.m_fBottom = this.m_rectIcon.m_fBottom + offset - this.m_moveDIr;
 		}
 		if (this.m_addTime >= this.m_TotalTime)
 		{
@@ -1199,19 +1199,19 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		}
 		else
 		{
-			int num = 0;
+			int shownAttrCount = 0;
 			// Reads the level handed over by showFabaoInfo; 0 means there is nothing to show.
-			uint num2 = (uint)this.m_name0.m_UserData;
-			if (num2 == 0u)
+			uint newLevel = (uint)this.m_name0.m_UserData;
+			if (newLevel == 0u)
 			{
 				return;
 			}
-			List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, num2, null, 0u);
+			List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, newLevel, null, 0u);
 			if (attributeListDesc.Count >= 2)
 			{
 				this.m_name0.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[0].m_strAttrName.ToUpper()) + ":");
 				this.m_name1.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[1].m_strAttrName.ToUpper()) + ":");
-				num = 2;
+				shownAttrCount = 2;
 				UIText attrText0 = this.m_uiPanel.SetText("txtattr0", GameCommon.changeShuXin(attributeListDesc[0].m_fValue));
 				UIText attrText1 = this.m_uiPanel.SetText("txtattr1", GameCommon.changeShuXin(attributeListDesc[1].m_fValue));
 				this.m_name0.m_UserData = 0u;
@@ -1221,7 +1221,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			else if (attributeListDesc.Count >= 1)
 			{
 				this.m_name0.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[0].m_strAttrName.ToUpper()) + ":");
-				num = 1;
+				shownAttrCount = 1;
 				UIText attrText0 = this.m_uiPanel.SetText("txtattr0", GameCommon.changeShuXin(attributeListDesc[0].m_fValue));
 				this.m_name0.m_UserData = 0u;
 				attrText0.SetFontScale(1f);
@@ -1232,44 +1232,44 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			arrowImage0.SetVisible(true);
 			arrowImage1.SetVisible(true);
 			arrowImage2.SetVisible(true);
-			List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, num2 + 1u, null, 0u);
+			List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, newLevel + 1u, null, 0u);
 			if (attributeListDesc2.Count >= 2)
 			{
-				if (num == 0)
+				if (shownAttrCount == 0)
 				{
-					string text = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
-					if (text.Contains("%"))
+					string valueText = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
+					if (valueText.Contains("%"))
 					{
-						text = "0%";
+						valueText = "0%";
 					}
 					else
 					{
-						text = "0";
+						valueText = "0";
 					}
-					this.m_uiPanel.SetText("txtattr0", text);
-					text = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
-					if (text.Contains("%"))
+					this.m_uiPanel.SetText("txtattr0", valueText);
+					valueText = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
+					if (valueText.Contains("%"))
 					{
-						text = "0%";
+						valueText = "0%";
 					}
 					else
 					{
-						text = "0";
+						valueText = "0";
 					}
-					this.m_uiPanel.SetText("txtattr1", text);
+					this.m_uiPanel.SetText("txtattr1", valueText);
 				}
-				else if (num == 1)
+				else if (shownAttrCount == 1)
 				{
-					string text = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
-					if (text.Contains("%"))
+					string valueText = GameCommon.changeShuXin(attributeListDesc2[1].m_fValue);
+					if (valueText.Contains("%"))
 					{
-						text = "0%";
+						valueText = "0%";
 					}
 					else
 					{
-						text = "0";
+						valueText = "0";
 					}
-					this.m_uiPanel.SetText("txtattr1", text);
+					this.m_uiPanel.SetText("txtattr1", valueText);
 				}
 				UIText addText0 = this.m_uiPanel.SetText("txtattradd0", "+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue));
 				this.xPos = addText0.m_fInitX + 20f;
@@ -1280,18 +1280,18 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			}
 			else if (attributeListDesc2.Count >= 1)
 			{
-				if (num == 0)
+				if (shownAttrCount == 0)
 				{
-					string text = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
-					if (text.Contains("%"))
+					string valueText = GameCommon.changeShuXin(attributeListDesc2[0].m_fValue);
+					if (valueText.Contains("%"))
 					{
-						text = "0%";
+						valueText = "0%";
 					}
 					else
 					{
-						text = "0";
+						valueText = "0";
 					}
-					this.m_uiPanel.SetText("txtattr0", text);
+					this.m_uiPanel.SetText("txtattr0", valueText);
 				}
 				UIText uIText = this.m_uiPanel.SetText("txtattradd0", "+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue));
 			}
@@ -1322,96 +1322,96 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		{
 			this.m_SuoFangTime = 0f;
 		}
-		float num = 1f;
+		float fontScale = 1f;
 		if (this.m_SuoFangTime < 0.3f && this.m_SuoFangTime > 0.15f)
 		{
-			num = 1f + (0.3f - this.m_SuoFangTime) / 0.15f * 0.5f;
+			fontScale = 1f + (0.3f - this.m_SuoFangTime) / 0.15f * 0.5f;
 		}
 		else if (this.m_SuoFangTime < 0.15f && this.m_SuoFangTime > 0f)
 		{
-			num = 1f + this.m_SuoFangTime / 0.15f * 0.5f;
+			fontScale = 1f + this.m_SuoFangTime / 0.15f * 0.5f;
 		}
 		else if (this.m_SuoFangTime <= 0f)
 		{
 			this.m_uuidSuoFan = "";
 			this.showItemShuXing();
 		}
-		if ((double)num <= 1.0)
+		if ((double)fontScale <= 1.0)
 		{
 			return;
 		}
 		float num2 = 0f;
-		int num3 = 0;
-		uint num4 = (uint)this.m_name0.m_UserData;
-		if (num4 == 0u)
+		int oldAttrCount = 0;
+		uint newLevel = (uint)this.m_name0.m_UserData;
+		if (newLevel == 0u)
 		{
 			return;
 		}
-		float num5 = 0f;
-		float num6 = 0f;
+		float oldValue0 = 0f;
+		float newValue0 = 0f;
 		UIText uIText = null;
-		float num7 = 0f;
-		float num8 = 0f;
+		float oldValue1 = 0f;
+		float newValue1 = 0f;
 		UIText uIText2 = null;
 		uIText = (UIText)this.m_uiPanel.GetObject("txtattr0", UIObject.UIObjectType.Text);
 		uIText2 = (UIText)this.m_uiPanel.GetObject("txtattr1", UIObject.UIObjectType.Text);
 		// Compares the attribute values at the level before and the level after, so only
 		// attributes that increased are animated.
-		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, num4 - 1u, null, 0u);
+		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, newLevel - 1u, null, 0u);
 		if (attributeListDesc.Count >= 2)
 		{
-			num3 = 2;
-			num5 = attributeListDesc[0].m_fValue;
-			num7 = attributeListDesc[1].m_fValue;
+			oldAttrCount = 2;
+			oldValue0 = attributeListDesc[0].m_fValue;
+			oldValue1 = attributeListDesc[1].m_fValue;
 		}
 		else if (attributeListDesc.Count >= 1)
 		{
-			num3 = 1;
-			num5 = attributeListDesc[0].m_fValue;
+			oldAttrCount = 1;
+			oldValue0 = attributeListDesc[0].m_fValue;
 		}
-		attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, num4, null, 0u);
+		attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, newLevel, null, 0u);
 		if (attributeListDesc.Count >= 2)
 		{
-			num6 = attributeListDesc[0].m_fValue;
-			num8 = attributeListDesc[1].m_fValue;
+			newValue0 = attributeListDesc[0].m_fValue;
+			newValue1 = attributeListDesc[1].m_fValue;
 		}
 		else if (attributeListDesc.Count >= 1)
 		{
-			num6 = attributeListDesc[0].m_fValue;
+			newValue0 = attributeListDesc[0].m_fValue;
 		}
-		float num9 = num6 - num5;
-		float num11;
-		if (num9 > 0f)
+		float gain0 = newValue0 - oldValue0;
+		float shownValue;
+		if (gain0 > 0f)
 		{
 			// Counts the value up over the last 0.3 s. With old value 100, new value 200 and 0.15
 			// s left, the text shows 100 + 0.5 * 100 = 150. Percentage values skip the count-up
 			// and show the final value.
-			num11 = num5 + (1f - this.m_SuoFangTime / 0.3f) * num9;
-			uIText.SetFontScale(num);
-			string strText = GameCommon.changeShuXin(num6);
+			shownValue = oldValue0 + (1f - this.m_SuoFangTime / 0.3f) * gain0;
+			uIText.SetFontScale(fontScale);
+			string strText = GameCommon.changeShuXin(newValue0);
 			if (strText.Contains("%"))
 			{
-				uIText.SetText(GameCommon.changeShuXin(num6));
+				uIText.SetText(GameCommon.changeShuXin(newValue0));
 			}
 			else
 			{
 				// Whole-number values are truncated through uint before being formatted.
-				uIText.SetText(GameCommon.changeShuXin((float)((uint)num11)));
+				uIText.SetText(GameCommon.changeShuXin((float)((uint)shownValue)));
 			}
 		}
-		float num10 = num8 - num7;
-		if (num10 > 0f)
+		float gain1 = newValue1 - oldValue1;
+		if (gain1 > 0f)
 		{
-			num11 = num7 + (1f - this.m_SuoFangTime / 0.3f) * num10;
-			uIText2.SetFontScale(num);
-			string strText2 = GameCommon.changeShuXin(num8);
+			shownValue = oldValue1 + (1f - this.m_SuoFangTime / 0.3f) * gain1;
+			uIText2.SetFontScale(fontScale);
+			string strText2 = GameCommon.changeShuXin(newValue1);
 			if (strText2.Contains("%"))
 			{
-				uIText2.SetText(GameCommon.changeShuXin(num8));
+				uIText2.SetText(GameCommon.changeShuXin(newValue1));
 			}
 			else
 			{
-				uIText2.SetText(GameCommon.changeShuXin((float)((uint)num11)));
+				uIText2.SetText(GameCommon.changeShuXin((float)((uint)shownValue)));
 			}
 		}
 	}

@@ -9,73 +9,73 @@ internal static partial class JewelryStoreManage
     /// </summary>
     internal static string JudgeOpenTips(uint id)
     {
-        string text = "";
+        string tips = "";
         JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[id];
         if (jewelryShiNvConfig != null)
         {
             if (jewelryShiNvConfig.m_openPlayerLevel != 0u)
             {
-                string text2 = "";
+                string levelText = "";
                 // A requirement the player has not met is drawn in quality color 6, and a met one
                 // in color 2. "#C" closes the color tag.
                 if (jewelryShiNvConfig.m_openPlayerLevel > RoleInfo.m_uLevel)
                 {
-                    text2 = GameCommon.GetQualityColor(6u) + jewelryShiNvConfig.m_openPlayerLevel.ToString() + "#C";
+                    levelText = GameCommon.GetQualityColor(6u) + jewelryShiNvConfig.m_openPlayerLevel.ToString() + "#C";
                 }
                 else
                 {
-                    text2 = GameCommon.GetQualityColor(2u) + jewelryShiNvConfig.m_openPlayerLevel.ToString() + "#C";
+                    levelText = GameCommon.GetQualityColor(2u) + jewelryShiNvConfig.m_openPlayerLevel.ToString() + "#C";
                 }
-                text += string.Format(StringManager.GetString("JEWELRY_XIULIAN15"), text2);
+                tips += string.Format(StringManager.GetString("JEWELRY_XIULIAN15"), levelText);
             }
             if (jewelryShiNvConfig.m_openClose.Length > 0)
             {
                 // m_openClose has the form "maidId-level;maidId-level". Entries without exactly
                 // two parts are skipped.
-                string[] array = jewelryShiNvConfig.m_openClose.Split(new char[]
+                string[] conditions = jewelryShiNvConfig.m_openClose.Split(new char[]
 				{
 					';'
 				});
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < conditions.Length; i++)
                 {
-                    string s = array[i];
-                    string[] array2 = s.Split(new char[]
+                    string s = conditions[i];
+                    string[] parts = s.Split(new char[]
 					{
 						'-'
 					});
-                    if (array2.Length == 2)
+                    if (parts.Length == 2)
                     {
                         // The lead-in text is added only when the first entry is well formed.
                         // Later entries are separated by commas.
                         if (i == 0)
                         {
-                            text += "," + StringManager.GetString("JEWELRY_XIULIAN17");
+                            tips += "," + StringManager.GetString("JEWELRY_XIULIAN17");
                         }
-                        uint num = Convert.ToUInt32(array2[0]);
-                        uint num2 = Convert.ToUInt32(array2[1]);
-                        JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(num);
-                        JewelryShiNvConfig jewelryShiNvConfig2 = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[num];
+                        uint maidId = Convert.ToUInt32(parts[0]);
+                        uint requiredLevel = Convert.ToUInt32(parts[1]);
+                        JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(maidId);
+                        JewelryShiNvConfig jewelryShiNvConfig2 = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[maidId];
                         if (jewelryShiNvSeverData != null && jewelryShiNvConfig2 != null)
                         {
                             stMaidGift gift = jewelryShiNvSeverData.m_gift;
                             if (gift != null)
                             {
                                 string str = "";
-                                if (num2 > gift.level)
+                                if (requiredLevel > gift.level)
                                 {
-                                    str = GameCommon.GetQualityColor(6u) + num2.ToString() + "#C";
+                                    str = GameCommon.GetQualityColor(6u) + requiredLevel.ToString() + "#C";
                                 }
                                 else
                                 {
-                                    str = GameCommon.GetQualityColor(2u) + num2.ToString() + "#C";
+                                    str = GameCommon.GetQualityColor(2u) + requiredLevel.ToString() + "#C";
                                 }
                                 if (i > 0)
                                 {
-                                    text = text + "," + string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, str);
+                                    tips = tips + "," + string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, str);
                                 }
                                 else
                                 {
-                                    text += string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, str);
+                                    tips += string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, str);
                                 }
                             }
                         }
@@ -83,22 +83,22 @@ internal static partial class JewelryStoreManage
                         {
                             if (i > 0)
                             {
-                                text = text + "," + string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, GameCommon.GetQualityColor(6u) + num2.ToString() + "#C");
+                                tips = tips + "," + string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, GameCommon.GetQualityColor(6u) + requiredLevel.ToString() + "#C");
                             }
                             else
                             {
-                                text += string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, GameCommon.GetQualityColor(6u) + num2.ToString() + "#C");
+                                tips += string.Format(StringManager.GetString("JEWELRY_XIULIAN16"), jewelryShiNvConfig2.m_name, GameCommon.GetQualityColor(6u) + requiredLevel.ToString() + "#C");
                             }
                         }
                     }
                 }
             }
             // The closing phrase is appended only when at least one condition was written.
-            if (text.Length > 0)
+            if (tips.Length > 0)
             {
-                text += StringManager.GetString("JEWELRY_XIULIAN18");
+                tips += StringManager.GetString("JEWELRY_XIULIAN18");
             }
         }
-        return text;
+        return tips;
     }
 }

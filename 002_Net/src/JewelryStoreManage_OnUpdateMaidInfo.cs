@@ -25,27 +25,27 @@ internal static partial class JewelryStoreManage
             {
                 return;
             }
-            int num = 0;
-            foreach (uint num2 in arrayList)
+            int position = 0;
+            foreach (uint configId in arrayList)
             {
                 // Stops at the shortest of the three lists, so any extra config ids get no server
                 // data.
-                if (num >= sC_MaidInfo.kneadInfo.Count || num >= sC_MaidInfo.togetherInfo.Count || num >= sC_MaidInfo.giftInfo.Count)
+                if (position >= sC_MaidInfo.kneadInfo.Count || position >= sC_MaidInfo.togetherInfo.Count || position >= sC_MaidInfo.giftInfo.Count)
                 {
                     break;
                 }
-                JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[num2];
+                JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[configId];
                 if (jewelryShiNvConfig != null)
                 {
                     JewelryShiNvAllData jewelryShiNvAllData = new JewelryShiNvAllData();
                     jewelryShiNvAllData.m_id = jewelryShiNvConfig.m_id;
-                    jewelryShiNvAllData.m_kead = sC_MaidInfo.kneadInfo[num];
-                    jewelryShiNvAllData.m_together = sC_MaidInfo.togetherInfo[num];
-                    jewelryShiNvAllData.m_gift = sC_MaidInfo.giftInfo[num];
+                    jewelryShiNvAllData.m_kead = sC_MaidInfo.kneadInfo[position];
+                    jewelryShiNvAllData.m_together = sC_MaidInfo.togetherInfo[position];
+                    jewelryShiNvAllData.m_gift = sC_MaidInfo.giftInfo[position];
                     JewelryStoreManage.m_shiNvAllData.Add(jewelryShiNvConfig.m_id, jewelryShiNvAllData);
                     // The position index advances only for configs that are not null, keeping the
                     // lists aligned with the stored maids.
-                    num++;
+                    position++;
                 }
             }
             JewelryStoreManage.JudgeRecoverTime();

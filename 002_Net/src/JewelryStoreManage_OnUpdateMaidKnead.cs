@@ -22,14 +22,14 @@ internal static partial class JewelryStoreManage
                 }
                 // Tip text built from icon markup tags followed by the gained experience and bound
                 // gold.
-                string text2 = string.Concat(new object[]
+                string tipText = string.Concat(new object[]
 				{
 					"#s00.60#pnc_top_exp#P#S:",
 					sC_MaidKnead.exp.ToString(),
 					" #s00.60#pnc_top_jinbi#P#S:",
 					sC_MaidKnead.bind.ToString()
 				});
-                TipsManage.ShowTips(text2, 2f, true);
+                TipsManage.ShowTips(tipText, 2f, true);
                 if (IGameUI<UIJewelryAnMo>.Instance(false) != null)
                 {
                     IGameUI<UIJewelryAnMo>.Instance(false).RefreshShiNvData(true);

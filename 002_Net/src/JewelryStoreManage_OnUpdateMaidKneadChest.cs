@@ -40,7 +40,7 @@ internal static partial class JewelryStoreManage
                 // covered by the early returns below.
                 JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[(uint)sC_MaidKneadChest.index];
                 List<UIGetRewards.RewardInfo> list = new List<UIGetRewards.RewardInfo>();
-                string[] array = null;
+                string[] rewardEntries = null;
                 // Chest 1 reads m_anmogift[0], and so on. Any chestindex other than 1 to 3 falls
                 // through to slot 3. An empty reward string means there is nothing to show, so the
                 // handler returns before the interface refresh.
@@ -50,7 +50,7 @@ internal static partial class JewelryStoreManage
                     {
                         return;
                     }
-                    array = jewelryShiNvConfig.m_anmogift[0].Split(new char[]
+                    rewardEntries = jewelryShiNvConfig.m_anmogift[0].Split(new char[]
 					{
 						';'
 					});
@@ -61,7 +61,7 @@ internal static partial class JewelryStoreManage
                     {
                         return;
                     }
-                    array = jewelryShiNvConfig.m_anmogift[1].Split(new char[]
+                    rewardEntries = jewelryShiNvConfig.m_anmogift[1].Split(new char[]
 					{
 						';'
 					});
@@ -72,7 +72,7 @@ internal static partial class JewelryStoreManage
                     {
                         return;
                     }
-                    array = jewelryShiNvConfig.m_anmogift[2].Split(new char[]
+                    rewardEntries = jewelryShiNvConfig.m_anmogift[2].Split(new char[]
 					{
 						';'
 					});
@@ -83,33 +83,33 @@ internal static partial class JewelryStoreManage
                     {
                         return;
                     }
-                    array = jewelryShiNvConfig.m_anmogift[3].Split(new char[]
+                    rewardEntries = jewelryShiNvConfig.m_anmogift[3].Split(new char[]
 					{
 						';'
 					});
                 }
-                if (array.Length > 0)
+                if (rewardEntries.Length > 0)
                 {
-                    for (int i = 0; i < array.Length; i++)
+                    for (int i = 0; i < rewardEntries.Length; i++)
                     {
                         // Each entry has the form type-id-count, for example "1-2001-5" gives
                         // itemtype 1, id 2001 and num 5. Entries with fewer than three parts are
                         // skipped.
-                        string[] array2 = array[i].Split(new char[]
+                        string[] parts = rewardEntries[i].Split(new char[]
 						{
 							'-'
 						});
-                        if (array2.Length >= 3)
+                        if (parts.Length >= 3)
                         {
                             // Convert.ToUInt32 throws on text that is not numeric, so one
                             // malformed config entry aborts the whole handler.
-                            uint num = Convert.ToUInt32(array2[1]);
-                            uint num2 = Convert.ToUInt32(array2[2]);
-                            uint num3 = Convert.ToUInt32(array2[0]);
+                            uint itemId = Convert.ToUInt32(parts[1]);
+                            uint itemCount = Convert.ToUInt32(parts[2]);
+                            uint itemType = Convert.ToUInt32(parts[0]);
                             UIGetRewards.RewardInfo rewardInfo = new UIGetRewards.RewardInfo();
-                            rewardInfo.id = num;
-                            rewardInfo.itemtype = (byte)num3;
-                            rewardInfo.num = num2;
+                            rewardInfo.id = itemId;
+                            rewardInfo.itemtype = (byte)itemType;
+                            rewardInfo.num = itemCount;
                             list.Add(rewardInfo);
                         }
                     }

@@ -89,9 +89,9 @@ internal static partial class JewelryStoreManage
             ArrayList arrayList = new ArrayList(JewelryStoreManage.m_shiNvAllData.Keys);
             if (arrayList.Count > 0)
             {
-                foreach (uint num in arrayList)
+                foreach (uint maidId in arrayList)
                 {
-                    JewelryShiNvAllData jewelryShiNvAllData = (JewelryShiNvAllData)JewelryStoreManage.m_shiNvAllData[num];
+                    JewelryShiNvAllData jewelryShiNvAllData = (JewelryShiNvAllData)JewelryStoreManage.m_shiNvAllData[maidId];
                     if (jewelryShiNvAllData != null)
                     {
                         // The lefttime > 0 check keeps the uint countdown from wrapping below
@@ -180,19 +180,19 @@ internal static partial class JewelryStoreManage
             jewelryXiuLianConfig.m_sgzColor = 0u;
             // The color field has the form "color;tier" or "color". An empty field still produces
             // one element, and Convert.ToUInt32 throws on an empty string.
-            string text = cSVReader.NextString();
-            string[] array = text.Split(new char[]
+            string colorField = cSVReader.NextString();
+            string[] parts = colorField.Split(new char[]
 			{
 				';'
 			});
-            if (array.Length >= 2)
+            if (parts.Length >= 2)
             {
-                jewelryXiuLianConfig.m_sgzColorJie = Convert.ToUInt32(array[1]);
-                jewelryXiuLianConfig.m_sgzColor = Convert.ToUInt32(array[0]);
+                jewelryXiuLianConfig.m_sgzColorJie = Convert.ToUInt32(parts[1]);
+                jewelryXiuLianConfig.m_sgzColor = Convert.ToUInt32(parts[0]);
             }
-            else if (array.Length >= 1)
+            else if (parts.Length >= 1)
             {
-                jewelryXiuLianConfig.m_sgzColor = Convert.ToUInt32(array[0]);
+                jewelryXiuLianConfig.m_sgzColor = Convert.ToUInt32(parts[0]);
             }
             jewelryXiuLianConfig.m_awardItem = cSVReader.NextString();
             jewelryXiuLianConfig.m_need0 = cSVReader.NextUInt();
@@ -346,24 +346,24 @@ internal static partial class JewelryStoreManage
     /// </summary>
     internal static uint CalculateSongLiTotalLevel()
     {
-        uint num = 0u;
+        uint totalLevel = 0u;
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_shiNvAllData.Keys);
         if (arrayList.Count > 0)
         {
-            foreach (uint num2 in arrayList)
+            foreach (uint maidId in arrayList)
             {
-                JewelryShiNvAllData jewelryShiNvAllData = (JewelryShiNvAllData)JewelryStoreManage.m_shiNvAllData[num2];
+                JewelryShiNvAllData jewelryShiNvAllData = (JewelryShiNvAllData)JewelryStoreManage.m_shiNvAllData[maidId];
                 if (jewelryShiNvAllData != null)
                 {
-                    num += jewelryShiNvAllData.m_gift.level;
+                    totalLevel += jewelryShiNvAllData.m_gift.level;
                 }
             }
         }
         else
         {
-            num = 0u;
+            totalLevel = 0u;
         }
-        return num;
+        return totalLevel;
     }
 
     internal static JewelryShiNvTogetherLevelExp GetShiNvTogetherLevelExp(uint level)
@@ -570,23 +570,23 @@ internal static partial class JewelryStoreManage
         {
             return false;
         }
-        bool flag = false;
-        foreach (uint num in arrayList)
+        bool canGift = false;
+        foreach (uint maidId in arrayList)
         {
-            JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(num);
+            JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(maidId);
             if (jewelryShiNvSeverData != null)
             {
-                uint shiNvLevelTotalLevel = JewelryStoreManage.GetShiNvLevelTotalLevel(num);
+                uint shiNvLevelTotalLevel = JewelryStoreManage.GetShiNvLevelTotalLevel(maidId);
                 // A maid can take a gift while she is below her maximum level or short of the
                 // experience needed for her current level.
-                if (jewelryShiNvSeverData.m_gift.level < shiNvLevelTotalLevel || (float)jewelryShiNvSeverData.m_gift.exp < (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(num, jewelryShiNvSeverData.m_gift.level))
+                if (jewelryShiNvSeverData.m_gift.level < shiNvLevelTotalLevel || (float)jewelryShiNvSeverData.m_gift.exp < (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(maidId, jewelryShiNvSeverData.m_gift.level))
                 {
-                    flag = true;
+                    canGift = true;
                     break;
                 }
             }
         }
-        if (!flag)
+        if (!canGift)
         {
             return false;
         }
@@ -596,12 +596,12 @@ internal static partial class JewelryStoreManage
         {
             return result;
         }
-        foreach (uint num2 in arrayList2)
+        foreach (uint itemId in arrayList2)
         {
-            int num3 = (int)JewelryStoreManage.m_shiNvGiftExpData[num2];
-            if (num3 > 0 && num2 != 0u)
+            int giftExp = (int)JewelryStoreManage.m_shiNvGiftExpData[itemId];
+            if (giftExp > 0 && itemId != 0u)
             {
-                RoleItem.CommodityItem playerCommodity = RoleItem.GetPlayerCommodity(num2);
+                RoleItem.CommodityItem playerCommodity = RoleItem.GetPlayerCommodity(itemId);
                 if (playerCommodity != null)
                 {
                     result = true;
@@ -614,7 +614,7 @@ internal static partial class JewelryStoreManage
 
     internal static bool OnJudgeShuangXiuRed()
     {
-        bool flag = false;
+        bool showRed = false;
         if (!OpenLimit.GetOpen(75u))
         {
             return false;
@@ -626,11 +626,11 @@ internal static partial class JewelryStoreManage
             ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryShiNvData.Keys);
             if (arrayList.Count <= 0)
             {
-                return flag;
+                return showRed;
             }
-            foreach (uint num in arrayList)
+            foreach (uint maidId in arrayList)
             {
-                JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[num];
+                JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[maidId];
                 if (jewelryShiNvConfig != null)
                 {
                     JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(jewelryShiNvConfig.m_id);
@@ -638,7 +638,7 @@ internal static partial class JewelryStoreManage
                     {
                         if (jewelryShiNvSeverData.m_together.status < 1)
                         {
-                            flag = true;
+                            showRed = true;
                             break;
                         }
                     }
@@ -647,22 +647,22 @@ internal static partial class JewelryStoreManage
         }
         else
         {
-            flag = false;
+            showRed = false;
         }
-        if (flag)
+        if (showRed)
         {
-            return flag;
+            return showRed;
         }
         // Also shows the marker when a training has finished and its reward is waiting (status
         // set, time 0). This check ignores the suppress flag.
         ArrayList arrayList2 = new ArrayList(JewelryStoreManage.m_JewelryShiNvData.Keys);
         if (arrayList2.Count <= 0)
         {
-            return flag;
+            return showRed;
         }
-        foreach (uint num2 in arrayList2)
+        foreach (uint rewardMaidId in arrayList2)
         {
-            JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[num2];
+            JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[rewardMaidId];
             if (jewelryShiNvConfig != null)
             {
                 JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(jewelryShiNvConfig.m_id);
@@ -670,18 +670,18 @@ internal static partial class JewelryStoreManage
                 {
                     if (jewelryShiNvSeverData.m_together.status >= 1 && jewelryShiNvSeverData.m_together.lefttime == 0u)
                     {
-                        flag = true;
+                        showRed = true;
                         break;
                     }
                 }
             }
         }
-        return flag;
+        return showRed;
     }
 
     internal static bool OnJudgeAnMoRed()
     {
-        bool flag = true;
+        bool showRed = true;
         if (!OpenLimit.GetOpen(76u))
         {
             return false;
@@ -689,49 +689,49 @@ internal static partial class JewelryStoreManage
         // The marker is shown whenever the massage count is at its cap.
         if (JewelryStoreManage.m_leftAnMoTimes < JewelryStoreManage.m_limitAnMoTimes)
         {
-            flag = false;
+            showRed = false;
         }
-        if (flag)
+        if (showRed)
         {
-            return flag;
+            return showRed;
         }
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryShiNvData.Keys);
         if (arrayList.Count <= 0)
         {
-            return flag;
+            return showRed;
         }
-        foreach (uint num2 in arrayList)
+        foreach (uint maidId in arrayList)
         {
-            JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[num2];
+            JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[maidId];
             if (jewelryShiNvConfig != null)
             {
-                byte[] array = new byte[4];
-                uint num3 = 0u;
+                byte[] chests = new byte[4];
+                uint kneadTimes = 0u;
                 JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(jewelryShiNvConfig.m_id);
                 if (jewelryShiNvSeverData != null)
                 {
-                    array[0] = jewelryShiNvSeverData.m_kead.chest1;
-                    array[1] = jewelryShiNvSeverData.m_kead.chest2;
-                    array[2] = jewelryShiNvSeverData.m_kead.chest3;
-                    array[3] = jewelryShiNvSeverData.m_kead.chest4;
-                    num3 = jewelryShiNvSeverData.m_kead.times;
+                    chests[0] = jewelryShiNvSeverData.m_kead.chest1;
+                    chests[1] = jewelryShiNvSeverData.m_kead.chest2;
+                    chests[2] = jewelryShiNvSeverData.m_kead.chest3;
+                    chests[3] = jewelryShiNvSeverData.m_kead.chest4;
+                    kneadTimes = jewelryShiNvSeverData.m_kead.times;
                 }
                 // Otherwise the marker is shown when some maid has an unclaimed chest whose
                 // non-zero threshold has been reached.
                 for (int i = 0; i < 4; i++)
                 {
-                    if (array[i] <= 0)
+                    if (chests[i] <= 0)
                     {
-                        if (jewelryShiNvConfig.m_anMoGiftNum[i] != 0u && num3 >= jewelryShiNvConfig.m_anMoGiftNum[i])
+                        if (jewelryShiNvConfig.m_anMoGiftNum[i] != 0u && kneadTimes >= jewelryShiNvConfig.m_anMoGiftNum[i])
                         {
-                            flag = true;
+                            showRed = true;
                             break;
                         }
                     }
                 }
             }
         }
-        return flag;
+        return showRed;
     }
 
     /// <summary>
@@ -749,9 +749,9 @@ internal static partial class JewelryStoreManage
         {
             return;
         }
-        foreach (uint num in arrayList)
+        foreach (uint crystalLevel in arrayList)
         {
-            JewelryXiuLianConfig jewelryXiuLianConfig = (JewelryXiuLianConfig)JewelryStoreManage.m_JewelryXiuLianData[num];
+            JewelryXiuLianConfig jewelryXiuLianConfig = (JewelryXiuLianConfig)JewelryStoreManage.m_JewelryXiuLianData[crystalLevel];
             if (jewelryXiuLianConfig != null)
             {
                 // The keys are sorted by level, so stopping at the first level above m_sgz
@@ -760,33 +760,33 @@ internal static partial class JewelryStoreManage
                 {
                     break;
                 }
-                string text = "";
-                uint num2 = 0u;
+                string valueText = "";
+                uint attrValue = 0u;
                 // "mdef" is checked before "def" because "def" is a substring of "mdef". The text
                 // must be "stat+number", for example "def+30" adds 30 to physical defense.
                 if (jewelryXiuLianConfig.m_shuxing.Contains("mdef"))
                 {
-                    text = jewelryXiuLianConfig.m_shuxing.Replace("mdef+", "");
-                    num2 = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_faFang += num2;
+                    valueText = jewelryXiuLianConfig.m_shuxing.Replace("mdef+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_faFang += attrValue;
                 }
                 else if (jewelryXiuLianConfig.m_shuxing.Contains("def"))
                 {
-                    text = jewelryXiuLianConfig.m_shuxing.Replace("def+", "");
-                    num2 = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_wuFang += num2;
+                    valueText = jewelryXiuLianConfig.m_shuxing.Replace("def+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_wuFang += attrValue;
                 }
                 else if (jewelryXiuLianConfig.m_shuxing.Contains("maxhp"))
                 {
-                    text = jewelryXiuLianConfig.m_shuxing.Replace("maxhp+", "");
-                    num2 = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_shengMing += num2;
+                    valueText = jewelryXiuLianConfig.m_shuxing.Replace("maxhp+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_shengMing += attrValue;
                 }
                 else if (jewelryXiuLianConfig.m_shuxing.Contains("atk"))
                 {
-                    text = jewelryXiuLianConfig.m_shuxing.Replace("atk+", "");
-                    num2 = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_gongJie += num2;
+                    valueText = jewelryXiuLianConfig.m_shuxing.Replace("atk+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_gongJie += attrValue;
                 }
             }
         }
@@ -802,8 +802,8 @@ internal static partial class JewelryStoreManage
         JewelryStoreManage.m_songLifaFang = 0u;
         JewelryStoreManage.m_songLishengMing = 0u;
         JewelryStoreManage.m_songLigongJie = 0u;
-        string text = "";
-        uint num = 0u;
+        string valueText = "";
+        uint attrValue = 0u;
         JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(id);
         if (jewelryShiNvSeverData == null)
         {
@@ -814,37 +814,37 @@ internal static partial class JewelryStoreManage
         {
             return;
         }
-        string[] array = shiNvLevelShuXing.m_attr.Split(new char[]
+        string[] attrs = shiNvLevelShuXing.m_attr.Split(new char[]
 		{
 			'|'
 		});
-        if (array != null && array.Length > 0)
+        if (attrs != null && attrs.Length > 0)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < attrs.Length; i++)
             {
-                if (array[i].Contains("mdef"))
+                if (attrs[i].Contains("mdef"))
                 {
-                    text = array[i].Replace("mdef+", "");
-                    num = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_songLifaFang += num;
+                    valueText = attrs[i].Replace("mdef+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_songLifaFang += attrValue;
                 }
-                else if (array[i].Contains("def"))
+                else if (attrs[i].Contains("def"))
                 {
-                    text = array[i].Replace("def+", "");
-                    num = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_songLiwuFang += num;
+                    valueText = attrs[i].Replace("def+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_songLiwuFang += attrValue;
                 }
-                else if (array[i].Contains("maxhp"))
+                else if (attrs[i].Contains("maxhp"))
                 {
-                    text = array[i].Replace("maxhp+", "");
-                    num = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_songLishengMing += num;
+                    valueText = attrs[i].Replace("maxhp+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_songLishengMing += attrValue;
                 }
-                else if (array[i].Contains("atk"))
+                else if (attrs[i].Contains("atk"))
                 {
-                    text = array[i].Replace("atk+", "");
-                    num = Convert.ToUInt32(text);
-                    JewelryStoreManage.m_songLigongJie += num;
+                    valueText = attrs[i].Replace("atk+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    JewelryStoreManage.m_songLigongJie += attrValue;
                 }
             }
         }
@@ -860,51 +860,51 @@ internal static partial class JewelryStoreManage
         faFang = 0u;
         shengMing = 0u;
         gongJie = 0u;
-        string text = "";
-        uint num = 0u;
+        string valueText = "";
+        uint attrValue = 0u;
         JewelryShiNvLevelShuXing shiNvLevelShuXing = JewelryStoreManage.GetShiNvLevelShuXing(totalLevel, id);
         if (shiNvLevelShuXing == null)
         {
             return;
         }
-        string[] array = shiNvLevelShuXing.m_attr.Split(new char[]
+        string[] attrs = shiNvLevelShuXing.m_attr.Split(new char[]
 		{
 			'|'
 		});
-        if (array != null && array.Length > 0)
+        if (attrs != null && attrs.Length > 0)
         {
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < attrs.Length; i++)
             {
-                if (array[i].Contains("mdef"))
+                if (attrs[i].Contains("mdef"))
                 {
-                    text = array[i].Replace("mdef+", "");
-                    num = Convert.ToUInt32(text);
-                    faFang += num;
+                    valueText = attrs[i].Replace("mdef+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    faFang += attrValue;
                 }
-                else if (array[i].Contains("def"))
+                else if (attrs[i].Contains("def"))
                 {
-                    text = array[i].Replace("def+", "");
-                    num = Convert.ToUInt32(text);
-                    wuFang += num;
+                    valueText = attrs[i].Replace("def+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    wuFang += attrValue;
                 }
-                else if (array[i].Contains("maxhp"))
+                else if (attrs[i].Contains("maxhp"))
                 {
-                    text = array[i].Replace("maxhp+", "");
-                    num = Convert.ToUInt32(text);
-                    shengMing += num;
+                    valueText = attrs[i].Replace("maxhp+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    shengMing += attrValue;
                 }
-                else if (array[i].Contains("atk"))
+                else if (attrs[i].Contains("atk"))
                 {
-                    text = array[i].Replace("atk+", "");
-                    num = Convert.ToUInt32(text);
-                    gongJie += num;
+                    valueText = attrs[i].Replace("atk+", "");
+                    attrValue = Convert.ToUInt32(valueText);
+                    gongJie += attrValue;
                 }
             }
         }
     }
 
     /// <summary>
-    /// Collects up to two preview lines for crystal levels above id. num counts how many levels
+    /// Collects up to two preview lines for crystal levels above id. stepsAhead counts how many levels
     /// ahead each one is, for example "+3". Lines that grant extra award times are kept as a
     /// fallback that fills any slots left over.
     /// </summary>
@@ -917,32 +917,32 @@ internal static partial class JewelryStoreManage
         {
             return list;
         }
-        int num = 0;
+        int stepsAhead = 0;
         List<string> list2 = new List<string>();
-        foreach (uint num3 in arrayList)
+        foreach (uint crystalLevel in arrayList)
         {
-            if (num3 > id)
+            if (crystalLevel > id)
             {
-                num++;
-                JewelryXiuLianConfig jewelryXiuLianConfig = (JewelryXiuLianConfig)JewelryStoreManage.m_JewelryXiuLianData[num3];
+                stepsAhead++;
+                JewelryXiuLianConfig jewelryXiuLianConfig = (JewelryXiuLianConfig)JewelryStoreManage.m_JewelryXiuLianData[crystalLevel];
                 if (jewelryXiuLianConfig != null)
                 {
                     // The first described level always fills the first slot. After that, only a
                     // described level with a color change goes straight into the list.
                     if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && list.Count < 1)
                     {
-                        string text = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + num + "#C", jewelryXiuLianConfig.m_tipsDes);
-                        list.Add(text);
+                        string tipLine = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + stepsAhead + "#C", jewelryXiuLianConfig.m_tipsDes);
+                        list.Add(tipLine);
                     }
                     else if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && jewelryXiuLianConfig.m_awardAddTimes != 0u)
                     {
-                        string text = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + num + "#C", jewelryXiuLianConfig.m_tipsDes);
-                        list2.Add(text);
+                        string tipLine = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + stepsAhead + "#C", jewelryXiuLianConfig.m_tipsDes);
+                        list2.Add(tipLine);
                     }
                     else if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && jewelryXiuLianConfig.m_sgzColor != 0u)
                     {
-                        string text = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + num + "#C", jewelryXiuLianConfig.m_tipsDes);
-                        list.Add(text);
+                        string tipLine = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + stepsAhead + "#C", jewelryXiuLianConfig.m_tipsDes);
+                        list.Add(tipLine);
                     }
                 }
                 if (list.Count >= 2)

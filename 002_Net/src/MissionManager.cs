@@ -69,29 +69,29 @@ internal static class MissionManager
 	/// </summary>
 	internal static void OnUpdate()
 	{
-		bool flag = false;
+		bool hasRed = false;
 		if (MissionManager.m_XuanShangData != null)
 		{
 			for (int i = 0; i < MissionManager.m_XuanShangData.tasklist.Count; i++)
 			{
-				int num = 0;
+				int leftSeconds = 0;
 				if (MissionManager.m_XuanShangData.tasklist[i].finishtime != 0u)
 				{
 					// finishtime is unsigned; the difference wraps when the finish time has passed
 					// and the cast to int turns it negative, e.g. finish 100, now 130 gives -30.
-					num = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
+					leftSeconds = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
 				}
 				// A never-started task (finishtime 0) lights the badge only until the bounty page
 				// was first clicked; an overdue task lights it regardless.
-				if ((MissionManager.m_XuanShangData.tasklist[i].finishtime == 0u && !MissionManager.m_firstClickXuanShang_Bool) || num < 0)
+				if ((MissionManager.m_XuanShangData.tasklist[i].finishtime == 0u && !MissionManager.m_firstClickXuanShang_Bool) || leftSeconds < 0)
 				{
 					MissionManager.m_XuanShangRed_Bool = true;
-					flag = true;
+					hasRed = true;
 					break;
 				}
 			}
 		}
-		if (!flag)
+		if (!hasRed)
 		{
 			MissionManager.m_XuanShangRed_Bool = false;
 		}
@@ -162,12 +162,12 @@ internal static class MissionManager
 			MissionManager.m_XuanShangData = sC_MissionXSInfo;
 			for (int i = 0; i < MissionManager.m_XuanShangData.tasklist.Count; i++)
 			{
-				// Unlike OnUpdate, a task ending exactly now (num 0) already counts, and an
+				// Unlike OnUpdate, a task ending exactly now (leftSeconds 0) already counts, and an
 				// unstarted task counts even after the first click.
-				int num = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
+				int leftSeconds = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
 				// This only ever sets the badge; clearing is left to OnUpdate and the open-limit
 				// check below.
-				if (MissionManager.m_XuanShangData.tasklist[i].finishtime == 0u || num <= 0)
+				if (MissionManager.m_XuanShangData.tasklist[i].finishtime == 0u || leftSeconds <= 0)
 				{
 					MissionManager.m_XuanShangRed_Bool = true;
 					break;
@@ -197,14 +197,14 @@ internal static class MissionManager
 		SC_GetMissionCDReward sC_GetMissionCDReward = new SC_GetMissionCDReward(p);
 		// Defaults to group 1, so a reward for a mission not found in the cache uses the plain
 		// reward popup.
-		uint num = 1u;
+		uint group = 1u;
 		for (int i = 0; i < MissionManager.m_MissionData.Container.Count; i++)
 		{
 			for (int j = 0; j < MissionManager.m_MissionData.Container[i].List.Count; j++)
 			{
 				if (MissionManager.m_MissionData.Container[i].List[j].Type == sC_GetMissionCDReward.Type && MissionManager.m_MissionData.Container[i].List[j].DefineID == sC_GetMissionCDReward.DefineID)
 				{
-					num = MissionManager.m_MissionData.Container[i].Group;
+					group = MissionManager.m_MissionData.Container[i].Group;
 					MissionManager.m_MissionData.Container[i].List[j].State = 3;
 					// Breaks only the inner loop; later groups are still scanned, and the last
 					// match decides the group.
@@ -214,7 +214,7 @@ internal static class MissionManager
 		}
 		MissionManager.UpdateUI();
 		// Group 2 rewards use the action-style reward window; every other group uses UIGetRewards.
-		if (num == 2u)
+		if (group == 2u)
 		{
 			List<UIGetRewardsForAction.RewardInfo> list = new List<UIGetRewardsForAction.RewardInfo>();
 			for (int k = 0; k < sC_GetMissionCDReward.Reward.Count; k++)
@@ -481,7 +481,7 @@ internal static class MissionManager
 	/// </summary>
 	private static void OnZDlChange()
 	{
-		bool flag = false;
+		bool changed = false;
 		List<stMissionCDInfo> missionList = MissionManager.GetMissionList(3u);
 		if (missionList != null)
 		{
@@ -498,14 +498,14 @@ internal static class MissionManager
 						if (missionList[i].State == 1 && RoleInfo.m_uFight >= mission.m_nParam[0])
 						{
 							missionList[i].State = 2;
-							flag = true;
+							changed = true;
 						}
 					}
 				}
 			}
 		}
 		// Only touches the badge when some mission just became claimable.
-		if (flag && IGameUI<MainTop>.Instance(false) != null)
+		if (changed && IGameUI<MainTop>.Instance(false) != null)
 		{
 			bool bShow = MissionManager.GetCompleteState(1u) || MissionManager.GetCompleteState(2u) || MissionManager.GetCompleteState(3u);
 			IGameUI<MainTop>.Instance(false).m_imageRiChangeState.SetVisible(bShow);
@@ -543,20 +543,20 @@ internal static class MissionManager
 			MissionManager.m_nStoryNpcID = 0u;
 			MissionManager.m_nStoryFlag = 0u;
 		}
-		bool flag = false;
+		bool hasTarget = false;
 		if (MissionManager.m_curTaskConfig != null && MissionManager.m_curTaskConfig.m_uTaskType == EStudyTaskType.passdup)
 		{
 			// For pass-dungeon tasks the parameter is "chapter-..."; only the first part is used
 			// to pick the target stage.
-			string[] array = MissionManager.m_curTaskConfig.m_strParam.Split(new char[]
+			string[] parts = MissionManager.m_curTaskConfig.m_strParam.Split(new char[]
 			{
 				'-'
 			});
-			uint uChapter = uint.Parse(array[0]);
+			uint uChapter = uint.Parse(parts[0]);
 			Duplicate.Stage chapterStage = Duplicate.GetChapterStage(uChapter);
 			if (chapterStage != null)
 			{
-				flag = true;
+				hasTarget = true;
 				FubenMain.m_nTargetStageID = (int)chapterStage.m_uID;
 			}
 		}
@@ -565,7 +565,7 @@ internal static class MissionManager
 			MissionManager.SendGetCleanDupMsg();
 		}
 		// -1 means no highlighted target stage.
-		if (!flag)
+		if (!hasTarget)
 		{
 			FubenMain.m_nTargetStageID = -1;
 		}
@@ -641,31 +641,31 @@ internal static class MissionManager
 	{
 		List<UITaskOver.CRewardItem> list = new List<UITaskOver.CRewardItem>();
 		string strReward = curTask.m_strReward;
-		string[] array = strReward.Split(new char[]
+		string[] entries = strReward.Split(new char[]
 		{
 			';'
 		});
 		// Split always returns at least one element, so this branch is always taken.
-		if (array.Length > 0)
+		if (entries.Length > 0)
 		{
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < entries.Length; i++)
 			{
-				string text = array[i];
-				string[] array2 = text.Split(new char[]
+				string entry = entries[i];
+				string[] parts = entry.Split(new char[]
 				{
 					'-'
 				});
-				if (array2.Length == 3)
+				if (parts.Length == 3)
 				{
-					uint num = uint.Parse(array2[0]);
-					uint num2 = uint.Parse(array2[1]);
-					uint num3 = uint.Parse(array2[2]);
-					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)num, num2);
+					uint rewardType = uint.Parse(parts[0]);
+					uint defineId = uint.Parse(parts[1]);
+					uint count = uint.Parse(parts[2]);
+					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, defineId);
 					if (rewardItem != null)
 					{
 						UITaskOver.CRewardItem cRewardItem = new UITaskOver.CRewardItem();
 						cRewardItem._uItemID = rewardItem.m_uID;
-						cRewardItem._uItemNum = num3;
+						cRewardItem._uItemNum = count;
 						list.Add(cRewardItem);
 					}
 				}
@@ -682,31 +682,31 @@ internal static class MissionManager
 		CPopUI cPopUI = new CPopUI();
 		cPopUI._strConditionUI = strConditionUI;
 		string strReward = curTask.m_strReward;
-		string[] array = strReward.Split(new char[]
+		string[] entries = strReward.Split(new char[]
 		{
 			';'
 		});
-		if (array.Length > 0)
+		if (entries.Length > 0)
 		{
 			// E.g. 3 reward entries give 1 + 2*3 = 7 slots.
-			cPopUI._listData = new object[1 + 2 * array.Length];
-			for (int i = 0; i < array.Length; i++)
+			cPopUI._listData = new object[1 + 2 * entries.Length];
+			for (int i = 0; i < entries.Length; i++)
 			{
-				string text = array[i];
-				string[] array2 = text.Split(new char[]
+				string entry = entries[i];
+				string[] parts = entry.Split(new char[]
 				{
 					'-'
 				});
-				if (array2.Length == 3)
+				if (parts.Length == 3)
 				{
-					uint num = uint.Parse(array2[0]);
-					uint num2 = uint.Parse(array2[1]);
-					uint obj = uint.Parse(array2[2]);
-					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)num, num2);
+					uint rewardType = uint.Parse(parts[0]);
+					uint defineId = uint.Parse(parts[1]);
+					uint count = uint.Parse(parts[2]);
+					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, defineId);
 					if (rewardItem != null)
 					{
 						cPopUI._listData[i * 2 + 1] = rewardItem.m_uID;
-						cPopUI._listData[i * 2 + 2] = obj;
+						cPopUI._listData[i * 2 + 2] = count;
 					}
 				}
 			}
@@ -726,12 +726,12 @@ internal static class MissionManager
 	{
 		if (MissionManager.m_curTaskConfig != null && MissionManager.m_curTaskConfig.m_uTaskType == EStudyTaskType.story && MissionManager.m_curTaskConfig.m_strParam != "0")
 		{
-			string[] array = MissionManager.m_curTaskConfig.m_strParam.Split(new char[]
+			string[] parts = MissionManager.m_curTaskConfig.m_strParam.Split(new char[]
 			{
 				'-'
 			});
-			uint num = uint.Parse(array[0]);
-			if (num == uGuideID)
+			uint guideId = uint.Parse(parts[0]);
+			if (guideId == uGuideID)
 			{
 				MissionManager.SendCompleteTask(MissionManager.m_curTaskConfig.m_uTaskID, false);
 			}
@@ -772,13 +772,13 @@ internal static class MissionManager
 	/// </summary>
 	private static void OnCloseUI()
 	{
-		string text = (string)EventManager.m_ParameterObject;
+		string uiName = (string)EventManager.m_ParameterObject;
 		EventManager.m_ParameterObject = null;
-		if (text == "ui/loading.xml" && SceneManager.CurrentMap() >= 1000u)
+		if (uiName == "ui/loading.xml" && SceneManager.CurrentMap() >= 1000u)
 		{
 			return;
 		}
-		MissionManager.PopConditionUI(text);
+		MissionManager.PopConditionUI(uiName);
 	}
 	/// <summary>
 	/// Releases only the most recently queued popup for this screen per close.
@@ -806,19 +806,19 @@ internal static class MissionManager
 			if (popUI._listData.Length > 1)
 			{
 				// Pairs after the name; e.g. length 7 gives 3 rewards.
-				int num = (popUI._listData.Length - 1) / 2;
+				int rewardCount = (popUI._listData.Length - 1) / 2;
 				List<UITaskOver.CRewardItem> list = new List<UITaskOver.CRewardItem>();
-				for (int i = 0; i < num; i++)
+				for (int i = 0; i < rewardCount; i++)
 				{
 					if (popUI._listData[1 + i * 2] == null || popUI._listData[2 + i * 2] == null)
 					{
 						continue;
 					}
-					uint num2 = (uint)popUI._listData[1 + i * 2];
-					uint num3 = (uint)popUI._listData[2 + i * 2];
+					uint itemId = (uint)popUI._listData[1 + i * 2];
+					uint itemNum = (uint)popUI._listData[2 + i * 2];
 					UITaskOver.CRewardItem cRewardItem = new UITaskOver.CRewardItem();
-					cRewardItem._uItemID = num2;
-					cRewardItem._uItemNum = num3;
+					cRewardItem._uItemID = itemId;
+					cRewardItem._uItemNum = itemNum;
 					list.Add(cRewardItem);
 				}
 				IGameUI<UITaskOver>.Instance(true).ShowTaskOver(taskName, list);

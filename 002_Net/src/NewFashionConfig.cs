@@ -106,11 +106,11 @@ internal class NewFashionConfig
 	/// </summary>
 	internal static NewFashionConfig.FashionBase GetOtherSexData(uint uid)
 	{
-		uint num = uid / 100u;
+		uint groupId = uid / 100u;
 		for (int i = 0; i < NewFashionConfig.m_listFashionBase.Count; i++)
 		{
-			uint num2 = NewFashionConfig.m_listFashionBase[i].m_nDefinID / 100u;
-			if (NewFashionConfig.m_listFashionBase[i].m_nDefinID != uid && num == num2)
+			uint entryGroupId = NewFashionConfig.m_listFashionBase[i].m_nDefinID / 100u;
+			if (NewFashionConfig.m_listFashionBase[i].m_nDefinID != uid && groupId == entryGroupId)
 			{
 				return NewFashionConfig.m_listFashionBase[i];
 			}
@@ -135,11 +135,11 @@ internal class NewFashionConfig
 	/// </summary>
 	internal static NewFashionConfig.FashionJinJie GetJJOpenSkillData(uint uid)
 	{
-		uint num = uid / 100u;
+		uint groupId = uid / 100u;
 		for (int i = 0; i < NewFashionConfig.m_listFashionJJ.Count; i++)
 		{
-			uint num2 = NewFashionConfig.m_listFashionJJ[i].m_nDefinID / 100u;
-			if (num2 == num && NewFashionConfig.m_listFashionJJ[i].m_openNewSkill == 1u)
+			uint entryGroupId = NewFashionConfig.m_listFashionJJ[i].m_nDefinID / 100u;
+			if (entryGroupId == groupId && NewFashionConfig.m_listFashionJJ[i].m_openNewSkill == 1u)
 			{
 				return NewFashionConfig.m_listFashionJJ[i];
 			}

@@ -26,15 +26,15 @@ internal class OneFactionDupInfo
 	{
 		this.dupid = r.ReadByte();
 		this.finished = r.ReadBool();
-		uint num2 = r.ReadUInt();
-		for (uint i = 0u; i < num2; i += 1u)
+		uint dupCount = r.ReadUInt();
+		for (uint i = 0u; i < dupCount; i += 1u)
 		{
 			OneDupStruct item = new OneDupStruct();
 			item.Deserialize(r);
 			this.duplist.Add(item);
 		}
-		uint num3 = r.ReadUInt();
-		for (uint i = 0u; i < num3; i += 1u)
+		uint boxCount = r.ReadUInt();
+		for (uint i = 0u; i < boxCount; i += 1u)
 		{
 			OneOpenBoxStruct item = new OneOpenBoxStruct();
 			item.Deserialize(r);

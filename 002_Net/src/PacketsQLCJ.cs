@@ -56,9 +56,9 @@ internal class SC_QLCJSendData : ISerializePacket
         this.nextEnc.Serialize(w);
         // The count goes on the wire as a uint ahead of the ids. An empty list writes only the 0.
         w.Write((uint)this.alreadyGetBox.Count);
-        foreach (uint num in this.alreadyGetBox)
+        foreach (uint boxId in this.alreadyGetBox)
         {
-            w.Write(num);
+            w.Write(boxId);
         }
     }
 
@@ -75,14 +75,14 @@ internal class SC_QLCJSendData : ISerializePacket
         this.nextEnc.Deserialize(r);
         // The reader trusts the count as sent. A count larger than the ids that follow leaves the
         // reads past the end to whatever ReadUInt does.
-        uint num = r.ReadUInt();
-        uint num2 = 0u;
-        while (num2 < num)
+        uint count = r.ReadUInt();
+        uint i = 0u;
+        while (i < count)
         {
             // Entries are appended, not replaced. Reusing an instance for a second Deserialize
             // keeps the earlier boxes, and duplicate ids are kept as sent.
             this.alreadyGetBox.Add(r.ReadUInt());
-            num2 += 1u;
+            i += 1u;
         }
     }
 
@@ -161,14 +161,14 @@ internal class SC_QLCJGetEnc : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        uint num = r.ReadUInt();
-        uint num2 = 0u;
-        while (num2 < num)
+        uint count = r.ReadUInt();
+        uint i = 0u;
+        while (i < count)
         {
             OneReward oneReward = new OneReward();
             oneReward.Deserialize(r);
             this.enclist.Add(oneReward);
-            num2 += 1u;
+            i += 1u;
         }
         this.nextEnc.Deserialize(r);
     }
@@ -419,14 +419,14 @@ internal class SC_ZhaoJiangZhenYing : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        uint num = r.ReadUInt();
-        uint num2 = 0u;
-        while (num2 < num)
+        uint count = r.ReadUInt();
+        uint i = 0u;
+        while (i < count)
         {
             StZhanBuItemList stZhanBuItemList = new StZhanBuItemList();
             stZhanBuItemList.Deserialize(r);
             this.retlist.Add(stZhanBuItemList);
-            num2 += 1u;
+            i += 1u;
         }
     }
 

@@ -96,10 +96,10 @@ internal class SC_MonsterUpRequestListRet : ISerializePacket
     {
         this.errorcode = r.ReadUInt();
 
-        uint num = r.ReadUInt();
+        uint count = r.ReadUInt();
         // The loop counter is a uint to match the uint count, so there is no signed overflow on
         // large counts.
-        for (uint i = 0; i < num; i++)
+        for (uint i = 0; i < count; i++)
         {
             stMonsterUpCome temp = new stMonsterUpCome();
             temp.Deserialize(r);
@@ -283,8 +283,8 @@ internal class SC_MonsterUpGetSortListRet : ISerializePacket
         this.mysort_sh = r.ReadUInt();
         this.myvale_sh = r.ReadUInt();
 
-        uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i++)
+        uint gxCount = r.ReadUInt();
+        for (uint i = 0; i < gxCount; i++)
         {
             MonsterUpOneSort temp = new MonsterUpOneSort();
             temp.Deserialize(r);
@@ -293,8 +293,8 @@ internal class SC_MonsterUpGetSortListRet : ISerializePacket
 
         // The second count is read only after every merit entry is consumed. Reading it earlier
         // would take bytes from the first list.
-        uint num2 = r.ReadUInt();
-        for (uint i = 0; i < num2; i++)
+        uint shCount = r.ReadUInt();
+        for (uint i = 0; i < shCount; i++)
         {
             MonsterUpOneSort temp = new MonsterUpOneSort();
             temp.Deserialize(r);
@@ -329,8 +329,8 @@ internal class CS_MonsterUpGetGxRewards : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i++)
+        uint count = r.ReadUInt();
+        for (uint i = 0; i < count; i++)
         {
             this.defineids.Add(r.ReadUInt());
         }
@@ -360,8 +360,8 @@ internal class SC_MonsterUpGetGxRewardsRet : ISerializePacket
     internal override void Deserialize(GaldevioPacket r)
     {
         this.errorcode = r.ReadUInt();
-        uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i++)
+        uint count = r.ReadUInt();
+        for (uint i = 0; i < count; i++)
         {
             this.defineids.Add(r.ReadUInt());
         }

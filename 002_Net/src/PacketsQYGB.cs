@@ -73,24 +73,24 @@ internal class SC_MBossGetInfoRet : ISerializePacket
         // later field by three bytes.
         this.err = r.ReadByte();
 
-        var num = r.ReadUInt();
-        for (uint i = 0; i < num; i++)
+        var upInfoCount = r.ReadUInt();
+        for (uint i = 0; i < upInfoCount; i++)
         {
             var temp = new The_MBossInfo();
             temp.Deserialize(r);
             this.upinfolist.Add(temp);
         }
 
-        var num2 = r.ReadUInt();
-        for (uint i = 0; i < num2; i++)
+        var myInfoCount = r.ReadUInt();
+        for (uint i = 0; i < myInfoCount; i++)
         {
             var temp = new The_MBossMyInfo();
             temp.Deserialize(r);
             this.myinfolist.Add(temp);
         }
 
-        var num3 = r.ReadUInt();
-        for (uint i = 0; i < num3; i++)
+        var myInfoExCount = r.ReadUInt();
+        for (uint i = 0; i < myInfoExCount; i++)
         {
             var temp = new The_MBossMyInfoEx();
             temp.Deserialize(r);
@@ -184,8 +184,8 @@ internal class SC_MBossRelive : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        var num = r.ReadUInt();
-        for (uint i = 0; i < num; i++)
+        var upInfoCount = r.ReadUInt();
+        for (uint i = 0; i < upInfoCount; i++)
         {
             var temp = new The_MBossInfo();
             temp.Deserialize(r);
@@ -348,8 +348,8 @@ internal class SC_MBossMyInfoEx : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        var num2 = r.ReadUInt();
-        for (uint i = 0; i < num2; i++)
+        var myInfoExCount = r.ReadUInt();
+        for (uint i = 0; i < myInfoExCount; i++)
         {
             var temp = new The_MBossMyInfoEx();
             temp.Deserialize(r);
@@ -428,8 +428,8 @@ internal class SC_MBossGetLogsRet : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        var num2 = r.ReadUInt();
-        for (uint i = 0; i < num2; i++)
+        var logCount = r.ReadUInt();
+        for (uint i = 0; i < logCount; i++)
         {
             var temp = new The_MBossLogOne();
             temp.Deserialize(r);
@@ -493,8 +493,8 @@ internal class SC_MBossGetRankRet : ISerializePacket
     {
         this.ranktype = r.ReadByte();
         this.zy = r.ReadByte();
-        uint num2 = r.ReadUInt();
-        for (uint i = 0; i < num2; i++)
+        uint rankCount = r.ReadUInt();
+        for (uint i = 0; i < rankCount; i++)
         {
             var temp = new The_MBossRankOne();
             temp.Deserialize(r);
@@ -673,8 +673,8 @@ internal class SC_MBossGetTop5Ret : ISerializePacket
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        uint num2 = r.ReadUInt();
-        for (uint i = 0; i < num2; i++)
+        uint rankCount = r.ReadUInt();
+        for (uint i = 0; i < rankCount; i++)
         {
             var temp = new The_MBossRankOne();
             temp.Deserialize(r);

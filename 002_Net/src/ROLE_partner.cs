@@ -388,13 +388,13 @@ internal class SC_PartnerTianming : ISerializePacket
 		shengji = r.ReadByte();
 		tmday = r.ReadUInt();
 		tmskilllevel = r.ReadUInt();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint expCount = r.ReadUInt();
+		for (uint i = 0u; i < expCount; i++)
 		{
 			tmexplist.Add(r.ReadUInt());
 		}
-		uint num3 = r.ReadUInt();
-		for (uint num4 = 0u; num4 < num3; num4++)
+		uint tmCount = r.ReadUInt();
+		for (uint j = 0u; j < tmCount; j++)
 		{
 			tmlist.Add(r.ReadUInt());
 		}
@@ -607,8 +607,8 @@ internal class CS_SoldItems : ISerializePacket
 	internal override void Deserialize(GaldevioPacket r)
 	{
 		soldtype = r.ReadByte();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i++)
 		{
 			soldlist.Add(r.ReadString());
 		}
@@ -653,8 +653,8 @@ internal class SC_SoldItems : ISerializePacket
 	{
 		ret = r.ReadUInt();
 		soldtype = r.ReadByte();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i++)
 		{
 			soldlist.Add(r.ReadString());
 		}

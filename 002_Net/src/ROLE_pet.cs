@@ -35,8 +35,8 @@ internal class SC_InventoryPetList : ISerializePacket
 	internal override void Deserialize(GaldevioPacket r)
 	{
 		operate = r.ReadString();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i++)
 		{
 			InventoryPet inventoryPet = new InventoryPet();
 			inventoryPet.Deserialize(r);
@@ -78,8 +78,8 @@ internal class CS_PetUpgrade : ISerializePacket
 	internal override void Deserialize(GaldevioPacket r)
 	{
 		uuid = r.ReadString();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2++)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i++)
 		{
 			PetUpMaterial petUpMaterial = new PetUpMaterial();
 			petUpMaterial.Deserialize(r);

@@ -203,55 +203,55 @@ internal static class RoleInfo
 	private static void calculateLeftTime()
 	{
 		RoleInfo.m_addTime += GameRoot.m_fTimeSinceLastFrame;
-		bool flag = RoleInfo.m_addTime < 1f;
-		if (!flag)
+		bool isBelowOneSecond = RoleInfo.m_addTime < 1f;
+		if (!isBelowOneSecond)
 		{
 			// Subtracts rather than resetting to 0 so slow frames do not lose time.
 			RoleInfo.m_addTime -= 1f;
-			bool flag2 = false;
+			bool needRequest = false;
 			// Timers at or below 0 are idle and are not decremented further; only the step that
 			// reaches 0 or below raises the request.
-			bool flag3 = RoleInfo.m_fStrengthRecTime > 0f;
-			if (flag3)
+			bool isStrengthCounting = RoleInfo.m_fStrengthRecTime > 0f;
+			if (isStrengthCounting)
 			{
 				RoleInfo.m_fStrengthRecTime -= 1f;
-				bool flag4 = RoleInfo.m_fStrengthRecTime <= 0f;
-				if (flag4)
+				bool isStrengthDone = RoleInfo.m_fStrengthRecTime <= 0f;
+				if (isStrengthDone)
 				{
-					flag2 = true;
+					needRequest = true;
 				}
 			}
-			bool flag5 = RoleInfo.m_fEnergyRecTime > 0f;
-			if (flag5)
+			bool isEnergyCounting = RoleInfo.m_fEnergyRecTime > 0f;
+			if (isEnergyCounting)
 			{
 				RoleInfo.m_fEnergyRecTime -= 1f;
-				bool flag6 = RoleInfo.m_fEnergyRecTime <= 0f;
-				if (flag6)
+				bool isEnergyDone = RoleInfo.m_fEnergyRecTime <= 0f;
+				if (isEnergyDone)
 				{
-					flag2 = true;
+					needRequest = true;
 				}
 			}
 			// A timer at 0.5 becomes -0.5 here and still counts as expired.
-			bool flag7 = RoleInfo.m_fZTLingRecTime > 0f;
-			if (flag7)
+			bool isZTLingCounting = RoleInfo.m_fZTLingRecTime > 0f;
+			if (isZTLingCounting)
 			{
 				RoleInfo.m_fZTLingRecTime -= 1f;
-				bool flag8 = RoleInfo.m_fZTLingRecTime <= 0f;
-				if (flag8)
+				bool isZTLingDone = RoleInfo.m_fZTLingRecTime <= 0f;
+				if (isZTLingDone)
 				{
-					flag2 = true;
+					needRequest = true;
 				}
 			}
 			UIRoleInformation uIRoleInformation = IGameUI<UIRoleInformation>.Instance(false);
-			bool flag9 = uIRoleInformation != null;
-			if (flag9)
+			bool isInfoOpen = uIRoleInformation != null;
+			if (isInfoOpen)
 			{
 				uIRoleInformation.refreshLeftTime();
 			}
 			// Any timer expiring asks the server for fresh counts; the reply comes back through
 			// OnPlayerAutoInc, which resets the timers.
-			bool flag10 = flag2;
-			if (flag10)
+			bool sendRequest = needRequest;
+			if (sendRequest)
 			{
 				CS_PlayerAutoInc cS_PlayerAutoInc = new CS_PlayerAutoInc();
 				Network.Send(cS_PlayerAutoInc);
@@ -269,20 +269,20 @@ internal static class RoleInfo
 		PostInfo.PostRoleInfo("LevelUpdate", RoleInfo.m_strGuid, RoleInfo.m_strName, RoleInfo.m_uLevel);
 		JewelryStoreManage.m_leftAnMoTimesOld = JewelryStoreManage.m_leftAnMoTimes;
 		RolePartner.PartnerItem rolePartner = RolePartner.GetRolePartner();
-		bool flag = rolePartner != null;
-		if (flag)
+		bool hasRolePartner = rolePartner != null;
+		if (hasRolePartner)
 		{
 			rolePartner.m_nLevel = (byte)RoleInfo.m_uLevel;
 			EventManager.OnEvent(EventManager.EventType.PartnerChange);
 		}
 		// The level-up window is never opened during battle. If the sweep window is open, the
 		// window waits until that window closes.
-		bool flag2 = !BattleManager.m_bOnBattle;
-		if (flag2)
+		bool isNotInBattle = !BattleManager.m_bOnBattle;
+		if (isNotInBattle)
 		{
 			FubenSaodang fubenSaodang = IGameUI<FubenSaodang>.Instance(false);
-			bool flag3 = fubenSaodang != null;
-			if (flag3)
+			bool isSaodangOpen = fubenSaodang != null;
+			if (isSaodangOpen)
 			{
 				fubenSaodang.m_pCloseCallback = delegate()
 				{
@@ -296,8 +296,8 @@ internal static class RoleInfo
 		}
 		// Only the step to level 2 resets the saved battle speed to 1 and writes the user data to
 		// disk.
-		bool flag4 = RoleInfo.m_uLevel == 2u;
-		if (flag4)
+		bool isLevelTwo = RoleInfo.m_uLevel == 2u;
+		if (isLevelTwo)
 		{
 			ConfigManager.m_UserData.m_nBattleSpeed = 1;
 			ConfigManager.WriteUserData();
@@ -332,106 +332,106 @@ internal static class RoleInfo
 		SC_PlayerMoney sC_PlayerMoney = new SC_PlayerMoney(p);
 		foreach (stPlayerMoneyModify current in sC_PlayerMoney.list)
 		{
-			bool flag = current.mtype == 52u;
-			if (flag)
+			bool isMoney = current.mtype == 52u;
+			if (isMoney)
 			{
 				RoleInfo.m_uMoney = (uint)current.change;
 			}
 			else
 			{
-				bool flag2 = current.mtype == 59u;
-				if (flag2)
+				bool isDreamMoney = current.mtype == 59u;
+				if (isDreamMoney)
 				{
 					RoleInfo.m_uDreamMoney = (uint)current.change;
 				}
 				else
 				{
-					bool flag3 = current.mtype == 58u;
-					if (flag3)
+					bool isCanjuan = current.mtype == 58u;
+					if (isCanjuan)
 					{
 						RoleInfo.m_uCanjuan = (uint)current.change;
 					}
 					else
 					{
-						bool flag4 = current.mtype == 51u;
-						if (flag4)
+						bool isDiamond = current.mtype == 51u;
+						if (isDiamond)
 						{
 							RoleInfo.m_uDiamond = (uint)current.change;
 						}
 						else
 						{
-							bool flag5 = current.mtype == 60u;
-							if (flag5)
+							bool isJunGong = current.mtype == 60u;
+							if (isJunGong)
 							{
 								RoleInfo.m_uJunGong = (uint)current.change;
 							}
 							else
 							{
-								bool flag6 = current.mtype == 57u;
-								if (flag6)
+								bool isJuntuan = current.mtype == 57u;
+								if (isJuntuan)
 								{
 									RoleInfo.m_uJuntuan = (uint)current.change;
 								}
 								else
 								{
-									bool flag7 = current.mtype == 62u;
-									if (flag7)
+									bool isPrestige = current.mtype == 62u;
+									if (isPrestige)
 									{
 										RoleInfo.m_uPrestige = (uint)current.change;
 									}
 									else
 									{
-										bool flag8 = current.mtype == 61u;
-										if (flag8)
+										bool isYongMoney = current.mtype == 61u;
+										if (isYongMoney)
 										{
 											RoleInfo.m_uYongMoney = (uint)current.change;
 										}
 										else
 										{
-											bool flag9 = current.mtype == 68u;
-											if (flag9)
+											bool isTuangouJuan = current.mtype == 68u;
+											if (isTuangouJuan)
 											{
 												RoleInfo.m_uTuangouJuan = (uint)current.change;
 											}
 											else
 											{
-												bool flag10 = current.mtype == 69u;
-												if (flag10)
+												bool isTuangouJifen = current.mtype == 69u;
+												if (isTuangouJifen)
 												{
 													RoleInfo.m_uTuangouJifen = (uint)current.change;
 												}
 												else
 												{
-													bool flag11 = current.mtype == 65u;
-													if (flag11)
+													bool isZhanPai = current.mtype == 65u;
+													if (isZhanPai)
 													{
 														RoleInfo.m_uZhanPai = (uint)current.change;
 													}
 													else
 													{
-														bool flag12 = current.mtype == 66u;
-														if (flag12)
+														bool isVipExp = current.mtype == 66u;
+														if (isVipExp)
 														{
 															RoleInfo.m_uVipExp = (uint)current.change;
 														}
 														else
 														{
-															bool flag13 = current.mtype == 73u;
-															if (flag13)
+															bool isQLJH = current.mtype == 73u;
+															if (isQLJH)
 															{
 																RoleInfo.m_uQLJH = (uint)current.change;
 															}
 															else
 															{
-																bool flag14 = current.mtype == 74u;
-																if (flag14)
+																bool isXYMoney = current.mtype == 74u;
+																if (isXYMoney)
 																{
 																	RoleInfo.m_uXYMoney = (uint)current.change;
 																}
 																else
 																{
-																	bool flag15 = current.mtype == 70u;
-																	if (flag15)
+																	bool isPetShouHun = current.mtype == 70u;
+																	if (isPetShouHun)
 																	{
 																		RoleInfo.m_uPetShouHun = (uint)current.change;
 																	}
@@ -460,10 +460,10 @@ internal static class RoleInfo
 	/// </summary>
 	private static void ChangeMoney(ref uint uMoney, int change)
 	{
-		int num = (int)uMoney;
-		num += change;
-		num = Mathf.Max(0, num);
-		uMoney = (uint)num;
+		int money = (int)uMoney;
+		money += change;
+		money = Mathf.Max(0, money);
+		uMoney = (uint)money;
 	}
 
 	/// <summary>
@@ -472,97 +472,97 @@ internal static class RoleInfo
 	/// </summary>
 	private static void OnPlayerMoneyChange(GaldevioPacket p)
 	{
-		string text = "";
+		string tipText = "";
 		SC_PlayerMoneyModify sC_PlayerMoneyModify = new SC_PlayerMoneyModify(p);
 		switch (sC_PlayerMoneyModify.mtype)
 		{
 		case 52u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uMoney, sC_PlayerMoneyModify.change);
 			// Only gains build a "got item" text; spending leaves text empty.
-			bool flag = sC_PlayerMoneyModify.change > 0;
-			if (flag)
+			bool isMoneyGain = sC_PlayerMoneyModify.change > 0;
+			if (isMoneyGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("MONEY") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("MONEY") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 59u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uDreamMoney, sC_PlayerMoneyModify.change);
-			bool flag2 = sC_PlayerMoneyModify.change > 0;
-			if (flag2)
+			bool isDreamMoneyGain = sC_PlayerMoneyModify.change > 0;
+			if (isDreamMoneyGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("DREAMMONEY") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("DREAMMONEY") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 60u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uJunGong, sC_PlayerMoneyModify.change);
-			bool flag3 = sC_PlayerMoneyModify.change > 0;
-			if (flag3)
+			bool isJunGongGain = sC_PlayerMoneyModify.change > 0;
+			if (isJunGongGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("JUNGONG") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("JUNGONG") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 58u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uCanjuan, sC_PlayerMoneyModify.change);
-			bool flag4 = sC_PlayerMoneyModify.change > 0;
-			if (flag4)
+			bool isCanjuanGain = sC_PlayerMoneyModify.change > 0;
+			if (isCanjuanGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("CANJUAN") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("CANJUAN") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 57u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uJuntuan, sC_PlayerMoneyModify.change);
-			bool flag5 = sC_PlayerMoneyModify.change > 0;
-			if (flag5)
+			bool isJuntuanGain = sC_PlayerMoneyModify.change > 0;
+			if (isJuntuanGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("JUNTUANVALUE") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("JUNTUANVALUE") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 51u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uDiamond, sC_PlayerMoneyModify.change);
-			bool flag6 = sC_PlayerMoneyModify.change > 0;
-			if (flag6)
+			bool isDiamondGain = sC_PlayerMoneyModify.change > 0;
+			if (isDiamondGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("DIAMOND") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("DIAMOND") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 62u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uPrestige, sC_PlayerMoneyModify.change);
-			bool flag7 = sC_PlayerMoneyModify.change > 0;
-			if (flag7)
+			bool isPrestigeGain = sC_PlayerMoneyModify.change > 0;
+			if (isPrestigeGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("PRESTIGE") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("PRESTIGE") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 61u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uYongMoney, sC_PlayerMoneyModify.change);
-			bool flag8 = sC_PlayerMoneyModify.change > 0;
-			if (flag8)
+			bool isYongMoneyGain = sC_PlayerMoneyModify.change > 0;
+			if (isYongMoneyGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("YONGMONEY") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("YONGMONEY") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 65u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uZhanPai, sC_PlayerMoneyModify.change);
-			bool flag9 = sC_PlayerMoneyModify.change > 0;
-			if (flag9)
+			bool isZhanPaiGain = sC_PlayerMoneyModify.change > 0;
+			if (isZhanPaiGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("ZHANPAI") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("ZHANPAI") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 68u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uTuangouJuan, sC_PlayerMoneyModify.change);
-			bool flag10 = sC_PlayerMoneyModify.change > 0;
-			if (flag10)
+			bool isTuangouJuanGain = sC_PlayerMoneyModify.change > 0;
+			if (isTuangouJuanGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("TUANGOUJUAN") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("TUANGOUJUAN") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 69u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uTuangouJifen, sC_PlayerMoneyModify.change);
-			bool flag11 = sC_PlayerMoneyModify.change > 0;
-			if (flag11)
+			bool isTuangouJifenGain = sC_PlayerMoneyModify.change > 0;
+			if (isTuangouJifenGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("TUANGOUJIFEN") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("TUANGOUJIFEN") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		// VIP experience changes without building any text.
@@ -571,10 +571,10 @@ internal static class RoleInfo
 			break;
 		case 70u:
 			RoleInfo.ChangeMoney(ref RoleInfo.m_uPetShouHun, sC_PlayerMoneyModify.change);
-			bool flag12 = sC_PlayerMoneyModify.change > 0;
-			if (flag12)
+			bool isShouHunGain = sC_PlayerMoneyModify.change > 0;
+			if (isShouHunGain)
 			{
-				text = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("SHOUHUN") + "x" + sC_PlayerMoneyModify.change;
+				tipText = StringManager.GetString("GET_ITEM_TIPS") + ":" + StringManager.GetString("SHOUHUN") + "x" + sC_PlayerMoneyModify.change;
 			}
 			break;
 		case 73u:
@@ -602,15 +602,15 @@ internal static class RoleInfo
 	{
 		SC_FormationUpDressPacket sC_FormationUpDressPacket = new SC_FormationUpDressPacket(p);
 		RoleInfo.m_uRenderID = FashionDress.GetRenderId(sC_FormationUpDressPacket.dressid);
-		bool flag = ObjectManager.m_RoleObject != null;
-		if (flag)
+		bool hasRoleObject = ObjectManager.m_RoleObject != null;
+		if (hasRoleObject)
 		{
 			ObjectManager.m_RoleObject.m_ObjectRender.m_uForceRenderer = RoleInfo.m_uRenderID;
 			ObjectManager.m_RoleObject.m_ObjectRender.UpdateRenderInstance();
 		}
 		UIChangeFashionDress uIChangeFashionDress = IGameUI<UIChangeFashionDress>.Instance(false);
-		bool flag2 = uIChangeFashionDress != null;
-		if (flag2)
+		bool isDressUIOpen = uIChangeFashionDress != null;
+		if (isDressUIOpen)
 		{
 			uIChangeFashionDress.OnRefreshDressUI();
 			TipsManage.ShowTips(StringManager.GetString("DRESS_CHANGESUCCESS"), 2f, false);
@@ -627,8 +627,8 @@ internal static class RoleInfo
 		uint dressid = sC_FormationAddDressPacket.dressid;
 		for (int i = 0; i < RoleItem.m_ListShizhuangItem.Count; i++)
 		{
-			bool flag = RoleItem.m_ListShizhuangItem[i].m_Config.m_defineid == dressid;
-			if (flag)
+			bool isOwned = RoleItem.m_ListShizhuangItem[i].m_Config.m_defineid == dressid;
+			if (isOwned)
 			{
 				return;
 			}
@@ -639,8 +639,8 @@ internal static class RoleInfo
 		shizhuangItem.m_level = 1u;
 		RoleItem.m_ListShizhuangItem.Add(shizhuangItem);
 		UIChangeFashionDress uIChangeFashionDress = IGameUI<UIChangeFashionDress>.Instance(false);
-		bool flag2 = uIChangeFashionDress != null;
-		if (flag2)
+		bool isDressUIOpen = uIChangeFashionDress != null;
+		if (isDressUIOpen)
 		{
 			uIChangeFashionDress.OnRefreshDressUI();
 		}
@@ -656,8 +656,8 @@ internal static class RoleInfo
 		foreach (AutoIncValue current in sC_PlayerAutoInc.AutoIncList)
 		{
 			PartnerAutoInc.EAutoIncType oritype = (PartnerAutoInc.EAutoIncType)current.oritype;
-			bool flag = oritype == PartnerAutoInc.EAutoIncType.eEnergy;
-			if (flag)
+			bool isEnergy = oritype == PartnerAutoInc.EAutoIncType.eEnergy;
+			if (isEnergy)
 			{
 				// On the first packet old is -1, so it takes the new count and no change is shown;
 				// later it takes the previous m_uEnergy.
@@ -667,8 +667,8 @@ internal static class RoleInfo
 			}
 			else
 			{
-				bool flag2 = oritype == PartnerAutoInc.EAutoIncType.eStrength;
-				if (flag2)
+				bool isStrength = oritype == PartnerAutoInc.EAutoIncType.eStrength;
+				if (isStrength)
 				{
 					RoleInfo.m_uOldStrength = (int)((RoleInfo.m_uOldStrength == -1) ? current.curcount : RoleInfo.m_uStrength);
 					RoleInfo.m_uStrength = current.curcount;
@@ -676,16 +676,16 @@ internal static class RoleInfo
 				}
 				else
 				{
-					bool flag3 = oritype == PartnerAutoInc.EAutoIncType.eExpedition;
-					if (flag3)
+					bool isExpedition = oritype == PartnerAutoInc.EAutoIncType.eExpedition;
+					if (isExpedition)
 					{
 						RoleInfo.m_fZTLingRecTime = (float)current.recovertime;
 						RoleInfo.m_uZTLing = current.curcount;
 					}
 					else
 					{
-						bool flag4 = oritype == PartnerAutoInc.EAutoIncType.eExp;
-						if (flag4)
+						bool isExp = oritype == PartnerAutoInc.EAutoIncType.eExp;
+						if (isExp)
 						{
 							RoleInfo.m_uExp = current.curcount;
 						}
@@ -696,8 +696,8 @@ internal static class RoleInfo
 		// Raised even when the list is empty or holds only types not handled here.
 		EventManager.OnEvent(EventManager.EventType.EnergyChange);
 		FubenFight fubenFight = IGameUI<FubenFight>.Instance(false);
-		bool flag5 = fubenFight != null;
-		if (flag5)
+		bool isFubenFightOpen = fubenFight != null;
+		if (isFubenFightOpen)
 		{
 			fubenFight.RefreshPage();
 		}
@@ -717,8 +717,8 @@ internal static class RoleInfo
 		RoleInfo.m_boss_jsrewards = sC_PlayerComTable.mboss_jsrewards;
 		RoleInfo.m_fac_tgjl = sC_PlayerComTable.fac_tgjl;
 		UIAnimalsInComingAwards uIAnimalsInComingAwards = IGameUI<UIAnimalsInComingAwards>.Instance(false);
-		bool flag = uIAnimalsInComingAwards != null;
-		if (flag)
+		bool isAwardsUIOpen = uIAnimalsInComingAwards != null;
+		if (isAwardsUIOpen)
 		{
 			uIAnimalsInComingAwards.showAwardListInfo(false);
 		}
@@ -733,20 +733,20 @@ internal static class RoleInfo
 		SC_PlayerComData sC_PlayerComData = new SC_PlayerComData(p);
 		foreach (OneComData current in sC_PlayerComData.datalist)
 		{
-			bool flag = false;
+			bool isFound = false;
 			for (int i = 0; i < RoleInfo.m_ComDatalist.Count; i++)
 			{
-				bool flag2 = RoleInfo.m_ComDatalist[i].dpos == current.dpos;
-				if (flag2)
+				bool isSamePos = RoleInfo.m_ComDatalist[i].dpos == current.dpos;
+				if (isSamePos)
 				{
 					// Only dnumber is refreshed on a match; the stored dstr stays as first
 					// received.
-					flag = true;
+					isFound = true;
 					RoleInfo.m_ComDatalist[i].dnumber = current.dnumber;
 				}
 			}
-			bool flag3 = !flag;
-			if (flag3)
+			bool isNew = !isFound;
+			if (isNew)
 			{
 				OneComData oneComData = new OneComData();
 				oneComData = current;
@@ -754,8 +754,8 @@ internal static class RoleInfo
 			}
 			// Slot 1002 carries server time in seconds as text. Local seconds count from year 1
 			// via ticks, for example local 1000 and server 900 give a deviation of 100.
-			bool flag4 = current.dpos == 1002u;
-			if (flag4)
+			bool isServerTime = current.dpos == 1002u;
+			if (isServerTime)
 			{
 				DateTime now = DateTime.Now;
 				TimeSpan value = new TimeSpan(now.Ticks);
@@ -773,8 +773,8 @@ internal static class RoleInfo
 	{
 		for (int i = 0; i < RoleInfo.m_ComDatalist.Count; i++)
 		{
-			bool flag = (uint)type == RoleInfo.m_ComDatalist[i].dpos;
-			if (flag)
+			bool isMatch = (uint)type == RoleInfo.m_ComDatalist[i].dpos;
+			if (isMatch)
 			{
 				return RoleInfo.m_ComDatalist[i];
 			}
@@ -809,17 +809,17 @@ internal static class RoleInfo
 		DateTime now = DateTime.Now;
 		TimeSpan timeSpan = new TimeSpan(now.Ticks);
 		OneComData oneComDataByType = RoleInfo.getOneComDataByType(CommonEnum.COMDATA_ENUM.serverdate);
-		double num = 0.0;
+		double elapsedSeconds = 0.0;
 		OneComData oneComDataByType2 = RoleInfo.getOneComDataByType(CommonEnum.COMDATA_ENUM.servertime);
-		bool flag = oneComDataByType != null && oneComDataByType2 != null;
+		bool hasServerTime = oneComDataByType != null && oneComDataByType2 != null;
 		TimeSpan timeSpan2;
-		if (flag)
+		if (hasServerTime)
 		{
 			timeSpan = new TimeSpan(DateTime.Parse(oneComDataByType.dstr).Ticks);
 			// Seconds elapsed since the servertime stamp: a stamp of 900 and a server now of 960
 			// give 60 s to add to the parsed date.
-			num = RoleInfo.getServerTimeNow() - Convert.ToDouble(oneComDataByType2.dstr);
-			TimeSpan timeSpan3 = TimeSpan.FromSeconds(timeSpan.TotalSeconds + num);
+			elapsedSeconds = RoleInfo.getServerTimeNow() - Convert.ToDouble(oneComDataByType2.dstr);
+			TimeSpan timeSpan3 = TimeSpan.FromSeconds(timeSpan.TotalSeconds + elapsedSeconds);
 			timeSpan2 = timeSpan3;
 		}
 		else
@@ -845,15 +845,15 @@ internal static class RoleInfo
 		DateTime now = DateTime.Now;
 		TimeSpan timeSpan = new TimeSpan(now.Ticks);
 		OneComData oneComDataByType = RoleInfo.getOneComDataByType(CommonEnum.COMDATA_ENUM.serverdate);
-		double num = 0.0;
+		double backSeconds = 0.0;
 		OneComData oneComDataByType2 = RoleInfo.getOneComDataByType(CommonEnum.COMDATA_ENUM.servertime);
-		bool flag = oneComDataByType != null && oneComDataByType2 != null;
+		bool hasServerTime = oneComDataByType != null && oneComDataByType2 != null;
 		TimeSpan timeSpan2;
-		if (flag)
+		if (hasServerTime)
 		{
 			timeSpan = new TimeSpan(DateTime.Parse(oneComDataByType.dstr).Ticks);
-			num = Convert.ToDouble(oneComDataByType2.dstr) - Convert.ToDouble(time);
-			TimeSpan timeSpan3 = TimeSpan.FromSeconds(timeSpan.TotalSeconds - num);
+			backSeconds = Convert.ToDouble(oneComDataByType2.dstr) - Convert.ToDouble(time);
+			TimeSpan timeSpan3 = TimeSpan.FromSeconds(timeSpan.TotalSeconds - backSeconds);
 			timeSpan2 = timeSpan3;
 		}
 		else
@@ -869,34 +869,34 @@ internal static class RoleInfo
 	/// </summary>
 	internal static string GetLeaveTime(uint offTime)
 	{
-		string text = "#c33ff00" + StringManager.GetString("FRIEND_ONLINE") + "#C";
-		bool flag = offTime != 0u;
-		if (flag)
+		string leaveText = "#c33ff00" + StringManager.GetString("FRIEND_ONLINE") + "#C";
+		bool isOffline = offTime != 0u;
+		if (isOffline)
 		{
 			double serverTimeNow = RoleInfo.getServerTimeNow();
 			TimeSpan timeSpan = TimeSpan.FromSeconds(serverTimeNow - (double)offTime);
-			bool flag2 = timeSpan.Days > 0;
-			if (flag2)
+			bool hasDays = timeSpan.Days > 0;
+			if (hasDays)
 			{
 				// Years and months are 365 and 30 days: 400 days shows 1 year, 45 days shows 1
 				// month, and 20 days shows 20 days.
-				int num = timeSpan.Days / 365;
-				int num2 = timeSpan.Days / 30;
-				bool flag3 = num > 0;
-				if (flag3)
+				int years = timeSpan.Days / 365;
+				int months = timeSpan.Days / 30;
+				bool hasYears = years > 0;
+				if (hasYears)
 				{
-					text = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_YEAR"), num) + "#C";
+					leaveText = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_YEAR"), years) + "#C";
 				}
 				else
 				{
-					bool flag4 = num2 > 0;
-					if (flag4)
+					bool hasMonths = months > 0;
+					if (hasMonths)
 					{
-						text = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_MON"), num2) + "#C";
+						leaveText = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_MON"), months) + "#C";
 					}
 					else
 					{
-						text = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_DAY"), timeSpan.Days) + "#C";
+						leaveText = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_DAY"), timeSpan.Days) + "#C";
 					}
 				}
 			}
@@ -904,26 +904,26 @@ internal static class RoleInfo
 			{
 				// Under one day only Hours and Minutes are checked, so anything below a minute
 				// reads as "just ago".
-				bool flag5 = timeSpan.Hours > 0;
-				if (flag5)
+				bool hasHours = timeSpan.Hours > 0;
+				if (hasHours)
 				{
-					text = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_HOUR"), timeSpan.Hours) + "#C";
+					leaveText = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_HOUR"), timeSpan.Hours) + "#C";
 				}
 				else
 				{
-					bool flag6 = timeSpan.Minutes > 0;
-					if (flag6)
+					bool hasMinutes = timeSpan.Minutes > 0;
+					if (hasMinutes)
 					{
-						text = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_MIN"), timeSpan.Minutes) + "#C";
+						leaveText = "#cff3300" + string.Format(StringManager.GetString("FRIEND_LEAVE_TIME_MIN"), timeSpan.Minutes) + "#C";
 					}
 					else
 					{
-						text = "#c1ae6e6" + StringManager.GetString("MAIL_JUST_AGO") + "#C";
+						leaveText = "#c1ae6e6" + StringManager.GetString("MAIL_JUST_AGO") + "#C";
 					}
 				}
 			}
 		}
-		return text;
+		return leaveText;
 	}
 
 	/// <summary>
@@ -985,8 +985,8 @@ internal static class RoleInfo
 	private static void OnModifyPlayerName(GaldevioPacket p)
 	{
 		SC_Modify_PlayerName sC_Modify_PlayerName = new SC_Modify_PlayerName(p);
-		bool flag = sC_Modify_PlayerName != null;
-		if (flag)
+		bool hasPacket = sC_Modify_PlayerName != null;
+		if (hasPacket)
 		{
 			uint errorcode = sC_Modify_PlayerName.errorcode;
 			if (errorcode == 0u)
@@ -994,21 +994,21 @@ internal static class RoleInfo
 				TipsManage.ShowTips(StringManager.GetString("CHANGENAME_0"), 2f, false);
 				RoleInfo.m_strName = sC_Modify_PlayerName.name;
 				UIRoleInformation uIRoleInformation = IGameUI<UIRoleInformation>.Instance(false);
-				bool flag2 = uIRoleInformation != null;
-				if (flag2)
+				bool isInfoOpen = uIRoleInformation != null;
+				if (isInfoOpen)
 				{
 					uIRoleInformation.RefreshRoleName();
 				}
 				MainHead mainHead = IGameUI<MainHead>.Instance(false);
-				bool flag3 = mainHead != null;
-				if (flag3)
+				bool hasMainHead = mainHead != null;
+				if (hasMainHead)
 				{
 					mainHead.OnChange();
 				}
 				// The object's name changes only when it has a name renderer, and the same check
 				// guards the refresh.
-				bool flag4 = ObjectManager.m_RoleObject != null && ObjectManager.m_RoleObject.m_NameRender != null;
-				if (flag4)
+				bool hasNameRender = ObjectManager.m_RoleObject != null && ObjectManager.m_RoleObject.m_NameRender != null;
+				if (hasNameRender)
 				{
 					ObjectManager.m_RoleObject.m_strObjectName = RoleInfo.m_strName;
 					ObjectManager.m_RoleObject.m_NameRender.UpdataeVipAndChengHao();

@@ -78,10 +78,10 @@ internal static class RolePartner
 			{
 				// Read before RoleInfo.m_uExp is overwritten. Otherwise the comparison would
 				// always be false and EnergyChange would never fire.
-				bool flag = RoleInfo.m_uExp != sC_PartnerUpgrade.exp;
+				bool isExpChanged = RoleInfo.m_uExp != sC_PartnerUpgrade.exp;
 				RoleInfo.m_uLevel = sC_PartnerUpgrade.level;
 				RoleInfo.m_uExp = sC_PartnerUpgrade.exp;
-				if (flag)
+				if (isExpChanged)
 				{
 					EventManager.OnEvent(EventManager.EventType.EnergyChange);
 				}
@@ -139,9 +139,9 @@ internal static class RolePartner
 		case "remove":
 			// GetPlayerPartner returns null for an unknown uuid. Removing null finds no entry, so
 			// unknown uuids leave the list unchanged.
-			for (int num = 0; num < sCInventoryPartnerList.items.Count; num++)
+			for (int i = 0; i < sCInventoryPartnerList.items.Count; i++)
 			{
-				PartnerItem playerPartner = GetPlayerPartner(sCInventoryPartnerList.items[num].uuid);
+				PartnerItem playerPartner = GetPlayerPartner(sCInventoryPartnerList.items[i].uuid);
 				m_ListPartners.Remove(playerPartner);
 			}
 			EventManager.OnEvent(EventManager.EventType.PartnerChange);
@@ -200,12 +200,12 @@ internal static class RolePartner
 	{
 		for (int i = 0; i < partnerlist.Count; i++)
 		{
-			bool flag = false;
+			bool isNew = false;
 			uint nDefindID_old = 0u;
 			PartnerItem playerPartner = GetPlayerPartner(partnerlist[i].uuid);
 			if (playerPartner == null)
 			{
-				flag = true;
+				isNew = true;
 				playerPartner = new PartnerItem();
 				// Added to the list before its config is set, so m_Config stays null until the
 				// next line runs.
@@ -237,7 +237,7 @@ internal static class RolePartner
 				}
 				RobotManager.OnPartnerChange();
 			}
-			UpdatePartnerData(partnerlist[i], playerPartner, flag);
+			UpdatePartnerData(partnerlist[i], playerPartner, isNew);
 			// Marks the uuid as seen. From now on, OnUpdateParterAttr and later merges will show
 			// stat-change messages for it.
 			if (!m_ListUpdateAttr.Contains(playerPartner.uuid))
@@ -312,39 +312,39 @@ internal static class RolePartner
 	/// </summary>
 	internal static void ShowPartnerAttrChange(uint newHP, uint newATK, uint newDef, uint newMDef, uint oldHP, uint oldATK, uint oldDef, uint oldMDef)
 	{
-		string text = "";
+		string color = "";
 		string empty = string.Empty;
 		List<string> list = new List<string>();
 		// The uint difference wraps, and the cast back to int restores the sign. For example, new
 		// 90 and old 100 gives 4294967286 as a uint, which becomes -10 as an int.
-		int num = (int)(newHP - oldHP);
-		if (num != 0)
+		int diff = (int)(newHP - oldHP);
+		if (diff != 0)
 		{
-			text = ((num > 0) ? "#c66cd00" : "#cff0000");
+			color = ((diff > 0) ? "#c66cd00" : "#cff0000");
 			// Negative numbers already print their own "-", so only gains get a prefix.
-			empty = ((num > 0) ? "+" : "");
-			list.Add(string.Format("{0}" + StringManager.GetString("MAXHP") + "{1}" + num, text, empty));
+			empty = ((diff > 0) ? "+" : "");
+			list.Add(string.Format("{0}" + StringManager.GetString("MAXHP") + "{1}" + diff, color, empty));
 		}
-		num = (int)(newATK - oldATK);
-		if (num != 0)
+		diff = (int)(newATK - oldATK);
+		if (diff != 0)
 		{
-			text = ((num > 0) ? "#c66cd00" : "#cff0000");
-			empty = ((num > 0) ? "+" : "");
-			list.Add(string.Format("{0}" + StringManager.GetString("ATK") + "{1}" + num, text, empty));
+			color = ((diff > 0) ? "#c66cd00" : "#cff0000");
+			empty = ((diff > 0) ? "+" : "");
+			list.Add(string.Format("{0}" + StringManager.GetString("ATK") + "{1}" + diff, color, empty));
 		}
-		num = (int)(newDef - oldDef);
-		if (num != 0)
+		diff = (int)(newDef - oldDef);
+		if (diff != 0)
 		{
-			text = ((num > 0) ? "#c66cd00" : "#cff0000");
-			empty = ((num > 0) ? "+" : "");
-			list.Add(string.Format("{0}" + StringManager.GetString("DEF") + "{1}" + num, text, empty));
+			color = ((diff > 0) ? "#c66cd00" : "#cff0000");
+			empty = ((diff > 0) ? "+" : "");
+			list.Add(string.Format("{0}" + StringManager.GetString("DEF") + "{1}" + diff, color, empty));
 		}
-		num = (int)(newMDef - oldMDef);
-		if (num != 0)
+		diff = (int)(newMDef - oldMDef);
+		if (diff != 0)
 		{
-			text = ((num > 0) ? "#c66cd00" : "#cff0000");
-			empty = ((num > 0) ? "+" : "");
-			list.Add(string.Format("{0}" + StringManager.GetString("MDEF") + "{1}" + num, text, empty));
+			color = ((diff > 0) ? "#c66cd00" : "#cff0000");
+			empty = ((diff > 0) ? "+" : "");
+			list.Add(string.Format("{0}" + StringManager.GetString("MDEF") + "{1}" + diff, color, empty));
 		}
 		// While any of these screens is open, the generic message list is suppressed. Only the two
 		// Ql screens, or the equip screens when m_wearEquipUi is set, show the change.
@@ -401,11 +401,11 @@ internal static class RolePartner
 	/// </summary>
 	internal static PartnerItem GetPartner(uint uID)
 	{
-		for (int num = m_ListPartners.Count - 1; num >= 0; num--)
+		for (int i = m_ListPartners.Count - 1; i >= 0; i--)
 		{
-			if (m_ListPartners[num].m_Config.m_uID == uID)
+			if (m_ListPartners[i].m_Config.m_uID == uID)
 			{
-				return m_ListPartners[num];
+				return m_ListPartners[i];
 			}
 		}
 		return null;
@@ -417,11 +417,11 @@ internal static class RolePartner
 	/// </summary>
 	internal static PartnerItem GetRolePartner()
 	{
-		for (int num = m_ListPartners.Count - 1; num >= 0; num--)
+		for (int i = m_ListPartners.Count - 1; i >= 0; i--)
 		{
-			if (m_ListPartners[num].m_Config.m_strPos == "first")
+			if (m_ListPartners[i].m_Config.m_strPos == "first")
 			{
-				return m_ListPartners[num];
+				return m_ListPartners[i];
 			}
 		}
 		return null;
@@ -434,7 +434,7 @@ internal static class RolePartner
 	/// </summary>
 	internal static int BagGetOtherPartnerCount(string uuid)
 	{
-		int num = 0;
+		int count = 0;
 		PartnerItem playerPartner = GetPlayerPartner(uuid);
 		if (playerPartner != null)
 		{
@@ -442,12 +442,12 @@ internal static class RolePartner
 			{
 				if (item.m_Config.m_uID == playerPartner.m_Config.m_uID && !FormationManager.IfPartnerOnUse(item.uuid) && item.uuid != uuid && item.m_nLevel < 10 && item.tplevel <= 0 && item.tmlevel <= 0 && item.jxlevel <= 0)
 				{
-					num++;
+					count++;
 				}
 			}
-			return num;
+			return count;
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -455,15 +455,15 @@ internal static class RolePartner
 	/// </summary>
 	internal static uint BagGetPartnerCount(uint nDefineID)
 	{
-		uint num = 0u;
+		uint count = 0u;
 		foreach (PartnerItem item in m_ListPartners)
 		{
 			if (item.m_Config.m_uID == nDefineID && !FormationManager.IfPartnerOnUse(item.uuid))
 			{
-				num += 1;
+				count += 1;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	/// <summary>
@@ -476,19 +476,19 @@ internal static class RolePartner
 		{
 			return false;
 		}
-		int num = 0;
+		int count = 0;
 		foreach (PartnerItem item in m_ListPartners)
 		{
 			if (!FormationManager.IfPartnerOnUse(item.uuid) && item.m_Config.m_uQuality < 4 && item.m_Config.m_uQuality > 1 && !item.m_Config.m_bExpType)
 			{
-				num++;
-				if (num >= 5)
+				count++;
+				if (count >= 5)
 				{
 					break;
 				}
 			}
 		}
-		return num >= 5;
+		return count >= 5;
 	}
 
 	/// <summary>
@@ -516,13 +516,13 @@ internal static class RolePartner
 		{
 			return;
 		}
-		uint num = 0u;
+		uint oldDefineID = 0u;
 		PartnerItem playerPartner = GetPlayerPartner(sC_UpdateParterDefineID.uuid);
 		if (playerPartner == null)
 		{
 			return;
 		}
-		num = playerPartner.m_Config.m_uID;
+		oldDefineID = playerPartner.m_Config.m_uID;
 		Partner.Config partnerItem = Partner.GetPartnerItem(sC_UpdateParterDefineID.defineID);
 		playerPartner.m_Config = partnerItem;
 		// For the player character, the quality and head icon in RoleInfo follow the new config.
@@ -570,16 +570,16 @@ internal static class RolePartner
 		{
 			// The config holds ids joined by '-', such as "12-15", or "none". uint.Parse throws on
 			// any part that is not a number.
-			string[] array = pInfo.m_Config.m_strJiBan.Split('-');
-			for (int i = 0; i < array.Length; i++)
+			string[] jiBanIds = pInfo.m_Config.m_strJiBan.Split('-');
+			for (int i = 0; i < jiBanIds.Length; i++)
 			{
-				uint num = uint.Parse(array[i]);
-				JiBan.JiBanItem partnerJiBan = JiBan.GetPartnerJiBan(num);
+				uint jiBanId = uint.Parse(jiBanIds[i]);
+				JiBan.JiBanItem partnerJiBan = JiBan.GetPartnerJiBan(jiBanId);
 				// Bonds of type "partner" are left out, and only those whose formation check
 				// returns 0 are added.
 				if (partnerJiBan != null && !(partnerJiBan.m_strType == "partner") && FormationManager.CheckJiBanState(pInfo, partnerJiBan) == 0)
 				{
-					list.Add(num);
+					list.Add(jiBanId);
 				}
 			}
 		}
@@ -790,17 +790,17 @@ internal static class RolePartner
 		/// </summary>
 		internal string GetName()
 		{
-			string text = ((m_Config.m_strPos == "first") ? RoleInfo.m_strName : m_Config.m_strName);
-			text = Partner.GetPartnerChengHao(tplevel) + text;
-			string text2 = ((tplevel > 0) ? ("+" + tplevel) : "");
-			return text + text2;
+			string name = ((m_Config.m_strPos == "first") ? RoleInfo.m_strName : m_Config.m_strName);
+			name = Partner.GetPartnerChengHao(tplevel) + name;
+			string suffix = ((tplevel > 0) ? ("+" + tplevel) : "");
+			return name + suffix;
 		}
 
 		internal string GetNameWithoutCH()
 		{
-			string text = ((m_Config.m_strPos == "first") ? RoleInfo.m_strName : m_Config.m_strName);
-			string text2 = ((tplevel > 0) ? ("+" + tplevel) : "");
-			return text + text2;
+			string name = ((m_Config.m_strPos == "first") ? RoleInfo.m_strName : m_Config.m_strName);
+			string suffix = ((tplevel > 0) ? ("+" + tplevel) : "");
+			return name + suffix;
 		}
 	}
 }

@@ -36,14 +36,14 @@ class SC_DupCleanUpResult : ISerializePacket
 			this.Times = r.ReadUInt();
 			this.RewardRate = r.ReadUInt();
 			// The reward list is counted by a uint; entries are appended to List.
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			uint count = r.ReadUInt();
+			uint index = 0u;
+			while (index < count)
 			{
 				CleanUpRewardInfo item = new CleanUpRewardInfo();
 				item.Deserialize(r);
 				this.List.Add(item);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

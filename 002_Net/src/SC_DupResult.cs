@@ -45,14 +45,14 @@ class SC_DupResult : ISerializePacket
 			this.Coins = r.ReadUInt();
 			this.RewardRate = r.ReadUInt();
 			// The item count comes last among the scalars; zero leaves Items empty.
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			uint itemCount = r.ReadUInt();
+			uint index = 0u;
+			while (index < itemCount)
 			{
 				DupResultItems item = new DupResultItems();
 				item.Deserialize(r);
 				this.Items.Add(item);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

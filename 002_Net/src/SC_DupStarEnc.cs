@@ -32,15 +32,15 @@ class SC_DupStarEnc : ISerializePacket
 			this.Type = r.ReadByte();
 			this.DefineID = r.ReadUInt();
 			this.Star = r.ReadUInt();
-			// A zero count leaves List empty; num2 counts up to the uint read here.
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			// A zero count leaves List empty; i counts up to the uint read here.
+			uint count = r.ReadUInt();
+			uint i = 0u;
+			while (i < count)
 			{
 				DupResultItems item = new DupResultItems();
 				item.Deserialize(r);
 				this.List.Add(item);
-				num2 += 1u;
+				i += 1u;
 			}
 		}
 	

@@ -37,23 +37,23 @@ class SC_FB_BattleHaiDao : ISerializePacket
 		{
 			this.haidaoId = r.ReadString();
 			this.win = r.ReadBool();
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			uint baseRewardCount = r.ReadUInt();
+			uint index = 0u;
+			while (index < baseRewardCount)
 			{
 				OneReward oneReward = new OneReward();
 				oneReward.Deserialize(r);
 				this.BaseReward.Add(oneReward);
-				num2 += 1u;
+				index += 1u;
 			}
-			uint num3 = r.ReadUInt();
-			num2 = 0u;
-			while (num2 < num3)
+			uint exRewardCount = r.ReadUInt();
+			index = 0u;
+			while (index < exRewardCount)
 			{
 				OneReward oneReward2 = new OneReward();
 				oneReward2.Deserialize(r);
 				this.ExReward.Add(oneReward2);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

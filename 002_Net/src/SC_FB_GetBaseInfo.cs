@@ -55,24 +55,24 @@ class SC_FB_GetBaseInfo : ISerializePacket
 			this.tonzhi = r.ReadBool();
 			this.nextHour = r.ReadUInt();
 			this.isTomorrow = r.ReadBool();
-			// The second loop reuses num2, so it must be reset to zero before it starts.
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			// The second loop reuses index, so it must be reset to zero before it starts.
+			uint ruqinCount = r.ReadUInt();
+			uint index = 0u;
+			while (index < ruqinCount)
 			{
 				FB_Ruqing fB_Ruqing = new FB_Ruqing();
 				fB_Ruqing.Deserialize(r);
 				this.RuqingData.Add(fB_Ruqing);
-				num2 += 1u;
+				index += 1u;
 			}
-			uint num3 = r.ReadUInt();
-			num2 = 0u;
-			while (num2 < num3)
+			uint starCount = r.ReadUInt();
+			index = 0u;
+			while (index < starCount)
 			{
 				FB_StarBase fB_StarBase = new FB_StarBase();
 				fB_StarBase.Deserialize(r);
 				this.list.Add(fB_StarBase);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

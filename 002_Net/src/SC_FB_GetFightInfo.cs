@@ -69,42 +69,42 @@ class SC_FB_GetFightInfo : ISerializePacket
 			this.rightfacName = r.ReadString();
 			this.leftfaciconid = r.ReadUInt();
 			this.rightfaciconid = r.ReadUInt();
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			uint leftCount = r.ReadUInt();
+			uint index = 0u;
+			while (index < leftCount)
 			{
 				FB_PlayerBattleInfo fB_PlayerBattleInfo = new FB_PlayerBattleInfo();
 				fB_PlayerBattleInfo.Deserialize(r);
 				this.leftList.Add(fB_PlayerBattleInfo);
-				num2 += 1u;
+				index += 1u;
 			}
-			// num2 is reset before each loop because it is shared by all four lists.
-			uint num3 = r.ReadUInt();
-			num2 = 0u;
-			while (num2 < num3)
+			// index is reset before each loop because it is shared by all four lists.
+			uint rightCount = r.ReadUInt();
+			index = 0u;
+			while (index < rightCount)
 			{
 				FB_PlayerBattleInfo fB_PlayerBattleInfo2 = new FB_PlayerBattleInfo();
 				fB_PlayerBattleInfo2.Deserialize(r);
 				this.RightList.Add(fB_PlayerBattleInfo2);
-				num2 += 1u;
+				index += 1u;
 			}
-			uint num4 = r.ReadUInt();
-			num2 = 0u;
-			while (num2 < num4)
+			uint zhanbaoCount = r.ReadUInt();
+			index = 0u;
+			while (index < zhanbaoCount)
 			{
 				ZhanBaoInfo zhanBaoInfo = new ZhanBaoInfo();
 				zhanBaoInfo.Deserialize(r);
 				this.zhaobaoList.Add(zhanBaoInfo);
-				num2 += 1u;
+				index += 1u;
 			}
-			uint num5 = r.ReadUInt();
-			num2 = 0u;
-			while (num2 < num5)
+			uint winSortCount = r.ReadUInt();
+			index = 0u;
+			while (index < winSortCount)
 			{
 				FB_winSortData fB_winSortData = new FB_winSortData();
 				fB_winSortData.Deserialize(r);
 				this.winSort.Add(fB_winSortData);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

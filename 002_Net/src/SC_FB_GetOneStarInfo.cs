@@ -31,14 +31,14 @@ class SC_FB_GetOneStarInfo : ISerializePacket
 			this.define = r.ReadUInt();
 			this.MYPos = r.ReadUInt();
 			// Entries are appended, so a fresh instance is needed for each packet.
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			uint count = r.ReadUInt();
+			uint index = 0u;
+			while (index < count)
 			{
 				FB_EnrollData fB_EnrollData = new FB_EnrollData();
 				fB_EnrollData.Deserialize(r);
 				this.list.Add(fB_EnrollData);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

@@ -43,24 +43,24 @@ class SC_FB_OpenMyZhanling : ISerializePacket
 			this.haidaoNum = r.ReadUInt();
 			this.nextHour = r.ReadUInt();
 			this.isTomorrow = r.ReadBool();
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
-			while (num2 < num)
+			uint rewardCount = r.ReadUInt();
+			uint index = 0u;
+			while (index < rewardCount)
 			{
 				OneReward oneReward = new OneReward();
 				oneReward.Deserialize(r);
 				this.leijiReward.Add(oneReward);
-				num2 += 1u;
+				index += 1u;
 			}
-			// num2 is reset here because the pirate loop reuses it.
-			uint num3 = r.ReadUInt();
-			num2 = 0u;
-			while (num2 < num3)
+			// index is reset here because the pirate loop reuses it.
+			uint haiDaoCount = r.ReadUInt();
+			index = 0u;
+			while (index < haiDaoCount)
 			{
 				FB_HaiDao fB_HaiDao = new FB_HaiDao();
 				fB_HaiDao.Deserialize(r);
 				this.HaiDaoList.Add(fB_HaiDao);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

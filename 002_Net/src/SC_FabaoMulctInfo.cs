@@ -23,23 +23,23 @@ internal class SC_FabaoMulctInfo : ISerializePacket
             count.Serialize(w);
         }
         w.Write((uint) this.typeposList.Count);
-        foreach (uint num in this.typeposList)
+        foreach (uint typepos in this.typeposList)
         {
-            w.Write(num);
+            w.Write(typepos);
         }
     }
 
     internal override void Deserialize(GaldevioPacket r)
     {
-        uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        uint count = r.ReadUInt();
+        for (uint i = 0; i < count; i = (uint) (i + 1))
         {
             ComposeCount item = new ComposeCount();
             item.Deserialize(r);
             this.ComposeList.Add(item);
         }
-        uint num3 = r.ReadUInt();
-        for (uint j = 0; j < num3; j = (uint) (j + 1))
+        uint typeposCount = r.ReadUInt();
+        for (uint j = 0; j < typeposCount; j = (uint) (j + 1))
         {
             this.typeposList.Add(r.ReadUInt());
         }

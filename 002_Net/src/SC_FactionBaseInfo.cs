@@ -157,22 +157,22 @@ internal class SC_FactionBaseInfo : ISerializePacket
 		this.currenergy = r.ReadUInt();
 		// Each skill list is read as a uint count followed by that many entries, in the same order
 		// they were written.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint openCount = r.ReadUInt();
+		for (uint i = 0u; i < openCount; i += 1u)
 		{
 			OneFactionSkill oneFactionSkill = new OneFactionSkill();
 			oneFactionSkill.Deserialize(r);
 			this.openSkills.Add(oneFactionSkill);
 		}
-		uint num3 = r.ReadUInt();
-		for (uint num4 = 0u; num4 < num3; num4 += 1u)
+		uint studyCount = r.ReadUInt();
+		for (uint j = 0u; j < studyCount; j += 1u)
 		{
 			OneFactionSkill oneFactionSkill2 = new OneFactionSkill();
 			oneFactionSkill2.Deserialize(r);
 			this.studySkills.Add(oneFactionSkill2);
 		}
-		uint num5 = r.ReadUInt();
-		for (uint num6 = 0u; num6 < num5; num6 += 1u)
+		uint newStudyCount = r.ReadUInt();
+		for (uint k = 0u; k < newStudyCount; k += 1u)
 		{
 			OneFactionSkill oneFactionSkill3 = new OneFactionSkill();
 			oneFactionSkill3.Deserialize(r);

@@ -36,8 +36,8 @@ internal class SC_FactionCreateRet : ISerializePacket
 	{
 		this.errorcode = r.ReadUInt();
 		// A count of zero reads no entries, and the list keeps whatever it held before.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneFaction oneFaction = new OneFaction();
 			oneFaction.Deserialize(r);

@@ -31,16 +31,16 @@ class SC_FactionDonateReceiveRet : ISerializePacket
 		internal override void Deserialize(GaldevioPacket r)
 		{
 			this.errorcode = r.ReadByte();
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
+			uint count = r.ReadUInt();
+			uint i = 0u;
 			// A zero count adds nothing; entries are appended to the existing list, so reusing an
 			// instance keeps older ones.
-			while (num2 < num)
+			while (i < count)
 			{
 				DonateLog item = new DonateLog();
 				item.Deserialize(r);
 				this.donatelog.Add(item);
-				num2 += 1u;
+				i += 1u;
 			}
 		}
 	

@@ -29,8 +29,8 @@ internal class SC_FactionGetDupBaseInfoRet : ISerializePacket
 	{
 		this.findupid = r.ReadByte();
 		this.setdupid = r.ReadByte();
-		uint num2 = r.ReadUInt();
-		for (uint i = 0u; i < num2; i += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneFactionDupInfo item = new OneFactionDupInfo();
 			item.Deserialize(r);

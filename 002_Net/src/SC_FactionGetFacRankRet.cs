@@ -34,16 +34,16 @@ internal class SC_FactionGetFacRankRet : ISerializePacket
 	internal override void Deserialize(GaldevioPacket r)
 	{
 		this.myFacRankByLevel = r.ReadUInt();
-		uint num1 = r.ReadUInt();
-		for (uint i = 0u; i < num1; i += 1u)
+		uint levelCount = r.ReadUInt();
+		for (uint i = 0u; i < levelCount; i += 1u)
 		{
 			OneFacRank item = new OneFacRank();
 			item.Deserialize(r);
 			this.FacRankByLevel.Add(item);
 		}
 		this.myFacRankByDup = r.ReadUInt();
-		uint num3 = r.ReadUInt();
-		for (uint i = 0u; i < num3; i += 1u)
+		uint dupCount = r.ReadUInt();
+		for (uint i = 0u; i < dupCount; i += 1u)
 		{
 			OneFacRank item = new OneFacRank();
 			item.Deserialize(r);

@@ -29,8 +29,8 @@ internal class SC_FactionGetHurtRankRet : ISerializePacket
 	{
 		this.myHurtRankOnOne = r.ReadUInt();
 		this.myHurtOnOne = r.ReadUInt();
-		uint num2 = r.ReadUInt();
-		for (uint i = 0u; i < num2; i += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OnePlayerStruct item = new OnePlayerStruct();
 			item.Deserialize(r);

@@ -45,15 +45,15 @@ internal class SC_FactionGetListRet : ISerializePacket
 		this.errorcode = r.ReadUInt();
 		// The count comes straight from the stream; a count of zero leaves the list empty, and
 		// each entry reads its own fields.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneFaction oneFaction = new OneFaction();
 			oneFaction.Deserialize(r);
 			this.faclist.Add(oneFaction);
 		}
-		uint num3 = r.ReadUInt();
-		for (uint num4 = 0u; num4 < num3; num4 += 1u)
+		uint hadCount = r.ReadUInt();
+		for (uint j = 0u; j < hadCount; j += 1u)
 		{
 			OneFaction oneFaction2 = new OneFaction();
 			oneFaction2.Deserialize(r);

@@ -38,8 +38,8 @@ internal class SC_FactionGetLogRet : ISerializePacket
 	{
 		this.errorcode = r.ReadUInt();
 		this.begin = r.ReadSByte();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneFactionLog oneFactionLog = new OneFactionLog();
 			oneFactionLog.Deserialize(r);

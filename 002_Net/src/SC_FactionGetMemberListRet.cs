@@ -32,8 +32,8 @@ internal class SC_FactionGetMemberListRet : ISerializePacket
 		this.errorcode = r.ReadUInt();
 		// Members are read one by one; a count larger than the data sent makes reading run past
 		// the member records.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneFactionMember oneFactionMember = new OneFactionMember();
 			oneFactionMember.Deserialize(r);

@@ -36,8 +36,8 @@ internal class SC_FactionGetPrayBaseInfoRet : ISerializePacket
 		this.faclevel = r.ReadUInt();
 		this.prayvalue = r.ReadUInt();
 		// Log entries follow the three uints; with a count of zero the list stays empty.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint index = 0u; index < count; index += 1u)
 		{
 			OnePrayLog onePrayLog = new OnePrayLog();
 			onePrayLog.Deserialize(r);

@@ -31,8 +31,8 @@ internal class SC_FactionSearchOneRet : ISerializePacket
 	{
 		this.errorcode = r.ReadUInt();
 		// Entries are appended, so reusing an instance adds to any earlier results.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint index = 0u; index < count; index += 1u)
 		{
 			OneFaction oneFaction = new OneFaction();
 			oneFaction.Deserialize(r);

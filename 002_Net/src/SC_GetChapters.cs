@@ -28,16 +28,16 @@ class SC_GetChapters : ISerializePacket
 		internal override void Deserialize(GaldevioPacket r)
 		{
 			this.Type = r.ReadByte();
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
+			uint count = r.ReadUInt();
+			uint i = 0u;
 			// A zero count leaves Container empty; entries are appended to whatever the list
 			// already holds.
-			while (num2 < num)
+			while (i < count)
 			{
 				stChapterInfo item = new stChapterInfo();
 				item.Deserialize(r);
 				this.Container.Add(item);
-				num2 += 1u;
+				i += 1u;
 			}
 		}
 	

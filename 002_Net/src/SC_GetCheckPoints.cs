@@ -30,15 +30,15 @@ class SC_GetCheckPoints : ISerializePacket
 		{
 			this.Type = r.ReadByte();
 			this.ChapterID = r.ReadUInt();
-			uint num = r.ReadUInt();
-			uint num2 = 0u;
+			uint count = r.ReadUInt();
+			uint index = 0u;
 			// Entries are appended, so each incoming packet needs a fresh instance.
-			while (num2 < num)
+			while (index < count)
 			{
 				stGetCheckPointInfo item = new stGetCheckPointInfo();
 				item.Deserialize(r);
 				this.Container.Add(item);
-				num2 += 1u;
+				index += 1u;
 			}
 		}
 	

@@ -47,18 +47,18 @@ internal class SC_GetHallOfFameData : ISerializePacket
     {
       AutoSend = r.ReadBool();
       WorshipTime = r.ReadUInt();
-      var num1 = r.ReadUInt();
+      var powerCount = r.ReadUInt();
       // The count is read as a uint, so a count of zero leaves the list empty. Items are appended,
       // so deserializing twice into one instance doubles the lists.
-      for (var index = 0U; index < num1; ++index)
+      for (var index = 0U; index < powerCount; ++index)
       {
         var playerInfo = new HallOfFamePlayerInfo();
         playerInfo.Deserialize(r);
         PowerList.Add(playerInfo);
       }
 
-      var num2 = r.ReadUInt();
-      for (var index = 0U; index < num2; ++index)
+      var levelCount = r.ReadUInt();
+      for (var index = 0U; index < levelCount; ++index)
       {
         var playerInfo = new HallOfFamePlayerInfo();
         playerInfo.Deserialize(r);

@@ -41,16 +41,16 @@ internal class SC_HallOfFameSortList : ISerializePacket
     {
       // Each list is prefixed by its own uint count, and the loops must stay in this order to
       // match Serialize.
-      var num1 = r.ReadUInt();
-      for (var index = 0U; index < num1; ++index)
+      var powerCount = r.ReadUInt();
+      for (var index = 0U; index < powerCount; ++index)
       {
         var playerInfo = new HallOfFamePlayerInfo();
         playerInfo.Deserialize(r);
         PowerList.Add(playerInfo);
       }
 
-      var num2 = r.ReadUInt();
-      for (var index = 0U; index < num2; ++index)
+      var levelCount = r.ReadUInt();
+      for (var index = 0U; index < levelCount; ++index)
       {
         var playerInfo = new HallOfFamePlayerInfo();
         playerInfo.Deserialize(r);

@@ -43,16 +43,16 @@ internal class SC_LookPlayer : ISerializePacket
       robot = r.ReadBool();
       // The qiling list must be read before the partner list to match Serialize. Both lists are
       // appended without clearing.
-      var num = r.ReadUInt();
-      for (var index = 0U; index < num; ++index)
+      var qilingCount = r.ReadUInt();
+      for (var index = 0U; index < qilingCount; ++index)
       {
         var oneQiling = new OneQiling();
         oneQiling.Deserialize(r);
         qilinglist.Add(oneQiling);
       }
 
-      var num2 = r.ReadUInt();
-      for (var index = 0U; index < num2; ++index)
+      var partnerCount = r.ReadUInt();
+      for (var index = 0U; index < partnerCount; ++index)
       {
         var onePartner = new OnePartner();
         onePartner.Deserialize(r);

@@ -31,15 +31,15 @@ internal class TSXYEncEvent
 		this.Type = r.ReadUInt();
 		this.AlreadyGet = r.ReadBool();
 		// Items are appended to the existing list, so read into a fresh instance.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint rewardCount = r.ReadUInt();
+		for (uint index = 0u; index < rewardCount; index += 1u)
 		{
 			OneReward oneReward = new OneReward();
 			oneReward.Deserialize(r);
 			this.reward.Add(oneReward);
 		}
-		uint num3 = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num3; num2 += 1u)
+		uint lockCount = r.ReadUInt();
+		for (uint index = 0u; index < lockCount; index += 1u)
 		{
 			this.locklist.Add(r.ReadUInt());
 		}

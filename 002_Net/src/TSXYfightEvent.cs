@@ -32,8 +32,8 @@ internal class TSXYfightEvent
 		this.mouleId = r.ReadUInt();
 		this.buff.Deserialize(r);
 		// Rewards are appended to the current list, so use a new instance for each read.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint rewardCount = r.ReadUInt();
+		for (uint i = 0u; i < rewardCount; i += 1u)
 		{
 			OneReward oneReward = new OneReward();
 			oneReward.Deserialize(r);

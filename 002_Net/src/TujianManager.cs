@@ -87,10 +87,10 @@ internal static class TujianManager
     /// </summary>
     internal static bool CheckSingleRed(UIPartnerTuJian.PageType type)
     {
-        int num3 = 0;
-        int num4 = 0;
-        int num5 = 0;
-        int num6 = 0;
+        int quality2Owned = 0;
+        int quality3Owned = 0;
+        int quality4Owned = 0;
+        int quality5Owned = 0;
         List<Partner.Config> list = new List<Partner.Config>();
         List<Partner.Config> list2 = new List<Partner.Config>();
         List<Partner.Config> list3 = new List<Partner.Config>();
@@ -113,7 +113,7 @@ internal static class TujianManager
                         list.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
-                            num3++;
+                            quality2Owned++;
                         }
                         break;
 
@@ -121,7 +121,7 @@ internal static class TujianManager
                         list2.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
-                            num4++;
+                            quality3Owned++;
                         }
                         break;
 
@@ -129,7 +129,7 @@ internal static class TujianManager
                         list3.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
-                            num5++;
+                            quality4Owned++;
                         }
                         break;
 
@@ -137,15 +137,15 @@ internal static class TujianManager
                         list4.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
-                            num6++;
+                            quality5Owned++;
                         }
                         break;
                 }
             }
         }
         int nCampCount = ((list.Count + list2.Count) + list3.Count) + list4.Count;
-        int nHas = (num3 + num4) + num5;
-        nHas += num6;
+        int nHas = (quality2Owned + quality3Owned) + quality4Owned;
+        nHas += quality5Owned;
         return IsCanGet(nCampCount, nHas, type);
     }
     /// <summary>
@@ -191,18 +191,18 @@ internal static class TujianManager
         string[] strArray = config.m_tuufangLvStr.Split(separator);
         for (int i = 0; i < strArray.Length; i++)
         {
-            int num5;
-            int num6;
+            int neededCount;
+            int boxCount;
             string str2 = strArray[i];
             separator = new char[] { '-' };
             string[] strArray2 = str2.Split(separator);
-            num5 = Convert.ToInt32(strArray2[1]);
-            num6 = Convert.ToInt32(strArray2[0]);
-            if (nCampCount < num5)
+            neededCount = Convert.ToInt32(strArray2[1]);
+            boxCount = Convert.ToInt32(strArray2[0]);
+            if (nCampCount < neededCount)
             {
                 break;
             }
-            length = num6;
+            length = boxCount;
         }
         // m_awardPoint gives the owned-partner count each box needs. It must have at least as many
         // entries as the number of boxes, or numArray[k] goes out of range.
@@ -216,14 +216,14 @@ internal static class TujianManager
         for (int k = 0; k < length; k++)
         {
             int idx = k;
-            bool flag1 = IsHadGet(idx, severData);
-            bool flag2 = nHas >= numArray[k];
-            bool flag3 = flag1;
-            if (flag3)
+            bool hadGet = IsHadGet(idx, severData);
+            bool hasEnough = nHas >= numArray[k];
+            bool isClaimed = hadGet;
+            if (isClaimed)
             {
                 continue;
             }
-            if (flag2)
+            if (hasEnough)
             {
                 return true;
             }

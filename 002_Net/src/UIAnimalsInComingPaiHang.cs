@@ -97,15 +97,15 @@ internal class UIAnimalsInComingPaiHang : IGameUI<UIAnimalsInComingPaiHang>
 
 		string strSort = "";
 		UIList.Element element = m_paiHangAwardTipsList.AddLine(0);
-		UIText text;
+		UIText titleText;
 		if (element != null)
 		{
-			text = (UIText)element.m_Collection.GetObject("title_0", UIObject.UIObjectType.Text);
-			if (text != null)
-				text.SetText(StringManager.GetString("ANIMALSINCOMMING_17"));
-			text = (UIText)element.m_Collection.GetObject("title_2", UIObject.UIObjectType.Text);
-			if (text != null)
-				text.SetText(StringManager.GetString("ANIMALSINCOMMING_19"));
+			titleText = (UIText)element.m_Collection.GetObject("title_0", UIObject.UIObjectType.Text);
+			if (titleText != null)
+				titleText.SetText(StringManager.GetString("ANIMALSINCOMMING_17"));
+			titleText = (UIText)element.m_Collection.GetObject("title_2", UIObject.UIObjectType.Text);
+			if (titleText != null)
+				titleText.SetText(StringManager.GetString("ANIMALSINCOMMING_19"));
 		}
 		// This stays 0 when no bracket holds the player's rank, so the counter then reads "0".
 		uint moragex10Num = 0;
@@ -160,11 +160,11 @@ internal class UIAnimalsInComingPaiHang : IGameUI<UIAnimalsInComingPaiHang>
 					}
 				}
 
-				text = (UIText)element.m_Collection.GetObject("title_0", UIObject.UIObjectType.Text);
-				if (text != null)
-					text.SetText(strSort);
-				text = (UIText)element.m_Collection.GetObject("title_1", UIObject.UIObjectType.Text);
-				if (text != null)
+				titleText = (UIText)element.m_Collection.GetObject("title_0", UIObject.UIObjectType.Text);
+				if (titleText != null)
+					titleText.SetText(strSort);
+				titleText = (UIText)element.m_Collection.GetObject("title_1", UIObject.UIObjectType.Text);
+				if (titleText != null)
 				{
 					// The prize field is split as type-itemId-count, for example "1-2003-50" gives
 					// a count of 50. A field with fewer than three parts leaves the cell blank,
@@ -173,15 +173,15 @@ internal class UIAnimalsInComingPaiHang : IGameUI<UIAnimalsInComingPaiHang>
 					if (strLi.Length >= 3)
 					{
 						uint itemId = Convert.ToUInt32(strLi[1]);
-						uint num = Convert.ToUInt32(strLi[2]);
+						uint itemCount = Convert.ToUInt32(strLi[2]);
 						uint type = Convert.ToUInt32(strLi[0]);
 						// The counter is checked against the manager's shared info, not the local
 						// copy, and a later matching bracket overwrites an earlier one.
 						if (info.m_id <= UIAnimalsBattleManager.m_paiHangInfo.mysort_sh && UIAnimalsBattleManager.m_paiHangInfo.mysort_sh <= info.m_nextId)
-							moragex10Num = num;
+							moragex10Num = itemCount;
 						Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)type, itemId);
 						if (item != null)
-							text.SetText(num.ToString());
+							titleText.SetText(itemCount.ToString());
 					}
 				}
 			}

@@ -184,18 +184,18 @@ class UIBackBuy : IGameUI<UIBackBuy>
             }
             // Red by default, green once the balance covers the cost; m_cast0 is compared with
             // diamonds and m_cast1 with coins.
-            string num0 = "#cff0000";
-            string num1 = "#cff0000";
+            string cast0Color = "#cff0000";
+            string cast1Color = "#cff0000";
             if (configData.m_cast0 <= RoleInfo.m_uDiamond)
             {
-                num0 = "#c00ff00";
+                cast0Color = "#c00ff00";
             }
             if (configData.m_cast1 <= RoleInfo.m_uMoney)
             {
-                num1 = "#c00ff00";
+                cast1Color = "#c00ff00";
             }
-            ucast0.SetText(num0 + "x" + configData.m_cast0);
-            ucast1.SetText(num1 + "x" + configData.m_cast1);
+            ucast0.SetText(cast0Color + "x" + configData.m_cast0);
+            ucast1.SetText(cast1Color + "x" + configData.m_cast1);
             // The lambdas capture the per-iteration element and configData, so each row's buttons
             // act on their own entry.
             uselect0.m_pCallBack = () =>
@@ -281,12 +281,12 @@ class UIBackBuy : IGameUI<UIBackBuy>
             m_listBuy.ResetAnim(5000, GameRoot.m_uGameFrame + 1);
         }
         m_totalDay.SetText(string.Format(StringManager.GetString("BUYBACK0"), BackBuyManage.m_days));
-        string num = "#cff0000";
+        string totalCastColor = "#cff0000";
         if (BackBuyManage.m_cast <= RoleInfo.m_uDiamond)
         {
-            num = "#c00ff00";
+            totalCastColor = "#c00ff00";
         }
-        m_totalBuy.SetText(num + "x" + BackBuyManage.m_cast);
+        m_totalBuy.SetText(totalCastColor + "x" + BackBuyManage.m_cast);
         // A zero total means nothing is left to buy, so one-key buy is shown in state 2 instead of
         // 0.
         if (BackBuyManage.m_cast < 1)

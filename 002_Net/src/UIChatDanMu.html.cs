@@ -231,10 +231,10 @@ internal class UIChatDanMu : IGameUI<UIChatDanMu>
         {
             for (int i = 0;i < ele.m_Collection.m_ListObject.Count;i++)
             {
-                UIText text = (UIText)ele.m_Collection.m_ListObject[i];
-                if (text != null)
+                UIText phraseText = (UIText)ele.m_Collection.m_ListObject[i];
+                if (phraseText != null)
                 {
-                    text.m_pCallBack = new UIManager.UICallBackDelegate(RiChangTextOnClick);
+                    phraseText.m_pCallBack = new UIManager.UICallBackDelegate(RiChangTextOnClick);
                 }
             }
         }
@@ -245,13 +245,13 @@ internal class UIChatDanMu : IGameUI<UIChatDanMu>
 
     void RiChangTextOnClick()
     {
-        UIText text = (UIText)UIManager.m_pSender;
-        if (text == null || m_edit == null )
+        UIText senderText = (UIText)UIManager.m_pSender;
+        if (senderText == null || m_edit == null )
         {
             return;
         }
 
-        m_edit.SetText(text.m_strText);
+        m_edit.SetText(senderText.m_strText);
     }
 
     void CreatChatImageList()
@@ -265,20 +265,20 @@ internal class UIChatDanMu : IGameUI<UIChatDanMu>
             for (int i = 0; i < 10; i++)
             {
                 uint animIndex = (uint)(lineIndex * 10 + i);
-                UIText text = (UIText)ele.m_Collection.GetObject("image" + i, UIObject.UIObjectType.Text);
+                UIText faceText = (UIText)ele.m_Collection.GetObject("image" + i, UIObject.UIObjectType.Text);
                 // The last row can have unused slots; indexes past the final emote are left blank.
-                if (text != null && animIndex <= (animCount - 1) )
+                if (faceText != null && animIndex <= (animCount - 1) )
                 {
                     FaceAnim.Config config = FaceAnim.GetAnim(animIndex);
                     if (config == null)
                     {
                         continue;
                     }
-                    text.m_UserData = animIndex;
+                    faceText.m_UserData = animIndex;
                     // The lambda captures config, which is declared inside the loop, so each slot
                     // sends its own emote rather than the last one.
-                    text.m_pCallBack = delegate() { iconOnClick(config); };
-                    text.SetText("#" + config.m_uID);
+                    faceText.m_pCallBack = delegate() { iconOnClick(config); };
+                    faceText.SetText("#" + config.m_uID);
                 }
             }
         }
@@ -607,15 +607,15 @@ internal class BagProcessFabao : IBagProcess
             }
             else if (msg.operate == "remove")
             {
-                int num = msg.items.Count;
+                int removedCount = msg.items.Count;
                 // A removal of several items rebuilds from the top, since row positions can no
                 // longer be followed.
-                if (num > 1)
+                if (removedCount > 1)
                 {
                     pBagMain.m_faBaoSlider = 0f;
                     OnCreateIconList();
                 }
-                else if (num > 0)
+                else if (removedCount > 0)
                 {
                     InventoryFabao item1 = msg.items[0];
                     RoleItem.FabaoItem item = RoleItem.GetPlayerFaBao(item1.uuid);
@@ -663,8 +663,8 @@ internal class BagProcessFabao : IBagProcess
         
         System.Collections.Generic.List<RoleItem.FabaoItem> List0 = new System.Collections.Generic.List<RoleItem.FabaoItem>();
         System.Collections.Generic.List<RoleItem.FabaoItem> List1 = new System.Collections.Generic.List<RoleItem.FabaoItem>();
-        int num3 = RoleItem.m_ListFabaoItem.Count;
-        for (int j = 0; j < num3; j++)
+        int fabaoCount = RoleItem.m_ListFabaoItem.Count;
+        for (int j = 0; j < fabaoCount; j++)
         {
             // Treasures placed on the formation go first when browsing; in sell mode they are left
             // out.
@@ -784,7 +784,7 @@ internal class BagProcessFabao : IBagProcess
 
     private int GetFabaoJiBanNum(uint defindID)
     {
-        int num = 0;
+        int jibanCount = 0;
         // Checks formation slots 0 to 4 and returns after the first slot whose partner's bonds
         // name this id; a "none" entry returns 0 at once.
         for (int i = 0; i < 5; i++)
@@ -806,17 +806,17 @@ internal class BagProcessFabao : IBagProcess
                     {
                         if (item.m_strIdList.Contains(defindID.ToString()))
                         {
-                            num++;
+                            jibanCount++;
                         }
                     }
                 }
-                if (num != 0)
+                if (jibanCount != 0)
                 {
-                    return num;
+                    return jibanCount;
                 }
             }
         }
-        return num;
+        return jibanCount;
     }
 
     void OnClickIcon()

@@ -22,16 +22,16 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		// Opening starts from zero size on the first update.
 		this.m_addPlayAnimationTime = 0f;
 		this.m_close = false;
-		int num = 0;
+		int slotIdx = 0;
 		// Iterates over a snapshot of the keys. Each entry with data takes the next numbered
 		// widget slot.
 		ArrayList arrayList = new ArrayList(ChatManage.m_colorData.Keys);
-		foreach (uint num2 in arrayList)
+		foreach (uint colorId in arrayList)
 		{
-			ChatDanMuColorData chatDanMuColorData = (ChatDanMuColorData)ChatManage.m_colorData[num2];
+			ChatDanMuColorData chatDanMuColorData = (ChatDanMuColorData)ChatManage.m_colorData[colorId];
 			if (chatDanMuColorData != null)
 			{
-				UIImage uiimage = (UIImage)this.m_uiPanel.GetObject("zitiyansexuanzhong" + num, UIObject.UIObjectType.Image);
+				UIImage uiimage = (UIImage)this.m_uiPanel.GetObject("zitiyansexuanzhong" + slotIdx, UIObject.UIObjectType.Image);
 				if (uiimage != null)
 				{
 					UIRect uirect = new UIRect();
@@ -45,7 +45,7 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 					this.m_ChatImageSize.Add(item);
 					// The uint key is widened to compare with the stored long colour id. Only the
 					// matching entry's selection mark is shown.
-					if (ConfigManager.m_UserData.m_danMuColorId == (long)((ulong)num2))
+					if (ConfigManager.m_UserData.m_danMuColorId == (long)((ulong)colorId))
 					{
 						uiimage.SetVisible(true);
 					}
@@ -54,14 +54,14 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 						uiimage.SetVisible(false);
 					}
 				}
-				UIImage uiimage2 = (UIImage)this.m_uiPanel.GetObject("size" + num, UIObject.UIObjectType.Image);
+				UIImage uiimage2 = (UIImage)this.m_uiPanel.GetObject("size" + slotIdx, UIObject.UIObjectType.Image);
 				if (uiimage2 != null)
 				{
 					// The slot counter advances only when a "size" widget exists for this entry.
-					num++;
+					slotIdx++;
 					// Copied per iteration so each click delegate keeps its own key, even where
 					// the foreach variable is shared across iterations.
-					uint idx = num2;
+					uint idx = colorId;
 					uiimage2.m_pCallBack = delegate()
 					{
 						this.OnImageSizeClick(idx);
@@ -120,8 +120,8 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		}
 		// Cosine ease from 0 to 1 over m_total_time. At t = 0 it is 0, at t = 0.25 (half of 0.5)
 		// it is 0.5, and at t = 0.5 it is 1.
-		float num = -0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addTime / this.m_total_time)) - 1f);
-		this.m_uiPanel.m_vScale = new Vector3(num, num, num);
+		float scale = -0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addTime / this.m_total_time)) - 1f);
+		this.m_uiPanel.m_vScale = new Vector3(scale, scale, scale);
 	}
 
 	private void playBackImageAnimation()
@@ -136,13 +136,13 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		{
 			this.m_addPlayAnimationTime = this.m_totalAnimationTime;
 		}
-		// Same cosine ease over m_totalAnimationTime (0.4). At 0.2 seconds num is 0.5.
-		float num = -0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addPlayAnimationTime / this.m_totalAnimationTime)) - 1f);
+		// Same cosine ease over m_totalAnimationTime (0.4). At 0.2 seconds progress is 0.5.
+		float progress = -0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addPlayAnimationTime / this.m_totalAnimationTime)) - 1f);
 		UIRect uirect = new UIRect();
-		// Grows the rect from its fixed left and bottom edges. At num = 0.5 it covers half the
+		// Grows the rect from its fixed left and bottom edges. At progress = 0.5 it covers half the
 		// saved width and height.
-		uirect.m_fRight = this.m_backImageRect.m_fLeft + (this.m_backImageRect.m_fRight - this.m_backImageRect.m_fLeft) * num;
-		uirect.m_fTop = this.m_backImageRect.m_fBottom - (this.m_backImageRect.m_fBottom - this.m_backImageRect.m_fTop) * num;
+		uirect.m_fRight = this.m_backImageRect.m_fLeft + (this.m_backImageRect.m_fRight - this.m_backImageRect.m_fLeft) * progress;
+		uirect.m_fTop = this.m_backImageRect.m_fBottom - (this.m_backImageRect.m_fBottom - this.m_backImageRect.m_fTop) * progress;
 		uirect.m_fLeft = this.m_backImageRect.m_fLeft;
 		uirect.m_fBottom = this.m_backImageRect.m_fBottom;
 		this.m_backImage.m_Rect.SetRect(uirect);
@@ -150,19 +150,19 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		{
 			UIChatDanMuSetColor.AnimationColorData animationColorData = this.m_ChatImageSize[i];
 			uirect = new UIRect();
-			uirect.m_fRight = animationColorData.m_rect.m_fLeft + (animationColorData.m_rect.m_fRight - animationColorData.m_rect.m_fLeft) * num;
-			uirect.m_fTop = animationColorData.m_rect.m_fBottom - (animationColorData.m_rect.m_fBottom - animationColorData.m_rect.m_fTop) * num;
+			uirect.m_fRight = animationColorData.m_rect.m_fLeft + (animationColorData.m_rect.m_fRight - animationColorData.m_rect.m_fLeft) * progress;
+			uirect.m_fTop = animationColorData.m_rect.m_fBottom - (animationColorData.m_rect.m_fBottom - animationColorData.m_rect.m_fTop) * progress;
 			uirect.m_fLeft = animationColorData.m_rect.m_fLeft;
 			uirect.m_fBottom = animationColorData.m_rect.m_fBottom;
-			// Shifts each icon toward the background's bottom-left corner by (1 - num). At num = 0
-			// every icon sits on that corner, and at num = 1 it rests at its layout position.
-			float num2 = (animationColorData.m_rect.m_fLeft - this.m_backImageRect.m_fLeft) * (1f - num);
-			float num3 = (this.m_backImageRect.m_fBottom - animationColorData.m_rect.m_fBottom) * (1f - num);
-			uirect.m_fLeft -= num2;
-			uirect.m_fRight -= num2;
-			uirect.m_fTop += num3;
-			uirect.m_fBottom += num3;
-			animationColorData.m_image.SetAlpha(num);
+			// Shifts each icon toward the background's bottom-left corner by (1 - progress). At progress = 0
+			// every icon sits on that corner, and at progress = 1 it rests at its layout position.
+			float offsetX = (animationColorData.m_rect.m_fLeft - this.m_backImageRect.m_fLeft) * (1f - progress);
+			float offsetY = (this.m_backImageRect.m_fBottom - animationColorData.m_rect.m_fBottom) * (1f - progress);
+			uirect.m_fLeft -= offsetX;
+			uirect.m_fRight -= offsetX;
+			uirect.m_fTop += offsetY;
+			uirect.m_fBottom += offsetY;
+			animationColorData.m_image.SetAlpha(progress);
 			animationColorData.m_image.m_Rect.SetRect(uirect);
 		}
 		// Queues a mesh rebuild so the rect and alpha changes are drawn.
@@ -187,12 +187,12 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		{
 			this.m_addPlayAnimationTime = this.m_totalAnimationTime;
 		}
-		float num = -0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addPlayAnimationTime / this.m_totalAnimationTime)) - 1f);
+		float progress = -0.5f * ((float)Math.Cos((double)(3.14159274f * this.m_addPlayAnimationTime / this.m_totalAnimationTime)) - 1f);
 		// Inverts the ease so the same geometry shrinks the panel from 1 to 0 while closing.
-		num = 1f - num;
+		progress = 1f - progress;
 		UIRect uirect = new UIRect();
-		uirect.m_fRight = this.m_backImageRect.m_fLeft + (this.m_backImageRect.m_fRight - this.m_backImageRect.m_fLeft) * num;
-		uirect.m_fTop = this.m_backImageRect.m_fBottom - (this.m_backImageRect.m_fBottom - this.m_backImageRect.m_fTop) * num;
+		uirect.m_fRight = this.m_backImageRect.m_fLeft + (this.m_backImageRect.m_fRight - this.m_backImageRect.m_fLeft) * progress;
+		uirect.m_fTop = this.m_backImageRect.m_fBottom - (this.m_backImageRect.m_fBottom - this.m_backImageRect.m_fTop) * progress;
 		uirect.m_fLeft = this.m_backImageRect.m_fLeft;
 		uirect.m_fBottom = this.m_backImageRect.m_fBottom;
 		this.m_backImage.m_Rect.SetRect(uirect);
@@ -200,17 +200,17 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		{
 			UIChatDanMuSetColor.AnimationColorData animationColorData = this.m_ChatImageSize[i];
 			uirect = new UIRect();
-			uirect.m_fRight = animationColorData.m_rect.m_fLeft + (animationColorData.m_rect.m_fRight - animationColorData.m_rect.m_fLeft) * num;
-			uirect.m_fTop = animationColorData.m_rect.m_fBottom - (animationColorData.m_rect.m_fBottom - animationColorData.m_rect.m_fTop) * num;
+			uirect.m_fRight = animationColorData.m_rect.m_fLeft + (animationColorData.m_rect.m_fRight - animationColorData.m_rect.m_fLeft) * progress;
+			uirect.m_fTop = animationColorData.m_rect.m_fBottom - (animationColorData.m_rect.m_fBottom - animationColorData.m_rect.m_fTop) * progress;
 			uirect.m_fLeft = animationColorData.m_rect.m_fLeft;
 			uirect.m_fBottom = animationColorData.m_rect.m_fBottom;
-			float num2 = (animationColorData.m_rect.m_fLeft - this.m_backImageRect.m_fLeft) * (1f - num);
-			float num3 = (this.m_backImageRect.m_fBottom - animationColorData.m_rect.m_fBottom) * (1f - num);
-			uirect.m_fLeft -= num2;
-			uirect.m_fRight -= num2;
-			uirect.m_fTop += num3;
-			uirect.m_fBottom += num3;
-			animationColorData.m_image.SetAlpha(num);
+			float offsetX = (animationColorData.m_rect.m_fLeft - this.m_backImageRect.m_fLeft) * (1f - progress);
+			float offsetY = (this.m_backImageRect.m_fBottom - animationColorData.m_rect.m_fBottom) * (1f - progress);
+			uirect.m_fLeft -= offsetX;
+			uirect.m_fRight -= offsetX;
+			uirect.m_fTop += offsetY;
+			uirect.m_fBottom += offsetY;
+			animationColorData.m_image.SetAlpha(progress);
 			animationColorData.m_image.m_Rect.SetRect(uirect);
 		}
 		UIMeshBuilder.AddBuildMesh(this.m_uiPanel);
@@ -230,18 +230,18 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 		}
 		// Saves the choice first so the loop below reads the new m_danMuColorId.
 		ChatManage.setChatDanMuColor(idx);
-		int num = 0;
+		int slotIdx = 0;
 		ArrayList arrayList = new ArrayList(ChatManage.m_colorData.Keys);
-		foreach (uint num2 in arrayList)
+		foreach (uint colorId in arrayList)
 		{
-			ChatDanMuColorData chatDanMuColorData = (ChatDanMuColorData)ChatManage.m_colorData[num2];
+			ChatDanMuColorData chatDanMuColorData = (ChatDanMuColorData)ChatManage.m_colorData[colorId];
 			if (chatDanMuColorData != null)
 			{
-				UIImage uiimage = (UIImage)this.m_uiPanel.GetObject("zitiyansexuanzhong" + num, UIObject.UIObjectType.Image);
+				UIImage uiimage = (UIImage)this.m_uiPanel.GetObject("zitiyansexuanzhong" + slotIdx, UIObject.UIObjectType.Image);
 				if (uiimage != null)
 				{
-					num++;
-					if (ConfigManager.m_UserData.m_danMuColorId == (long)((ulong)num2))
+					slotIdx++;
+					if (ConfigManager.m_UserData.m_danMuColorId == (long)((ulong)colorId))
 					{
 						uiimage.SetVisible(true);
 					}

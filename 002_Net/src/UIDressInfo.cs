@@ -56,25 +56,25 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
         this.m_dressModel.m_RenderInstance.SetScale(vector);
         this.m_dressModel.m_initRotation = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0f, 180f, 0f));
 
-        string text = "";
+        string qualityLabel = "";
         // Color codes 4, 5 and 6 get their own labels. Every other code, including unknown ones,
         // gets the ordinary label.
         switch (this.m_curDressData.m_color)
         {
             case 4:
-                text = StringManager.GetString("DRESSUI_ZIZHUANG");
+                qualityLabel = StringManager.GetString("DRESSUI_ZIZHUANG");
                 break;
             case 5:
-                text = StringManager.GetString("DRESSUI_CHENZHUANG");
+                qualityLabel = StringManager.GetString("DRESSUI_CHENZHUANG");
                 break;
             case 6:
-                text = StringManager.GetString("DRESSUI_JINZHUANG");
+                qualityLabel = StringManager.GetString("DRESSUI_JINZHUANG");
                 break;
             default:
-                text = StringManager.GetString("DRESSUI_PUTONGZHUANG");
+                qualityLabel = StringManager.GetString("DRESSUI_PUTONGZHUANG");
                 break;
         }
-        this.m_dressType.SetText(text);
+        this.m_dressType.SetText(qualityLabel);
 
         this.ShowListInfo();
     }
@@ -89,64 +89,64 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
         UIText uIText = (UIText)element.m_Collection.GetObject("txtdamadd", UIObject.UIObjectType.Text);
         UIText uIText2 = (UIText)element.m_Collection.GetObject("txtdamdec", UIObject.UIObjectType.Text);
         string addValue = this.m_curDressData.m_addValue;
-        string text = addValue;
+        string addValueText = addValue;
         // m_addValue is "key+value" pairs separated by '|'. For example, "damadd+0.05|atk+30"
-        // shows 5% followed by 30. Every pair needs a '+' or array2[1] throws.
-        string[] array = text.Split(new char[]{ '|' });
-        string text2 = "";
-        for (int i = 0; i < array.Length; i++)
+        // shows 5% followed by 30. Every pair needs a '+' or keyValue[1] throws.
+        string[] pairs = addValueText.Split(new char[]{ '|' });
+        string statLine = "";
+        for (int i = 0; i < pairs.Length; i++)
         {
-            string text3 = "";
-            string[] array2 = array[i].Split(new char[]{ '+' });
-            switch (array2[0])
+            string statText = "";
+            string[] keyValue = pairs[i].Split(new char[]{ '+' });
+            switch (keyValue[0])
             {
                 case "damadd":
                     // Percentage stats are stored as fractions, so 0.05 is shown as 5%.
-                    text3 = StringManager.GetString("DRESSUI_DAMADD") + (float.Parse(array2[1]) * 100f).ToString() + "%";
+                    statText = StringManager.GetString("DRESSUI_DAMADD") + (float.Parse(keyValue[1]) * 100f).ToString() + "%";
                     break;
                 case "hurtsub":
-                    text3 = StringManager.GetString("DRESSUI_DAMSUB") + (float.Parse(array2[1]) * 100f).ToString() + "%";
+                    statText = StringManager.GetString("DRESSUI_DAMSUB") + (float.Parse(keyValue[1]) * 100f).ToString() + "%";
                     break;
                 case "atk":
-                    text3 = StringManager.GetString("DRESSUI_ATK") + array2[1];
+                    statText = StringManager.GetString("DRESSUI_ATK") + keyValue[1];
                     break;
                 case "hitpercent":
-                    text3 = StringManager.GetString("DRESSUI_HITPERCENT") + (float.Parse(array2[1]) * 100f).ToString() + "%";
+                    statText = StringManager.GetString("DRESSUI_HITPERCENT") + (float.Parse(keyValue[1]) * 100f).ToString() + "%";
                     break;
                 case "crichancepercent":
-                    text3 = StringManager.GetString("DRESSUI_CRICHANCEPER") + (float.Parse(array2[1]) * 100f).ToString() + "%";
+                    statText = StringManager.GetString("DRESSUI_CRICHANCEPER") + (float.Parse(keyValue[1]) * 100f).ToString() + "%";
                     break;
                 case "anticrichancepercent":
-                    text3 = StringManager.GetString("DRESSUI_ANTICRICHANCEPER") + (float.Parse(array2[1]) * 100f).ToString() + "%";
+                    statText = StringManager.GetString("DRESSUI_ANTICRICHANCEPER") + (float.Parse(keyValue[1]) * 100f).ToString() + "%";
                     break;
                 case "dodgepercent":
-                    text3 = StringManager.GetString("DRESSUI_DODGEPER") + (float.Parse(array2[1]) * 100f).ToString() + "%";
+                    statText = StringManager.GetString("DRESSUI_DODGEPER") + (float.Parse(keyValue[1]) * 100f).ToString() + "%";
                     break;
                 case "def":
-                    text3 = StringManager.GetString("DRESSUI_DEF") + array2[1];
+                    statText = StringManager.GetString("DRESSUI_DEF") + keyValue[1];
                     break;
                 case "mdef":
-                    text3 = StringManager.GetString("DRESSUI_MDEF") + array2[1];
+                    statText = StringManager.GetString("DRESSUI_MDEF") + keyValue[1];
                     break;
                 case "hp":
-                    text3 = StringManager.GetString("DRESSUI_HP") + array2[1];
+                    statText = StringManager.GetString("DRESSUI_HP") + keyValue[1];
                     break;
                 case "addanger":
-                    text3 = StringManager.GetString("DRESSUI_ADDANGER") + array2[1];
+                    statText = StringManager.GetString("DRESSUI_ADDANGER") + keyValue[1];
                     break;
                 default:
                     // An unknown key shows only its raw value, with no label.
-                    text3 = array2[1];
+                    statText = keyValue[1];
                     break;
             }
             // Pairs are joined with no separator. Only the last one gets two trailing spaces.
-            if (i == array.Length - 1)
+            if (i == pairs.Length - 1)
             {
-                text3 += "  ";
+                statText += "  ";
             }
-            text2 += text3;
+            statLine += statText;
         }
-        uIText.SetText(text2);
+        uIText.SetText(statLine);
         UIList.Element element2 = this.m_infoList.AddLine(1, false, true, -1);
         UIText uIText3 = (UIText)element2.m_Collection.GetObject("txtattc", UIObject.UIObjectType.Text);
         UIText uIText4 = (UIText)element2.m_Collection.GetObject("txthp", UIObject.UIObjectType.Text);
@@ -156,8 +156,8 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
         string qhAttr = this.m_curDressData.m_qhAttr;
         // m_qhAttr must have at least two '|' sections. The second holds four '-' separated
         // per-level gains: attack, hp, physical defense, magic defense.
-        string[] array3 = qhAttr.Split(new char[]{ '|' });
-        string[] array4 = array3[1].Split(new char[]{ '-' });
+        string[] qhSections = qhAttr.Split(new char[]{ '|' });
+        string[] levelGains = qhSections[1].Split(new char[]{ '-' });
         RoleItem.ShizhuangItem shizhuangItem = this.GetShizhuangItem(this.m_curDressData);
         if (shizhuangItem.m_Config == null)
         {
@@ -171,42 +171,42 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
             // A bonus is the per-level gain times (level - 1), so level 1 shows 0 and level 5 with
             // a gain of 12 shows 48. Because level is uint, the product is a long, so 0 cannot
             // wrap here.
-            uIText3.SetText((System.Convert.ToInt32(array4[0]) * (shizhuangItem.m_level - 1u)).ToString());
-            uIText4.SetText((System.Convert.ToInt32(array4[1]) * (shizhuangItem.m_level - 1u)).ToString());
-            uIText5.SetText((System.Convert.ToInt32(array4[2]) * (shizhuangItem.m_level - 1u)).ToString());
-            uIText6.SetText((System.Convert.ToInt32(array4[3]) * (shizhuangItem.m_level - 1u)).ToString());
+            uIText3.SetText((System.Convert.ToInt32(levelGains[0]) * (shizhuangItem.m_level - 1u)).ToString());
+            uIText4.SetText((System.Convert.ToInt32(levelGains[1]) * (shizhuangItem.m_level - 1u)).ToString());
+            uIText5.SetText((System.Convert.ToInt32(levelGains[2]) * (shizhuangItem.m_level - 1u)).ToString());
+            uIText6.SetText((System.Convert.ToInt32(levelGains[3]) * (shizhuangItem.m_level - 1u)).ToString());
         }
         // The shown cap of 150 is fixed here and not read from config.
         uIText7.SetText(shizhuangItem.m_level.ToString() + "/150");
         UIList.Element element3 = this.m_infoList.AddLine(2, false, true, -1);
-        UIImage[] array5 = new UIImage[3];
-        for (int i = 0; i < array5.Length; i++)
+        UIImage[] skillImages = new UIImage[3];
+        for (int i = 0; i < skillImages.Length; i++)
         {
-            array5[i] = (UIImage)element3.m_Collection.GetObject("imageskill" + i.ToString(), UIObject.UIObjectType.Image);
+            skillImages[i] = (UIImage)element3.m_Collection.GetObject("imageskill" + i.ToString(), UIObject.UIObjectType.Image);
         }
-        UIText[] array6 = new UIText[3];
-        for (int i = 0; i < array6.Length; i++)
+        UIText[] skillTexts = new UIText[3];
+        for (int i = 0; i < skillTexts.Length; i++)
         {
-            array6[i] = (UIText)element3.m_Collection.GetObject("txtskill" + i.ToString(), UIObject.UIObjectType.Text);
+            skillTexts[i] = (UIText)element3.m_Collection.GetObject("txtskill" + i.ToString(), UIObject.UIObjectType.Text);
         }
         string skill = this.m_curDressData.m_skill;
         // m_skill is two or three skill ids joined by '-'. Any other count logs an error, and if
         // fewer than two ids are present the lookups below still index [0] and [1].
-        string[] array7 = skill.Split(new char[]{ '-' });
-        switch (array7.Length)
+        string[] skillIds = skill.Split(new char[]{ '-' });
+        switch (skillIds.Length)
         {
             case 2:
             {
-                array6[2].SetVisible(false);
-                array5[2].SetVisible(false);
+                skillTexts[2].SetVisible(false);
+                skillImages[2].SetVisible(false);
                 break;
             }
             case 3:
             {
-                SkillConfig.SkillDesc skillDesc = SkillConfig.GetSkillDesc(System.Convert.ToInt32(array7[2]), 1);
-                array6[2].SetVisible(true);
-                array5[2].SetVisible(true);
-                array6[2].SetText(skillDesc.m_strDesc);
+                SkillConfig.SkillDesc skillDesc = SkillConfig.GetSkillDesc(System.Convert.ToInt32(skillIds[2]), 1);
+                skillTexts[2].SetVisible(true);
+                skillImages[2].SetVisible(true);
+                skillTexts[2].SetText(skillDesc.m_strDesc);
                 break;
             }
             default:
@@ -215,10 +215,10 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
                 break;
             }
         }
-        SkillConfig.SkillDesc skillDesc2 = SkillConfig.GetSkillDesc(System.Convert.ToInt32(array7[0]), 1);
-        array6[0].SetText(skillDesc2.m_strDesc);
-        SkillConfig.SkillDesc skillDesc3 = SkillConfig.GetSkillDesc(System.Convert.ToInt32(array7[1]), 1);
-        array6[1].SetText(skillDesc3.m_strDesc);
+        SkillConfig.SkillDesc skillDesc2 = SkillConfig.GetSkillDesc(System.Convert.ToInt32(skillIds[0]), 1);
+        skillTexts[0].SetText(skillDesc2.m_strDesc);
+        SkillConfig.SkillDesc skillDesc3 = SkillConfig.GetSkillDesc(System.Convert.ToInt32(skillIds[1]), 1);
+        skillTexts[1].SetText(skillDesc3.m_strDesc);
 
         UIList.Element element4 = this.m_infoList.AddLine(3, false, true, -1);
         UIText uIText8 = (UIText)element4.m_Collection.GetObject("txt_info", UIObject.UIObjectType.Text);
@@ -248,58 +248,58 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
         uIText9.SetText(this.m_curDressData.m_name);
         uIText10.SetText(dressConfig.m_name);
         uIText8.SetText(singleTaozhuangData.m_name);
-        string text4 = "";
+        string setDesc = "";
         // An m_addType outside 1 to 3 leaves the prefix empty.
         switch (singleTaozhuangData.m_addType)
         {
             case 1:
-                text4 = StringManager.GetString("DRESSUI_PVPADD");
+                setDesc = StringManager.GetString("DRESSUI_PVPADD");
                 break;
             case 2:
-                text4 = StringManager.GetString("DRESSUI_PVEADD");
+                setDesc = StringManager.GetString("DRESSUI_PVEADD");
                 break;
             case 3:
-                text4 = StringManager.GetString("DRESSUI_ALLADD");
+                setDesc = StringManager.GetString("DRESSUI_ALLADD");
                 break;
         }
         string addValue2 = singleTaozhuangData.m_addValue;
-        string text5 = addValue2;
-        string[] array8 = text5.Split(new char[]{ '|' });
-        string text6 = "";
-        for (int i = 0; i < array8.Length; i++)
+        string setAddValueText = addValue2;
+        string[] setPairs = setAddValueText.Split(new char[]{ '|' });
+        string setBonus = "";
+        for (int i = 0; i < setPairs.Length; i++)
         {
-            string[] array9 = array8[i].Split(new char[]{ '+' });
+            string[] setKeyValue = setPairs[i].Split(new char[]{ '+' });
             // Keys are matched with Contains in this order, so any key containing "damadd" wins
             // before "def" or "hp" are checked.
-            if (array9[0].Contains("damadd"))
+            if (setKeyValue[0].Contains("damadd"))
             {
-                text6 = text6 + StringManager.GetString("DRESSUI_DAMADD") + (float.Parse(array9[1]) * 100f).ToString() + "%";
+                setBonus = setBonus + StringManager.GetString("DRESSUI_DAMADD") + (float.Parse(setKeyValue[1]) * 100f).ToString() + "%";
             }
-            else if (array9[0].Contains("damsub"))
+            else if (setKeyValue[0].Contains("damsub"))
             {
-                text6 = text6 + StringManager.GetString("DRESSUI_DAMSUB") + (float.Parse(array9[1]) * 100f).ToString() + "%";
+                setBonus = setBonus + StringManager.GetString("DRESSUI_DAMSUB") + (float.Parse(setKeyValue[1]) * 100f).ToString() + "%";
             }
-            else if (array9[0].Contains("def"))
+            else if (setKeyValue[0].Contains("def"))
             {
-                text6 = text6 + StringManager.GetString("DRESSUI_DEF") + array9[1];
+                setBonus = setBonus + StringManager.GetString("DRESSUI_DEF") + setKeyValue[1];
             }
-            else if (array9[0].Contains("hp"))
+            else if (setKeyValue[0].Contains("hp"))
             {
-                text6 = text6 + StringManager.GetString("DRESSUI_HP") + array9[1];
+                setBonus = setBonus + StringManager.GetString("DRESSUI_HP") + setKeyValue[1];
             }
             else
             {
-                text6 += array9[1];
+                setBonus += setKeyValue[1];
             }
             // Unlike the stat line above, the set bonuses are joined by single spaces with nothing
             // trailing.
-            if (i != array8.Length - 1)
+            if (i != setPairs.Length - 1)
             {
-                text6 += " ";
+                setBonus += " ";
             }
         }
-        text4 += text6;
-        uIText11.SetText(text4);
+        setDesc += setBonus;
+        uIText11.SetText(setDesc);
         UIList.Element element5 = this.m_infoList.AddLine(4, false, true, -1);
         UIText uIText12 = (UIText)element5.m_Collection.GetObject("txt_info0", UIObject.UIObjectType.Text);
         uIText12.SetText(this.m_curDressData.m_desc);

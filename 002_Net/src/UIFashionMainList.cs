@@ -355,16 +355,16 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
             // cards and base depth 0, card 0 on the left gets 0.5 and card 4 on the right gets
             // 0.5.
             Vector2 worldPosition = this.m_listSprite[i].GetWorldPosition();
-            float num = 0f;
+            float depth = 0f;
             if (worldPosition.x <= this.m_BasePosX[this.m_destXIdx])
             {
-                num = (float)(this.m_listSprite.Count - 1 - i) * 0.1f + 0.1f + this.m_baseDepth;
+                depth = (float)(this.m_listSprite.Count - 1 - i) * 0.1f + 0.1f + this.m_baseDepth;
             }
             else if (worldPosition.x > this.m_BasePosX[this.m_destXIdx])
             {
-                num = (float)i * 0.1f + 0.1f + this.m_baseDepth;
+                depth = (float)i * 0.1f + 0.1f + this.m_baseDepth;
             }
-            this.m_listSprite[i].m_fDepth = UIObjectRender.GetUICameraDepth(num);
+            this.m_listSprite[i].m_fDepth = UIObjectRender.GetUICameraDepth(depth);
             List<UIObject> fakeElement = this.GetFakeElement(this.m_listSprite[i]);
             for (int j = 0; j < fakeElement.Count; j++)
             {
@@ -372,11 +372,11 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                 {
                     // Badges and texts sit 0.02 below the card depth and icons 0.01 below, so each
                     // card's children stay grouped with their card as cards reorder.
-                    fakeElement[j].m_fDepth = UIObjectRender.GetUICameraDepth(num - 0.02f);
+                    fakeElement[j].m_fDepth = UIObjectRender.GetUICameraDepth(depth - 0.02f);
                 }
                 else
                 {
-                    fakeElement[j].m_fDepth = UIObjectRender.GetUICameraDepth(num - 0.01f);
+                    fakeElement[j].m_fDepth = UIObjectRender.GetUICameraDepth(depth - 0.01f);
                 }
             }
         }
@@ -395,36 +395,36 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                     this.m_t += Time.deltaTime;
                     // Linear tween from start m_b[i] over change m_c[i] in duration m_d. For
                     // example, b=835, c=208, halfway gives 939.
-                    float num = Tween.Linear.linear(this.m_t, this.m_b[i], this.m_c[i], this.m_d);
+                    float tweenX = Tween.Linear.linear(this.m_t, this.m_b[i], this.m_c[i], this.m_d);
                     Vector2 worldPosition = this.m_listSprite[i].GetWorldPosition();
-                    bool flag = false;
-                    if (worldPosition.x < num)
+                    bool isMovingLeft = false;
+                    if (worldPosition.x < tweenX)
                     {
-                        flag = false;
+                        isMovingLeft = false;
                     }
-                    else if (worldPosition.x > num)
+                    else if (worldPosition.x > tweenX)
                     {
-                        flag = true;
+                        isMovingLeft = true;
                     }
-                    else if (worldPosition.x == num)
+                    else if (worldPosition.x == tweenX)
                     {
                         continue;
                     }
-                    if (flag)
+                    if (isMovingLeft)
                     {
                         // Clamps the tweened x so it never passes the target b+c, approached from
                         // either side.
-                        if (num < this.m_b[i] + this.m_c[i])
+                        if (tweenX < this.m_b[i] + this.m_c[i])
                         {
-                            num = this.m_b[i] + this.m_c[i];
+                            tweenX = this.m_b[i] + this.m_c[i];
                         }
                     }
-                    else if (num > this.m_b[i] + this.m_c[i])
+                    else if (tweenX > this.m_b[i] + this.m_c[i])
                     {
-                        num = this.m_b[i] + this.m_c[i];
+                        tweenX = this.m_b[i] + this.m_c[i];
                     }
-                    worldPosition.x = num;
-                    worldPosition.y = this.GetY(num);
+                    worldPosition.x = tweenX;
+                    worldPosition.y = this.GetY(tweenX);
                     this.m_listSprite[i].SetWorldPosition(worldPosition.x, worldPosition.y);
                 }
             }
@@ -517,33 +517,33 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
         // slot min(4, 2+2)=4. Extra cards pile onto the end slots.
         for (int i = 0; i < this.m_listSprite.Count; i++)
         {
-            int num = -1;
+            int slotIdx = -1;
             if (i == this.m_showImgIdx)
             {
-                num = this.m_destXIdx;
+                slotIdx = this.m_destXIdx;
             }
             else if (i < this.m_showImgIdx)
             {
-                num = this.m_destXIdx - (this.m_showImgIdx - i);
-                if (num < 0)
+                slotIdx = this.m_destXIdx - (this.m_showImgIdx - i);
+                if (slotIdx < 0)
                 {
-                    num = 0;
+                    slotIdx = 0;
                 }
             }
             else if (i > this.m_showImgIdx)
             {
-                num = this.m_destXIdx + (i - this.m_showImgIdx);
-                if (num > this.m_BasePosX.Length - 1)
+                slotIdx = this.m_destXIdx + (i - this.m_showImgIdx);
+                if (slotIdx > this.m_BasePosX.Length - 1)
                 {
-                    num = this.m_BasePosX.Length - 1;
+                    slotIdx = this.m_BasePosX.Length - 1;
                 }
             }
-            float num2 = this.m_BasePosX[num];
+            float targetX = this.m_BasePosX[slotIdx];
             Vector2 worldPosition = this.m_listSprite[i].GetWorldPosition();
             // Records each card's current x as the tween start and the distance to its target slot
             // as the tween change.
             this.m_b[i] = worldPosition.x;
-            this.m_c[i] = num2 - worldPosition.x;
+            this.m_c[i] = targetX - worldPosition.x;
             this.m_moveMark = true;
             this.m_t = 0f;
         }
@@ -574,10 +574,10 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                     }
                     else
                     {
-                        int num = 0;
+                        int centerIdx = 0;
                         if (this.m_isLeftOnDrag)
                         {
-                            num = this.m_listSprite.Count - 1;
+                            centerIdx = this.m_listSprite.Count - 1;
                             for (int j = 0; j < this.m_listSprite.Count; j++)
                             {
                                 Vector2 worldPosition = this.m_listSprite[j].GetWorldPosition();
@@ -586,14 +586,14 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                                 // last card is used.
                                 if (this.m_BasePosX[this.m_destXIdx] < worldPosition.x && worldPosition.x <= this.m_BasePosX[this.m_destXIdx + 1])
                                 {
-                                    num = this.m_listSprite[j].m_myId;
+                                    centerIdx = this.m_listSprite[j].m_myId;
                                     break;
                                 }
                             }
                         }
                         else
                         {
-                            num = 0;
+                            centerIdx = 0;
                             for (int k = this.m_listSprite.Count - 1; k >= 0; k--)
                             {
                                 Vector2 worldPosition2 = this.m_listSprite[k].GetWorldPosition();
@@ -602,13 +602,13 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                                 // card 0 is used.
                                 if (this.m_BasePosX[this.m_destXIdx - 1] <= worldPosition2.x && worldPosition2.x < this.m_BasePosX[this.m_destXIdx])
                                 {
-                                    num = this.m_listSprite[k].m_myId;
+                                    centerIdx = this.m_listSprite[k].m_myId;
                                     break;
                                 }
                             }
                         }
                         this.m_moving = false;
-                        this.BeginMove(num, false);
+                        this.BeginMove(centerIdx, false);
                     }
                 }
             }
@@ -624,71 +624,71 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                 {
                     this.m_second.x = inputState.m_fX;
                     this.m_second.y = inputState.m_fY;
-                    float num2 = this.m_second.x - this.m_first.x;
+                    float dragDx = this.m_second.x - this.m_first.x;
                     this.m_moving = true;
-                    if (num2 < 0f)
+                    if (dragDx < 0f)
                     {
                         this.m_isLeftOnDrag = true;
-                        int num3 = -1;
+                        int lastIdxLeft = -1;
                         for (int l = 0; l < this.m_listSprite.Count; l++)
                         {
                             Vector2 worldPosition3 = this.m_listSprite[l].GetWorldPosition();
-                            float num4 = worldPosition3.x;
+                            float cardXLeft = worldPosition3.x;
                             // Cards already at or beyond the leftmost slot are skipped and never
                             // pushed past it. The right drag mirrors this at the last slot.
-                            if (num4 <= this.m_BasePosX[0])
+                            if (cardXLeft <= this.m_BasePosX[0])
                             {
                                 continue;
                             }
-                            UIFashionMainList.DisAndIdx destPosx = this.GetDestPosx(num4, true);
+                            UIFashionMainList.DisAndIdx destPosx = this.GetDestPosx(cardXLeft, true);
                             // Stops moving cards once two consecutive cards resolve to the same
                             // target slot, so only one card per gap moves each frame.
-                            if (num3 == destPosx.m_idx)
+                            if (lastIdxLeft == destPosx.m_idx)
                             {
                                 break;
                             }
-                            num3 = destPosx.m_idx;
+                            lastIdxLeft = destPosx.m_idx;
                             // Step per frame is the slot gap divided by the number of frames in
                             // m_d. For example, a gap of 208 with m_d 0.8 and a 0.02 s frame gives
                             // 40 frames, so each frame moves 5.2 units.
-                            float num5 = this.m_d / GameRoot.m_fTimeSinceLastFrame;
-                            float num6 = destPosx.m_dis / num5;
-                            num4 -= num6 * 1f;
-                            if (num4 < this.m_BasePosX[0])
+                            float framesLeft = this.m_d / GameRoot.m_fTimeSinceLastFrame;
+                            float stepLeft = destPosx.m_dis / framesLeft;
+                            cardXLeft -= stepLeft * 1f;
+                            if (cardXLeft < this.m_BasePosX[0])
                             {
-                                num4 = this.m_BasePosX[0];
+                                cardXLeft = this.m_BasePosX[0];
                             }
-                            worldPosition3.x = num4;
+                            worldPosition3.x = cardXLeft;
                             worldPosition3.y = this.GetY(worldPosition3.x);
                             this.m_listSprite[l].SetWorldPosition(worldPosition3.x, worldPosition3.y);
                         }
                     }
-                    else if (num2 > 0f)
+                    else if (dragDx > 0f)
                     {
                         this.m_isLeftOnDrag = false;
-                        int num7 = -1;
+                        int lastIdxRight = -1;
                         for (int m = this.m_listSprite.Count - 1; m >= 0; m--)
                         {
                             Vector2 worldPosition4 = this.m_listSprite[m].GetWorldPosition();
-                            float num8 = worldPosition4.x;
-                            if (num8 >= this.m_BasePosX[this.m_BasePosX.Length - 1])
+                            float cardXRight = worldPosition4.x;
+                            if (cardXRight >= this.m_BasePosX[this.m_BasePosX.Length - 1])
                             {
                                 continue;
                             }
-                            UIFashionMainList.DisAndIdx destPosx2 = this.GetDestPosx(num8, false);
-                            if (num7 == destPosx2.m_idx)
+                            UIFashionMainList.DisAndIdx destPosx2 = this.GetDestPosx(cardXRight, false);
+                            if (lastIdxRight == destPosx2.m_idx)
                             {
                                 break;
                             }
-                            num7 = destPosx2.m_idx;
-                            float num9 = this.m_d / GameRoot.m_fTimeSinceLastFrame;
-                            float num10 = destPosx2.m_dis / num9;
-                            num8 += num10 * 1f;
-                            if (num8 > this.m_BasePosX[this.m_BasePosX.Length - 1])
+                            lastIdxRight = destPosx2.m_idx;
+                            float framesRight = this.m_d / GameRoot.m_fTimeSinceLastFrame;
+                            float stepRight = destPosx2.m_dis / framesRight;
+                            cardXRight += stepRight * 1f;
+                            if (cardXRight > this.m_BasePosX[this.m_BasePosX.Length - 1])
                             {
-                                num8 = this.m_BasePosX[this.m_BasePosX.Length - 1];
+                                cardXRight = this.m_BasePosX[this.m_BasePosX.Length - 1];
                             }
-                            worldPosition4.x = num8;
+                            worldPosition4.x = cardXRight;
                             worldPosition4.y = this.GetY(worldPosition4.x);
                             this.m_listSprite[m].SetWorldPosition(worldPosition4.x, worldPosition4.y);
                         }
@@ -774,12 +774,12 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
             }
             else
             {
-                int num = i + 1;
-                if (num > this.m_BasePosX.Length - 1)
+                int nextIdx = i + 1;
+                if (nextIdx > this.m_BasePosX.Length - 1)
                 {
-                    num = this.m_BasePosX.Length - 1;
+                    nextIdx = this.m_BasePosX.Length - 1;
                 }
-                if (this.m_BasePosX[i] < curx && curx < this.m_BasePosX[num])
+                if (this.m_BasePosX[i] < curx && curx < this.m_BasePosX[nextIdx])
                 {
                     idx = i + 1;
                     if (idx > this.m_BasePosX.Length - 1)
@@ -806,14 +806,14 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
     /// </summary>
     private float GetScaleNum(float x)
     {
-        float num = 1.4f;
-        float num2 = Mathf.Abs(x - this.m_BasePosX[this.m_destXIdx]);
-        num -= num2 / 800f;
-        if (num < 0f)
+        float scale = 1.4f;
+        float distance = Mathf.Abs(x - this.m_BasePosX[this.m_destXIdx]);
+        scale -= distance / 800f;
+        if (scale < 0f)
         {
-            num = 0f;
+            scale = 0f;
         }
-        return num;
+        return scale;
     }
     /// <summary>
     /// Saves the unscaled rect, font size and 3D scale in m_UserData. SetScale multiplies from
@@ -848,42 +848,42 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
         {
             return;
         }
-        float num;
-        float num2;
-        baseObj.GetWorldPosition(out num, out num2);
-        float num3;
-        float num4;
-        obj.GetWorldPosition(out num3, out num4);
-        obj.m_OppositeDistance.m_fLeft = num3 - num;
-        obj.m_OppositeDistance.m_fTop = num4 - num2;
-        obj.m_OppositeDistance.m_fRight = num3 - (num + baseObj.m_fWidth);
-        obj.m_OppositeDistance.m_fDown = num4 - (num2 + baseObj.m_fHeight);
+        float baseX;
+        float baseY;
+        baseObj.GetWorldPosition(out baseX, out baseY);
+        float objX;
+        float objY;
+        obj.GetWorldPosition(out objX, out objY);
+        obj.m_OppositeDistance.m_fLeft = objX - baseX;
+        obj.m_OppositeDistance.m_fTop = objY - baseY;
+        obj.m_OppositeDistance.m_fRight = objX - (baseX + baseObj.m_fWidth);
+        obj.m_OppositeDistance.m_fDown = objY - (baseY + baseObj.m_fHeight);
     }
     private void SetScale(float fScale, List<UIObject> fakeList)
     {
         for (int i = 0; i < fakeList.Count; i++)
         {
-            UIObject obj = fakeList[i];
-            if (obj != null)
+            UIObject fakeObj = fakeList[i];
+            if (fakeObj != null)
             {
-                UIFashionMainList.ObjBasePos objBasePos = (UIFashionMainList.ObjBasePos)obj.m_UserData;
-                if (obj is UIText)
+                UIFashionMainList.ObjBasePos objBasePos = (UIFashionMainList.ObjBasePos)fakeObj.m_UserData;
+                if (fakeObj is UIText)
                 {
                     // Font size is rounded to whole points, so small scales can round to 0.
-                    float num = (float)objBasePos.m_baseFontSize * fScale;
-                    (obj as UIText).SetFontSize((uint)Mathf.RoundToInt(num));
+                    float fontSize = (float)objBasePos.m_baseFontSize * fScale;
+                    (fakeObj as UIText).SetFontSize((uint)Mathf.RoundToInt(fontSize));
                 }
-                else if (obj is UIObject3D)
+                else if (fakeObj is UIObject3D)
                 {
-                    float num2 = (float)objBasePos.m_baseScale * fScale;
-                    (obj as UIObject3D).SetScale(num2);
+                    float objScale = (float)objBasePos.m_baseScale * fScale;
+                    (fakeObj as UIObject3D).SetScale(objScale);
                 }
                 else
                 {
-                    obj.SetMatrix(0f, fScale, fScale, 0f, 0f, 0f, 0f);
-                    obj.InitPosition();
+                    fakeObj.SetMatrix(0f, fScale, fScale, 0f, 0f, 0f, 0f);
+                    fakeObj.InitPosition();
                 }
-                this.AdjustPos(obj, fScale);
+                this.AdjustPos(fakeObj, fScale);
             }
         }
     }
@@ -899,70 +899,70 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
         {
             return;
         }
-        float num = uFatherObj.m_Rect.m_fLeft;
-        float num2 = uFatherObj.m_Rect.m_fTop;
+        float anchorX = uFatherObj.m_Rect.m_fLeft;
+        float anchorY = uFatherObj.m_Rect.m_fTop;
         if (uFatherObj.m_nMatrixAlignX == 1)
         {
-            num += uFatherObj.m_Rect.GetWidth() / 2f;
+            anchorX += uFatherObj.m_Rect.GetWidth() / 2f;
         }
         else if (uFatherObj.m_nMatrixAlignX == 2)
         {
-            num += uFatherObj.m_Rect.GetWidth();
+            anchorX += uFatherObj.m_Rect.GetWidth();
         }
         if (uFatherObj.m_nMatrixAlignY == 1)
         {
-            num2 += uFatherObj.m_Rect.GetHeight() / 2f;
+            anchorY += uFatherObj.m_Rect.GetHeight() / 2f;
         }
         else if (uFatherObj.m_nMatrixAlignY == 2)
         {
-            num2 += uFatherObj.m_Rect.GetHeight();
+            anchorY += uFatherObj.m_Rect.GetHeight();
         }
-        float num3 = fScale * uFatherObj.m_fWidth;
-        float num4 = fScale * uFatherObj.m_fHeight;
-        float num5 = num - num3 / 2f;
-        float num6 = num2 - num4 / 2f;
-        float num7;
-        float num8;
-        obj.GetWorldPosition(out num7, out num8);
+        float scaledWidth = fScale * uFatherObj.m_fWidth;
+        float scaledHeight = fScale * uFatherObj.m_fHeight;
+        float rectLeft = anchorX - scaledWidth / 2f;
+        float rectTop = anchorY - scaledHeight / 2f;
+        float objX;
+        float objY;
+        obj.GetWorldPosition(out objX, out objY);
         float x;
         float y;
         switch (obj.m_uOppositeType)
         {
             case 1u:
-                x = num5 + obj.m_OppositeDistance.m_fLeft;
-                y = num6 + obj.m_OppositeDistance.m_fTop;
+                x = rectLeft + obj.m_OppositeDistance.m_fLeft;
+                y = rectTop + obj.m_OppositeDistance.m_fTop;
                 break;
             case 2u:
-                x = num;
-                y = num6 + obj.m_OppositeDistance.m_fTop;
+                x = anchorX;
+                y = rectTop + obj.m_OppositeDistance.m_fTop;
                 break;
             case 3u:
-                x = num5 + num3 + obj.m_OppositeDistance.m_fRight - this.GetFakeNumber(fScale);
-                y = num6 + obj.m_OppositeDistance.m_fTop + this.GetFakeNumber(fScale);
+                x = rectLeft + scaledWidth + obj.m_OppositeDistance.m_fRight - this.GetFakeNumber(fScale);
+                y = rectTop + obj.m_OppositeDistance.m_fTop + this.GetFakeNumber(fScale);
                 break;
             case 4u:
-                x = num5 + obj.m_OppositeDistance.m_fLeft;
-                y = num2;
+                x = rectLeft + obj.m_OppositeDistance.m_fLeft;
+                y = anchorY;
                 break;
             case 5u:
-                x = num5 + num3 + obj.m_OppositeDistance.m_fRight;
-                y = num2;
+                x = rectLeft + scaledWidth + obj.m_OppositeDistance.m_fRight;
+                y = anchorY;
                 break;
             case 6u:
-                x = num5 + obj.m_OppositeDistance.m_fLeft;
-                y = num6 + num4 + obj.m_OppositeDistance.m_fDown;
+                x = rectLeft + obj.m_OppositeDistance.m_fLeft;
+                y = rectTop + scaledHeight + obj.m_OppositeDistance.m_fDown;
                 break;
             case 7u:
-                x = num;
-                y = num6 + num4 + obj.m_OppositeDistance.m_fDown;
+                x = anchorX;
+                y = rectTop + scaledHeight + obj.m_OppositeDistance.m_fDown;
                 break;
             case 8u:
-                x = num5 + num3 + obj.m_OppositeDistance.m_fRight - this.GetFakeNumber(fScale);
-                y = num6 + num4 + obj.m_OppositeDistance.m_fDown - this.GetFakeNumber(fScale);
+                x = rectLeft + scaledWidth + obj.m_OppositeDistance.m_fRight - this.GetFakeNumber(fScale);
+                y = rectTop + scaledHeight + obj.m_OppositeDistance.m_fDown - this.GetFakeNumber(fScale);
                 break;
             default:
-                x = num - obj.m_fWidth / 2f;
-                y = num2 - obj.m_fHeight / 2f;
+                x = anchorX - obj.m_fWidth / 2f;
+                y = anchorY - obj.m_fHeight / 2f;
                 break;
         }
         obj.SetWorldPosition(x, y);

@@ -74,9 +74,9 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                 RoleItem.FabaoItem item3 = RoleItem.GetPlayerFaBao(str3);
                 if ((item2 != null) && (item3 != null))
                 {
-                    uint num2 = (type == PageType.fabaoQH) ? item2.m_uLevel : item2.m_uJLlevel;
-                    uint num3 = (type == PageType.fabaoQH) ? item3.m_uLevel : item3.m_uJLlevel;
-                    minItemLevel = (num3 < num2) ? num3 : num2;
+                    uint atkFabaoLevel = (type == PageType.fabaoQH) ? item2.m_uLevel : item2.m_uJLlevel;
+                    uint defFabaoLevel = (type == PageType.fabaoQH) ? item3.m_uLevel : item3.m_uJLlevel;
+                    minItemLevel = (defFabaoLevel < atkFabaoLevel) ? defFabaoLevel : atkFabaoLevel;
                 }
             }
         }
@@ -85,11 +85,11 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
             // The cap for equipQH is twice the max player level, limited to the length of the
             // strengthen cost table. For example, a max level of 60 with a 100-entry table gives
             // 100, and a 40-entry table gives 40.
-            uint num4 = ((LevelExp.m_nMaxLevel * 2) > ItemEquipQHMoney.m_Config.Length) ? ((uint) ItemEquipQHMoney.m_Config.Length) : (LevelExp.m_nMaxLevel * 2);
+            uint equipQHCap = ((LevelExp.m_nMaxLevel * 2) > ItemEquipQHMoney.m_Config.Length) ? ((uint) ItemEquipQHMoney.m_Config.Length) : (LevelExp.m_nMaxLevel * 2);
             // Returns null for the next tier once the minimum reaches the cap for the selected
-            // type: num4 for equipQH, or the fixed 50, 80 and 20 for the others. Callers treat
+            // type: equipQHCap for equipQH, or the fixed 50, 80 and 20 for the others. Callers treat
             // null as meaning there is no next tier.
-            if (!(((type != PageType.equipQH) || (minItemLevel < num4)) && (((type != PageType.equipJL) || (minItemLevel < 50)) && (((type != PageType.fabaoQH) || (minItemLevel < 80)) && ((type != PageType.fabaoJL) || (minItemLevel < 20))))))
+            if (!(((type != PageType.equipQH) || (minItemLevel < equipQHCap)) && (((type != PageType.equipJL) || (minItemLevel < 50)) && (((type != PageType.fabaoQH) || (minItemLevel < 80)) && ((type != PageType.fabaoJL) || (minItemLevel < 20))))))
             {
                 return null;
             }
@@ -281,8 +281,8 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
             {
                 UIManager.UICallBackDelegate delegate2 = null;
                 UIManager.UICallBackDelegate delegate3 = null;
-                UIText text = (UIText)ele.m_Collection.GetObject("txt_name" + i, UIObject.UIObjectType.Text);
-                UIText text2 = (UIText)ele.m_Collection.GetObject("txt_level" + i, UIObject.UIObjectType.Text);
+                UIText nameText = (UIText)ele.m_Collection.GetObject("txt_name" + i, UIObject.UIObjectType.Text);
+                UIText levelText = (UIText)ele.m_Collection.GetObject("txt_level" + i, UIObject.UIObjectType.Text);
                 UIIcon icon = (UIIcon)ele.m_Collection.GetObject("icon_item" + i, UIObject.UIObjectType.Icon);
                 UIImage image = (UIImage)ele.m_Collection.GetObject("image_bg0" + i, UIObject.UIObjectType.Image);
                 UIImage image3 = (UIImage)ele.m_Collection.GetObject("image_bg1" + i, UIObject.UIObjectType.Image);
@@ -297,7 +297,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                 image2.SetVisible(true);
                 ele.m_Collection.SetObjectVisible("txt_jindu" + i, true);
                 ele.m_Collection.SetObjectVisible("progressexpbg" + i, true);
-                bool flag = false;
+                bool hasItem = false;
                 string strUUID = "";
                 FormationManager.FormationPosType weapon = FormationManager.FormationPosType.NULL;
                 if ((this.m_curSelType == PageType.equipJL) || (this.m_curSelType == PageType.equipQH))
@@ -319,7 +319,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                         RoleItem.EquipItem equip = RoleItem.GetPlayerEquip(strUUID);
                         if (equip != null)
                         {
-                            flag = true;
+                            hasItem = true;
                             icon.LoadItem(equip.m_Config, true);
                             // A new closure is built for each iteration, so it captures that
                             // iteration's strUUID. delegate2 is always null at this point.
@@ -331,22 +331,22 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                             image.m_pCallBack = icon.m_pCallBack;
                             image3.m_pCallBack = icon.m_pCallBack;
                             image2.m_pCallBack = icon.m_pCallBack;
-                            text.SetText(GameCommon.GetQualityColor(equip.m_Config.m_strName, equip.m_Config.m_uQuality));
-                            uint num3 = (this.m_curSelType == PageType.equipJL) ? equip.m_uJLlevel : equip.m_uLevel;
+                            nameText.SetText(GameCommon.GetQualityColor(equip.m_Config.m_strName, equip.m_Config.m_uQuality));
+                            uint equipLevel = (this.m_curSelType == PageType.equipJL) ? equip.m_uJLlevel : equip.m_uLevel;
                             if (item2 != null)
                             {
                                 // Progress is the item's own level over the next tier's required
                                 // level. For example, 30 against 50 gives 0.6. This can go above 1
                                 // when a single item is ahead of the slot minimum.
-                                progress.SetValue((float) num3 / (float) item2.m_uItemLevel);
-                                text2.SetText(num3 + "/" + item2.m_uItemLevel);
+                                progress.SetValue((float) equipLevel / (float) item2.m_uItemLevel);
+                                levelText.SetText(equipLevel + "/" + item2.m_uItemLevel);
                             }
                             else
                             {
                                 // With no next tier, the bar shows as full and the text shows only
                                 // the level.
                                 progress.SetValue(1f);
-                                text2.SetText(num3.ToString());
+                                levelText.SetText(equipLevel.ToString());
                             }
                         }
                     }
@@ -355,7 +355,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                         RoleItem.FabaoItem fabao = RoleItem.GetPlayerFaBao(strUUID);
                         if (fabao != null)
                         {
-                            flag = true;
+                            hasItem = true;
                             icon.LoadItem(fabao.m_Config, true);
                             icon.m_pCallBack = delegate3 ?? (delegate3 = delegate {
                                 this.OpenEquipInfo(strUUID);
@@ -363,25 +363,25 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                             image.m_pCallBack = icon.m_pCallBack;
                             image3.m_pCallBack = icon.m_pCallBack;
                             image2.m_pCallBack = icon.m_pCallBack;
-                            text.SetText(GameCommon.GetQualityColor(fabao.m_Config.m_strName, fabao.m_Config.m_uQuality));
-                            uint num2 = (this.m_curSelType == PageType.fabaoJL) ? fabao.m_uJLlevel : fabao.m_uLevel;
+                            nameText.SetText(GameCommon.GetQualityColor(fabao.m_Config.m_strName, fabao.m_Config.m_uQuality));
+                            uint fabaoLevel = (this.m_curSelType == PageType.fabaoJL) ? fabao.m_uJLlevel : fabao.m_uLevel;
                             if (item2 != null)
                             {
-                                progress.SetValue((float) num2 / (float) item2.m_uItemLevel);
-                                text2.SetText(num2 + "/" + item2.m_uItemLevel);
+                                progress.SetValue((float) fabaoLevel / (float) item2.m_uItemLevel);
+                                levelText.SetText(fabaoLevel + "/" + item2.m_uItemLevel);
                             }
                             else
                             {
                                 progress.SetValue(1f);
-                                text2.SetText(num2.ToString());
+                                levelText.SetText(fabaoLevel.ToString());
                             }
                         }
                     }
                 }
-                if (!flag)
+                if (!hasItem)
                 {
-                    text.SetText("");
-                    text2.SetText("");
+                    nameText.SetText("");
+                    levelText.SetText("");
                     icon.m_pCallBack = null;
                     // An empty gear position shows its placeholder icon with an empty bar. Cells
                     // that have no position are hidden entirely.
@@ -404,17 +404,17 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                     }
                 }
             }
-            UIText text3 = (UIText) ele.m_Collection.GetObject("txt_progress", UIObject.UIObjectType.Text);
-            UIText text4 = (UIText) ele.m_Collection.GetObject("txt_gaizhao_level", UIObject.UIObjectType.Text);
+            UIText progressTitle = (UIText) ele.m_Collection.GetObject("txt_progress", UIObject.UIObjectType.Text);
+            UIText levelTitle = (UIText) ele.m_Collection.GetObject("txt_gaizhao_level", UIObject.UIObjectType.Text);
             if ((this.m_curSelType == PageType.equipJL) || (this.m_curSelType == PageType.fabaoJL))
             {
-                text3.SetText(StringManager.GetString("JINGLIAN_PROGRESS"));
-                text4.SetText(StringManager.GetString("JINGLIAN_LEVEL"));
+                progressTitle.SetText(StringManager.GetString("JINGLIAN_PROGRESS"));
+                levelTitle.SetText(StringManager.GetString("JINGLIAN_LEVEL"));
             }
             else
             {
-                text3.SetText(StringManager.GetString("GAIZHAO_PROGRESS"));
-                text4.SetText(StringManager.GetString("GAIZHAO_LEVEL"));
+                progressTitle.SetText(StringManager.GetString("GAIZHAO_PROGRESS"));
+                levelTitle.SetText(StringManager.GetString("GAIZHAO_LEVEL"));
             }
             UIText text5 = null;
             if (curGaiZhaoData != null)
@@ -437,10 +437,10 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
             }
             else
             {
-                UIText text6 = (UIText) ele.m_Collection.GetObject("txt_zero_tips", UIObject.UIObjectType.Text);
+                UIText zeroTipsText = (UIText) ele.m_Collection.GetObject("txt_zero_tips", UIObject.UIObjectType.Text);
                 // This branch assumes item2 is non-null whenever no tier has been reached. The
                 // message key is chosen by the numeric page type, 1 to 4.
-                text6.SetText(string.Format(StringManager.GetString("GAIZHAO_NEED_CONDITION" + ((int) this.m_curSelType)), item2.m_uItemLevel, item2.m_uGaiZhaoLevel));
+                zeroTipsText.SetText(string.Format(StringManager.GetString("GAIZHAO_NEED_CONDITION" + ((int) this.m_curSelType)), item2.m_uItemLevel, item2.m_uGaiZhaoLevel));
                 text5 = (UIText) ele.m_Collection.GetObject("txt_cur_level", UIObject.UIObjectType.Text);
                 text5.SetText(string.Format(StringManager.GetString("LEVEL_JI"), 0));
                 text5 = (UIText) ele.m_Collection.GetObject("txt_cur_attr", UIObject.UIObjectType.Text);
@@ -448,8 +448,8 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
             }
             if (item2 != null)
             {
-                UIText text7 = (UIText) ele.m_Collection.GetObject("txt_next_tips", UIObject.UIObjectType.Text);
-                text7.SetText("[" + string.Format(StringManager.GetString("GAIZHAO_NEXT_CONDITION" + ((int) this.m_curSelType)), item2.m_uItemLevel, item2.m_uGaiZhaoLevel) + "]");
+                UIText nextTipsText = (UIText) ele.m_Collection.GetObject("txt_next_tips", UIObject.UIObjectType.Text);
+                nextTipsText.SetText("[" + string.Format(StringManager.GetString("GAIZHAO_NEXT_CONDITION" + ((int) this.m_curSelType)), item2.m_uItemLevel, item2.m_uGaiZhaoLevel) + "]");
                 text5 = (UIText) ele.m_Collection.GetObject("txt_next_level", UIObject.UIObjectType.Text);
                 text5.SetText(string.Format(StringManager.GetString("LEVEL_JI"), item2.m_uGaiZhaoLevel));
                 string[] strArray2 = item2.m_strValue.Split(new char[] { '|' });

@@ -68,7 +68,7 @@ class UIGetRewardsForShow : IGameUI<UIGetRewardsForShow>
             }
             byte itemtype = listItems[i].itemtype;
             uint id = listItems[i].id;
-            uint num = listItems[i].num;
+            uint count = listItems[i].num;
             Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)((int)itemtype), id);
             if (rewardItem != null) {
                 UIIcon uIIcon = (UIIcon)element.m_Collection.GetObject("icon_Award", UIObject.UIObjectType.Icon);
@@ -92,7 +92,7 @@ class UIGetRewardsForShow : IGameUI<UIGetRewardsForShow>
                     }
                 }
                 UIText uIText = (UIText)element.m_Collection.GetObject("text_Award_Num", UIObject.UIObjectType.Text);
-                uIText.SetText("x" + GameCommon.changeShiWan(num));
+                uIText.SetText("x" + GameCommon.changeShiWan(count));
                 UIText uIText2 = (UIText)element.m_Collection.GetObject("text_Award_Name", UIObject.UIObjectType.Text);
                 string strContent = rewardItem.m_strName;
                 uIText2.SetText(GameCommon.GetQualityColor(rewardItem.m_uQuality) + strContent);
@@ -149,12 +149,12 @@ class UIGetRewardsForShow : IGameUI<UIGetRewardsForShow>
         }
         // This is cosine ease-in-out from 0 to 1: (1 − cos(πt/T)) / 2. Example: t = T/2 gives 0.5,
         // so the scale is 0.8.
-        float num = -0.5f * ((float)Math.Cos((double)(3.14159274f * data.m_addTime / data.m_total_time)) - 1f);
-        data.m_showPanel.m_vScale = new Vector3(0.6f + 0.4f * num, 0.6f + 0.4f * num, 0.6f + 0.4f * num);
+        float progress = -0.5f * ((float)Math.Cos((double)(3.14159274f * data.m_addTime / data.m_total_time)) - 1f);
+        data.m_showPanel.m_vScale = new Vector3(0.6f + 0.4f * progress, 0.6f + 0.4f * progress, 0.6f + 0.4f * progress);
         // The same easing moves the panel back by m_total_dir, undoing the offset added in
         // ShowResult.
-        float num2 = (float)data.m_total_dir * -0.5f * ((float)Math.Cos((double)(3.14159274f * data.m_addTime / data.m_total_time)) - 1f);
-        data.m_showPanel.SetPosition(data.m_showPanel.m_fX, data.m_panel_fy - num2);
+        float offsetY = (float)data.m_total_dir * -0.5f * ((float)Math.Cos((double)(3.14159274f * data.m_addTime / data.m_total_time)) - 1f);
+        data.m_showPanel.SetPosition(data.m_showPanel.m_fX, data.m_panel_fy - offsetY);
     }
 
     void CloseUi()

@@ -71,20 +71,20 @@ internal class UIJewelryDaTing : IGameUI<UIJewelryDaTing> {
         }
         var enumerator = (arrayList).GetEnumerator();
         while (enumerator.MoveNext()) {
-            uint num = (uint)enumerator.Current;
-            JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[num];
+            uint shiNvId = (uint)enumerator.Current;
+            JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[shiNvId];
             // A key with no config adds no line, which would shift the index pairing used by
             // SetSelectBag.
             if (jewelryShiNvConfig != null) {
                 uIElement = this.m_listShiNv.AddLine(0,  false, true, -1);
-                uIElement.m_UserData = num;
+                uIElement.m_UserData = shiNvId;
                 uIImage2 = (uIElement.m_Collection.GetObject("image_reddot", UIObject.UIObjectType.Image) as UIImage);
                 uIImage2.SetVisible(false);
                 uIIcon = (uIElement.m_Collection.GetObject("image_head", UIObject.UIObjectType.Icon) as UIIcon);
                 uIImage = (uIElement.m_Collection.GetObject("image_color", UIObject.UIObjectType.Image) as UIImage);
                 // Copied into a local so each click handler keeps its own id rather than sharing
                 // the loop variable.
-                uint temId = num;
+                uint temId = shiNvId;
                 uIImage.m_pCallBack = delegate {
                     this.OnButtonShiNvClick(temId);
                 };
@@ -145,24 +145,24 @@ internal class UIJewelryDaTing : IGameUI<UIJewelryDaTing> {
         JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(this.m_showId);
         if (jewelryShiNvSeverData != null)
         {
-            string text = string.Format(StringManager.GetString("JEWELRY_XIULIAN13"), jewelryShiNvSeverData.m_gift.level, jewelryShiNvConfig.m_closeMaxLevel);
-            this.m_closeTips.SetText(text);
+            string closeTipsText = string.Format(StringManager.GetString("JEWELRY_XIULIAN13"), jewelryShiNvSeverData.m_gift.level, jewelryShiNvConfig.m_closeMaxLevel);
+            this.m_closeTips.SetText(closeTipsText);
             // Fraction of the current level's experience; clamped so a value past the level cap,
             // e.g. 150/100, fills the bar without overflowing.
-            float num = (float)jewelryShiNvSeverData.m_gift.exp / (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(this.m_showId, jewelryShiNvSeverData.m_gift.level);
-            if (num > 1f)
+            float expRatio = (float)jewelryShiNvSeverData.m_gift.exp / (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(this.m_showId, jewelryShiNvSeverData.m_gift.level);
+            if (expRatio > 1f)
             {
-                num = 1f;
+                expRatio = 1f;
             }
-            this.m_closeProgress.SetValue(num);
+            this.m_closeProgress.SetValue(expRatio);
             this.m_closeNumText.SetText(jewelryShiNvSeverData.m_gift.exp.ToString() + "/" + JewelryStoreManage.GetShiNvLevelExpByIDLevel(this.m_showId, jewelryShiNvSeverData.m_gift.level));
         }
         else
         {
             // Without server data the companion is shown at level 0 with the level 1 experience
             // requirement.
-            string text = string.Format(StringManager.GetString("JEWELRY_XIULIAN13"), 0, jewelryShiNvConfig.m_closeMaxLevel);
-            this.m_closeTips.SetText(text);
+            string closeTipsText = string.Format(StringManager.GetString("JEWELRY_XIULIAN13"), 0, jewelryShiNvConfig.m_closeMaxLevel);
+            this.m_closeTips.SetText(closeTipsText);
             this.m_closeProgress.SetValue(0f);
             this.m_closeNumText.SetText(0 + "/" + JewelryStoreManage.GetShiNvLevelExpByIDLevel(this.m_showId, 1u));
         }
@@ -173,48 +173,48 @@ internal class UIJewelryDaTing : IGameUI<UIJewelryDaTing> {
     /// Enlarges the chosen head and scrolls the list so that head is centred.
     /// </summary>
     internal void SetSelectBag(uint id) {
-        float num = 0f;
-        float num2 = 0f;
-        float num3 = 0f;
-        bool flag = false;
+        float scrollPos = 0f;
+        float offset = 0f;
+        float totalSize = 0f;
+        bool found = false;
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryShiNvData.Keys);
         if (arrayList.Count <= 0)
         {
             return;
         }
         // Assumes list lines were added in key order, one per key, as ShowHeadAndModel does.
-        int num4 = 0;
+        int lineIdx = 0;
         var enumerator = (arrayList).GetEnumerator();
         while (enumerator.MoveNext()) {
-            uint num5 = (uint)enumerator.Current;
-            UIList.Element element = this.m_listShiNv.m_ListElement[num4];
-            element.m_Collection.GetObject("shinvstate", UIObject.UIObjectType.Image).SetVisible(num5 == id);
-            element.SetScale((num5 == id) ? 1.1f : 1f);
-            num3 += element.m_fScale * element.m_fSize;
-            if (!flag)
+            uint shiNvId = (uint)enumerator.Current;
+            UIList.Element element = this.m_listShiNv.m_ListElement[lineIdx];
+            element.m_Collection.GetObject("shinvstate", UIObject.UIObjectType.Image).SetVisible(shiNvId == id);
+            element.SetScale((shiNvId == id) ? 1.1f : 1f);
+            totalSize += element.m_fScale * element.m_fSize;
+            if (!found)
             {
-                flag = (num5 == id);
-                if (!flag)
+                found = (shiNvId == id);
+                if (!found)
                 {
                     // Heads before the chosen one add their full scaled size to the offset.
-                    num2 += element.m_fSize * element.m_fScale;
+                    offset += element.m_fSize * element.m_fScale;
                 }
                 else
                 {
                     // For the chosen head only the extra half from enlarging is added, e.g. size
                     // 100 at scale 1.1 adds 5.
-                    num2 += element.m_fSize * (element.m_fScale - 1f) * 0.5f;
+                    offset += element.m_fSize * (element.m_fScale - 1f) * 0.5f;
                 }
             }
-            num4++;
+            lineIdx++;
         }
         // Offset minus half the visible range puts the chosen head in the middle of the view.
-        num = num2 - this.m_listShiNv.m_Scroll.m_fSliderRange / 2f;
-        this.m_listShiNv.m_Scroll.m_fElementRange = num3;
+        scrollPos = offset - this.m_listShiNv.m_Scroll.m_fSliderRange / 2f;
+        this.m_listShiNv.m_Scroll.m_fElementRange = totalSize;
         // The scroll maximum is recomputed because enlarging a head changes the total content
         // length.
         this.m_listShiNv.m_Scroll.m_fSliderMax = this.m_listShiNv.m_Scroll.m_fElementRange - this.m_listShiNv.m_Scroll.m_fSliderRange;
-        this.m_listShiNv.m_Scroll.SetSlider(num, 0.5f, true);
+        this.m_listShiNv.m_Scroll.SetSlider(scrollPos, 0.5f, true);
     }
     internal void ShowPanel() {
         this.UpdateData();

@@ -304,12 +304,12 @@ internal class UIObject3D : UIObject
 		{
 			return m_nForceLayer;
 		}
-		int num = m_pOwner.m_nLayer;
+		int ownerLayer = m_pOwner.m_nLayer;
 		if (m_bUnderUI)
 		{
-			return 18 + num;
+			return 18 + ownerLayer;
 		}
-		return 6 + num;
+		return 6 + ownerLayer;
 	}
 
 	internal override void OnUpdate()
@@ -412,23 +412,23 @@ internal class UIObject3D : UIObject
 		GetWorldPosition(out var fX, out var fY);
 		// Align 1 offsets by half the rect size and 2 by the full size. Example: width 100 with
 		// alignx 1 moves the anchor 50 to the right.
-		float num = m_Rect.m_fRight - m_Rect.m_fLeft;
-		float num2 = m_Rect.m_fBottom - m_Rect.m_fTop;
+		float width = m_Rect.m_fRight - m_Rect.m_fLeft;
+		float height = m_Rect.m_fBottom - m_Rect.m_fTop;
 		if (m_nAlignX == 1)
 		{
-			fX += num / 2f;
+			fX += width / 2f;
 		}
 		else if (m_nAlignX == 2)
 		{
-			fX += num;
+			fX += width;
 		}
 		if (m_nAlignY == 1)
 		{
-			fY += num2 / 2f;
+			fY += height / 2f;
 		}
 		else if (m_nAlignY == 2)
 		{
-			fY += num2;
+			fY += height;
 		}
 		Vector3 position = UIObjectRender.ScreenToWorld(fX, fY, m_fObjectDepth);
 		m_RenderInstance.GetRenderObject().transform.localPosition = position;
@@ -461,9 +461,9 @@ internal class UIObject3D : UIObject
 		}
 		if (strFileName.Contains(";"))
 		{
-			string[] array = strFileName.Split(';');
-			m_RenderInstance = ResourceManager.CreateInstance(array[0], ResourceManager.EParentType.UIObject3D, false, false, true, 0f, m_bLoadDirect);
-			((InstanceSkeleton)m_RenderInstance).SetSkin(array[1]);
+			string[] parts = strFileName.Split(';');
+			m_RenderInstance = ResourceManager.CreateInstance(parts[0], ResourceManager.EParentType.UIObject3D, false, false, true, 0f, m_bLoadDirect);
+			((InstanceSkeleton)m_RenderInstance).SetSkin(parts[1]);
 			m_RenderInstance.PlayAnim("daiji_zhanli", 0.3f);
 		}
 		else
@@ -575,10 +575,10 @@ internal class UIObject3D : UIObject
 			}
 			m_EquipEffectInstance = ResourceManager.CreateInstance(strFilename2, m_RenderInstance, false, false, true, 0f, m_bLoadDirect);
 			m_EquipEffectInstance.SetParentGameObject(config.m_strEffectBone);
-			int num = ((m_nEquipEffectLevel <= 0) ? 0 : (m_nEquipEffectLevel - 1));
-			m_EquipEffectInstance.SetPosition(config.m_vEffectPos[num]);
-			m_EquipEffectInstance.SetRotation(config.m_qRotate[num]);
-			m_EquipEffectInstance.SetScale(config.m_vEffectScale[num]);
+			int placementIndex = ((m_nEquipEffectLevel <= 0) ? 0 : (m_nEquipEffectLevel - 1));
+			m_EquipEffectInstance.SetPosition(config.m_vEffectPos[placementIndex]);
+			m_EquipEffectInstance.SetRotation(config.m_qRotate[placementIndex]);
+			m_EquipEffectInstance.SetScale(config.m_vEffectScale[placementIndex]);
 			m_EquipEffectInstance.SetLayer(GetLayer());
 		}
 		UIManager.RegisterUpdate(this);
@@ -596,26 +596,26 @@ internal class UIObject3D : UIObject
 		{
 			if (m_nEquipEffectLevel > 0 || config.m_strEffect.EndsWith(".prefab.fab"))
 			{
-				string text = config.m_strEffect;
-				if (!text.EndsWith(".prefab.fab"))
+				string effectFile = config.m_strEffect;
+				if (!effectFile.EndsWith(".prefab.fab"))
 				{
-					text += m_nEquipEffectLevel.ToString();
-					text += ".prefab.fab";
+					effectFile += m_nEquipEffectLevel.ToString();
+					effectFile += ".prefab.fab";
 				}
 				// The effect is rebuilt only when the file name changes, so repeating the same
 				// level costs nothing.
-				if (m_EquipEffectInstance == null || m_EquipEffectInstance.GetOwner().m_strFileName != text)
+				if (m_EquipEffectInstance == null || m_EquipEffectInstance.GetOwner().m_strFileName != effectFile)
 				{
 					if (m_EquipEffectInstance != null)
 					{
 						m_EquipEffectInstance.Destroy();
 					}
-					m_EquipEffectInstance = ResourceManager.CreateInstance(text, m_RenderInstance, false, false, true, 0f, m_bLoadDirect);
+					m_EquipEffectInstance = ResourceManager.CreateInstance(effectFile, m_RenderInstance, false, false, true, 0f, m_bLoadDirect);
 					m_EquipEffectInstance.SetParentGameObject(config.m_strEffectBone);
-					int num = ((m_nEquipEffectLevel <= 0) ? 0 : (m_nEquipEffectLevel - 1));
-					m_EquipEffectInstance.SetPosition(config.m_vEffectPos[num]);
-					m_EquipEffectInstance.SetRotation(config.m_qRotate[num]);
-					m_EquipEffectInstance.SetScale(config.m_vEffectScale[num]);
+					int placementIndex = ((m_nEquipEffectLevel <= 0) ? 0 : (m_nEquipEffectLevel - 1));
+					m_EquipEffectInstance.SetPosition(config.m_vEffectPos[placementIndex]);
+					m_EquipEffectInstance.SetRotation(config.m_qRotate[placementIndex]);
+					m_EquipEffectInstance.SetScale(config.m_vEffectScale[placementIndex]);
 					m_EquipEffectInstance.SetLayer(GetLayer());
 				}
 			}

@@ -185,19 +185,19 @@ internal class UIPartnerChipInfo4 : IGameUI<UIPartnerChipInfo4>
             if (!this.m_bHeJi)
             {
                 UIButton button1 = (UIButton) this.m_uiPanel.GetObject("btn_type2", UIObject.UIObjectType.Button);
-                UIText text = (UIText) this.m_uiPanel.GetObject("txt_type2", UIObject.UIObjectType.Text);
+                UIText heJiText = (UIText) this.m_uiPanel.GetObject("txt_type2", UIObject.UIObjectType.Text);
                 button1.SetState(2);
-                text.SetDefaultColor(4289901493u);
+                heJiText.SetDefaultColor(4289901493u);
             }
             UIObject3D t = (UIObject3D) this.m_uiPanel.GetObject("partner3d", UIObject.UIObjectType.Object3D);
             t.Load(pData.m_uModelID, false, 0);
-            UIText text2 = (UIText) this.m_uiPanel.GetObject("txt_jiban_partner", UIObject.UIObjectType.Text);
-            text2.SetText(GameCommon.GetQualityColor(pData.m_strName, pData.m_uQuality));
+            UIText nameText = (UIText) this.m_uiPanel.GetObject("txt_jiban_partner", UIObject.UIObjectType.Text);
+            nameText.SetText(GameCommon.GetQualityColor(pData.m_strName, pData.m_uQuality));
             UIImage i = (UIImage) this.m_uiPanel.GetObject("image_jiban_camp", UIObject.UIObjectType.Image);
             GameCommon.SetCampType(i, pData.m_uCampType);
             UIImage image2 = (UIImage) this.m_uiPanel.GetObject("image_jiban_job", UIObject.UIObjectType.Image);
-            UIText text3 = (UIText) this.m_uiPanel.GetObject("txt_jiban_job", UIObject.UIObjectType.Text);
-            GameCommon.SetRoleType(image2, text3, pData.m_uJobType);
+            UIText jobText = (UIText) this.m_uiPanel.GetObject("txt_jiban_job", UIObject.UIObjectType.Text);
+            GameCommon.SetRoleType(image2, jobText, pData.m_uJobType);
             // Bond IDs are joined by '-', for example "12-34-none" gives bonds 12 and 34; a "none"
             // entry ends the list early.
             string[] strArray = pData.m_strJiBan.Split(new char[] { '-' });
@@ -215,12 +215,12 @@ internal class UIPartnerChipInfo4 : IGameUI<UIPartnerChipInfo4>
                     // Lines are appended, never cleared here, so calling showInfo again on the
                     // same panel adds to the existing rows.
                     UIList.Element element = this.m_JiBanList.AddLine(0, false, true, -1);
-                    UIText text4 = (UIText) element.m_Collection.GetObject("txt_title", UIObject.UIObjectType.Text);
-                    UIText text5 = (UIText) element.m_Collection.GetObject("txt_jiban_info", UIObject.UIObjectType.Text);
+                    UIText titleText = (UIText) element.m_Collection.GetObject("txt_title", UIObject.UIObjectType.Text);
+                    UIText infoText = (UIText) element.m_Collection.GetObject("txt_jiban_info", UIObject.UIObjectType.Text);
                     UIIcon icon = (UIIcon) element.m_Collection.GetObject("icon_partner", UIObject.UIObjectType.Icon);
                     UIButton button = (UIButton) element.m_Collection.GetObject("btn_partner_to_get", UIObject.UIObjectType.Button);
-                    text4.SetText(partnerJiBan.m_strName);
-                    text5.SetText(partnerJiBan.m_strDesc);
+                    titleText.SetText(partnerJiBan.m_strName);
+                    infoText.SetText(partnerJiBan.m_strDesc);
                     icon.Load(partnerJiBan.m_strIcon);
                     // Both the button and the icon end up with no callback.
                     button.m_pCallBack = null;

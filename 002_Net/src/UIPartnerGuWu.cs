@@ -115,26 +115,26 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
     /// 0.225 the scale is 1 + 0.075/0.15*0.5 = 1.25.
     /// </summary>
     private void ScaleAttrTips(float fTime,int nIndex) {
-        float num = 1f;
+        float scale = 1f;
         if (fTime < 0.3f && fTime > 0.15f) {
-            num = 1f + (0.3f - fTime) / 0.15f * 0.5f;
+            scale = 1f + (0.3f - fTime) / 0.15f * 0.5f;
         }
         else if (fTime < 0.15f && fTime > 0f) {
-            num = 1f + fTime / 0.15f * 0.5f;
+            scale = 1f + fTime / 0.15f * 0.5f;
         }
         else if (fTime < 0f) {
             m_nPreAttr[nIndex] = m_nCurAttr[nIndex];
-            m_txtAttr[nIndex].SetFontScale(num);
+            m_txtAttr[nIndex].SetFontScale(scale);
             m_txtAttr[nIndex].SetText(GameCommon.changeWan(m_nCurAttr[nIndex]));
         }
-        if (num > 1f) {
+        if (scale > 1f) {
             // The shown number moves linearly from the previous value to the current one as time
             // runs down. For example, with previous 100, current 200 and fTime 0.15, it shows 100
             // + 0.5*100 = 150. The difference is cast to int so a drop goes downward. At exactly
             // 0.3 or 0.15 the scale stays 1 and the text is not touched for that frame.
-            uint num2 = (uint)((float)m_nPreAttr[nIndex] + (1f - fTime / 0.3f) * (int)(m_nCurAttr[nIndex] - m_nPreAttr[nIndex]));
-            m_txtAttr[nIndex].SetFontScale(num);
-            m_txtAttr[nIndex].SetText(GameCommon.changeWan(num2));
+            uint shownValue = (uint)((float)m_nPreAttr[nIndex] + (1f - fTime / 0.3f) * (int)(m_nCurAttr[nIndex] - m_nPreAttr[nIndex]));
+            m_txtAttr[nIndex].SetFontScale(scale);
+            m_txtAttr[nIndex].SetText(GameCommon.changeWan(shownValue));
         }
     }
     private void OnItemChange() {
@@ -236,16 +236,16 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                     // The attribute string holds exactly four dash-separated numbers: hp, attack,
                     // defence and magic defence. Any other shape leaves the stat texts untouched.
                     if (commodity.m_strAttr != "none") {
-                        string[] array = commodity.m_strAttr.Split('-');
-                        if (array.Length == 4) {
-                            uint num = Convert.ToUInt32(array[0]);
-                            uIText2.SetText("#ce9e6bb" + StringManager.GetString("CUR_HP") + ": #c00f02a+" + num);
-                            num = Convert.ToUInt32(array[1]);
-                            uIText3.SetText("#ce9e6bb" + StringManager.GetString("CUR_ATTC") + ": #c00f02a+" + num);
-                            num = Convert.ToUInt32(array[2]);
-                            uIText4.SetText("#ce9e6bb" + StringManager.GetString("CUR_PDEF") + ": #c00f02a+" + num);
-                            num = Convert.ToUInt32(array[3]);
-                            uIText5.SetText("#ce9e6bb" + StringManager.GetString("CUR_MDEF") + ": #c00f02a+" + num);
+                        string[] attrs = commodity.m_strAttr.Split('-');
+                        if (attrs.Length == 4) {
+                            uint attrValue = Convert.ToUInt32(attrs[0]);
+                            uIText2.SetText("#ce9e6bb" + StringManager.GetString("CUR_HP") + ": #c00f02a+" + attrValue);
+                            attrValue = Convert.ToUInt32(attrs[1]);
+                            uIText3.SetText("#ce9e6bb" + StringManager.GetString("CUR_ATTC") + ": #c00f02a+" + attrValue);
+                            attrValue = Convert.ToUInt32(attrs[2]);
+                            uIText4.SetText("#ce9e6bb" + StringManager.GetString("CUR_PDEF") + ": #c00f02a+" + attrValue);
+                            attrValue = Convert.ToUInt32(attrs[3]);
+                            uIText5.SetText("#ce9e6bb" + StringManager.GetString("CUR_MDEF") + ": #c00f02a+" + attrValue);
                         }
                     }
                 }
@@ -398,15 +398,15 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                 m_txtName.SetText(GameCommon.GetQualityColor(playerPartner.GetName(),playerPartner.m_Config.m_uQuality));
                 // jxlevel holds the tier in the tens digit and the sub-level in the ones digit.
                 // For example, jxlevel 23 gives 2 tier stars and sub-level 3.
-                int num = playerPartner.jxlevel / 10;
-                int num2 = playerPartner.jxlevel % 10;
-                ShowGuWuStars(num);
-                m_txtCurGuWuLevel.SetText(string.Format(StringManager.GetString("GUWU_LEVEL"),num,num2));
+                int tier = playerPartner.jxlevel / 10;
+                int subLevel = playerPartner.jxlevel % 10;
+                ShowGuWuStars(tier);
+                m_txtCurGuWuLevel.SetText(string.Format(StringManager.GetString("GUWU_LEVEL"),tier,subLevel));
                 // The partner level needed to go on is the feature's open level plus 10 per
                 // finished tier. With an open level of 40 and jxlevel 23, that is 40 + 20 = 60.
-                uint num3 = OpenLimit.GetOpenLimit(26u).m_nOpenLevel + (uint)(playerPartner.jxlevel / 10 * 10);
-                if (num3 > playerPartner.m_nLevel) {
-                    m_txtNextNeedLevel.SetText(string.Format(StringManager.GetString("GUWU_NEXT_NEED_LEVEL"),num3));
+                uint needLevel = OpenLimit.GetOpenLimit(26u).m_nOpenLevel + (uint)(playerPartner.jxlevel / 10 * 10);
+                if (needLevel > playerPartner.m_nLevel) {
+                    m_txtNextNeedLevel.SetText(string.Format(StringManager.GetString("GUWU_NEXT_NEED_LEVEL"),needLevel));
                 }
                 GuWu.AttrItem attribute = new GuWu.AttrItem();
                 GuWu.GetGuWuAddAttr(m_strCurPartnerUUID,ref attribute);
@@ -469,11 +469,11 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                         m_txtGuWu.SetDefaultColor(4286611584u);
                     }
                     // This is the tier reached by the next upgrade. It is only labelled up to tier
-                    // 5, and m_AddPercent is read at num - 1, so indices 0..4.
-                    num = playerPartner.jxlevel / 10 + 1;
-                    if (num <= 5) {
-                        m_txtNextGuWuLevel.SetText(StringManager.GetString("GUWU_LEVEL_UP_TO") + string.Format(StringManager.GetString("GUWU_LEVEL"),num,0));
-                        m_txtAttrAdd.SetText("#c66cd00(" + StringManager.GetString("GUWU_ADD_ATRR") + GuWu.m_AddPercent[num - 1] * 100f + "%)");
+                    // 5, and m_AddPercent is read at tier - 1, so indices 0..4.
+                    tier = playerPartner.jxlevel / 10 + 1;
+                    if (tier <= 5) {
+                        m_txtNextGuWuLevel.SetText(StringManager.GetString("GUWU_LEVEL_UP_TO") + string.Format(StringManager.GetString("GUWU_LEVEL"),tier,0));
+                        m_txtAttrAdd.SetText("#c66cd00(" + StringManager.GetString("GUWU_ADD_ATRR") + GuWu.m_AddPercent[tier - 1] * 100f + "%)");
                     }
                     // The growth row is looked up for the next level, jxlevel + 1.
                     GuWu.GuWuGrowthParameter guWuGrowth = GuWu.GetGuWuGrowth((int)playerPartner.m_Config.m_nGuWuID,(int)(playerPartner.jxlevel + 1));
@@ -481,12 +481,12 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                         // The cost string is dash-separated: money, count of item m_nGuWuItemID,
                         // count of duplicate partners, then four slot item ids at fields 3..6.
                         // With fewer than 7 fields the whole cost and slot section is skipped.
-                        string[] array = guWuGrowth.m_strCostItems.Split('-');
-                        if (array.Length >= 7) {
-                            uint num4 = uint.Parse(array[0]);
-                            string text = (RoleInfo.m_uMoney < num4) ? "#cdc4242" : "#c3cea1a";
-                            m_txtCostMoney.SetText(text + GameCommon.changeWan(num4));
-                            int num5 = Convert.ToInt32(array[1]);
+                        string[] costParts = guWuGrowth.m_strCostItems.Split('-');
+                        if (costParts.Length >= 7) {
+                            uint costMoney = uint.Parse(costParts[0]);
+                            string color = (RoleInfo.m_uMoney < costMoney) ? "#cdc4242" : "#c3cea1a";
+                            m_txtCostMoney.SetText(color + GameCommon.changeWan(costMoney));
+                            int needItemCount = Convert.ToInt32(costParts[1]);
                             ItemCommodity.Config costItem = ItemCommodity.GetCommodity(m_nGuWuItemID);
                             m_iconGoods0.Load(costItem.m_strIcon,costItem.m_uQuality,costItem.m_Type);
                             m_iconGoods0.m_pCallBack = delegate {
@@ -497,17 +497,17 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                             if (playerCommodity == null) {
                                 // The player has none of the item, so this shows 0 out of the
                                 // needed count.
-                                m_txtCostGoods0.SetText("#cdc42420/" + num5);
+                                m_txtCostGoods0.SetText("#cdc42420/" + needItemCount);
                             }
                             else {
-                                int num6 = Convert.ToInt32(array[1]);
-                                text = ((ulong)playerCommodity.m_uCount < (ulong)((long)num6)) ? "#cdc4242" : "#c3cea1a";
-                                m_txtCostGoods0.SetText(text + playerCommodity.m_uCount + "/" + num5);
+                                int needCount = Convert.ToInt32(costParts[1]);
+                                color = ((ulong)playerCommodity.m_uCount < (ulong)((long)needCount)) ? "#cdc4242" : "#c3cea1a";
+                                m_txtCostGoods0.SetText(color + playerCommodity.m_uCount + "/" + needItemCount);
                             }
-                            int num7 = Convert.ToInt32(array[2]);
+                            int needPartnerCount = Convert.ToInt32(costParts[2]);
                             // A duplicate count of 0 means the step needs no duplicate partners,
                             // so that cost row is blanked.
-                            if (num7 == 0) {
+                            if (needPartnerCount == 0) {
                                 m_iconGoods1.SetVisible(false);
                                 m_txtCostName1.SetText("");
                                 m_txtCostGoods1.SetText("");
@@ -526,8 +526,8 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                                 // Duplicates are counted by base partner id, leaving out this
                                 // partner itself.
                                 uint otherPartnerCount = FormationManager.GetOtherPartnerCount(basePartnerID,playerPartner.uuid);
-                                text = ((ulong)otherPartnerCount < (ulong)((long)num7)) ? "#cdc4242" : "#c3cea1a";
-                                m_txtCostGoods1.SetText(text + otherPartnerCount + "/" + num7);
+                                color = ((ulong)otherPartnerCount < (ulong)((long)needPartnerCount)) ? "#cdc4242" : "#c3cea1a";
+                                m_txtCostGoods1.SetText(color + otherPartnerCount + "/" + needPartnerCount);
                             }
                             for (int k = 0; k < 4; k++) {
                                 UIManager.UICallBackDelegate pCallBack = null;
@@ -541,7 +541,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                                 // index and equipID are declared inside the loop. Each slot's
                                 // closure therefore captures its own values, not the last
                                 // iteration's.
-                                uint equipID = Convert.ToUInt32(array[k + 3]);
+                                uint equipID = Convert.ToUInt32(costParts[k + 3]);
                                 ItemCommodity.Config commodity = ItemCommodity.GetCommodity(equipID);
                                 if (commodity != null) {
                                     m_Items[k].Load(commodity.m_strIcon);
@@ -554,57 +554,57 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                                         RoleItem.CommodityItem playerCommodity2 = RoleItem.GetPlayerCommodity(equipID);
                                         if (playerCommodity2 != null) {
                                             m_txtItemInfos[k].SetText("#c2ae626" + StringManager.GetString("EQUIP_CAN"));
-                                            UIIcon obj = m_Items[k];
+                                            UIIcon wearIcon = m_Items[k];
                                             if (pCallBack == null) {
                                                 pCallBack = delegate {
                                                     OnOpenEquipUI(index,equipID,EquipPanelType.E_EQUIP_WAER);
                                                 };
                                             }
-                                            obj.m_pCallBack = pCallBack;
+                                            wearIcon.m_pCallBack = pCallBack;
                                             // Only slots whose item the player already owns count
                                             // as fillable for the auto-add button.
                                             m_CanAddIndex.Add(index);
                                         }
                                         else if (commodity.m_strMakeID == "none") {
                                             m_txtItemInfos[k].SetText(StringManager.GetString("DRESSUI_HUOQU"));
-                                            UIIcon obj2 = m_Items[k];
+                                            UIIcon getIcon = m_Items[k];
                                             if (pCallBack2 == null) {
                                                 pCallBack2 = delegate {
                                                     OnOpenEquipUI(index,equipID,EquipPanelType.E_EQUIP_COMPOSE);
                                                 };
                                             }
-                                            obj2.m_pCallBack = pCallBack2;
+                                            getIcon.m_pCallBack = pCallBack2;
                                         }
                                         else if (CheckComposeItem(commodity.m_strMakeID)) {
                                             m_txtItemInfos[k].SetText("#c2ae626" + StringManager.GetString("COMPOSE_CAN"));
-                                            UIIcon obj3 = m_Items[k];
+                                            UIIcon composeIcon = m_Items[k];
                                             if (pCallBack3 == null) {
                                                 pCallBack3 = delegate {
                                                     OnOpenEquipUI(index,equipID,EquipPanelType.E_EQUIP_COMPOSE);
                                                 };
                                             }
-                                            obj3.m_pCallBack = pCallBack3;
+                                            composeIcon.m_pCallBack = pCallBack3;
                                         }
                                         else {
                                             m_txtItemInfos[k].SetText(StringManager.GetString("DRESSUI_HUOQU"));
-                                            UIIcon obj4 = m_Items[k];
+                                            UIIcon getIcon2 = m_Items[k];
                                             if (pCallBack4 == null) {
                                                 pCallBack4 = delegate {
                                                     OnOpenEquipUI(index,equipID,EquipPanelType.E_EQUIP_COMPOSE);
                                                 };
                                             }
-                                            obj4.m_pCallBack = pCallBack4;
+                                            getIcon2.m_pCallBack = pCallBack4;
                                         }
                                     }
                                     else {
                                         m_txtItemInfos[k].SetText("");
-                                        UIIcon obj5 = m_Items[k];
+                                        UIIcon infoIcon = m_Items[k];
                                         if (pCallBack5 == null) {
                                             pCallBack5 = delegate {
                                                 OnOpenEquipUI(index,equipID,EquipPanelType.E_EQUIP_INFO);
                                             };
                                         }
-                                        obj5.m_pCallBack = pCallBack5;
+                                        infoIcon.m_pCallBack = pCallBack5;
                                         // A filled slot is the only state in which the icon is
                                         // enabled. Clicking it only shows item info.
                                         m_Items[k].SetEnable(true);
@@ -617,11 +617,11 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                             }
                             // When some slot can be filled and the upgrade is unlocked, auto-add
                             // replaces the upgrade button. Otherwise the upgrade button shows.
-                            bool flag = m_CanAddIndex.Count > 0 && m_bCanGuWu;
-                            m_uiPanel.SetObjectVisible("btnOK",!flag);
-                            m_uiPanel.SetObjectVisible("txtOK",!flag);
-                            m_uiPanel.SetObjectVisible("btnAutoAdd",flag);
-                            m_uiPanel.SetObjectVisible("txtAutoAdd",flag);
+                            bool canAutoAdd = m_CanAddIndex.Count > 0 && m_bCanGuWu;
+                            m_uiPanel.SetObjectVisible("btnOK",!canAutoAdd);
+                            m_uiPanel.SetObjectVisible("txtOK",!canAutoAdd);
+                            m_uiPanel.SetObjectVisible("btnAutoAdd",canAutoAdd);
+                            m_uiPanel.SetObjectVisible("txtAutoAdd",canAutoAdd);
                         }
                     }
                 }
@@ -658,28 +658,28 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
     /// 2 fields it returns false.
     /// </summary>
     private bool CheckComposeItem(string strMakeID) {
-        bool flag = true;
-        string text = strMakeID;
+        bool hasEnough = true;
+        string makeId = strMakeID;
         char[] separator = new char[1] {
             '-'
         };
-        string[] array = text.Split(separator);
+        string[] parts = makeId.Split(separator);
         bool result;
-        if (array.Length < 2) {
+        if (parts.Length < 2) {
             result = false;
         }
         else {
-            for (int i = 1; i < array.Length; i++) {
-                string text2 = array[i];
+            for (int i = 1; i < parts.Length; i++) {
+                string part = parts[i];
                 char[] separator2 = new char[1] {
                     '|'
                 };
-                string[] array2 = text2.Split(separator2);
-                uint uDefinID = Convert.ToUInt32(array2[0]);
-                uint num = Convert.ToUInt32(array2[1]);
-                flag = (flag && Item.GetItemCount(uDefinID) >= num);
+                string[] pair = part.Split(separator2);
+                uint uDefinID = Convert.ToUInt32(pair[0]);
+                uint needCount = Convert.ToUInt32(pair[1]);
+                hasEnough = (hasEnough && Item.GetItemCount(uDefinID) >= needCount);
             }
-            result = flag;
+            result = hasEnough;
         }
         return result;
     }
@@ -726,58 +726,58 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
     /// material, then money. Returns true only if all pass.
     /// </summary>
     private bool CheckContition() {
-        bool flag = false;
-        bool flag2 = false;
-        bool flag3 = false;
-        bool flag4 = false;
-        bool flag5 = false;
-        bool flag6 = false;
+        bool canUse = false;
+        bool levelOk = false;
+        bool slotsFilled = false;
+        bool hasItems = false;
+        bool hasPartners = false;
+        bool hasMoney = false;
         RolePartner.PartnerItem playerPartner = RolePartner.GetPlayerPartner(m_strCurPartnerUUID);
         if (playerPartner != null) {
-            flag = (playerPartner.m_Config.m_nOpenUse[5] == 1);
+            canUse = (playerPartner.m_Config.m_nOpenUse[5] == 1);
             // This is the same level rule as in ShowBaseInfo: open level + tier*10 <= partner
             // level.
             if (OpenLimit.GetOpenLimit(26u).m_nOpenLevel + playerPartner.jxlevel / 10 * 10 <= playerPartner.m_nLevel) {
-                flag2 = true;
+                levelOk = true;
             }
             GuWu.GuWuGrowthParameter guWuGrowth = GuWu.GetGuWuGrowth((int)playerPartner.m_Config.m_nGuWuID,(int)(playerPartner.jxlevel + 1));
             if (guWuGrowth != null) {
-                string[] array = guWuGrowth.m_strCostItems.Split('-');
-                if (array.Length >= 7) {
-                    uint num = Convert.ToUInt32(array[0]);
-                    if (num <= RoleInfo.m_uMoney) {
-                        flag6 = true;
+                string[] costParts = guWuGrowth.m_strCostItems.Split('-');
+                if (costParts.Length >= 7) {
+                    uint costMoney = Convert.ToUInt32(costParts[0]);
+                    if (costMoney <= RoleInfo.m_uMoney) {
+                        hasMoney = true;
                     }
-                    uint num2 = Convert.ToUInt32(array[1]);
-                    uint num3 = Convert.ToUInt32(array[2]);
+                    uint needItemCount = Convert.ToUInt32(costParts[1]);
+                    uint needPartnerCount = Convert.ToUInt32(costParts[2]);
                     RoleItem.CommodityItem playerCommodity = RoleItem.GetPlayerCommodity(m_nGuWuItemID);
-                    // If the player has none of the material, flag4 stays false.
+                    // If the player has none of the material, hasItems stays false.
                     if (playerCommodity != null) {
-                        flag4 = (playerCommodity.m_uCount >= num2);
+                        hasItems = (playerCommodity.m_uCount >= needItemCount);
                     }
                     uint basePartnerID = Partner.GetBasePartnerID(playerPartner.m_Config.m_uID);
                     uint otherPartnerCount = FormationManager.GetOtherPartnerCount(basePartnerID,m_strCurPartnerUUID);
-                    flag5 = (otherPartnerCount >= num3);
+                    hasPartners = (otherPartnerCount >= needPartnerCount);
                     // The && operator short-circuits, so with fewer than 4 entries the indexing
                     // below is never reached.
-                    flag3 = (playerPartner.jxitems.Count >= 4);
+                    slotsFilled = (playerPartner.jxitems.Count >= 4);
                     for (int i = 0; i < 4; i++) {
                         // All four slots must be filled.
-                        flag3 = (flag3 && playerPartner.jxitems[i] != 0);
+                        slotsFilled = (slotsFilled && playerPartner.jxitems[i] != 0);
                     }
                 }
             }
         }
-        if (!flag) {
+        if (!canUse) {
             TipsManage.ShowTips(StringManager.GetString("COMPOSE_TIPS_NO_FUN"));
         }
-        if (!flag2) {
+        if (!levelOk) {
             TipsManage.ShowTips(StringManager.GetString("COMPOSE_TIPS_LEVEL_LIMIT"));
         }
-        else if (!flag3) {
+        else if (!slotsFilled) {
             TipsManage.ShowTips(StringManager.GetString("COMPOSE_TIPS_ITEM_LIMIT"));
         }
-        else if (!flag5) {
+        else if (!hasPartners) {
             TipsManage.ShowTips(StringManager.GetString("COMPOSE_TIPS_LEVEL_PARTNER"));
             if (playerPartner != null) {
                 ItemCommodity.Config commoditySpByTarget = ItemCommodity.GetCommoditySpByTarget(playerPartner.m_Config.m_uID);
@@ -786,18 +786,18 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                 }
             }
         }
-        else if (!flag4) {
+        else if (!hasItems) {
             TipsManage.ShowTips(StringManager.GetString("COMPOSE_TIPS_LEVEL_GOODS"));
             OnClickToGet(m_nGuWuItemID);
         }
-        else if (!flag6) {
+        else if (!hasMoney) {
             TipsManage.ShowTips(StringManager.GetString("COMPOSE_TIPS_MONEY_LIMIT"));
             // The money get-way screen opens only when no tutorial guide is running.
             if (!GuideManager.ExistGuide()) {
                 OnClickToGet(50001u);
             }
         }
-        return flag && flag2 && flag3 && flag6 && flag4 && flag5;
+        return canUse && levelOk && slotsFilled && hasMoney && hasItems && hasPartners;
     }
     /// <summary>
     /// Returns the first owned partner with this config id that is not in the formation (position
@@ -816,21 +816,21 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
     /// gives an empty string.
     /// </summary>
     private string GetItemAttr(string attr) {
-        string text = "";
+        string attrText = "";
         if (attr != "none") {
-            string[] array = attr.Split('-');
-            if (array.Length == 4) {
-                uint num = Convert.ToUInt32(array[0]);
-                text = text + StringManager.GetString("CUR_HP") + " +" + num;
-                num = Convert.ToUInt32(array[1]);
-                text = text + "\n" + StringManager.GetString("CUR_ATTC") + " +" + num;
-                num = Convert.ToUInt32(array[2]);
-                text = text + "\n" + StringManager.GetString("CUR_PDEF") + " +" + num;
-                num = Convert.ToUInt32(array[3]);
-                text = text + "\n" + StringManager.GetString("CUR_MDEF") + " +" + num;
+            string[] attrs = attr.Split('-');
+            if (attrs.Length == 4) {
+                uint attrValue = Convert.ToUInt32(attrs[0]);
+                attrText = attrText + StringManager.GetString("CUR_HP") + " +" + attrValue;
+                attrValue = Convert.ToUInt32(attrs[1]);
+                attrText = attrText + "\n" + StringManager.GetString("CUR_ATTC") + " +" + attrValue;
+                attrValue = Convert.ToUInt32(attrs[2]);
+                attrText = attrText + "\n" + StringManager.GetString("CUR_PDEF") + " +" + attrValue;
+                attrValue = Convert.ToUInt32(attrs[3]);
+                attrText = attrText + "\n" + StringManager.GetString("CUR_MDEF") + " +" + attrValue;
             }
         }
-        return text;
+        return attrText;
     }
     /// <summary>
     /// Shows a floating tip with the change for stat nType: 0 hp, 1 attack, 2 defence, 3 magic
@@ -865,11 +865,11 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
         }
         // The unsigned difference is cast to int so a drop shows as negative. It is red with no
         // sign for a drop and green with "+" for a rise.
-        int num = (int)(uCurValue - uPreVAlue);
-        if (num != 0) {
-            empty = ((num <= 0) ? "#cff0000" : "#c66cd00");
-            empty2 = ((num <= 0) ? "" : "+");
-            list.Add(string.Format("{0}" + empty3 + "{1}" + num,empty,empty2));
+        int diff = (int)(uCurValue - uPreVAlue);
+        if (diff != 0) {
+            empty = ((diff <= 0) ? "#cff0000" : "#c66cd00");
+            empty2 = ((diff <= 0) ? "" : "+");
+            list.Add(string.Format("{0}" + empty3 + "{1}" + diff,empty,empty2));
         }
         IGameUI<UIMessageList>.Instance(true).ShowList(list,list2,list3);
     }

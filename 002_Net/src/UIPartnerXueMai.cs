@@ -717,41 +717,41 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
             m_listMasterInfo.Clear();
             m_listMasterInfo.m_Rect.m_fTop = m_listMasterInfo.m_fInitY;
 
-            UIObject obj = null;
+            UIObject uiObject = null;
 
             for (int i = 0; i < 9; i++)
             {
-                obj = m_uiPanel.GetObject("im_master_info" + i, UIObject.UIObjectType.Image);
-                if (obj != null)
+                uiObject = m_uiPanel.GetObject("im_master_info" + i, UIObject.UIObjectType.Image);
+                if (uiObject != null)
                 {
-                    obj.m_bVisible = false;
-                    obj.m_Rect.m_fTop = obj.m_fInitY;
-                    obj.m_Rect.m_fBottom = obj.m_Rect.m_fTop + obj.m_fInitHeight;
+                    uiObject.m_bVisible = false;
+                    uiObject.m_Rect.m_fTop = uiObject.m_fInitY;
+                    uiObject.m_Rect.m_fBottom = uiObject.m_Rect.m_fTop + uiObject.m_fInitHeight;
                 }
             }
 
-            obj = m_uiPanel.GetObject("btn_master_close", UIObject.UIObjectType.Button);
-            if (obj != null)
+            uiObject = m_uiPanel.GetObject("btn_master_close", UIObject.UIObjectType.Button);
+            if (uiObject != null)
             {
-                obj.m_bVisible = false;
-                obj.m_Rect.m_fTop = obj.m_fInitY;
-                obj.m_Rect.m_fBottom = obj.m_Rect.m_fTop + obj.m_fInitHeight;
+                uiObject.m_bVisible = false;
+                uiObject.m_Rect.m_fTop = uiObject.m_fInitY;
+                uiObject.m_Rect.m_fBottom = uiObject.m_Rect.m_fTop + uiObject.m_fInitHeight;
             }
 
-            obj = m_uiPanel.GetObject("image_master_close", UIObject.UIObjectType.Image);
-            if (obj != null)
+            uiObject = m_uiPanel.GetObject("image_master_close", UIObject.UIObjectType.Image);
+            if (uiObject != null)
             {
-                obj.m_bVisible = false;
-                obj.m_Rect.m_fTop = obj.m_fInitY;
-                obj.m_Rect.m_fBottom = obj.m_Rect.m_fTop + obj.m_fInitHeight;
+                uiObject.m_bVisible = false;
+                uiObject.m_Rect.m_fTop = uiObject.m_fInitY;
+                uiObject.m_Rect.m_fBottom = uiObject.m_Rect.m_fTop + uiObject.m_fInitHeight;
             }
 
-            obj = m_uiPanel.GetObject("txt_master_close", UIObject.UIObjectType.Text);
-            if (obj != null)
+            uiObject = m_uiPanel.GetObject("txt_master_close", UIObject.UIObjectType.Text);
+            if (uiObject != null)
             {
-                obj.m_bVisible = false;
-                obj.m_Rect.m_fTop = obj.m_fInitY;
-                obj.m_Rect.m_fBottom = obj.m_Rect.m_fTop + obj.m_fInitHeight;
+                uiObject.m_bVisible = false;
+                uiObject.m_Rect.m_fTop = uiObject.m_fInitY;
+                uiObject.m_Rect.m_fBottom = uiObject.m_Rect.m_fTop + uiObject.m_fInitHeight;
             }
 
             m_uiPanel.SetObjectVisible("btn_master_open", true);
@@ -771,27 +771,27 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
 
         for (int i = 0; i < 6; i++)
         {
-            UIImage obj = m_uiPanel.GetObject("im_master_info" + i, UIObject.UIObjectType.Image) as UIImage;
-            obj.m_bVisible = true;
-            obj.m_Rect.m_fTop -= fMoveOffset;
+            UIImage infoImage = m_uiPanel.GetObject("im_master_info" + i, UIObject.UIObjectType.Image) as UIImage;
+            infoImage.m_bVisible = true;
+            infoImage.m_Rect.m_fTop -= fMoveOffset;
 
             if (i < 3)
             {
-                obj.m_Rect.m_fBottom -= fMoveOffset;
+                infoImage.m_Rect.m_fBottom -= fMoveOffset;
             }
         }
 
-        UIButton obj1 = m_uiPanel.GetObject("btn_master_close", UIObject.UIObjectType.Button) as UIButton;
-        obj1.m_Rect.m_fTop -= fMoveOffset;
-        obj1.m_Rect.m_fBottom -= fMoveOffset;
+        UIButton closeButton = m_uiPanel.GetObject("btn_master_close", UIObject.UIObjectType.Button) as UIButton;
+        closeButton.m_Rect.m_fTop -= fMoveOffset;
+        closeButton.m_Rect.m_fBottom -= fMoveOffset;
 
-        UIImage obj2 = m_uiPanel.GetObject("image_master_close", UIObject.UIObjectType.Image) as UIImage;
-        obj2.m_Rect.m_fTop -= fMoveOffset;
-        obj2.m_Rect.m_fBottom -= fMoveOffset;
+        UIImage closeImage = m_uiPanel.GetObject("image_master_close", UIObject.UIObjectType.Image) as UIImage;
+        closeImage.m_Rect.m_fTop -= fMoveOffset;
+        closeImage.m_Rect.m_fBottom -= fMoveOffset;
 
-        UIText obj3 = m_uiPanel.GetObject("txt_master_close", UIObject.UIObjectType.Text) as UIText;
-        obj3.m_Rect.m_fTop -= fMoveOffset;
-        obj3.m_Rect.m_fBottom -= fMoveOffset;
+        UIText closeText = m_uiPanel.GetObject("txt_master_close", UIObject.UIObjectType.Text) as UIText;
+        closeText.m_Rect.m_fTop -= fMoveOffset;
+        closeText.m_Rect.m_fBottom -= fMoveOffset;
 
         UIMeshBuilder.AddBuildMesh(m_uiPanel);
 

@@ -66,9 +66,9 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
         if (ServiceWarManager.m_nArenaBeginTime > 0u && ServiceWarManager.m_nArenaEndTime != 0u) {
             // Subtracting the server time from the end time gives the seconds left. Example: end
             // 1000 and now 940 show 60 seconds.
-            double num = ServiceWarManager.m_nArenaEndTime - RoleInfo.getServerTimeNow();
-            if (num > 0.0) {
-                this.m_txtOverTimes.SetText("#c22f400" + GameCommon.ChangeTime((uint)num));
+            double leftSeconds = ServiceWarManager.m_nArenaEndTime - RoleInfo.getServerTimeNow();
+            if (leftSeconds > 0.0) {
+                this.m_txtOverTimes.SetText("#c22f400" + GameCommon.ChangeTime((uint)leftSeconds));
             }
             else {
                 this.m_txtOverTimes.SetText(StringManager.GetString("SERVICE_WAR_OVER2"));
@@ -101,13 +101,13 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
     {
         // The background moves by the fraction times the part of its height that does not fit on
         // screen. Example: 0.5 × (1600 − 1000) gives −300.
-        float num = -fSlider * (this.m_imageBG.m_Rect.GetHeight() - UIManager.GetUIScreenHeight());
-        float num2 = this.m_imageBG.m_fInitY + num;
-        float num3 = num2 + this.m_imageBG.m_fInitHeight;
+        float offset = -fSlider * (this.m_imageBG.m_Rect.GetHeight() - UIManager.GetUIScreenHeight());
+        float top = this.m_imageBG.m_fInitY + offset;
+        float bottom = top + this.m_imageBG.m_fInitHeight;
         // The offset is applied only while the image still covers the whole screen, so no empty
         // edge shows at either end.
-        if (num2 <= 0f && num3 >= UIManager.GetUIScreenHeight()) {
-            this.m_imageBG.m_Rect.m_fTop = this.m_imageBG.m_fInitY + num;
+        if (top <= 0f && bottom >= UIManager.GetUIScreenHeight()) {
+            this.m_imageBG.m_Rect.m_fTop = this.m_imageBG.m_fInitY + offset;
             this.m_imageBG.m_Rect.m_fBottom = this.m_imageBG.m_Rect.m_fTop + this.m_imageBG.m_fInitHeight;
         }
     }
@@ -209,11 +209,11 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
     {
         // The buy cap is the smaller of the price table length and the VIP allowance, so the price
         // list is never indexed past its end.
-        uint num = Math.Min((uint)ServiceWarConfig.m_ListArenaBuyPrice.Count, RoleInfo.m_Vip.m_uKFArenaTimesBuy);
+        uint buyLimit = Math.Min((uint)ServiceWarConfig.m_ListArenaBuyPrice.Count, RoleInfo.m_Vip.m_uKFArenaTimesBuy);
         // Both values are unsigned. If purchases already exceed the cap, this subtraction wraps to
         // a large number instead of going negative, so the check below only catches exactly zero.
-        uint num2 = num - ServiceWarManager.m_uBuyArenaTimes;
-        if (num2 <= 0u) {
+        uint leftBuyTimes = buyLimit - ServiceWarManager.m_uBuyArenaTimes;
+        if (leftBuyTimes <= 0u) {
             PayManager.ShowChargeBox(StringManager.GetString("BUY_LIMIT_TIPS"));
         }
         else {
@@ -233,22 +233,22 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
         }
         // m_UserData holds the playerId set by ShowOnePalyer. Empty-slot models never get a
         // callback.
-        string text = (string)UIManager.m_pSender.m_UserData;
-        if (string.Empty == text) {
+        string playerId = (string)UIManager.m_pSender.m_UserData;
+        if (string.Empty == playerId) {
             return;
         }
         if (!ServiceWarManager.m_bWar2Invite) {
             TipsManage.ShowTips(StringManager.GetString("SERVICE_WAR_NOT_INVITE"), 2f, false);
             return;
         }
-        double num = ServiceWarManager.m_nArenaEndTime - RoleInfo.getServerTimeNow();
-        if (num <= 0.0) {
+        double leftSeconds = ServiceWarManager.m_nArenaEndTime - RoleInfo.getServerTimeNow();
+        if (leftSeconds <= 0.0) {
             TipsManage.ShowTips(StringManager.GetString("SERVICE_WAR_OVER2"), 2f, false);
         }
         else if (RoleInfo.m_uLevel < 60u) {
             TipsManage.ShowTips(StringManager.GetString("SERVICE_WAR_LEVEL_LIMIT"), 2f, false);
         }
-        else if (text == RoleInfo.m_strGuid) {
+        else if (playerId == RoleInfo.m_strGuid) {
             TipsManage.ShowTips(StringManager.GetString("ARENA_NO_SELECT_SELF"), 2f, false);
         }
         else if (0u == ServiceWarManager.m_uArenaTimes) {
@@ -264,14 +264,14 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
         else {
             // The 2 matches the mode value passed to ShowAddTims and names this arena mode in
             // requests.
-            ServiceWarManager.BeginBattleTarget(text, 2u);
+            ServiceWarManager.BeginBattleTarget(playerId, 2u);
         }
     }
 
     internal void ShowInfo()
     {
-        double num = ServiceWarManager.m_nArenaEndTime - RoleInfo.getServerTimeNow();
-        if (num <= 0.0) {
+        double leftSeconds = ServiceWarManager.m_nArenaEndTime - RoleInfo.getServerTimeNow();
+        if (leftSeconds <= 0.0) {
             this.m_txtOverTimes.SetText(StringManager.GetString("SERVICE_WAR_OVER2"));
             this.m_uiPanel.SetObjectVisible("zm_shuzikuang0", false);
             this.m_uiPanel.SetObjectVisible("zm_shuzikuang1", false);
@@ -280,7 +280,7 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
             this.m_uiPanel.SetObjectVisible("btn_add_times", false);
         }
         else {
-            this.m_txtOverTimes.SetText("#c22f400" + GameCommon.ChangeTime((uint)num));
+            this.m_txtOverTimes.SetText("#c22f400" + GameCommon.ChangeTime((uint)leftSeconds));
         }
         this.m_txtBattleTimes.SetText(StringManager.GetString("SERVICE_WAR_BATTLE_TIMES") + ":" + ServiceWarManager.m_uArenaTimes);
         // Only ranks from 1 to 100 are shown as a number. Zero, or anything above 100, shows the
@@ -302,9 +302,9 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
         // Line template 0 is the podium row with three slots. Any remaining targets go into
         // template 1 rows of six each.
         UIList.Element element = this.m_listPlayers.AddLine(0, false, true, -1);
-        // num2 tracks the scroll offset of the player's own row. It starts past the podium row and
+        // selfOffset tracks the scroll offset of the player's own row. It starts past the podium row and
         // grows row by row until the player is found.
-        float num2 = element.m_fSize;
+        float selfOffset = element.m_fSize;
         bool bIsSelf = false;
         for (int i = 0; i < 3; i++) {
             if (i < this.m_TargetList.Count) {
@@ -319,30 +319,30 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
             }
         }
         if (this.m_TargetList.Count > 3) {
-            int num3 = this.m_TargetList.Count - 3;
+            int restCount = this.m_TargetList.Count - 3;
             // This is a ceiling division of the remaining targets by 6. Example: 7 extra targets
             // need 2 rows.
-            int num4 = (num3 % 6 != 0) ? (num3 / 6 + 1) : (num3 / 6);
-            for (int j = 0; j < num4; j++) {
+            int rowCount = (restCount % 6 != 0) ? (restCount / 6 + 1) : (restCount / 6);
+            for (int j = 0; j < rowCount; j++) {
                 element = this.m_listPlayers.AddLine(1, false, true, -1);
-                bool flag = false;
+                bool isShortRow = false;
                 for (int k = 0; k < 6; k++) {
                     // Index 3 + row×6 + slot skips the three podium entries. Example: row 1, slot
                     // 2 gives index 11.
-                    int num5 = 3 + j * 6 + k;
-                    if (num5 < this.m_TargetList.Count) {
-                        stKFArenaItem stKFArenaItem2 = this.m_TargetList[num5];
+                    int index = 3 + j * 6 + k;
+                    if (index < this.m_TargetList.Count) {
+                        stKFArenaItem stKFArenaItem2 = this.m_TargetList[index];
                         this.ShowOnePalyer(element, stKFArenaItem2, k);
                         if (stKFArenaItem2.playerId == RoleInfo.m_strGuid) {
                             // The offset is moved partway into the row where the player sits, in
                             // proportion to their slot (slot k of 6).
-                            num2 += element.m_fSize * ((float)(k + 1) / 6f);
+                            selfOffset += element.m_fSize * ((float)(k + 1) / 6f);
                             bIsSelf = true;
                         }
                     }
                     else {
                         this.ShowOnePalyer(element, null, k);
-                        if (!flag) {
+                        if (!isShortRow) {
                             if (k == 1) {
                                 // The last row is cut short to fit the number of filled slots.
                                 // These fixed heights are tied to the layout of line template 1.
@@ -360,24 +360,24 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
                             else if (k == 5) {
                                 element.m_fSize = 860f;
                             }
-                            flag = true;
+                            isShortRow = true;
                         }
                     }
                 }
                 // Whole row heights keep adding up until the player's row is reached. Short
                 // (partly filled) rows are not added.
-                if (!bIsSelf && !flag) {
-                    num2 += element.m_fSize;
+                if (!bIsSelf && !isShortRow) {
+                    selfOffset += element.m_fSize;
                 }
             }
         }
         this.m_listPlayers.AdjustSize();
         // The list's visible size is subtracted, which scrolls the list so the player's row lines
         // up with the bottom of the view.
-        float num6 = num2 - this.m_listPlayers.m_fListSize;
-        this.m_listPlayers.m_Scroll.SetSlider(num6, 0f, false);
+        float slider = selfOffset - this.m_listPlayers.m_fListSize;
+        this.m_listPlayers.m_Scroll.SetSlider(slider, 0f, false);
         if (this.m_imageBG != null) {
-            float fSlider = num6 / this.m_listPlayers.m_fElementSize;
+            float fSlider = slider / this.m_listPlayers.m_fElementSize;
             this.SetArenaBGSlider(fSlider);
         }
     }

@@ -271,11 +271,11 @@ internal class UIShopPartner : IGameUI<UIShopPartner>
 				// Activity desc holds a discount fraction; 0.8 gives badge 8, and only 1 to 9 are
 				// shown.
 				float f = float.Parse(act.desc, System.Globalization.CultureInfo.InvariantCulture) * 10f;
-				int num = (int)f;
+				int discount = (int)f;
 				UIImage imgNum = (UIImage)element.m_Collection.GetObject("zhaomu_zhekou_num", UIObject.UIObjectType.Image);
-				if (num > 0 && num < 10)
+				if (discount > 0 && discount < 10)
 				{
-					imgNum.Load("zhaomu_zhekou_num" + num);
+					imgNum.Load("zhaomu_zhekou_num" + discount);
 					bShow = true;
 				}
 			}

@@ -165,37 +165,37 @@ internal static class UITextGenerator
 	{
 		if (UITextGenerator.m_pParseText.m_nRenderCount != 0 && UITextGenerator.m_fLineHeight != 0f)
 		{
-			float num = 0f;
+			float shiftX = 0f;
 			// Line width runs from the left of the first element to the right of the last one
 			// added.
-			float num2 = UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_pParseText.m_nRenderCount - 1].m_Rect.m_fRight - UITextGenerator.m_pParseText.m_Render[(int)((UIntPtr)UITextGenerator.m_uParseLineStart)].m_Rect.m_fLeft;
+			float lineWidth = UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_pParseText.m_nRenderCount - 1].m_Rect.m_fRight - UITextGenerator.m_pParseText.m_Render[(int)((UIntPtr)UITextGenerator.m_uParseLineStart)].m_Rect.m_fLeft;
 			// Flag 64 centres the line, flag 16 right-aligns it; neither means left.
 			if ((UITextGenerator.m_pParseText.m_uAlign & 64u) != 0u)
 			{
 				// Example: box 200, line 150 gives a shift of 25.
-				num = (UITextGenerator.m_pParseText.m_fWidth - num2) / 2f;
+				shiftX = (UITextGenerator.m_pParseText.m_fWidth - lineWidth) / 2f;
 			}
 			else if ((UITextGenerator.m_pParseText.m_uAlign & 16u) != 0u)
 			{
-				num = UITextGenerator.m_pParseText.m_fWidth - num2;
+				shiftX = UITextGenerator.m_pParseText.m_fWidth - lineWidth;
 			}
-			if (UITextGenerator.m_pParseText.m_fRenderWidth < num2)
+			if (UITextGenerator.m_pParseText.m_fRenderWidth < lineWidth)
 			{
-				UITextGenerator.m_pParseText.m_fRenderWidth = num2;
+				UITextGenerator.m_pParseText.m_fRenderWidth = lineWidth;
 			}
 			// Walks up to m_nRenderCount only; the null check skips empty slots.
-			for (uint num3 = UITextGenerator.m_uParseLineStart; num3 < (uint)UITextGenerator.m_pParseText.m_nRenderCount; num3 += 1u)
+			for (uint renderIdx = UITextGenerator.m_uParseLineStart; renderIdx < (uint)UITextGenerator.m_pParseText.m_nRenderCount; renderIdx += 1u)
 			{
-				UIText.TextElementRender textElementRender = UITextGenerator.m_pParseText.m_Render[(int)((UIntPtr)num3)];
+				UIText.TextElementRender textElementRender = UITextGenerator.m_pParseText.m_Render[(int)((UIntPtr)renderIdx)];
 				if (textElementRender != null)
 				{
-					textElementRender.m_Rect.m_fLeft += num;
-					textElementRender.m_Rect.m_fRight += num;
+					textElementRender.m_Rect.m_fLeft += shiftX;
+					textElementRender.m_Rect.m_fRight += shiftX;
 					// Shorter elements move down by the gap to the tallest one, e.g. a 16-high
 					// glyph on a 24-high line drops 8.
-					float num4 = UITextGenerator.m_fLineHeight - textElementRender.m_fHeight;
-					textElementRender.m_Rect.m_fTop += num4;
-					textElementRender.m_Rect.m_fBottom += num4;
+					float dropY = UITextGenerator.m_fLineHeight - textElementRender.m_fHeight;
+					textElementRender.m_Rect.m_fTop += dropY;
+					textElementRender.m_Rect.m_fBottom += dropY;
 				}
 			}
 		}
@@ -235,21 +235,21 @@ internal static class UITextGenerator
 				if (UITextGenerator.m_nPrevSpace >= 0 && UITextGenerator.m_nPrevSpace < UITextGenerator.m_pParseText.m_nRenderCount)
 				{
 					UITextGenerator.m_uParseLineStart = (uint)UITextGenerator.m_nPrevSpace;
-					float num = 0f;
+					float shiftX = 0f;
 					if (UITextGenerator.m_nPrevSpace > 0)
 					{
 						// Offset that brings the word's first element back to the left margin,
 						// measured from where it was placed at its own left bearing.
-						num = (float)UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_nPrevSpace].m_Rect.m_fLeft - UITextGenerator.m_nPrevSpaceX;
+						shiftX = (float)UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_nPrevSpace].m_Rect.m_fLeft - UITextGenerator.m_nPrevSpaceX;
 					}
-					float num2 = UITextGenerator.m_fParseY - fParseY;
+					float shiftY = UITextGenerator.m_fParseY - fParseY;
 					for (int i = UITextGenerator.m_nPrevSpace; i < UITextGenerator.m_pParseText.m_nRenderCount; i++)
 					{
 						UIText.TextElementRender textElementRender = UITextGenerator.m_pParseText.m_Render[i];
-						textElementRender.m_Rect.m_fLeft -= num;
-						textElementRender.m_Rect.m_fRight -= num;
-						textElementRender.m_Rect.m_fTop += num2;
-						textElementRender.m_Rect.m_fBottom += num2;
+						textElementRender.m_Rect.m_fLeft -= shiftX;
+						textElementRender.m_Rect.m_fRight -= shiftX;
+						textElementRender.m_Rect.m_fTop += shiftY;
+						textElementRender.m_Rect.m_fBottom += shiftY;
 						// The cursor ends just after the last moved element, so the new element
 						// follows the carried word.
 						UITextGenerator.m_fParseX = textElementRender.m_Rect.m_fRight + UITextGenerator.m_pParseText.m_fTextSpace;
@@ -262,12 +262,12 @@ internal static class UITextGenerator
 		// reallocated. An empty array would stay empty after doubling.
 		if ((long)UITextGenerator.m_pParseText.m_nRenderCount >= (long)((ulong)UITextGenerator.m_pParseText.m_Render.LongLength))
 		{
-			UIText.TextElementRender[] array = new UIText.TextElementRender[UITextGenerator.m_pParseText.m_Render.Length * 2];
+			UIText.TextElementRender[] grownRender = new UIText.TextElementRender[UITextGenerator.m_pParseText.m_Render.Length * 2];
 			for (int j = 0; j < UITextGenerator.m_pParseText.m_Render.Length; j++)
 			{
-				array[j] = UITextGenerator.m_pParseText.m_Render[j];
+				grownRender[j] = UITextGenerator.m_pParseText.m_Render[j];
 			}
-			UITextGenerator.m_pParseText.m_Render = array;
+			UITextGenerator.m_pParseText.m_Render = grownRender;
 		}
 		if (UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_pParseText.m_nRenderCount] == null)
 		{
@@ -286,9 +286,9 @@ internal static class UITextGenerator
 		}
 		UIText.TextElementRender[] render = UITextGenerator.m_pParseText.m_Render;
 		UIText pParseText = UITextGenerator.m_pParseText;
-		int num3;
-		pParseText.m_nRenderCount = (num3 = pParseText.m_nRenderCount) + 1;
-		UIText.TextElementRender textElementRender2 = render[num3];
+		int renderIdx;
+		pParseText.m_nRenderCount = (renderIdx = pParseText.m_nRenderCount) + 1;
+		UIText.TextElementRender textElementRender2 = render[renderIdx];
 		textElementRender2.m_fHeight = fHeight;
 		textElementRender2.m_Render = uiRender;
 		textElementRender2.m_uColor = UITextGenerator.m_uParseColor;
@@ -386,35 +386,35 @@ internal static class UITextGenerator
 		}
 		else
 		{
-			UITextGenerator.TextRender text2 = UITextGenerator.GetText(text);
-			float num;
-			float num2;
-			float num3;
-			float num4;
-			if (text2 != null)
+			UITextGenerator.TextRender glyph = UITextGenerator.GetText(text);
+			float left;
+			float top;
+			float right;
+			float bottom;
+			if (glyph != null)
 			{
-				num = (float)text2.m_nLeft * UITextGenerator.m_fParseScale;
-				num2 = (float)text2.m_nTop * UITextGenerator.m_fParseScale;
-				num3 = num + (float)text2.m_nWidth * UITextGenerator.m_fParseScale;
-				num4 = num2 + (float)text2.m_nHeight * UITextGenerator.m_fParseScale;
+				left = (float)glyph.m_nLeft * UITextGenerator.m_fParseScale;
+				top = (float)glyph.m_nTop * UITextGenerator.m_fParseScale;
+				right = left + (float)glyph.m_nWidth * UITextGenerator.m_fParseScale;
+				bottom = top + (float)glyph.m_nHeight * UITextGenerator.m_fParseScale;
 				// Rotated text swaps width and height so the box matches the turned glyph.
 				if (UITextGenerator.m_pParseText.m_nRotate != 0)
 				{
-					num3 = num + (float)text2.m_nHeight * UITextGenerator.m_fParseScale;
-					num4 = num2 + (float)text2.m_nWidth * UITextGenerator.m_fParseScale;
+					right = left + (float)glyph.m_nHeight * UITextGenerator.m_fParseScale;
+					bottom = top + (float)glyph.m_nWidth * UITextGenerator.m_fParseScale;
 				}
 			}
 			else
 			{
 				// Without a cached glyph a blank square of one font size is reserved.
-				num = 0f;
-				num2 = 0f;
-				num3 = (float)UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
-				num4 = (float)UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
+				left = 0f;
+				top = 0f;
+				right = (float)UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
+				bottom = (float)UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
 			}
 			// Line height uses the base font size times the scale, not the glyph's own height, so
 			// every glyph on a line shares a baseline.
-			UITextGenerator.AddRender(text2, UITextGenerator.m_fParseScale * (float)UITextGenerator.m_uFontSize, num, num2, num3, num4);
+			UITextGenerator.AddRender(glyph, UITextGenerator.m_fParseScale * (float)UITextGenerator.m_uFontSize, left, top, right, bottom);
 			result = true;
 		}
 		return result;
@@ -442,9 +442,9 @@ internal static class UITextGenerator
 			{
 				// UVs are fractions of the texture and are multiplied by 1024, so a 1024-pixel
 				// atlas shows at scale 1; e.g. a UV height of 0.03125 gives 32 pixels.
-				float num = UITextGenerator.m_fParseScale * 1024f;
-				float height = renderConfig.m_rcUV.GetHeight() * num;
-				UIText.TextElementRender textElementRender = UITextGenerator.AddRender(renderConfig, height, 0f, 0f, renderConfig.m_rcUV.GetWidth() * num, height);
+				float uvScale = UITextGenerator.m_fParseScale * 1024f;
+				float height = renderConfig.m_rcUV.GetHeight() * uvScale;
+				UIText.TextElementRender textElementRender = UITextGenerator.AddRender(renderConfig, height, 0f, 0f, renderConfig.m_rcUV.GetWidth() * uvScale, height);
 				if (textElementRender != null)
 				{
 					// Icons are drawn untinted instead of taking the current text colour.
@@ -466,11 +466,11 @@ internal static class UITextGenerator
 		if (textElementRender != null && str.Length > 1)
 		{
 			List<UIRender> list = new List<UIRender>();
-			int num = 0;
+			int frameIdx = 0;
 			// Starts at index 0, so the first frame is also part of the animation loop.
-			while (num < str.Length)
+			while (frameIdx < str.Length)
 			{
-				UIRender renderConfig = UIManager.GetRenderConfig(str[num]);
+				UIRender renderConfig = UIManager.GetRenderConfig(str[frameIdx]);
 				if (renderConfig != null)
 				{
 					if (renderConfig.m_pOwner.m_CacheType == UITexture.CacheType.All)
@@ -478,7 +478,7 @@ internal static class UITextGenerator
 						list.Add(renderConfig);
 					}
 				}
-				num++;
+				frameIdx++;
 			}
 			if (list.Count > 1)
 			{
@@ -494,15 +494,15 @@ internal static class UITextGenerator
 	{
 		if (strName != null && strName.Length != 0)
 		{
-			string[] array = strName.Split(new char[]
+			string[] frameNames = strName.Split(new char[]
 			{
 				','
 			});
-			if (array != null)
+			if (frameNames != null)
 			{
-				if (array.Length != 0)
+				if (frameNames.Length != 0)
 				{
-					UITextGenerator.AddFrame(array);
+					UITextGenerator.AddFrame(frameNames);
 				}
 			}
 		}
@@ -515,14 +515,14 @@ internal static class UITextGenerator
 	/// </summary>
 	private static string GetMarker(string strText, ref int nIndex, char szMarker)
 	{
-		int num = nIndex;
+		int start = nIndex;
 		string result;
 		for (int i = nIndex + 1; i < strText.Length - 1; i++)
 		{
 			if (strText[i] == '#' && strText[i + 1] == szMarker)
 			{
 				nIndex = i + 2;
-				result = strText.Substring(num, i - num);
+				result = strText.Substring(start, i - start);
 				return result;
 			}
 		}
@@ -546,14 +546,14 @@ internal static class UITextGenerator
 		{
 			// Scale relative to the atlas font; e.g. size 24 on a 16-point font with scale 1 gives
 			// 1.5.
-			float num = (float)pText.m_uFontSize / (float)UITextGenerator.m_uFontSize * pText.m_fScale;
+			float baseScale = (float)pText.m_uFontSize / (float)UITextGenerator.m_uFontSize * pText.m_fScale;
 			UITextGenerator.m_pParseText = pText;
 			UITextGenerator.m_fParseX = 0f;
 			UITextGenerator.m_fParseY = 0f;
 			UITextGenerator.m_fLineHeight = 0f;
 			UITextGenerator.m_uParseColor = pText.m_uColor;
 			UITextGenerator.m_uParseLineStart = 0u;
-			UITextGenerator.m_fParseScale = num;
+			UITextGenerator.m_fParseScale = baseScale;
 			UITextGenerator.m_nPrevSpace = -1;
 			pText.m_nRenderCount = 0;
 			pText.m_fRenderWidth = 0f;
@@ -606,7 +606,7 @@ internal static class UITextGenerator
 						UITextGenerator.m_uParseColor = pText.m_uColor;
 						continue;
 					case 'S':
-						UITextGenerator.m_fParseScale = num;
+						UITextGenerator.m_fParseScale = baseScale;
 						continue;
 					case 'a':
 					{
@@ -644,17 +644,17 @@ internal static class UITextGenerator
 						string marker = UITextGenerator.GetMarker(strText, ref i, 'H');
 						if (marker != null)
 						{
-							int num2 = marker.IndexOf(',');
+							int commaIdx = marker.IndexOf(',');
 							// Needs a non-empty label before the comma; otherwise the whole tag
 							// draws nothing.
-							if (num2 > 0)
+							if (commaIdx > 0)
 							{
-								string text = marker.Substring(0, num2);
-								string strParmeter = marker.Substring(num2 + 1);
+								string label = marker.Substring(0, commaIdx);
+								string strParmeter = marker.Substring(commaIdx + 1);
 								int nRenderCount = UITextGenerator.m_pParseText.m_nRenderCount;
-								for (int j = 0; j < text.Length; j++)
+								for (int j = 0; j < label.Length; j++)
 								{
-									UITextGenerator.AddText(text[j]);
+									UITextGenerator.AddText(label[j]);
 								}
 								// Every element added for the label gets the same parameter and
 								// click handler.
@@ -702,11 +702,11 @@ internal static class UITextGenerator
 							i += 5;
 							if ((double)UITextGenerator.m_fParseScale == 0.0)
 							{
-								UITextGenerator.m_fParseScale = num;
+								UITextGenerator.m_fParseScale = baseScale;
 							}
 							else
 							{
-								UITextGenerator.m_fParseScale *= num;
+								UITextGenerator.m_fParseScale *= baseScale;
 							}
 						}
 						continue;
@@ -715,17 +715,17 @@ internal static class UITextGenerator
 					// "#7" or "#12" picks an emoticon; a third digit is drawn as text.
 					if (c >= '0' && c <= '9')
 					{
-						int num3 = (int)(c - '0');
+						int faceIdx = (int)(c - '0');
 						if (i < strText.Length)
 						{
 							char c2 = strText[i];
 							if (c2 >= '0' && c2 <= '9')
 							{
 								i++;
-								num3 = num3 * 10 + (int)(c2 - '0');
+								faceIdx = faceIdx * 10 + (int)(c2 - '0');
 							}
 						}
-						FaceAnim.Config anim = FaceAnim.GetAnim((uint)num3);
+						FaceAnim.Config anim = FaceAnim.GetAnim((uint)faceIdx);
 						if (anim != null)
 						{
 							UITextGenerator.AddFrame(anim.m_strImage);
@@ -742,24 +742,24 @@ internal static class UITextGenerator
 				}
 			}
 			float fHeight = pText.m_fHeight;
-			float num4 = 0f;
+			float offsetY = 0f;
 			// Flag 128 centres vertically, flag 2 aligns to the bottom; this runs before
 			// AdjustLine, which only shifts the last line.
 			if ((pText.m_uAlign & 128u) != 0u)
 			{
-				num4 = (fHeight - pText.m_fRenderHeight) / 2f;
+				offsetY = (fHeight - pText.m_fRenderHeight) / 2f;
 			}
 			else if ((pText.m_uAlign & 2u) != 0u)
 			{
-				num4 = fHeight - pText.m_fRenderHeight;
+				offsetY = fHeight - pText.m_fRenderHeight;
 			}
-			if (num4 != 0f)
+			if (offsetY != 0f)
 			{
 				for (int m = 0; m < pText.m_nRenderCount; m++)
 				{
 					UIText.TextElementRender textElementRender = pText.m_Render[m];
-					textElementRender.m_Rect.m_fTop += num4;
-					textElementRender.m_Rect.m_fBottom += num4;
+					textElementRender.m_Rect.m_fTop += offsetY;
+					textElementRender.m_Rect.m_fBottom += offsetY;
 				}
 			}
 			// Closes the last line, which never saw a wrap or newline.

@@ -99,18 +99,18 @@ internal class UITexture
 		// another sheet follows, and false means the table has ended.
 		while (csv.NextLine())
 		{
-			string text = csv.NextString();
-			if (text == "texture")
+			string key = csv.NextString();
+			if (key == "texture")
 			{
 				return true;
 			}
-			if (text == null || text.Length == 0)
+			if (key == null || key.Length == 0)
 			{
 				continue;
 			}
 			UIRender uIRender = new UIRender();
 			uIRender.m_pOwner = this;
-			uIRender.m_strKey = text;
+			uIRender.m_strKey = key;
 			// Pixel rects are turned into 0..1 UVs using the size of the sheet.
 			uIRender.m_rcUV.m_fLeft = (float)csv.NextFloat() / (float)m_nWidth;
 			uIRender.m_rcUV.m_fTop = (float)csv.NextFloat() / (float)m_nHeight;
@@ -151,22 +151,22 @@ internal class UITexture
 		{
 			return true;
 		}
-		int num = (int)Mathf.Sqrt(m_ClickMask.Length);
+		int maskSize = (int)Mathf.Sqrt(m_ClickMask.Length);
 		// Map the click point from screen rect to sheet UV, then to a cell of the square click
 		// mask; a mask of 4096 bytes is a 64x64 grid.
-		float num2 = render.m_rcUV.m_fLeft + (x - rc.m_fLeft) / rc.GetWidth() * render.m_rcUV.GetWidth();
-		float num3 = render.m_rcUV.m_fTop + (y - rc.m_fTop) / rc.GetHeight() * render.m_rcUV.GetHeight();
-		int num4 = (int)(num2 * (float)num);
-		int num5 = (int)(num3 * (float)num);
+		float u = render.m_rcUV.m_fLeft + (x - rc.m_fLeft) / rc.GetWidth() * render.m_rcUV.GetWidth();
+		float v = render.m_rcUV.m_fTop + (y - rc.m_fTop) / rc.GetHeight() * render.m_rcUV.GetHeight();
+		int cellX = (int)(u * (float)maskSize);
+		int cellY = (int)(v * (float)maskSize);
 		// Points whose UV falls outside the sheet miss the mask entirely and are rejected rather
 		// than read out of range.
-		if (num4 < 0 || num4 >= num || num5 < 0 || num5 >= num)
+		if (cellX < 0 || cellX >= maskSize || cellY < 0 || cellY >= maskSize)
 		{
 			return false;
 		}
 		// A cell counts as clickable only above 10, so faint edge pixels of the mask do not take
 		// clicks.
-		return m_ClickMask[num5 * num + num4] > 10;
+		return m_ClickMask[cellY * maskSize + cellX] > 10;
 	}
 
 	internal bool ExistPanel(UIPanel pPanel)
@@ -204,13 +204,13 @@ internal class UITexture
 		// Assumes the four vertices of the quad were just added in the order top-left, top-right,
 		// bottom-left, bottom-right; the two triangles share the diagonal between vertices 1 and
 		// 2.
-		int num = m_ListVertex.Count - 4;
-		m_ListIndex.Add(num);
-		m_ListIndex.Add(num + 2);
-		m_ListIndex.Add(num + 1);
-		m_ListIndex.Add(num + 1);
-		m_ListIndex.Add(num + 2);
-		m_ListIndex.Add(num + 3);
+		int firstIndex = m_ListVertex.Count - 4;
+		m_ListIndex.Add(firstIndex);
+		m_ListIndex.Add(firstIndex + 2);
+		m_ListIndex.Add(firstIndex + 1);
+		m_ListIndex.Add(firstIndex + 1);
+		m_ListIndex.Add(firstIndex + 2);
+		m_ListIndex.Add(firstIndex + 3);
 	}
 
 	private void AddColor(Color32 color, float fColorPercent)
@@ -235,10 +235,10 @@ internal class UITexture
 		AddVertex(pRect.m_pObject.m_Matrix, x1, y1, pRect.m_pObject.m_fDepth, u1, 1f - v1);
 		AddVertex(pRect.m_pObject.m_Matrix, x2, y2, pRect.m_pObject.m_fDepth, u2, 1f - v2);
 		AddVertex(pRect.m_pObject.m_Matrix, x3, y3, pRect.m_pObject.m_fDepth, u3, 1f - v3);
-		int num = m_ListVertex.Count - 3;
-		m_ListIndex.Add(num);
-		m_ListIndex.Add(num + 2);
-		m_ListIndex.Add(num + 1);
+		int firstIndex = m_ListVertex.Count - 3;
+		m_ListIndex.Add(firstIndex);
+		m_ListIndex.Add(firstIndex + 2);
+		m_ListIndex.Add(firstIndex + 1);
 		Color32 color = pRect.m_Color;
 		Color item = new Color((float)(int)color.r / 255f, (float)(int)color.g / 255f, (float)(int)color.b / 255f, (float)(int)color.a / 255f);
 		if (pRect.m_pObject.m_pOwner.m_fColorPercent != 1f)
@@ -281,182 +281,182 @@ internal class UITexture
 			{
 				continue;
 			}
-			float num = uIBuildingRenderRect.m_rc.m_fLeft;
-			float num2 = uIBuildingRenderRect.m_rc.m_fTop;
-			float num3 = uIBuildingRenderRect.m_rc.m_fRight;
-			float num4 = uIBuildingRenderRect.m_rc.m_fBottom;
-			float num5 = uIBuildingRenderRect.m_pRender.m_rcUV.m_fLeft;
-			float num6 = uIBuildingRenderRect.m_pRender.m_rcUV.m_fTop;
-			float num7 = uIBuildingRenderRect.m_pRender.m_rcUV.m_fRight;
-			float num8 = uIBuildingRenderRect.m_pRender.m_rcUV.m_fBottom;
-			if (num >= num3 || num2 >= num4)
+			float left = uIBuildingRenderRect.m_rc.m_fLeft;
+			float top = uIBuildingRenderRect.m_rc.m_fTop;
+			float right = uIBuildingRenderRect.m_rc.m_fRight;
+			float bottom = uIBuildingRenderRect.m_rc.m_fBottom;
+			float uLeft = uIBuildingRenderRect.m_pRender.m_rcUV.m_fLeft;
+			float vTop = uIBuildingRenderRect.m_pRender.m_rcUV.m_fTop;
+			float uRight = uIBuildingRenderRect.m_pRender.m_rcUV.m_fRight;
+			float vBottom = uIBuildingRenderRect.m_pRender.m_rcUV.m_fBottom;
+			if (left >= right || top >= bottom)
 			{
 				continue;
 			}
 			// A negative percent turns radial fill off and the image is drawn as a plain quad.
 			if (uIBuildingRenderRect.m_pObject.m_eType == UIObject.UIObjectType.Image && ((UIImage)uIBuildingRenderRect.m_pObject).m_fPercent >= 0f)
 			{
-				float num9 = (num3 + num) / 2f;
-				float num10 = (num4 + num2) / 2f;
-				float num11 = (num7 + num5) / 2f;
-				float num12 = (num8 + num6) / 2f;
+				float centerX = (right + left) / 2f;
+				float centerY = (bottom + top) / 2f;
+				float centerU = (uRight + uLeft) / 2f;
+				float centerV = (vBottom + vTop) / 2f;
 				float fPercent = ((UIImage)uIBuildingRenderRect.m_pObject).m_fPercent;
 				if (((UIImage)uIBuildingRenderRect.m_pObject).m_bPercentInverse)
 				{
 					// Radial fill in eight sectors of 0.125 each, sweeping clockwise from top
-					// centre; each sector is a triangle from the centre, and num13 is how far the
+					// centre; each sector is a triangle from the centre, and inverseSectorFill is how far the
 					// moving edge has travelled along that sector, capped at 1. For fPercent 0.3
 					// the first two sectors are full and the third is filled to 0.4.
-					float num13 = Mathf.Min(fPercent / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num2, num11, num6, num9 + (num3 - num9) * num13, num2, num11 + (num7 - num11) * num13, num6, num9, num10, num11, num12);
+					float inverseSectorFill = Mathf.Min(fPercent / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, top, centerU, vTop, centerX + (right - centerX) * inverseSectorFill, top, centerU + (uRight - centerU) * inverseSectorFill, vTop, centerX, centerY, centerU, centerV);
 					if (fPercent <= 0.125f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.125f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num3, num2, num7, num6, num3, num2 + (num10 - num2) * num13, num7, num6 + (num12 - num6) * num13);
+					inverseSectorFill = Mathf.Min((fPercent - 0.125f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, right, top, uRight, vTop, right, top + (centerY - top) * inverseSectorFill, uRight, vTop + (centerV - vTop) * inverseSectorFill);
 					if (fPercent <= 0.25f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.25f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num3, num10, num7, num12, num3, num10 + (num4 - num10) * num13, num7, num12 + (num8 - num12) * num13);
+					inverseSectorFill = Mathf.Min((fPercent - 0.25f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, right, centerY, uRight, centerV, right, centerY + (bottom - centerY) * inverseSectorFill, uRight, centerV + (vBottom - centerV) * inverseSectorFill);
 					if (fPercent <= 0.375f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.375f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num3, num4, num7, num8, num3 + (num9 - num3) * num13, num4, num7 + (num11 - num7) * num13, num8);
+					inverseSectorFill = Mathf.Min((fPercent - 0.375f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, right, bottom, uRight, vBottom, right + (centerX - right) * inverseSectorFill, bottom, uRight + (centerU - uRight) * inverseSectorFill, vBottom);
 					if (fPercent <= 0.5f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.5f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num9, num4, num11, num8, num9 + (num - num9) * num13, num4, num11 + (num5 - num11) * num13, num8);
+					inverseSectorFill = Mathf.Min((fPercent - 0.5f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, centerX, bottom, centerU, vBottom, centerX + (left - centerX) * inverseSectorFill, bottom, centerU + (uLeft - centerU) * inverseSectorFill, vBottom);
 					if (fPercent <= 0.625f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.625f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num, num4, num5, num8, num, num4 + (num10 - num4) * num13, num5, num8 + (num12 - num8) * num13);
+					inverseSectorFill = Mathf.Min((fPercent - 0.625f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, left, bottom, uLeft, vBottom, left, bottom + (centerY - bottom) * inverseSectorFill, uLeft, vBottom + (centerV - vBottom) * inverseSectorFill);
 					if (fPercent <= 0.75f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.75f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num, num10, num5, num12, num, num10 + (num2 - num10) * num13, num5, num12 + (num6 - num12) * num13);
+					inverseSectorFill = Mathf.Min((fPercent - 0.75f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, left, centerY, uLeft, centerV, left, centerY + (top - centerY) * inverseSectorFill, uLeft, centerV + (vTop - centerV) * inverseSectorFill);
 					if (fPercent <= 0.875f)
 					{
 						continue;
 					}
-					num13 = Mathf.Min((fPercent - 0.875f) / 0.125f, 1f);
-					AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num, num2, num5, num6, num + (num9 - num) * num13, num2, num5 + (num11 - num5) * num13, num6);
+					inverseSectorFill = Mathf.Min((fPercent - 0.875f) / 0.125f, 1f);
+					AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, left, top, uLeft, vTop, left + (centerX - left) * inverseSectorFill, top, uLeft + (centerU - uLeft) * inverseSectorFill, vTop);
 					continue;
 				}
 				// Same eight-sector fill as above but sweeping the other way, from top centre
 				// towards the left edge.
-				float num14 = Mathf.Min(fPercent / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num2, num11, num6, num9 + (num - num9) * num14, num2, num11 + (num5 - num11) * num14, num6, num9, num10, num11, num12);
+				float sectorFill = Mathf.Min(fPercent / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, top, centerU, vTop, centerX + (left - centerX) * sectorFill, top, centerU + (uLeft - centerU) * sectorFill, vTop, centerX, centerY, centerU, centerV);
 				if (fPercent <= 0.125f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.125f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num, num2, num5, num6, num, num2 + (num10 - num2) * num14, num5, num6 + (num12 - num6) * num14);
+				sectorFill = Mathf.Min((fPercent - 0.125f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, left, top, uLeft, vTop, left, top + (centerY - top) * sectorFill, uLeft, vTop + (centerV - vTop) * sectorFill);
 				if (fPercent <= 0.25f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.25f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num, num10, num5, num12, num, num10 + (num4 - num10) * num14, num5, num12 + (num8 - num12) * num14);
+				sectorFill = Mathf.Min((fPercent - 0.25f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, left, centerY, uLeft, centerV, left, centerY + (bottom - centerY) * sectorFill, uLeft, centerV + (vBottom - centerV) * sectorFill);
 				if (fPercent <= 0.375f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.375f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num, num4, num5, num8, num + (num9 - num) * num14, num4, num5 + (num11 - num5) * num14, num8);
+				sectorFill = Mathf.Min((fPercent - 0.375f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, left, bottom, uLeft, vBottom, left + (centerX - left) * sectorFill, bottom, uLeft + (centerU - uLeft) * sectorFill, vBottom);
 				if (fPercent <= 0.5f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.5f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num9, num4, num11, num8, num9 + (num3 - num9) * num14, num4, num11 + (num7 - num11) * num14, num8);
+				sectorFill = Mathf.Min((fPercent - 0.5f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, centerX, bottom, centerU, vBottom, centerX + (right - centerX) * sectorFill, bottom, centerU + (uRight - centerU) * sectorFill, vBottom);
 				if (fPercent <= 0.625f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.625f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num3, num4, num7, num8, num3, num4 + (num10 - num4) * num14, num7, num8 + (num12 - num8) * num14);
+				sectorFill = Mathf.Min((fPercent - 0.625f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, right, bottom, uRight, vBottom, right, bottom + (centerY - bottom) * sectorFill, uRight, vBottom + (centerV - vBottom) * sectorFill);
 				if (fPercent <= 0.75f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.75f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num3, num10, num7, num12, num3, num10 + (num2 - num10) * num14, num7, num12 + (num6 - num12) * num14);
+				sectorFill = Mathf.Min((fPercent - 0.75f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, right, centerY, uRight, centerV, right, centerY + (top - centerY) * sectorFill, uRight, centerV + (vTop - centerV) * sectorFill);
 				if (fPercent <= 0.875f)
 				{
 					continue;
 				}
-				num14 = Mathf.Min((fPercent - 0.875f) / 0.125f, 1f);
-				AddImagePercent(uIBuildingRenderRect, num9, num10, num11, num12, num3, num2, num7, num6, num3 + (num9 - num3) * num14, num2, num7 + (num11 - num7) * num14, num6);
+				sectorFill = Mathf.Min((fPercent - 0.875f) / 0.125f, 1f);
+				AddImagePercent(uIBuildingRenderRect, centerX, centerY, centerU, centerV, right, top, uRight, vTop, right + (centerX - right) * sectorFill, top, uRight + (centerU - uRight) * sectorFill, vTop);
 				continue;
 			}
 			// Flipped glyphs are stored rotated in the font sheet, so clipping has to trim the
 			// crossed UV axes.
-			bool flag = m_bFontTexture && ((UITextGenerator.TextRender)uIBuildingRenderRect.m_pRender).m_bFlip;
-			if (!flag)
+			bool isFlipped = m_bFontTexture && ((UITextGenerator.TextRender)uIBuildingRenderRect.m_pRender).m_bFlip;
+			if (!isFlipped)
 			{
 				// Clipping moves each edge in to the clip rect and moves its UV by the same
 				// fraction, so the texture is cut instead of squashed.
-				if (num < uIBuildingRenderRect.m_rcClip.m_fLeft)
+				if (left < uIBuildingRenderRect.m_rcClip.m_fLeft)
 				{
-					num5 += (num7 - num5) * (uIBuildingRenderRect.m_rcClip.m_fLeft - num) / (num3 - num);
-					num = uIBuildingRenderRect.m_rcClip.m_fLeft;
+					uLeft += (uRight - uLeft) * (uIBuildingRenderRect.m_rcClip.m_fLeft - left) / (right - left);
+					left = uIBuildingRenderRect.m_rcClip.m_fLeft;
 				}
-				if (num2 < uIBuildingRenderRect.m_rcClip.m_fTop)
+				if (top < uIBuildingRenderRect.m_rcClip.m_fTop)
 				{
-					num6 += (num8 - num6) * (uIBuildingRenderRect.m_rcClip.m_fTop - num2) / (num4 - num2);
-					num2 = uIBuildingRenderRect.m_rcClip.m_fTop;
+					vTop += (vBottom - vTop) * (uIBuildingRenderRect.m_rcClip.m_fTop - top) / (bottom - top);
+					top = uIBuildingRenderRect.m_rcClip.m_fTop;
 				}
-				if (num3 > uIBuildingRenderRect.m_rcClip.m_fRight)
+				if (right > uIBuildingRenderRect.m_rcClip.m_fRight)
 				{
-					num7 -= (num7 - num5) * (num3 - uIBuildingRenderRect.m_rcClip.m_fRight) / (num3 - num);
-					num3 = uIBuildingRenderRect.m_rcClip.m_fRight;
+					uRight -= (uRight - uLeft) * (right - uIBuildingRenderRect.m_rcClip.m_fRight) / (right - left);
+					right = uIBuildingRenderRect.m_rcClip.m_fRight;
 				}
-				if (num4 > uIBuildingRenderRect.m_rcClip.m_fBottom)
+				if (bottom > uIBuildingRenderRect.m_rcClip.m_fBottom)
 				{
-					num8 -= (num8 - num6) * (num4 - uIBuildingRenderRect.m_rcClip.m_fBottom) / (num4 - num2);
-					num4 = uIBuildingRenderRect.m_rcClip.m_fBottom;
+					vBottom -= (vBottom - vTop) * (bottom - uIBuildingRenderRect.m_rcClip.m_fBottom) / (bottom - top);
+					bottom = uIBuildingRenderRect.m_rcClip.m_fBottom;
 				}
 				// Rects fully outside the clip end up with no area and are dropped.
-				if (num >= num3 || num2 >= num4)
+				if (left >= right || top >= bottom)
 				{
 					continue;
 				}
 			}
 			else
 			{
-				if (num < uIBuildingRenderRect.m_rcClip.m_fLeft)
+				if (left < uIBuildingRenderRect.m_rcClip.m_fLeft)
 				{
-					num6 += (num8 - num6) * (uIBuildingRenderRect.m_rcClip.m_fLeft - num) / (num3 - num);
-					num = uIBuildingRenderRect.m_rcClip.m_fLeft;
+					vTop += (vBottom - vTop) * (uIBuildingRenderRect.m_rcClip.m_fLeft - left) / (right - left);
+					left = uIBuildingRenderRect.m_rcClip.m_fLeft;
 				}
-				if (num2 < uIBuildingRenderRect.m_rcClip.m_fTop)
+				if (top < uIBuildingRenderRect.m_rcClip.m_fTop)
 				{
-					num7 += (num5 - num7) * (uIBuildingRenderRect.m_rcClip.m_fTop - num2) / (num4 - num2);
-					num2 = uIBuildingRenderRect.m_rcClip.m_fTop;
+					uRight += (uLeft - uRight) * (uIBuildingRenderRect.m_rcClip.m_fTop - top) / (bottom - top);
+					top = uIBuildingRenderRect.m_rcClip.m_fTop;
 				}
-				if (num3 > uIBuildingRenderRect.m_rcClip.m_fRight)
+				if (right > uIBuildingRenderRect.m_rcClip.m_fRight)
 				{
-					num8 -= (num8 - num6) * (num3 - uIBuildingRenderRect.m_rcClip.m_fRight) / (num3 - num);
-					num3 = uIBuildingRenderRect.m_rcClip.m_fRight;
+					vBottom -= (vBottom - vTop) * (right - uIBuildingRenderRect.m_rcClip.m_fRight) / (right - left);
+					right = uIBuildingRenderRect.m_rcClip.m_fRight;
 				}
-				if (num4 > uIBuildingRenderRect.m_rcClip.m_fBottom)
+				if (bottom > uIBuildingRenderRect.m_rcClip.m_fBottom)
 				{
-					num5 -= (num5 - num7) * (num4 - uIBuildingRenderRect.m_rcClip.m_fBottom) / (num4 - num2);
-					num4 = uIBuildingRenderRect.m_rcClip.m_fBottom;
+					uLeft -= (uLeft - uRight) * (bottom - uIBuildingRenderRect.m_rcClip.m_fBottom) / (bottom - top);
+					bottom = uIBuildingRenderRect.m_rcClip.m_fBottom;
 				}
-				if (num >= num3 || num2 >= num4)
+				if (left >= right || top >= bottom)
 				{
 					continue;
 				}
@@ -464,34 +464,34 @@ internal class UITexture
 			if (m_bFontTexture)
 			{
 				UIText uIText = (UIText)uIBuildingRenderRect.m_pObject;
-				float num15 = uIText.m_fShadow;
+				float shadowOffset = uIText.m_fShadow;
 				float z = uIBuildingRenderRect.m_pObject.m_fDepth;
-				if (flag)
+				if (isFlipped)
 				{
 					// The shadow quad goes first, offset by m_fShadow, so the text quad drawn
 					// after it lies on top.
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num + num15, num2 + num15, z, num7, num8);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3 + num15, num2 + num15, z, num7, num6);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num + num15, num4 + num15, z, num5, num8);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3 + num15, num4 + num15, z, num5, num6);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left + shadowOffset, top + shadowOffset, z, uRight, vBottom);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right + shadowOffset, top + shadowOffset, z, uRight, vTop);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left + shadowOffset, bottom + shadowOffset, z, uLeft, vBottom);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right + shadowOffset, bottom + shadowOffset, z, uLeft, vTop);
 					AddIndex();
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num, num2, z, num7, num8);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3, num2, z, num7, num6);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num, num4, z, num5, num8);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3, num4, z, num5, num6);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left, top, z, uRight, vBottom);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, top, z, uRight, vTop);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left, bottom, z, uLeft, vBottom);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, bottom, z, uLeft, vTop);
 					AddIndex();
 				}
 				else
 				{
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num + num15, num2 + num15, z, num5, num6);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3 + num15, num2 + num15, z, num7, num6);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num + num15, num4 + num15, z, num5, num8);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3 + num15, num4 + num15, z, num7, num8);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left + shadowOffset, top + shadowOffset, z, uLeft, vTop);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right + shadowOffset, top + shadowOffset, z, uRight, vTop);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left + shadowOffset, bottom + shadowOffset, z, uLeft, vBottom);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right + shadowOffset, bottom + shadowOffset, z, uRight, vBottom);
 					AddIndex();
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num, num2, z, num5, num6);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3, num2, z, num7, num6);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num, num4, z, num5, num8);
-					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3, num4, z, num7, num8);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left, top, z, uLeft, vTop);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, top, z, uRight, vTop);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left, bottom, z, uLeft, vBottom);
+					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, bottom, z, uRight, vBottom);
 					AddIndex();
 				}
 				if (uIText.m_nRotate != 0)
@@ -499,36 +499,36 @@ internal class UITexture
 					// The last eight UVs are the shadow quad and the text quad; rotation 1 and 2
 					// shift the UVs of both quads a quarter turn in opposite directions, so the
 					// two stay aligned.
-					int num16 = m_ListVertex.Count;
-					Vector2 vector = m_ListUV[num16 - 8];
-					Vector2 vector2 = m_ListUV[num16 - 7];
-					Vector2 vector3 = m_ListUV[num16 - 6];
-					Vector2 vector4 = m_ListUV[num16 - 5];
-					Vector2 vector5 = m_ListUV[num16 - 4];
-					Vector2 vector6 = m_ListUV[num16 - 3];
-					Vector2 vector7 = m_ListUV[num16 - 2];
-					Vector2 vector8 = m_ListUV[num16 - 1];
+					int vertexCount = m_ListVertex.Count;
+					Vector2 vector = m_ListUV[vertexCount - 8];
+					Vector2 vector2 = m_ListUV[vertexCount - 7];
+					Vector2 vector3 = m_ListUV[vertexCount - 6];
+					Vector2 vector4 = m_ListUV[vertexCount - 5];
+					Vector2 vector5 = m_ListUV[vertexCount - 4];
+					Vector2 vector6 = m_ListUV[vertexCount - 3];
+					Vector2 vector7 = m_ListUV[vertexCount - 2];
+					Vector2 vector8 = m_ListUV[vertexCount - 1];
 					if (uIText.m_nRotate == 1)
 					{
-						m_ListUV[num16 - 8] = vector3;
-						m_ListUV[num16 - 7] = vector;
-						m_ListUV[num16 - 6] = vector4;
-						m_ListUV[num16 - 5] = vector2;
-						m_ListUV[num16 - 4] = vector7;
-						m_ListUV[num16 - 3] = vector5;
-						m_ListUV[num16 - 2] = vector8;
-						m_ListUV[num16 - 1] = vector6;
+						m_ListUV[vertexCount - 8] = vector3;
+						m_ListUV[vertexCount - 7] = vector;
+						m_ListUV[vertexCount - 6] = vector4;
+						m_ListUV[vertexCount - 5] = vector2;
+						m_ListUV[vertexCount - 4] = vector7;
+						m_ListUV[vertexCount - 3] = vector5;
+						m_ListUV[vertexCount - 2] = vector8;
+						m_ListUV[vertexCount - 1] = vector6;
 					}
 					else if (uIText.m_nRotate == 2)
 					{
-						m_ListUV[num16 - 8] = vector2;
-						m_ListUV[num16 - 7] = vector4;
-						m_ListUV[num16 - 6] = vector;
-						m_ListUV[num16 - 5] = vector3;
-						m_ListUV[num16 - 4] = vector6;
-						m_ListUV[num16 - 3] = vector8;
-						m_ListUV[num16 - 2] = vector5;
-						m_ListUV[num16 - 1] = vector7;
+						m_ListUV[vertexCount - 8] = vector2;
+						m_ListUV[vertexCount - 7] = vector4;
+						m_ListUV[vertexCount - 6] = vector;
+						m_ListUV[vertexCount - 5] = vector3;
+						m_ListUV[vertexCount - 4] = vector6;
+						m_ListUV[vertexCount - 3] = vector8;
+						m_ListUV[vertexCount - 2] = vector5;
+						m_ListUV[vertexCount - 1] = vector7;
 					}
 				}
 				// Shadow keeps the text's alpha but is drawn in black, and the colours are added
@@ -541,12 +541,12 @@ internal class UITexture
 			}
 			// Text UVs are passed to the shader unflipped, while image UVs are flipped to Unity's
 			// bottom-up V here.
-			num6 = 1f - num6;
-			num8 = 1f - num8;
-			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num, num2, uIBuildingRenderRect.m_pObject.m_fDepth, num5, num6);
-			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3, num2, uIBuildingRenderRect.m_pObject.m_fDepth, num7, num6);
-			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num, num4, uIBuildingRenderRect.m_pObject.m_fDepth, num5, num8);
-			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, num3, num4, uIBuildingRenderRect.m_pObject.m_fDepth, num7, num8);
+			vTop = 1f - vTop;
+			vBottom = 1f - vBottom;
+			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left, top, uIBuildingRenderRect.m_pObject.m_fDepth, uLeft, vTop);
+			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, top, uIBuildingRenderRect.m_pObject.m_fDepth, uRight, vTop);
+			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, left, bottom, uIBuildingRenderRect.m_pObject.m_fDepth, uLeft, vBottom);
+			AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, bottom, uIBuildingRenderRect.m_pObject.m_fDepth, uRight, vBottom);
 			AddIndex();
 			if (m_bMask)
 			{
@@ -554,15 +554,15 @@ internal class UITexture
 				// the cell at column 1, row 1, that is u and v from 0.25 to 0.5.
 				if (uIBuildingRenderRect.m_uMask != 0)
 				{
-					float num17 = 0.25f;
-					float num18 = (float)((uIBuildingRenderRect.m_uMask - 1) % 4) * num17;
-					float num19 = (float)((uIBuildingRenderRect.m_uMask - 1) / 4) * num17;
+					float cellSize = 0.25f;
+					float cellU = (float)((uIBuildingRenderRect.m_uMask - 1) % 4) * cellSize;
+					float cellV = (float)((uIBuildingRenderRect.m_uMask - 1) / 4) * cellSize;
 					// The cell's V rows are listed top then bottom to match the vertex order of
 					// the quad.
-					m_ListUV2.Add(new Vector2(num18, num19 + num17));
-					m_ListUV2.Add(new Vector2(num18 + num17, num19 + num17));
-					m_ListUV2.Add(new Vector2(num18, num19));
-					m_ListUV2.Add(new Vector2(num18 + num17, num19));
+					m_ListUV2.Add(new Vector2(cellU, cellV + cellSize));
+					m_ListUV2.Add(new Vector2(cellU + cellSize, cellV + cellSize));
+					m_ListUV2.Add(new Vector2(cellU, cellV));
+					m_ListUV2.Add(new Vector2(cellU + cellSize, cellV));
 				}
 				else
 				{

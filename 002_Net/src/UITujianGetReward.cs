@@ -47,34 +47,34 @@ internal class UITujianGetReward : IGameUI<UITujianGetReward>
 		{
 			this.m_btnGet.SetState(2);
 		}
-		string[] array = rewardStr.Split(new char[]
+		string[] entries = rewardStr.Split(new char[]
 		{
 			';'
 		});
 		// The line template is chosen by entry count minus one, so three rewards use template 2.
-		UIList.Element element = this.m_listRewards.AddLine(array.Length - 1, false, true, -1);
+		UIList.Element element = this.m_listRewards.AddLine(entries.Length - 1, false, true, -1);
 		if (element == null)
 		{
 			return;
 		}
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < entries.Length; i++)
 		{
 			UIImage uiimage = (UIImage)element.m_Collection.GetObject("icondi" + i, UIObject.UIObjectType.Image);
 			UIIcon uiicon = (UIIcon)element.m_Collection.GetObject("iconitem" + i, UIObject.UIObjectType.Icon);
 			UIText uitext = (UIText)element.m_Collection.GetObject("txtnum" + i, UIObject.UIObjectType.Text);
 			UIText uitext2 = (UIText)element.m_Collection.GetObject("txtname" + i, UIObject.UIObjectType.Text);
 			UIObject3D uiobject3D = (UIObject3D)element.m_Collection.GetObject("effect_item" + i, UIObject.UIObjectType.Object3D);
-			string[] array2 = array[i].Split(new char[]
+			string[] parts = entries[i].Split(new char[]
 			{
 				'-'
 			});
-			uint itemType = Convert.ToUInt32(array2[0]);
-			uint id = Convert.ToUInt32(array2[1]);
-			uint num = Convert.ToUInt32(array2[2]);
+			uint itemType = Convert.ToUInt32(parts[0]);
+			uint id = Convert.ToUInt32(parts[1]);
+			uint count = Convert.ToUInt32(parts[2]);
 			Item.Config reward = RewardManager.GetRewardItem((RewardManager.ERewardType)itemType, id);
 			uiicon.LoadItem(reward, true);
 			uitext2.SetText(GameCommon.GetQualityColor(reward.m_strName, reward.m_uQuality));
-			uitext.SetText("x" + num);
+			uitext.SetText("x" + count);
 			uiicon.m_pCallBack = delegate()
 			{
 				this.ShowItemInfo(reward);
@@ -104,20 +104,20 @@ internal class UITujianGetReward : IGameUI<UITujianGetReward>
 	internal void OnGetRewardBack()
 	{
 		System.Collections.Generic.List<UIGetRewards.RewardInfo> list = new System.Collections.Generic.List<UIGetRewards.RewardInfo>();
-		string[] array = this.m_rewardStr.Split(new char[]
+		string[] entries = this.m_rewardStr.Split(new char[]
 		{
 			';'
 		});
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < entries.Length; i++)
 		{
-			string[] array2 = array[i].Split(new char[]
+			string[] parts = entries[i].Split(new char[]
 			{
 				'-'
 			});
 			UIGetRewards.RewardInfo rewardInfo = new UIGetRewards.RewardInfo();
-			rewardInfo.itemtype = (byte)Convert.ToUInt32(array2[0]);
-			rewardInfo.id = Convert.ToUInt32(array2[1]);
-			rewardInfo.num = Convert.ToUInt32(array2[2]);
+			rewardInfo.itemtype = (byte)Convert.ToUInt32(parts[0]);
+			rewardInfo.id = Convert.ToUInt32(parts[1]);
+			rewardInfo.num = Convert.ToUInt32(parts[2]);
 			list.Add(rewardInfo);
 		}
 		UIGetRewards.ShowResult(list);

@@ -72,16 +72,16 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		if (AnimalsKuaFuBossManage.m_HongBao != null)
 		{
 			double serverTimeNow = RoleInfo.getServerTimeNow();
-			bool flag = true;
-			double num;
+			bool isOpen = true;
+			double leftSeconds;
 			// After opening the countdown shows time to the end and the screen closes once it
 			// passes; before opening it shows time to the start and the draw button is hidden.
 			if (serverTimeNow >= AnimalsKuaFuBossManage.m_HongBao.rpopentime)
 			{
-				num = AnimalsKuaFuBossManage.m_HongBao.rpendtime - serverTimeNow;
-				if (num >= 0.0)
+				leftSeconds = AnimalsKuaFuBossManage.m_HongBao.rpendtime - serverTimeNow;
+				if (leftSeconds >= 0.0)
 				{
-					m_txtTime.SetText(StringManager.GetString("WORLD_HONG_BAO_END_TIME") + ":#c22f400" + GameCommon.ChangeTime((uint)num));
+					m_txtTime.SetText(StringManager.GetString("WORLD_HONG_BAO_END_TIME") + ":#c22f400" + GameCommon.ChangeTime((uint)leftSeconds));
 				}
 				else
 				{
@@ -90,14 +90,14 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 			}
 			else
 			{
-				flag = false;
-				num = AnimalsKuaFuBossManage.m_HongBao.rpopentime - serverTimeNow;
-				if (num >= 0.0)
+				isOpen = false;
+				leftSeconds = AnimalsKuaFuBossManage.m_HongBao.rpopentime - serverTimeNow;
+				if (leftSeconds >= 0.0)
 				{
-					m_txtTime.SetText(StringManager.GetString("WORLD_HONG_BAO_BEGIN_TIME") + ":#c22f400" + GameCommon.ChangeTime((uint)num));
+					m_txtTime.SetText(StringManager.GetString("WORLD_HONG_BAO_BEGIN_TIME") + ":#c22f400" + GameCommon.ChangeTime((uint)leftSeconds));
 				}
 			}
-			m_uiPanel.SetObjectVisible("btn_get", flag);
+			m_uiPanel.SetObjectVisible("btn_get", isOpen);
 		}
 		// m_fUpdateLogTime starts at 0, so the first update requests the log at once, then every
 		// 10 s.
@@ -119,8 +119,8 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		if (AnimalsKuaFuBossManage.m_HongBao != null)
 		{
 			double serverTimeNow = RoleInfo.getServerTimeNow();
-			bool flag = serverTimeNow >= AnimalsKuaFuBossManage.m_HongBao.rpopentime && serverTimeNow < AnimalsKuaFuBossManage.m_HongBao.rpendtime;
-			if (!flag)
+			bool isOpen = serverTimeNow >= AnimalsKuaFuBossManage.m_HongBao.rpopentime && serverTimeNow < AnimalsKuaFuBossManage.m_HongBao.rpendtime;
+			if (!isOpen)
 			{
 				TipsManage.ShowTips(StringManager.GetString("WORLD_HONG_BAO_TIME_OVER"));
 			}
@@ -176,7 +176,7 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 			UIList.Element element = m_listLog.AddLine();
 			UIText uIText = (UIText)element.m_Collection.GetObject("txt_log", UIObject.UIObjectType.Text);
 			RPLogInfo rPLogInfo = AnimalsKuaFuBossManage.m_listHBLog[i];
-			string text = "";
+			string rewardText = "";
 			int j = 0;
 			global::Item.Config rewardItem;
 			for (; j < rPLogInfo.rpreward.Count; j++)
@@ -185,10 +185,10 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 				rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)pOneReward.RewardType, pOneReward.defineid);
 				if (rewardItem != null)
 				{
-					text += GameCommon.GetQualityColor(rewardItem.m_strName + "x" + GameCommon.changeWan(pOneReward.count, 100u), rewardItem.m_uQuality);
+					rewardText += GameCommon.GetQualityColor(rewardItem.m_strName + "x" + GameCommon.changeWan(pOneReward.count, 100u), rewardItem.m_uQuality);
 				}
 			}
-			string txt = string.Format(StringManager.GetString("WORLD_HONG_BAO_LOG"), GameCommon.GetQualityColor(rPLogInfo.playername, (uint)rPLogInfo.color), text);
+			string txt = string.Format(StringManager.GetString("WORLD_HONG_BAO_LOG"), GameCommon.GetQualityColor(rPLogInfo.playername, (uint)rPLogInfo.color), rewardText);
 			uIText.SetText(txt);
 			uIText.m_pParseCallBack = TextRenderCallBack;
 			uIText.m_UserData = element;
@@ -201,15 +201,15 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		// Line height grows by how far the rendered text exceeds one font line; lengths are then
 		// summed to scroll to the end of the log. The callback clears itself so this runs once per
 		// line.
-		float num = txtInfo.m_fRenderHeight - (float)txtInfo.m_uFontSize;
-		element.m_fSize += num;
+		float extraHeight = txtInfo.m_fRenderHeight - (float)txtInfo.m_uFontSize;
+		element.m_fSize += extraHeight;
 		m_listLog.AdjustSize();
-		float num2 = 0f;
+		float totalSize = 0f;
 		for (int i = 0; i < m_listLog.m_ListElement.Count; i++)
 		{
-			num2 += m_listLog.m_ListElement[i].m_fSize;
+			totalSize += m_listLog.m_ListElement[i].m_fSize;
 		}
-		m_listLog.m_Scroll.SetSlider(num2);
+		m_listLog.m_Scroll.SetSlider(totalSize);
 		txtInfo.m_pParseCallBack = null;
 	}
 
@@ -218,26 +218,26 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		uint nLeftOrderNumber = AnimalsKuaFuBossManage.m_nHasFightTimes - AnimalsKuaFuBossManage.m_HongBao.loottimes;
 		nLeftOrderNumber = Math.Max(0u, nLeftOrderNumber);
 		// "D3" pads to three digits, one per list: 7 becomes "007".
-		string text = nLeftOrderNumber.ToString("D3");
-		string text2 = m_nPreNumber.ToString("D3");
+		string newDigits = nLeftOrderNumber.ToString("D3");
+		string oldDigits = m_nPreNumber.ToString("D3");
 		// The first display after opening uses zero time, so digits jump instead of rolling from
 		// the placeholder 0.
 		float fStepTime = (float)((m_nPreNumber <= 0) ? 0.0 : 0.5);
-		if (text.Length == 3 && text2.Length == 3)
+		if (newDigits.Length == 3 && oldDigits.Length == 3)
 		{
 			for (int i = 0; i < 3; i++)
 			{
 				// Only changed digits roll: a list holds the old then the new image and scrolls
 				// down one element.
-				if (text[i] != text2[i])
+				if (newDigits[i] != oldDigits[i])
 				{
 					m_listNum[i].Clear();
 					UIList.Element element = m_listNum[i].AddLine();
 					UIImage uIImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
-					uIImage.Load("hongbao_shuzi" + text2[i], false);
+					uIImage.Load("hongbao_shuzi" + oldDigits[i], false);
 					element = m_listNum[i].AddLine();
 					uIImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
-					uIImage.Load("hongbao_shuzi" + text[i], false);
+					uIImage.Load("hongbao_shuzi" + newDigits[i], false);
 					m_listNum[i].AdjustSize();
 					m_listNum[i].m_Scroll.SetSlider(element.m_fSize, fStepTime);
 				}

@@ -23,8 +23,8 @@ internal class XSTGEncData
 		this.Type = r.ReadUInt();
 		// A count prefix, then that many rewards. A zero count leaves itemlist as it was, and
 		// entries are appended to whatever it already holds.
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneReward oneReward = new OneReward();
 			oneReward.Deserialize(r);

@@ -160,32 +160,32 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	internal void dealTaskInfo(XSTaskInfo taskInfo)
 	{
 		UIText uIText = (UIText)m_uiPanel.GetObject("text_xuanshangRW_Info", UIObject.UIObjectType.Text);
-		int num = 0;
+		int leftSeconds = 0;
 		for (int i = 0; i < MissionManager.m_XuanShangData.tasklist.Count; i++)
 		{
 			if (MissionManager.m_XuanShangData.tasklist[i].taskid == taskInfo.taskid)
 			{
 				// Remaining seconds are the task's finish time minus the current server time, cast
 				// down to whole seconds.
-				num = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
+				leftSeconds = (int)(MissionManager.m_XuanShangData.tasklist[i].finishtime - RoleInfo.getServerTimeNow());
 				break;
 			}
 		}
-		uint num2 = 0u;
+		uint baseRate = 0u;
 		for (int j = 0; j < MissionManager.m_listXuanShangConfig.Count; j++)
 		{
 			if (MissionManager.m_listXuanShangConfig[j].m_defineid == taskInfo.taskid)
 			{
-				num = (int)MissionManager.m_listXuanShangConfig[j].m_sec;
-				num2 = MissionManager.m_listXuanShangConfig[j].m_baserate;
+				leftSeconds = (int)MissionManager.m_listXuanShangConfig[j].m_sec;
+				baseRate = MissionManager.m_listXuanShangConfig[j].m_baserate;
 				uIText.SetText(MissionManager.m_listXuanShangConfig[j].m_des);
 				break;
 			}
 		}
-		string onlineStringByNum = GetOnlineStringByNum(num);
+		string onlineStringByNum = GetOnlineStringByNum(leftSeconds);
 		m_text_Task_Time.SetText(string.Format(StringManager.GetString("XuanShangRW_6"), onlineStringByNum));
-		m_text_jichucgl.SetText(string.Format(StringManager.GetString("XuanShangRW_15"), num2));
-		m_text_Percent_All.SetText(string.Format(StringManager.GetString("XuanShangRW_5"), num2));
+		m_text_jichucgl.SetText(string.Format(StringManager.GetString("XuanShangRW_15"), baseRate));
+		m_text_Percent_All.SetText(string.Format(StringManager.GetString("XuanShangRW_5"), baseRate));
 		m_taskInfo = taskInfo;
 		// The reward icon's click opens the item info for this same reward config, captured in the
 		// closure.
@@ -229,7 +229,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 				m_ListShowPartners.Add(RolePartner.m_ListPartners[i]);
 				continue;
 			}
-			bool flag = false;
+			bool found = false;
 			int j;
 			for (j = 0; j < m_ListShowPartners.Count; j++)
 			{
@@ -239,10 +239,10 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 					{
 						m_ListShowPartners[j] = RolePartner.m_ListPartners[i];
 					}
-					flag = true;
+					found = true;
 				}
 			}
-			if (!flag)
+			if (!found)
 			{
 				m_ListShowPartners.Add(RolePartner.m_ListPartners[i]);
 			}
@@ -253,18 +253,18 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 		for (int k = 0; k < m_ListShowPartners.Count; k++)
 		{
 			int j;
-			bool flag2;
-			for (flag2 = false, j = 0; j < MissionManager.m_XuanShangData.tasklist.Count; j++)
+			bool onTask;
+			for (onTask = false, j = 0; j < MissionManager.m_XuanShangData.tasklist.Count; j++)
 			{
 				for (int l = 0; l < MissionManager.m_XuanShangData.tasklist[j].parterlist.Count; l++)
 				{
 					if (MissionManager.m_XuanShangData.tasklist[j].parterlist[l] == m_ListShowPartners[k].m_Config.m_uID)
 					{
-						flag2 = true;
+						onTask = true;
 					}
 				}
 			}
-			if (!flag2)
+			if (!onTask)
 			{
 				list.Add(m_ListShowPartners[k]);
 			}
@@ -273,14 +273,14 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 		m_ListShowPartners = list;
 		// Row count is the count divided by 3, rounded up. For example, 7 companions give 3 rows
 		// and 6 give 2.
-		int num = 0;
+		int rowCount = 0;
 		if (m_ListShowPartners.Count % 3 > 0)
 		{
-			num = m_ListShowPartners.Count / 3 + 1;
+			rowCount = m_ListShowPartners.Count / 3 + 1;
 		}
 		else
 		{
-			num = m_ListShowPartners.Count / 3;
+			rowCount = m_ListShowPartners.Count / 3;
 		}
 		RolePartner.PartnerItem partnerItem = null;
 		// Bubble sort by descending quality. It swaps only when one quality is strictly lower, so
@@ -300,9 +300,9 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 		UIList.Element element = null;
 		// Every row has at least its first column, because the row count is rounded up from the
 		// companion count. Columns 2 and 3 are checked against the count before use.
-		for (int num2 = 0; num2 < num; num2++)
+		for (int row = 0; row < rowCount; row++)
 		{
-			RolePartner.PartnerItem partnerItem2 = m_ListShowPartners[num2 * 3];
+			RolePartner.PartnerItem partnerItem2 = m_ListShowPartners[row * 3];
 			element = m_list_Partner.AddLine();
 			// Everything in the row is hidden first, so unused cells in a partial last row stay
 			// blank.
@@ -331,10 +331,10 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			UIText uIText4 = (UIText)element.m_Collection.GetObject("text_PartnerName_1", UIObject.UIObjectType.Text);
 			UIText uIText5 = (UIText)element.m_Collection.GetObject("text_PartnerName_2", UIObject.UIObjectType.Text);
 			UIText uIText6 = (UIText)element.m_Collection.GetObject("text_PartnerName_3", UIObject.UIObjectType.Text);
-			uIIcon.LoadItem(m_ListShowPartners[num2 * 3].m_Config);
+			uIIcon.LoadItem(m_ListShowPartners[row * 3].m_Config);
 			uIIcon.SetVisible(true);
 			uIImage4.SetVisible(true);
-			uIText4.SetText(GameCommon.GetQualityColor(m_ListShowPartners[num2 * 3].m_Config.m_uQuality) + m_ListShowPartners[num2 * 3].m_Config.m_strName);
+			uIText4.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3].m_Config.m_uQuality) + m_ListShowPartners[row * 3].m_Config.m_strName);
 			uIText4.SetVisible(true);
 			int count = RolePartner.GetPartnerAllJiBan(partnerItem2).Count;
 			uIText.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), count));
@@ -352,24 +352,24 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			// Per-row copies are taken so that each click callback keeps its own element and
 			// companion rather than the loop variables.
 			UIList.Element elementTmp = element;
-			RolePartner.PartnerItem partnerItem1 = m_ListShowPartners[num2 * 3];
+			RolePartner.PartnerItem partnerItem1 = m_ListShowPartners[row * 3];
 			uIIcon.m_pCallBack = delegate
 			{
 				partnerOnTask(elementTmp, partnerItem1, 1);
 			};
 			// The last row may be partial. Skipping the rest of the row leaves those cells hidden
 			// by setChoseVisible.
-			if (num2 * 3 + 1 >= m_ListShowPartners.Count)
+			if (row * 3 + 1 >= m_ListShowPartners.Count)
 			{
 				continue;
 			}
-			uIIcon2.LoadItem(m_ListShowPartners[num2 * 3 + 1].m_Config);
+			uIIcon2.LoadItem(m_ListShowPartners[row * 3 + 1].m_Config);
 			uIIcon2.SetVisible(true);
 			uIImage5.SetVisible(true);
-			uIText5.SetText(GameCommon.GetQualityColor(m_ListShowPartners[num2 * 3 + 1].m_Config.m_uQuality) + m_ListShowPartners[num2 * 3 + 1].m_Config.m_strName);
+			uIText5.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3 + 1].m_Config.m_uQuality) + m_ListShowPartners[row * 3 + 1].m_Config.m_strName);
 			uIText5.SetVisible(true);
-			uIText2.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[num2 * 3 + 1]).Count));
-			if (RolePartner.GetPartnerAllJiBan(m_ListShowPartners[num2 * 3 + 1]).Count == 0)
+			uIText2.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 1]).Count));
+			if (RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 1]).Count == 0)
 			{
 				uIImage2.SetVisible(false);
 				uIText2.SetVisible(false);
@@ -379,22 +379,22 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 				uIImage2.SetVisible(true);
 				uIText2.SetVisible(true);
 			}
-			RolePartner.PartnerItem partnerItem3 = m_ListShowPartners[num2 * 3 + 1];
+			RolePartner.PartnerItem partnerItem3 = m_ListShowPartners[row * 3 + 1];
 			uIIcon2.m_pCallBack = delegate
 			{
 				partnerOnTask(elementTmp, partnerItem3, 2);
 			};
-			if (num2 * 3 + 2 >= m_ListShowPartners.Count)
+			if (row * 3 + 2 >= m_ListShowPartners.Count)
 			{
 				continue;
 			}
-			uIIcon3.LoadItem(m_ListShowPartners[num2 * 3 + 2].m_Config);
+			uIIcon3.LoadItem(m_ListShowPartners[row * 3 + 2].m_Config);
 			uIIcon3.SetVisible(true);
 			uIImage6.SetVisible(true);
-			uIText6.SetText(GameCommon.GetQualityColor(m_ListShowPartners[num2 * 3 + 2].m_Config.m_uQuality) + m_ListShowPartners[num2 * 3 + 2].m_Config.m_strName);
+			uIText6.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3 + 2].m_Config.m_uQuality) + m_ListShowPartners[row * 3 + 2].m_Config.m_strName);
 			uIText6.SetVisible(true);
-			uIText3.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[num2 * 3 + 2]).Count));
-			if (RolePartner.GetPartnerAllJiBan(m_ListShowPartners[num2 * 3 + 2]).Count == 0)
+			uIText3.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 2]).Count));
+			if (RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 2]).Count == 0)
 			{
 				uIImage3.SetVisible(false);
 				uIText3.SetVisible(false);
@@ -404,7 +404,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 				uIImage3.SetVisible(true);
 				uIText3.SetVisible(true);
 			}
-			RolePartner.PartnerItem partnerItem4 = m_ListShowPartners[num2 * 3 + 2];
+			RolePartner.PartnerItem partnerItem4 = m_ListShowPartners[row * 3 + 2];
 			uIIcon3.m_pCallBack = delegate
 			{
 				partnerOnTask(elementTmp, partnerItem4, 3);
@@ -466,8 +466,8 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	internal void partnerOnTask(UIList.Element element, RolePartner.PartnerItem partnerItem, int index)
 	{
 		AudioManager.Play("audio/anchu_anjian.wav.audio", false);
-		bool flag = true;
-		bool flag2 = false;
+		bool markVisible = true;
+		bool removed = false;
 		for (int i = 0; i < m_BeChsoeTaskPartner.Length; i++)
 		{
 			if (m_BeChsoeTaskPartner[i] == null || m_BeChsoeTaskPartner[i].m_showPartner.m_Config.m_uID != partnerItem.m_Config.m_uID)
@@ -475,17 +475,17 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 				continue;
 			}
 			addTaskPartner(addBool: false, partnerItem, m_BeChsoeTaskPartner[i].m_index);
-			flag2 = true;
+			removed = true;
 			m_BeChsoeTaskPartner[i] = null;
-			// flag is the new visibility of this cell's selection mark: false after removing the
+			// markVisible is the new visibility of this cell's selection mark: false after removing the
 			// companion, true after adding it.
-			flag = false;
+			markVisible = false;
 			refreshPercent();
 			break;
 		}
-		if (!flag2)
+		if (!removed)
 		{
-			bool flag3 = false;
+			bool added = false;
 			for (int j = 0; j < m_BeChsoeTaskPartner.Length; j++)
 			{
 				if (m_BeChsoeTaskPartner[j] == null)
@@ -494,13 +494,13 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 					choseTaskInfo.m_showPartner = partnerItem;
 					choseTaskInfo.m_index = j + 1;
 					m_BeChsoeTaskPartner[j] = choseTaskInfo;
-					flag3 = true;
+					added = true;
 					addTaskPartner(addBool: true, partnerItem, j + 1);
 					refreshPercent();
 					break;
 				}
 			}
-			if (!flag3)
+			if (!added)
 			{
 				return;
 			}
@@ -509,22 +509,22 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 		{
 			UIImage uIImage = (UIImage)element.m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
 			UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
-			uIImage.SetVisible(flag);
-			uIImage2.SetVisible(flag);
+			uIImage.SetVisible(markVisible);
+			uIImage2.SetVisible(markVisible);
 		}
 		else if (index == 2)
 		{
 			UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
 			UIImage uIImage4 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
-			uIImage3.SetVisible(flag);
-			uIImage4.SetVisible(flag);
+			uIImage3.SetVisible(markVisible);
+			uIImage4.SetVisible(markVisible);
 		}
 		else if (index == 3)
 		{
 			UIImage uIImage5 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
 			UIImage uIImage6 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
-			uIImage5.SetVisible(flag);
-			uIImage6.SetVisible(flag);
+			uIImage5.SetVisible(markVisible);
+			uIImage6.SetVisible(markVisible);
 		}
 	}
 
@@ -535,37 +535,37 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	internal void addTaskPartner(bool addBool, RolePartner.PartnerItem partnerItem, int index)
 	{
-		uint num = 0u;
+		uint bonus = 0u;
 		if (partnerItem.m_Config.m_uQuality == 3)
 		{
-			num = MissionManager.m_listXuanShangPercentConfig[0].m_color3;
+			bonus = MissionManager.m_listXuanShangPercentConfig[0].m_color3;
 		}
 		else if (partnerItem.m_Config.m_uQuality == 4)
 		{
-			num = MissionManager.m_listXuanShangPercentConfig[0].m_color4;
+			bonus = MissionManager.m_listXuanShangPercentConfig[0].m_color4;
 		}
 		else if (partnerItem.m_Config.m_uQuality == 5)
 		{
-			num = MissionManager.m_listXuanShangPercentConfig[0].m_color5;
+			bonus = MissionManager.m_listXuanShangPercentConfig[0].m_color5;
 		}
 		else if (partnerItem.m_Config.m_uQuality == 6)
 		{
-			num = MissionManager.m_listXuanShangPercentConfig[0].m_color6;
+			bonus = MissionManager.m_listXuanShangPercentConfig[0].m_color6;
 		}
 		else if (partnerItem.m_Config.m_uQuality == 7)
 		{
-			num = MissionManager.m_listXuanShangPercentConfig[0].m_color7;
+			bonus = MissionManager.m_listXuanShangPercentConfig[0].m_color7;
 		}
 		// This needs m_listXuanShangPercentConfig to have at least one entry, since row 0 is read
 		// for every quality.
-		num += (uint)RolePartner.GetPartnerAllJiBan(partnerItem).Count * MissionManager.m_listXuanShangPercentConfig[0].m_yuanfen;
+		bonus += (uint)RolePartner.GetPartnerAllJiBan(partnerItem).Count * MissionManager.m_listXuanShangPercentConfig[0].m_yuanfen;
 		if (index == 1)
 		{
 			if (addBool)
 			{
 				m_image_ReadyPartner_1.LoadItem(partnerItem.m_Config);
 				m_image_ReadyPartner_1.SetVisible(true);
-				m_text_ReadyJB_1.SetText(string.Format(StringManager.GetString("XuanShangRW_14"), num));
+				m_text_ReadyJB_1.SetText(string.Format(StringManager.GetString("XuanShangRW_14"), bonus));
 				m_text_ReadyJB_1.SetVisible(true);
 				m_image_ReadyJB_1.SetVisible(true);
 				m_image_ball_1.SetVisible(false);
@@ -587,7 +587,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				m_image_ReadyPartner_2.LoadItem(partnerItem.m_Config);
 				m_image_ReadyPartner_2.SetVisible(true);
-				m_text_ReadyJB_2.SetText(string.Format(StringManager.GetString("XuanShangRW_14"), num));
+				m_text_ReadyJB_2.SetText(string.Format(StringManager.GetString("XuanShangRW_14"), bonus));
 				m_text_ReadyJB_2.SetVisible(true);
 				m_image_ReadyJB_2.SetVisible(true);
 				m_image_ball_2.SetVisible(false);
@@ -609,7 +609,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				m_image_ReadyPartner_3.LoadItem(partnerItem.m_Config);
 				m_image_ReadyPartner_3.SetVisible(true);
-				m_text_ReadyJB_3.SetText(string.Format(StringManager.GetString("XuanShangRW_14"), num));
+				m_text_ReadyJB_3.SetText(string.Format(StringManager.GetString("XuanShangRW_14"), bonus));
 				m_text_ReadyJB_3.SetVisible(true);
 				m_image_ReadyJB_3.SetVisible(true);
 				m_image_ball_3.SetVisible(false);
@@ -641,38 +641,38 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				continue;
 			}
-			int num = 0;
-			int num2 = 0;
+			int row = 0;
+			int column = 0;
 			// Both branches give the same row and column, because when i % 3 == 0, i % 3 + 1 is 1.
 			if (i % 3 == 0)
 			{
-				num = i / 3 + 1;
-				num2 = 1;
+				row = i / 3 + 1;
+				column = 1;
 			}
 			else
 			{
-				num = i / 3 + 1;
-				num2 = i % 3 + 1;
+				row = i / 3 + 1;
+				column = i % 3 + 1;
 			}
 			for (int j = 0; j < m_list_Partner.m_ListElement.Count; j++)
 			{
-				if (num - 1 == j)
+				if (row - 1 == j)
 				{
-					if (num2 == 1)
+					if (column == 1)
 					{
 						UIImage uIImage = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
 						UIImage uIImage2 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
 						uIImage.SetVisible(false);
 						uIImage2.SetVisible(false);
 					}
-					else if (num2 == 2)
+					else if (column == 2)
 					{
 						UIImage uIImage3 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
 						UIImage uIImage4 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
 						uIImage3.SetVisible(false);
 						uIImage4.SetVisible(false);
 					}
-					else if (num2 == 3)
+					else if (column == 3)
 					{
 						UIImage uIImage5 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
 						UIImage uIImage6 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
@@ -750,9 +750,9 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	private void refreshPercent()
 	{
-		uint num = 0u;
-		uint num2 = 0u;
-		uint num3 = 0u;
+		uint total = 0u;
+		uint rarityBonus = 0u;
+		uint bondBonus = 0u;
 		for (int i = 0; i < m_BeChsoeTaskPartner.Length; i++)
 		{
 			if (m_BeChsoeTaskPartner[i] == null)
@@ -761,41 +761,41 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			}
 			if (m_BeChsoeTaskPartner[i].m_showPartner.m_Config.m_uQuality == 3)
 			{
-				num2 += MissionManager.m_listXuanShangPercentConfig[0].m_color3;
+				rarityBonus += MissionManager.m_listXuanShangPercentConfig[0].m_color3;
 			}
 			else if (m_BeChsoeTaskPartner[i].m_showPartner.m_Config.m_uQuality == 4)
 			{
-				num2 += MissionManager.m_listXuanShangPercentConfig[0].m_color4;
+				rarityBonus += MissionManager.m_listXuanShangPercentConfig[0].m_color4;
 			}
 			else if (m_BeChsoeTaskPartner[i].m_showPartner.m_Config.m_uQuality == 5)
 			{
-				num2 += MissionManager.m_listXuanShangPercentConfig[0].m_color5;
+				rarityBonus += MissionManager.m_listXuanShangPercentConfig[0].m_color5;
 			}
 			else if (m_BeChsoeTaskPartner[i].m_showPartner.m_Config.m_uQuality == 6)
 			{
-				num2 += MissionManager.m_listXuanShangPercentConfig[0].m_color6;
+				rarityBonus += MissionManager.m_listXuanShangPercentConfig[0].m_color6;
 			}
 			else if (m_BeChsoeTaskPartner[i].m_showPartner.m_Config.m_uQuality == 7)
 			{
-				num2 += MissionManager.m_listXuanShangPercentConfig[0].m_color7;
+				rarityBonus += MissionManager.m_listXuanShangPercentConfig[0].m_color7;
 			}
-			num3 += (uint)RolePartner.GetPartnerAllJiBan(m_BeChsoeTaskPartner[i].m_showPartner).Count * MissionManager.m_listXuanShangPercentConfig[0].m_yuanfen;
+			bondBonus += (uint)RolePartner.GetPartnerAllJiBan(m_BeChsoeTaskPartner[i].m_showPartner).Count * MissionManager.m_listXuanShangPercentConfig[0].m_yuanfen;
 		}
-		uint num4 = 0u;
+		uint baseRate = 0u;
 		// The base rate is looked up by taskid in the config list. If no entry matches, the base
 		// rate counts as 0.
 		for (int j = 0; j < MissionManager.m_listXuanShangConfig.Count; j++)
 		{
 			if (MissionManager.m_listXuanShangConfig[j].m_defineid == m_taskInfo.taskid)
 			{
-				num4 = MissionManager.m_listXuanShangConfig[j].m_baserate;
+				baseRate = MissionManager.m_listXuanShangConfig[j].m_baserate;
 				break;
 			}
 		}
-		num = num4 + num2 + num3;
-		m_text_TeamLevel.SetText(string.Format(StringManager.GetString("XuanShangRW_3"), num2));
-		m_text_TeamRelation.SetText(string.Format(StringManager.GetString("XuanShangRW_4"), num3));
-		m_text_Percent_All.SetText(string.Format(StringManager.GetString("XuanShangRW_5"), num));
+		total = baseRate + rarityBonus + bondBonus;
+		m_text_TeamLevel.SetText(string.Format(StringManager.GetString("XuanShangRW_3"), rarityBonus));
+		m_text_TeamRelation.SetText(string.Format(StringManager.GetString("XuanShangRW_4"), bondBonus));
+		m_text_Percent_All.SetText(string.Format(StringManager.GetString("XuanShangRW_5"), total));
 	}
 
 	/// <summary>
@@ -804,16 +804,16 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	internal static string GetOnlineStringByNum(int timeNum)
 	{
-		int num = timeNum / 3600 % 24;
-		int num2 = timeNum % 3600 / 60;
-		int num3 = timeNum % 60;
-		string text2 = null;
-		string text3 = null;
-		string text4 = null;
-		text2 = ((num >= 10) ? num.ToString() : ("0" + num));
-		text3 = ((num2 >= 10) ? num2.ToString() : ("0" + num2));
-		text4 = ((num3 >= 10) ? num3.ToString() : ("0" + num3));
-		return text2 + ":" + text3 + ":" + text4;
+		int hours = timeNum / 3600 % 24;
+		int minutes = timeNum % 3600 / 60;
+		int seconds = timeNum % 60;
+		string hourText = null;
+		string minuteText = null;
+		string secondText = null;
+		hourText = ((hours >= 10) ? hours.ToString() : ("0" + hours));
+		minuteText = ((minutes >= 10) ? minutes.ToString() : ("0" + minutes));
+		secondText = ((seconds >= 10) ? seconds.ToString() : ("0" + seconds));
+		return hourText + ":" + minuteText + ":" + secondText;
 	}
 
 	private void showAwardsInfo(Item.Config rewardItem)

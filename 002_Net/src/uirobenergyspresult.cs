@@ -206,15 +206,15 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 		}
 		strName = "expImage";
 		UIImage uIImage = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
-		string text;
+		string bonusExpText;
 		// Bonus experience is appended in brackets only when it is nonzero.
 		if (robRivalResultInfo.m_funExp > 0)
 		{
-			text = "#c319041(" + robRivalResultInfo.m_funExp.ToString() + ")";
+			bonusExpText = "#c319041(" + robRivalResultInfo.m_funExp.ToString() + ")";
 		}
 		else
 		{
-			text = "";
+			bonusExpText = "";
 		}
 		strName = "expNumLabel";
 		UIText uIText3 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
@@ -224,7 +224,7 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 			// minus bonus. With 120 total and 20 bonus the text shows 100 followed by the
 			// bracketed 20. The subtraction is unsigned, so a bonus larger than the total wraps
 			// around.
-			uIText3.SetText((robRivalResultInfo.m_robExpCount - robRivalResultInfo.m_funExp).ToString() + text);
+			uIText3.SetText((robRivalResultInfo.m_robExpCount - robRivalResultInfo.m_funExp).ToString() + bonusExpText);
 		}
 		strName = "getGoldTips";
 		UIText uIText4 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
@@ -246,20 +246,20 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 		{
 			// Each drop is added as quality colour, name and count followed by a space. Drops with
 			// no commodity config are skipped, and the label is cleared when none resolve.
-			string text2 = " ";
-			bool flag = false;
+			string dropText = " ";
+			bool hasDrop = false;
 			for (int i = 0; i < robRivalResultInfo.m_droplist.Count; i++)
 			{
 				Item.Config commodity = ItemCommodity.GetCommodity(robRivalResultInfo.m_droplist[i].defineid);
 				if (commodity != null)
 				{
-					flag = true;
-					text2 = text2 + GameCommon.GetQualityColor(commodity.m_uQuality) + commodity.m_strName + "#Cx" + robRivalResultInfo.m_droplist[i].count + " ";
+					hasDrop = true;
+					dropText = dropText + GameCommon.GetQualityColor(commodity.m_uQuality) + commodity.m_strName + "#Cx" + robRivalResultInfo.m_droplist[i].count + " ";
 				}
 			}
-			if (flag)
+			if (hasDrop)
 			{
-				uIText6.SetText("#cffe53a" + StringManager.GetString("SHOP_ZHANBU_GET") + ":" + text2);
+				uIText6.SetText("#cffe53a" + StringManager.GetString("SHOP_ZHANBU_GET") + ":" + dropText);
 			}
 			else
 			{
@@ -295,14 +295,14 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 				{
 					// The reward info string is split on '-' as type, define id and more; entries
 					// with fewer than three parts are skipped.
-					string[] array = cardRewardItemInfo.Split('-');
-					if (array.Length < 3)
+					string[] parts = cardRewardItemInfo.Split('-');
+					if (parts.Length < 3)
 					{
 						continue;
 					}
-					uint rewardDefineId = Convert.ToUInt32(array[1]);
+					uint rewardDefineId = Convert.ToUInt32(parts[1]);
 					uint count = cardreward[j].count;
-					uint reward_type = Convert.ToUInt32(array[0]);
+					uint reward_type = Convert.ToUInt32(parts[0]);
 					Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)reward_type, rewardDefineId);
 					if (rewardItem != null)
 					{
@@ -396,12 +396,12 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 		m_resultList.AdjustSize();
 		// Scrolls so the bottom of the content meets the bottom of the view. When the content is
 		// shorter than the view, the value is clamped to 0.
-		float num = m_dir - m_resultList.m_fListSize;
-		if (num < 0f)
+		float scrollPos = m_dir - m_resultList.m_fListSize;
+		if (scrollPos < 0f)
 		{
-			num = 0f;
+			scrollPos = 0f;
 		}
-		m_resultList.m_Scroll.SetSlider(num, 0.5f);
+		m_resultList.m_Scroll.SetSlider(scrollPos, 0.5f);
 		// After the last round the button becomes active. It closes the screen if any round has
 		// won, and otherwise it raids again.
 		if (m_swaping == m_robResultData.Count)
@@ -499,8 +499,8 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 		}
 		// A batch needs at least 2 energy. Below that the energy purchase panel opens and no
 		// request is sent.
-		int num = (int)RoleInfo.m_uEnergy;
-		if (num < 2)
+		int energy = (int)RoleInfo.m_uEnergy;
+		if (energy < 2)
 		{
 			IGameUI<UIBuyItem>.Instance(true).showPanelInfo(EItemBuyType.EItemBuyType_ENERGY);
 			return;

@@ -371,15 +371,15 @@ class UIShopPartnerGet2 : IGameUI<UIShopPartnerGet2>
             // Hides the children ui_xinchoukatai_001 to ui_xinchoukatai_003.
             for (int i = 1; i < 4; ++i)
             {
-                GameObject obj = back.GetRenderObject().transform.FindChild("ui_xinchoukatai_00" + i).gameObject;
-                if (obj != null)
+                GameObject child = back.GetRenderObject().transform.FindChild("ui_xinchoukatai_00" + i).gameObject;
+                if (child != null)
                 {
-                    obj.SetActive(false);
+                    child.SetActive(false);
                 }
             }
 
-            GameObject obj1 = back.GetRenderObject().transform.FindChild("ui_xinchoukatai/ui_xinchoukatai_002").gameObject;
-            obj1.SetActive(false);
+            GameObject nestedChild = back.GetRenderObject().transform.FindChild("ui_xinchoukatai/ui_xinchoukatai_002").gameObject;
+            nestedChild.SetActive(false);
 
             List<Light> listLight = new List<Light>();
             back.GetRenderObject().transform.GetComponentsInChildren<Light>(listLight);
@@ -420,10 +420,10 @@ class UIShopPartnerGet2 : IGameUI<UIShopPartnerGet2>
             // Reads list[i] for up to eight cards; cards beyond the camp's partner count are left as they are.
             for (int i = 0; i < 8 && i < list.Count; ++i)
             {
-                GameObject obj = m_objCard.GetRenderObject().transform.FindChild("card/card_" + i).gameObject;
-                if (obj != null)
+                GameObject card = m_objCard.GetRenderObject().transform.FindChild("card/card_" + i).gameObject;
+                if (card != null)
                 {
-                    Renderer renderer = obj.renderer;
+                    Renderer renderer = card.renderer;
 
                     if (renderer != null)
                     {
@@ -438,7 +438,7 @@ class UIShopPartnerGet2 : IGameUI<UIShopPartnerGet2>
                                 config.m_pOwner.LoadTexture();
                             }
 
-                            MeshFilter mf = obj.GetComponent<MeshFilter>();
+                            MeshFilter mf = card.GetComponent<MeshFilter>();
                             if (mf != null)
                             {
                                 Mesh mesh = mf.mesh;

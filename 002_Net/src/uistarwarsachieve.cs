@@ -50,12 +50,12 @@ internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
 			UIText uIText = (UIText)element.m_Collection.GetObject("txt_desc", UIObject.UIObjectType.Text);
 			UIText uIText2 = (UIText)element.m_Collection.GetObject("txt_get", UIObject.UIObjectType.Text);
 			UIButton uIButton = (UIButton)element.m_Collection.GetObject("btn_get", UIObject.UIObjectType.Button);
-			UIIcon[] array = new UIIcon[2]
+			UIIcon[] itemIcons = new UIIcon[2]
 			{
 				(UIIcon)element.m_Collection.GetObject("icon_item0", UIObject.UIObjectType.Icon),
 				(UIIcon)element.m_Collection.GetObject("icon_item1", UIObject.UIObjectType.Icon)
 			};
-			UIText[] array2 = new UIText[2]
+			UIText[] countTexts = new UIText[2]
 			{
 				(UIText)element.m_Collection.GetObject("txt_count0", UIObject.UIObjectType.Text),
 				(UIText)element.m_Collection.GetObject("txt_count1", UIObject.UIObjectType.Text)
@@ -63,13 +63,13 @@ internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
 			uIText.SetText(string.Format(StringManager.GetString("STAR_WARS_ACHIEVE_DESC"), "(" + StarWarsManager.m_HighestBounty + "/" + submitArenaAchievementItem.Bounty + ")"));
 			// A reward that is already received takes priority over one that is claimable; a row
 			// that is neither hides its button.
-			bool flag = StarWarsManager.m_HighestBounty >= submitArenaAchievementItem.Bounty;
+			bool isReached = StarWarsManager.m_HighestBounty >= submitArenaAchievementItem.Bounty;
 			if (submitArenaAchievementItem.Receive)
 			{
 				uIText2.SetText(StringManager.GetString("MISSION_GET3"));
 				uIButton.SetState(2);
 			}
-			else if (flag)
+			else if (isReached)
 			{
 				// The bounty is copied into a local so each button's delegate keeps its own
 				// threshold.
@@ -89,29 +89,29 @@ internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
 			{
 				string strRewards = achieveReward.m_strRewards;
 				char[] anyOf = new char[1] { ';' };
-				string[] array3 = strRewards.Split(anyOf);
+				string[] rewards = strRewards.Split(anyOf);
 				// Rewards are parsed from strings of the form type-id-count separated by ';'; only
 				// the first two are shown, matching the two icon slots.
-				for (int j = 0; j < array3.Length && j < 2; j++)
+				for (int j = 0; j < rewards.Length && j < 2; j++)
 				{
-					string[] array4 = array3[j].Split('-');
-					uint num = uint.Parse(array4[0]);
-					uint rewardDefineID = uint.Parse(array4[1]);
-					uint count = uint.Parse(array4[2]);
-					Item.Config itemInfo = RewardManager.GetRewardItem((RewardManager.ERewardType)num, rewardDefineID);
+					string[] parts = rewards[j].Split('-');
+					uint rewardType = uint.Parse(parts[0]);
+					uint rewardDefineID = uint.Parse(parts[1]);
+					uint count = uint.Parse(parts[2]);
+					Item.Config itemInfo = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, rewardDefineID);
 					if (itemInfo != null)
 					{
-						array[j].LoadItem(itemInfo);
-						array[j].m_pCallBack = delegate
+						itemIcons[j].LoadItem(itemInfo);
+						itemIcons[j].m_pCallBack = delegate
 						{
 							OnClickItem(itemInfo, (int)count);
 						};
-						array2[j].SetText("x" + count);
+						countTexts[j].SetText("x" + count);
 					}
 					else
 					{
-						array[j].SetVisible(false);
-						array2[j].SetVisible(false);
+						itemIcons[j].SetVisible(false);
+						countTexts[j].SetVisible(false);
 					}
 				}
 			}
@@ -119,8 +119,8 @@ internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
 			{
 				for (int k = 0; k < 2; k++)
 				{
-					array[k].SetVisible(false);
-					array2[k].SetVisible(false);
+					itemIcons[k].SetVisible(false);
+					countTexts[k].SetVisible(false);
 				}
 			}
 		}

@@ -28,12 +28,12 @@ class UIStrategyMain : IGameUI<UIStrategyMain>
     {
         m_list.Clear();
         List<StrategyConfig.StrategyType> all = StrategyConfig.m_StrategyList;
-        int num = StrategyConfig.GetTypeCount();
+        int typeCount = StrategyConfig.GetTypeCount();
         // Line count rounds up, e.g. 5 topics give 5/2 = 2 plus 1 for the odd remainder = 3 lines,
         // the last with one slot.
-        int line = num / 2;
+        int line = typeCount / 2;
         bool isodd = false;    //true为奇数
-        if (num % 2 != 0)
+        if (typeCount % 2 != 0)
         {
             isodd = true;
             line = line + 1;
@@ -107,7 +107,7 @@ class UIStrategyMain : IGameUI<UIStrategyMain>
             }
             // Once every topic is placed the loop stops, which skips filling the hidden right
             // slot.
-            if (element >num-1)
+            if (element >typeCount-1)
             {
                 break;
             }

@@ -264,8 +264,8 @@ internal class SC_OpenMainUI : ISerializePacket
 	/// </summary>
 	internal override void Deserialize(GaldevioPacket r)
 	{
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			StarRiskData starRiskData = new StarRiskData();
 			starRiskData.Deserialize(r);
@@ -404,8 +404,8 @@ internal class SC_XunHang : ISerializePacket
 		this.errorcode = r.ReadByte();
 		this.freeNum = r.ReadByte();
 		this.circleNum = r.ReadUInt();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			this.IndexList.Add(r.ReadUInt());
 		}
@@ -469,8 +469,8 @@ internal class SC_OpenTanBao : ISerializePacket
 		this.errorcode = r.ReadByte();
 		this.JiFen = r.ReadUInt();
 		this.rank = r.ReadUInt();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			QiyuDate qiyuDate = new QiyuDate();
 			qiyuDate.Deserialize(r);
@@ -532,8 +532,8 @@ internal class SC_PlayerTanBao : ISerializePacket
 	internal override void Deserialize(GaldevioPacket r)
 	{
 		this.errorcode = r.ReadByte();
-		uint num = r.ReadUInt();
-		for (uint num2 = 0u; num2 < num; num2 += 1u)
+		uint count = r.ReadUInt();
+		for (uint i = 0u; i < count; i += 1u)
 		{
 			OneReward oneReward = new OneReward();
 			oneReward.Deserialize(r);
