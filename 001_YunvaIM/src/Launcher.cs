@@ -718,7 +718,7 @@ public class Launcher : MonoBehaviour
                     if ( m_uAllFileListSize > uRemain )
                     {
                         uDownloaded = m_uAllFileListSize - uRemain ;
-                        fProgress = (float)uDownloaded / (float)m_uAllFileListSize ;
+                        fProgress = (float)uDownloaded / m_uAllFileListSize ;
                     }
                     m_Render.SetProgress ( m_String.GetSizeString ( uDownloaded ) + "/" + m_String.GetSizeString ( m_uAllFileListSize ) , fProgress ) ;
                 }
@@ -751,7 +751,7 @@ public class Launcher : MonoBehaviour
                 if ( m_nOBBNextCount > 0 )
                 {
                     int nShow = m_nOBBCount - m_nOBBNextCount ;
-                    m_Render.SetProgress ( nShow.ToString ( ) + "/" + m_nOBBCount.ToString ( ) , (float)nShow / (float)m_nOBBCount ) ;
+                    m_Render.SetProgress ( nShow.ToString ( ) + "/" + m_nOBBCount.ToString ( ) , (float)nShow / m_nOBBCount ) ;
                 }
                 else
                 {
@@ -868,7 +868,7 @@ public class Launcher : MonoBehaviour
         {
             if ( m_TextureLogo != null )
             {
-                Graphics.DrawTexture ( new Rect ( 0, (float)-((Screen.width-Screen.height)/2), (float)Screen.width, Screen.width), m_TextureLogo ) ;
+                Graphics.DrawTexture ( new Rect ( 0, -((Screen.width-Screen.height)/2), Screen.width, Screen.width), m_TextureLogo ) ;
             }
             return ;
         }

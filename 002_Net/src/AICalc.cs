@@ -785,7 +785,7 @@ internal static class AICalc
                 continue;
             }
 
-            AIFightObject target = AIManager.m_FightObject[(Int32)(info.pos)];
+            AIFightObject target = AIManager.m_FightObject[(info.pos)];
             SkillConfig.Result result = SkillConfig.GetResult(info.effectid);
             if (result==null)
             {

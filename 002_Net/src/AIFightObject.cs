@@ -448,7 +448,7 @@ class AIFightObject
         {
             MainLoop.LogError("can not find qiling:" + data.qlid);
         }
-        m_nQiLingUseablePower = (int)data.usepower;
+        m_nQiLingUseablePower = data.usepower;
 
         m_nTMLevel = 0;
         m_nTMdamadd = 0;

@@ -57,7 +57,7 @@ internal static class AIResult
                         target.m_nHPDisplay += nValue;
                         if (target.m_Object != null)
                         {
-                            target.m_Object.m_NameRender.SetHP((float)target.m_nHPDisplay / (float)target.m_ValueResult.m_nHPMax);
+                            target.m_Object.m_NameRender.SetHP((float)target.m_nHPDisplay / target.m_ValueResult.m_nHPMax);
                         }
                         // The combo display is updated before this heal is counted, so it shows
                         // the totals from the earlier hits.
@@ -102,7 +102,7 @@ internal static class AIResult
                         target.m_nHPDisplay -= nValue;
                         if (target.m_Object != null)
                         {
-                            target.m_Object.m_NameRender.SetHP((float)target.m_nHPDisplay / (float)target.m_ValueResult.m_nHPMax);
+                            target.m_Object.m_NameRender.SetHP((float)target.m_nHPDisplay / target.m_ValueResult.m_nHPMax);
                             if (target.m_nHPDisplay > 0L)
                             {
                                 if (bHurtAnim)

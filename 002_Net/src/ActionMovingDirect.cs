@@ -36,7 +36,7 @@ class ActionMovingDirect: IAction
 		if( m_fNextFoot < GameRoot.m_fTimeSinceGameStart )
 		{
 			// Footsteps only for the player's own character, one every 0.38 s.
-			if ( (object)m_ObjectOwner == (object)ObjectManager.m_RoleObject ) {
+			if ( m_ObjectOwner == ObjectManager.m_RoleObject ) {
 				AudioManager.Play("audio/yinxiao_foot.wav.audio", false);
 				m_fNextFoot = GameRoot.m_fTimeSinceGameStart + 0.38f;
 			}

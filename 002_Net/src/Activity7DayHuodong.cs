@@ -850,15 +850,15 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 		{
 			for (int k = 0; k < this.m_ListDay7Data.Count; k++)
 			{
-				if ((long)this.m_ListDay7Data[k].day == (long)(j + 1) && this.m_ListDay7Data[k].show == 2u)
+				if ((long)this.m_ListDay7Data[k].day == (j + 1) && this.m_ListDay7Data[k].show == 2u)
 				{
 					// day is 1-based. A value of 0 or above 7 would index outside m_openOver.
-					if (!Activity7DayHuodong.m_openOver[(int)(this.m_ListDay7Data[k].day - 1)] || this.m_ListDay7Data[k].tabno != 4)
+					if (!Activity7DayHuodong.m_openOver[(this.m_ListDay7Data[k].day - 1)] || this.m_ListDay7Data[k].tabno != 4)
 					{
 						this.m_Red_Day_List[j].SetVisible(true);
 					}
 				}
-				else if ((long)this.m_ListDay7Data[k].day == (long)(j + 1) && this.m_ListDay7Data[k].show == 4u && !Activity7DayHuodong.m_openOver[(int)(this.m_ListDay7Data[k].day - 1)])
+				else if ((long)this.m_ListDay7Data[k].day == (j + 1) && this.m_ListDay7Data[k].show == 4u && !Activity7DayHuodong.m_openOver[(this.m_ListDay7Data[k].day - 1)])
 				{
 					this.m_Red_Day_List[j].SetVisible(true);
 				}
@@ -886,7 +886,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 			List<int> configIndexes = new List<int>();
 			for (int k = 0; k < this.m_listDay7Config.Count; k++)
 			{
-				if ((long)((ulong)this.m_listDay7Config[k].m_day) == (long)((ulong)this.m_dayNum) && (long)((ulong)this.m_listDay7Config[k].m_tabno) == (long)j)
+				if ((long)((ulong)this.m_listDay7Config[k].m_day) == (long)((ulong)this.m_dayNum) && (long)((ulong)this.m_listDay7Config[k].m_tabno) == j)
 				{
 					configIndexes.Add(k);
 				}
@@ -902,9 +902,9 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 						case 1u:
 							break;
 						case 2u:
-							if (!Activity7DayHuodong.m_openOver[(int)(this.m_ListDay7Data[m].day - 1)] || this.m_ListDay7Data[m].tabno != 4)
+							if (!Activity7DayHuodong.m_openOver[(this.m_ListDay7Data[m].day - 1)] || this.m_ListDay7Data[m].tabno != 4)
 							{
-								if ((int)this.m_ListDay7Data[m].day > this.m_dayNum_Max)
+								if (this.m_ListDay7Data[m].day > this.m_dayNum_Max)
 								{
 									this.m_Red_Img_List[j - 1].SetVisible(false);
 								}
@@ -917,9 +917,9 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 						case 3u:
 							break;
 						case 4u:
-							if (!Activity7DayHuodong.m_openOver[(int)(this.m_ListDay7Data[m].day - 1)] || this.m_ListDay7Data[m].tabno != 4)
+							if (!Activity7DayHuodong.m_openOver[(this.m_ListDay7Data[m].day - 1)] || this.m_ListDay7Data[m].tabno != 4)
 							{
-								if ((int)this.m_ListDay7Data[m].day > this.m_dayNum_Max)
+								if (this.m_ListDay7Data[m].day > this.m_dayNum_Max)
 								{
 									this.m_Red_Img_List[j - 1].SetVisible(false);
 								}
@@ -1128,7 +1128,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 				receivedImage.SetVisible(false);
 				receivedText.SetVisible(false);
 				// Rows of days past the current one show a disabled jump button.
-				if ((long)((ulong)day7Config.m_day) > (long)this.m_dayNum_Max)
+				if ((long)((ulong)day7Config.m_day) > this.m_dayNum_Max)
 				{
 					gotoButton.SetVisible(true);
 					gotoButton.SetState(2);
@@ -1171,7 +1171,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 				// Entries are added on every rebuild and never removed. The lookup in
 				// OnUpdateLingqu takes the last match, which is the newest row.
 				this.m_element_Note.Add(elementTmp);
-				if ((long)((ulong)day7Config.m_day) > (long)this.m_dayNum_Max)
+				if ((long)((ulong)day7Config.m_day) > this.m_dayNum_Max)
 				{
 					gotoButton.SetVisible(true);
 					gotoButton.SetState(2);
@@ -1378,7 +1378,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 							button_Buy_Half.SetState(2);
 							for (int k = 0; k < this.m_ListDay7Data.Count; k++)
 							{
-								if ((long)this.m_ListDay7Data[k].day == (long)this.m_dayNum && this.m_ListDay7Data[k].tabno == 4)
+								if ((long)this.m_ListDay7Data[k].day == this.m_dayNum && this.m_ListDay7Data[k].tabno == 4)
 								{
 									if (this.m_ListDay7Data[k].show == 2u)
 									{
@@ -1632,7 +1632,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 	{
 		for (int i = 0; i < this.m_listDay7Config.Count; i++)
 		{
-			if ((long)((ulong)this.m_listDay7Config[i].m_day) == (long)this.m_dayNum && this.m_listDay7Config[i].m_tabno == 4u)
+			if ((long)((ulong)this.m_listDay7Config[i].m_day) == this.m_dayNum && this.m_listDay7Config[i].m_tabno == 4u)
 			{
 				// Only exactly 0 counts as ended here, after the cast from the unsigned end time.
 				int endTime = (int)ActivityManage.m_endtime;
@@ -1721,8 +1721,8 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 			}
 			IGameUI<UISelectOneFromALL>.Instance(true).createChooseView(list, UISelectOneFromALLTYPE.UISelectOneFromALLTYPE_DAY7, null);
 			// Saved for chooseItem, which is called back from the chooser.
-			this.m_selectDay = (uint)dayConfigTmp.m_day;
-			this.m_selectTabno = (uint)dayConfigTmp.m_tabno;
+			this.m_selectDay = dayConfigTmp.m_day;
+			this.m_selectTabno = dayConfigTmp.m_tabno;
 			this.m_selectDefineid = dayConfigTmp.m_defineid;
 		}
 		else
@@ -1830,7 +1830,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 				break;
 			}
 			// Remembered so the reply shows only the chosen reward.
-			this.m_heroNum = (int)request.wujiangno;
+			this.m_heroNum = request.wujiangno;
 			Network.Send(request);
 		}
 	}
@@ -1982,7 +1982,7 @@ internal class Activity7DayHuodong : IGameUI<Activity7DayHuodong>
 			}
 			// tabno from the reply picks the list layout, so a reply for a different tab rebuilds
 			// that tab's rows.
-			this.CreateListView((int)oneenc.tabno);
+			this.CreateListView(oneenc.tabno);
 			this.judgeRed();
 			this.judgeDayRed();
 		}

@@ -811,15 +811,15 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
         List<Day7DataItem> hasActiveList = new List<Day7DataItem>();
         for (int i = 0; i < m_ListDay7_2Data.Count; i++)
         {
-            if ((uint)m_ListDay7_2Data[i].show == (uint)EncTabShowType.GetEnc)
+            if (m_ListDay7_2Data[i].show == (uint)EncTabShowType.GetEnc)
             {
                 activeList.Add(m_ListDay7_2Data[i]);
             }
-            else if ((uint)m_ListDay7_2Data[i].show == (uint)EncTabShowType.Jump)
+            else if (m_ListDay7_2Data[i].show == (uint)EncTabShowType.Jump)
             {
                 unActiveList.Add(m_ListDay7_2Data[i]);
             }
-            else if ((uint)m_ListDay7_2Data[i].show == (uint)EncTabShowType.Already)
+            else if (m_ListDay7_2Data[i].show == (uint)EncTabShowType.Already)
             {
                 hasActiveList.Add(m_ListDay7_2Data[i]);
             }
@@ -922,13 +922,13 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
         {
             for (int i = 0; i < m_ListDay7_2Data.Count; i++)
             {
-                if (m_ListDay7_2Data[i].day == (j + 1) && (uint)m_ListDay7_2Data[i].show == (uint)EncTabShowType.GetEnc)
+                if (m_ListDay7_2Data[i].day == (j + 1) && m_ListDay7_2Data[i].show == (uint)EncTabShowType.GetEnc)
                 {
                     if (m_openOver[m_ListDay7_2Data[i].day - 1] && m_ListDay7_2Data[i].tabno == (int)EncTabShowType.Exchange) { continue; }
 
                     m_Red_Day_List[j].SetVisible(true);
                 }
-                else if (m_ListDay7_2Data[i].day == (j + 1) && (uint)m_ListDay7_2Data[i].show == (uint)EncTabShowType.Exchange)
+                else if (m_ListDay7_2Data[i].day == (j + 1) && m_ListDay7_2Data[i].show == (uint)EncTabShowType.Exchange)
                 {
                     if (m_openOver[m_ListDay7_2Data[i].day - 1]) { continue; }
 
@@ -1348,8 +1348,8 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
                         if (index == 3)
                         {
                             // Day and tab are sent as bytes, so values must stay below 256.
-                            byte day = (byte)DataItem[i].day;
-                            byte tabno = (byte)DataItem[i].tabno;
+                            byte day = DataItem[i].day;
+                            byte tabno = DataItem[i].tabno;
                             uint defineid = DataItem[i].defineid;
 
                             button_7DayLingqu.SetVisible(true);
@@ -1386,8 +1386,8 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
                         }
                         else
                         {
-                            byte day = (byte)DataItem[i].day;
-                            byte tabno = (byte)DataItem[i].tabno;
+                            byte day = DataItem[i].day;
+                            byte tabno = DataItem[i].tabno;
                             uint defineid = DataItem[i].defineid;
 
                             button_7DayLingqu.SetVisible(true);
@@ -1650,7 +1650,7 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
                                 {
                                     if (m_ListDay7_2Data[j].day == m_dayNum && m_ListDay7_2Data[j].tabno == (int)EncTabShowType.Exchange)
                                     {
-                                        if ((uint)m_ListDay7_2Data[j].show == (uint)EncTabShowType.GetEnc)
+                                        if (m_ListDay7_2Data[j].show == (uint)EncTabShowType.GetEnc)
                                         {
                                             if (m_dayNum > m_dayNum_Max)
                                             {
@@ -1667,7 +1667,7 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
 
                                             break;
                                         }
-                                        else if ((uint)m_ListDay7_2Data[j].show == (uint)EncTabShowType.UnVisible)
+                                        else if (m_ListDay7_2Data[j].show == (uint)EncTabShowType.UnVisible)
                                         {
                                             button_Buy_Half.SetState(2);
                                             button_Buy_Half.SetVisible(true);

@@ -1160,7 +1160,7 @@ class ActivityButMain : IGameUI<ActivityButMain>
             {
                 if (m_activitySort_list[i].m_Red_Bool == true)
                 {
-                    onBtnOnClick((int)i, true);
+                    onBtnOnClick(i, true);
                     _firstRed = true;
                     break;
                 }

@@ -1049,7 +1049,7 @@ class ActivityDaLeTou : IGameUI<ActivityDaLeTou>
         for (int i = 0; i < m_getReward.Count; i++)
         {
             UIGetRewardsForDaLeTou.RewardInfo rewardInfo = new UIGetRewardsForDaLeTou.RewardInfo();
-            rewardInfo.id = (uint)m_getReward[i].defineid;
+            rewardInfo.id = m_getReward[i].defineid;
             rewardInfo.itemtype = (byte)m_getReward[i].RewardType;
             rewardInfo.num = m_getReward[i].count;
             rewardInfo.extinfo = m_getReward[i].extinfo;

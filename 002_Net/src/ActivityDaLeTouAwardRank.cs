@@ -68,9 +68,9 @@ class ActivityDaLeTouAwardRank : IGameUI<ActivityDaLeTouAwardRank>
     /// </summary>
     private void OnClickTab0()
     {
-        m_btnTab0.SetState((int)UIButton.BtnState.BTN_ST_FOCUS);
-        m_btnTab1.SetState((int)UIButton.BtnState.BTN_ST_NORMAL);
-        m_btnTab2.SetState((int)UIButton.BtnState.BTN_ST_NORMAL);
+        m_btnTab0.SetState(UIButton.BtnState.BTN_ST_FOCUS);
+        m_btnTab1.SetState(UIButton.BtnState.BTN_ST_NORMAL);
+        m_btnTab2.SetState(UIButton.BtnState.BTN_ST_NORMAL);
 
         m_txtRankTips.SetText("");
 
@@ -92,9 +92,9 @@ class ActivityDaLeTouAwardRank : IGameUI<ActivityDaLeTouAwardRank>
     /// </summary>
     private void OnClickTab1()
     {
-        m_btnTab0.SetState((int)UIButton.BtnState.BTN_ST_NORMAL);
-        m_btnTab1.SetState((int)UIButton.BtnState.BTN_ST_FOCUS);
-        m_btnTab2.SetState((int)UIButton.BtnState.BTN_ST_NORMAL);
+        m_btnTab0.SetState(UIButton.BtnState.BTN_ST_NORMAL);
+        m_btnTab1.SetState(UIButton.BtnState.BTN_ST_FOCUS);
+        m_btnTab2.SetState(UIButton.BtnState.BTN_ST_NORMAL);
 
         m_txtRankTips.SetText(StringManager.GetString("NIAN_SHOU_3"));
 
@@ -119,9 +119,9 @@ class ActivityDaLeTouAwardRank : IGameUI<ActivityDaLeTouAwardRank>
     /// </summary>
     private void OnClickTab2()
     {
-        m_btnTab0.SetState((int)UIButton.BtnState.BTN_ST_NORMAL);
-        m_btnTab1.SetState((int)UIButton.BtnState.BTN_ST_NORMAL);
-        m_btnTab2.SetState((int)UIButton.BtnState.BTN_ST_FOCUS);
+        m_btnTab0.SetState(UIButton.BtnState.BTN_ST_NORMAL);
+        m_btnTab1.SetState(UIButton.BtnState.BTN_ST_NORMAL);
+        m_btnTab2.SetState(UIButton.BtnState.BTN_ST_FOCUS);
 
         m_txtRankTips.SetText(StringManager.GetString("NIAN_SHOU_3"));
 

@@ -174,7 +174,7 @@ class ActivityFortuneCat : IGameUI<ActivityFortuneCat>
         else if (fTime > rNum._fEndTime)
         {            
             // Lines are all the same height, so digit n sits n line heights down the list.
-            rNum._fRollValue = (float)rNum._nDestNumber * fOne;
+            rNum._fRollValue = rNum._nDestNumber * fOne;
             rNum._bRoll = false;
 
             // list_get_num_0 is the units reel and stops first, so the sound switches from the
@@ -274,7 +274,7 @@ class ActivityFortuneCat : IGameUI<ActivityFortuneCat>
 
                 // Picks decimal digit i, units first: for 6061, i=0 gives 1, i=1 gives 6, i=2
                 // gives 0, i=3 gives 6. The float maths stays exact for values under 100000.
-                rNum._nDestNumber = (uint)((float)nNShow % Mathf.Pow(10, i + 1) / Mathf.Pow(10, i));
+                rNum._nDestNumber = (uint)(nNShow % Mathf.Pow(10, i + 1) / Mathf.Pow(10, i));
                 rNum._bRoll = true;
                 rNum._fRollValue = 0;
                 rNum._fBeginTime = GameRoot.m_fTimeSinceGameStart;

@@ -138,7 +138,7 @@ internal class ActivityFuZiDHbaoxiang : IGameUI<ActivityFuZiDHbaoxiang>
 		// The six-slot width is split into equal cells and the used cells are centred. Example:
 		// width 600 gives cells of 100; with 4 items the margin is (600 - 400) / 2 = 100.
 		float cellWidth = this.m_fIconWidth / 6f;
-		float margin = (this.m_fIconWidth - cellWidth * (float)this.m_showItemList.Count) / 2f;
+		float margin = (this.m_fIconWidth - cellWidth * this.m_showItemList.Count) / 2f;
 		// More than six shown rewards would run past m_ItemInfo and throw.
 		for (int i = 0; i < this.m_showItemList.Count; i++)
 		{
@@ -174,7 +174,7 @@ internal class ActivityFuZiDHbaoxiang : IGameUI<ActivityFuZiDHbaoxiang>
 				itemInfo.m_Effect.SetVisible(false);
 				itemInfo.m_EffectUp.SetVisible(false);
 			}
-			float iconX = this.m_fIconX + margin + cellWidth * (float)i;
+			float iconX = this.m_fIconX + margin + cellWidth * i;
 			itemInfo.m_Icon.SetPosition(iconX, itemInfo.m_Icon.m_Rect.m_fTop);
 			itemInfo.m_IconBg.SetPosition(iconX - 8f, itemInfo.m_IconBg.m_Rect.m_fTop);
 			itemInfo.m_Name.SetPosition(iconX + this.m_fIconNameOffset, itemInfo.m_Name.m_Rect.m_fTop);

@@ -158,12 +158,12 @@ class ActivityHaiwaiJifen : IGameUI<ActivityHaiwaiJifen>
         // markup used for these labels.
         m_text_EndTime_1.SetText("#c49ec33" + showTime);
 
-        System.TimeSpan timeSpan_1 = RoleInfo.getServerTimeSpan((uint)ActivityManage.m_HaiwaiJifenData.endEncTime);
+        System.TimeSpan timeSpan_1 = RoleInfo.getServerTimeSpan(ActivityManage.m_HaiwaiJifenData.endEncTime);
         System.DateTime time_1 = new System.DateTime(timeSpan_1.Ticks);
         string showTime_1 = GameCommon.ChangeDateTimeToString(time_1);
         if (time_1.ToString("HH") == "00")
         {
-            timeSpan_1 = RoleInfo.getServerTimeSpan((uint)ActivityManage.m_HaiwaiJifenData.endEncTime);
+            timeSpan_1 = RoleInfo.getServerTimeSpan(ActivityManage.m_HaiwaiJifenData.endEncTime);
             time_1 = new System.DateTime(timeSpan_1.Ticks);
             showTime_1 = GameCommon.ChangeDateTimeToString(time_1);
         }

@@ -274,16 +274,16 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
          };
 
         //充值
-        button_Go.SetState((int)UIButton.State.Eraseticket);
+        button_Go.SetState(UIButton.State.Eraseticket);
 
         // Any show value other than 1, 2 or 3 leaves the buttons as the template set them.
         if (m_LCSL_Info.listitem[index].show == 1)
         {
             button_Go.SetVisible(true);
-            button_Go.SetState((int)UIButton.State.Eraseticket);
+            button_Go.SetState(UIButton.State.Eraseticket);
             image_Go.SetVisible(true);
             button_Get.SetVisible(true);
-            button_Get.SetState((int)UIButton.State.Eraseticket);
+            button_Get.SetState(UIButton.State.Eraseticket);
             text_Get.SetVisible(false);
             image_Get_Over.SetVisible(false);
             text_Go.SetText(string.Format(StringManager.GetString("LEIJIDENGLU_2")));
@@ -294,7 +294,7 @@ internal class ActivityJRCZSL : IGameUI<ActivityJRCZSL>
             button_Go.SetVisible(false);
             image_Go.SetVisible(false);
             button_Get.SetVisible(true);
-            button_Get.SetState((int)UIButton.State.Normal);
+            button_Get.SetState(UIButton.State.Normal);
             text_Get.SetVisible(true);
             text_Get.SetText(string.Format(StringManager.GetString("GUILD_LQU")));
             image_Get.SetVisible(true);

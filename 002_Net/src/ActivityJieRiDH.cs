@@ -153,7 +153,7 @@ internal class ActivityJieRiDH : IGameUI<ActivityJieRiDH>
         {
             if (ActivityButMain.m_Activity_Config[i].defineid == ActivityButMain.m_Btn_ActivityId)
             {
-                m_rate = (float)ActivityButMain.m_Activity_Config[i].rate;
+                m_rate = ActivityButMain.m_Activity_Config[i].rate;
                 break;
             }
         }

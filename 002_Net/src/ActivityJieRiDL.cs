@@ -258,18 +258,18 @@ class ActivityJieRiDL : IGameUI<ActivityJieRiDL>
         int index_Btn = index;
         button_get.m_pCallBack = delegate { GetAward(index_Btn); };
         
-        button_Go.SetState((int)UIButton.State.Hide);
+        button_Go.SetState(UIButton.State.Hide);
 
         // Pending day: only the time text is shown, carrying the entry's button string.
         if (ActivityManage.m_SpecialLogin_Data.list[index].bottonType == (uint)ActivityManage.bottonType_Enum.BOTTON_TYPE_NO_GET)
         {
             button_Go.SetVisible(false);
-            button_Go.SetState((int)UIButton.State.Hide);
+            button_Go.SetState(UIButton.State.Hide);
 
 
             image_Go.SetVisible(true);
             button_get.SetVisible(false);
-            button_get.SetState((int)UIButton.State.Hide);
+            button_get.SetState(UIButton.State.Hide);
             text_Get.SetVisible(false);
             image_NotGet.SetVisible(false);
             image_Get_Over.SetVisible(false);
@@ -288,7 +288,7 @@ class ActivityJieRiDL : IGameUI<ActivityJieRiDL>
             image_Go.SetVisible(false);
 
             button_get.SetVisible(true);
-            button_get.SetState((int)UIButton.State.Normal);
+            button_get.SetState(UIButton.State.Normal);
 
             text_Get.SetVisible(true);
             image_NotGet.SetVisible(false);
@@ -356,8 +356,8 @@ class ActivityJieRiDL : IGameUI<ActivityJieRiDL>
         m_get_reward = ActivityManage.m_SpecialLogin_Data.list[index_Btn].reward;
         CS_GetSpecialLoginReward data = new CS_GetSpecialLoginReward();
 
-        data.avtid = (uint)ActivityManage.m_SpecialLogin_Data.avtid;
-        data.id = (uint)ActivityManage.m_SpecialLogin_Data.list[index_Btn].id;
+        data.avtid = ActivityManage.m_SpecialLogin_Data.avtid;
+        data.id = ActivityManage.m_SpecialLogin_Data.list[index_Btn].id;
 
         Network.Send(data);
 

@@ -151,15 +151,15 @@ class ActivityLJDL : IGameUI<ActivityLJDL>
         {
             if (listItem[i].show == 2)
             {
-                listItem1.Add((ActivityListItem)listItem[i]);
+                listItem1.Add(listItem[i]);
             }
             else if (listItem[i].show == 3)
             {
-                listItem3.Add((ActivityListItem)listItem[i]);
+                listItem3.Add(listItem[i]);
             }
             else
             {
-                listItem2.Add((ActivityListItem)listItem[i]);
+                listItem2.Add(listItem[i]);
             }
         }
 
@@ -243,17 +243,17 @@ class ActivityLJDL : IGameUI<ActivityLJDL>
             GetAward(index);  
         };
 
-        button_Go.SetState((int)UIButton.BUTTON_STATE.DISABLE);
+        button_Go.SetState(UIButton.BUTTON_STATE.DISABLE);
 
         // show values: 1 = not reached (both buttons disabled), 2 = claimable (sets the red dot),
         // 3 = claimed. Any other value leaves the line's widgets as the template set them.
         if (m_LCSL_Info.listitem[index].show == 1)
         {
             button_Go.SetVisible(true);
-            button_Go.SetState((int)UIButton.BUTTON_STATE.DISABLE);
+            button_Go.SetState(UIButton.BUTTON_STATE.DISABLE);
             image_Go.SetVisible(true);
             button_Get.SetVisible(true);
-            button_Get.SetState((int)UIButton.BUTTON_STATE.DISABLE);
+            button_Get.SetState(UIButton.BUTTON_STATE.DISABLE);
             text_Get.SetVisible(false);
             image_Get_Over.SetVisible(false);
             text_Go.SetText(string.Format(StringManager.GetString("LEIJIDENGLU_2")));
@@ -264,7 +264,7 @@ class ActivityLJDL : IGameUI<ActivityLJDL>
             button_Go.SetVisible(false);
             image_Go.SetVisible(false);
             button_Get.SetVisible(true);
-            button_Get.SetState((int)UIButton.BUTTON_STATE.NORMAL);
+            button_Get.SetState(UIButton.BUTTON_STATE.NORMAL);
             text_Get.SetVisible(true);
             text_Get.SetText(string.Format(StringManager.GetString("GUILD_LQU")));
             image_Get.SetVisible(true);
@@ -329,7 +329,7 @@ class ActivityLJDL : IGameUI<ActivityLJDL>
             reward.id = defineid;
             reward.num = num;
             reward.itemtype = (byte)type;
-            selectRewardList.Add((UIGetRewards.RewardInfo)reward);
+            selectRewardList.Add(reward);
         }
 
 
@@ -439,9 +439,9 @@ class ActivityLJDL : IGameUI<ActivityLJDL>
         {
             UIGetRewards.RewardInfo rL = new UIGetRewards.RewardInfo();
             // For example, encno 2 shows reward[1].
-            rL.id = reward[(int)data.encno - 1].defineid;
-            rL.itemtype = (byte)reward[(int)data.encno - 1].RewardType;
-            rL.num = reward[(int)data.encno - 1].count;
+            rL.id = reward[data.encno - 1].defineid;
+            rL.itemtype = (byte)reward[data.encno - 1].RewardType;
+            rL.num = reward[data.encno - 1].count;
             rewardList.Add(rL);
         }
         UIGetRewards.ShowResult(rewardList);

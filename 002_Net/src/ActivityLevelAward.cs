@@ -155,7 +155,7 @@ class ActivityLevelAward : IGameUI<ActivityLevelAward>
                 itemIcon[i].LoadItem(rewardItem);
                 // pCallback is declared inside the loop, so each icon's closure shows its own
                 // rewardItem.
-                itemIcon[i].m_pCallBack = pCallback ?? ((UIManager.UICallBackDelegate)(() =>
+                itemIcon[i].m_pCallBack = pCallback ?? ((() =>
                     {
                         showAwardsInfo(rewardItem);
                     }));

@@ -6,10 +6,10 @@ using UnityEngine;
 /// </summary>
 internal class ActivityLiPinMa : IGameUI<ActivityLiPinMa>
 {
-  private UIPanel m_uiPanel = (UIPanel) null;
-  private UIEdit m_edit = (UIEdit) null;
-  private UIButton m_button_OK = (UIButton) null;
-  private string m_code = (string) null;
+  private UIPanel m_uiPanel = null;
+  private UIEdit m_edit = null;
+  private UIButton m_button_OK = null;
+  private string m_code = null;
   private uint m_nShowWordIndex = 1;
   private float m_fActionTime = 0.0f;
   private bool m_bNextSpecial = false;
@@ -18,7 +18,7 @@ internal class ActivityLiPinMa : IGameUI<ActivityLiPinMa>
   /// Index 0 is the idle pose. Indices 1 to 4 are the special animations picked at random.
   /// </summary>
   private string[] m_strActions = new string[5]{ "daiji_zhanli", "daiji_zhanli_teshu", "shop_daiji1", "shop_daiji2", "shop_daiji3" };
-  private UIObject3D m_objShowGirl = (UIObject3D) null;
+  private UIObject3D m_objShowGirl = null;
 
   protected override void OnCreate()
   {
@@ -47,7 +47,7 @@ internal class ActivityLiPinMa : IGameUI<ActivityLiPinMa>
     // server.
     if (this.m_code == null)
     {
-      Debug.Log((object) "not input code");
+      Debug.Log("not input code");
     }
     else
     {
@@ -93,7 +93,7 @@ internal class ActivityLiPinMa : IGameUI<ActivityLiPinMa>
       return;
     // Tip keys cycle through suffixes 1, 2, 3 and then wrap back to 1.
     this.m_nShowWordIndex = this.m_nShowWordIndex > 3U ? 1U : this.m_nShowWordIndex;
-    IGameUI<UITalkTips>.Instance(true).ShowTips(StringManager.GetString("LIPINMA_SHOW_GRIL_TIPS" + (object) this.m_nShowWordIndex), this.m_objShowGirl.m_fAnimX + 320f, this.m_objShowGirl.m_fAnimY + 340f);
+    IGameUI<UITalkTips>.Instance(true).ShowTips(StringManager.GetString("LIPINMA_SHOW_GRIL_TIPS" + this.m_nShowWordIndex), this.m_objShowGirl.m_fAnimX + 320f, this.m_objShowGirl.m_fAnimY + 340f);
     ++this.m_nShowWordIndex;
     // Resetting the timer makes a special animation play on the next update after a tap.
     this.m_fActionTime = GameRoot.m_fTimeSinceGameStart;

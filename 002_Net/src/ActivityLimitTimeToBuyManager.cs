@@ -147,14 +147,14 @@ internal static class ActivityLimitTimeToBuyManage
 			if (ActivityLimitTimeToBuyManage.m_opentype < ActivityLimitTimeToBuyManage.m_openCloseType)
 			{
 				ActivityLimitTimeToBuyManage.m_listBuyData.Clear();
-				ActivityLimitTimeToBuyManage.m_startTime = (uint)sC_XSTG_SendData.startTime;
+				ActivityLimitTimeToBuyManage.m_startTime = sC_XSTG_SendData.startTime;
 				ActivityLimitTimeToBuyManage.m_overTime = sC_XSTG_SendData.endTime;
 				ActivityLimitTimeToBuyManage.m_totalTuanGouQuan = sC_XSTG_SendData.Dianjuan;
 				ActivityLimitTimeToBuyManage.m_totalJiFen = sC_XSTG_SendData.Jifen;
 				for (int i = 0; i < sC_XSTG_SendData.List.Count; i++)
 				{
 					LimitTimeToBuyData limitTimeToBuyData = new LimitTimeToBuyData();
-					limitTimeToBuyData.m_id = (uint)sC_XSTG_SendData.List[i].defineid;
+					limitTimeToBuyData.m_id = sC_XSTG_SendData.List[i].defineid;
 					limitTimeToBuyData.m_defindeid = sC_XSTG_SendData.List[i].item.defineid;
 					limitTimeToBuyData.m_type = sC_XSTG_SendData.List[i].item.RewardType;
 					limitTimeToBuyData.m_count = sC_XSTG_SendData.List[i].item.count;

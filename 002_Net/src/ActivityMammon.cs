@@ -215,7 +215,7 @@ class ActivityMammon : IGameUI<ActivityMammon>
 				UIGetRewards.RewardInfo item = new UIGetRewards.RewardInfo
 				{
 					id = list[i].DefineID,
-					itemtype = (byte)list[i].RewardType,
+					itemtype = list[i].RewardType,
 					num = list[i].Count
 				};
 				list2.Add(item);
@@ -440,7 +440,7 @@ class ActivityMammon : IGameUI<ActivityMammon>
 					UIGetRewards.RewardInfo item = new UIGetRewards.RewardInfo
 					{
 						id = accumulateReward[i].DefineID,
-						itemtype = (byte)accumulateReward[i].RewardType,
+						itemtype = accumulateReward[i].RewardType,
 						num = accumulateReward[i].Count
 					};
 					list.Add(item);

@@ -664,7 +664,7 @@ internal static class ActivityManage
 
 	internal static void onUpdateGetListRet(GaldevioPacket p)
 	{
-		Debug.Log((object)"onUpdateGetListRet");
+		Debug.Log("onUpdateGetListRet");
 		int nOffset = p.GetOffset();
 		SC_Day7ZdlGetListRet sC_Day7ZdlGetListRet = new SC_Day7ZdlGetListRet(p);
 		if (sC_Day7ZdlGetListRet != null)
@@ -757,7 +757,7 @@ internal static class ActivityManage
 
 	internal static void onUpdateXueMaiGuWuRet(GaldevioPacket p)
 	{
-		Debug.Log((object)"onUpdateXueMaiGuWuRet");
+		Debug.Log("onUpdateXueMaiGuWuRet");
 		SC_XueMaiAct sC_XueMaiAct = new SC_XueMaiAct(p);
 		if (sC_XueMaiAct != null)
 		{
@@ -771,7 +771,7 @@ internal static class ActivityManage
 
 	internal static void onUpdateFundDataListRet(GaldevioPacket p)
 	{
-		Debug.Log((object)"onUpdateFundDataListRet");
+		Debug.Log("onUpdateFundDataListRet");
 		SC_MonthFundDataList sC_MonthFundDataList = new SC_MonthFundDataList(p);
 		if (sC_MonthFundDataList != null)
 		{
@@ -781,7 +781,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateTuangouData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateTuangouData");
+		Debug.Log("OnUpdateTuangouData");
 		SC_GetGroupBuyData sC_GetGroupBuyData = new SC_GetGroupBuyData(p);
 		if (sC_GetGroupBuyData != null)
 		{
@@ -835,11 +835,11 @@ internal static class ActivityManage
 
 	internal static void mammonDataCallback(GaldevioPacket p)
 	{
-		Debug.Log((object)"mammonDataCallback");
+		Debug.Log("mammonDataCallback");
 		SC_GetMammonData sC_GetMammonData = new SC_GetMammonData(p);
 		if (sC_GetMammonData == null)
 		{
-			Debug.Log((object)"data == null");
+			Debug.Log("data == null");
 			return;
 		}
 		m_Mammon_Data = sC_GetMammonData;
@@ -881,7 +881,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateJijin(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateJijin");
+		Debug.Log("OnUpdateJijin");
 		SC_FundInfo sC_FundInfo = new SC_FundInfo(p);
 		if (sC_FundInfo != null)
 		{
@@ -893,7 +893,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateFenxiang(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateFenxiang");
+		Debug.Log("OnUpdateFenxiang");
 		SC_FenXiangData sC_FenXiangData = new SC_FenXiangData(p);
 		if (sC_FenXiangData != null)
 		{
@@ -904,7 +904,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateVIPData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateVIPData");
+		Debug.Log("OnUpdateVIPData");
 		SC_ActivityVipEnc sC_ActivityVipEnc = new SC_ActivityVipEnc(p);
 		if (sC_ActivityVipEnc != null)
 		{
@@ -934,7 +934,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateDataOne(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateDataOne");
+		Debug.Log("OnUpdateDataOne");
 		SC_ActivityDataOne sC_ActivityDataOne = new SC_ActivityDataOne(p);
 		ActivityOneItem activityOneItem = default(ActivityOneItem);
 		if (sC_ActivityDataOne != null)
@@ -1139,7 +1139,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateActivityData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateActivityData");
+		Debug.Log("OnUpdateActivityData");
 		SC_ActivityDataList sC_ActivityDataList = new SC_ActivityDataList(p);
 		if (sC_ActivityDataList == null)
 		{
@@ -1401,7 +1401,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateDaLeTouTargetViewData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateDaLeTouTargetViewData");
+		Debug.Log("OnUpdateDaLeTouTargetViewData");
 		SC_SupperLotto_ShowTargetEnc sC_SupperLotto_ShowTargetEnc = new SC_SupperLotto_ShowTargetEnc(p);
 		if (sC_SupperLotto_ShowTargetEnc != null)
 		{
@@ -1412,7 +1412,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdatePlayerLevelUpGigtData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdatePlayerLevelUpGigtData");
+		Debug.Log("OnUpdatePlayerLevelUpGigtData");
 		SC_SendPlayerLevelUpGigt sC_SendPlayerLevelUpGigt = new SC_SendPlayerLevelUpGigt(p);
 		if (sC_SendPlayerLevelUpGigt != null)
 		{
@@ -1440,8 +1440,8 @@ internal static class ActivityManage
 		m_nCatHighest = sC_Zhaocaimao_SendData.maximum;
 		m_nCatTotal = sC_Zhaocaimao_SendData.total;
 		m_nCatNeedVip = sC_Zhaocaimao_SendData.viplv;
-		m_fCatStarTime = (float)sC_Zhaocaimao_SendData.startTime;
-		m_fCatEndTime = (float)sC_Zhaocaimao_SendData.endTime;
+		m_fCatStarTime = sC_Zhaocaimao_SendData.startTime;
+		m_fCatEndTime = sC_Zhaocaimao_SendData.endTime;
 		m_listCatLog.Clear();
 		m_listCatLog.AddRange(sC_Zhaocaimao_SendData.List);
 	}
@@ -1503,7 +1503,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateDaLeTopChargeSendData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateDaLeTopChargeSendData");
+		Debug.Log("OnUpdateDaLeTopChargeSendData");
 		SC_topCharge_SendData sC_topCharge_SendData = new SC_topCharge_SendData(p);
 		if (sC_topCharge_SendData != null)
 		{
@@ -1517,7 +1517,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateDaLeTouOpenRankData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateDaLeTouOpenRankData");
+		Debug.Log("OnUpdateDaLeTouOpenRankData");
 		SC_SupperLotto_OpenRank sC_SupperLotto_OpenRank = new SC_SupperLotto_OpenRank(p);
 		if (sC_SupperLotto_OpenRank != null)
 		{
@@ -1532,7 +1532,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateActivityDaLeTouData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateActivityDaLeTouData");
+		Debug.Log("OnUpdateActivityDaLeTouData");
 		SC_SupperLotto_SendData sC_SupperLotto_SendData = new SC_SupperLotto_SendData(p);
 		if (sC_SupperLotto_SendData != null)
 		{
@@ -1546,7 +1546,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateActivityDupDropData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateActivityDupDropData");
+		Debug.Log("OnUpdateActivityDupDropData");
 		SC_ActivityDupDrop sC_ActivityDupDrop = new SC_ActivityDupDrop(p);
 		if (sC_ActivityDupDrop != null)
 		{
@@ -1560,13 +1560,13 @@ internal static class ActivityManage
 
 	internal static void OnUpdateNianShouClose(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateNianShouClose");
+		Debug.Log("OnUpdateNianShouClose");
 		m_NianShouSendData = null;
 	}
 
 	internal static void OnUpdateNianShouBattleData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateNianShouBattleData");
+		Debug.Log("OnUpdateNianShouBattleData");
 		// During replay the battle packet is parsed once and then rewound to its original offset,
 		// so the battle system can parse it again from the start.
 		if (AIReplayManager.m_bReplaying)
@@ -1587,14 +1587,14 @@ internal static class ActivityManage
 
 	internal static void OnUpdateNianShouData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateNianShouData");
+		Debug.Log("OnUpdateNianShouData");
 		SC_NianShou_SendData sC_NianShou_SendData = new SC_NianShou_SendData(p);
 		m_NianShouSendData = sC_NianShou_SendData;
 	}
 
 	internal static void onSpecialLogin(GaldevioPacket p)
 	{
-		Debug.Log((object)"onSpecialLogin");
+		Debug.Log("onSpecialLogin");
 		SC_SpecialLogin sC_SpecialLogin = new SC_SpecialLogin(p);
 		if (sC_SpecialLogin != null)
 		{
@@ -1604,7 +1604,7 @@ internal static class ActivityManage
 
 	internal static void onChongZhiFLData(GaldevioPacket p)
 	{
-		Debug.Log((object)"onChongZhiFLData");
+		Debug.Log("onChongZhiFLData");
 		SC_ChongZhiFL sC_ChongZhiFL = new SC_ChongZhiFL(p);
 		if (sC_ChongZhiFL != null)
 		{
@@ -1614,7 +1614,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateActivityUpdate(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateActivityUpdate");
+		Debug.Log("OnUpdateActivityUpdate");
 		SC_ActivityUpdate sC_ActivityUpdate = new SC_ActivityUpdate(p);
 		if (sC_ActivityUpdate != null)
 		{
@@ -1665,7 +1665,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateFenXiangData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateFenXiangData");
+		Debug.Log("OnUpdateFenXiangData");
 		SC_FenXiangData sC_FenXiangData = new SC_FenXiangData(p);
 		if (sC_FenXiangData != null)
 		{
@@ -1678,7 +1678,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateYuekaData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateYuekaData");
+		Debug.Log("OnUpdateYuekaData");
 		SC_ActivityYueKa sC_ActivityYueKa = new SC_ActivityYueKa(p);
 		if (sC_ActivityYueKa != null)
 		{
@@ -1717,7 +1717,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateShouChongData(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateShouChongData");
+		Debug.Log("OnUpdateShouChongData");
 		SC_ShouChongData sC_ShouChongData = new SC_ShouChongData(p);
 		if (sC_ShouChongData != null)
 		{
@@ -1780,7 +1780,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateDay7_2Data(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateDay7Data");
+		Debug.Log("OnUpdateDay7Data");
 		SC_Day14Data sC_Day14Data = new SC_Day14Data(p);
 		if (sC_Day14Data != null)
 		{
@@ -1846,7 +1846,7 @@ internal static class ActivityManage
 
 	internal static void OnUpdateDay7Data(GaldevioPacket p)
 	{
-		Debug.Log((object)"OnUpdateDay7Data");
+		Debug.Log("OnUpdateDay7Data");
 		SC_Day7Data sC_Day7Data = new SC_Day7Data(p);
 		if (sC_Day7Data != null)
 		{
@@ -3058,12 +3058,12 @@ internal static class ActivityManage
 		// Example: VIP 5 now and VIP 3 yesterday gives 5 - 3 + 1 = 3 daily packs. Fewer than 3
 		// bought means a red marker. The subtraction is unsigned, so a current level below
 		// yesterday's wraps to a huge bound.
-		if ((long)m_VIP_Data.daybuylist.Count < (long)(ulong)(RoleInfo.m_uVipLevel - m_VIP_Data.yesterdayvip + 1))
+		if (m_VIP_Data.daybuylist.Count < (long)(ulong)(RoleInfo.m_uVipLevel - m_VIP_Data.yesterdayvip + 1))
 		{
 			isRed = true;
 		}
 		// The weekly pack marker can be suppressed by m_MZLB_bool. The daily one cannot.
-		if ((long)m_VIP_Data.weekbuylist.Count < (long)(ulong)(RoleInfo.m_uVipLevel + 1))
+		if (m_VIP_Data.weekbuylist.Count < (long)(ulong)(RoleInfo.m_uVipLevel + 1))
 		{
 			if (!m_MZLB_bool)
 			{
@@ -4357,7 +4357,7 @@ internal static class ActivityManage
 				// Fails when the partner bag holds at least its VIP capacity. It offers the
 				// decompose or sell screens and returns false to stop the reward from being
 				// claimed.
-				if (!((long)RoleInfo.m_Vip.m_uCapacity > RolePartner.m_ListPartners.Count))
+				if (!(RoleInfo.m_Vip.m_uCapacity > RolePartner.m_ListPartners.Count))
 				{
 					string[] partnerButtons = new string[2];
 					partnerButtons[0] = StringManager.GetString("FENJIE");
@@ -4367,7 +4367,7 @@ internal static class ActivityManage
 					return false;
 				}
 			}
-			else if (item.m_Type == Item.ItemType.Fabao && !((long)RoleInfo.m_Vip.m_uEcapacity > RoleItem.m_ListFabaoItem.Count))
+			else if (item.m_Type == Item.ItemType.Fabao && !(RoleInfo.m_Vip.m_uEcapacity > RoleItem.m_ListFabaoItem.Count))
 			{
 				string[] fabaoButtons = new string[2];
 				fabaoButtons[0] = StringManager.GetString("GAIZAO_BAG");

@@ -119,7 +119,7 @@ class ActivityNianshou:IGameUI<ActivityNianshou>
         m_text_BossName.SetText(ActivityManage.m_NianShouSendData.BossName);
         m_text_BossLv.SetText(ActivityManage.m_NianShouSendData.BossLevel.ToString());
         
-        float TempText = (float)ActivityManage.m_NianShouSendData.BossHP;
+        float TempText = ActivityManage.m_NianShouSendData.BossHP;
         // BossHP is read in hundredths of a percent: 10000 is full health, so 2550 shows as
         // "25.5%" and sets the bar to 0.255.
         m_text_BossHPProgress.SetText(((float)(TempText / 100)).ToString() + "%");
@@ -437,7 +437,7 @@ class ActivityNianshou:IGameUI<ActivityNianshou>
         if (Update != null)
         {
             m_text_BossLv.SetText(Update.BossLevel.ToString());
-            float TempText = (float)Update.BossHP;
+            float TempText = Update.BossHP;
             m_text_BossHPProgress.SetText(((float)(TempText / 100)).ToString() + "%");
             m_BossHPprogress.SetValue(TempText / 10000);
             // The panel texts are written before the shared data; the next refreshPage or OnUpdate

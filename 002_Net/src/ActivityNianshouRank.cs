@@ -38,7 +38,7 @@ class ActivityNianshouRank : IGameUI<ActivityNianshouRank>
 
         m_uiPanel = UIManager.CreatePanel("ui/uiActivityNianshouRank.xml");
         UIButton button = m_uiPanel.GetObject("btnclose",UIObject.UIObjectType.Button) as UIButton;
-        button.m_pCallBack = (UIManager.UICallBackDelegate)delegate
+        button.m_pCallBack = delegate
         {
             OnButtonClose();
         };
@@ -225,7 +225,7 @@ class ActivityNianshouRank : IGameUI<ActivityNianshouRank>
                     arrIcon[i].LoadItem(rewardItem);
                     // Each closure captures its own rewardItem, declared inside the loop, so each
                     // icon opens its own item.
-                    arrIcon[i].m_pCallBack = (UIManager.UICallBackDelegate)delegate
+                    arrIcon[i].m_pCallBack = delegate
                     {
                         showAwardsInfo(rewardItem);
                     };
@@ -293,10 +293,10 @@ class ActivityNianshouRank : IGameUI<ActivityNianshouRank>
             element.m_UserData = data.playerid;
 
             icon = element.m_Collection.GetObject("icon_partner",UIObject.UIObjectType.Icon) as UIIcon;
-            icon.Load(data.icon.ToString(), (uint)(data.color), Item.ItemType.Partner);
+            icon.Load(data.icon.ToString(), (data.color), Item.ItemType.Partner);
 
             text = element.m_Collection.GetObject("txt_name",UIObject.UIObjectType.Text) as UIText;
-            text.SetText(GameCommon.GetQualityColor(data.name, (uint)(data.color)));
+            text.SetText(GameCommon.GetQualityColor(data.name, (data.color)));
             
             text = element.m_Collection.GetObject("txt_level",UIObject.UIObjectType.Text) as UIText;
             text.SetText(data.level.ToString());
@@ -441,7 +441,7 @@ class ActivityNianshouRank : IGameUI<ActivityNianshouRank>
 
                     Item.Config rewardItem = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, index);
                     listIcon[j].LoadItem(rewardItem);
-                    listIcon[j].m_pCallBack = (UIManager.UICallBackDelegate)delegate
+                    listIcon[j].m_pCallBack = delegate
                     {
                         showAwardsInfo(rewardItem);
                     };

@@ -33,8 +33,8 @@ internal class ActivityOnLineGift : IGameUI<ActivityOnLineGift>
 
         // The arrows start hidden. judgeArrowShow decides their visibility every frame from the
         // scroll position.
-        m_ListArrowObj.LoadUIEffect((int)111, 0.0f);
-        m_ListShangObj.LoadUIEffect((int)112, 0.0f);
+        m_ListArrowObj.LoadUIEffect(111, 0.0f);
+        m_ListShangObj.LoadUIEffect(112, 0.0f);
         m_ListArrowObj.SetVisible(false);
         m_ListShangObj.SetVisible(false);
 
@@ -266,7 +266,7 @@ internal class ActivityOnLineGift : IGameUI<ActivityOnLineGift>
                     if (m_OnlineGiftConfig_List[i].m_uDefineid > ActivityManage.m_ActivityOnlineGiftData.giftid)//大于已领取的数据,都是暂时不能领取的数据
                     {
                         button_GetAward.SetVisible(true);
-                        button_GetAward.SetState((int)UIButton.eState.Disable_Float);
+                        button_GetAward.SetState(UIButton.eState.Disable_Float);
                         text_GetAward.SetVisible(true);
                         kai.SetVisible(false);
                         guan.SetVisible(false);
@@ -278,7 +278,7 @@ internal class ActivityOnLineGift : IGameUI<ActivityOnLineGift>
                         if (m_OnlineGiftConfig_List[i].m_uDefineid == ActivityManage.m_ActivityOnlineGiftData.giftid && aServerTime<ActivityManage.m_ActivityOnlineGiftData.gettime)
                         {
                             text_LimitTime.SetVisible(true);
-                            button_GetAward.SetState((int)UIButton.eState.Disable_Float);
+                            button_GetAward.SetState(UIButton.eState.Disable_Float);
                             libaoname.SetVisible(false);
                             kai.SetVisible(false);
                             guan.SetVisible(true);//关上的礼品
@@ -290,7 +290,7 @@ internal class ActivityOnLineGift : IGameUI<ActivityOnLineGift>
                             if (m_OnlineGiftConfig_List[i].m_uDefineid == ActivityManage.m_ActivityOnlineGiftData.giftid && aServerTime >= ActivityManage.m_ActivityOnlineGiftData.gettime)
                             {
                                 text_GetAward.SetVisible(true);
-                                button_GetAward.SetState((int)UIButton.eState.Normal_Float);
+                                button_GetAward.SetState(UIButton.eState.Normal_Float);
                                 kai.SetVisible(true);
                                 guan.SetVisible(false);//关上的礼品
                             }

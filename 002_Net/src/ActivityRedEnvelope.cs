@@ -196,7 +196,7 @@ class ActivityRedEnvelope : IGameUI<ActivityRedEnvelope>
             _element_time = m_timeList.AddLine(0, false, true);
             // UserData 0 matches no state, so RefreshListByTime styles every new row the first
             // time it runs.
-            _element_time.m_UserData = (Int32)0;
+            _element_time.m_UserData = 0;
         }
 
         m_timeList.AdjustSize();

@@ -12,8 +12,8 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
   /// called again.
   /// </summary>
   private static int m_nUiFrom = -1;
-  private UIPanel m_uiPanel = (UIPanel) null;
-  private UIList m_listPartner = (UIList) null;
+  private UIPanel m_uiPanel = null;
+  private UIList m_listPartner = null;
   internal uint m_curChangePartnerPos = 0;
   internal string m_strOperation = "";
   private string m_strSelPartnerUUID = "";
@@ -91,10 +91,10 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
         // Recycle mode lists only partners above quality 1 that are not in use and have any
         // progress: a level or jx/tm level above 1, a tp level above 0, or a nonzero stat bonus
         // (applied or cached).
-        if (data.m_Config.m_uQuality > 1U && !FormationManager.IfPartnerOnUse(data.uuid) && ((int) data.m_nLevel > 1 || (int) data.tplevel > 0 || ((int) data.jxlevel > 1 || (int) data.tmlevel > 1) || ((int) data.addatk > 0 || (int) data.addhp > 0 || ((int) data.addmagicdef > 0 || (int) data.addphydef > 0)) || ((int) data.cacheAddatk > 0 || (int) data.cacheAddhp > 0 || ((int) data.cacheAddmagicdef > 0 || (int) data.cacheAddphydef > 0))))
+        if (data.m_Config.m_uQuality > 1U && !FormationManager.IfPartnerOnUse(data.uuid) && ((int) data.m_nLevel > 1 || data.tplevel > 0 || (data.jxlevel > 1 || data.tmlevel > 1) || ((int) data.addatk > 0 || (int) data.addhp > 0 || ((int) data.addmagicdef > 0 || (int) data.addphydef > 0)) || (data.cacheAddatk > 0 || data.cacheAddhp > 0 || (data.cacheAddmagicdef > 0 || data.cacheAddphydef > 0))))
           this.m_PartnerListData.Add(data);
       }
-      this.m_PartnerListData.Sort((IComparer<RolePartner.PartnerItem>) comparer);
+      this.m_PartnerListData.Sort(comparer);
     }
     else if (ActivitySelectXueMai.m_nUiFrom == 3)
     {
@@ -108,9 +108,9 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
         else
           partnerItemList.Add(data);
       }
-      this.m_PartnerListData.Sort((IComparer<RolePartner.PartnerItem>) comparer);
-      partnerItemList.Sort((IComparer<RolePartner.PartnerItem>) comparer);
-      this.m_PartnerListData.AddRange((IEnumerable<RolePartner.PartnerItem>) partnerItemList);
+      this.m_PartnerListData.Sort(comparer);
+      partnerItemList.Sort(comparer);
+      this.m_PartnerListData.AddRange(partnerItemList);
     }
     else
     {
@@ -155,7 +155,7 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
               partnerItemList1.Add(data);
           }
         }
-        partnerItemList1.Sort((IComparer<RolePartner.PartnerItem>) comparer);
+        partnerItemList1.Sort(comparer);
       }
       foreach (RolePartner.PartnerItem partnerItem in this.m_PartnerListData)
       {
@@ -163,20 +163,20 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
         if (!partnerItemList1.Contains(data) && this.GetPartnerJiBanNum(data.m_Config.m_uID) > 0)
           partnerItemList2.Add(data);
       }
-      partnerItemList2.Sort((IComparer<RolePartner.PartnerItem>) comparer);
+      partnerItemList2.Sort(comparer);
       foreach (RolePartner.PartnerItem partnerItem in this.m_PartnerListData)
       {
         RolePartner.PartnerItem data = partnerItem;
         if (!partnerItemList1.Contains(data) && !partnerItemList2.Contains(data))
           partnerItemList3.Add(data);
       }
-      partnerItemList3.Sort((IComparer<RolePartner.PartnerItem>) comparer);
+      partnerItemList3.Sort(comparer);
       // The final order is combo partners, then partners with at least one bond, then the rest. A
       // partner appears in only the first group it fits.
       this.m_PartnerListData.Clear();
-      this.m_PartnerListData.AddRange((IEnumerable<RolePartner.PartnerItem>) partnerItemList1);
-      this.m_PartnerListData.AddRange((IEnumerable<RolePartner.PartnerItem>) partnerItemList2);
-      this.m_PartnerListData.AddRange((IEnumerable<RolePartner.PartnerItem>) partnerItemList3);
+      this.m_PartnerListData.AddRange(partnerItemList1);
+      this.m_PartnerListData.AddRange(partnerItemList2);
+      this.m_PartnerListData.AddRange(partnerItemList3);
     }
   }
 
@@ -195,14 +195,14 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
           string strUUID = data.uuid;
           // Cell widgets are named with the column index 0 to 3 as a suffix, which must match the
           // layout file.
-          UIImage imgBg = (UIImage) element.m_Collection.GetObject("hbbg" + (object) index2, UIObject.UIObjectType.Image);
-          UIImage imgJobBg = (UIImage) element.m_Collection.GetObject("job_type_bg" + (object) index2, UIObject.UIObjectType.Image);
-          UIImage imgCamp = (UIImage) element.m_Collection.GetObject("camp_type" + (object) index2, UIObject.UIObjectType.Image);
-          UIIcon iconHead = (UIIcon) element.m_Collection.GetObject("head" + (object) index2, UIObject.UIObjectType.Icon);
-          UIText txtRoleType = (UIText) element.m_Collection.GetObject("role_type" + (object) index2, UIObject.UIObjectType.Text);
-          UIText txtLevel = (UIText) element.m_Collection.GetObject("txtlevel" + (object) index2, UIObject.UIObjectType.Text);
-          UIText txtName = (UIText) element.m_Collection.GetObject("txt_name" + (object) index2, UIObject.UIObjectType.Text);
-          UIText txtJiBan = (UIText) element.m_Collection.GetObject("txt_jiban" + (object) index2, UIObject.UIObjectType.Text);
+          UIImage imgBg = (UIImage) element.m_Collection.GetObject("hbbg" + index2, UIObject.UIObjectType.Image);
+          UIImage imgJobBg = (UIImage) element.m_Collection.GetObject("job_type_bg" + index2, UIObject.UIObjectType.Image);
+          UIImage imgCamp = (UIImage) element.m_Collection.GetObject("camp_type" + index2, UIObject.UIObjectType.Image);
+          UIIcon iconHead = (UIIcon) element.m_Collection.GetObject("head" + index2, UIObject.UIObjectType.Icon);
+          UIText txtRoleType = (UIText) element.m_Collection.GetObject("role_type" + index2, UIObject.UIObjectType.Text);
+          UIText txtLevel = (UIText) element.m_Collection.GetObject("txtlevel" + index2, UIObject.UIObjectType.Text);
+          UIText txtName = (UIText) element.m_Collection.GetObject("txt_name" + index2, UIObject.UIObjectType.Text);
+          UIText txtJiBan = (UIText) element.m_Collection.GetObject("txt_jiban" + index2, UIObject.UIObjectType.Text);
           imgJobBg.Load(GameCommon.GetJobBg(data.m_Config.m_uJobType), false);
           imgCamp.Load(GameCommon.GetCamp(data.m_Config.m_uCampType), false);
           iconHead.LoadItem(data.m_Config, true);
@@ -211,7 +211,7 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
           iconHead.m_pCallBack = new UIManager.UICallBackDelegate(() => this.OnSelectPartner(strUUID));
           // Quality 1 keeps the layout's default background; quality q loads background q-1.
           if ((int) data.m_Config.m_uQuality > 1)
-            imgBg.Load("pl_hbspbg" + (object) (data.m_Config.m_uQuality - 1U), false);
+            imgBg.Load("pl_hbspbg" + (data.m_Config.m_uQuality - 1U), false);
           imgBg.m_pCallBack = iconHead.m_pCallBack;
           txtRoleType.SetText(GameCommon.GetJobName(data.m_Config.m_uJobType));
           txtLevel.SetText(data.m_nLevel.ToString());
@@ -223,16 +223,16 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
         {
           // Cells past the end of the list in the last line are hidden rather than left showing
           // the layout's defaults.
-          element.m_Collection.SetObjectVisible("hbbg" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("job_type_bg" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("camp_type" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("role_type" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("head" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("head_kuang" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("chushou_lvbg" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("txtlevel" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("txt_name" + (object) index2, false);
-          element.m_Collection.SetObjectVisible("txt_jiban" + (object) index2, false);
+          element.m_Collection.SetObjectVisible("hbbg" + index2, false);
+          element.m_Collection.SetObjectVisible("job_type_bg" + index2, false);
+          element.m_Collection.SetObjectVisible("camp_type" + index2, false);
+          element.m_Collection.SetObjectVisible("role_type" + index2, false);
+          element.m_Collection.SetObjectVisible("head" + index2, false);
+          element.m_Collection.SetObjectVisible("head_kuang" + index2, false);
+          element.m_Collection.SetObjectVisible("chushou_lvbg" + index2, false);
+          element.m_Collection.SetObjectVisible("txtlevel" + index2, false);
+          element.m_Collection.SetObjectVisible("txt_name" + index2, false);
+          element.m_Collection.SetObjectVisible("txt_jiban" + index2, false);
         }
       }
     }
@@ -257,7 +257,7 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
           if (FormationManager.IfPartnerOnFormation(uint32) && !FormationManager.IfParterOnPos((int) this.m_curChangePartnerPos, uint32))
           {
             Partner.Config partnerItem = Partner.GetPartnerItem(uint32);
-            str = string.Format(StringManager.GetString("HEJI_WITH"), (object) GameCommon.GetQualityColor(partnerItem.m_strName, partnerItem.m_uQuality));
+            str = string.Format(StringManager.GetString("HEJI_WITH"), GameCommon.GetQualityColor(partnerItem.m_strName, partnerItem.m_uQuality));
             return str;
           }
         }
@@ -267,14 +267,14 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
         Partner.Config heJiPartner = this.GetHeJiPartner(data.m_Config.m_uID);
         if (heJiPartner != null)
         {
-          str = string.Format(StringManager.GetString("HEJI_WITH"), (object) GameCommon.GetQualityColor(heJiPartner.m_strName, heJiPartner.m_uQuality));
+          str = string.Format(StringManager.GetString("HEJI_WITH"), GameCommon.GetQualityColor(heJiPartner.m_strName, heJiPartner.m_uQuality));
           return str;
         }
       }
     }
     int partnerJiBanNum = this.GetPartnerJiBanNum(data.m_Config.m_uID);
     if (partnerJiBanNum > 0)
-      str = StringManager.GetString("JIBAN_CAN_NUM") + ":" + (object) partnerJiBanNum;
+      str = StringManager.GetString("JIBAN_CAN_NUM") + ":" + partnerJiBanNum;
     return str;
   }
 
@@ -290,7 +290,7 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
           return playerPartner.m_Config;
       }
     }
-    return (Partner.Config) null;
+    return null;
   }
 
   /// <summary>
@@ -390,7 +390,7 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
     // Mode 3 shows an unsorted copy of the live partner list.
     // UpdatePartnerList later clears m_PartnerListData, which leaves the live list untouched.
     if (ActivitySelectXueMai.m_nUiFrom == 3)
-      this.m_PartnerListData = new List<RolePartner.PartnerItem>((IEnumerable<RolePartner.PartnerItem>) RolePartner.m_ListPartners);
+      this.m_PartnerListData = new List<RolePartner.PartnerItem>(RolePartner.m_ListPartners);
     else
       this.UpdatePartnerList();
     this.ShowPartnerList();

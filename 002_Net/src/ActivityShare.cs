@@ -254,7 +254,7 @@ class ActivityShare : IGameUI<ActivityShare>
                 Getway.Config config = Getway.GetWay(ActivityButMain.m_Activity_Config[i].jump);
                 if (null != config)
                 {
-                    Getway.GoTo(config, (Duplicate.Stage)null, true);
+                    Getway.GoTo(config, null, true);
                 }
             }
         }

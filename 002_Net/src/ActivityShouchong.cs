@@ -160,7 +160,7 @@ class ActivityShouchong
             }
 
             UIText text_Icon_Num = (UIText)ele.m_Collection.GetObject("text_Icon_Num", UIObject.UIObjectType.Text);
-            UIImage image_info = (UIImage)(UIImage)ele.m_Collection.GetObject("image_info", UIObject.UIObjectType.Image);
+            UIImage image_info = (UIImage)ele.m_Collection.GetObject("image_info", UIObject.UIObjectType.Image);
             image_info.Load(ActivityManage.m_listShouchongConfig[(int)m_showConfig[i].m_id].info);
 
 

@@ -45,7 +45,7 @@ class ActivitySuperDiscount : IGameUI<ActivitySuperDiscount>
             if (ActivityButMain.m_Activity_Config[i].defineid == ActivityButMain.m_Btn_ActivityId)
             {
                  title.Load(ActivityButMain.m_Activity_Config[i].title, false);
-                 m_Activity_Type = (uint)ActivityButMain.m_Activity_Config[i].activitytype;
+                 m_Activity_Type = ActivityButMain.m_Activity_Config[i].activitytype;
             }
         }
 

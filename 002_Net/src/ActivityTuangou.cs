@@ -83,7 +83,7 @@ class ActivityTuangou : IGameUI<ActivityTuangou>
 		Network.Register(2074, new Network.NetworkMessageCallBack(OnUpdateBuyProduct));
 
 		CS_GetGroupBuyNum vCS_GetGroupBuyNum = new CS_GetGroupBuyNum();
-		Network.Send((Packet)vCS_GetGroupBuyNum);
+		Network.Send(vCS_GetGroupBuyNum);
 
 		m_uiPanel = UIManager.CreatePanel("ui/uiActivityTuangou.xml");
 
@@ -613,7 +613,7 @@ class ActivityTuangou : IGameUI<ActivityTuangou>
 		// Only the product id is sent. The price and tier are decided by the reply, not by what is
 		// shown here.
 		vCS_GroupBuyProduct.ProductID = m_TuangouBuyConfig[m_Cur_idx - 2].m_defineid;
-		Network.Send((Packet)vCS_GroupBuyProduct);
+		Network.Send(vCS_GroupBuyProduct);
 	}
 
 	void OnUpdateBuyProduct(GaldevioPacket p)
@@ -632,7 +632,7 @@ class ActivityTuangou : IGameUI<ActivityTuangou>
 			// The buyer counts are requested again. Their reply arrives through message 2070,
 			// which redraws the product info.
 			CS_GetGroupBuyNum vCS_GetGroupBuyNum = new CS_GetGroupBuyNum();
-			Network.Send((Packet)vCS_GetGroupBuyNum);
+			Network.Send(vCS_GetGroupBuyNum);
 		}
 	}
 

@@ -334,7 +334,7 @@ class ActivityTuangouAward : IGameUI<ActivityTuangouAward>
 
 	private void showAwardsInfo(Item.Config rewardItem)
 	{
-		((UIItemInfo)IGameUI<UIItemInfo>.Instance(true)).showItemInfoLayer(rewardItem, 0, 0);
+		(IGameUI<UIItemInfo>.Instance(true)).showItemInfoLayer(rewardItem, 0, 0);
 	}
 
 	protected override void OnDestroy()

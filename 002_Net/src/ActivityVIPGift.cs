@@ -340,7 +340,7 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             // Tier levels the server reports as already bought this week.
             for (int j = 0; j < ActivityManage.m_VIP_Data.weekbuylist.Count; j++)
             {
-                this.m_WeekListGet.Add((int)ActivityManage.m_VIP_Data.weekbuylist[j]);
+                this.m_WeekListGet.Add(ActivityManage.m_VIP_Data.weekbuylist[j]);
             }
             if (this.m_WeekListGet.Count == 0)
             {
@@ -1071,13 +1071,13 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         UIImage uIImage2 = (UIImage)this.m_uiPanel.GetObject("image_red_2", UIObject.UIObjectType.Image);
         uIImage.SetVisible(false);
         uIImage2.SetVisible(false);
-        if ((long)ActivityManage.m_VIP_Data.daybuylist.Count < (long)((ulong)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1u)))
+        if (ActivityManage.m_VIP_Data.daybuylist.Count < (long)((ulong)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1u)))
         {
             this.m_red_day_bool = true;
             this.m_red_bool = true;
             uIImage.SetVisible(true);
         }
-        if ((long)ActivityManage.m_VIP_Data.weekbuylist.Count < (long)((ulong)(RoleInfo.m_uVipLevel + 1u)))
+        if (ActivityManage.m_VIP_Data.weekbuylist.Count < (long)((ulong)(RoleInfo.m_uVipLevel + 1u)))
         {
             if (ActivityManage.m_MZLB_bool)
             {
@@ -1202,10 +1202,10 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         {
             // Matches on m_defineid but reads the row at index level, so row ids must equal their
             // index.
-            if (this.m_Vip_Config[i].m_defineid == (uint)level && enctype == 1u)
+            if (this.m_Vip_Config[i].m_defineid == level && enctype == 1u)
             {
                 string dayText = null;
-                string dayenc = this.m_Vip_Config[(int)level].m_dayenc;
+                string dayenc = this.m_Vip_Config[level].m_dayenc;
                 string[] dayFields = dayenc.Split(new char[]
 				{
 					'-'
@@ -1255,13 +1255,13 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                     }
                 }
             }
-            else if (this.m_Vip_Config[i].m_defineid == (uint)level && enctype == 2u)
+            else if (this.m_Vip_Config[i].m_defineid == level && enctype == 2u)
             {
                 // Rebuilds from ActivityManage data, so that data must already include this
                 // purchase for the tier to show as bought.
                 this.createWeekList(true);
                 string weekText = null;
-                string weekenc = this.m_Vip_Config[(int)level].m_weekenc;
+                string weekenc = this.m_Vip_Config[level].m_weekenc;
                 string[] weekFields = weekenc.Split(new char[]
 				{
 					'-'

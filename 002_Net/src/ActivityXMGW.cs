@@ -213,13 +213,13 @@ class ActivityXMGW : IGameUI<ActivityXMGW>
         // screen, and 3 hides the button; the callback is assigned only for 2 and 1.
         if (ActivityManage.m_ActivityXueMaiData.encShowType == 5)
         {
-            m_button_Get.SetState((int)UIButton.State.Invalid);
+            m_button_Get.SetState(UIButton.State.Invalid);
             m_text_Get.SetVisible(true);
             
         }
         else if (ActivityManage.m_ActivityXueMaiData.encShowType == 2)
         {
-            m_button_Get.SetState((int)UIButton.State.Normal);
+            m_button_Get.SetState(UIButton.State.Normal);
             m_text_Get.SetVisible(true);
             m_button_Get.m_pCallBack = () =>
             {
@@ -232,7 +232,7 @@ class ActivityXMGW : IGameUI<ActivityXMGW>
         }
         else if (ActivityManage.m_ActivityXueMaiData.encShowType == 1)
         {
-            m_button_Get.SetState((int)UIButton.State.Normal);
+            m_button_Get.SetState(UIButton.State.Normal);
             m_text_Go.SetVisible(true);
             m_button_Get.m_pCallBack = () =>
             {
@@ -420,19 +420,19 @@ class ActivityXMGW : IGameUI<ActivityXMGW>
         // it.
         if (ActivityManage.m_ActivityXueMaiData.typelist11[index] == 4)
         {
-            buy_Btn.SetState((int)UIButton.State.Normal);
+            buy_Btn.SetState(UIButton.State.Normal);
             buy_Text.SetVisible(true);
         }
 
         else if (ActivityManage.m_ActivityXueMaiData.typelist11[index] == 3)
         {
 
-            buy_Btn.SetState((int)UIButton.State.Invalid);
+            buy_Btn.SetState(UIButton.State.Invalid);
             buyOver_Text.SetVisible(true);
         }
         else if (ActivityManage.m_ActivityXueMaiData.typelist11[index] == 5)
         {
-            buy_Btn.SetState((int)UIButton.State.Invalid);
+            buy_Btn.SetState(UIButton.State.Invalid);
             buy_Text.SetVisible(true);
         }
 

@@ -219,7 +219,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 
 			if(yuanjianTemp >= 100000)
 			{
-				uint yxjcountTemp = (uint)(yuanjianTemp/10000);
+				uint yxjcountTemp = (yuanjianTemp/10000);
 
 				string strTemp = String.Format(StringManager.GetString("WAN"));
 
@@ -248,7 +248,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 
 			if(XianshiManage.m_ShopData.Goods[i].Price[0].Count >= 100000)
 			{
-				uint costTemp = (uint)(XianshiManage.m_ShopData.Goods[i].Price[0].Count/10000);
+				uint costTemp = (XianshiManage.m_ShopData.Goods[i].Price[0].Count/10000);
 				
 				string strTemp = String.Format(StringManager.GetString("WAN"));
 				
@@ -274,7 +274,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 
 		// m_BuyProgress is a percentage. The text is capped at 100, but the bar receives the raw
 		// value.
-		m_youhuiProgress.SetValue((float)XianshiManage.m_BuyProgress/(float)100);
+		m_youhuiProgress.SetValue((float)XianshiManage.m_BuyProgress/100);
 		
 		if(XianshiManage.m_BuyProgress <= 100)
 		{
@@ -351,7 +351,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 			{
 				XianshiManage.m_BuyProgress = info.BuyProgress;
 				
-				m_youhuiProgress.SetValue((float)XianshiManage.m_BuyProgress/(float)100);
+				m_youhuiProgress.SetValue((float)XianshiManage.m_BuyProgress/100);
 				
 				if(XianshiManage.m_BuyProgress <= 100)
 				{
@@ -370,7 +370,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 				UIGetRewards.RewardInfo rinfo = new UIGetRewards.RewardInfo();
 				rinfo.id = m_Record_Product.DefineID;
 				rinfo.num = m_Record_Product.Count;
-				rinfo.itemtype = (byte)m_Record_Product.RewardType;
+				rinfo.itemtype = m_Record_Product.RewardType;
 				infos.Add(rinfo);
 				
 				UIGetRewards.ShowResult (infos);

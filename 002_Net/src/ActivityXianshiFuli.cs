@@ -67,9 +67,9 @@ class ActivityXianshiFuli : IGameUI<ActivityXianshiFuli>
         m_buttonFuli = (UIButton)m_uiPanel.GetObject("button_Fuli", UIObject.UIObjectType.Button);
         // The rebate tab is this screen itself, so its button is disabled while the other two tabs
         // stay clickable.
-        m_buttonDaoju.SetState((int)UIButton.BtnState.Active);
-        m_buttonChongzhi.SetState((int)UIButton.BtnState.Active);
-        m_buttonFuli.SetState((int)UIButton.BtnState.Disabled);
+        m_buttonDaoju.SetState(UIButton.BtnState.Active);
+        m_buttonChongzhi.SetState(UIButton.BtnState.Active);
+        m_buttonFuli.SetState(UIButton.BtnState.Disabled);
         m_buttonDaoju.m_pCallBack = () =>
         {
             chooseDaoju();
@@ -257,7 +257,7 @@ class ActivityXianshiFuli : IGameUI<ActivityXianshiFuli>
             {
                 if (m_Rebates_Data[i].m_ReceiveFlag == true)//已领取
                 {
-                    mButton_Lingqu.SetState((int)UIButton.BtnState.Disabled);
+                    mButton_Lingqu.SetState(UIButton.BtnState.Disabled);
 
                 }
                 else//未领取
@@ -277,7 +277,7 @@ class ActivityXianshiFuli : IGameUI<ActivityXianshiFuli>
             }
             else
             {
-                mButton_Lingqu.SetState((int)UIButton.BtnState.Disabled);
+                mButton_Lingqu.SetState(UIButton.BtnState.Disabled);
             }
         }
         m_list_Award.AdjustSize();
@@ -342,7 +342,7 @@ class ActivityXianshiFuli : IGameUI<ActivityXianshiFuli>
                 {
                     image_FuliRed.SetVisible(false);
                 }
-                m_button_Choose.SetState((int)UIButton.BtnState.Disabled);
+                m_button_Choose.SetState(UIButton.BtnState.Disabled);
                 C2S_GetTimeLimitPreferentialData bfxData = new C2S_GetTimeLimitPreferentialData();
                 Network.Send(bfxData);
             }

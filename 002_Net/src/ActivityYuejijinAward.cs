@@ -216,8 +216,8 @@ class ActivityYuejijinAward : IGameUI<ActivityYuejijinAward>
 
         m_signInType = ESignInType.ESignInType_nomal;
 
-        m_nomalBtn.SetState((int)UIButton.State.PRESSED);
-        m_higheBtn.SetState((int)UIButton.State.NORMAL);
+        m_nomalBtn.SetState(UIButton.State.PRESSED);
+        m_higheBtn.SetState(UIButton.State.NORMAL);
 
         m_des.SetText(StringManager.GetString("SINGIN_2"));
 
@@ -433,8 +433,8 @@ class ActivityYuejijinAward : IGameUI<ActivityYuejijinAward>
 
         m_signInType = ESignInType.ESignInType_highe;
 
-        m_nomalBtn.SetState((int)UIButton.State.NORMAL);
-        m_higheBtn.SetState((int)UIButton.State.PRESSED);
+        m_nomalBtn.SetState(UIButton.State.NORMAL);
+        m_higheBtn.SetState(UIButton.State.PRESSED);
 
         m_des.SetText(StringManager.GetString("SINGIN_2"));
 

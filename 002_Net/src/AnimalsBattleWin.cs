@@ -354,9 +354,9 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
         // shows 1500. The cast to uint truncates, so the full value appears only when time reaches
         // exactly 0.
         float x = (1 - time) / 1.0f;
-        uint hurthp = (uint)((float)m_resultData.hurthp * x);
-        uint getzg = (uint)((float)m_resultData.getzg * x);
-        uint getgx = (uint)((float)m_resultData.getgx * x);
+        uint hurthp = (uint)(m_resultData.hurthp * x);
+        uint getzg = (uint)(m_resultData.getzg * x);
+        uint getgx = (uint)(m_resultData.getgx * x);
 
         m_shangHai.SetText(GameCommon.changeWan(hurthp, 100u));
         m_zhanGong.SetText(GameCommon.changeWan(getzg, 100u));

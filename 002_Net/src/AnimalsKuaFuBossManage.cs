@@ -391,9 +391,9 @@ static class AnimalsKuaFuBossManage
             if (localtime < m_listTodayBoss[i].opentime)
             {
                 if (time == -1)
-                    time = (long)(m_listTodayBoss[i].opentime);
+                    time = (m_listTodayBoss[i].opentime);
                 else
-                    time = Math.Min(time, (long)(m_listTodayBoss[i].opentime));
+                    time = Math.Min(time, (m_listTodayBoss[i].opentime));
             }
             else if ((localtime >= m_listTodayBoss[i].opentime) && (localtime < m_listTodayBoss[i].endtime))
             {

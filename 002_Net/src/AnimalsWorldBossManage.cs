@@ -201,11 +201,11 @@ internal static class AnimalsWorldBossManage
 		int hoursPastNoon = dateTime.Hour - 12;
 		// Purchased attacks add to the allowance. With no personal info yet, both purchases and
 		// used attacks count as zero.
-		int boughtTimes = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : ((int)AnimalsWorldBossManage.m_myinfolist[0].buytimes);
+		int boughtTimes = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : (AnimalsWorldBossManage.m_myinfolist[0].buytimes);
 		// Example: at 15:00 with 2 bought and 4 used, the result is 10 + 3 + 2 - 4 = 11. Nothing
 		// clamps the result, so callers can see zero or negative values.
 		int totalTimes = 10 + hoursPastNoon + boughtTimes;
-		int usedTimes = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : ((int)AnimalsWorldBossManage.m_myinfolist[0].atktimes);
+		int usedTimes = (AnimalsWorldBossManage.m_myinfolist.Count <= 0) ? 0 : (AnimalsWorldBossManage.m_myinfolist[0].atktimes);
 		return totalTimes - usedTimes;
 	}
 
@@ -599,7 +599,7 @@ internal static class AnimalsWorldBossManage
 				uint unclaimed = 1000u;
 				for (int j = 0; j < AnimalsWorldBossManage.m_GetAwards[(int)typeIndex].Count; j++)
 				{
-					if (worldBossAwardsEXInfo.m_id == (uint)AnimalsWorldBossManage.m_GetAwards[(int)typeIndex][j])
+					if (worldBossAwardsEXInfo.m_id == AnimalsWorldBossManage.m_GetAwards[(int)typeIndex][j])
 					{
 						unclaimed = 0u;
 						break;

@@ -56,7 +56,7 @@ static class ArenaManager
 			BattleManager.m_bWin = (battleResult.WinFlag != 0u);
 			if (battleResult.WinFlag != 0u)
 			{
-				((UIArenaWin)IGameUI<UIArenaWin>.Instance(true)).ShowBattleResult(battleResult.Reward, battleResult.Cardreward, battleResult.FacSkillAddExp);
+				(IGameUI<UIArenaWin>.Instance(true)).ShowBattleResult(battleResult.Reward, battleResult.Cardreward, battleResult.FacSkillAddExp);
 				if (GuideManager.GuideExist(21u))
 				{
 					GuideManager.CompleteGuide(21u);
@@ -73,7 +73,7 @@ static class ArenaManager
 						ArenaManager.UpdateArenaShopState();
 						if (IGameUI<UIShopExchange>.Instance(false) != null)
 						{
-							((UIShopExchange)IGameUI<UIShopExchange>.Instance(false)).UpdateRedPoint();
+							(IGameUI<UIShopExchange>.Instance(false)).UpdateRedPoint();
 						}
 						break;
 					}
@@ -106,12 +106,12 @@ static class ArenaManager
 						}
 					}
 				}
-				((BattleAllLose)IGameUI<BattleAllLose>.Instance(true)).ShowBattleResultByType(BATTLEALLLOSE_TYPE.BATTLEALLLOSE_TYPE_2, 0u, count50008, count50001, count50006);
+				(IGameUI<BattleAllLose>.Instance(true)).ShowBattleResultByType(BATTLEALLLOSE_TYPE.BATTLEALLLOSE_TYPE_2, 0u, count50008, count50001, count50006);
 			}
 		}
 		else
 		{
-			if (IGameUI<UIArenaSaoDang>.Instance(false) != null) ((UIArenaSaoDang)IGameUI<UIArenaSaoDang>.Instance(false)).addResult(battleResult.WinFlag != 0u, battleResult.Reward, battleResult.Cardreward);
+			if (IGameUI<UIArenaSaoDang>.Instance(false) != null) (IGameUI<UIArenaSaoDang>.Instance(false)).addResult(battleResult.WinFlag != 0u, battleResult.Reward, battleResult.Cardreward);
 		}
 	}
 

@@ -12,15 +12,15 @@ internal class ArenaPlayerInfo
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.Rank);
-		w.Write((string)this.PlayerID);
-		w.Write((bool)this.Robot);
-		w.Write((string)this.Name);
-		w.Write((uint)this.Level);
-		w.Write((uint)this.Color);
-		w.Write((uint)this.Model);
-		w.Write((uint)this.Power);
-		w.Write((string)this.Msg);
+		w.Write(this.Rank);
+		w.Write(this.PlayerID);
+		w.Write(this.Robot);
+		w.Write(this.Name);
+		w.Write(this.Level);
+		w.Write(this.Color);
+		w.Write(this.Model);
+		w.Write(this.Power);
+		w.Write(this.Msg);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

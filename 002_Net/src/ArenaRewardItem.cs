@@ -6,9 +6,9 @@ internal class ArenaRewardItem
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.RewardType);
-		w.Write((uint)this.DefineID);
-		w.Write((uint)this.Count);
+		w.Write(this.RewardType);
+		w.Write(this.DefineID);
+		w.Write(this.Count);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

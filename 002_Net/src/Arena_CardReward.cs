@@ -6,9 +6,9 @@ internal class Arena_CardReward
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.defineid);
-		w.Write((uint)this.count);
-		w.Write((string)this.random);
+		w.Write(this.defineid);
+		w.Write(this.count);
+		w.Write(this.random);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -540,7 +540,7 @@ class BagProcessCommodity : IBagProcess
                                     // m_useItemID records which item was sent.
                                     m_useItemID = comitem.m_Config.m_uID;
                                     CS_InventoryUseItem useitem = new CS_InventoryUseItem();
-                                    useitem.defineid = (uint)comitem.m_Config.m_uID;
+                                    useitem.defineid = comitem.m_Config.m_uID;
                                     useitem.selectpos = 0;
                                     Network.Send(useitem);
                                 }
@@ -650,7 +650,7 @@ class BagProcessCommodity : IBagProcess
                     case 10://使用经验道具
                         {
                             CS_InventoryUseItem expUseItem = new CS_InventoryUseItem();
-                            expUseItem.defineid = (uint)comitem.m_Config.m_uID;
+                            expUseItem.defineid = comitem.m_Config.m_uID;
                             expUseItem.selectpos = 0;
                             Network.Send(expUseItem);
                         }

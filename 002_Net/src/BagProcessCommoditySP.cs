@@ -155,7 +155,7 @@ class BagProcessCommoditySP : IBagProcess
         {
             Network.Send(new CS_InventoryItemSPCompose
            {
-               defineid = (UInt32)item.m_Config.m_uComposeTarget
+               defineid = item.m_Config.m_uComposeTarget
            });
         }
         else

@@ -211,7 +211,7 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
             SetLevel(m_element, col, item.m_Config, item.m_uLevel);
             SetShuXingImage(m_element, col);
             SetSellPrice(m_element, col, item.m_Config, item.m_uTotalExp);
-            SetAttr(m_element, col, item.m_Config, Item.GetAttributeDesc(item.m_Config.m_AttrBase, item.m_Config.m_AttrQH, (uint)(item.m_uLevel - 1), null, 0, -1));
+            SetAttr(m_element, col, item.m_Config, Item.GetAttributeDesc(item.m_Config.m_AttrBase, item.m_Config.m_AttrQH, (item.m_uLevel - 1), null, 0, -1));
             ShowJinglianAndJiban(m_element, col, item);
 			setElementSellImageVisible(m_element, col, false);
         }
@@ -233,7 +233,7 @@ internal class BagProcessSellFabao : IGameUI<BagProcessSellFabao>
                     int count1 = m_element.m_Collection.m_ListObject.Count;
                     for (int j = 0; j < count1; j++)
                     {
-                        cellObject = m_element.m_Collection.m_ListObject[j] as UIObject;
+                        cellObject = m_element.m_Collection.m_ListObject[j];
                         if (cellObject.m_strName.EndsWith(i.ToString()))
                         {
                             cellObject.SetVisible(false);

@@ -415,7 +415,7 @@ class BattleAllLose : IGameUI<BattleAllLose>
         uint uCurLevelExp = (uint)LevelExp.GetLevelExp((int)RoleInfo.m_uLevel + 1, 0);
         if (RoleInfo.m_uExp < uCurLevelExp)
         {
-            pro.SetValue((float)RoleInfo.m_uExp / (float)uCurLevelExp);
+            pro.SetValue((float)RoleInfo.m_uExp / uCurLevelExp);
             expProgressText.SetText(RoleInfo.m_uExp.ToString() + "/" + uCurLevelExp.ToString());
         }
         else

@@ -333,7 +333,7 @@ internal class BattleBottom : IGameUI<BattleBottom>
 		if (this.m_nCurLL != AIManager.m_nLLLeft && this.m_QiLingPower != null && this.m_TextProgress != null)
 		{
 			this.m_nCurLL = AIManager.m_nLLLeft;
-			this.m_QiLingPower.SetValue((float)this.m_nCurLL / 100f);
+			this.m_QiLingPower.SetValue(this.m_nCurLL / 100f);
 			this.m_TextProgress.SetText(this.m_nCurLL.ToString() + "/100");
 		}
 	}
@@ -414,7 +414,7 @@ internal class BattleBottom : IGameUI<BattleBottom>
 					qLData.m_Cover.SetVisible(true);
 					// Cover fraction is remaining rounds over the full wait, e.g. 2 of 4 rounds
 					// left gives 0.5.
-					float num = (float)aIFightObject.m_nQLRoundLeft / (float)aIFightObject.m_nQLRoundWait;
+					float num = (float)aIFightObject.m_nQLRoundLeft / aIFightObject.m_nQLRoundWait;
 					if (qLData.m_Cover.m_fPercent != num)
 					{
 						// The cover jumps up at once when a new cooldown starts, but shrinks by

@@ -346,7 +346,7 @@ class BattleTop : IGameUI<BattleTop>
                         }
 
                         // Truncated toward zero, so 99.9% shows as 99.
-                        uint uPercent = (uint)((float)uCurrentHp / (float)m_uMaxHp * 100.0f);
+                        uint uPercent = (uint)((float)uCurrentHp / m_uMaxHp * 100.0f);
                         m_TextInfo2.SetText("#cf5cc83" + StringManager.GetString("BATTLE_HP") + ":" + uPercent + "%");
                     }
                     break;
@@ -448,7 +448,7 @@ class BattleTop : IGameUI<BattleTop>
                 {
                     AddDrop(obj.GetPosition(),
                         (uint)obj.m_nPos,
-                        (uint)BattleTop.DROPITEM_EFFECT,
+                        BattleTop.DROPITEM_EFFECT,
                         (uint)nIndex);
 
                     BattleManager.m_uDropCount[nIndex]--;

@@ -145,7 +145,7 @@ class BattleWin : IGameUI<BattleWin>
 
             if (uViewExp < expNeed)
             {
-                m_uiProgress.SetValue((float)uViewExp / (float)expNeed);
+                m_uiProgress.SetValue((float)uViewExp / expNeed);
             }
             else
             {

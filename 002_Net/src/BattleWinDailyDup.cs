@@ -76,7 +76,7 @@ class BattleWinDailyDup : IGameUI<BattleWinDailyDup>
             effect.SetVisible(true);
 
             if (effect.m_RenderInstance == null)
-                effect.LoadUIEffect((uint)57 + (uint)i, 0);
+                effect.LoadUIEffect(57 + (uint)i, 0);
         }
     }
 
@@ -300,7 +300,7 @@ class BattleWinDailyDup : IGameUI<BattleWinDailyDup>
                     effect.SetVisible(true);
 
                     if (effect.m_RenderInstance == null)
-                        effect.LoadUIEffect((uint)57 + (uint)i, 0);
+                        effect.LoadUIEffect(57 + (uint)i, 0);
                 }
             } 
             return;

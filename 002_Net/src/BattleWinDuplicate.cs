@@ -289,7 +289,7 @@ class BattleWinDuplicate : IGameUI<BattleWinDuplicate>
 
         if (m_uExp != 0)
         {
-            uint exp = (uint)((float)m_uExp * fTime);
+            uint exp = (uint)(m_uExp * fTime);
 
             if (exp >= m_uExp)
             {
@@ -301,7 +301,7 @@ class BattleWinDuplicate : IGameUI<BattleWinDuplicate>
 
         if (m_uCoin != 0)
         {
-            uint coin = (uint)((float)m_uCoin * fTime);
+            uint coin = (uint)(m_uCoin * fTime);
 
             if (coin >= m_uCoin)
             {
@@ -451,7 +451,7 @@ class BattleWinDuplicate : IGameUI<BattleWinDuplicate>
                         }
                         else
                         {
-                            ItemCommodity.Config combase = (ItemCommodity.Config)ItemCommodity.m_Commodity[(object)m_fight_listItem[j].DefineID];
+                            ItemCommodity.Config combase = (ItemCommodity.Config)ItemCommodity.m_Commodity[m_fight_listItem[j].DefineID];
                             if (combase != null)
                             {
                                 // On normal stages only partnersp and equipmentsp rewards get the
@@ -517,7 +517,7 @@ class BattleWinDuplicate : IGameUI<BattleWinDuplicate>
             fTime = 1;
         }
 
-        uint uExp = (uint)((float)m_uProgressExp * fTime);
+        uint uExp = (uint)(m_uProgressExp * fTime);
 
         m_uiProgress.SetVisible(true);
         m_TextProgressLevel.SetVisible(true);
@@ -550,7 +550,7 @@ class BattleWinDuplicate : IGameUI<BattleWinDuplicate>
         // requirement.
         if (iExp < iMaxExp)
         {
-            m_uiProgress.SetValue((float)iExp / (float)iMaxExp);
+            m_uiProgress.SetValue((float)iExp / iMaxExp);
         }
         else
         {

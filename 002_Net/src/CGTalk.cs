@@ -305,7 +305,7 @@ internal class CGTalk : IGameUI<CGTalk>
             rightRender = dynamicPartnerModel;
         string strtype = "txt_" + (talkConfig.location == 1 ? "left" : "right") + "_longcontent";
         string strNametype = "txt_" + (talkConfig.location == 1 ? "left" : "right") + "_longname";
-        SetText(leftRender, rightRender, (uint)talkConfig.location, 0.5f, strtype, talkConfig.talkText, strNametype, strName);
+        SetText(leftRender, rightRender, talkConfig.location, 0.5f, strtype, talkConfig.talkText, strNametype, strName);
         ShowObject(talkConfig.location == 1 ? "left" : "right");
 
         // Shows the skip button even in a GuideFight, overriding what SetText has just set.

@@ -16,7 +16,7 @@ internal class CS_FactionAdd : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.facid);
+		w.Write(this.facid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -19,7 +19,7 @@ internal class CS_FactionCreate : ISerializePacket
 	internal override void Serialize(GaldevioPacket w)
 	{
 		w.Write(this.facname);
-		w.Write((uint)this.facicon);
+		w.Write(this.facicon);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

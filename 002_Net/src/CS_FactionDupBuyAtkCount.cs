@@ -14,8 +14,8 @@ internal class CS_FactionDupBuyAtkCount : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.count);
-		w.Write((uint)this.unbind);
+		w.Write(this.count);
+		w.Write(this.unbind);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -13,7 +13,7 @@ internal class CS_FactionDupGetTGJL : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.dupid);
+		w.Write(this.dupid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -15,9 +15,9 @@ internal class CS_FactionDupOpenBox : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.dupid);
-		w.Write((byte)this.duppos);
-		w.Write((byte)this.boxid);
+		w.Write(this.dupid);
+		w.Write(this.duppos);
+		w.Write(this.boxid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

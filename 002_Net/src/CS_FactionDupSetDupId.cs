@@ -13,7 +13,7 @@ internal class CS_FactionDupSetDupId : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.setdupid);
+		w.Write(this.setdupid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

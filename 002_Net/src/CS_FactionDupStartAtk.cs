@@ -14,8 +14,8 @@ internal class CS_FactionDupStartAtk : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.dupid);
-		w.Write((byte)this.duppos);
+		w.Write(this.dupid);
+		w.Write(this.duppos);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -17,8 +17,8 @@ internal class CS_FactionGetList : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.rankType);
-		w.Write((uint)this.rankBegin);
+		w.Write(this.rankType);
+		w.Write(this.rankBegin);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -16,7 +16,7 @@ internal class CS_FactionGetLog : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.begin);
+		w.Write(this.begin);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -16,7 +16,7 @@ internal class CS_FactionGetPrayBaseInfo : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.withpraylog);
+		w.Write(this.withpraylog);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -19,8 +19,8 @@ internal class CS_FactionInviteOperate : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.emailid);
-		w.Write((byte)this.op);
+		w.Write(this.emailid);
+		w.Write(this.op);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -13,7 +13,7 @@ internal class CS_FactionOpenPrayBox : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.boxid);
+		w.Write(this.boxid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

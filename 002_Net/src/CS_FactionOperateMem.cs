@@ -19,7 +19,7 @@ internal class CS_FactionOperateMem : ISerializePacket
 	internal override void Serialize(GaldevioPacket w)
 	{
 		w.Write(this.memid);
-		w.Write((uint)this.operate);
+		w.Write(this.operate);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -19,7 +19,7 @@ internal class CS_FactionProclamation : ISerializePacket
 	internal override void Serialize(GaldevioPacket w)
 	{
 		w.Write(this.text);
-		w.Write((byte)this.type);
+		w.Write(this.type);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -14,8 +14,8 @@ internal class CS_FactionSkillOpen : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.skillID);
-		w.Write((uint)this.skillLevel);
+		w.Write(this.skillID);
+		w.Write(this.skillLevel);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -16,7 +16,7 @@ internal class CS_FactionStartPray : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.praytype);
+		w.Write(this.praytype);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -10,9 +10,9 @@ internal class CS_MBossRedPacketLog : ISerializePacket
 	/// Request carries no fields, so Serialize and Deserialize write and read nothing; the packet
 	/// id alone identifies it.
 	/// </summary>
-	internal CS_MBossRedPacketLog():	base((int)0x0000292F){ }
+	internal CS_MBossRedPacketLog():	base(0x0000292F){ }
 
-	internal CS_MBossRedPacketLog( GaldevioPacket r):	base((int)0x0000292F)
+	internal CS_MBossRedPacketLog( GaldevioPacket r):	base(0x0000292F)
 	{
 		Deserialize (r);
 	}

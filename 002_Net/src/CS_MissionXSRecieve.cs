@@ -29,7 +29,7 @@ internal class CS_MissionXSRecieve : ISerializePacket
     {
         this.taskid = r.ReadUInt();
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             this.parterlist.Add(r.ReadString());
         }

@@ -58,7 +58,7 @@ internal static class CardReward
 		{
 			if (CardReward.m_listConfig[i].m_defineid == defineid)
 			{
-				if ((long)CardReward.m_listConfig[i].m_item.Length > (long)((ulong)num))
+				if (CardReward.m_listConfig[i].m_item.Length > (long)((ulong)num))
 				{
 					return CardReward.m_listConfig[i].m_item[(int)num];
 				}

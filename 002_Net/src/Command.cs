@@ -3,5 +3,5 @@
 /// </summary>
 internal enum Command
 {
-	SaodangResultCmd_S = (int)Dup_GaldevioPackt.Dup_SC_DupCleanUpResult,
+	SaodangResultCmd_S = Dup_GaldevioPackt.Dup_SC_DupCleanUpResult,
 }

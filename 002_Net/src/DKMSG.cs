@@ -3,5 +3,5 @@
 /// </summary>
 internal enum DKMSG
 {
-	SC_PLAYER_ONLINE_STATUS = (int)Chat_GaldevioPackt.Chat_SC_PlayerOnlineStatus,
+	SC_PLAYER_ONLINE_STATUS = Chat_GaldevioPackt.Chat_SC_PlayerOnlineStatus,
 }

@@ -3,6 +3,6 @@
 /// </summary>
 internal enum DKmsgid
 {
-	MsgID_SC_EncCenterGetEncOK = (int)City_GaldevioPackt.City_SC_EncCenterGetEncOK,
-	MsgID_SC_EncCenterOneKeyGetEncOK = (int)City_GaldevioPackt.City_SC_EncCenterOneKeyGetEncOK,
+	MsgID_SC_EncCenterGetEncOK = City_GaldevioPackt.City_SC_EncCenterGetEncOK,
+	MsgID_SC_EncCenterOneKeyGetEncOK = City_GaldevioPackt.City_SC_EncCenterOneKeyGetEncOK,
 }

@@ -158,9 +158,9 @@ static class EnergyManage
         int num = 0;
         for (uint i = 0; i < 4; i++)
         {
-            if (m_EnergyAward.ContainsKey((uint)i))
+            if (m_EnergyAward.ContainsKey(i))
             {
-                EnergyAwardTypeInfo temp = (EnergyAwardTypeInfo)m_EnergyAward[( uint)i];
+                EnergyAwardTypeInfo temp = (EnergyAwardTypeInfo)m_EnergyAward[i];
                 if (temp != null && temp.m_typeData != null)
                 {
                     num = num + temp.m_typeData.Count;
@@ -178,7 +178,7 @@ static class EnergyManage
         int num = 0;
         for (int i = 0; i < 4; i++)
         {
-            num = num + GetEnergyAwardsTimesOverByType((UIEnergyAwardsType)(int)i);
+            num = num + GetEnergyAwardsTimesOverByType((UIEnergyAwardsType)i);
         }
         return num;
     }

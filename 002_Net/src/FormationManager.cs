@@ -1144,8 +1144,8 @@ static class FormationManager
         RolePartner.PartnerItem p = RolePartner.GetPlayerPartner(strUUID);
         if (p!=null && p.m_Config.m_nOpenUse[(int)RolePartner.PartnerItem.OpenUseType.OpenUseType_TuPo] == 1)
         {
-            Advanced.AdvancedCondition ac = Advanced.GetPartnerAdvanced((int)p.tplevel + 1);
-            if (ac!=null && ac.m_nMinLevel <= (long)p.m_nLevel)
+            Advanced.AdvancedCondition ac = Advanced.GetPartnerAdvanced(p.tplevel + 1);
+            if (ac!=null && ac.m_nMinLevel <= p.m_nLevel)
             {
                 // The cost string is "medicine|other partners". The lead character ("first") uses
                 // the role cost and every other partner uses the partner cost.
@@ -1203,7 +1203,7 @@ static class FormationManager
             {
                 return false;
             }
-            GuWu.GuWuGrowthParameter gp = GuWu.GetGuWuGrowth((int)p.m_Config.m_nGuWuID, (int)p.jxlevel + 1);
+            GuWu.GuWuGrowthParameter gp = GuWu.GetGuWuGrowth((int)p.m_Config.m_nGuWuID, p.jxlevel + 1);
             if (gp != null)
             {
                 string[] cost = gp.m_strCostItems.Split('-');
@@ -1320,7 +1320,7 @@ static class FormationManager
         {
             if (jibanData.m_strType == "partner")
             {
-                if (pData.yflist.Contains((uint)jibanData.m_uDefineID))
+                if (pData.yflist.Contains(jibanData.m_uDefineID))
                 {
                     return 0;
                 }
@@ -1518,7 +1518,7 @@ static class FormationManager
                                 uint nArg1 = uint.Parse(strItemArg[0]);
                                 uint nArg2 = uint.Parse(strItemArg[1]);
                                 uint nArg3 = uint.Parse(strItemArg[2]);
-                                Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)nArg1, (uint)nArg2);
+                                Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)nArg1, nArg2);
                                 // A count of 0 means no cost, so that entry is skipped.
                                 if (item != null && nArg3!=0)
                                 {

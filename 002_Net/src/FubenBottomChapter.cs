@@ -48,9 +48,9 @@ class FubenBottomChapter : IGameUI<FubenBottomChapter>
         m_ButtonVeryHard.SetVisible(bEnabledVeryHard);
 
         // The red-dot objects are kept so they can be moved when their button changes state.
-        m_RedJuqing = (UIObject)m_uiPanel.SetObjectVisible("redpoint_juqing", RoleDuplicate.RedPointNormalChapter());
-        m_RedKunnan = (UIObject)m_uiPanel.SetObjectVisible("redpoint_kunnan", RoleDuplicate.RedPointHardChapter());
-        m_RedTiaozhan = (UIObject)m_uiPanel.SetObjectVisible("redpoint_tiaozhan", RoleDuplicate.RedPointVeryHardChapter());
+        m_RedJuqing = m_uiPanel.SetObjectVisible("redpoint_juqing", RoleDuplicate.RedPointNormalChapter());
+        m_RedKunnan = m_uiPanel.SetObjectVisible("redpoint_kunnan", RoleDuplicate.RedPointHardChapter());
+        m_RedTiaozhan = m_uiPanel.SetObjectVisible("redpoint_tiaozhan", RoleDuplicate.RedPointVeryHardChapter());
 
         m_uiPanel.SetObjectVisible("instance_zhezhao_juqing", false);
         m_uiPanel.SetObjectVisible("instance_zhezhao_kunnan", false);

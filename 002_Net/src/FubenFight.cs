@@ -109,7 +109,7 @@ class FubenFight : IGameUI<FubenFight>
             chapterInfo = RoleDuplicate.GetChapterInfo(chapter.m_uID);
             // A special chapter counts as complete at 3 stars per child stage. When every star has
             // been collected, only the second challenge button is shown and sweeping is hidden.
-            chapterStar = (uint)(chapterInfo != null ? chapterInfo.m_ReceivedStar : 0);
+            chapterStar = (chapterInfo != null ? chapterInfo.m_ReceivedStar : 0);
             chapterStarMax = Duplicate.GetChapterChildCount(chapter) * 3;
             if (chapterStar == chapterStarMax)
             {
@@ -385,7 +385,7 @@ class FubenFight : IGameUI<FubenFight>
         
         for (int i = 0; i < itemLength; ++i)
         {
-            elem = m_list_ShowAward.AddLine((int)0, false, true);
+            elem = m_list_ShowAward.AddLine(0, false, true);
             UIImage instance_first = (UIImage)elem.m_Collection.GetObject("instance_first", UIObject.UIObjectType.Image);
             instance_first.SetVisible(false);
             UIImage instance_huodong = (UIImage)elem.m_Collection.GetObject("instance_huodong", UIObject.UIObjectType.Image);

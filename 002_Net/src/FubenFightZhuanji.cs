@@ -129,7 +129,7 @@ class FubenFightZhuanji:IGameUI<FubenFightZhuanji>
 					{
 						OnIconItem(count,uCountMax);
 					};
-					iconItems.m_UserData = (object)item;
+					iconItems.m_UserData = item;
 					iconItems.LoadItem(item);
 				}
 			}

@@ -359,7 +359,7 @@ internal static class FubenNode
 			{
 				UIRender renderConfig3 = UIManager.GetRenderConfig((starCount > i) ? "ni_xingxing" : "ni_xingxing");
 				UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-				uIImage2.m_Rect.SetSize(centerX - uVWidth2 / 2f + (float)(i * 23) + 2f, stage.m_vUI.y + uVHeight - 10f, renderConfig3.GetUVWidth(), renderConfig3.GetUVHeight());
+				uIImage2.m_Rect.SetSize(centerX - uVWidth2 / 2f + (i * 23) + 2f, stage.m_vUI.y + uVHeight - 10f, renderConfig3.GetUVWidth(), renderConfig3.GetUVHeight());
 				uIImage2.InitPosition();
 				uIImage2.m_Render = renderConfig3;
 			}
@@ -687,7 +687,7 @@ internal static class FubenNode
 			{
 				// All stages at three stars gives the perfect-clear badge instead of the plain
 				// clear badge.
-				if ((long)((ulong)info.m_ReceivedStar) == (long)info.m_Stage.Count * 3L)
+				if ((long)((ulong)info.m_ReceivedStar) == info.m_Stage.Count * 3L)
 				{
 					UIRender renderConfig4 = UIManager.GetRenderConfig("ni_wanmeitongguan");
 					if (renderConfig4 != null)
@@ -845,7 +845,7 @@ internal static class FubenNode
 					RoleDuplicate.ChapterInfo chapterInfo = RoleDuplicate.GetChapterInfo(chapter2.m_uID);
 					// The first tip names the linked chapter while it has fewer passes than
 					// stages. The second tip is used only when that one does not apply.
-					if (chapterInfo == null || (long)((ulong)chapterInfo.m_TotalPassCount) < (long)chapterInfo.m_Chapter.m_ListStage.Count)
+					if (chapterInfo == null || (long)((ulong)chapterInfo.m_TotalPassCount) < chapterInfo.m_Chapter.m_ListStage.Count)
 					{
 						lockTips = string.Format(StringManager.GetString("DUP_TZLOCKTIPS"), chapter2.m_strName);
 					}

@@ -74,7 +74,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
             m_ChapterBox[i].m_Effect = (UIObject3D)m_uiPanel.GetObject("boxEffect" + ((uint)(i + 1)), UIObject.UIObjectType.Object3D);
 
             // Each chest gets its own effect id, 78, 79 and 80, in chest order.
-            m_ChapterBox[i].m_Effect.LoadUIEffect((uint)78 + (uint)i, 0);
+            m_ChapterBox[i].m_Effect.LoadUIEffect(78 + (uint)i, 0);
 
             // Tapping the glow works like tapping the chest; OnButtonBox matches the effect object
             // against the sender.
@@ -229,7 +229,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
         // component. Example: sy 300, 45 degrees, speed 10 gives about 42 frames.
         double dx = System.Math.Abs((double)(sy / sin));
 
-        float change = (float)m_speedTime / (float)dx;
+        float change = m_speedTime / (float)dx;
         float nowX = (1 - change) * (1 - change) * from.x + 2 * change * (1 - change) * center.x + change * change * vTo.x;
         float nowY = (1 - change) * (1 - change) * from.y + 2 * change * (1 - change) * center.y + change * change * vTo.y;
 
@@ -247,7 +247,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
             // starts.
             m_Progress.m_fAnimTime = m_ProgressAddTime;
             uint num = Duplicate.GetChapterChildCount(m_Chapter.m_Chapter) * 3;
-            m_Progress.SetValue((float)m_Chapter.m_ReceivedStar / (float)num);
+            m_Progress.SetValue((float)m_Chapter.m_ReceivedStar / num);
             m_getStarTxtBool = true;
         }
     }
@@ -266,7 +266,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
                 m_ChapterBox[i].m_ButtonGet.SetVisible(!(info.m_bBoxOpened[i]));
                 if (!info.m_bBoxOpened[i] && m_Chapter.m_ReceivedStar >= m_ChapterBox[i].m_uStar)
                 {
-                    m_ChapterBox[i].m_ButtonGet.SetState((int)UIButton.State.NORMAL);
+                    m_ChapterBox[i].m_ButtonGet.SetState(UIButton.State.NORMAL);
                     m_ChapterBox[i].m_ButtonGet.SetVisible(false);
                 }
                 // While a star is in flight, chests its stars will unlock still look locked until
@@ -340,7 +340,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
             m_ChapterBox[i].m_ButtonGet.SetVisible(!(m_Chapter.m_bBoxOpened[i]));
             if (!m_Chapter.m_bBoxOpened[i] && m_Chapter.m_ReceivedStar >= m_ChapterBox[i].m_uStar)
             {
-                m_ChapterBox[i].m_ButtonGet.SetState((int)UIButton.State.NORMAL);
+                m_ChapterBox[i].m_ButtonGet.SetState(UIButton.State.NORMAL);
                 m_ChapterBox[i].m_ButtonGet.SetVisible(false);
             }
             if (RoleDuplicate.m_moveStarNum != 0)
@@ -368,7 +368,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
         // Each child stage is worth three stars. Example: 8 stages give "/24" and a bar at 12/24 =
         // 0.5 with 12 stars.
         uint num = Duplicate.GetChapterChildCount(chapter) * 3;
-        m_Progress.SetValue((float)m_Chapter.m_ReceivedStar / (float)num);
+        m_Progress.SetValue((float)m_Chapter.m_ReceivedStar / num);
         m_StarText.SetText(m_Chapter.m_ReceivedStar.ToString());
 
         m_StarBaseText.SetText("/" + num.ToString());
@@ -376,7 +376,7 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
         // landing shows the increase.
         if (RoleDuplicate.m_moveStarStageInfo != null)
         {
-            m_Progress.SetValue((float)(m_Chapter.m_ReceivedStar - RoleDuplicate.m_moveStarNum) / (float)num);
+            m_Progress.SetValue((float)(m_Chapter.m_ReceivedStar - RoleDuplicate.m_moveStarNum) / num);
             m_StarText.SetText((m_Chapter.m_ReceivedStar - RoleDuplicate.m_moveStarNum).ToString());
 
             m_StarBaseText.SetText("/" + num.ToString());
@@ -408,12 +408,12 @@ internal class FubenStageBottom : IGameUI<FubenStageBottom>
                 IGameUI<FubenItem>.Instance(true).ShowStarItem(m_Chapter, m_ChapterBox[i].m_uStar);
                 if (m_Chapter.m_ReceivedStar >= m_ChapterBox[i].m_uStar)
                 {
-                    m_ChapterBox[i].m_ButtonGet.SetState((int)UIButton.State.NORMAL);
+                    m_ChapterBox[i].m_ButtonGet.SetState(UIButton.State.NORMAL);
                     m_ChapterBox[i].m_ButtonGet.SetVisible(false);
                 }
                 else
                 {
-                    m_ChapterBox[i].m_ButtonGet.SetState((int)UIButton.State.DISABLE);
+                    m_ChapterBox[i].m_ButtonGet.SetState(UIButton.State.DISABLE);
                 }
                 return;
             }

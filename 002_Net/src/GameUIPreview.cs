@@ -85,7 +85,7 @@ internal class GameUIPreview : IGameUI<GameUIPreview>
         // shown.
         for (int i = m_uiPanel.m_ObjectCollection.m_ListObject.Count - 1; i >= 0; --i)
         {
-            UIObject Object = (UIObject)m_uiPanel.m_ObjectCollection.m_ListObject[i];
+            UIObject Object = m_uiPanel.m_ObjectCollection.m_ListObject[i];
             if (Object.m_eType == UIObject.UIObjectType.List)
             {
                 UIList pcList = (UIList)Object;
@@ -105,7 +105,7 @@ internal class GameUIPreview : IGameUI<GameUIPreview>
         m_fKeyLength = 0f;
         for (int i = m_uiPanel.m_ObjectCollection.m_ListObject.Count - 1; i >= 0; --i)
         {
-            UIObject obj = (UIObject)m_uiPanel.m_ObjectCollection.m_ListObject[i];
+            UIObject obj = m_uiPanel.m_ObjectCollection.m_ListObject[i];
             if (obj.m_KeyFrame != null)
             {
                 float fLength = obj.m_KeyFrame.GetLength();

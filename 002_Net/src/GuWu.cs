@@ -145,7 +145,7 @@ internal class GuWu
 				// The entry must be exactly four '-' separated values: atk, hp, def, mdef.
 				if (attrValues.Length == 4)
 				{
-					float aptitude = (float)playerPartner.m_Config.m_nZiZhi;
+					float aptitude = playerPartner.m_Config.m_nZiZhi;
 					// A "first"-position partner's aptitude is raised to at least 20 before
 					// scaling.
 					if (playerPartner.m_Config.m_strPos == "first")

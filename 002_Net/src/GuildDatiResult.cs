@@ -147,7 +147,7 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 			ItemIcon itemIcon = m_ListItemIcon[i];
 			// Each icon starts 0.1 s after the previous one and slides for 0.1 s; t runs from 1
 			// (half a screen right) to 0 (initial spot). Icon 3 at fTime 0.35 gives t = 0.5.
-			float slideOffset = (fTime - 0.1f * (float)i) / 0.1f;
+			float slideOffset = (fTime - 0.1f * i) / 0.1f;
 			if (slideOffset < 0f)
 			{
 				slideOffset = 0f;

@@ -361,7 +361,7 @@ class GuildDonate : IGameUI<GuildDonate>
         m_donateList.Clear();
         for (int i = 0; i < m_OpenDataMsg.donatelist.Count; i++)
         {
-            DonateItem itemConfig = (DonateItem)m_OpenDataMsg.donatelist[i];
+            DonateItem itemConfig = m_OpenDataMsg.donatelist[i];
             UIList.Element eMeber = m_donateList.AddLine(0, false, true, -1);
             eMeber.m_UserData = itemConfig;
             ShowSingleElement(eMeber);
@@ -403,14 +403,14 @@ class GuildDonate : IGameUI<GuildDonate>
                 infoImg[i].Load("jz_landi" + i, false);
             donateBtn.SetVisible(false);
             donateTxt.SetVisible(false);
-            requesterName.SetText(GameCommon.GetQualityColor(StringManager.GetString("GUILD_APPLYMYNAME"), (uint)donateItem.ownercolor));
+            requesterName.SetText(GameCommon.GetQualityColor(StringManager.GetString("GUILD_APPLYMYNAME"), donateItem.ownercolor));
         }
         else
         {
 
             for (int i = 0; i < infoImg.Length; i++)
                 infoImg[i].Load("jz_huidi" + i, false);
-            requesterName.SetText(GameCommon.GetQualityColor(donateItem.ownername, (uint)donateItem.ownercolor));
+            requesterName.SetText(GameCommon.GetQualityColor(donateItem.ownername, donateItem.ownercolor));
         }
 
         // Only positions 1 to 3 have a badge. Any other value leaves the image as it was.
@@ -455,7 +455,7 @@ class GuildDonate : IGameUI<GuildDonate>
 
         requesterWord.SetText(donateItem.applydec);
         // Fraction of pieces received. For example, 3 of 10 gives 0.3.
-        progress.SetValue((float)donateItem.curnum / (float)donateItem.neednum);
+        progress.SetValue((float)donateItem.curnum / donateItem.neednum);
         curPieceNum.SetText(donateItem.curnum + "/" + donateItem.neednum);
         RoleItem.CommodityItem commondity = RoleItem.GetPlayerCommodity(donateItem.spid);
         cardIcon.LoadItem(spconfig);
@@ -674,7 +674,7 @@ class GuildDonate : IGameUI<GuildDonate>
                 {
                     if (sortlist[i].curdonate < sortlist[j].curdonate)
                     {
-                        DonateSort temp = (DonateSort)sortlist[i];
+                        DonateSort temp = sortlist[i];
                         sortlist[i] = sortlist[j];
                         sortlist[j] = temp;
                     }
@@ -686,7 +686,7 @@ class GuildDonate : IGameUI<GuildDonate>
                 {
                     if (sortlist[i].curdonate == sortlist[j].curdonate && sortlist[i].vip < sortlist[j].vip)
                     {
-                        DonateSort temp = (DonateSort)sortlist[i];
+                        DonateSort temp = sortlist[i];
                         sortlist[i] = sortlist[j];
                         sortlist[j] = temp;
                     }
@@ -701,7 +701,7 @@ class GuildDonate : IGameUI<GuildDonate>
                 {
                     if (sortlist[i].totaldonate < sortlist[j].totaldonate)
                     {
-                        DonateSort temp = (DonateSort)sortlist[i];
+                        DonateSort temp = sortlist[i];
                         sortlist[i] = sortlist[j];
                         sortlist[j] = temp;
                     }
@@ -713,7 +713,7 @@ class GuildDonate : IGameUI<GuildDonate>
                 {
                     if (sortlist[i].totaldonate == sortlist[j].totaldonate && sortlist[i].vip < sortlist[j].vip)
                     {
-                        DonateSort temp = (DonateSort)sortlist[i];
+                        DonateSort temp = sortlist[i];
                         sortlist[i] = sortlist[j];
                         sortlist[j] = temp;
                     }

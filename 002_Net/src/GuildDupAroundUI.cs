@@ -169,13 +169,13 @@ internal class GuildDupAroundUI : IGameUI<GuildDupAroundUI>
         // chapter lower.
         if (nextDupData == null || nextDupData.m_faclevel > GuildManager.m_uLevel)
         {
-            nexttongguan = (int)GuildManager.m_dupBaseInfo.findupid;
-            nowtongguan = (int)GuildManager.m_dupBaseInfo.findupid - 1;
+            nexttongguan = GuildManager.m_dupBaseInfo.findupid;
+            nowtongguan = GuildManager.m_dupBaseInfo.findupid - 1;
         }
         else
         {
-            nexttongguan = (int)GuildManager.m_dupBaseInfo.findupid + 1;
-            nowtongguan = (int)GuildManager.m_dupBaseInfo.findupid;
+            nexttongguan = GuildManager.m_dupBaseInfo.findupid + 1;
+            nowtongguan = GuildManager.m_dupBaseInfo.findupid;
         }
         // setdupid 0 and 1 select which chapter number the reset tip names; other values leave the
         // tip unchanged.

@@ -374,7 +374,7 @@ class GuildDupBaoZang : IGameUI<GuildDupBaoZang>
             Network.Send(new CS_FactionDupOpenBox()
             {
                 boxid = (byte)boxid,
-                dupid = (byte)m_oneFactionDupInfo.dupid,
+                dupid = m_oneFactionDupInfo.dupid,
                 duppos = (byte)duppos,
             });
         }

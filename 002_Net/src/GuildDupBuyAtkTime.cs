@@ -72,7 +72,7 @@ class GuildDupBuyAtkTime : IGameUI<GuildDupBuyAtkTime>
             m_buyTimeNum = 1;
         if (m_buyTimeNum + GuildManager.m_alreadyBuyTime >= m_maxBuyTime)
         {
-            m_buyTimeNum = (int)m_maxBuyTime - (int)GuildManager.m_alreadyBuyTime;
+            m_buyTimeNum = m_maxBuyTime - (int)GuildManager.m_alreadyBuyTime;
         }
         int lessVal = 0;
         for (int i = (int)GuildManager.m_alreadyBuyTime; i < m_buyTimeNum + GuildManager.m_alreadyBuyTime; i++)

@@ -32,7 +32,7 @@ class GuildDupPreview : IGameUI<GuildDupPreview>
             {	
                 // A chest shows a tip instead of opening once five or more draws have been
                 // recorded for it; openboxlist is read at idx.
-                if (m_oneFactionDupInfo == null || (int)m_oneFactionDupInfo.openboxlist[idx].list.Count < 5)
+                if (m_oneFactionDupInfo == null || m_oneFactionDupInfo.openboxlist[idx].list.Count < 5)
                 {
                     ShowBaoZangInfo(idx);
                 }
@@ -163,7 +163,7 @@ class GuildDupPreview : IGameUI<GuildDupPreview>
             // Counts the draws already taken of this slot in the chest; remaining = total - taken.
             for (int i = 0; i < m_oneFactionDupInfo.openboxlist[duppos].list.Count; i++)
             {
-                int tmpid = (int)m_oneFactionDupInfo.openboxlist[duppos].list[i].boxgetid;
+                int tmpid = m_oneFactionDupInfo.openboxlist[duppos].list[i].boxgetid;
                 if (tmpid == boxgetid)
                 {
                     hasNum++;

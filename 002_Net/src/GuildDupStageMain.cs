@@ -174,18 +174,18 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 						// Progress is remaining HP over max HP summed over all six positions of
 						// every fight in the stage; e.g. 300 left of 1200 shows 75%. A total max
 						// HP of zero gives NaN.
-						hp += (float)oneFactionDupInfo2.duplist[j].pos1hp;
-						hp += (float)oneFactionDupInfo2.duplist[j].pos2hp;
-						hp += (float)oneFactionDupInfo2.duplist[j].pos3hp;
-						hp += (float)oneFactionDupInfo2.duplist[j].pos4hp;
-						hp += (float)oneFactionDupInfo2.duplist[j].pos5hp;
-						hp += (float)oneFactionDupInfo2.duplist[j].pos6hp;
-						maxHp += (float)oneFactionDupInfo2.duplist[j].pos1maxhp;
-						maxHp += (float)oneFactionDupInfo2.duplist[j].pos2maxhp;
-						maxHp += (float)oneFactionDupInfo2.duplist[j].pos3maxhp;
-						maxHp += (float)oneFactionDupInfo2.duplist[j].pos4maxhp;
-						maxHp += (float)oneFactionDupInfo2.duplist[j].pos5maxhp;
-						maxHp += (float)oneFactionDupInfo2.duplist[j].pos6maxhp;
+						hp += oneFactionDupInfo2.duplist[j].pos1hp;
+						hp += oneFactionDupInfo2.duplist[j].pos2hp;
+						hp += oneFactionDupInfo2.duplist[j].pos3hp;
+						hp += oneFactionDupInfo2.duplist[j].pos4hp;
+						hp += oneFactionDupInfo2.duplist[j].pos5hp;
+						hp += oneFactionDupInfo2.duplist[j].pos6hp;
+						maxHp += oneFactionDupInfo2.duplist[j].pos1maxhp;
+						maxHp += oneFactionDupInfo2.duplist[j].pos2maxhp;
+						maxHp += oneFactionDupInfo2.duplist[j].pos3maxhp;
+						maxHp += oneFactionDupInfo2.duplist[j].pos4maxhp;
+						maxHp += oneFactionDupInfo2.duplist[j].pos5maxhp;
+						maxHp += oneFactionDupInfo2.duplist[j].pos6maxhp;
 					}
 					double percent = Math.Round((double)(1f - hp / maxHp), 2) * 100.0;
 					uIText3.SetText(percent.ToString() + "%");
@@ -312,18 +312,18 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 		{
 			float hp = 0f;
 			float maxHp = 0f;
-			hp += (float)duplist[i].pos1hp;
-			hp += (float)duplist[i].pos2hp;
-			hp += (float)duplist[i].pos3hp;
-			hp += (float)duplist[i].pos4hp;
-			hp += (float)duplist[i].pos5hp;
-			hp += (float)duplist[i].pos6hp;
-			maxHp += (float)duplist[i].pos1maxhp;
-			maxHp += (float)duplist[i].pos2maxhp;
-			maxHp += (float)duplist[i].pos3maxhp;
-			maxHp += (float)duplist[i].pos4maxhp;
-			maxHp += (float)duplist[i].pos5maxhp;
-			maxHp += (float)duplist[i].pos6maxhp;
+			hp += duplist[i].pos1hp;
+			hp += duplist[i].pos2hp;
+			hp += duplist[i].pos3hp;
+			hp += duplist[i].pos4hp;
+			hp += duplist[i].pos5hp;
+			hp += duplist[i].pos6hp;
+			maxHp += duplist[i].pos1maxhp;
+			maxHp += duplist[i].pos2maxhp;
+			maxHp += duplist[i].pos3maxhp;
+			maxHp += duplist[i].pos4maxhp;
+			maxHp += duplist[i].pos5maxhp;
+			maxHp += duplist[i].pos6maxhp;
 			if (hp <= 0f)
 			{
 				List<OneOpenBoxInfo> list = oneFactionDupInfo.openboxlist[i].list;

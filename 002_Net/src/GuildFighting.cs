@@ -321,11 +321,11 @@ class GuildFighting : IGameUI<GuildFighting>
                             // of the gap between current and final HP. With N=2, curHp 0.8 and
                             // finalHp 0.5, hit 1 shows 0.8-0.3=0.5, already the final value. N=1
                             // would divide by zero, so m_TotalHitNum must stay at 2 or more.
-                            hpValue = this.m_curHp - ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (float)(m_totalhitNum - 1)));
+                            hpValue = this.m_curHp - ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (m_totalhitNum - 1)));
                             // HP here is a 0..1 fraction, so the floating number is scaled back to
                             // real points with m_hpMax. Example: a gap of 0.3 with m_hpMax 20000
                             // shows 6000.
-                            damageRealValue = ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (float)(m_totalhitNum - 1))) * m_hpMax;
+                            damageRealValue = ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (m_totalhitNum - 1))) * m_hpMax;
                         }
                         else
                         {
@@ -387,8 +387,8 @@ class GuildFighting : IGameUI<GuildFighting>
                         }
                         else
                         {
-                            hpValue = this.m_curHp - ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (float)(m_totalhitNum - 1)));
-                            damageRealValue = ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (float)(m_totalhitNum - 1))) * m_hpMax;
+                            hpValue = this.m_curHp - ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (m_totalhitNum - 1)));
+                            damageRealValue = ((this.m_curHp - this.m_FinalHp) * ((float)this.m_curhitNum / (m_totalhitNum - 1))) * m_hpMax;
                         }
                     }
                     // A zero or negative result still shows a 1, so a hit never floats "-0". This
@@ -1265,7 +1265,7 @@ class GuildFighting : IGameUI<GuildFighting>
         int count = m_FightInfoMsg.winSort.Count;
         m_FightInfoMsg.winSort.Sort(delegate (FB_winSortData a, FB_winSortData b) {
             // Sorts by wins, highest first. Ties keep no guaranteed order.
-            return -a.num.CompareTo((uint)b.num);
+            return -a.num.CompareTo(b.num);
         });
         m_myRankNum.SetText("0");
         if (count == 0)

@@ -142,7 +142,7 @@ class GuildInfo : IGameUI<GuildInfo>
         GuildConfig.GuildBaseData data = GuildConfig.GetBaseData(GuildManager.m_uLevel);
         // Fraction of the level's experience cap, e.g. 250 of 1000 gives 0.25. A zero m_maxExp
         // would make this infinite or NaN.
-        float process = (float)GuildManager.m_uExp / (float)data.m_maxExp;
+        float process = (float)GuildManager.m_uExp / data.m_maxExp;
         expProgress.SetValue(process);
         expText.SetText(GuildManager.m_uExp.ToString() + "/" + data.m_maxExp.ToString());
 

@@ -128,7 +128,7 @@ class GuildLog : IGameUI<GuildLog>
         GuildConfig.GuildBaseData gbd = GuildConfig.GetBaseData(GuildManager.m_uLevel);
         // The fraction for the progress bar: 300 exp against a level maximum of 1200 gives 0.25. A
         // zero m_maxExp for the level would produce infinity or NaN here.
-        float Exp = (float)GuildManager.m_uExp / (float)gbd.m_maxExp;
+        float Exp = (float)GuildManager.m_uExp / gbd.m_maxExp;
         m_expbar.SetValue(Exp);
         string strExp = GuildManager.m_uExp.ToString() + "/" + gbd.m_maxExp.ToString();
         m_explabel.SetText(strExp);

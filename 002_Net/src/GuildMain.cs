@@ -452,7 +452,7 @@ class GuildMain : IGameUI<GuildMain>
         
         // Fill ratio for the progress bar. It assumes the level config exists and has a non-zero
         // m_maxExp.
-        float expNum = (float)GuildManager.m_uExp / (float)node.m_maxExp;
+        float expNum = (float)GuildManager.m_uExp / node.m_maxExp;
         m_uiPanel.SetText("jt_jindu", GuildManager.m_uExp.ToString() + "/" + node.m_maxExp.ToString());
         m_expProgress.SetValue(expNum);
 

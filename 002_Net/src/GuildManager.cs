@@ -217,7 +217,7 @@ internal static class GuildManager
                     m_WenTaoTipTime = 120f;
                     // Minutes left, rounded to nearest. For example, t = 450 gives 7.5, which
                     // rounds to 8. Any t under 30 seconds rounds to 0 and is skipped.
-                    float f1 = (float)t / (float)60;
+                    float f1 = (float)t / 60;
                     int n = (int)Mathf.Round(f1);
                     if (n <= 0)
                     {
@@ -1149,8 +1149,8 @@ internal static class GuildManager
                             if (dupHp == 0)
                             {
                                 // 已攻占
-                                m_findupid = (byte)dupid;
-                                m_dupBaseInfo.findupid = (byte)dupid;
+                                m_findupid = dupid;
+                                m_dupBaseInfo.findupid = dupid;
                                 dupList[i].finished = true;
                             }
                         }
@@ -1230,7 +1230,7 @@ internal static class GuildManager
                         oib.playername = playername;
                         oib.color = packet.color;
                         // duppos is 1-based, the same as in the stage sync.
-                        dupList[i].openboxlist[(int) duppos - 1].list.Add(oib);
+                        dupList[i].openboxlist[duppos - 1].list.Add(oib);
                         intoUiDup = dupList[i];
                         break;
                     }
@@ -1323,7 +1323,7 @@ internal static class GuildManager
                 if (m_skills[i].skillID == packet.skillID)
                 {
                     // The level is stored as a byte, so levels above 255 wrap.
-                    m_skills[i].skillLevel = (byte)packet.skillLevel;
+                    m_skills[i].skillLevel = packet.skillLevel;
                     bexit = true;
                     continue;
                 }
@@ -1332,7 +1332,7 @@ internal static class GuildManager
             {
                 OneFactionSkill info = new OneFactionSkill();
                 info.skillID = packet.skillID;
-                info.skillLevel = (byte)packet.skillLevel;
+                info.skillLevel = packet.skillLevel;
                 m_skills.Add(info);
             }
             if (IGameUI<GuildSkillLW>.Instance(false) != null)
@@ -1365,7 +1365,7 @@ internal static class GuildManager
             {
                 if (m_mySkills[i].skillID == packet.skillID)
                 {
-                    m_mySkills[i].skillLevel = (byte)packet.skillLevel;
+                    m_mySkills[i].skillLevel = packet.skillLevel;
                     bexit = true;
                     continue;
                 }
@@ -1374,7 +1374,7 @@ internal static class GuildManager
             {
                 OneFactionSkill info = new OneFactionSkill();
                 info.skillID = packet.skillID;
-                info.skillLevel = (byte)packet.skillLevel;
+                info.skillLevel = packet.skillLevel;
                 m_mySkills.Add(info);
             }
             if (IGameUI<GuildSkillLW>.Instance(false) != null)

@@ -116,12 +116,12 @@ class GuildNewSkill : IGameUI<GuildNewSkill>
         // taps cannot send duplicate requests.
         if (m_visibleTime > 0)
         {
-            m_btnLwOrJJ.SetState((int)UIButton.ButtonState.BUTTON_STATE_DISABLE);
+            m_btnLwOrJJ.SetState(UIButton.ButtonState.BUTTON_STATE_DISABLE);
             m_visibleTime -= Time.deltaTime;
         }
         else
         {
-            m_btnLwOrJJ.SetState((int)UIButton.ButtonState.BUTTON_STATE_NORMAL);
+            m_btnLwOrJJ.SetState(UIButton.ButtonState.BUTTON_STATE_NORMAL);
         }
     }
 

@@ -95,7 +95,7 @@ class GuildRequestList : IGameUI<GuildRequestList>
             txtVip_Level.SetText(memInfo.m_uVIP.ToString());
             //显示详细信息 
 
-            iconuserheadquantv.m_pCallBack = (UIManager.UICallBackDelegate)delegate()
+            iconuserheadquantv.m_pCallBack = delegate()
             {
                 OnLookOther(memInfo.m_strID);
             };

@@ -334,7 +334,7 @@ class GuildRuqinMain : IGameUI<GuildRuqinMain>
 
         // zhian is in hundredths of a percent: 8000 gives 0.8, shown as "80%", and it scales the
         // next reward below.
-        float hpRate = (float)m_myZhanLMsg.zhian / 10000f;
+        float hpRate = m_myZhanLMsg.zhian / 10000f;
 
         m_zhianNum.SetText((hpRate * 100f).ToString() + "%");
 
@@ -554,7 +554,7 @@ class GuildDonateInfo : IGameUI<GuildDonateInfo>
             UIText etext = (UIText)element.m_Collection.GetObject("etext", UIObject.UIObjectType.Text);
             // Position name plus the donor name in that donor's quality color; this fills the
             // first slot of the log format.
-            string forecolor = StringManager.GetString("GUILD_POSITION_" + log.facpos) + GameCommon.GetQualityColor(log.donatername, (uint)log.color);
+            string forecolor = StringManager.GetString("GUILD_POSITION_" + log.facpos) + GameCommon.GetQualityColor(log.donatername, log.color);
             Item.Config tmpitem = Item.GetItem(log.spid);
             // Item name in its quality color plus the donated count, for example "x3".
             string backcolor = GameCommon.GetQualityColor(tmpitem.m_strName, tmpitem.m_uQuality) + "x" + log.spnum;

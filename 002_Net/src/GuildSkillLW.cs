@@ -143,7 +143,7 @@ internal class GuildSkillLW : IGameUI<GuildSkillLW>
 		GuildConfig.GuildBaseData gbData = GuildConfig.GetBaseData(GuildManager.m_uLevel);
 		// Fill ratio of the guild experience bar. For example, 300 exp against a level maximum of
 		// 1000 gives 0.3.
-		float curexpProgress = (float)GuildManager.m_uExp / (float)gbData.m_maxExp;
+		float curexpProgress = (float)GuildManager.m_uExp / gbData.m_maxExp;
 		
 		m_uiPanel.SetText("jt_jindu", GuildManager.m_uExp.ToString() + "/" + gbData.m_maxExp.ToString());
 		m_expProgress.SetValue(curexpProgress);
@@ -226,7 +226,7 @@ internal class GuildSkillLW : IGameUI<GuildSkillLW>
 		m_uiPanel.SetText("lessexp", GuildManager.m_uExp.ToString());
 
         GuildConfig.GuildBaseData gbData = GuildConfig.GetBaseData(GuildManager.m_uLevel);
-		float curexpProgress = (float)GuildManager.m_uExp / (float)gbData.m_maxExp;
+		float curexpProgress = (float)GuildManager.m_uExp / gbData.m_maxExp;
 		
 		m_uiPanel.SetText("jt_jindu", GuildManager.m_uExp.ToString() + "/" + gbData.m_maxExp.ToString());
 		m_expProgress.SetValue(curexpProgress);

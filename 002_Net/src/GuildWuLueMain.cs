@@ -109,7 +109,7 @@ internal class GuildWuLueMain : IGameUI<GuildWuLueMain>
 		}
 		uint hpnum = m_curBossData.BossHP;
 		// BossHP is treated as parts of 10000: 2550 gives 0.255 on the bar and "25%" as text.
-		float hppro = (float)hpnum / 10000f;
+		float hppro = hpnum / 10000f;
 		m_hpPro.SetValue(hppro);
 		// The text is clamped so that a boss with a little health left never shows 0%, and a
 		// damaged boss never shows 100%; the bar itself keeps the raw value.

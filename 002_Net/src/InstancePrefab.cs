@@ -108,7 +108,7 @@ class InstancePrefab : IRenderInstance
         GameObject pPrefab = ((ResourcePrefab)m_pOwner).GetPrefabObject();
         if (pPrefab != null)
         {
-            m_RenderObject = (GameObject)GameObject.Instantiate(pPrefab);
+            m_RenderObject = GameObject.Instantiate(pPrefab);
             if (m_RenderObject != null)
             {
                 ResetShader(m_RenderObject, true);

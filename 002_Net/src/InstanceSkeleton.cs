@@ -18,7 +18,7 @@ class InstanceSkeleton : IRenderInstance
         GameObject pSkeletonObject = ((ResourceSkeleton)m_pOwner).GetSkeletonObject();
 
         if (pSkeletonObject != null)
-            m_RenderObject = (GameObject)GameObject.Instantiate(pSkeletonObject);
+            m_RenderObject = GameObject.Instantiate(pSkeletonObject);
 
         // A skin set before the skeleton was ready is bound now.
         if (m_MeshRequest != null && m_MeshRequest.m_bComplete)

@@ -10,7 +10,7 @@ class InstanceSkinMesh : IRenderInstance
 		GameObject pMeshObject = ((ResourceSkinMesh)m_pOwner).GetMeshObject();
 
 		if(pMeshObject != null)
-			m_RenderObject = (GameObject)GameObject.Instantiate(pMeshObject);
+			m_RenderObject = GameObject.Instantiate(pMeshObject);
 	}
 
 	protected override void OnDestroy ()

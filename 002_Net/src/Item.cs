@@ -192,12 +192,12 @@ internal class Item
 			if (attrTemp[i].m_strAttrName == attr.m_strAttrName)
 			{
 				// Float product, e.g. value 2.5 at level 4 adds 10 to the running total.
-				attrTemp[i].m_fValue += attr.m_fValue * (float)nLevel;
+				attrTemp[i].m_fValue += attr.m_fValue * nLevel;
 				return;
 			}
 		}
 		attrTemp[nTempCount].m_strAttrName = attr.m_strAttrName;
-		attrTemp[nTempCount].m_fValue = attr.m_fValue * (float)nLevel;
+		attrTemp[nTempCount].m_fValue = attr.m_fValue * nLevel;
 		++nTempCount;
 	}
 
@@ -417,7 +417,7 @@ internal class Item
 				count = RoleInfo.m_uDreamMoney;
 			else if (itemInfo.m_uID == 50007u)
 				count = RoleInfo.m_uPrestige;
-            else if (itemInfo.m_uID == (uint)50022)
+            else if (itemInfo.m_uID == 50022)
                 count = RoleInfo.m_uXYMoney;
 		}
 		else

@@ -316,7 +316,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 				IGameUI<UIMessageListQiangHua>.Instance(true).ShowList(this.m_strAttr, this.listPos, list);
 				this.m_strAttr.Clear();
 				this.listPos.Clear();
-				this.m_leftTipsTime = 1.5f + (float)this.m_strAttr.Count * 0.2f;
+				this.m_leftTipsTime = 1.5f + this.m_strAttr.Count * 0.2f;
 			}
 		}
 	}
@@ -1892,11 +1892,11 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 				});
 				// The title text before the first '#' has to be a plain integer, because
 				// showEuipInfo strips the coloured "+delta" part before this runs.
-				float startValue = (float)Convert.ToInt32(parts[0]);
+				float startValue = Convert.ToInt32(parts[0]);
 				// Counts the shown number up from the value parsed out of the title toward the
 				// stat at the stored level over the last 0.3 s. For example, 100 going to 140
 				// shows 120 at 0.15 s left, since (1 - 0.15/0.3) * 40 = 20.
-				uint shownValue = (uint)(startValue + (1f - this.m_SuoFangTime / 0.3f) * (float)((int)(targetValue - startValue)));
+				uint shownValue = (uint)(startValue + (1f - this.m_SuoFangTime / 0.3f) * ((int)(targetValue - startValue)));
 				this.m_txtattrTitle.SetFontScale(scale);
 				this.m_txtattrTitle.SetText(shownValue.ToString());
 			}

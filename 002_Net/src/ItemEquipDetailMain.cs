@@ -216,7 +216,7 @@ class ItemEquipDetailMain
                         ItemEquipSpDetail pItemUI = (ItemEquipSpDetail) pController;
                         if (pItemUI != null)
                         {
-                            pItemUI.ShowGetway((Item.Config)m_itemEuipSp);
+                            pItemUI.ShowGetway(m_itemEuipSp);
                         }
                     }
                 }

@@ -78,7 +78,7 @@ class ItemEquipJingLianSkill :IGameUI<ItemEquipJingLianSkill>
         
         // Index i pairs the i-th configured skill with the i-th unlock threshold in
         // m_jingLianLevel1; the two tables must stay in the same order.
-        for (int i = 0; i < (int)item.m_Config.m_jlskills.Count; i++)
+        for (int i = 0; i < item.m_Config.m_jlskills.Count; i++)
         {
             ItemEquipJingLianSkillInfo info = ItemAllUpManage.getDataFormConfig(item.m_Config.m_jlskills[i]);
 
@@ -133,7 +133,7 @@ class ItemEquipJingLianSkill :IGameUI<ItemEquipJingLianSkill>
     {
         uint tmpNow = item.m_uJLlevel;
         
-        for (int i = 0; i < (int)item.m_Config.m_jlskills.Count; i++)
+        for (int i = 0; i < item.m_Config.m_jlskills.Count; i++)
         {
             ItemEquipJingLianSkillInfo info = ItemAllUpManage.getDataFormConfig(item.m_Config.m_jlskills[i]);
             if (info == null)

@@ -676,10 +676,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         if (m_bTableSound)
         {
         }
-        m_qianHua.SetState((int)UIButton.BtnState.BS_CHECK);
-        m_jiangLian.SetState((int)UIButton.BtnState.BS_NORMAL);
-        m_shengXing.SetState((int)UIButton.BtnState.BS_NORMAL);
-        m_shuXing.SetState((int)UIButton.BtnState.BS_NORMAL);
+        m_qianHua.SetState(UIButton.BtnState.BS_CHECK);
+        m_jiangLian.SetState(UIButton.BtnState.BS_NORMAL);
+        m_shengXing.SetState(UIButton.BtnState.BS_NORMAL);
+        m_shuXing.SetState(UIButton.BtnState.BS_NORMAL);
 
         if (m_Item != null)
         {
@@ -702,10 +702,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
 
         if (m_Item != null)
         {
-            m_qianHua.SetState((int)UIButton.BtnState.BS_NORMAL);
-            m_jiangLian.SetState((int)UIButton.BtnState.BS_CHECK);
-            m_shengXing.SetState((int)UIButton.BtnState.BS_NORMAL);
-            m_shuXing.SetState((int)UIButton.BtnState.BS_NORMAL);
+            m_qianHua.SetState(UIButton.BtnState.BS_NORMAL);
+            m_jiangLian.SetState(UIButton.BtnState.BS_CHECK);
+            m_shengXing.SetState(UIButton.BtnState.BS_NORMAL);
+            m_shuXing.SetState(UIButton.BtnState.BS_NORMAL);
 
             showEuipInfo();
         }
@@ -725,9 +725,9 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
 
         if (OpenLimit.TipsLevelOrVipInsufficient((uint)OpenLimit.OPEN_TYPE.BAG_AUTO_UPSTAR_SKILL))
         {
-            m_qianHua.SetState((int)UIButton.BtnState.BS_NORMAL);
-            m_jiangLian.SetState((int)UIButton.BtnState.BS_NORMAL);
-            m_shengXing.SetState((int)UIButton.BtnState.BS_CHECK);
+            m_qianHua.SetState(UIButton.BtnState.BS_NORMAL);
+            m_jiangLian.SetState(UIButton.BtnState.BS_NORMAL);
+            m_shengXing.SetState(UIButton.BtnState.BS_CHECK);
 
             if (m_Item != null)
             {
@@ -1083,7 +1083,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             m_uiPanel.SetText("txtjinglian", m_Item.m_uJLexp.ToString() + "/" + uExp);
             UIProgress prg = (UIProgress)m_uiPanel.GetObject("prgjinglian", UIObject.UIObjectType.Progress);
             // Progress toward the next level. For example, 30 exp out of 120 gives 0.25.
-            prg.SetValue((float)m_Item.m_uJLexp / (float)uExp);
+            prg.SetValue((float)m_Item.m_uJLexp / uExp);
         }
 
         // Any running pop is cancelled. ShuXingMoveOver restarts it when the list ends.
@@ -1358,7 +1358,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         SortEquip();
         if (m_chuanDaiList.m_ListElement.Count > 0)
         {
-            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex);
+            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex);
             if (data != null)
             {
                 for (int i = 0; i < data.m_PosDataList.Count; i++)
@@ -1475,10 +1475,10 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         m_yinDao_1.LoadUIEffect(36, 0.0f);
         m_addIcon.m_pCallBack = iconOnClick;
 
-        m_qianHua.SetState((int)UIButton.BtnState.BS_NORMAL);
-        m_jiangLian.SetState((int)UIButton.BtnState.BS_CHECK);
-        m_shengXing.SetState((int)UIButton.BtnState.BS_NORMAL);
-        m_shuXing.SetState((int)UIButton.BtnState.BS_NORMAL);
+        m_qianHua.SetState(UIButton.BtnState.BS_NORMAL);
+        m_jiangLian.SetState(UIButton.BtnState.BS_CHECK);
+        m_shengXing.SetState(UIButton.BtnState.BS_NORMAL);
+        m_shuXing.SetState(UIButton.BtnState.BS_NORMAL);
 
         m_zouQie.SetVisible(false);
         m_nameBackImage1.SetVisible(false);
@@ -1606,8 +1606,8 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             else list1.Add(item);
         }
 
-        list0.Sort((Comparison<RoleItem.EquipItem>)GameCommon.SortFunction);
-        list1.Sort((Comparison<RoleItem.EquipItem>)GameCommon.SortFunction);
+        list0.Sort(GameCommon.SortFunction);
+        list1.Sort(GameCommon.SortFunction);
 
         m_equiplist.AddRange(list1);
         m_equiplist.AddRange(list0);
@@ -1738,7 +1738,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             if ((temp > totalExp + m_Item.m_uJLexp - tempNum))
             {
                 max1 = (uint)(i - 1);
-                use = (uint)(tempNum - m_Item.m_uJLexp);
+                use = (tempNum - m_Item.m_uJLexp);
                 break;
             }
             else if (i == max && temp <= totalExp + m_Item.m_uJLexp - tempNum)
@@ -1805,7 +1805,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             {
                 return;
             }
-            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex + 1);
+            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex + 1);
             if (data != null)
             {
                 bool bSetPartner = false;
@@ -1842,7 +1842,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             {
                 return;
             }
-            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex - 1);
+            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex - 1);
             if (data != null)
             {
                 bool bSetPartner = false;
@@ -1920,7 +1920,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             Item.Config config = Item.GetItem(iD);
             if (config != null)
             {
-                IGameUI<ItemGetWay>.Instance(true).ShowGetway((Item.Config)config);
+                IGameUI<ItemGetWay>.Instance(true).ShowGetway(config);
             }
             else
             {
@@ -1950,7 +1950,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
     /// </summary>
     void OnPartnerChange()
     {
-        FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex);
+        FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex);
         if (data != null)
         {
             bool bSetPartner = false;
@@ -2017,7 +2017,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         }
         else if (m_nIndex != -1)
         {
-            data = FormationManager.GetFormationPosData((int)m_nIndex);
+            data = FormationManager.GetFormationPosData(m_nIndex);
         }
 
         if (data != null)
@@ -2456,13 +2456,13 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
         UIButton btnDown = (UIButton)m_uiPanel.GetObject("btnDown", UIObject.UIObjectType.Button);
 
         // The up and down arrows are hidden at the first and last formation member.
-        FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex + 1);
+        FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex + 1);
         if (data == null)
         {
             btnUp.SetVisible(false);
         }
 
-        data = FormationManager.GetFormationPosData((int)m_nIndex - 1);
+        data = FormationManager.GetFormationPosData(m_nIndex - 1);
         if (data == null)
         {
             btnDown.SetVisible(false);
@@ -2662,7 +2662,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             uint uExp = ItemEquipJLExp.GetExp(m_Item.m_uJLlevel + 1, m_Item.m_Config.m_uQuality);
             m_uiPanel.SetText("txtjinglian", m_Item.m_uJLexp.ToString() + "/" + uExp);
             UIProgress prg = (UIProgress)m_uiPanel.GetObject("prgjinglian", UIObject.UIObjectType.Progress);
-            prg.SetValue((float)m_Item.m_uJLexp / (float)uExp);
+            prg.SetValue((float)m_Item.m_uJLexp / uExp);
         }
 
         m_name0.m_UserData = 0u;

@@ -627,7 +627,7 @@ class ItemEquipShengXing : IGameUI<ItemEquipShengXing>
 				
 				uint maxLevel = ItemAllUpManage.getEeuipMaxShengXingLevel(m_Item.m_Config.m_uID);
 				
-				float pre = (float)equipShengXingInfo.m_equip_maxexp;
+				float pre = equipShengXingInfo.m_equip_maxexp;
 				
 				// Fill ratio, capped at 1. For example, 30 experience of 120 gives 0.25. A maxed
 				// item shows a full bar and max/max.

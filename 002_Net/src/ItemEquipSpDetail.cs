@@ -46,7 +46,7 @@ class ItemEquipSpDetail : IGameUI<ItemEquipSpDetail>
     internal void ShowGetway(RoleItem.CommodityItem item)
     {
         m_Item = item;
-        ShowGetway((Item.Config)item.m_Config);
+        ShowGetway(item.m_Config);
     }
     internal void ShowGetway(Item.Config config)
     {

@@ -316,7 +316,7 @@ class ItemFabaoDetail : IGameUI<ItemFabaoDetail>
 
             // The lookup key is m_uRedlv - 1. This is safe from underflow only because the
             // enclosing check requires m_uRedlv > 0.
-            var l_config = ShenZhu.GetShenZhu(item.m_Config.m_uID, (uint)item.m_uRedlv - 1);
+            var l_config = ShenZhu.GetShenZhu(item.m_Config.m_uID, item.m_uRedlv - 1);
             if (l_config != null)
             {
                 string[] l_strMemory = l_config.m_strAttr.Split(';');

@@ -546,7 +546,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			// Costs are indexed by quality minus 2, so quality 2 uses slot 0. A quality below 2
 			// would underflow the uint before the cast.
 			stoneCost = exp.m_Stone[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
-			fabaoCost = (uint)exp.m_Fabao[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
+			fabaoCost = exp.m_Fabao[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
 			moneyCost = exp.m_Money[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
 		}
 		string str = "#" + Item.GetColor(Item.ColorType.Green);
@@ -1396,7 +1396,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			else
 			{
 				// Whole-number values are truncated through uint before being formatted.
-				uIText.SetText(GameCommon.changeShuXin((float)((uint)shownValue)));
+				uIText.SetText(GameCommon.changeShuXin(((uint)shownValue)));
 			}
 		}
 		float gain1 = newValue1 - oldValue1;
@@ -1411,7 +1411,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			}
 			else
 			{
-				uIText2.SetText(GameCommon.changeShuXin((float)((uint)shownValue)));
+				uIText2.SetText(GameCommon.changeShuXin(((uint)shownValue)));
 			}
 		}
 	}

@@ -975,7 +975,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
             {
                 // Fill is level exp over the exp needed for the next level. Example: 30 of 120
                 // gives 0.25.
-                m_progressValue = (float)m_Item.m_uExp / (float)levelupMoney;
+                m_progressValue = (float)m_Item.m_uExp / levelupMoney;
                 m_uiPanel.SetText("txtgaizao", m_Item.m_uExp + "/" + levelupMoney);
             }
         }
@@ -1117,7 +1117,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
             var progress = m_uiPanel.GetObject("prggaizao", UIObject.UIObjectType.Progress) as UIProgress;
             if (progress != null)
             {
-                m_progressValue = (float)m_Item.m_uExp / (float)levelupMoney;
+                m_progressValue = (float)m_Item.m_uExp / levelupMoney;
                 m_uiPanel.SetText("txtgaizao", m_Item.m_uExp + "/" + levelupMoney);
             }
         }
@@ -1188,7 +1188,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                 // The target fraction is current level exp plus materials over the exp needed for
                 // the next level. It can go above 1 when the materials cover more than one level.
                 // Example: 80 + 100 over 120 gives 1.5.
-                m_progress.SetResultValue(m_progressValue, (float)(m_Item.m_uExp + uMoneyCastTotal) / (float)uExp);
+                m_progress.SetResultValue(m_progressValue, (float)(m_Item.m_uExp + uMoneyCastTotal) / uExp);
 
                 // A non-zero difference means the chosen materials would raise the level. This
                 // drives the preview text and the arrows.
@@ -1733,7 +1733,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                     }
                     else
                     {
-                        name0.SetText(GameCommon.changeShuXin((float)(uint)realValue));
+                        name0.SetText(GameCommon.changeShuXin((uint)realValue));
                     }
                 }
 
@@ -1749,7 +1749,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                     }
                     else
                     {
-                        name1.SetText(GameCommon.changeShuXin((float)(uint)realValue));
+                        name1.SetText(GameCommon.changeShuXin((uint)realValue));
                     }
                 }
             }
@@ -1820,7 +1820,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
             var progress = m_uiPanel.GetObject("prggaizao", UIObject.UIObjectType.Progress) as UIProgress;
             if (progress != null)
             {
-                m_progressValue = (float)m_Item.m_uExp / (float)levelupMoney;
+                m_progressValue = (float)m_Item.m_uExp / levelupMoney;
                 m_uiPanel.SetText("txtgaizao", m_Item.m_uExp + "/" + levelupMoney);
             }
         }
@@ -1882,7 +1882,7 @@ class ItemFabaoQianghua : IGameUI<ItemFabaoQianghua>
                 // the current one.
                 uint uExp = ItemFabaoQHExp.GetExp(level + 1, m_Item.m_Config.m_uQuality);
          
-                m_progress.SetResultValue(m_progressValue, (float)(m_Item.m_uExp + uMoneyCastTotal) / (float)uExp);
+                m_progress.SetResultValue(m_progressValue, (float)(m_Item.m_uExp + uMoneyCastTotal) / uExp);
 
                 // The level change is measured from the stored pre-upgrade level.
                 if (uNewLevel - level != 0)

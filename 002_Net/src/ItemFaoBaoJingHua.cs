@@ -230,9 +230,9 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
         m_yinDao_1.LoadUIEffect(36, 0);
         m_addIcon.SetVisible(true);
         m_addIcon.m_pCallBack = iconOnClick;
-        m_qianHua.SetState((int)UIButton.STATE.ENABLE);
-        m_jiangLian.SetState((int)UIButton.STATE.ENABLE);
-        m_jingHua.SetState((int)UIButton.STATE.DISABLE);
+        m_qianHua.SetState(UIButton.STATE.ENABLE);
+        m_jiangLian.SetState(UIButton.STATE.ENABLE);
+        m_jingHua.SetState(UIButton.STATE.DISABLE);
         // Hiding column 1 also hides the evolve button and cost and resets the state to type 0.
         // See ShowOrHideItemAllObject.
         ShowOrHideItemAllObject(0, false);
@@ -270,9 +270,9 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
     /// </summary>
     void OnButtonQianghuaUi()
     {      
-        m_qianHua.SetState((int)UIButton.STATE.DISABLE);
-        m_jiangLian.SetState((int)UIButton.STATE.ENABLE);
-        m_jingHua.SetState((int)UIButton.STATE.ENABLE);
+        m_qianHua.SetState(UIButton.STATE.DISABLE);
+        m_jiangLian.SetState(UIButton.STATE.ENABLE);
+        m_jingHua.SetState(UIButton.STATE.ENABLE);
 
         // After a successful evolution (type 2 or m_ItemNew set), the strengthen screen opens on
         // the evolved treasure, not the one that was consumed.
@@ -299,9 +299,9 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
     {
         if (m_Item != null)
         {
-            m_qianHua.SetState((int)UIButton.STATE.ENABLE);
-            m_jiangLian.SetState((int)UIButton.STATE.ENABLE);
-            m_jingHua.SetState((int)UIButton.STATE.DISABLE);
+            m_qianHua.SetState(UIButton.STATE.ENABLE);
+            m_jiangLian.SetState(UIButton.STATE.ENABLE);
+            m_jingHua.SetState(UIButton.STATE.DISABLE);
             showEuipInfo();
         }
     }
@@ -314,9 +314,9 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
             return;
         }
 
-        m_qianHua.SetState((int)UIButton.STATE.ENABLE);
-        m_jiangLian.SetState((int)UIButton.STATE.DISABLE);
-        m_jingHua.SetState((int)UIButton.STATE.ENABLE);
+        m_qianHua.SetState(UIButton.STATE.ENABLE);
+        m_jiangLian.SetState(UIButton.STATE.DISABLE);
+        m_jingHua.SetState(UIButton.STATE.ENABLE);
 
 
         // Same switch to the evolved treasure as for strengthen. The screen opens only when
@@ -391,7 +391,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
 
         // Upgrade attributes are indexed from 0 at level 1, so the level is passed as m_uLevel -
         // 1.
-        List<Item.AttrTemp> attributList = Item.GetAttributeListDesc(m_Item.m_Config.m_AttrBase, m_Item.m_Config.m_AttrQH, (uint)(m_Item.m_uLevel - 1), null, 0);
+        List<Item.AttrTemp> attributList = Item.GetAttributeListDesc(m_Item.m_Config.m_AttrBase, m_Item.m_Config.m_AttrQH, (m_Item.m_uLevel - 1), null, 0);
         if (attributList.Count >= 2) //两个属性
         {
             m_itemGaiZaoShuXing0[0].SetText(StringManager.GetString(attributList[0].m_strAttrName.ToUpper()));
@@ -481,7 +481,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
      
         // The predicted attributes use the result's own config with the recomputed level. The
         // refinement level is carried over unchanged.
-        attributList = Item.GetAttributeListDesc(itemConfig.m_AttrBase, itemConfig.m_AttrQH, (uint)(newLevel - 1), null, 0);
+        attributList = Item.GetAttributeListDesc(itemConfig.m_AttrBase, itemConfig.m_AttrQH, (newLevel - 1), null, 0);
         if (attributList.Count >= 2) //两个属性
         {
             m_itemGaiZaoShuXing0[1].SetText(StringManager.GetString(attributList[0].m_strAttrName.ToUpper()));
@@ -552,7 +552,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
         judgeShowBtn();
         // Forced disabled after judgeShowBtn, which may have enabled it, because this screen is
         // already the evolve view.
-        m_jingHua.SetState((int)UIButton.STATE.DISABLE);
+        m_jingHua.SetState(UIButton.STATE.DISABLE);
     }
 
     /// <summary>
@@ -770,7 +770,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
             m_itemName[2].SetText(GameCommon.GetQualityColor(item.m_Config.m_uQuality) + item.m_Config.m_strName);
             m_itemGaiZaoTips[2].SetText(StringManager.GetString("DAZAOLEVEL") + ":" + string.Format(StringManager.GetString("LEVEL_JI"), item.m_uLevel));
 
-            List<Item.AttrTemp> attributList = Item.GetAttributeListDesc(item.m_Config.m_AttrBase, item.m_Config.m_AttrQH, (uint)(item.m_uLevel - 1), null, 0);
+            List<Item.AttrTemp> attributList = Item.GetAttributeListDesc(item.m_Config.m_AttrBase, item.m_Config.m_AttrQH, (item.m_uLevel - 1), null, 0);
             if (attributList.Count >= 2) //两个属性
             {
                 m_itemGaiZaoShuXing0[2].SetText(StringManager.GetString(attributList[0].m_strAttrName.ToUpper()));
@@ -921,12 +921,12 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
         if (m_Item == null)
         {
             m_shuXing.Load("new_hs_youcebutton2", "new_hs_youcebutton2", "new_hs_youcebutton2");
-            m_shuXing.SetState((int)UIButton.STATE.DISABLE);
+            m_shuXing.SetState(UIButton.STATE.DISABLE);
         }
         else
         {
             m_shuXing.Load("new_hs_youcebutton0", "new_hs_youcebutton1", "new_hs_youcebutton1");
-            m_shuXing.SetState((int)UIButton.STATE.ENABLE);
+            m_shuXing.SetState(UIButton.STATE.ENABLE);
         }
 
         if (m_can_showQHJL)
@@ -936,7 +936,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
         else
         {
             m_qianHua.Load("new_hs_youcebutton2", "new_hs_youcebutton2", "new_hs_youcebutton2");
-            m_qianHua.SetState((int)UIButton.STATE.DISABLE);
+            m_qianHua.SetState(UIButton.STATE.DISABLE);
             m_qianHuaText.SetVisible(false);
         }
         m_jiangLianText.SetVisible(true);
@@ -963,7 +963,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
         else
         { 
                m_jiangLian.Load("new_hs_youcebutton2", "new_hs_youcebutton2", "new_hs_youcebutton2");
-                 m_jiangLian.SetState((int)UIButton.STATE.DISABLE);
+                 m_jiangLian.SetState(UIButton.STATE.DISABLE);
             m_jiangLianText.SetVisible(false);
         }
 
@@ -975,7 +975,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
             {
                 m_jingHua.Load("new_hs_youcebutton0", "new_hs_youcebutton1", "new_hs_youcebutton1");
                 m_jingHuaText.SetVisible(true);
-                m_jingHua.SetState((int)UIButton.STATE.ENABLE);
+                m_jingHua.SetState(UIButton.STATE.ENABLE);
                 if (m_Item != null && m_Item.m_Config.m_uQuality == 5)
                 {
                 }
@@ -995,7 +995,7 @@ class ItemFaoBaoJingHua : IGameUI<ItemFaoBaoJingHua>
         {
             m_jingHua.Load("new_hs_youcebutton2", "new_hs_youcebutton2", "new_hs_youcebutton2");
             m_jingHuaText.SetVisible(false);
-            m_jingHua.SetState((int)UIButton.STATE.DISABLE);
+            m_jingHua.SetState(UIButton.STATE.DISABLE);
         }
     }
 

@@ -228,8 +228,8 @@ internal static class ItemGetWayManage
                     {
                         // Integer division gives the number of whole fights the current strength
                         // pays for. For example, strength 25 with cost 6 gives 4.
-                        uint nHero = ((uint)RoleInfo.m_uStrength) / ((uint)stage.m_nTili);
-                        if (nCount > (long)nHero)
+                        uint nHero = (RoleInfo.m_uStrength) / ((uint)stage.m_nTili);
+                        if (nCount > nHero)
                         {
                             nCount = (int)nHero;
                         }
@@ -237,7 +237,7 @@ internal static class ItemGetWayManage
                 // This chain caps the shown count at 10 when more than 10 fights remain. With zero
                 // affordable fights and more than 10 remaining it still shows 10, not 0. With 1 to
                 // 9 affordable fights the strength-limited value from above is kept.
-                if (stage.m_nMaxFight - (long)pStageInfo.m_uUsedCountLimit == 0)
+                if (stage.m_nMaxFight - pStageInfo.m_uUsedCountLimit == 0)
                 {
                     //次数已用完
                 }
@@ -248,15 +248,15 @@ internal static class ItemGetWayManage
                         nCount = 10;
                     }
                 }
-                else if ((long)RoleInfo.m_uStrength / stage.m_nTili == 0 && stage.m_nMaxFight - (long)pStageInfo.m_uUsedCountLimit > 10)
+                else if (RoleInfo.m_uStrength / stage.m_nTili == 0 && stage.m_nMaxFight - pStageInfo.m_uUsedCountLimit > 10)
                 {
                     nCount = 10;
                 }
-                else if ((long)RoleInfo.m_uStrength / stage.m_nTili < 10 && (long)RoleInfo.m_uStrength / stage.m_nTili != 0)
+                else if (RoleInfo.m_uStrength / stage.m_nTili < 10 && RoleInfo.m_uStrength / stage.m_nTili != 0)
                 {
                     //保持按体力计算的次数
                 }
-                else if ((long)RoleInfo.m_uStrength / stage.m_nTili >= 10 && stage.m_nMaxFight - (long)pStageInfo.m_uUsedCountLimit > 10)
+                else if (RoleInfo.m_uStrength / stage.m_nTili >= 10 && stage.m_nMaxFight - pStageInfo.m_uUsedCountLimit > 10)
                 {
                     nCount = 10;
                 }
@@ -542,7 +542,7 @@ internal static class ItemGetWayManage
             return;
 
         // Stores the item ID on the bag screen, when it exists, before navigating away.
-        BagMain mainUI = BagMain.Instance(false) as BagMain;
+        BagMain mainUI = BagMain.Instance(false);
         if (mainUI != null && ItemConfig != null)
         {
             mainUI.m_itemUuid = ItemConfig.m_uID.ToString();
@@ -555,7 +555,7 @@ internal static class ItemGetWayManage
         if (bValid == false)
             return;
 
-        BagMain mainUI = BagMain.Instance(false) as BagMain;
+        BagMain mainUI = BagMain.Instance(false);
         if (mainUI != null && ItemConfig != null)
         {
             mainUI.m_itemUuid = ItemConfig.m_uID.ToString();

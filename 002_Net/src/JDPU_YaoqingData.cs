@@ -6,9 +6,9 @@ internal class JDPU_YaoqingData
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.defineid);
-		w.Write((int)this.starId);
-		w.Write((int)this.EndCDSec);
+		w.Write(this.defineid);
+		w.Write(this.starId);
+		w.Write(this.EndCDSec);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

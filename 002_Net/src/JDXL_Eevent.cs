@@ -9,12 +9,12 @@ internal class JDXL_Eevent
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((double)this.time);
-		w.Write((int)this.id);
-		w.Write((string)this.playername);
-		w.Write((byte)this.bdevent);
-		w.Write((uint)this.defineid);
-		w.Write((uint)this.num);
+		w.Write(this.time);
+		w.Write(this.id);
+		w.Write(this.playername);
+		w.Write(this.bdevent);
+		w.Write(this.defineid);
+		w.Write(this.num);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -5,8 +5,8 @@ internal class JDXL_keji
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.defineid);
-		w.Write((uint)this.level);
+		w.Write(this.defineid);
+		w.Write(this.level);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

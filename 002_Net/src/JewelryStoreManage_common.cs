@@ -579,7 +579,7 @@ internal static partial class JewelryStoreManage
                 uint shiNvLevelTotalLevel = JewelryStoreManage.GetShiNvLevelTotalLevel(maidId);
                 // A maid can take a gift while she is below her maximum level or short of the
                 // experience needed for her current level.
-                if (jewelryShiNvSeverData.m_gift.level < shiNvLevelTotalLevel || (float)jewelryShiNvSeverData.m_gift.exp < (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(maidId, jewelryShiNvSeverData.m_gift.level))
+                if (jewelryShiNvSeverData.m_gift.level < shiNvLevelTotalLevel || (float)jewelryShiNvSeverData.m_gift.exp < JewelryStoreManage.GetShiNvLevelExpByIDLevel(maidId, jewelryShiNvSeverData.m_gift.level))
                 {
                     canGift = true;
                     break;

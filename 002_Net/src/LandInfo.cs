@@ -11,14 +11,14 @@ internal class LandInfo
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.landid);
-		w.Write((byte)this.open);
-		w.Write((byte)this.gain);
-		w.Write((int)this.lefttime);
-		w.Write((byte)this.bd);
-		w.Write((string)this.guid);
-		w.Write((byte)this.xltype);
-		w.Write((byte)this.timetype);
+		w.Write(this.landid);
+		w.Write(this.open);
+		w.Write(this.gain);
+		w.Write(this.lefttime);
+		w.Write(this.bd);
+		w.Write(this.guid);
+		w.Write(this.xltype);
+		w.Write(this.timetype);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

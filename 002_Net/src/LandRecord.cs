@@ -6,9 +6,9 @@ internal class LandRecord
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.guid);
-		w.Write((byte)this.timetype);
-		w.Write((byte)this.xltype);
+		w.Write(this.guid);
+		w.Write(this.timetype);
+		w.Write(this.xltype);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -139,7 +139,7 @@ class UIStarWarsOver : IGameUI<UIStarWarsOver>
                     {
                         m_txtPlayerRank[i].SetText(string.Format(StringManager.GetString("STAR_WARS_RANK_INDEX"), (i + 1).ToString()));
                         m_txtPlayerScore[i].SetText(StringManager.GetString("STAR_WARS_TOTLAL_SCORE") + ": " + data.value);
-                        m_txtPlayerName[i].SetText(GameCommon.GetQualityColor(data.name, (uint)data.color));
+                        m_txtPlayerName[i].SetText(GameCommon.GetQualityColor(data.name, data.color));
                     }
                 }
                 else

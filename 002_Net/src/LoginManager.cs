@@ -85,7 +85,7 @@ static class LoginManager
 		Packet.m_VerifyCode = EnterGameProcess.m_strVerifyCode;
 		Packet.m_GsId = ReconnectManager.m_uGameServerID;
 		Packet.m_MainVersion = 60100;
-		Packet.m_PartnerVersion = (uint)ConfigManager.m_nResVersion;
+		Packet.m_PartnerVersion = ConfigManager.m_nResVersion;
 		// This counts as a reconnect when no LoginEnter screen exists, which is what
 		// Instance(false) reports.
 		Packet.isReConnect = IGameUI<LoginEnter>.Instance(false) == null;

@@ -3,6 +3,6 @@
 /// </summary>
 internal enum MSG_TYPE
 {
-	SERVER_BAG_OFFLINEEXP = (int)City_GaldevioPackt.City_SC_OfflineExp,
-	SERVER_BAG_ExP = (int)City_GaldevioPackt.City_SC_OfflineExpExChangeRet,
+	SERVER_BAG_OFFLINEEXP = City_GaldevioPackt.City_SC_OfflineExp,
+	SERVER_BAG_ExP = City_GaldevioPackt.City_SC_OfflineExpExChangeRet,
 }

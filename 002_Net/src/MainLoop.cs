@@ -62,7 +62,7 @@ public class MainLoop : ILoopInterface
 
             // GameDllCallBack is added to the main camera, so a camera tagged as main must exist
             // by this point. Its delegates drive the update, late update, GUI and resume calls.
-            GameDllCallBack pCallback =Camera.main.gameObject.AddComponent<GameDllCallBack>() as GameDllCallBack;
+            GameDllCallBack pCallback =Camera.main.gameObject.AddComponent<GameDllCallBack>();
             pCallback.m_pUpdate = OnUpdate;
             pCallback.m_pLateUpdate = OnLateUpdate;
             pCallback.m_pGUI = OnPostRender;

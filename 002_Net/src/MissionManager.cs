@@ -295,7 +295,7 @@ internal static class MissionManager
 			{
 				// Thresholds are 30, 60, 90 and 120 points; e.g. score 75 makes 1001 and 1002
 				// claimable (2) and the rest pending (1).
-				missionItemByID.State = (byte)((ulong)MissionManager.m_MissionData.Score >= (ulong)((long)((i + 1) * 30)) ? 2 : 1);
+				missionItemByID.State = (byte)(MissionManager.m_MissionData.Score >= (ulong)((long)((i + 1) * 30)) ? 2 : 1);
 			}
 		}
 		if (IGameUI<UIMission>.Instance(false) != null)

@@ -5,7 +5,7 @@ internal class MsgDefine
 {
 	internal enum GaldevioSeverMsgType
 	{
-		SC_OPENZHANBURET = (int)Shop_GaldevioPackt.Shop_SC_OpenZhanBu,
-		SC_ZHANBURET = (int)Shop_GaldevioPackt.Shop_SC_ZhanBu,
+		SC_OPENZHANBURET = Shop_GaldevioPackt.Shop_SC_OpenZhanBu,
+		SC_ZHANBURET = Shop_GaldevioPackt.Shop_SC_ZhanBu,
 	}
 }

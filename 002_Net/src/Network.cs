@@ -49,7 +49,7 @@ static class Network
 	//--------------------------------------------
 	internal enum CLIENT_ARENA_STAR_MESSAGE
 	{
-		SC_STAR_OCCUPYITEM = (int)Wanfa_GaldevioPackt.Wanfa_SC_GainJinDi,
+		SC_STAR_OCCUPYITEM = Wanfa_GaldevioPackt.Wanfa_SC_GainJinDi,
 	};
 	//-----------------------------------------------------------------
 	private static Socket m_Socket = null;

@@ -29,7 +29,7 @@ class ObjectNameRender
 			// Other names are kept to a fixed 4.5-character box. With 3 chars at size 18, offset =
 			// 81/2 - 54/2 = 13.5, so the name is centered in that box. Names longer than 4
 			// characters simply start at its left edge.
-			int charCount = (int)pSender.m_nRenderCount;
+			int charCount = pSender.m_nRenderCount;
 			
 			if(charCount > 4)
 			{

@@ -16,19 +16,19 @@ internal class OneDupStruct
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.pos1hp);
-		w.Write((uint)this.pos1maxhp);
-		w.Write((uint)this.pos2hp);
-		w.Write((uint)this.pos2maxhp);
-		w.Write((uint)this.pos3hp);
-		w.Write((uint)this.pos3maxhp);
-		w.Write((uint)this.pos4hp);
-		w.Write((uint)this.pos4maxhp);
-		w.Write((uint)this.pos5hp);
-		w.Write((uint)this.pos5maxhp);
-		w.Write((uint)this.pos6hp);
-		w.Write((uint)this.pos6maxhp);
-		w.Write((string)this.lastatk);
+		w.Write(this.pos1hp);
+		w.Write(this.pos1maxhp);
+		w.Write(this.pos2hp);
+		w.Write(this.pos2maxhp);
+		w.Write(this.pos3hp);
+		w.Write(this.pos3maxhp);
+		w.Write(this.pos4hp);
+		w.Write(this.pos4maxhp);
+		w.Write(this.pos5hp);
+		w.Write(this.pos5maxhp);
+		w.Write(this.pos6hp);
+		w.Write(this.pos6maxhp);
+		w.Write(this.lastatk);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

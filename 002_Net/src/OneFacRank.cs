@@ -9,12 +9,12 @@ internal class OneFacRank
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.iconid);
-		w.Write((string)this.facName);
-		w.Write((string)this.masName);
-		w.Write((uint)this.facLevel);
-		w.Write((uint)this.facNums);
-		w.Write((uint)this.findupid);
+		w.Write(this.iconid);
+		w.Write(this.facName);
+		w.Write(this.masName);
+		w.Write(this.facLevel);
+		w.Write(this.facNums);
+		w.Write(this.findupid);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

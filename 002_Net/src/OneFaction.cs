@@ -11,14 +11,14 @@ internal class OneFaction
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.facid);
-		w.Write((string)this.facname);
-		w.Write((uint)this.faclevel);
-		w.Write((uint)this.facnum);
-		w.Write((uint)this.maxMem);
-		w.Write((string)this.facmastername);
-		w.Write((string)this.facxuanyan);
-		w.Write((int)this.facicon);
+		w.Write(this.facid);
+		w.Write(this.facname);
+		w.Write(this.faclevel);
+		w.Write(this.facnum);
+		w.Write(this.maxMem);
+		w.Write(this.facmastername);
+		w.Write(this.facxuanyan);
+		w.Write(this.facicon);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -8,8 +8,8 @@ internal class OneFactionDupInfo
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.dupid);
-		w.Write((bool)this.finished);
+		w.Write(this.dupid);
+		w.Write(this.finished);
 		w.Write((uint)this.duplist.Count);
 		foreach (OneDupStruct current in this.duplist)
 		{

@@ -9,12 +9,12 @@ internal class OneFactionLog
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((double)this.p1);
-		w.Write((string)this.p2);
-		w.Write((string)this.p3);
-		w.Write((string)this.p4);
-		w.Write((string)this.p5);
-		w.Write((string)this.p6);
+		w.Write(this.p1);
+		w.Write(this.p2);
+		w.Write(this.p3);
+		w.Write(this.p4);
+		w.Write(this.p5);
+		w.Write(this.p6);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -15,18 +15,18 @@ internal class OneFactionMember
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.memid);
-		w.Write((string)this.memname);
-		w.Write((uint)this.memlevel);
-		w.Write((uint)this.memposition);
-		w.Write((uint)this.memviplev);
-		w.Write((uint)this.defineId);
-		w.Write((uint)this.dressId);
-		w.Write((uint)this.zdl);
-		w.Write((uint)this.jtgx);
-		w.Write((uint)this.dayjtgx);
-		w.Write((uint)this.offtime);
-		w.Write((uint)this.entertime);
+		w.Write(this.memid);
+		w.Write(this.memname);
+		w.Write(this.memlevel);
+		w.Write(this.memposition);
+		w.Write(this.memviplev);
+		w.Write(this.defineId);
+		w.Write(this.dressId);
+		w.Write(this.zdl);
+		w.Write(this.jtgx);
+		w.Write(this.dayjtgx);
+		w.Write(this.offtime);
+		w.Write(this.entertime);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -5,8 +5,8 @@ internal class OneFactionSkill
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.skillID);
-		w.Write((byte)this.skillLevel);
+		w.Write(this.skillID);
+		w.Write(this.skillLevel);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -7,10 +7,10 @@ internal class OneOpenBoxInfo
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.boxid);
-		w.Write((int)this.boxgetid);
-		w.Write((string)this.playername);
-		w.Write((uint)this.color);
+		w.Write(this.boxid);
+		w.Write(this.boxgetid);
+		w.Write(this.playername);
+		w.Write(this.color);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

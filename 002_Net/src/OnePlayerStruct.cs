@@ -8,11 +8,11 @@ internal class OnePlayerStruct
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.playerName);
-		w.Write((uint)this.playerDefineId);
-		w.Write((uint)this.playerVipLevel);
-		w.Write((uint)this.atktimes);
-		w.Write((uint)this.hurt);
+		w.Write(this.playerName);
+		w.Write(this.playerDefineId);
+		w.Write(this.playerVipLevel);
+		w.Write(this.atktimes);
+		w.Write(this.hurt);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

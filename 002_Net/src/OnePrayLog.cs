@@ -7,10 +7,10 @@ internal class OnePrayLog
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.prayname);
-		w.Write((uint)this.praytype);
-		w.Write((byte)this.playercolor);
-		w.Write((int)this.isdouble);
+		w.Write(this.prayname);
+		w.Write(this.praytype);
+		w.Write(this.playercolor);
+		w.Write(this.isdouble);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

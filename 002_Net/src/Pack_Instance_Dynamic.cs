@@ -23,15 +23,15 @@ class DonateCfg
     /// </summary>
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((uint)lasttime);
-        w.Write((uint)requesttime4);
-        w.Write((uint)requesttime5);
-        w.Write((uint)donatetime4);
-        w.Write((uint)donatetime5);
-        w.Write((uint)amount);
-        w.Write((string)getreward4);
-        w.Write((string)getreward5);
-        w.Write((byte)limitlv);
+        w.Write(lasttime);
+        w.Write(requesttime4);
+        w.Write(requesttime5);
+        w.Write(donatetime4);
+        w.Write(donatetime5);
+        w.Write(amount);
+        w.Write(getreward4);
+        w.Write(getreward5);
+        w.Write(limitlv);
     }
 
     /// <summary>
@@ -79,16 +79,16 @@ class DonateItem
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)ownername);
-        w.Write((string)ownerid);
-        w.Write((byte)ownercolor);
-        w.Write((byte)facpos);
-        w.Write((uint)spid);
-        w.Write((byte)neednum);
-        w.Write((byte)curnum);
-        w.Write((uint)createtime);
-        w.Write((uint)closetime);
-        w.Write((string)applydec);
+        w.Write(ownername);
+        w.Write(ownerid);
+        w.Write(ownercolor);
+        w.Write(facpos);
+        w.Write(spid);
+        w.Write(neednum);
+        w.Write(curnum);
+        w.Write(createtime);
+        w.Write(closetime);
+        w.Write(applydec);
         {
             // The list goes out as a uint count followed by each entry, and Deserialize reads
             // exactly that count back, so the two sides must change together; a count of zero
@@ -140,11 +140,11 @@ class DonateLog
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)donatername);
-        w.Write((byte)color);
-        w.Write((byte)facpos);
-        w.Write((uint)spid);
-        w.Write((uint)spnum);
+        w.Write(donatername);
+        w.Write(color);
+        w.Write(facpos);
+        w.Write(spid);
+        w.Write(spnum);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -168,8 +168,8 @@ class DonateLogNum
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)donaterid);
-        w.Write((uint)spnum);
+        w.Write(donaterid);
+        w.Write(spnum);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -189,11 +189,11 @@ class DonateSort
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)memname);
-        w.Write((uint)defineid);
-        w.Write((uint)totaldonate);
-        w.Write((uint)curdonate);
-        w.Write((byte)vip);
+        w.Write(memname);
+        w.Write(defineid);
+        w.Write(totaldonate);
+        w.Write(curdonate);
+        w.Write(vip);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -216,11 +216,11 @@ class FB_EnrollData
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)facGuid);
-        w.Write((string)facName);
-        w.Write((uint)facZdl);
-        w.Write((uint)facLevel);
-        w.Write((uint)iconid);
+        w.Write(facGuid);
+        w.Write(facName);
+        w.Write(facZdl);
+        w.Write(facLevel);
+        w.Write(iconid);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -246,11 +246,11 @@ class FB_HaiDao
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)haidaoId);
-        w.Write((string)name);
-        w.Write((uint)gsid);
-        w.Write((uint)zdl);
-        w.Write((bool)isPlayer);
+        w.Write(haidaoId);
+        w.Write(name);
+        w.Write(gsid);
+        w.Write(zdl);
+        w.Write(isPlayer);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -281,15 +281,15 @@ class FB_PlayerBattleInfo
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)playerId);
-        w.Write((uint)pos);
-        w.Write((uint)icon);
-        w.Write((uint)zdl);
-        w.Write((string)name);
-        w.Write((uint)gsid);
-        w.Write((uint)viplevel);
-        w.Write((uint)color);
-        w.Write((uint)model);
+        w.Write(playerId);
+        w.Write(pos);
+        w.Write(icon);
+        w.Write(zdl);
+        w.Write(name);
+        w.Write(gsid);
+        w.Write(viplevel);
+        w.Write(color);
+        w.Write(model);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -318,9 +318,9 @@ class FB_Ruqing
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((uint)defineid);
-        w.Write((uint)Time);
-        w.Write((uint)encNum);
+        w.Write(defineid);
+        w.Write(Time);
+        w.Write(encNum);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -345,15 +345,15 @@ class FB_StarBase
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((uint)defineid);
-        w.Write((uint)Type);
-        w.Write((string)StarName);
-        w.Write((string)ZhanlingfacName);
-        w.Write((uint)ZhanlingFacLevel);
-        w.Write((uint)ZhanlingFacZdl);
-        w.Write((uint)ZhanlingFacIcon);
-        w.Write((uint)facLevelLimit);
-        w.Write((string)facGuid);
+        w.Write(defineid);
+        w.Write(Type);
+        w.Write(StarName);
+        w.Write(ZhanlingfacName);
+        w.Write(ZhanlingFacLevel);
+        w.Write(ZhanlingFacZdl);
+        w.Write(ZhanlingFacIcon);
+        w.Write(facLevelLimit);
+        w.Write(facGuid);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -379,10 +379,10 @@ class FB_winSortData
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((uint)gsid);
-        w.Write((uint)num);
-        w.Write((string)playerId);
-        w.Write((string)name);
+        w.Write(gsid);
+        w.Write(num);
+        w.Write(playerId);
+        w.Write(name);
     }
 
     internal void Deserialize(GaldevioPacket r)
@@ -414,14 +414,14 @@ class HurtSort
 
     internal void Serialize(GaldevioPacket w)
     {
-        w.Write((string)playerid);
-        w.Write((string)playername);
-        w.Write((byte)vip);
-        w.Write((byte)color);
-        w.Write((uint)serverid);
-        w.Write((string)servername);
-        w.Write((string)hurtvalue);
-        w.Write((byte)rank);
+        w.Write(playerid);
+        w.Write(playername);
+        w.Write(vip);
+        w.Write(color);
+        w.Write(serverid);
+        w.Write(servername);
+        w.Write(hurtvalue);
+        w.Write(rank);
     }
 
     internal void Deserialize(GaldevioPacket r)

@@ -7,8 +7,8 @@ using System.Collections.Generic;
 /// </summary>
 internal class CS_GetCBPReward : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
-    internal UInt32 Type = (uint)(0);
+    internal UInt32 id = 0;
+    internal UInt32 Type = 0;
     internal CS_GetCBPReward() : base((ushort)BPNetDefine.CS_GetCBPReward) { }
     /// <summary>
     /// Parsing happens in the constructor, so the packet's read position must already be at this
@@ -37,15 +37,15 @@ internal class CS_GetCBPReward : ISerializePacket
 }
 internal class SC_GetCBPReward : ISerializePacket
 {
-    internal UInt32 ResetTime = (uint)(0);
-    internal UInt32 Breakfast = (uint)(0);
-    internal UInt32 Lunch = (uint)(0);
-    internal UInt32 Dinner = (uint)(0);
-    internal UInt32 Supper = (uint)(0);
-    internal UInt32 Stamina = (uint)(0);
-    internal UInt32 Unbind = (uint)(0);
-    internal UInt32 Bind = (uint)(0);
-    internal UInt32 jld = (uint)(0);
+    internal UInt32 ResetTime = 0;
+    internal UInt32 Breakfast = 0;
+    internal UInt32 Lunch = 0;
+    internal UInt32 Dinner = 0;
+    internal UInt32 Supper = 0;
+    internal UInt32 Stamina = 0;
+    internal UInt32 Unbind = 0;
+    internal UInt32 Bind = 0;
+    internal UInt32 jld = 0;
 
 
     internal SC_GetCBPReward() : base((ushort)BPNetDefine.SC_GetCBPReward) { }
@@ -133,10 +133,10 @@ internal class SC_ActivityDataList : ISerializePacket
 }
 internal class CS_ActivityGetEnc : ISerializePacket
 {
-    internal UInt32 avtid = (uint)(0);
-    internal UInt32 no = (uint)(0);
-    internal UInt32 encno = (uint)(0);
-    internal UInt32 num = (uint)(0);
+    internal UInt32 avtid = 0;
+    internal UInt32 no = 0;
+    internal UInt32 encno = 0;
+    internal UInt32 num = 0;
     internal CS_ActivityGetEnc() : base((ushort)BPNetDefine.CS_ActivityGetEnc) { }
     internal CS_ActivityGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_ActivityGetEnc)
@@ -166,14 +166,14 @@ internal class CS_ActivityGetEnc : ISerializePacket
 }
 internal class SC_ActivityGetEncRet : ISerializePacket
 {
-    internal UInt32 avtid = (uint)(0);
-    internal UInt32 no = (uint)(0);
+    internal UInt32 avtid = 0;
+    internal UInt32 no = 0;
     /// <summary>
     /// Signed on purpose to match the ReadInt/Write(Int32) pair below; changing the type changes
     /// how the same four bytes are interpreted.
     /// </summary>
-    internal Int32 encno = (int)(0);
-    internal UInt32 num = (uint)(0);
+    internal Int32 encno = 0;
+    internal UInt32 num = 0;
     internal SC_ActivityGetEncRet() : base((ushort)BPNetDefine.SC_ActivityGetEncRet) { }
     internal SC_ActivityGetEncRet(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_ActivityGetEncRet)
@@ -202,7 +202,7 @@ internal class SC_ActivityGetEncRet : ISerializePacket
 }
 internal class SC_ActivityUpdate : ISerializePacket
 {
-    internal UInt32 avtid = (uint)(0);
+    internal UInt32 avtid = 0;
     internal SC_ActivityUpdate() : base((ushort)BPNetDefine.SC_ActivityUpdate) { }
     internal SC_ActivityUpdate(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_ActivityUpdate)
@@ -222,7 +222,7 @@ internal class SC_ActivityUpdate : ISerializePacket
 }
 internal class CS_ActivityDataList : ISerializePacket
 {
-    internal UInt32 avtid = (uint)(0);
+    internal UInt32 avtid = 0;
     internal CS_ActivityDataList() : base((ushort)BPNetDefine.CS_ActivityDataList) { }
     internal CS_ActivityDataList(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_ActivityDataList)
@@ -301,7 +301,7 @@ internal class CS_ActivityYueKaGetEnc : ISerializePacket
     /// <summary>
     /// One byte on the wire, so only values 0 to 255 can be sent.
     /// </summary>
-    internal byte enctype = (byte)(0);
+    internal byte enctype = 0;
     internal CS_ActivityYueKaGetEnc() : base((ushort)BPNetDefine.CS_ActivityYueKaGetEnc) { }
     internal CS_ActivityYueKaGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_ActivityYueKaGetEnc)
@@ -321,8 +321,8 @@ internal class CS_ActivityYueKaGetEnc : ISerializePacket
 }
 internal class SC_ActivityYueKaGetEnc : ISerializePacket
 {
-    internal byte enctype = (byte)(0);
-    internal UInt32 unbind = (uint)(0);
+    internal byte enctype = 0;
+    internal UInt32 unbind = 0;
     internal SC_ActivityYueKaGetEnc() : base((ushort)BPNetDefine.SC_ActivityYueKaGetEnc) { }
     internal SC_ActivityYueKaGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_ActivityYueKaGetEnc)
@@ -347,7 +347,7 @@ internal class SC_ActivityYueKaGetEnc : ISerializePacket
 }
 internal class SC_ShouChongData : ISerializePacket
 {
-    internal UInt32 charge = (uint)(0);
+    internal UInt32 charge = 0;
     internal List<UInt32> get = new List<UInt32>();
     internal SC_ShouChongData() : base((ushort)BPNetDefine.SC_ShouChongData) { }
     internal SC_ShouChongData(GaldevioPacket r)
@@ -386,7 +386,7 @@ internal class SC_ShouChongData : ISerializePacket
 }
 internal class CS_ShouChongGetEnc : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
+    internal UInt32 id = 0;
     internal CS_ShouChongGetEnc() : base((ushort)BPNetDefine.CS_ShouChongGetEnc) { }
     internal CS_ShouChongGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_ShouChongGetEnc)
@@ -406,7 +406,7 @@ internal class CS_ShouChongGetEnc : ISerializePacket
 }
 internal class CS_LiPinMaGetEnc : ISerializePacket
 {
-    internal String code = (String)("");
+    internal String code = ("");
     internal CS_LiPinMaGetEnc() : base((ushort)BPNetDefine.CS_LiPinMaGetEnc) { }
     internal CS_LiPinMaGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_LiPinMaGetEnc)
@@ -478,7 +478,7 @@ internal class SC_FenXiangData : ISerializePacket
 }
 internal class CS_FenXiang : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
+    internal UInt32 id = 0;
     internal CS_FenXiang() : base((ushort)BPNetDefine.CS_FenXiang) { }
     internal CS_FenXiang(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_FenXiang)
@@ -518,8 +518,8 @@ internal class CS_FenXiangData : ISerializePacket
 }
 internal class CS_FenXiangGetEnc : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
-    internal String code = (String)("");
+    internal UInt32 id = 0;
+    internal String code = ("");
     internal CS_FenXiangGetEnc() : base((ushort)BPNetDefine.CS_FenXiangGetEnc) { }
     internal CS_FenXiangGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_FenXiangGetEnc)
@@ -548,7 +548,7 @@ internal class CS_StoreBuyVipEnc : ISerializePacket
     /// <summary>
     /// Sent as one byte, limiting level to 0 to 255.
     /// </summary>
-    internal byte level = (byte)(0);
+    internal byte level = 0;
     internal CS_StoreBuyVipEnc() : base((ushort)BPNetDefine.CS_StoreBuyVipEnc) { }
     internal CS_StoreBuyVipEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_StoreBuyVipEnc)
@@ -568,7 +568,7 @@ internal class CS_StoreBuyVipEnc : ISerializePacket
 }
 internal class SC_StoreBuyVipEncOk : ISerializePacket
 {
-    internal byte level = (byte)(0);
+    internal byte level = 0;
     internal SC_StoreBuyVipEncOk() : base((ushort)BPNetDefine.SC_StoreBuyVipEncOk) { }
     internal SC_StoreBuyVipEncOk(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_StoreBuyVipEncOk)
@@ -619,7 +619,7 @@ internal class SC_StoreBuyVipData : ISerializePacket
 }
 internal class CS_GetHandBookData : ISerializePacket
 {
-    internal UInt32 Type = (uint)(0);
+    internal UInt32 Type = 0;
     internal CS_GetHandBookData() : base((ushort)BPNetDefine.CS_GetHandBookData) { }
     internal CS_GetHandBookData(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_GetHandBookData)
@@ -639,7 +639,7 @@ internal class CS_GetHandBookData : ISerializePacket
 }
 internal class SC_GetHandBookData : ISerializePacket
 {
-    internal UInt32 Type = (uint)(0);
+    internal UInt32 Type = 0;
     internal List<UInt32> Record = new List<UInt32>();
     internal SC_GetHandBookData() : base((ushort)BPNetDefine.SC_GetHandBookData) { }
     internal SC_GetHandBookData(GaldevioPacket r)
@@ -696,7 +696,7 @@ internal class CS_Day7ZdlGetList : ISerializePacket
 }
 internal class SC_Day7ZdlGetListRet : ISerializePacket
 {
-    internal byte errorcode = (byte)(0);
+    internal byte errorcode = 0;
     internal List<OneDay7Zdl> list = new List<OneDay7Zdl>();
     internal SC_Day7ZdlGetListRet() : base((ushort)BPNetDefine.SC_Day7ZdlGetListRet) { }
     internal SC_Day7ZdlGetListRet(GaldevioPacket r)
@@ -757,11 +757,11 @@ internal class CS_Day7ZdlGetRewards : ISerializePacket
 }
 internal class SC_Day7ZdlGetRewardsRet : ISerializePacket
 {
-    internal byte errorcode = (byte)(0);
+    internal byte errorcode = 0;
     /// <summary>
     /// Sixteen bits on the wire, unlike the 32-bit ids elsewhere in this file.
     /// </summary>
-    internal UInt16 getid = (ushort)(0);
+    internal UInt16 getid = 0;
     internal SC_Day7ZdlGetRewardsRet() : base((ushort)BPNetDefine.SC_Day7ZdlGetRewardsRet) { }
     internal SC_Day7ZdlGetRewardsRet(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_Day7ZdlGetRewardsRet)
@@ -875,7 +875,7 @@ internal class CS_MonthFundGetEnc : ISerializePacket
     /// Type defaults to 0 when not set.
     /// </summary>
     internal byte Type;
-    internal UInt32 dayindex = (uint)(0);
+    internal UInt32 dayindex = 0;
     internal CS_MonthFundGetEnc() : base((ushort)BPNetDefine.CS_MonthFundGetEnc) { }
     internal CS_MonthFundGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_MonthFundGetEnc)
@@ -900,9 +900,9 @@ internal class CS_MonthFundGetEnc : ISerializePacket
 }
 internal class SC_MonthFundGetEnc : ISerializePacket
 {
-    internal byte errorcode = (byte)(0);
+    internal byte errorcode = 0;
     internal byte Type;
-    internal UInt32 dayindex = (uint)(0);
+    internal UInt32 dayindex = 0;
     internal SC_MonthFundGetEnc() : base((ushort)BPNetDefine.SC_MonthFundGetEnc) { }
     internal SC_MonthFundGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_MonthFundGetEnc)
@@ -931,7 +931,7 @@ internal class SC_MonthFundGetEnc : ISerializePacket
 internal class SC_XueMaiAct : ISerializePacket
 {
     internal UInt32 secDefid;
-    internal UInt32 curLevel = (uint)(0);
+    internal UInt32 curLevel = 0;
     internal byte encShowType;
     internal UInt32 encendtime;
     internal List<UInt32> typelist11 = new List<UInt32>();
@@ -981,7 +981,7 @@ internal class CS_XueMaiActSeclect : ISerializePacket
     /// <summary>
     /// Sent as a string, unlike the numeric ids in the other requests.
     /// </summary>
-    internal String uuid = (String)("");
+    internal String uuid = ("");
     internal CS_XueMaiActSeclect() : base((ushort)BPNetDefine.CS_XueMaiActSeclect) { }
     internal CS_XueMaiActSeclect(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_XueMaiActSeclect)
@@ -1002,7 +1002,7 @@ internal class CS_XueMaiActSeclect : ISerializePacket
 internal class SC_XueMaiActSeclect : ISerializePacket
 {
     internal UInt32 secDefid;
-    internal byte errorcode = (byte)(0);
+    internal byte errorcode = 0;
     internal SC_XueMaiActSeclect() : base((ushort)BPNetDefine.SC_XueMaiActSeclect) { }
     internal SC_XueMaiActSeclect(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_XueMaiActSeclect)
@@ -1027,7 +1027,7 @@ internal class SC_XueMaiActSeclect : ISerializePacket
 }
 internal class CS_XueMaiActBuy : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
+    internal UInt32 id = 0;
     internal CS_XueMaiActBuy() : base((ushort)BPNetDefine.CS_XueMaiActBuy) { }
     internal CS_XueMaiActBuy(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_XueMaiActBuy)
@@ -1047,8 +1047,8 @@ internal class CS_XueMaiActBuy : ISerializePacket
 }
 internal class SC_XueMaiActBuy : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
-    internal byte errorcode = (byte)(0);
+    internal UInt32 id = 0;
+    internal byte errorcode = 0;
     internal SC_XueMaiActBuy() : base((ushort)BPNetDefine.SC_XueMaiActBuy) { }
     internal SC_XueMaiActBuy(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_XueMaiActBuy)
@@ -1090,8 +1090,8 @@ internal class CS_XueMaiActGetEnc : ISerializePacket
 }
 internal class SC_XueMaiActGetEnc : ISerializePacket
 {
-    internal UInt32 level = (uint)(0);
-    internal byte errorcode = (byte)(0);
+    internal UInt32 level = 0;
+    internal byte errorcode = 0;
     internal SC_XueMaiActGetEnc() : base((ushort)BPNetDefine.SC_XueMaiActGetEnc) { }
     internal SC_XueMaiActGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_XueMaiActGetEnc)
@@ -1133,8 +1133,8 @@ internal class CS_GetDay7UnBindAct : ISerializePacket
 }
 internal class SC_GetDay7UnBindAct : ISerializePacket
 {
-    internal UInt32 unbind = (uint)(0);
-    internal UInt32 indexDay = (uint)(0);
+    internal UInt32 unbind = 0;
+    internal UInt32 indexDay = 0;
     internal List<UInt32> list = new List<UInt32>();
     internal SC_GetDay7UnBindAct() : base((ushort)BPNetDefine.SC_GetDay7UnBindAct) { }
     internal SC_GetDay7UnBindAct(GaldevioPacket r)
@@ -1173,7 +1173,7 @@ internal class SC_GetDay7UnBindAct : ISerializePacket
 }
 internal class SC_FuLiLaiXiData : ISerializePacket
 {
-    internal UInt32 count = (uint)(0);
+    internal UInt32 count = 0;
     internal UInt32 encendtime;
     internal List<FuLiData> typelist11 = new List<FuLiData>();
     internal SC_FuLiLaiXiData() : base((ushort)BPNetDefine.SC_FuLiLaiXiData) { }
@@ -1217,8 +1217,8 @@ internal class SC_FuLiLaiXiData : ISerializePacket
 }
 internal class CS_FuLiLaiXiBuy : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
-    internal UInt32 num = (uint)(0);
+    internal UInt32 id = 0;
+    internal UInt32 num = 0;
     internal CS_FuLiLaiXiBuy() : base((ushort)BPNetDefine.CS_FuLiLaiXiBuy) { }
     internal CS_FuLiLaiXiBuy(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_FuLiLaiXiBuy)
@@ -1240,9 +1240,9 @@ internal class CS_FuLiLaiXiBuy : ISerializePacket
 }
 internal class SC_FuLiLaiXiBuy : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
-    internal UInt32 num = (uint)(0);
-    internal byte errorcode = (byte)(0);
+    internal UInt32 id = 0;
+    internal UInt32 num = 0;
+    internal byte errorcode = 0;
     internal SC_FuLiLaiXiBuy() : base((ushort)BPNetDefine.SC_FuLiLaiXiBuy) { }
     internal SC_FuLiLaiXiBuy(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_FuLiLaiXiBuy)
@@ -1269,7 +1269,7 @@ internal class SC_FuLiLaiXiBuy : ISerializePacket
 }
 internal class CS_FuLiLaiXiChange : ISerializePacket
 {
-    internal UInt32 unbindNum = (uint)(0);
+    internal UInt32 unbindNum = 0;
     internal CS_FuLiLaiXiChange() : base((ushort)BPNetDefine.CS_FuLiLaiXiChange) { }
     internal CS_FuLiLaiXiChange(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_FuLiLaiXiChange)
@@ -1289,8 +1289,8 @@ internal class CS_FuLiLaiXiChange : ISerializePacket
 }
 internal class SC_FuLiLaiXiChange : ISerializePacket
 {
-    internal UInt32 unbindNum = (uint)(0);
-    internal byte errorcode = (byte)(0);
+    internal UInt32 unbindNum = 0;
+    internal byte errorcode = 0;
     internal SC_FuLiLaiXiChange() : base((ushort)BPNetDefine.SC_FuLiLaiXiChange) { }
     internal SC_FuLiLaiXiChange(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_FuLiLaiXiChange)
@@ -1312,7 +1312,7 @@ internal class SC_FuLiLaiXiChange : ISerializePacket
 }
 internal class SC_15WanActData : ISerializePacket
 {
-    internal UInt32 day = (uint)(0);
+    internal UInt32 day = 0;
     internal List<actData> list = new List<actData>();
     internal SC_15WanActData() : base((ushort)BPNetDefine.SC_15WanActData) { }
     internal SC_15WanActData(GaldevioPacket r)
@@ -1349,7 +1349,7 @@ internal class SC_15WanActData : ISerializePacket
 }
 internal class CS_15WanActGetEnc : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
+    internal UInt32 id = 0;
     internal CS_15WanActGetEnc() : base((ushort)BPNetDefine.CS_15WanActGetEnc) { }
     internal CS_15WanActGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_15WanActGetEnc)
@@ -1369,8 +1369,8 @@ internal class CS_15WanActGetEnc : ISerializePacket
 }
 internal class SC_15WanActGetEnc : ISerializePacket
 {
-    internal UInt32 id = (uint)(0);
-    internal byte errorcode = (byte)(0);
+    internal UInt32 id = 0;
+    internal byte errorcode = 0;
     internal SC_15WanActGetEnc() : base((ushort)BPNetDefine.SC_15WanActGetEnc) { }
     internal SC_15WanActGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_15WanActGetEnc)
@@ -1423,7 +1423,7 @@ internal class SC_LoginShow : ISerializePacket
 }
 internal class SC_ChongZhiFL : ISerializePacket
 {
-    internal UInt32 bindnum = (uint)(0);
+    internal UInt32 bindnum = 0;
     internal SC_ChongZhiFL() : base((ushort)BPNetDefine.SC_ChongZhiFL) { }
     internal SC_ChongZhiFL(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_ChongZhiFL)
@@ -1463,8 +1463,8 @@ internal class CS_ChongZhiFLGet : ISerializePacket
 }
 internal class SC_ChongZhiFLGetRet : ISerializePacket
 {
-    internal byte errorcode = (byte)(0);
-    internal UInt32 bindnum = (uint)(0);
+    internal byte errorcode = 0;
+    internal UInt32 bindnum = 0;
     internal SC_ChongZhiFLGetRet() : base((ushort)BPNetDefine.SC_ChongZhiFLGetRet) { }
     internal SC_ChongZhiFLGetRet(GaldevioPacket r)
         : base((ushort)BPNetDefine.SC_ChongZhiFLGetRet)
@@ -1490,7 +1490,7 @@ internal class SC_ChongZhiFLGetRet : ISerializePacket
 }
 internal class SC_SpecialLogin : ISerializePacket
 {
-    internal UInt32 avtid = (uint)(0);
+    internal UInt32 avtid = 0;
     internal List<SpecialLoginData> list = new List<SpecialLoginData>();
     internal SC_SpecialLogin() : base((ushort)BPNetDefine.SC_SpecialLogin) { }
     internal SC_SpecialLogin(GaldevioPacket r)
@@ -1526,8 +1526,8 @@ internal class SC_SpecialLogin : ISerializePacket
 }
 internal class CS_GetSpecialLoginReward : ISerializePacket
 {
-    internal UInt32 avtid = (uint)(0);
-    internal UInt32 id = (uint)(0);
+    internal UInt32 avtid = 0;
+    internal UInt32 id = 0;
     internal CS_GetSpecialLoginReward() : base((ushort)BPNetDefine.CS_GetSpecialLoginReward) { }
     internal CS_GetSpecialLoginReward(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_GetSpecialLoginReward)

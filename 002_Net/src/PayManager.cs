@@ -60,11 +60,11 @@ static class PayManager
             ChargeGoods goods = mp.goodslist[i];
             Price p1 = new Price();
             m_Price[i] = p1;
-            p1.m_index = (int)goods.index;
+            p1.m_index = goods.index;
             p1.m_ID = goods.goods;
             p1.m_DisplayName = goods.sdk_name;
             p1.m_DisplayPrice = goods.cl_price;
-            p1.m_nSDKBuyPrice = (int)goods.worth_money;
+            p1.m_nSDKBuyPrice = goods.worth_money;
             p1.m_DisplayDesc = goods.sdk_desc;
         }
         // The VIP screen is torn down, presumably so it gets rebuilt against the new list rather

@@ -3,6 +3,6 @@
 /// </summary>
 internal enum ProtoIndex
 {
-	SC_ACTIVITIY_GETENC_RET = (int)BPNetDefine.SC_ActivityGetEncRet,
-	SC_CHONGZHIFL_GET_RET = (int)BPNetDefine.SC_ChongZhiFLGetRet,
+	SC_ACTIVITIY_GETENC_RET = BPNetDefine.SC_ActivityGetEncRet,
+	SC_CHONGZHIFL_GET_RET = BPNetDefine.SC_ChongZhiFLGetRet,
 }

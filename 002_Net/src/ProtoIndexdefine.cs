@@ -3,5 +3,5 @@
 /// </summary>
 internal enum ProtoIndexdefine
 {
-	Stoc_npclist = (int)City_GaldevioPackt.City_SC_NPC,
+	Stoc_npclist = City_GaldevioPackt.City_SC_NPC,
 }

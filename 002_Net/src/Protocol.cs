@@ -28,13 +28,13 @@ internal class SC_PlayerComTable : ISerializePacket
 		foreach(uint boxget in mu_gxget)
 		{
 			uint uiboxget=boxget;
-			w.Write((uint)uiboxget);
+			w.Write(uiboxget);
 		}
 		w.Write((uint)pray_boxget.Count);	
 		foreach(uint boxget in pray_boxget)
 		{
 			uint uiboxget=boxget;
-			w.Write((uint)uiboxget);
+			w.Write(uiboxget);
 		}
         w.Write((uint)fundbacklist.Count);
         foreach (uint vipbox in fundbacklist)
@@ -115,8 +115,8 @@ internal class CS_FormationAskBuzhen : ISerializePacket
 	/// </summary>
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)curpos);	
-		w.Write((byte)targetpos);	
+		w.Write(curpos);	
+		w.Write(targetpos);	
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -136,9 +136,9 @@ internal class SC_FormationAskBuzhenRet : ISerializePacket
 	internal byte isok;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)curpos);	
-		w.Write((byte)targetpos);	
-		w.Write((byte)isok);	
+		w.Write(curpos);	
+		w.Write(targetpos);	
+		w.Write(isok);	
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -186,11 +186,11 @@ internal class SC_MaidInfo : ISerializePacket
 	/// </summary>
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)kneadTimes);
-		w.Write((uint)kneadBuyTimes);
-		w.Write((uint)kneadTimesMax);
-		w.Write((uint)kneadRecoverTime);
-		w.Write((byte)showId);
+		w.Write(kneadTimes);
+		w.Write(kneadBuyTimes);
+		w.Write(kneadTimesMax);
+		w.Write(kneadRecoverTime);
+		w.Write(showId);
 		w.Write((uint)kneadInfo.Count);
 		foreach(stMaidKnead temp in kneadInfo)
 			temp.Serialize(w);		
@@ -244,7 +244,7 @@ internal class CS_MaidShow : ISerializePacket
 	internal byte index;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
+		w.Write(index);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -260,7 +260,7 @@ internal class CS_MaidKnead : ISerializePacket
 	internal byte index;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
+		w.Write(index);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -285,11 +285,11 @@ internal class SC_MaidKnead : ISerializePacket
 	/// </summary>
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
-		w.Write((byte)errorcode);
-		w.Write((uint)bind);
-		w.Write((float)bindRate);
-		w.Write((uint)exp);
+		w.Write(index);
+		w.Write(errorcode);
+		w.Write(bind);
+		w.Write(bindRate);
+		w.Write(exp);
 		// The reward list goes last as a count followed by OneReward records. Anything appended to
 		// this message must come after it, or the reader on the other side will misalign.
 		w.Write((uint)rewardlist.Count);
@@ -339,8 +339,8 @@ internal class SC_MaidKneadBuyTimes : ISerializePacket
 	internal byte num;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)errorcode);
-		w.Write((byte)num);
+		w.Write(errorcode);
+		w.Write(num);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -358,8 +358,8 @@ internal class CS_MaidKneadChest : ISerializePacket
 	internal byte chestindex;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
-		w.Write((byte)chestindex);
+		w.Write(index);
+		w.Write(chestindex);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -376,9 +376,9 @@ internal class SC_MaidKneadChest : ISerializePacket
 	internal byte chestindex;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)errorcode);
-		w.Write((byte)index);
-		w.Write((byte)chestindex);
+		w.Write(errorcode);
+		w.Write(index);
+		w.Write(chestindex);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -398,8 +398,8 @@ internal class CS_MaidTogether : ISerializePacket
 	internal byte way;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
-		w.Write((byte)way);
+		w.Write(index);
+		w.Write(way);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -419,10 +419,10 @@ internal class SC_MaidTogether : ISerializePacket
 	internal uint lefttime;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)errorcode);
-		w.Write((byte)index);
-		w.Write((byte)way);
-		w.Write((uint)lefttime);
+		w.Write(errorcode);
+		w.Write(index);
+		w.Write(way);
+		w.Write(lefttime);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -442,7 +442,7 @@ internal class CS_MaidTogetherReward : ISerializePacket
 	internal byte index;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
+		w.Write(index);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -462,9 +462,9 @@ internal class SC_MaidTogetherReward : ISerializePacket
 	internal List<OneReward> rewardlist=new List<OneReward>();
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
-		w.Write((byte)level);
-		w.Write((uint)exp);
+		w.Write(index);
+		w.Write(level);
+		w.Write(exp);
 		w.Write((uint)rewardlist.Count);
 		foreach(OneReward temp in rewardlist)
 			temp.Serialize(w);
@@ -494,8 +494,8 @@ internal class CS_MaidGift : ISerializePacket
 	internal uint id;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
-		w.Write((uint)id);
+		w.Write(index);
+		w.Write(id);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -513,9 +513,9 @@ internal class SC_MaidGift : ISerializePacket
 	internal uint exp;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)index);
-		w.Write((byte)level);
-		w.Write((uint)exp);
+		w.Write(index);
+		w.Write(level);
+		w.Write(exp);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -536,7 +536,7 @@ internal class SC_XiuLianBattle : ISerializePacket
 
 		// Written as a single bool through the writer; ReadBool on the other side must match its
 		// width.
-		w.Write((bool)win);
+		w.Write(win);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -556,9 +556,9 @@ internal class SC_MaidKneadTimesUpdate : ISerializePacket
 	internal override void Serialize (GaldevioPacket w)
 	{
 
-		w.Write((uint)times);
-		w.Write((uint)timesmax);
-		w.Write((uint)lefttime);
+		w.Write(times);
+		w.Write(timesmax);
+		w.Write(lefttime);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -584,9 +584,9 @@ internal class CS_ChargeEquip : ISerializePacket
 		// differs from the declaration order; uuid is declared first but written last. Both ends
 		// must keep this sequence or every later field is read from the wrong offset.
 		w.Write(operate);
-		w.Write((uint)partnerposUp);
-		w.Write((uint)partnerposDown);
-		w.Write((uint)mtype);
+		w.Write(partnerposUp);
+		w.Write(partnerposDown);
+		w.Write(mtype);
 		w.Write(uuid);
 	}
 	/// <summary>
@@ -668,8 +668,8 @@ internal class CS_UpDressList : ISerializePacket
 	internal uint Type;//0是帅锅,1是美女
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
-		w.Write((uint)Type);
+		w.Write(defineid);
+		w.Write(Type);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -690,8 +690,8 @@ internal class SC_UpDressList : ISerializePacket
 	internal uint Type;//0是帅锅,1是美女
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
-		w.Write((uint)Type);
+		w.Write(defineid);
+		w.Write(Type);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -710,7 +710,7 @@ internal class CS_Dress_UpLevel : ISerializePacket
 	internal uint defineid;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
+		w.Write(defineid);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -730,8 +730,8 @@ internal class SC_Dress_UpLevel : ISerializePacket
 	internal uint level;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
-		w.Write((uint)level);
+		w.Write(defineid);
+		w.Write(level);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -751,7 +751,7 @@ internal class CS_Dress_Buy : ISerializePacket
 	internal uint defineid=0;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
+		w.Write(defineid);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -770,7 +770,7 @@ internal class SC_Dress_Buy : ISerializePacket
 	internal uint defineid=0;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
+		w.Write(defineid);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -814,7 +814,7 @@ internal class SC_Modify_PlayerName : ISerializePacket
 	internal string name="";
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)errorcode);
+		w.Write(errorcode);
 		w.Write(msg);
 		w.Write(name);
 	}
@@ -838,8 +838,8 @@ internal class SC_Dress_UpdateId : ISerializePacket
 	internal uint level;
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((uint)defineid);
-		w.Write((uint)level);
+		w.Write(defineid);
+		w.Write(level);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{
@@ -918,8 +918,8 @@ internal class SC_FriendList : ISerializePacket
 	/// </summary>
 	internal override void Serialize (GaldevioPacket w)
 	{
-		w.Write((byte)left);
-		w.Write((byte)total);
+		w.Write(left);
+		w.Write(total);
 		w.Write((uint)friendlist.Count);
 		foreach(FriendOne temp in friendlist)
 			temp.Serialize(w);		
@@ -1209,7 +1209,7 @@ internal class CS_BattleWithOtherPlayer : ISerializePacket
 	internal override void Serialize (GaldevioPacket w)
 	{
 		w.Write(PlayerID);
-		w.Write((uint)uiid);
+		w.Write(uiid);
 	}
 	internal override void Deserialize (GaldevioPacket r)
 	{

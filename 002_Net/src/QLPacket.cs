@@ -345,7 +345,7 @@ class QL_CS_QLXiangQian : ISerializePacket
     internal override void Deserialize(GaldevioPacket r)
     {
         // Reads one byte to match the byte write in Serialize.
-        qlid = (byte)r.ReadByte();
+        qlid = r.ReadByte();
         // Deserialize appends to xqlist without clearing it, so each instance should be read only
         // once.
         uint size = r.ReadUInt();

@@ -690,7 +690,7 @@ internal static class RedEnvelopeManage
                     if (m_RedPacketData != null && m_RedPacketData.Count > 0 && m_getCountLeftTime <= 0 && m_curRedPacketNum != 0)
                     {
                         // The window id is cast to byte, so only ids below 256 are sent unchanged.
-                        Network.Send(new CS_RedPacketCurNum() { id = (byte)m_RedPacketData[i].id });
+                        Network.Send(new CS_RedPacketCurNum() { id = m_RedPacketData[i].id });
                         m_getCountLeftTime = 5f;
                     }
                     break;

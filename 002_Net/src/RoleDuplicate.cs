@@ -365,13 +365,13 @@ internal static class RoleDuplicate
                 {
                     GuideManager.CompleteGuide(4);
                     GuideManager.CompleteGuide(51);
-                    GuideManager.StartGuideList((uint)0, false);
+                    GuideManager.StartGuideList(0, false);
                 }
                 else
                     if (stageInfo.m_Stage.m_uID == 105 && GuideManager.GuideExist(15))
                     {
                         GuideManager.CompleteGuide(15);
-                        GuideManager.StartGuideList((uint)0, false);
+                        GuideManager.StartGuideList(0, false);
                     }
 
                 // A first clear of the last stage in the chapter's stage list sets the new-chapter
@@ -397,19 +397,19 @@ internal static class RoleDuplicate
                 {
                     GuideManager.CompleteGuide(4);
                     GuideManager.CompleteGuide(51);
-                    GuideManager.StartGuideList((uint)0, false);
+                    GuideManager.StartGuideList(0, false);
                 }
                 else
                     if (stageInfo.m_Stage.m_uID == 105 && GuideManager.GuideExist(15))
                     {
                         GuideManager.CompleteGuide(15);
-                        GuideManager.StartGuideList((uint)0, false);
+                        GuideManager.StartGuideList(0, false);
                     }
                     else
                         if( stageInfo.m_Stage.m_uID == 201 && GuideManager.GuideExist(161) )
                         {
                             GuideManager.CompleteGuide(161);
-                            GuideManager.StartGuideList((uint)0, false);
+                            GuideManager.StartGuideList(0, false);
                         }
 
 
@@ -1028,12 +1028,12 @@ internal static class RoleDuplicate
     {
         if (nodeType == Duplicate.NodeType.ChapterHard)
         {
-            OpenLimit.LimitItem limitHard = OpenLimit.GetOpenLimit((uint)27);
+            OpenLimit.LimitItem limitHard = OpenLimit.GetOpenLimit(27);
             return RoleInfo.m_uLevel >= limitHard.m_nOpenLevel;
         }
         else if (nodeType == Duplicate.NodeType.ChapterTiaozhan)
         {
-            OpenLimit.LimitItem limitZhanling = OpenLimit.GetOpenLimit((uint)17);
+            OpenLimit.LimitItem limitZhanling = OpenLimit.GetOpenLimit(17);
             return RoleInfo.m_uLevel >= limitZhanling.m_nOpenLevel;
         }
         return true;
@@ -1248,7 +1248,7 @@ internal static class RoleDuplicate
         // When the main-city tips hide guides, only list 0 starts, except at level 3.
         if (MainCityManage.JudgeMainCityTIpsHideGuide() && RoleInfo.m_uLevel != 3)
         {
-            GuideManager.StartGuideList((uint)0, false);
+            GuideManager.StartGuideList(0, false);
             return;
         }
 
@@ -1260,7 +1260,7 @@ internal static class RoleDuplicate
                 {
                     if( GuideManager.GuideExist( 50 ) )
                     {
-                        GuideManager.StartGuideList( (UInt32)50, false );
+                        GuideManager.StartGuideList( 50, false );
                         return;
                     }
                 }
@@ -1277,7 +1277,7 @@ internal static class RoleDuplicate
                 {
                     if (task.m_uTaskType == EStudyTaskType.partnerjj)
                     {
-                        GuideManager.StartGuideList((UInt32)(61), false);
+                        GuideManager.StartGuideList(61, false);
                         GuideManager.StartGuide("renwujinjie02", null);
                         return;
                     }
@@ -1290,7 +1290,7 @@ internal static class RoleDuplicate
         // an active list of 58 or 37, picks list 58 up to level 15 and list 37 above it.
         if (GuideManager.GuideExist(68) && !GuideManager.GuideExist(680))
         {
-            GuideManager.StartGuideList((UInt32)(68), false);
+            GuideManager.StartGuideList(68, false);
         }
         else
         if ( ( IGameUI<BattleAllLose>.Instance(false) != null && BattleManager.m_BattleType == BattleManager.EBattleType.DupNormal) ||
@@ -1420,7 +1420,7 @@ internal static class RoleDuplicate
                 {
                     if (!dupChapter01.m_bBoxOpened[0])
                     {
-                        GuideManager.StartGuideList((uint)12, false);
+                        GuideManager.StartGuideList(12, false);
                         return;
                     }
                     RolePartner.PartnerItem partnerItem = RolePartner.GetRolePartner();
@@ -1444,12 +1444,12 @@ internal static class RoleDuplicate
             {
                 if (GuideManager.GuideExist(69))
                 {
-                    GuideManager.StartGuideList((UInt32)(69), false);
+                    GuideManager.StartGuideList(69, false);
                     return;
                 }
                 if( GuideManager.GuideExist(161) )
                 {
-                    GuideManager.StartGuideList((UInt32)(161), false);
+                    GuideManager.StartGuideList(161, false);
                     return;                    
                 }
             }
@@ -1478,7 +1478,7 @@ internal static class RoleDuplicate
             {
                 if (GuideManager.GuideExist(21))
                 {
-                    GuideManager.StartGuideList((uint)21, false);
+                    GuideManager.StartGuideList(21, false);
                     return;
                 }
                 else if (GuideManager.GuideExist(91))
@@ -1488,7 +1488,7 @@ internal static class RoleDuplicate
                     {
                         if (ShopManager.m_XBList[1].num10 < 1)
                         {
-                            GuideManager.StartGuideList((uint)91, false);
+                            GuideManager.StartGuideList(91, false);
                             return;
                         }
                     }
@@ -1498,7 +1498,7 @@ internal static class RoleDuplicate
             {
                 if (GuideManager.GuideExist(43))
                 {
-                    GuideManager.StartGuideList((UInt32)(43), false);
+                    GuideManager.StartGuideList(43, false);
                     return;
                 }
             }
@@ -1508,7 +1508,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(75))
                     {
-                        GuideManager.StartGuideList((UInt32)(75), false);
+                        GuideManager.StartGuideList(75, false);
                         return;
                     }
                 }
@@ -1519,12 +1519,12 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(27))
                     {
-                        GuideManager.StartGuideList((uint)27, false);
+                        GuideManager.StartGuideList(27, false);
                         return;
                     }
                     else if (GuideManager.GuideExist(28))
                     {
-                        GuideManager.StartGuideList((uint)28, false);
+                        GuideManager.StartGuideList(28, false);
                         return;
                     }
                     else if (GuideManager.GuideExist(29) && RoleItem.m_ListFabaoItem != null && RoleItem.m_ListFabaoItem.Count > 0)
@@ -1553,7 +1553,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(44))
                     {
-                        GuideManager.StartGuideList((UInt32)(44), false);
+                        GuideManager.StartGuideList(44, false);
                         return;
                     }
                 }
@@ -1562,22 +1562,22 @@ internal static class RoleDuplicate
             {
                 if (GuideManager.GuideExist(74))
                 {
-                    GuideManager.StartGuideList((uint)74, false);
+                    GuideManager.StartGuideList(74, false);
                     return;
                 }
                 else if (GuideManager.GuideExist(72))
                 {
-                    GuideManager.StartGuideList((uint)72, false);
+                    GuideManager.StartGuideList(72, false);
                     return;
                 }
                 else if (GuideManager.GuideExist(71))
                 {
-                    GuideManager.StartGuideList((UInt32)(71), false);
+                    GuideManager.StartGuideList(71, false);
                     return;
                 }
                 else if (GuideManager.GuideExist(77))
                 {
-                    GuideManager.StartGuideList((UInt32)(77), false);
+                    GuideManager.StartGuideList(77, false);
                     return;
                 }
             }
@@ -1587,12 +1587,12 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(30))
                     {
-                        GuideManager.StartGuideList((UInt32)(30), false);
+                        GuideManager.StartGuideList(30, false);
                         return;
                     }
                     else if (GuideManager.GuideExist(31))
                     {
-                        GuideManager.StartGuideList((UInt32)(31), false);
+                        GuideManager.StartGuideList(31, false);
                         return;
                     }
                 }
@@ -1603,7 +1603,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(45))
                     {
-                        GuideManager.StartGuideList((UInt32)(45), false);
+                        GuideManager.StartGuideList(45, false);
                         return;
                     }
                 }
@@ -1614,7 +1614,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(32))
                     {
-                        GuideManager.StartGuideList((UInt32)(32), false);
+                        GuideManager.StartGuideList(32, false);
                         return;
                     }
                 }
@@ -1626,7 +1626,7 @@ internal static class RoleDuplicate
                     if (GuideManager.GuideExist(78))
                     {
 
-                        GuideManager.StartGuideList((UInt32)(78), false);
+                        GuideManager.StartGuideList(78, false);
                         return;
                     }
                 }
@@ -1635,7 +1635,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(46))
                     {
-                        GuideManager.StartGuideList((UInt32)(46), false);
+                        GuideManager.StartGuideList(46, false);
                         return;
                     }
                 }
@@ -1644,7 +1644,7 @@ internal static class RoleDuplicate
             {
                 if (GuideManager.GuideExist(70))
                 {
-                    GuideManager.StartGuideList((UInt32)(70), false);
+                    GuideManager.StartGuideList(70, false);
                     return;
                 }
             }
@@ -1655,7 +1655,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(40))
                     {
-                        GuideManager.StartGuideList((UInt32)(40), false);
+                        GuideManager.StartGuideList(40, false);
                         return;
                     }
                 }
@@ -1667,7 +1667,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(39))
                     {
-                        GuideManager.StartGuideList((UInt32)(39), false);
+                        GuideManager.StartGuideList(39, false);
                         return;
                     }
                 }
@@ -1679,7 +1679,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(83))
                     {
-                        GuideManager.StartGuideList((UInt32)(83), false);
+                        GuideManager.StartGuideList(83, false);
                         return;
                     }
                 }
@@ -1689,7 +1689,7 @@ internal static class RoleDuplicate
             {
                 if (!GuideManager.IS_UILVUP_EXIST)
                 {
-                    GuideManager.StartGuideList((UInt32)(33), false);
+                    GuideManager.StartGuideList(33, false);
                 }
                 return;
             }
@@ -1699,7 +1699,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(41))
                     {
-                        GuideManager.StartGuideList((UInt32)(41), false);
+                        GuideManager.StartGuideList(41, false);
                         return;
                     }
                 }
@@ -1711,7 +1711,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(85))
                     {
-                        GuideManager.StartGuideList((UInt32)(85), false);
+                        GuideManager.StartGuideList(85, false);
                         return;
                     }
 
@@ -1723,7 +1723,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(38))
                     {
-                        GuideManager.StartGuideList((UInt32)(38), false);
+                        GuideManager.StartGuideList(38, false);
                         return;
                     }
                 }
@@ -1734,7 +1734,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(47))
                     {
-                        GuideManager.StartGuideList((UInt32)(47), false);
+                        GuideManager.StartGuideList(47, false);
                         return;
                     }
                 }
@@ -1745,19 +1745,19 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(79))
                     {
-                        GuideManager.StartGuideList((UInt32)(79), false);
+                        GuideManager.StartGuideList(79, false);
                         return;
                     }
                     else if (GuideManager.GuideExist(80))
                     {
-                        GuideManager.StartGuideList((UInt32)(80), false);
+                        GuideManager.StartGuideList(80, false);
                         return;
                     }
                 }
             }
             if (RoleInfo.m_uLevel == 60 && GuideManager.GuideExist(81) && ModuleManager.GetModuleState(EModule.KFJF))
             {
-                GuideManager.StartGuideList((UInt32)(81), false);
+                GuideManager.StartGuideList(81, false);
                 return;
             }
 
@@ -1767,7 +1767,7 @@ internal static class RoleDuplicate
                 {
                     if (GuideManager.GuideExist(84))
                     {
-                        GuideManager.StartGuideList((UInt32)(84), false);
+                        GuideManager.StartGuideList(84, false);
                         return;
                     }
                 }
@@ -1793,12 +1793,12 @@ internal static class RoleDuplicate
             StageInfo stinfoleiguizhu = GetStageInfo(303);
             if (stinfoleiguizhu != null && stinfoleiguizhu.m_uStar > 0 && !stinfoleiguizhu.m_bItemboxOpened && GuideManager.GuideExist(87))
             {
-                GuideManager.StartGuideList((uint)(87), false);
+                GuideManager.StartGuideList(87, false);
                 return;
             }
 
             // List 0 starts when no earlier rule applied.
-            GuideManager.StartGuideList((UInt32)(0), false);
+            GuideManager.StartGuideList(0, false);
         }
     }
 

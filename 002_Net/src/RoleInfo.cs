@@ -663,7 +663,7 @@ internal static class RoleInfo
 				// later it takes the previous m_uEnergy.
 				RoleInfo.m_uOldEnergy = (int)((RoleInfo.m_uOldEnergy == -1) ? current.curcount : RoleInfo.m_uEnergy);
 				RoleInfo.m_uEnergy = current.curcount;
-				RoleInfo.m_fEnergyRecTime = (float)current.recovertime;
+				RoleInfo.m_fEnergyRecTime = current.recovertime;
 			}
 			else
 			{
@@ -672,14 +672,14 @@ internal static class RoleInfo
 				{
 					RoleInfo.m_uOldStrength = (int)((RoleInfo.m_uOldStrength == -1) ? current.curcount : RoleInfo.m_uStrength);
 					RoleInfo.m_uStrength = current.curcount;
-					RoleInfo.m_fStrengthRecTime = (float)current.recovertime;
+					RoleInfo.m_fStrengthRecTime = current.recovertime;
 				}
 				else
 				{
 					bool isExpedition = oritype == PartnerAutoInc.EAutoIncType.eExpedition;
 					if (isExpedition)
 					{
-						RoleInfo.m_fZTLingRecTime = (float)current.recovertime;
+						RoleInfo.m_fZTLingRecTime = current.recovertime;
 						RoleInfo.m_uZTLing = current.curcount;
 					}
 					else
@@ -790,7 +790,7 @@ internal static class RoleInfo
 	{
 		DateTime now = DateTime.Now;
 		TimeSpan timeSpan = new TimeSpan(now.Ticks);
-		return (double)((long)timeSpan.TotalSeconds - RoleInfo.m_serveDeviation);
+		return ((long)timeSpan.TotalSeconds - RoleInfo.m_serveDeviation);
 	}
 
 	internal static DateTime getServerDateTimeNow()
@@ -874,7 +874,7 @@ internal static class RoleInfo
 		if (isOffline)
 		{
 			double serverTimeNow = RoleInfo.getServerTimeNow();
-			TimeSpan timeSpan = TimeSpan.FromSeconds(serverTimeNow - (double)offTime);
+			TimeSpan timeSpan = TimeSpan.FromSeconds(serverTimeNow - offTime);
 			bool hasDays = timeSpan.Days > 0;
 			if (hasDays)
 			{

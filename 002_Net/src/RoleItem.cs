@@ -549,7 +549,7 @@ internal static class RoleItem
 				uint rNum = Convert.ToUInt32(ret.getlist[i].count);
 				uint iType = Convert.ToUInt32(ret.getlist[i].type);
 
-				switch ((RewardManager.ERewardType)ret.getlist[i].type)
+				switch (ret.getlist[i].type)
 				{
 					case RewardManager.ERewardType.commodity:
 					{
@@ -657,7 +657,7 @@ internal static class RoleItem
 
 				UIGetRewards.RewardInfo reward = new UIGetRewards.RewardInfo();
                 reward.id = rDefineId;
-                reward.itemtype = Convert.ToByte((RewardManager.ERewardType)ret.getlist[i].type);
+                reward.itemtype = Convert.ToByte(ret.getlist[i].type);
                 reward.num = rNum;
 				rewards.Add(reward);
 			}

@@ -3,6 +3,6 @@
 /// </summary>
 internal enum S2CMsgID
 {
-	MsgID_ZhaoJiangZhenYingInfo = (int)Shop_GaldevioPackt.Shop_SC_ZhaoJiangZhenYingInfo,
-	MsgID_ZhaoJiangZhenYingResult = (int)Shop_GaldevioPackt.Shop_SC_ZhaoJiangZhenYing,
+	MsgID_ZhaoJiangZhenYingInfo = Shop_GaldevioPackt.Shop_SC_ZhaoJiangZhenYingInfo,
+	MsgID_ZhaoJiangZhenYingResult = Shop_GaldevioPackt.Shop_SC_ZhaoJiangZhenYing,
 }

@@ -111,7 +111,7 @@ internal class CS_ChooseCamp : ISerializePacket
     internal override void Deserialize(GaldevioPacket r)
     {
         // camp is one byte, so the values that can be sent are limited to 0 through 255.
-        this.camp = (byte)r.ReadByte();
+        this.camp = r.ReadByte();
     }
 }
 /// <summary>
@@ -183,7 +183,7 @@ internal class SC_KFBattle : ISerializePacket
     internal override void Deserialize(GaldevioPacket r)
     {
         this.targetId = r.ReadString();
-        this.win = (byte)r.ReadByte();
+        this.win = r.ReadByte();
         this.jifen = r.ReadUInt();
         this.wintimes = r.ReadUInt();
         uint cnt_reward = r.ReadUInt();
@@ -213,7 +213,7 @@ internal class CS_KFGetEnc : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.id = (byte)r.ReadByte();
+        this.id = r.ReadByte();
     }
 }
 /// <summary>
@@ -233,7 +233,7 @@ internal class SC_KFGetEnc : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.id = (byte)r.ReadByte();
+        this.id = r.ReadByte();
     }
 }
 /// <summary>
@@ -253,7 +253,7 @@ internal class CS_GetKFSort : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.camp = (byte)r.ReadByte();
+        this.camp = r.ReadByte();
     }
 }
 /// <summary>
@@ -511,7 +511,7 @@ internal class SC_KFArenaUpdateRank : ISerializePacket
     {
         // Reading ret with ReadByte would also consume one byte, but values above 127 would come
         // back with a different sign than the sender intended.
-        this.ret = (sbyte)r.ReadSByte();
+        this.ret = r.ReadSByte();
         this.playerId = r.ReadString();
         this.playerrank = r.ReadUInt();
         this.targetId = r.ReadString();
@@ -534,7 +534,7 @@ internal class CS_KFBuyTimes : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.times = (byte)r.ReadByte();
+        this.times = r.ReadByte();
     }
 }
 /// <summary>
@@ -551,7 +551,7 @@ internal class SC_KFBuyTimes : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.times = (byte)r.ReadByte();
+        this.times = r.ReadByte();
     }
 }
 /// <summary>
@@ -568,7 +568,7 @@ internal class CS_KFArenaBuyTimes : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.times = (byte)r.ReadByte();
+        this.times = r.ReadByte();
     }
 }
 /// <summary>
@@ -585,7 +585,7 @@ internal class SC_KFArenaBuyTimes : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.times = (byte)r.ReadByte();
+        this.times = r.ReadByte();
     }
 }
 /// <summary>
@@ -1363,7 +1363,7 @@ internal class SC_MBossLootRedPacketRet : ISerializePacket
     }
     internal override void Deserialize(GaldevioPacket r)
     {
-        this.errorcode = (byte)r.ReadByte();
+        this.errorcode = r.ReadByte();
         this.loottimes = r.ReadUInt();
         uint cnt_rpreward = r.ReadUInt();
         for (uint v = 0; v < cnt_rpreward; ++v)

@@ -29,7 +29,7 @@ internal class SC_FabaoMulctAll : ISerializePacket
     {
         this.IsUseJLD = r.ReadBool();
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             tMulctAllResult item = new tMulctAllResult();
             item.Deserialize(r);

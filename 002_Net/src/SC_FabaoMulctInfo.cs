@@ -32,14 +32,14 @@ internal class SC_FabaoMulctInfo : ISerializePacket
     internal override void Deserialize(GaldevioPacket r)
     {
         uint count = r.ReadUInt();
-        for (uint i = 0; i < count; i = (uint) (i + 1))
+        for (uint i = 0; i < count; i = (i + 1))
         {
             ComposeCount item = new ComposeCount();
             item.Deserialize(r);
             this.ComposeList.Add(item);
         }
         uint typeposCount = r.ReadUInt();
-        for (uint j = 0; j < typeposCount; j = (uint) (j + 1))
+        for (uint j = 0; j < typeposCount; j = (j + 1))
         {
             this.typeposList.Add(r.ReadUInt());
         }

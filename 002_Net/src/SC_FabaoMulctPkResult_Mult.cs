@@ -26,7 +26,7 @@ internal class SC_FabaoMulctPkResult_Mult : ISerializePacket
     internal override void Deserialize(GaldevioPacket r)
     {
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             tFabaoMulctPkResult item = new tFabaoMulctPkResult();
             item.Deserialize(r);

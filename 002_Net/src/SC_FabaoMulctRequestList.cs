@@ -31,7 +31,7 @@ internal class SC_FabaoMulctRequestList : ISerializePacket
     {
         this.errorcode = r.ReadUInt();
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             tOneMulct item = new tOneMulct();
             item.Deserialize(r);

@@ -55,41 +55,41 @@ internal class SC_FactionBaseInfo : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.facid);
+		w.Write(this.facid);
 		w.Write(this.facname);
 		w.Write(this.facguid);
-		w.Write((uint)this.faclevel);
+		w.Write(this.faclevel);
 		// maxMem is a single byte, so values above 255 cannot be sent.
-		w.Write((byte)this.maxMem);
-		w.Write((uint)this.facpray);
+		w.Write(this.maxMem);
+		w.Write(this.facpray);
 		// Both bool fields are written as single bool values, and the reader reads them back with
 		// ReadBool.
 		w.Write(this.facdupfinished);
 		w.Write(this.factips);
 		w.Write(this.facxuanyan);
-		w.Write((uint)this.facexp);
+		w.Write(this.facexp);
 
 		w.Write(this.facmasname);
 		w.Write(this.facmasguid);
-		w.Write((uint)this.faciconid);
+		w.Write(this.faciconid);
 
-		w.Write((byte)this.hadpray);
-		w.Write((uint)this.examcount);
-		w.Write((uint)this.createtime);
+		w.Write(this.hadpray);
+		w.Write(this.examcount);
+		w.Write(this.createtime);
 
-		w.Write((bool)this.canopenbox);
-		w.Write((byte)this.myposition);
-		w.Write((byte)this.findupid);
+		w.Write(this.canopenbox);
+		w.Write(this.myposition);
+		w.Write(this.findupid);
 
-		w.Write((uint)this.myhadatk);
-		w.Write((uint)this.mybuyatkcount);
-		w.Write((uint)this.redpoint_shop);
-		w.Write((uint)this.curMemNum);
+		w.Write(this.myhadatk);
+		w.Write(this.mybuyatkcount);
+		w.Write(this.redpoint_shop);
+		w.Write(this.curMemNum);
 		// The nested donate config sits between curMemNum and redpoint_donate; moving it shifts
 		// every later field.
 		this.donatecfg.Serialize(w);
-		w.Write((byte)this.redpoint_donate);
-		w.Write((uint)this.currenergy);
+		w.Write(this.redpoint_donate);
+		w.Write(this.currenergy);
 		// Three counted skill lists end the message, open first, then study, then the new study
 		// list.
 		w.Write((uint)this.openSkills.Count);

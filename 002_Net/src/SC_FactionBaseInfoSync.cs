@@ -20,7 +20,7 @@ internal class SC_FactionBaseInfoSync : ISerializePacket
 	{
 		// All three fields are always written, so the reader expects both values whatever the key.
 		w.Write(this.key);
-		w.Write((uint)this.ivalue);
+		w.Write(this.ivalue);
 		w.Write(this.svalue);
 	}
 

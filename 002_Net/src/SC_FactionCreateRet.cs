@@ -24,7 +24,7 @@ internal class SC_FactionCreateRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write((uint)this.faclist.Count);
 		foreach (OneFaction current in this.faclist)
 		{

@@ -16,7 +16,7 @@ internal class SC_FactionDeleteRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

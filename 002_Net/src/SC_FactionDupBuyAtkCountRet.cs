@@ -14,8 +14,8 @@ internal class SC_FactionDupBuyAtkCountRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.errorcode);
-		w.Write((uint)this.buyatkcount);
+		w.Write(this.errorcode);
+		w.Write(this.buyatkcount);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

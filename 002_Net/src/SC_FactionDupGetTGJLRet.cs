@@ -13,7 +13,7 @@ internal class SC_FactionDupGetTGJLRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.dupid);
+		w.Write(this.dupid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -22,11 +22,11 @@ internal class SC_FactionDupOpenBoxRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.errorcode);
-		w.Write((uint)this.dupid);
-		w.Write((int)this.duppos);
-		w.Write((int)this.boxid);
-		w.Write((int)this.boxgetid);
+		w.Write(this.errorcode);
+		w.Write(this.dupid);
+		w.Write(this.duppos);
+		w.Write(this.boxid);
+		w.Write(this.boxgetid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

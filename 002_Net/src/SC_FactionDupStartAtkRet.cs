@@ -16,10 +16,10 @@ internal class SC_FactionDupStartAtkRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.errorcode);
-		w.Write((uint)this.thehurt);
-		w.Write((uint)this.getjtgx);
-		w.Write((int)this.islastatk);
+		w.Write(this.errorcode);
+		w.Write(this.thehurt);
+		w.Write(this.getjtgx);
+		w.Write(this.islastatk);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -17,11 +17,11 @@ internal class SC_FactionDupSync : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.dupid);
-		w.Write((uint)this.duppos);
-		w.Write((string)this.lastatk);
-		w.Write((uint)this.curhp);
-		w.Write((uint)this.maxhp);
+		w.Write(this.dupid);
+		w.Write(this.duppos);
+		w.Write(this.lastatk);
+		w.Write(this.curhp);
+		w.Write(this.maxhp);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -18,12 +18,12 @@ internal class SC_FactionDupSyncBoxInfo : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.dupid);
-		w.Write((int)this.duppos);
-		w.Write((int)this.boxid);
-		w.Write((int)this.boxgetid);
-		w.Write((string)this.playername);
-		w.Write((uint)this.color);
+		w.Write(this.dupid);
+		w.Write(this.duppos);
+		w.Write(this.boxid);
+		w.Write(this.boxgetid);
+		w.Write(this.playername);
+		w.Write(this.color);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

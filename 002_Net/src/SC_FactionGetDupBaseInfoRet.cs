@@ -16,8 +16,8 @@ internal class SC_FactionGetDupBaseInfoRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((byte)this.findupid);
-		w.Write((byte)this.setdupid);
+		w.Write(this.findupid);
+		w.Write(this.setdupid);
 		w.Write((uint)this.duplist.Count);
 		foreach (OneFactionDupInfo current in this.duplist)
 		{

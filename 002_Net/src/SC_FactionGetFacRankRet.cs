@@ -17,13 +17,13 @@ internal class SC_FactionGetFacRankRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.myFacRankByLevel);
+		w.Write(this.myFacRankByLevel);
 		w.Write((uint)this.FacRankByLevel.Count);
 		foreach (OneFacRank current in this.FacRankByLevel)
 		{
 			current.Serialize(w);
 		}
-		w.Write((uint)this.myFacRankByDup);
+		w.Write(this.myFacRankByDup);
 		w.Write((uint)this.FacRankByDup.Count);
 		foreach (OneFacRank current in this.FacRankByDup)
 		{

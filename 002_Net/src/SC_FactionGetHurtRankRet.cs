@@ -16,8 +16,8 @@ internal class SC_FactionGetHurtRankRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.myHurtRankOnOne);
-		w.Write((uint)this.myHurtOnOne);
+		w.Write(this.myHurtRankOnOne);
+		w.Write(this.myHurtOnOne);
 		w.Write((uint)this.HurtRankOnOne.Count);
 		foreach (OnePlayerStruct current in this.HurtRankOnOne)
 		{

@@ -25,8 +25,8 @@ internal class SC_FactionGetLogRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
-		w.Write((sbyte)this.begin);
+		w.Write(this.errorcode);
+		w.Write(this.begin);
 		w.Write((uint)this.loglist.Count);
 		foreach (OneFactionLog current in this.loglist)
 		{

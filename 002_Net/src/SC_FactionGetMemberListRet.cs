@@ -19,7 +19,7 @@ internal class SC_FactionGetMemberListRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write((uint)this.memlist.Count);
 		foreach (OneFactionMember current in this.memlist)
 		{

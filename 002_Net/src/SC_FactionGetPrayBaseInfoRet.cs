@@ -20,9 +20,9 @@ internal class SC_FactionGetPrayBaseInfoRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
-		w.Write((uint)this.faclevel);
-		w.Write((uint)this.prayvalue);
+		w.Write(this.errorcode);
+		w.Write(this.faclevel);
+		w.Write(this.prayvalue);
 		w.Write((uint)this.prayloglist.Count);
 		foreach (OnePrayLog current in this.prayloglist)
 		{

@@ -16,7 +16,7 @@ internal class SC_FactionIconChangeRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.icon);
+		w.Write(this.icon);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

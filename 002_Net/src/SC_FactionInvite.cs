@@ -13,7 +13,7 @@ internal class SC_FactionInvite : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.errorcode);
+		w.Write(this.errorcode);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

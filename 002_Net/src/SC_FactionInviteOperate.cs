@@ -25,9 +25,9 @@ internal class SC_FactionInviteOperate : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.op);
-		w.Write((int)this.result);
-		w.Write((string)this.emailid);
+		w.Write(this.op);
+		w.Write(this.result);
+		w.Write(this.emailid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -19,7 +19,7 @@ internal class SC_FactionMemPosSync : ISerializePacket
 	internal override void Serialize(GaldevioPacket w)
 	{
 		w.Write(this.mguid);
-		w.Write((uint)this.position);
+		w.Write(this.position);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

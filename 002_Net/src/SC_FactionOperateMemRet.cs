@@ -34,9 +34,9 @@ internal class SC_FactionOperateMemRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write(this.memid);
-		w.Write((uint)this.operate);
+		w.Write(this.operate);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -18,9 +18,9 @@ internal class SC_FactionProclamationRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write(this.text);
-		w.Write((byte)this.type);
+		w.Write(this.type);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -19,7 +19,7 @@ internal class SC_FactionSearchOneRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write((uint)this.faclist.Count);
 		foreach (OneFaction current in this.faclist)
 		{

@@ -15,9 +15,9 @@ internal class SC_FactionSkillStudyRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.errorcode);
-		w.Write((uint)this.skillID);
-		w.Write((byte)this.skillLevel);
+		w.Write(this.errorcode);
+		w.Write(this.skillID);
+		w.Write(this.skillLevel);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -15,9 +15,9 @@ internal class SC_FactionStartPrayRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((int)this.errorcode);
-		w.Write((uint)this.praytype);
-		w.Write((int)this.isdouble);
+		w.Write(this.errorcode);
+		w.Write(this.praytype);
+		w.Write(this.isdouble);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -17,7 +17,7 @@ internal class SC_FactionTanheOk : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write(this.newmas);
 	}
 

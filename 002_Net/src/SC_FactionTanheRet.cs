@@ -18,9 +18,9 @@ internal class SC_FactionTanheRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
+		w.Write(this.errorcode);
 		w.Write(this.masGuid);
-		w.Write((uint)this.tanheCount);
+		w.Write(this.tanheCount);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

@@ -17,8 +17,8 @@ internal class SC_FactionUnAddRet : ISerializePacket
 
 	internal override void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.errorcode);
-		w.Write((uint)this.facid);
+		w.Write(this.errorcode);
+		w.Write(this.facid);
 	}
 
 	internal override void Deserialize(GaldevioPacket r)

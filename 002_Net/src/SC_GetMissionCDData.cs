@@ -32,7 +32,7 @@ internal class SC_GetMissionCDData : ISerializePacket
         this.PlayerLevelWhenReset = r.ReadUInt();
         this.Score = r.ReadUInt();
         uint num = r.ReadUInt();
-        for (uint i = 0 ; i < num ; i = (uint)(i + 1))
+        for (uint i = 0 ; i < num ; i = (i + 1))
         {
             MissionCDGroupData item = new MissionCDGroupData();
             item.Deserialize(r);

@@ -32,7 +32,7 @@ internal class SC_GetMissionCDReward : ISerializePacket
         this.Type = r.ReadUInt();
         this.DefineID = r.ReadUInt();
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             MissionCDRewardItem item = new MissionCDRewardItem();
             item.Deserialize(r);

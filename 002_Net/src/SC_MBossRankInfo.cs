@@ -6,9 +6,9 @@ using ProtoBuf;
 
 internal class SC_MBossRankInfo : ISerializePacket
 {
-	internal SC_MBossRankInfo():	base((int)0x00002931){ }
+	internal SC_MBossRankInfo():	base(0x00002931){ }
 
-	internal SC_MBossRankInfo( GaldevioPacket r):	base((int)0x00002931)
+	internal SC_MBossRankInfo( GaldevioPacket r):	base(0x00002931)
 	{
 		Deserialize (r);
 	}

@@ -8,9 +8,9 @@ using ProtoBuf;
 
 internal class SC_MBossRedPacketLogRet : ISerializePacket
 {
-	internal SC_MBossRedPacketLogRet():	base((int)0x00002930){ }
+	internal SC_MBossRedPacketLogRet():	base(0x00002930){ }
 
-	internal SC_MBossRedPacketLogRet( GaldevioPacket r):	base((int)0x00002930)
+	internal SC_MBossRedPacketLogRet( GaldevioPacket r):	base(0x00002930)
 	{
 		Deserialize (r);
 	}

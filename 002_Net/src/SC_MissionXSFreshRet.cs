@@ -32,7 +32,7 @@ internal class SC_MissionXSFreshRet : ISerializePacket
         this.errorcode = r.ReadUInt();
         this.freetime = r.ReadUInt();
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             XSTaskInfo item = new XSTaskInfo();
             item.Deserialize(r);

@@ -29,7 +29,7 @@ internal class SC_MissionXSInfo : ISerializePacket
     {
         this.freetime = r.ReadUInt();
         uint num = r.ReadUInt();
-        for (uint i = 0; i < num; i = (uint) (i + 1))
+        for (uint i = 0; i < num; i = (i + 1))
         {
             XSTaskInfo item = new XSTaskInfo();
             item.Deserialize(r);

@@ -137,7 +137,7 @@ class ServerListParser : ISingleton<ServerListParser>
         serverInfo.m_strServerName = data.serverName;
         serverInfo.m_uIndex = (uint)index;
         serverInfo.m_uState = (EnumServerStatusType)Convert.ToUInt32(data.serverStatus);
-        serverInfo.m_nPort = (int)data.port;
+        serverInfo.m_nPort = data.port;
         serverInfo.m_strIP = data.ip;
         serverInfo.m_nLevel = 0;
         serverInfo.m_strRoleName = "";

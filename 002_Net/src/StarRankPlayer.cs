@@ -8,11 +8,11 @@ internal class StarRankPlayer
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.PlayerID);
-		w.Write((string)this.Name);
-		w.Write((uint)this.color);
-		w.Write((int)this.vipLevel);
-		w.Write((uint)this.Star);
+		w.Write(this.PlayerID);
+		w.Write(this.Name);
+		w.Write(this.color);
+		w.Write(this.vipLevel);
+		w.Write(this.Star);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

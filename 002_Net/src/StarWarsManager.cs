@@ -292,7 +292,7 @@ static class StarWarsManager
                 UIGetRewardsForAction.RewardInfo _r = new UIGetRewardsForAction.RewardInfo();
                 _r.id = packet.List[i].DefineID;
                 // Reward type is narrowed to a byte for the rewards screen.
-                _r.itemtype = (byte)packet.List[i].RewardType;
+                _r.itemtype = packet.List[i].RewardType;
                 _r.num = packet.List[i].Count;
                 list.Add(_r);
             }

@@ -5,8 +5,8 @@ internal class SubmitArenaAchievementItem
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.Bounty);
-		w.Write((bool)this.Receive);
+		w.Write(this.Bounty);
+		w.Write(this.Receive);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

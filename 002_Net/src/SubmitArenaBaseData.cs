@@ -10,13 +10,13 @@ internal class SubmitArenaBaseData
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.Rank);
-		w.Write((uint)this.FixBounty);
-		w.Write((uint)this.MobileBounty);
-		w.Write((uint)this.Loss_MobileBounty);
-		w.Write((uint)this.HighestBounty);
-		w.Write((bool)this.IsEncTime);
-		w.Write((uint)this.RankEncType);
+		w.Write(this.Rank);
+		w.Write(this.FixBounty);
+		w.Write(this.MobileBounty);
+		w.Write(this.Loss_MobileBounty);
+		w.Write(this.HighestBounty);
+		w.Write(this.IsEncTime);
+		w.Write(this.RankEncType);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

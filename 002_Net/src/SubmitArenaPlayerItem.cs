@@ -9,12 +9,12 @@ internal class SubmitArenaPlayerItem
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.PlayerID);
-		w.Write((string)this.Name);
-		w.Write((uint)this.Color);
-		w.Write((uint)this.Model);
-		w.Write((uint)this.MobileBounty);
-		w.Write((uint)this.BattleVar);
+		w.Write(this.PlayerID);
+		w.Write(this.Name);
+		w.Write(this.Color);
+		w.Write(this.Model);
+		w.Write(this.MobileBounty);
+		w.Write(this.BattleVar);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

@@ -10,13 +10,13 @@ internal class SubmitArenaRecordItem
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.TargetID);
-		w.Write((string)this.TargetName);
-		w.Write((uint)this.Color);
-		w.Write((uint)this.Model);
-		w.Write((bool)this.Revenge);
-		w.Write((uint)this.MobileBounty);
-		w.Write((uint)this.BattleVar);
+		w.Write(this.TargetID);
+		w.Write(this.TargetName);
+		w.Write(this.Color);
+		w.Write(this.Model);
+		w.Write(this.Revenge);
+		w.Write(this.MobileBounty);
+		w.Write(this.BattleVar);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

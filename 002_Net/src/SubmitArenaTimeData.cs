@@ -10,13 +10,13 @@ internal class SubmitArenaTimeData
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((uint)this.AttackTime);
-		w.Write((uint)this.AttackResumeTime);
-		w.Write((uint)this.RevengeTime);
-		w.Write((uint)this.RevengeResumeTime);
-		w.Write((uint)this.BuyAttackTime);
-		w.Write((uint)this.BuyRevengeTime);
-		w.Write((uint)this.LeftTime);
+		w.Write(this.AttackTime);
+		w.Write(this.AttackResumeTime);
+		w.Write(this.RevengeTime);
+		w.Write(this.RevengeResumeTime);
+		w.Write(this.BuyAttackTime);
+		w.Write(this.BuyRevengeTime);
+		w.Write(this.LeftTime);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

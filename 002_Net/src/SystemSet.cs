@@ -130,14 +130,14 @@ class SystemSet : IGameUI<SystemSet>
         // Player count is the slider snapped to whole percent, then scaled to 0..30 and rounded.
         // For example a slider at 0.5 gives 50, then 15. A slider at 0.99 gives 99, then 29.7,
         // stored as 30.
-        ConfigManager.m_UserData.m_nRobotCount = (int)System.Math.Round((value / 100.0f) * (float)30);
+        ConfigManager.m_UserData.m_nRobotCount = (int)System.Math.Round((value / 100.0f) * 30);
         m_pbplayerTxt.SetText(ConfigManager.m_UserData.m_nRobotCount.ToString());
 
         // Label X is interpolated between the left and right marker X by count/30. At 15 of 30 it
         // sits halfway between the two.
-        float offS = ((m_rightPosX - m_leftPosX) / (float)30) * (float)ConfigManager.m_UserData.m_nRobotCount + m_leftPosX;
+        float offS = ((m_rightPosX - m_leftPosX) / 30) * ConfigManager.m_UserData.m_nRobotCount + m_leftPosX;
         m_pbplayerTxt.SetWorldPosition(offS, m_pPosY);
-        float offS2 = ((m_rightPosX2 - m_leftPosX2) / (float)30) * (float)ConfigManager.m_UserData.m_nRobotCount + m_leftPosX2;
+        float offS2 = ((m_rightPosX2 - m_leftPosX2) / 30) * ConfigManager.m_UserData.m_nRobotCount + m_leftPosX2;
 
         m_robotRed.SetWorldPosition(offS2,m_pPrPosY);
 
@@ -147,17 +147,17 @@ class SystemSet : IGameUI<SystemSet>
 
         m_musicNum.SetText(ConfigManager.m_UserData.m_nMusicVolume.ToString());
         // Volumes use the same interpolation over 0..100 instead of 0..30.
-        offS = ((m_rightPosX - m_leftPosX) / (float)100) * (float)ConfigManager.m_UserData.m_nMusicVolume + m_leftPosX;
+        offS = ((m_rightPosX - m_leftPosX) / 100) * ConfigManager.m_UserData.m_nMusicVolume + m_leftPosX;
         m_musicNum.SetWorldPosition(offS, m_mPosY);
-        offS2 = ((m_rightPosX2 - m_leftPosX2) / (float)100) * (float)ConfigManager.m_UserData.m_nMusicVolume + m_leftPosX2;
+        offS2 = ((m_rightPosX2 - m_leftPosX2) / 100) * ConfigManager.m_UserData.m_nMusicVolume + m_leftPosX2;
 
         m_musicRed.SetWorldPosition(offS2, m_mMrPosY);
 
         m_audioNum.SetText(ConfigManager.m_UserData.m_nAudioVolume.ToString());
 
-        offS = ((m_rightPosX - m_leftPosX) / (float)100) * (float)ConfigManager.m_UserData.m_nAudioVolume + m_leftPosX;
+        offS = ((m_rightPosX - m_leftPosX) / 100) * ConfigManager.m_UserData.m_nAudioVolume + m_leftPosX;
         m_audioNum.SetWorldPosition(offS, m_aPosY);
-        offS2 = ((m_rightPosX2 - m_leftPosX2) / (float)100) * (float)ConfigManager.m_UserData.m_nAudioVolume + m_leftPosX2;
+        offS2 = ((m_rightPosX2 - m_leftPosX2) / 100) * ConfigManager.m_UserData.m_nAudioVolume + m_leftPosX2;
 
         m_audioRed.SetWorldPosition(offS2, m_aArPosY);
 

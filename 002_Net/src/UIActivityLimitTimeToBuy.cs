@@ -380,7 +380,7 @@ internal class UIActivityLimitTimeToBuy : IGameUI<UIActivityLimitTimeToBuy>
 
         // Progress is bought / (bought + remaining), clamped to 1. For example, 3 bought and 7
         // left gives 0.3. When both are 0 this is NaN, which the clamp does not catch.
-        float value = (float)data.m_haveBuyNum / ((float)data.m_leftBuyNum + (float)data.m_haveBuyNum);
+        float value = data.m_haveBuyNum / ((float)data.m_leftBuyNum + data.m_haveBuyNum);
         if (value > 1)
         {
             value = 1f;

@@ -307,7 +307,7 @@ class UIAnimalsBossInfo : IGameUI<UIAnimalsBossInfo>
         m_hpText.SetText(m_bossInfo.m_curhp.ToString() + "/" + m_bossInfo.m_maxhp.ToString());
         // With m_maxhp 0 this gives NaN or infinity; tiny positive values are snapped to 0 so the
         // bar shows empty.
-        float progress = (float)m_bossInfo.m_curhp / (float)m_bossInfo.m_maxhp;
+        float progress = (float)m_bossInfo.m_curhp / m_bossInfo.m_maxhp;
         if (progress < 0.000001f)
         {
             progress = 0f;

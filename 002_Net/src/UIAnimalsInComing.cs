@@ -271,7 +271,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
         moneyTypes.Add(UIMoneyInfoList.MoneyType.E_DIAMOND);
         // The money bar is parented to this panel so it is drawn and removed with it. The last two
         // arguments are its position.
-        IGameUI<UIMoneyInfoList>.Instance(true).ShowMoneyInfo(moneyTypes, (float)320, (float)0);
+        IGameUI<UIMoneyInfoList>.Instance(true).ShowMoneyInfo(moneyTypes, 320, 0);
         IGameUI<UIMoneyInfoList>.Instance(false).SetParentPanel(m_uiPanel);
         // Scale 0 starts the ranking panel in the hidden position.
         ShowOrHidePaiHangDir(0.0f);
@@ -326,13 +326,13 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                         if (progree <= 0)
                         {
                             progree = 0;
-                            leftText.SetText((string)StringManager.GetString("YISHOULAIXI_TAOPAOTIPS"));
+                            leftText.SetText(StringManager.GetString("YISHOULAIXI_TAOPAOTIPS"));
                         }
                         else
                         {
                             string progreeStr = GameCommon.GetTimeStringByNum(progree, 0, true);
                             string textColor = progree > 600 ? GameCommon.GetQualityColor(2) : GameCommon.GetQualityColor(6);
-                            leftText.SetText(textColor + (string)StringManager.GetString("TAOPAOSHIJIAN") + progreeStr);
+                            leftText.SetText(textColor + StringManager.GetString("TAOPAOSHIJIAN") + progreeStr);
                         }
 
                     }
@@ -614,7 +614,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                     {
                         continue;
                     }
-                    killedText.SetText((string)StringManager.GetString("ANIMALSINCOMMING_44"));
+                    killedText.SetText(StringManager.GetString("ANIMALSINCOMMING_44"));
                     // Slots are filled left to right, so slot (row i, column j) shows list entry
                     // i*3+j. Slots past the end of the list are hidden.
                     int index = i * 3 + j;
@@ -631,7 +631,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                                 rollIndex = i;
                             }
                             
-                            float curPercent = (float)info.m_curhp / (float)info.m_maxhp;
+                            float curPercent = (float)info.m_curhp / info.m_maxhp;
                             if (curPercent <= 0)
                             {
                                 curPercent = 0;
@@ -710,7 +710,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                                 progree = UIAnimalsBossInfo.m_bossLeaveTimeCount[boss.m_color] - progree;
                                 string progreeStr = GameCommon.GetTimeStringByNum(progree, 0, true);
                                 string textColor = progree > 600 ? GameCommon.GetQualityColor(2) : GameCommon.GetQualityColor(6);
-                                left.SetText(textColor +  (string)StringManager.GetString("TAOPAOSHIJIAN") + progreeStr);
+                                left.SetText(textColor +  StringManager.GetString("TAOPAOSHIJIAN") + progreeStr);
                             }
                             left.m_UserData = info;
                             m_showLeftTime.Add(left);
@@ -780,7 +780,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
         m_monsterListUi.AdjustSize();
         // The slider is set to one element's share of the total size times the selected row. For
         // example, a size of 900 over 3 elements gives 300 each, so row 2 sets 600.
-        float del = (float)m_monsterListUi.m_fElementSize / (float)m_monsterListUi.m_ListElement.Count;
+        float del = m_monsterListUi.m_fElementSize / m_monsterListUi.m_ListElement.Count;
         m_monsterListUi.m_Scroll.SetSlider(rollIndex * del);
         JudgeFenXiang();
         UIMeshBuilder.AddBuildMesh(m_uiPanel);
@@ -808,7 +808,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
             }
             if (progree < 1)
             {
-                TipsManage.ShowTips((String)StringManager.GetString("YISHOULAIXI_TAOPAOTIPS"), 2.0f, false);
+                TipsManage.ShowTips(StringManager.GetString("YISHOULAIXI_TAOPAOTIPS"), 2.0f, false);
                 return;
             }
         }
@@ -938,7 +938,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                 int modelIndex = GetModelIndex(i);
                 if (modelIndex >= 0 && modelIndex < m_listBlood.Count && modelIndex < m_listObj3D.Count)
                 {
-                    curPercent = (float)UIAnimalsBattleManager.m_monsterlist[i].m_curhp / (float)UIAnimalsBattleManager.m_monsterlist[i].m_maxhp;
+                    curPercent = (float)UIAnimalsBattleManager.m_monsterlist[i].m_curhp / UIAnimalsBattleManager.m_monsterlist[i].m_maxhp;
                     if (curPercent <= 0)
                     {
                         curPercent = 0;
@@ -971,7 +971,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
             }
             else
             {
-                curPercent = (float)UIAnimalsBattleManager.m_monsterlist[i].m_curhp / (float)UIAnimalsBattleManager.m_monsterlist[i].m_maxhp;
+                curPercent = (float)UIAnimalsBattleManager.m_monsterlist[i].m_curhp / UIAnimalsBattleManager.m_monsterlist[i].m_maxhp;
                 if (curPercent > 0)
                 {
                     isLivelive = true;
@@ -1026,7 +1026,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                 Network.Send(monterShare);
                 if (FriendManager.GetFriendGroup(1).Count < 1)
                 {
-                    TipsManage.ShowTips((string)StringManager.GetString("HAVENOFRINDS"), 2.0f, false);
+                    TipsManage.ShowTips(StringManager.GetString("HAVENOFRINDS"), 2.0f, false);
                 }
                 return;
             }
@@ -1056,7 +1056,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
                     Network.Send(monterShare);
                     if (FriendManager.GetFriendGroup(1).Count < 1)
                     {
-                        TipsManage.ShowTips((string)StringManager.GetString("HAVENOFRINDS"), 2.0f, false);
+                        TipsManage.ShowTips(StringManager.GetString("HAVENOFRINDS"), 2.0f, false);
                     }
                 }
                 break;
@@ -1209,7 +1209,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
 	            UIText name = (UIText)e.m_Collection.GetObject("name", UIObject.UIObjectType.Text);
 	            if( name != null)
 				{
-	                name.SetText(GameCommon.GetQualityColor((uint)(sortInfo.color)) + sortInfo.name);
+	                name.SetText(GameCommon.GetQualityColor((sortInfo.color)) + sortInfo.name);
 	            }
 				UIButton buttonCheck = (UIButton)e.m_Collection.GetObject("check", UIObject.UIObjectType.Button);
 				if( buttonCheck != null)

@@ -173,7 +173,7 @@ class UIAnimalsInComingAwards : IGameUI<UIAnimalsInComingAwards>
         }
         // When AllNum is zero this divides zero by zero, so the value is NaN rather than 0; the
         // clamp below only caps values above 1.
-        float value = (float)HaveNum / (float)AllNum;
+        float value = (float)HaveNum / AllNum;
         if (value > 1.0f)
         {
             value = 1.0f;

@@ -333,7 +333,7 @@ class UIAnimalsWorldBoss : IGameUI<UIAnimalsWorldBoss>
             m_bossName.SetText(GameCommon.GetQualityColor(2) + AnimalsWorldBossManage.m_upinfolist[0].monsterName + " " + string.Format(StringManager.GetString("LEVEL_JI"), AnimalsWorldBossManage.m_upinfolist[0].level));
             // Both values are cast to float before dividing, so integer division cannot truncate
             // the ratio. For example, 500 / 2000 gives 0.25.
-            float tphp = (float)AnimalsWorldBossManage.m_upinfolist[0].curhp / (float)AnimalsWorldBossManage.m_upinfolist[0].maxhp;
+            float tphp = (float)AnimalsWorldBossManage.m_upinfolist[0].curhp / AnimalsWorldBossManage.m_upinfolist[0].maxhp;
             // A ratio below one millionth is forced to exactly 0, so a nearly dead boss shows an
             // empty bar. For example, curhp 1 of maxhp 2,000,000 gives 0.0000005, which is shown
             // as 0.

@@ -187,7 +187,7 @@ class UIAnimalsWorldBossAwards:IGameUI<UIAnimalsWorldBossAwards>
                                 {
                                     // Tab 0 and tab 1 use different requirement wording; the
                                     // format fills in the needed value.
-                                    string tips = ((int)award_type == 0) ? StringManager.GetString("WORLDBOSS_16") : StringManager.GetString("WORLDBOSS_17");
+                                    string tips = (award_type == 0) ? StringManager.GetString("WORLDBOSS_16") : StringManager.GetString("WORLDBOSS_17");
 
                                     strName = string.Format(tips, info.m_awardNeed[d]);
                                     txt.SetText(strName);

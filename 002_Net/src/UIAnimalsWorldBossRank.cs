@@ -242,7 +242,7 @@ internal class UIAnimalsWorldBossRank : IGameUI<UIAnimalsWorldBossRank>
             // template 3 with the rank number as text.
             if (i < 3)
             {
-                pItem = m_listPlayers.AddLine((int)2, false, true);
+                pItem = m_listPlayers.AddLine(2, false, true);
                 istr = "level_image";
                 UIImage imagelevel = (UIImage)pItem.m_Collection.GetObject(istr, UIObject.UIObjectType.Image);
                 if (imagelevel != null)
@@ -263,7 +263,7 @@ internal class UIAnimalsWorldBossRank : IGameUI<UIAnimalsWorldBossRank>
             }
             else
             {
-                pItem = m_listPlayers.AddLine((int)3, false, true);
+                pItem = m_listPlayers.AddLine(3, false, true);
                 istr = "paihang";
                 UIText stext = (UIText)pItem.m_Collection.GetObject(istr, UIObject.UIObjectType.Text);
                 if(stext != null)
@@ -414,7 +414,7 @@ internal class UIAnimalsWorldBossRank : IGameUI<UIAnimalsWorldBossRank>
                     // 1.
                     if(i < 3)
                     {
-                        pItem = m_listPlayers.AddLine((int)0, false, true);
+                        pItem = m_listPlayers.AddLine(0, false, true);
                         istr = "level_image";
                         UIImage imagelevel = (UIImage)pItem.m_Collection.GetObject(istr, UIObject.UIObjectType.Image);
                         if (imagelevel != null)
@@ -430,7 +430,7 @@ internal class UIAnimalsWorldBossRank : IGameUI<UIAnimalsWorldBossRank>
                     }
                     else
                     {
-                        pItem = m_listPlayers.AddLine((int)1, false, true);
+                        pItem = m_listPlayers.AddLine(1, false, true);
                         istr = "paihang";
                         UIText stext = (UIText)pItem.m_Collection.GetObject(istr, UIObject.UIObjectType.Text);
                         if(stext != null)

@@ -585,7 +585,7 @@ internal class UIArena : IGameUI<UIArena>
 			for(int j = 0; j < 6; ++j)
 			{
 				//----头像模型
-				UIObject obj = (UIObject)element.m_Collection.GetObject("partner3d_" + j, UIObject.UIObjectType.Object3D);
+				UIObject obj = element.m_Collection.GetObject("partner3d_" + j, UIObject.UIObjectType.Object3D);
 				if(obj != null && obj.m_UserData != null)
 				{
 					ArenaPlayerInfo info = (ArenaPlayerInfo)obj.m_UserData;

@@ -131,16 +131,16 @@ class UIArenaRank : IGameUI<UIArenaRank>
             {
                 data = m_RankPlayers[i];
 
-                element = m_listPlayers.AddLine((int)(0));
+                element = m_listPlayers.AddLine(0);
 
                 element.m_Collection.SetCallBack("btn_info", OnClickView, UIObject.UIObjectType.TypeMax);
                 element.m_UserData = data.playerid;
 
                 icon = (UIIcon)element.m_Collection.GetObject("icon_partner", UIObject.UIObjectType.Icon);
-                icon.Load(data.icon.ToString(), (uint)data.color, Item.ItemType.Partner);
+                icon.Load(data.icon.ToString(), data.color, Item.ItemType.Partner);
                 text = (UIText)element.m_Collection.GetObject("txt_name", UIObject.UIObjectType.Text);
                 {
-                    text.SetText(GameCommon.GetQualityColor(data.name, (uint)data.color));
+                    text.SetText(GameCommon.GetQualityColor(data.name, data.color));
                 }
                 text = (UIText)element.m_Collection.GetObject("txt_level", UIObject.UIObjectType.Text);
                 text.SetText(data.level.ToString());
@@ -177,7 +177,7 @@ class UIArenaRank : IGameUI<UIArenaRank>
                 text.SetText(data.power.ToString());
 
                 // 奖励
-                ArenaConfig.ArenaReward tmpReward = ArenaConfig.GetArenaReward((uint)data.value);
+                ArenaConfig.ArenaReward tmpReward = ArenaConfig.GetArenaReward(data.value);
                 // Each reward string is split on '-' and its third part is shown, so it must have
                 // at least three parts. A row's reward is looked up by its value field, and when no
                 // bracket matches, the row's reward texts are left unset.

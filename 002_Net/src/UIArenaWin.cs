@@ -300,7 +300,7 @@ class UIArenaWin : IGameUI<UIArenaWin>
         int nextExp = LevelExp.GetLevelExp((int)(level + 1), 0);
         if (nRealExp < nextExp)
         {
-            m_proExp.SetValue((float)nRealExp / (float)nextExp);
+            m_proExp.SetValue((float)nRealExp / nextExp);
         }
         else
         {

@@ -543,7 +543,7 @@ class UIBattleFanPai : IGameUI<UIBattleFanPai>
                             tmplevel = RoleInfo.m_uLevel - (RoleInfo.m_uLevel % 10) + 100000u;
                         }
                         float rand = (UnityEngine.Random.Range(8000, 15000)) / 10000f;
-                        count = (UInt32)((Math.Pow((double)tmplevel, 0.95) * 28 * rand + tmplevel * 5));
+                        count = (UInt32)((Math.Pow(tmplevel, 0.95) * 28 * rand + tmplevel * 5));
                     }
                     Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, targetType);
                     if (item != null)
@@ -628,7 +628,7 @@ class UIBattleFanPai : IGameUI<UIBattleFanPai>
                         // Unlike showCardInfo1, this uses no battle-type offset.
                         UInt32 tmplevel = RoleInfo.m_uLevel - (RoleInfo.m_uLevel % 10);
                         float rand = (UnityEngine.Random.Range(8000, 15000)) / 10000f;
-                        count = (UInt32)((Math.Pow((double)tmplevel, 0.95) * 28 * rand + tmplevel * 5));
+                        count = (UInt32)((Math.Pow(tmplevel, 0.95) * 28 * rand + tmplevel * 5));
                     }
                     Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, targetType);
                     if (item != null)

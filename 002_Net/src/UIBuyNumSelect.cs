@@ -167,7 +167,7 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
         m_txt_cost_money1.SetText((m_unitPrice * m_buy_Num).ToString());
         // The cost turns red (0xffff0000) when it exceeds the diamond balance and stays white
         // otherwise. The same rule is used in cutNumber and in the Show* methods.
-        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? (uint)0xffff0000 : (uint)0xffffffff);
+        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? 0xffff0000 : 0xffffffff);
     }
 
     /// <summary>
@@ -183,7 +183,7 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
         }
         m_txt_num.SetText(m_buy_Num.ToString());
         m_txt_cost_money1.SetText((m_unitPrice * m_buy_Num).ToString());
-        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? (uint)0xffff0000 : (uint)0xffffffff);
+        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? 0xffff0000 : 0xffffffff);
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
         // This uses the uint parameter, while the colour test on the next line uses the int field;
         // both multiply by the current quantity.
         m_txt_cost_money1.SetText((unitPrice * m_buy_Num).ToString());
-        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? (uint)0xffff0000 : (uint)0xffffffff);
+        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? 0xffff0000 : 0xffffffff);
 
         string _HaveNum = "0";
         uint type = RewardType;
@@ -267,7 +267,7 @@ class UIBuyNumSelect : IGameUI<UIBuyNumSelect>
         txt_left_times.SetText(StringManager.GetString("ITEM_LEFTTIMES") + leftNum.ToString());
 
         m_txt_cost_money1.SetText((unitPrice * m_buy_Num).ToString());
-        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? (uint)0xffff0000 : (uint)0xffffffff);
+        m_txt_cost_money1.SetDefaultColor(m_unitPrice * m_buy_Num > RoleInfo.m_uDiamond ? 0xffff0000 : 0xffffffff);
 
         string _HaveNum = "0";
         uint type = RewardType;

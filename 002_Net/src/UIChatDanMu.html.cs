@@ -208,7 +208,7 @@ internal class UIChatDanMu : IGameUI<UIChatDanMu>
             + "&" + m_edit.m_strInput.Trim();
         // Channel 13 carries these scrolling comments; the colour id is cast to a byte, so it must
         // stay below 256.
-        Network.Send(new CS_ChatRequest() { channeltype = 13u, chatstring = str, colorid = (byte)ChatManage.m_colorDanMu });
+        Network.Send(new CS_ChatRequest() { channeltype = 13u, chatstring = str, colorid = ChatManage.m_colorDanMu });
     }
 
     internal void ShendChatInfoResult(ChatInfo info)
@@ -497,7 +497,7 @@ internal class ItemFabaoConfigDetailMain : IGameUI<ItemFabaoConfigDetailMain>
 
     internal void addDetailUI(EFabaoType type, IGameUIController pUI)
     {
-        if (m_ListGameUI[type] == (object)pUI)
+        if (m_ListGameUI[type] == pUI)
         {
             m_ListGameUI.Remove(type);
         }

@@ -62,7 +62,7 @@ class UIChatImage : IGameUI<UIChatImage>
         
         m_maxImageCount = FaceAnim.m_FaceAnim.Length;
         // Rounds up to whole rows of 8. For example, 20 faces give 3 rows.
-        int totleLine = m_maxImageCount % 8 == 0 ? (int)m_maxImageCount / 8 : (int)m_maxImageCount / 8 + 1;
+        int totleLine = m_maxImageCount % 8 == 0 ? m_maxImageCount / 8 : m_maxImageCount / 8 + 1;
         for (int i = 0; i < totleLine; i++)
         {
             UIList.Element line = m_list.AddLine(0);

@@ -144,8 +144,8 @@ class UIChatPlayerInfo : IGameUI<UIChatPlayerInfo>
 
 	void show(SuggistOne data)
 	{
-		m_player_icon.Load(data.icon.ToString(), (uint)data.color, Item.ItemType.Partner);
-		m_playerName.SetText(GameCommon.GetQualityColor((uint)data.color) + data.name);
+		m_player_icon.Load(data.icon.ToString(), data.color, Item.ItemType.Partner);
+		m_playerName.SetText(GameCommon.GetQualityColor(data.color) + data.name);
 		m_playerLev.SetText("LV." + data.level);
 		m_playerFire.SetText(data.battlevar.ToString());
 		if(data.faction.Length > 0)

@@ -112,12 +112,12 @@ internal class UICommonChat : IGameUI<UICommonChat>
                 if (m_waittingTime == 0)
                 {
                     textSend.SetText(StringManager.GetString("MAINBOTTOM_SEND"));
-                    btnSend.SetState((int)UIButton.ENUM_BUTTON_STATE.FOCUSED);
+                    btnSend.SetState(UIButton.ENUM_BUTTON_STATE.FOCUSED);
                 }
                 else
                 {
                     textSend.SetText(m_waittingTime.ToString());
-                    btnSend.SetState((int)UIButton.ENUM_BUTTON_STATE.DISABLED);
+                    btnSend.SetState(UIButton.ENUM_BUTTON_STATE.DISABLED);
                 }
             }
         }
@@ -164,12 +164,12 @@ internal class UICommonChat : IGameUI<UICommonChat>
                 if (m_waittingRecordTime == 0)
                 {
                     m_leftTimeText.SetText("");
-                    m_recordingBtn.SetState((int)UIButton.ENUM_BUTTON_STATE.FOCUSED);
+                    m_recordingBtn.SetState(UIButton.ENUM_BUTTON_STATE.FOCUSED);
                 }
                 else
                 {
                     m_leftTimeText.SetText(lefTime + "S");
-                    m_recordingBtn.SetState((int)UIButton.ENUM_BUTTON_STATE.DISABLED);
+                    m_recordingBtn.SetState(UIButton.ENUM_BUTTON_STATE.DISABLED);
                 }
             }
 
@@ -560,12 +560,12 @@ internal class UICommonChat : IGameUI<UICommonChat>
                     if (m_waittingTime == 0)
                     {
                         text.SetText(StringManager.GetString("MAINBOTTOM_SEND"));
-                        button.SetState((int)UIButton.ENUM_BUTTON_STATE.FOCUSED);
+                        button.SetState(UIButton.ENUM_BUTTON_STATE.FOCUSED);
                     }
                     else
                     {
                         text.SetText(m_waittingTime.ToString());
-                        button.SetState((int)UIButton.ENUM_BUTTON_STATE.DISABLED);
+                        button.SetState(UIButton.ENUM_BUTTON_STATE.DISABLED);
                     }
                 }
                 break;
@@ -608,12 +608,12 @@ internal class UICommonChat : IGameUI<UICommonChat>
                     if (m_waittingTime == 0)
                     {
                         text.SetText(StringManager.GetString("MAINBOTTOM_SEND"));
-                        button.SetState((int)UIButton.ENUM_BUTTON_STATE.FOCUSED);
+                        button.SetState(UIButton.ENUM_BUTTON_STATE.FOCUSED);
                     }
                     else
                     {
                         text.SetText(m_waittingTime.ToString());
-                        button.SetState((int)UIButton.ENUM_BUTTON_STATE.DISABLED);
+                        button.SetState(UIButton.ENUM_BUTTON_STATE.DISABLED);
                     }
 
                     UIButton btnClose = (UIButton)element.m_Collection.GetObject("close", UIObject.UIObjectType.Button);
@@ -763,12 +763,12 @@ internal class UICommonChat : IGameUI<UICommonChat>
         if (m_waittingTime == 0)
         {
             text.SetText(StringManager.GetString("MAINBOTTOM_SEND"));
-            button.SetState((int)UIButton.ENUM_BUTTON_STATE.FOCUSED);
+            button.SetState(UIButton.ENUM_BUTTON_STATE.FOCUSED);
         }
         else
         {
             text.SetText(m_waittingTime.ToString());
-            button.SetState((int)UIButton.ENUM_BUTTON_STATE.DISABLED);
+            button.SetState(UIButton.ENUM_BUTTON_STATE.DISABLED);
         }
     }
 

@@ -124,7 +124,7 @@ class UICrystal : IGameUI<UICrystal>
         }
         else
         {
-            m_canjuan = (UInt32)item.m_uCount;
+            m_canjuan = item.m_uCount;
         }
         // The player's level value is kept as m_needPlayerLevel, and it is what the upgrade
         // request sends. m_playerGetSgz is repurposed on the next lines to hold the id of the last
@@ -398,8 +398,8 @@ class UICrystal : IGameUI<UICrystal>
         // fromIdx and toIdx are the row numbers at the top and bottom edges of the view. A
         // selection at or above the top is scrolled to the top. One below the bottom is scrolled
         // so that it is the fourth visible row.
-        int fromIdx = (int)currValue / listElementSize;
-        int toIdx = (int)(currValue + listSize) / listElementSize;
+        int fromIdx = currValue / listElementSize;
+        int toIdx = (currValue + listSize) / listElementSize;
         if (idx <= fromIdx)
         {
            currvalue = (idx - 1) * listElementSize;
@@ -1114,11 +1114,11 @@ class UICrystal : IGameUI<UICrystal>
             string[] getInfo1 = temp[0].Split('-');
             if (getInfo1.Length >= 3)
             {
-                up.selectpos = (UInt32)1;
+                up.selectpos = 1;
             }
             else
             {
-                up.selectpos = (UInt32)0;
+                up.selectpos = 0;
             }
             Network.Send(up);
         } 
@@ -1222,7 +1222,7 @@ class UICrystal : IGameUI<UICrystal>
                 }
                 else
                 {
-                    m_canjuan = (UInt32)item.m_uCount;
+                    m_canjuan = item.m_uCount;
                 }
                 UICryManager.ConfigCrystal ConfigCrystal2 = UICryManager.getCrystalDataById(m_playerGetSgz + 1);
                 if (ConfigCrystal2 != null)

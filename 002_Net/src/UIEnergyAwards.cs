@@ -132,7 +132,7 @@ class UIEnergyAwards : IGameUI<UIEnergyAwards>
         int canGetTimes = EnergyManage.GetCanGetTimes();
         // Ratio is capped at 1 when claims exceed the allowed count; a zero canGetTimes gives NaN
         // or infinity, not a capped value.
-        float process = (float)getTimes / (float)canGetTimes;
+        float process = (float)getTimes / canGetTimes;
         if (process > 1f)
         {
             process = 1f;

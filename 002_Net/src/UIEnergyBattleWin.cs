@@ -224,7 +224,7 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
             // level and experience.
             if (uMax > 1)
             {
-                float fAddProgressExp = (float)uMax * GameRoot.m_fTimeSinceLastFrame * 2.0f;
+                float fAddProgressExp = uMax * GameRoot.m_fTimeSinceLastFrame * 2.0f;
 
                 if (fAddProgressExp > m_fAddExp)
                 {
@@ -259,7 +259,7 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
             uMax = (uint)LevelExp.GetLevelExp((int)(uLevel + 1), 0);
             if (uExp < uMax)
             {
-                m_uiProgress.SetValue((float)uExp / (float)uMax);
+                m_uiProgress.SetValue((float)uExp / uMax);
             }
             else
             {
@@ -270,7 +270,7 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
         {
             // The counter reaches its target in about NUM_ANIM_TIME seconds, e.g. 300 exp rises
             // 300 per second.
-            float fScale = (float)m_uTargetExp / NUM_ANIM_TIME;
+            float fScale = m_uTargetExp / NUM_ANIM_TIME;
             float fAdd = fScale * GameRoot.m_fTimeSinceLastFrame;
             // A zero-length frame would stall the counter, so it always moves by at least 1.
             if (fAdd == 0)
@@ -288,7 +288,7 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
         }
         if (m_uTargetCoin != 0)
         {
-            float fScale = (float)m_uTargetCoin / NUM_ANIM_TIME;
+            float fScale = m_uTargetCoin / NUM_ANIM_TIME;
             float fAdd = fScale * GameRoot.m_fTimeSinceLastFrame;
             if (fAdd == 0)
             {
@@ -441,7 +441,7 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
         m_txtMoney2.SetText("0");
 
         m_uProgressLevel = RoleInfo.m_uLevel;
-        m_fAddExp = (float)uExp;
+        m_fAddExp = uExp;
         uint uTotal = RoleInfo.m_uExp;
         // Each pass takes the current level's experience from uExp and steps down a level,
         // stopping at level 0 or on a zero level cost.
@@ -462,6 +462,6 @@ class UIEnergyBattleWin : IGameUI<UIEnergyBattleWin>
         {
             uTotal -= uExp;
         }
-        m_fProgressExp = (float)uTotal;
+        m_fProgressExp = uTotal;
     }
 }

@@ -114,7 +114,7 @@ internal class UIEquipAdvance : IGameUI<UIEquipAdvance> {
 
     // 点击添加按钮处理
     private void OnClickAdd() {
-        var formationManagerData = FormationManager.GetFormationPosData((int)this.m_nIndex);
+        var formationManagerData = FormationManager.GetFormationPosData(this.m_nIndex);
         if(formationManagerData != null) {
             if (formationManagerData != null) {
                 for (int i = 0; i < formationManagerData.m_PosDataList.Count; i++) {
@@ -224,7 +224,7 @@ internal class UIEquipAdvance : IGameUI<UIEquipAdvance> {
     // 查看属性按钮处理
     private void OnClickView() {
         // Assumes an equip is shown; the view button is visible only when one is.
-        IGameUI<UIEquipAdvanceAttr>.Instance().ShowAttr(m_Item.m_Config.m_uID, m_Item.m_uRedlv, (uint)MAX_LEVEL);
+        IGameUI<UIEquipAdvanceAttr>.Instance().ShowAttr(m_Item.m_Config.m_uID, m_Item.m_uRedlv, MAX_LEVEL);
     }
 
     // 向左按钮处理
@@ -232,7 +232,7 @@ internal class UIEquipAdvance : IGameUI<UIEquipAdvance> {
         // Left is allowed from index 1..5; the index moves only when the neighbour has that slot
         // type.
         if (m_nIndex > 0 && m_nIndex< 6) {
-            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex - 1);
+            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex - 1);
             if (data != null) {
                 for (int i = 0; i < data.m_PosDataList.Count; i++) {
                     if (data.m_PosDataList[i].m_type == m_EquipPosType) {
@@ -250,7 +250,7 @@ internal class UIEquipAdvance : IGameUI<UIEquipAdvance> {
     private void OnClickRight() {
         // Right is allowed from index 0..4.
         if (m_nIndex >= 0 && m_nIndex < 5) {
-            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex + 1);
+            FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex + 1);
             if (data != null) {
                 for (int i = 0; i < data.m_PosDataList.Count; i++) {
                     if (data.m_PosDataList[i].m_type == m_EquipPosType) {
@@ -661,7 +661,7 @@ internal class UIEquipAdvance : IGameUI<UIEquipAdvance> {
             data = FormationManager.GetEquipPlayerFormationData(m_Item.m_uuid);
         else {
             if (m_nIndex >= 0 && m_nIndex < 6)
-                data = FormationManager.GetFormationPosData((int)m_nIndex);
+                data = FormationManager.GetFormationPosData(m_nIndex);
         }
         if (data != null) {
             // The formation index appears to be 1-based while m_nIndex is 0-based; the left and
@@ -742,7 +742,7 @@ internal class UIEquipAdvance : IGameUI<UIEquipAdvance> {
     }
 
     private void OnPartnerChange() {
-        FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData((int)m_nIndex);
+        FormationManager.PlayerFormationData data = FormationManager.GetFormationPosData(m_nIndex);
         if (data != null) {
             for (int i = 0; i < data.m_PosDataList.Count; i++) {
                 // Does nothing until an empty slot has been picked through ListOnIconEmptyClick.

@@ -95,7 +95,7 @@ internal class UIFaBaoAdvance : IGameUI<UIFaBaoAdvance>
 
         m_effectSuccess = m_uiPanel.GetObject("effect_success") as UIObject3D;
         m_effectFailed = m_uiPanel.GetObject("effect_failed") as UIObject3D;
-        m_vStartPos = new Vector2((float)m_effectSuccess.m_fInitX, (float)m_effectSuccess.m_fInitY);
+        m_vStartPos = new Vector2(m_effectSuccess.m_fInitX, m_effectSuccess.m_fInitY);
 
         m_listPoints = m_uiPanel.GetObject("list_points") as UIList;
         m_listPoints.m_bRollEnable = false;
@@ -241,7 +241,7 @@ internal class UIFaBaoAdvance : IGameUI<UIFaBaoAdvance>
             // fSuccessTime / SUCCESS_ANIM_TIME runs from 1 down to 0. GetFlyAnim returns vStart at
             // 1 and vEnd at 0, so the effect flies from its start position to the target point.
             Vector2 flyPos = GetFlyAnim(m_vStartPos, m_vTargetPos, m_fSuccessTime / SUCCESS_ANIM_TIME);
-            m_effectSuccess.SetPosition((float)flyPos.x, (float)flyPos.y);
+            m_effectSuccess.SetPosition(flyPos.x, flyPos.y);
 
             // When the flight ends, the item is fetched again by uuid so the screen shows the data
             // updated after the upgrade. The effect is then put back at its initial position for
@@ -251,7 +251,7 @@ internal class UIFaBaoAdvance : IGameUI<UIFaBaoAdvance>
                 RoleItem.FabaoItem item = RoleItem.GetPlayerFaBao(m_Item.m_uuid);
                 ShowFaBao(item);
                 m_effectSuccess.Destroy();
-                m_effectSuccess.SetPosition((float)m_effectSuccess.m_fInitX, (float)m_effectSuccess.m_fInitY);
+                m_effectSuccess.SetPosition(m_effectSuccess.m_fInitX, m_effectSuccess.m_fInitY);
             }
         }
     }

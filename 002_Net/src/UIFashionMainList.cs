@@ -358,11 +358,11 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
             float depth = 0f;
             if (worldPosition.x <= this.m_BasePosX[this.m_destXIdx])
             {
-                depth = (float)(this.m_listSprite.Count - 1 - i) * 0.1f + 0.1f + this.m_baseDepth;
+                depth = (this.m_listSprite.Count - 1 - i) * 0.1f + 0.1f + this.m_baseDepth;
             }
             else if (worldPosition.x > this.m_BasePosX[this.m_destXIdx])
             {
-                depth = (float)i * 0.1f + 0.1f + this.m_baseDepth;
+                depth = i * 0.1f + 0.1f + this.m_baseDepth;
             }
             this.m_listSprite[i].m_fDepth = UIObjectRender.GetUICameraDepth(depth);
             List<UIObject> fakeElement = this.GetFakeElement(this.m_listSprite[i]);
@@ -830,7 +830,7 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
         objBasePos.m_baseHeight = obj.m_fHeight;
         if (obj is UIText)
         {
-            objBasePos.m_baseFontSize = (float)(obj as UIText).m_uFontSize;
+            objBasePos.m_baseFontSize = (obj as UIText).m_uFontSize;
         }
         if (obj is UIObject3D)
         {
@@ -870,12 +870,12 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                 if (fakeObj is UIText)
                 {
                     // Font size is rounded to whole points, so small scales can round to 0.
-                    float fontSize = (float)objBasePos.m_baseFontSize * fScale;
+                    float fontSize = objBasePos.m_baseFontSize * fScale;
                     (fakeObj as UIText).SetFontSize((uint)Mathf.RoundToInt(fontSize));
                 }
                 else if (fakeObj is UIObject3D)
                 {
-                    float objScale = (float)objBasePos.m_baseScale * fScale;
+                    float objScale = objBasePos.m_baseScale * fScale;
                     (fakeObj as UIObject3D).SetScale(objScale);
                 }
                 else

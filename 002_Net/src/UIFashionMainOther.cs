@@ -119,7 +119,7 @@ internal class UIFashionMainOther : IGameUI<UIFashionMainOther>
         // Flags that this screen started the battle show. OnCreate clears the flag when the screen
         // is built again.
         FashionManager.M_ISFASHIONBATTLED = true;
-        Network.Send(new CS_BattleShow { id = m_baseData.m_nDefinID, showtype = (uint)2 });
+        Network.Send(new CS_BattleShow { id = m_baseData.m_nDefinID, showtype = 2 });
     }
 
     void VisibleAllDownUI(bool show)

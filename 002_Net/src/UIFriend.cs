@@ -249,7 +249,7 @@ class UIFriend : IGameUI<UIFriend>
         // Other tabs recompute it when shown.
         if (EFriendTab.E_ENERGY == m_eCurTab && m_btnOneKeyGet.m_bVisible)
         {
-            bool bCan = RoleInfo.m_uEnergy < (uint)m_EnergyConfig.m_uOverLimit;
+            bool bCan = RoleInfo.m_uEnergy < m_EnergyConfig.m_uOverLimit;
             m_btnOneKeyGet.SetState(bCan ? 0 : 2);
             m_uiPanel.SetObjectVisible("txt_energy_max", m_btnOneKeyGet.m_bVisible && !bCan);
         }
@@ -325,7 +325,7 @@ class UIFriend : IGameUI<UIFriend>
             // State 2 marks the selected tab, and state 0 marks the others. The selected tab label
             // is also drawn brighter and at 1.2 times scale.
             m_btnTabs[i].SetState(i == (int)m_eCurTab ? 2 : 0);
-            m_txtTabs[i].SetDefaultColor((uint)((i == (int)m_eCurTab) ? 0xffFFF5DB : 0xffD6D1CB));
+            m_txtTabs[i].SetDefaultColor(((i == (int)m_eCurTab) ? 0xffFFF5DB : 0xffD6D1CB));
             m_txtTabs[i].SetFontScale(i == (int)m_eCurTab ? 1.2f : 1.0f);
         }
                 
@@ -447,8 +447,8 @@ class UIFriend : IGameUI<UIFriend>
             }
 
             // 填充数据                     
-            iconPartner.Load(one.icon.ToString(), (uint)one.color, Item.ItemType.Partner, 0);
-            txtName.SetText(GameCommon.GetQualityColor(one.name, (uint)one.color));
+            iconPartner.Load(one.icon.ToString(), one.color, Item.ItemType.Partner, 0);
+            txtName.SetText(GameCommon.GetQualityColor(one.name, one.color));
             txtLeaveTime.SetText(FriendManager.GetLeaveTime((uint)one.offlinetime));
             txtPower.SetText(GameCommon.changeWan(one.battlevar, 100));
             string name = one.factionname == "" ? StringManager.GetString("GUILD_TIP13") : one.factionname;
@@ -698,8 +698,8 @@ class UIFriend : IGameUI<UIFriend>
             }
 
             // 填充数据                     
-            iconPartner.Load(one.icon.ToString(), (uint)one.color, Item.ItemType.Partner, 0);
-            txtName.SetText(GameCommon.GetQualityColor(one.name, (uint)one.color));
+            iconPartner.Load(one.icon.ToString(), one.color, Item.ItemType.Partner, 0);
+            txtName.SetText(GameCommon.GetQualityColor(one.name, one.color));
             txtLeaveTime.SetText(FriendManager.GetLeaveTime((uint)one.offlinetime));
             txtPower.SetText(GameCommon.changeWan(one.battlevar, 100));
             string name = one.factionname == "" ? StringManager.GetString("GUILD_TIP13") : one.factionname;
@@ -728,7 +728,7 @@ class UIFriend : IGameUI<UIFriend>
         // visible only in that case.
         if (bOn)
         {
-            bool bCan = RoleInfo.m_uEnergy < (uint)m_EnergyConfig.m_uOverLimit;
+            bool bCan = RoleInfo.m_uEnergy < m_EnergyConfig.m_uOverLimit;
             m_btnOneKeyGet.SetState(bCan ? 0 : 2);
             m_uiPanel.SetObjectVisible("txt_energy_max", m_btnOneKeyGet.m_bVisible && !bCan);
         }
@@ -746,7 +746,7 @@ class UIFriend : IGameUI<UIFriend>
         }
 
         // 是否达到上限
-        if (RoleInfo.m_uEnergy >= (uint)m_EnergyConfig.m_uOverLimit)
+        if (RoleInfo.m_uEnergy >= m_EnergyConfig.m_uOverLimit)
         {
             TipsManage.ShowTips(StringManager.GetString("FRIEND_ENERGY_ENOUGH"), 2.0f);
             return;
@@ -808,7 +808,7 @@ class UIFriend : IGameUI<UIFriend>
         }
 
         // 是否达到上限
-        if (RoleInfo.m_uEnergy >= (uint)m_EnergyConfig.m_uOverLimit)
+        if (RoleInfo.m_uEnergy >= m_EnergyConfig.m_uOverLimit)
         {
             TipsManage.ShowTips(StringManager.GetString("FRIEND_ENERGY_ENOUGH"), 2.0f);
             return;
@@ -871,8 +871,8 @@ class UIFriend : IGameUI<UIFriend>
             btnRelieve.m_pCallBack = OnClickJieChu; // 点击解除
 
             // 填充数据                     
-            iconPartner.Load(one.icon.ToString(), (uint)one.color, Item.ItemType.Partner, 0);
-            txtName.SetText(GameCommon.GetQualityColor(one.name, (uint)one.color));
+            iconPartner.Load(one.icon.ToString(), one.color, Item.ItemType.Partner, 0);
+            txtName.SetText(GameCommon.GetQualityColor(one.name, one.color));
             txtLeaveTime.SetText(FriendManager.GetLeaveTime((uint)one.offlinetime));
             txtPower.SetText(GameCommon.changeWan(one.battlevar, 100));
             string name = one.factionname == "" ? StringManager.GetString("GUILD_TIP13") : one.factionname;
@@ -903,7 +903,7 @@ class UIFriend : IGameUI<UIFriend>
         // 确定按钮
         FriendOne one = (FriendOne)m_listFriend.m_pSelectElement.m_UserData;
         string[] content = { StringManager.GetString("OK"), StringManager.GetString("CANCEL") };
-        string msg = string.Format(StringManager.GetString("FRIEND_JIECHU_BLACK"), GameCommon.GetQualityColor(one.name, (uint)one.color));
+        string msg = string.Format(StringManager.GetString("FRIEND_JIECHU_BLACK"), GameCommon.GetQualityColor(one.name, one.color));
         IGameUI<UIMessageBox>.Instance().ShowMessageBox(msg, content, CallBackSelect, "");
         // The player id is parked on the message box so that CallBackSelect can read it after the
         // player confirms.
@@ -990,8 +990,8 @@ class UIFriend : IGameUI<UIFriend>
             btnNo.m_pCallBack = OnClickNo; // 点击拒绝
 
             // 填充数据                     
-            iconPartner.Load(one.icon.ToString(), (uint)one.color, Item.ItemType.Partner, 0);
-            txtName.SetText(GameCommon.GetQualityColor(one.name, (uint)one.color));
+            iconPartner.Load(one.icon.ToString(), one.color, Item.ItemType.Partner, 0);
+            txtName.SetText(GameCommon.GetQualityColor(one.name, one.color));
             txtLeaveTime.SetText(FriendManager.GetLeaveTime((uint)one.offlinetime));
             txtPower.SetText(GameCommon.changeWan(one.battlevar, 100));
             string name = one.factionname == "" ? StringManager.GetString("GUILD_TIP13") : one.factionname;

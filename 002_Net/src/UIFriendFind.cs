@@ -183,8 +183,8 @@ class UIFiendTuiJian : IGameUI<UIFiendTuiJian>
             // know which row was pressed.
             btnAdd.m_pCallBack = OnButtonAdd;
 
-            line_icon.Load(suggestOne.icon.ToString(), (uint)suggestOne.color, Item.ItemType.Partner);
-            line_name.SetText(GameCommon.GetQualityColor(suggestOne.name, (uint)suggestOne.color));
+            line_icon.Load(suggestOne.icon.ToString(), suggestOne.color, Item.ItemType.Partner);
+            line_name.SetText(GameCommon.GetQualityColor(suggestOne.name, suggestOne.color));
             line_leaveTime.SetText(FriendManager.GetLeaveTime(suggestOne.offlinetime));
             line_power.SetText(GameCommon.changeWan(suggestOne.battlevar, 100));
             string faction = suggestOne.faction;

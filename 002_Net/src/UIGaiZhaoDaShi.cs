@@ -338,7 +338,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                                 // Progress is the item's own level over the next tier's required
                                 // level. For example, 30 against 50 gives 0.6. This can go above 1
                                 // when a single item is ahead of the slot minimum.
-                                progress.SetValue((float) equipLevel / (float) item2.m_uItemLevel);
+                                progress.SetValue((float) equipLevel / item2.m_uItemLevel);
                                 levelText.SetText(equipLevel + "/" + item2.m_uItemLevel);
                             }
                             else
@@ -367,7 +367,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                             uint fabaoLevel = (this.m_curSelType == PageType.fabaoJL) ? fabao.m_uJLlevel : fabao.m_uLevel;
                             if (item2 != null)
                             {
-                                progress.SetValue((float) fabaoLevel / (float) item2.m_uItemLevel);
+                                progress.SetValue((float) fabaoLevel / item2.m_uItemLevel);
                                 levelText.SetText(fabaoLevel + "/" + item2.m_uItemLevel);
                             }
                             else

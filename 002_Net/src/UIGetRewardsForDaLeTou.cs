@@ -47,7 +47,7 @@ class UIGetRewardsForDaLeTou
             {
                 el = list.AddLine(listItems.Count - 1);
             }
-            uint type = (uint)listItems[index].itemtype;
+            uint type = listItems[index].itemtype;
             uint id = listItems[index].id;
             uint num = listItems[index].num;
 

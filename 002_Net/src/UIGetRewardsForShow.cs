@@ -116,7 +116,7 @@ class UIGetRewardsForShow : IGameUI<UIGetRewardsForShow>
         this.m_uiPanel.m_vScale = new Vector3(0.6f, 0.6f, 0.6f);
         // The panel is shifted by m_total_dir, and m_panel_fy saves the shifted Y that the
         // animation moves from.
-        this.m_uiPanel.SetPosition(this.m_uiPanel.m_fX, this.m_uiPanel.m_fY + (float)showAwardData.m_total_dir);
+        this.m_uiPanel.SetPosition(this.m_uiPanel.m_fX, this.m_uiPanel.m_fY + showAwardData.m_total_dir);
         showAwardData.m_panel_fy = this.m_uiPanel.m_fY;
         UIGetRewardsForShow.m_showPanelList.Add(showAwardData);
         AudioManager.Play("audio/yinxiao_huodewuping.wav.audio", false);
@@ -153,7 +153,7 @@ class UIGetRewardsForShow : IGameUI<UIGetRewardsForShow>
         data.m_showPanel.m_vScale = new Vector3(0.6f + 0.4f * progress, 0.6f + 0.4f * progress, 0.6f + 0.4f * progress);
         // The same easing moves the panel back by m_total_dir, undoing the offset added in
         // ShowResult.
-        float offsetY = (float)data.m_total_dir * -0.5f * ((float)Math.Cos((double)(3.14159274f * data.m_addTime / data.m_total_time)) - 1f);
+        float offsetY = data.m_total_dir * -0.5f * ((float)Math.Cos((double)(3.14159274f * data.m_addTime / data.m_total_time)) - 1f);
         data.m_showPanel.SetPosition(data.m_showPanel.m_fX, data.m_panel_fy - offsetY);
     }
 

@@ -58,7 +58,7 @@ class UIGetRewardsForSure : IGameUI<UIGetRewardsForSure>
                 imgSuipian.SetVisible(false);
             }
             UIText textNum = (UIText)element.m_Collection.GetObject("text_Award_Num", UIObject.UIObjectType.Text);
-            textNum.SetText("x" + GameCommon.changeShiWan((uint)itemNum));
+            textNum.SetText("x" + GameCommon.changeShiWan(itemNum));
             UIText textName = (UIText)element.m_Collection.GetObject("text_Award_Name", UIObject.UIObjectType.Text);
             string itemName = item.m_strName;
             textName.SetText(GameCommon.GetQualityColor(item.m_uQuality) + itemName);
@@ -113,7 +113,7 @@ class UIGetRewardsForSure : IGameUI<UIGetRewardsForSure>
         float num = -0.5f * (((float)Math.Cos(3.1415926f * data.m_addTime / data.m_total_time)) - 1.0f);
         data.m_showPanel.m_vScale = new UnityEngine.Vector3(0.6f + 0.4f * num, 0.6f + 0.4f * num, 0.6f + 0.4f * num);
 
-        float targetHeight = (float)data.m_total_dir * -0.5f * ((float)Math.Cos(3.1415926f * data.m_addTime / data.m_total_time) - 1.0f);
+        float targetHeight = data.m_total_dir * -0.5f * ((float)Math.Cos(3.1415926f * data.m_addTime / data.m_total_time) - 1.0f);
         data.m_showPanel.SetPosition(data.m_showPanel.m_fX, data.m_panel_fy - targetHeight);
     }
 

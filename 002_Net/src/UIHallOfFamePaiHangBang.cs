@@ -182,7 +182,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
                 // The viewer's own line shows the metric the current tab sorts by.
                 if (m_type == HallOfFameType.HallOfFameType_0)
                 {
-                    text = "#ce8e4bc" + StringManager.GetString("HALLOFFAME_4") + ":#C " + GameCommon.changeWan((uint)data.power);
+                    text = "#ce8e4bc" + StringManager.GetString("HALLOFFAME_4") + ":#C " + GameCommon.changeWan(data.power);
                 }
                 else
                 {
@@ -263,7 +263,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
                     }
                     else
                     {
-                        text = "#ce8e4bc" + StringManager.GetString("HALLOFFAME_4") + ":#C " + GameCommon.changeWan((uint)data.power);
+                        text = "#ce8e4bc" + StringManager.GetString("HALLOFFAME_4") + ":#C " + GameCommon.changeWan(data.power);
                     }
                     txt.SetText(text);
                 }
@@ -287,7 +287,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
                     if (m_type == HallOfFameType.HallOfFameType_0)
                     {
                         // Power is cast to uint before it is formatted by GameCommon.changeWan.
-                        text = GameCommon.changeWan((uint)data.power);
+                        text = GameCommon.changeWan(data.power);
                     }
                     else
                     {
@@ -379,7 +379,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
                     }
                     else
                     {
-                        text = "#ce8e4bc" + StringManager.GetString("HALLOFFAME_4") + ":#C " + GameCommon.changeWan((uint)data.power);
+                        text = "#ce8e4bc" + StringManager.GetString("HALLOFFAME_4") + ":#C " + GameCommon.changeWan(data.power);
                     }
                     txt.SetText(text);
                 }
@@ -400,7 +400,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
                 {
                     if (m_type == HallOfFameType.HallOfFameType_0)
                     {
-                        text = GameCommon.changeWan((uint)data.power);
+                        text = GameCommon.changeWan(data.power);
                     }
                     else
                     {
@@ -457,7 +457,7 @@ class UIHallOfFamePaiHangBang : IGameUI<UIHallOfFamePaiHangBang>
         // the new row count.
         m_paiHangList.AdjustSize();		
         // The row animation is restarted to begin on the next game frame.
-        m_paiHangList.ResetAnim(5000.0f, GameRoot.m_uGameFrame + (uint)1);
+        m_paiHangList.ResetAnim(5000.0f, GameRoot.m_uGameFrame + 1);
     }
 
     void OnGetRankMsg(GaldevioPacket p)

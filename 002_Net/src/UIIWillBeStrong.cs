@@ -62,7 +62,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         BindUI();
 
         //评价等级
-        float teamPower = (float)RoleInfo.m_uFight;
+        float teamPower = RoleInfo.m_uFight;
         float dengjiPower = 0;
         // Every filled slot adds the same table value looked up by the player's level, so the
         // total is slot count times one value. E.g. 3 members at 10000 each gives 30000; a team
@@ -71,7 +71,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         {
             if (m_partnerlist[i] == null) continue;
             //这里上的人一定有等级表的，算过了,主角的等级根据人物等级
-            float zdl = (float)StrengthConfig.GetTjZDL((int)RoleInfo.m_uLevel);
+            float zdl = StrengthConfig.GetTjZDL((int)RoleInfo.m_uLevel);
             dengjiPower += zdl;
         }
         // This ratio only picks a grade band in SetPJDJImg; it is never shown as a number.
@@ -163,7 +163,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
                 {
                     limitTxt.SetVisible(false);
                     m_headIcons[i].SetVisible(false);
-                    m_addEfcs[i].LoadUIEffect((uint)11, 0);
+                    m_addEfcs[i].LoadUIEffect(11, 0);
                     m_headKuangs[i].Load("zhenrong_headkuang0", false);
                     // An open empty slot responds on its frame instead of its icon, which leads to
                     // the join-formation flow.
@@ -284,7 +284,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
             uint tijiao_zhandouli = StrengthConfig.GetTjZDL((int)RoleInfo.m_uLevel - 1);//这个-1是为了跟人物等级想对应
             m_tjPower.SetText(GameCommon.changeWan(tijiao_zhandouli, 100));
             // E.g. 45000 against a recommended 60000 puts the bar at 0.75.
-            float proNum = (float)zhangliZhi / (float)tijiao_zhandouli;
+            float proNum = (float)zhangliZhi / tijiao_zhandouli;
 
             m_zlPro.SetValue(proNum);
 
@@ -322,7 +322,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         //查表把标准战力算出来
         uint tijiao_zhandouli = StrengthConfig.GetTjZDL((int)RoleInfo.m_uLevel - 1);//这个-1是为了跟人物等级想对应
         m_tjPower.SetText(GameCommon.changeWan(tijiao_zhandouli, 100));
-        float proNum = (float)zhangliZhi / (float)tijiao_zhandouli;
+        float proNum = (float)zhangliZhi / tijiao_zhandouli;
 
         m_zlPro.SetValue(proNum);
     }
@@ -609,8 +609,8 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         {
             case 1://强度等级
                 {
-                    float levelLimit = (float)RoleInfo.m_uLevel;
-                    float partnerLevel = (float)m_partnerlist[m_curIdx].m_nLevel;
+                    float levelLimit = RoleInfo.m_uLevel;
+                    float partnerLevel = m_partnerlist[m_curIdx].m_nLevel;
                     fNum = partnerLevel / levelLimit;
                     textShow = partnerLevel + "/" + levelLimit;
                 }
@@ -694,7 +694,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
             case 6://装备精炼
                 {
                     // The cap is twice the player level, e.g. level 40 gives 80.
-                    float jingLiangMaxLevel = (uint)(RoleInfo.m_uLevel * 2);
+                    float jingLiangMaxLevel = (RoleInfo.m_uLevel * 2);
                     float equipLevelGoal = 0;
                     if (m_roleEquipInfo.m_weapon != null) { equipLevelGoal += m_roleEquipInfo.m_weapon.m_uLevel; }
                     if (m_roleEquipInfo.m_body != null) { equipLevelGoal += m_roleEquipInfo.m_body.m_uLevel; }
@@ -862,7 +862,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
                         {
                             continue;
                         }
-                        qh += (int)QlManager.m_qllist[i].cllevel;
+                        qh += QlManager.m_qllist[i].cllevel;
                     }
 
                     fNum = (float)qh / newLevel;
@@ -915,27 +915,27 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
             switch (posdata.m_type)
             {
                 case FormationManager.FormationPosType.weapon:
-                    tempItem = (RoleItem.EquipItem)RoleItem.GetPlayerEquip(posdata.m_uuid);
+                    tempItem = RoleItem.GetPlayerEquip(posdata.m_uuid);
                     m_roleEquipInfo.m_weapon = tempItem;
                     break;
                 case FormationManager.FormationPosType.body:
-                    tempItem = (RoleItem.EquipItem)RoleItem.GetPlayerEquip(posdata.m_uuid);
+                    tempItem = RoleItem.GetPlayerEquip(posdata.m_uuid);
                     m_roleEquipInfo.m_body = tempItem;
                     break;
                 case FormationManager.FormationPosType.head:
-                    tempItem = (RoleItem.EquipItem)RoleItem.GetPlayerEquip(posdata.m_uuid);
+                    tempItem = RoleItem.GetPlayerEquip(posdata.m_uuid);
                     m_roleEquipInfo.m_head = tempItem;
                     break;
                 case FormationManager.FormationPosType.gridle:
-                    tempItem = (RoleItem.EquipItem)RoleItem.GetPlayerEquip(posdata.m_uuid);
+                    tempItem = RoleItem.GetPlayerEquip(posdata.m_uuid);
                     m_roleEquipInfo.m_gridle = tempItem;
                     break;
                 case FormationManager.FormationPosType.atkfabao:
-                    tempItem2 = (RoleItem.FabaoItem)RoleItem.GetPlayerFaBao(posdata.m_uuid);
+                    tempItem2 = RoleItem.GetPlayerFaBao(posdata.m_uuid);
                     m_roleEquipInfo.m_atkfabao = tempItem2;
                     break;
                 case FormationManager.FormationPosType.deffabao:
-                    tempItem2 = (RoleItem.FabaoItem)RoleItem.GetPlayerFaBao(posdata.m_uuid);
+                    tempItem2 = RoleItem.GetPlayerFaBao(posdata.m_uuid);
                     m_roleEquipInfo.m_deffabao = tempItem2;
                     break;
             }
@@ -1001,12 +1001,12 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
                 break;
             case 8004://Ur阶守神系统总卡
                 {
-                    OnButtonQiLingType((int)0);
+                    OnButtonQiLingType(0);
                 }
                 break;
             case 8005://Ur阶守神系统总卡
                 {
-                    OnButtonQiLingType((int)1);
+                    OnButtonQiLingType(1);
                 }
                 break;
         }

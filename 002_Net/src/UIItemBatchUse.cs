@@ -201,7 +201,7 @@ internal class UIItemBatchUse : IGameUI<UIItemBatchUse>
 
     internal void OnUseItemRet(SC_InventoryUseItemRet info)
     {
-        SC_InventoryUseItemRet result = (SC_InventoryUseItemRet)info;
+        SC_InventoryUseItemRet result = info;
         int errorcode = result.errorcode;
 
         // Any error code above zero shows a tip and leaves the item and its count display as they

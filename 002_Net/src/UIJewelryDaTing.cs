@@ -149,7 +149,7 @@ internal class UIJewelryDaTing : IGameUI<UIJewelryDaTing> {
             this.m_closeTips.SetText(closeTipsText);
             // Fraction of the current level's experience; clamped so a value past the level cap,
             // e.g. 150/100, fills the bar without overflowing.
-            float expRatio = (float)jewelryShiNvSeverData.m_gift.exp / (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(this.m_showId, jewelryShiNvSeverData.m_gift.level);
+            float expRatio = (float)jewelryShiNvSeverData.m_gift.exp / JewelryStoreManage.GetShiNvLevelExpByIDLevel(this.m_showId, jewelryShiNvSeverData.m_gift.level);
             if (expRatio > 1f)
             {
                 expRatio = 1f;

@@ -283,7 +283,7 @@ class UIJewelryShuangXiu : IGameUI<UIJewelryShuangXiu>
         m_partner3d1.Load(jewelryshinv.m_modelId);
         // The platform effect id is 166 plus the quality, so each quality value picks its own
         // effect.
-        m_pingTai.LoadUIEffect(166+(uint)jewelryshinv.m_Quality);
+        m_pingTai.LoadUIEffect(166+jewelryshinv.m_Quality);
         
         // Both models start in the standing pose with no blend. The session animation changes this
         // later through ShowShiNvShuangXiuModelAnimation.
@@ -443,7 +443,7 @@ class UIJewelryShuangXiu : IGameUI<UIJewelryShuangXiu>
 
         // The bar is clamped to 1 so experience above the level's requirement does not overflow
         // the bar. The text still shows the raw numbers, for example "120/100".
-        float percent = (float)tmpdata.m_together.exp / (float)JewelryStoreManage.GetShiNvTogetherLevelExpByIDLevel(m_showId, tmpdata.m_together.level);
+        float percent = (float)tmpdata.m_together.exp / JewelryStoreManage.GetShiNvTogetherLevelExpByIDLevel(m_showId, tmpdata.m_together.level);
         if (percent > 1.0f)
             percent = 1.0f;
 

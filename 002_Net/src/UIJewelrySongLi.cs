@@ -376,7 +376,7 @@ internal class UIJewelrySongLi : IGameUI<UIJewelrySongLi>
 
             // Exp is shown as a fraction of the exp needed for the current level. Values of 1 or
             // more are clamped to 1.
-            float fPregress = (float)szshinvdata.m_gift.exp / (float)JewelryStoreManage.GetShiNvLevelExpByIDLevel(m_showId, szshinvdata.m_gift.level);
+            float fPregress = (float)szshinvdata.m_gift.exp / JewelryStoreManage.GetShiNvLevelExpByIDLevel(m_showId, szshinvdata.m_gift.level);
             if(fPregress >= 1.0f || bMax)
             {
                 fPregress = 1.0f;
@@ -727,7 +727,7 @@ internal class UIJewelrySongLi : IGameUI<UIJewelrySongLi>
         {
             return;
         }
-        JewelryStoreManage.m_songLiCurrLevel = (uint)szshinvdata.m_gift.level;
+        JewelryStoreManage.m_songLiCurrLevel = szshinvdata.m_gift.level;
         CS_MaidGift mg = new CS_MaidGift();
         mg.index = (byte)m_showId;
         mg.id = 0;
@@ -1078,7 +1078,7 @@ internal class UIJewelrySongLi : IGameUI<UIJewelrySongLi>
         {
             return;
         }
-        JewelryStoreManage.m_songLiCurrLevel = (uint)szshinvdata.m_gift.level;
+        JewelryStoreManage.m_songLiCurrLevel = szshinvdata.m_gift.level;
         CS_MaidGift mg = new CS_MaidGift();
         mg.index = (byte)m_showId;
         mg.id = id;

@@ -417,7 +417,7 @@ class UIJewelryXiuLian :IGameUI< UIJewelryXiuLian >
                         // The button is set to Press after the request is sent so it cannot be
                         // clicked again. ShowCurrXiuLianInfo sets it back to Enable once the panel
                         // is rebuilt.
-                        m_xiShou.SetState((int)UIButton.ButtonStatus.Press);
+                        m_xiShou.SetState(UIButton.ButtonStatus.Press);
                         CS_ForamtionUpSGZPacket cs = new CS_ForamtionUpSGZPacket();
                         cs.sgzlevel = RoleInfo.m_sgz;
                         cs.selectpos = 0;
@@ -426,7 +426,7 @@ class UIJewelryXiuLian :IGameUI< UIJewelryXiuLian >
                 });
             }else
             {
-                m_xiShou.SetState((int)UIButton.ButtonStatus.Press);
+                m_xiShou.SetState(UIButton.ButtonStatus.Press);
 
                 CS_ForamtionUpSGZPacket cs = new CS_ForamtionUpSGZPacket();
                 cs.sgzlevel = RoleInfo.m_sgz;
@@ -723,7 +723,7 @@ class UIJewelryXiuLian :IGameUI< UIJewelryXiuLian >
 
             m_xiShou.SetVisible(true);
 
-            m_xiShou.SetState((int)UIButton.ButtonStatus.Enable);
+            m_xiShou.SetState(UIButton.ButtonStatus.Enable);
 
             m_xiShouTextBtn.SetText(StringManager.GetString("JEWELRY_XIULIAN4"));
         }

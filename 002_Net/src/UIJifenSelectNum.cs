@@ -125,7 +125,7 @@ class UIJifenSelectNum : IGameUI<UIJifenSelectNum>
 			}
 		} else if (m_selectNum + offset > 0 && m_selectNum + offset < m_lastNum) {
 			// The long cast keeps cost times count from wrapping in uint before the comparison.
-			if ((long)m_cost_Item * (m_selectNum + offset) <= ActivityManage.m_ActivityFuLiLXData.count
+			if (m_cost_Item * (m_selectNum + offset) <= ActivityManage.m_ActivityFuLiLXData.count
 			                         )
 				newVal = m_selectNum + (uint)offset;
 			else {
@@ -139,7 +139,7 @@ class UIJifenSelectNum : IGameUI<UIJifenSelectNum>
 
 		m_txtNum.SetText (m_selectNum.ToString ());
 		// The label always shows the cost of the final count, even when the count was clamped.
-		uint cost = m_selectNum * (uint)m_cost_Item;
+		uint cost = m_selectNum * m_cost_Item;
 		m_txtCostMoney1.SetText (cost.ToString ());
 	}
 
@@ -148,7 +148,7 @@ class UIJifenSelectNum : IGameUI<UIJifenSelectNum>
 
 		// m_index must still point at the config entry that setInfo used to price this reward.
 		Network.Send (new CS_FuLiLaiXiBuy () {
-			id = (uint)ActivityFuLiLX.Instance (false).m_listFuLiLXConfig [m_index].m_id,
+			id = ActivityFuLiLX.Instance (false).m_listFuLiLXConfig [m_index].m_id,
 			num =  m_selectNum
 		}); 
 
@@ -182,7 +182,7 @@ class UIJifenSelectNum : IGameUI<UIJifenSelectNum>
 
 			// The unit cost is set only when the item config exists; otherwise it stays at its
 			// previous value, which is 0 on a new dialog.
-			m_cost_Item =  (uint)ActivityFuLiLX.Instance(false).m_listFuLiLXConfig[index].m_cost;
+			m_cost_Item =  ActivityFuLiLX.Instance(false).m_listFuLiLXConfig[index].m_cost;
 			m_txtCostMoney1.SetText(m_cost_Item.ToString());
 			
 		}

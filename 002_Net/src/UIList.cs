@@ -554,7 +554,7 @@ internal class UIList : UIObject {
         basePos.m_baseLeft = obj.m_Rect.m_fLeft;
         basePos.m_baseRight = obj.m_Rect.m_fRight;
         if (obj is UIText) {
-            basePos.m_baseFontSize = (float)((UIText)obj).m_uFontSize;
+            basePos.m_baseFontSize = ((UIText)obj).m_uFontSize;
         }
         if (obj is UIObject3D) {
             basePos.m_baseScale = ((UIObject3D)obj).m_fObjectScale;

@@ -208,7 +208,7 @@ class UILottery : IGameUI<UILottery>
         // The bar is scaled to the third chest's threshold, so three chests are assumed in
         // ascending order; the ratio can exceed 1.
         uint nCircleCount = FormationActConfig.m_LuckyChestList[2].m_nTimes;//第三个宝箱是一次活动最大可领取次数
-        m_timesPro.SetValue((float)QmdjManager.m_luckyTimes / (float)nCircleCount);
+        m_timesPro.SetValue((float)QmdjManager.m_luckyTimes / nCircleCount);
 
         for (int i = 0; i < 3; i++)
         {

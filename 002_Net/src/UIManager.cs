@@ -25,7 +25,7 @@ class UIManager
 		// UI space is a fixed 1280 units wide. On a 1920x1080 screen the scale is 1.5 and the UI
 		// height becomes 1080/1.5 = 720.
 		m_fUIToPixel			= Screen.width/m_fScreenWidth;
-		m_fScreenHeight			= (float)Screen.height/m_fUIToPixel;
+		m_fScreenHeight			= Screen.height/m_fUIToPixel;
 
 		UITextGenerator.Initialize();
 		UIEffectManager.Initialize();

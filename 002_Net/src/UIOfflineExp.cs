@@ -129,10 +129,10 @@ class UIofflineExp : IGameUI<UIofflineExp>
     {
         // Stamina cost is stored exp divided by level, e.g. 1200 exp at level 10 costs 120. A
         // level of 0 gives infinity.
-        float fTiliNeed = (float)OffLineExpManage.m_offlineExp / (float)RoleInfo.m_uLevel;
+        float fTiliNeed = (float)OffLineExpManage.m_offlineExp / RoleInfo.m_uLevel;
 
         string strTiLi = "";
-        if ((float)RoleInfo.m_uStrength < fTiliNeed)
+        if (RoleInfo.m_uStrength < fTiliNeed)
         {
             // "#cff0000" appears to be a red colour prefix in the text markup, flagging a
             // shortfall.
@@ -159,12 +159,12 @@ class UIofflineExp : IGameUI<UIofflineExp>
         //设置离线经验值
         m_allExp.SetText(OffLineExpManage.m_offlineExp.ToString() + "/" + allExp);
 
-        float fTiliNeed = (float)OffLineExpManage.m_offlineExp / (float)RoleInfo.m_uLevel;
+        float fTiliNeed = (float)OffLineExpManage.m_offlineExp / RoleInfo.m_uLevel;
 
         string strTiLi = "";
         string strJinbi = "";
         string strZuanshi = "";
-        if ((float)RoleInfo.m_uStrength < fTiliNeed)
+        if (RoleInfo.m_uStrength < fTiliNeed)
         {
             strTiLi = "#cff0000";
         }
@@ -180,11 +180,11 @@ class UIofflineExp : IGameUI<UIofflineExp>
         m_jinbiNeed = fZuanshiNeed * 1000;
         m_zuanshiNeed = fZuanshiNeed;
 
-        if ((float)RoleInfo.m_uMoney < m_jinbiNeed)
+        if (RoleInfo.m_uMoney < m_jinbiNeed)
         {
             strJinbi = "#cff0000";
         }
-        if ((float)RoleInfo.m_uDiamond < m_zuanshiNeed)
+        if (RoleInfo.m_uDiamond < m_zuanshiNeed)
         {
             strZuanshi = "#cff0000";
         }
@@ -221,7 +221,7 @@ class UIofflineExp : IGameUI<UIofflineExp>
     {
         // Lacking stamina takes priority over the currency check and opens the stamina purchase
         // panel.
-        if ((float)RoleInfo.m_uStrength < m_tiliNeed)
+        if (RoleInfo.m_uStrength < m_tiliNeed)
         {
             RoleItem.CommodityItem haveItem = RoleItem.GetPlayerCommodity(40003);
             ItemCommodity.Config comItem = ItemCommodity.GetCommodity(40003);
@@ -251,7 +251,7 @@ class UIofflineExp : IGameUI<UIofflineExp>
             //计算需要的金币和钻石数量
             if (type == 1)
             {
-                if ((float)RoleInfo.m_uMoney < m_jinbiNeed)
+                if (RoleInfo.m_uMoney < m_jinbiNeed)
                 {
                     Item.Config cfgItem = ItemCommodity.GetCommodity(50001);
                     IGameUI<ItemGetWay>.Instance(true).ShowGetway(cfgItem);
@@ -260,7 +260,7 @@ class UIofflineExp : IGameUI<UIofflineExp>
             }
             else
             {
-                if ((float)RoleInfo.m_uDiamond < m_zuanshiNeed)
+                if (RoleInfo.m_uDiamond < m_zuanshiNeed)
                 {
                     PayManager.ShowChargeBox();
                     return;

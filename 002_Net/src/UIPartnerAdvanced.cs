@@ -540,7 +540,7 @@ class UIPartnerAdvanced : IGameUI<UIPartnerAdvanced>
             {
                 ItemCommodity.Config cdata = ItemCommodity.GetCommodity(40005u);
                 m_bConditionCost0 = (sselfcount >= itemCount);
-                m_iconItems[0].Load(cdata.m_strIcon, (uint)cdata.m_uQuality, cdata.m_Type, 0);
+                m_iconItems[0].Load(cdata.m_strIcon, cdata.m_uQuality, cdata.m_Type, 0);
                 m_txtItemNums[0].SetText(sselfcount + "/" + itemCount);
                 m_txtItemNums[0].SetDefaultColor(selfcolor);
                 m_txtItemNames[0].SetText(GameCommon.GetQualityColor(cdata.m_strName, cdata.m_uQuality));
@@ -577,7 +577,7 @@ class UIPartnerAdvanced : IGameUI<UIPartnerAdvanced>
 
                 if (pdata != null)
                 {
-                    m_iconItems[1].Load(pdata.m_strIcon, (uint)pdata.m_uQuality, Item.ItemType.Partner, 0);
+                    m_iconItems[1].Load(pdata.m_strIcon, pdata.m_uQuality, Item.ItemType.Partner, 0);
                     m_txtItemNums[1].SetText(sselfcount + "/" + itemCount);
                     m_txtItemNums[1].SetDefaultColor(selfcolor);
                     m_txtItemNames[1].SetText(GameCommon.GetQualityColor(pdata.m_strName, pdata.m_uQuality));

@@ -161,16 +161,16 @@ internal class UIPartnerAwakeResult : IGameUI<UIPartnerAwakeResult>
                 AwakeConfig.AwakeParam param = AwakeConfig.GetAwakeParamByID(paramCur.m_nID - 1);
                 if (param != null)
                 {
-                    uint nStageValue = param.m_nLevel / (uint)MaxAwakeLevelPerStage;
-                    uint nLevelValue = param.m_nLevel % (uint)MaxAwakeLevelPerStage;
+                    uint nStageValue = param.m_nLevel / MaxAwakeLevelPerStage;
+                    uint nLevelValue = param.m_nLevel % MaxAwakeLevelPerStage;
                     string strLV = string.Format(StringManager.GetString("STAGE_AND_LEVEL"), nStageValue, nLevelValue);
                     Partner.Config configPre = Partner.GetPartnerItem(param.m_nDefinID);
                     if (configPre != null)
                         strLV = StringManager.GetString("PARTNER_QUALITY" + configPre.m_uQuality) + strLV;
                     m_txtLevelPre.SetText(strLV);
 
-                    nStageValue = paramCur.m_nLevel / (uint)MaxAwakeLevelPerStage;
-                    nLevelValue = paramCur.m_nLevel % (uint)MaxAwakeLevelPerStage;
+                    nStageValue = paramCur.m_nLevel / MaxAwakeLevelPerStage;
+                    nLevelValue = paramCur.m_nLevel % MaxAwakeLevelPerStage;
                     strLV = string.Format(StringManager.GetString("STAGE_AND_LEVEL"), nStageValue, nLevelValue);
                     configPre = Partner.GetPartnerItem(paramCur.m_nDefinID);
                     if (configPre != null)

@@ -132,7 +132,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
             // runs down. For example, with previous 100, current 200 and fTime 0.15, it shows 100
             // + 0.5*100 = 150. The difference is cast to int so a drop goes downward. At exactly
             // 0.3 or 0.15 the scale stays 1 and the text is not touched for that frame.
-            uint shownValue = (uint)((float)m_nPreAttr[nIndex] + (1f - fTime / 0.3f) * (int)(m_nCurAttr[nIndex] - m_nPreAttr[nIndex]));
+            uint shownValue = (uint)(m_nPreAttr[nIndex] + (1f - fTime / 0.3f) * (int)(m_nCurAttr[nIndex] - m_nPreAttr[nIndex]));
             m_txtAttr[nIndex].SetFontScale(scale);
             m_txtAttr[nIndex].SetText(GameCommon.changeWan(shownValue));
         }
@@ -476,7 +476,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                         m_txtAttrAdd.SetText("#c66cd00(" + StringManager.GetString("GUWU_ADD_ATRR") + GuWu.m_AddPercent[tier - 1] * 100f + "%)");
                     }
                     // The growth row is looked up for the next level, jxlevel + 1.
-                    GuWu.GuWuGrowthParameter guWuGrowth = GuWu.GetGuWuGrowth((int)playerPartner.m_Config.m_nGuWuID,(int)(playerPartner.jxlevel + 1));
+                    GuWu.GuWuGrowthParameter guWuGrowth = GuWu.GetGuWuGrowth((int)playerPartner.m_Config.m_nGuWuID,(playerPartner.jxlevel + 1));
                     if (guWuGrowth != null) {
                         // The cost string is dash-separated: money, count of item m_nGuWuItemID,
                         // count of duplicate partners, then four slot item ids at fields 3..6.
@@ -501,7 +501,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                             }
                             else {
                                 int needCount = Convert.ToInt32(costParts[1]);
-                                color = ((ulong)playerCommodity.m_uCount < (ulong)((long)needCount)) ? "#cdc4242" : "#c3cea1a";
+                                color = (playerCommodity.m_uCount < (ulong)((long)needCount)) ? "#cdc4242" : "#c3cea1a";
                                 m_txtCostGoods0.SetText(color + playerCommodity.m_uCount + "/" + needItemCount);
                             }
                             int needPartnerCount = Convert.ToInt32(costParts[2]);
@@ -526,7 +526,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                                 // Duplicates are counted by base partner id, leaving out this
                                 // partner itself.
                                 uint otherPartnerCount = FormationManager.GetOtherPartnerCount(basePartnerID,playerPartner.uuid);
-                                color = ((ulong)otherPartnerCount < (ulong)((long)needPartnerCount)) ? "#cdc4242" : "#c3cea1a";
+                                color = (otherPartnerCount < (ulong)((long)needPartnerCount)) ? "#cdc4242" : "#c3cea1a";
                                 m_txtCostGoods1.SetText(color + otherPartnerCount + "/" + needPartnerCount);
                             }
                             for (int k = 0; k < 4; k++) {
@@ -740,7 +740,7 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
             if (OpenLimit.GetOpenLimit(26u).m_nOpenLevel + playerPartner.jxlevel / 10 * 10 <= playerPartner.m_nLevel) {
                 levelOk = true;
             }
-            GuWu.GuWuGrowthParameter guWuGrowth = GuWu.GetGuWuGrowth((int)playerPartner.m_Config.m_nGuWuID,(int)(playerPartner.jxlevel + 1));
+            GuWu.GuWuGrowthParameter guWuGrowth = GuWu.GetGuWuGrowth((int)playerPartner.m_Config.m_nGuWuID,(playerPartner.jxlevel + 1));
             if (guWuGrowth != null) {
                 string[] costParts = guWuGrowth.m_strCostItems.Split('-');
                 if (costParts.Length >= 7) {

@@ -397,8 +397,8 @@ internal class UIPartnerInformation : IGameUI<UIPartnerInformation>
                 txt.SetText("#ce8e4bc" + StringManager.GetString("XUEMAI_WORD") + ": #C" + string.Format(StringManager.GetString("LEVEL_JI"), pData.tmlevel));
 
                 // jxlevel packs two values: 34 shows as stage 3, step 4.
-                int nLevelJi = (int)pData.jxlevel / 10;
-                int nLevelCi = (int)pData.jxlevel % 10;
+                int nLevelJi = pData.jxlevel / 10;
+                int nLevelCi = pData.jxlevel % 10;
                 txt = e.m_Collection.GetObject("txtguwu", UIObject.UIObjectType.Text) as UIText;
                 txt.SetText("#ce8e4bc" + StringManager.GetString("GUWU_WORD") + ": #C" + string.Format(StringManager.GetString("GUWU_LEVEL"), nLevelJi, nLevelCi));
                 //天赋技能
@@ -688,7 +688,7 @@ internal class UIPartnerInformation : IGameUI<UIPartnerInformation>
         var pData = RolePartner.GetPlayerPartner(uuid);
         if(pData != null)
         {
-            int nLevelJi = (int)pData.jxlevel / 10;
+            int nLevelJi = pData.jxlevel / 10;
 
             for (int i = 1; i < 6; ++i)
             {
@@ -739,7 +739,7 @@ internal class UIPartnerInformation : IGameUI<UIPartnerInformation>
         UIList.Element element = (UIList.Element)txtInfo.m_UserData;
         // Extra height is rendered height minus one line of font, so a three-line text at font
         // size 20 rendering 60 high adds 40 to the element.
-        float fChangeSize = (float)txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
+        float fChangeSize = txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
         element.m_fSize += fChangeSize;
         m_InfoList.AdjustSize();
         AdjustSlider(element);
@@ -751,7 +751,7 @@ internal class UIPartnerInformation : IGameUI<UIPartnerInformation>
     void SkillTextRenderCallBack(UIText txtInfo)
     {
         UIList.Element element = (UIList.Element)txtInfo.m_UserData;
-        float fChangeSize = (float)txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
+        float fChangeSize = txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
 
         //其他元素偏移
         int num = Convert.ToInt32(txtInfo.m_strName.Substring(8));
@@ -940,7 +940,7 @@ internal class UIPartnerInformation : IGameUI<UIPartnerInformation>
     void JiBanTextRenderCallBack(UIText txtInfo)
     {
         UIList.Element element = (UIList.Element)txtInfo.m_UserData;
-        float fChangeSize = (float)txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
+        float fChangeSize = txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
 
         //elment
         element.m_fSize += fChangeSize;

@@ -311,7 +311,7 @@ class UIPartnerLevelUp : IGameUI<UIPartnerLevelUp>
             txtNextLv.SetText((m_pData.m_nLevel + 1).ToString());
 
             // 下一级属性
-            int tpHid = (int)m_pData.m_Config.m_uGrowthType * 10 + 1 + (int)m_pData.tplevel;
+            int tpHid = (int)m_pData.m_Config.m_uGrowthType * 10 + 1 + m_pData.tplevel;
 
             PartnerGrowth.GrowthParameter pGp = PartnerGrowth.GetPartnerGrowth(tpHid);
 
@@ -369,7 +369,7 @@ class UIPartnerLevelUp : IGameUI<UIPartnerLevelUp>
             int nExp = LevelExp.GetLevelExp((int)m_pData.m_nLevel + 1, (int)m_pData.m_Config.m_uQuality);
             // The bar fraction is exp gained toward the next level's threshold. For example,
             // 150/600 fills 0.25.
-            float value = (float)m_pData.curexp / (float)nExp;
+            float value = (float)m_pData.curexp / nExp;
             pgExp.SetValue(value);
             txtExp.SetText(m_pData.curexp + "/" + nExp);
 
@@ -430,7 +430,7 @@ class UIPartnerLevelUp : IGameUI<UIPartnerLevelUp>
             txtLv.SetText(m_pData.m_nLevel.ToString() + "#s00.60#c84ff29(" + StringManager.GetString("TO_MAX_LEVEL") + ")#C#S");
 
             // 下一级属性
-            int tpHid = (int)m_pData.m_Config.m_uGrowthType * 10 + 1 + (int)m_pData.tplevel;
+            int tpHid = (int)m_pData.m_Config.m_uGrowthType * 10 + 1 + m_pData.tplevel;
 
             PartnerGrowth.GrowthParameter pGp = PartnerGrowth.GetPartnerGrowth(tpHid);
 

@@ -295,7 +295,7 @@ class UIPartnerList : IGameUI<UIPartnerList>
     void OnClickToGet()
     {
         RoleItem.CommodityItem item = (RoleItem.CommodityItem)m_listPartner.m_pSelectElement.m_UserData;
-        IGameUI<ItemGetWay>.Instance().ShowGetway((Item.Config)item.m_Config);
+        IGameUI<ItemGetWay>.Instance().ShowGetway(item.m_Config);
     }
 
 

@@ -175,12 +175,12 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
         // maxed or when this partner cannot practice.
         if (!m_bMaxValue && m_bCanPractice)
         {
-            if (m_btnPractice.m_nState == (int)UIButton.ButtonState.BS_DISABLE)
+            if (m_btnPractice.m_nState == UIButton.ButtonState.BS_DISABLE)
             {
                 m_fDelayTime += Time.deltaTime;
                 if (m_fDelayTime > 1.1f)
                 {
-                    m_btnPractice.SetState((int)UIButton.ButtonState.BS_NORMAL);
+                    m_btnPractice.SetState(UIButton.ButtonState.BS_NORMAL);
                     m_fDelayTime = 0.0f;
                 }
             }
@@ -209,14 +209,14 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
             m_txtBaseValue[nIndex].SetText(GameCommon.changeWan(m_uNewAttrs[nIndex]));
             // The bar fill is the ratio of new value to cap, ranging from 0 to 1 for values within
             // the cap.
-            m_JinDu[nIndex].SetValue((float)m_uNewAttrs[nIndex] / (float)m_uMaxAttrs[nIndex]);
+            m_JinDu[nIndex].SetValue((float)m_uNewAttrs[nIndex] / m_uMaxAttrs[nIndex]);
         }
         if (fScale > 1.0f)
         {
             // Interpolates the shown value from old at fTime 0.6 to new at fTime 0. The uint
             // difference is cast to int so a drop comes out negative. Example: old 100, new 160,
             // fTime 0.3 gives 100 + 0.5 * 60 = 130. With old 100, new 90, the same fTime gives 95.
-            uint curValue = (uint)((float)m_uOldAttrs[nIndex] + (1.0f - fTime / 0.6f) * (int)(m_uNewAttrs[nIndex] - m_uOldAttrs[nIndex]));
+            uint curValue = (uint)(m_uOldAttrs[nIndex] + (1.0f - fTime / 0.6f) * (int)(m_uNewAttrs[nIndex] - m_uOldAttrs[nIndex]));
             m_txtBaseValue[nIndex].SetFontScale(fScale);
             m_txtBaseValue[nIndex].SetText(GameCommon.changeWan(curValue));
         }
@@ -251,15 +251,15 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
 			{
 				// A disabled type button marks the current selection, so clicking it again does
 				// nothing.
-				if (m_btnPracticeTypes[i].GetState() == (int)UIButton.ButtonState.BS_DISABLE)
+				if (m_btnPracticeTypes[i].GetState() == UIButton.ButtonState.BS_DISABLE)
 				{
 					return;
 				}
-				m_btnPracticeTypes[i].SetState((int)UIButton.ButtonState.BS_DISABLE);
+				m_btnPracticeTypes[i].SetState(UIButton.ButtonState.BS_DISABLE);
 			}
 			else
 			{
-				m_btnPracticeTypes[i].SetState((int)UIButton.ButtonState.BS_NORMAL);
+				m_btnPracticeTypes[i].SetState(UIButton.ButtonState.BS_NORMAL);
 			}
 		}
 		m_nCuSelPracticetype = nType;
@@ -296,7 +296,7 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
             int nTimes = i;
             m_btnPracticeTimes[i] = m_uiPanelTimes.GetObject("btn_time" + i) as UIButton;
             if (bOpen) m_btnPracticeTimes[i].m_pCallBack = ()=> { OnClickTimes(nTimes); };
-            else m_btnPracticeTimes[i].SetState((int)UIButton.ButtonState.BS_DISABLE);
+            else m_btnPracticeTimes[i].SetState(UIButton.ButtonState.BS_DISABLE);
             // Reverses the mapping above with integer division: 1/5 = 0, 5/5 = 1, 10/5 = 2. This
             // keeps the current count's row marked when the panel opens.
             m_uiPanelTimes.SetObjectVisible("image_select" + i, m_nPracticeTimes / 5 == i);
@@ -489,7 +489,7 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
 			m_uiPanel.SetObjectVisible("txt_max_value", m_bMaxValue);
 			// Practice is disabled right after a result. OnUpdate re-enables it after 1.1 seconds,
 			// but only when not everything is maxed and this partner can practice.
-			m_btnPractice.SetState((int)UIButton.ButtonState.BS_DISABLE);
+			m_btnPractice.SetState(UIButton.ButtonState.BS_DISABLE);
             m_fDelayTime = 0.0f;
             for (int i = 0; i < 4; i++)
 			{
@@ -573,8 +573,8 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
                 // Slot 3 of m_nOpenUse decides whether this partner may practice at all. Both
                 // buttons follow it.
                 m_bCanPractice  = pData.m_Config.m_nOpenUse[3] == 1;
-                m_btnPractice.SetState(m_bCanPractice ? (int)UIButton.ButtonState.BS_NORMAL : (int)UIButton.ButtonState.BS_DISABLE);
-                m_btnChange.SetState(m_bCanPractice ? (int)UIButton.ButtonState.BS_NORMAL : (int)UIButton.ButtonState.BS_DISABLE);
+                m_btnPractice.SetState(m_bCanPractice ? UIButton.ButtonState.BS_NORMAL : UIButton.ButtonState.BS_DISABLE);
+                m_btnChange.SetState(m_bCanPractice ? UIButton.ButtonState.BS_NORMAL : UIButton.ButtonState.BS_DISABLE);
                 m_txtName.SetText(GameCommon.GetQualityColor(pData.GetName(), pData.m_Config.m_uQuality));
                 ShowStars((int)pData.m_Config.m_uQuality);
                 ShowPartnerModel(pData);
@@ -643,7 +643,7 @@ class UIPartnerPractice : IGameUI<UIPartnerPractice>
 			}
 		}
 		// Practice is disabled when every stat is at its cap or this partner cannot practice.
-		m_btnPractice.SetState(m_bMaxValue || !m_bCanPractice ? (int)UIButton.ButtonState.BS_DISABLE : (int)UIButton.ButtonState.BS_NORMAL);
+		m_btnPractice.SetState(m_bMaxValue || !m_bCanPractice ? UIButton.ButtonState.BS_DISABLE : UIButton.ButtonState.BS_NORMAL);
 		m_uiPanel.SetObjectVisible("txt_max_value", m_bMaxValue);
 	}
     private void ShowRandomAddValue(int nHp, int nMDef, int nAtk, int nDef)

@@ -141,7 +141,7 @@ class UIPartnerRedefineSel : IGameUI<UIPartnerRedefineSel>
         List<RolePartner.PartnerItem> temp=new List<RolePartner.PartnerItem>();
         for (int i = 0; i < RolePartner.m_ListPartners.Count; ++i)
         {
-            RolePartner.PartnerItem pCurrPartner = RolePartner.m_ListPartners[i] as RolePartner.PartnerItem;
+            RolePartner.PartnerItem pCurrPartner = RolePartner.m_ListPartners[i];
             // A source must be quality 5, not config 24531, not in use in a formation and not the
             // one already stored in m_strFromPartnerUUID.
             if (pCurrPartner.m_Config.m_uQuality == 5 && pCurrPartner.m_Config.m_uID != 24531 && !FormationManager.IfPartnerOnUse(pCurrPartner.uuid) && m_strFromPartnerUUID != pCurrPartner.uuid)
@@ -260,7 +260,7 @@ class UIPartnerRedefineSel : IGameUI<UIPartnerRedefineSel>
             UIButton ok = m_uiPanel.GetObject("btn_camp" + i, UIObject.UIObjectType.Button) as UIButton;
             // Highlights the tab whose number matches uCamp; the others go back to normal even
             // when the list was not rebuilt.
-            ok.SetState(i == uCamp ? (int)UIButton.ButtonState.BUTTON_CURRENT : (int)UIButton.ButtonState.BUTTON_NORMAL);
+            ok.SetState(i == uCamp ? UIButton.ButtonState.BUTTON_CURRENT : UIButton.ButtonState.BUTTON_NORMAL);
         }
     }
     #endregion

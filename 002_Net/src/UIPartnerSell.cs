@@ -359,7 +359,7 @@ class UIPartnerSell : IGameUI<UIPartnerSell>
                 if (FormationManager.IfPartnerOnFormation(id))
                 {
                     Partner.Config p = Partner.GetPartnerItem(id);
-                    strJiBan = string.Format(StringManager.GetString("HEJI_WITH"), GameCommon.GetQualityColor(p.m_strName, (uint)p.m_uQuality));
+                    strJiBan = string.Format(StringManager.GetString("HEJI_WITH"), GameCommon.GetQualityColor(p.m_strName, p.m_uQuality));
                     return strJiBan;
                 }
             }
@@ -369,7 +369,7 @@ class UIPartnerSell : IGameUI<UIPartnerSell>
             Partner.Config p = GetHeJiPartner(data.m_Config.m_uID);
             if (p != null)
             {
-                strJiBan = string.Format(StringManager.GetString("HEJI_WITH"), GameCommon.GetQualityColor(p.m_strName, (uint)p.m_uQuality));
+                strJiBan = string.Format(StringManager.GetString("HEJI_WITH"), GameCommon.GetQualityColor(p.m_strName, p.m_uQuality));
                 return strJiBan;
             }
         }

@@ -305,7 +305,7 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
 			int gotNumb = rewardLvNums[i];
 			// nCampCount is the faction's total partner count. If it is zero, percentage becomes
 			// infinite or NaN and the chest is placed off the bar.
-			float percentage = (float)gotNumb / (float)nCampCount;
+			float percentage = (float)gotNumb / nCampCount;
 		
 			float nodePosX = xy.x + percentage * maxWidth;
 			
@@ -343,7 +343,7 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
 				
 				// The effect is reloaded only when a different one is wanted, so each refresh does
 				// not restart the animation.
-				if ((long)m_effectCanGet[i].m_uRenderID != boxEffect)
+				if (m_effectCanGet[i].m_uRenderID != boxEffect)
 				{
 					m_effectCanGet[i].LoadUIEffect((uint)boxEffect, 0.0f);
 				}
@@ -404,7 +404,7 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
         {
             // Highlights the selected tab through button state, text colour and a 1.2x font scale.
             m_btnTypes[i].SetState(((int)m_curSelType - 1) == i ? 1 : 0);
-            m_txtTypes[i].SetDefaultColor((uint)(((int)m_curSelType - 1) == i ? 0xfffff5db : 0xffd6d1cb));
+            m_txtTypes[i].SetDefaultColor((((int)m_curSelType - 1) == i ? 0xfffff5db : 0xffd6d1cb));
             m_txtTypes[i].SetFontScale(((int)m_curSelType - 1) == i ? 1.2f : 1.0f);
         }
 		
@@ -457,7 +457,7 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
 		int nAll = white.Count + green.Count + blue.Count + purple.Count;
 		int nHas = nWhiteNum + nGreenNum + nBlueNum + nPurpleNum;
 		// If the faction has no partners, this divides 0 by 0 and gives NaN.
-		float percent = (float)nHas / (float)nAll;
+		float percent = (float)nHas / nAll;
 		m_proHas.SetValue(percent);
 		m_txtHas.SetText(nHas + "/" + nAll);
 
@@ -622,15 +622,15 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
 		switch (nIdnex)
         {
             case 0:
-                return (int)78;
+                return 78;
             case 1:
-                return (int)79;
+                return 79;
             case 2:
-                return (int)80;
+                return 80;
 
             case 3:
-                return (int)90;
+                return 90;
         }
-		return (int)90;
+		return 90;
 	}
 }

@@ -509,7 +509,7 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
 
                 m_txtMasterLevel.SetText(StringManager.GetString("XUEMAI_MASTER") + ":" + string.Format(StringManager.GetString("LEVEL_JI"), pData.tmlevel));
 
-                XueMai.XueMaiParameter xMaster = XueMai.GetPartnerXueMai((int)pData.tmlevel);
+                XueMai.XueMaiParameter xMaster = XueMai.GetPartnerXueMai(pData.tmlevel);
                 if(xMaster != null)
                 {
                     string[] nAttrArray = xMaster.m_MasterAttr.Split('-');
@@ -641,7 +641,7 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
     {
         if(xPara != null)
         {
-            double dExp = (double)uCurExp / (double)xPara.m_nMaxExp * 100;
+            double dExp = (double)uCurExp / xPara.m_nMaxExp * 100;
             int nLen = xPara.m_strGaiLv.Length;
 
             if (nLen >= 4)
@@ -692,7 +692,7 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
                         txt.m_UserData = line;
 
                         txt.SetText(strTemp);
-                        txt.SetDefaultColor((uint)(i <= pData.tmlevel ? 0xffffe53a : 0x00b4b2b3));
+                        txt.SetDefaultColor((i <= pData.tmlevel ? 0xffffe53a : 0x00b4b2b3));
                     }
                 }
             }

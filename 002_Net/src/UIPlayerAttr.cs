@@ -39,10 +39,10 @@ class UIPlayerAttr : IGameUI<UIPlayerAttr>
 		if (playerInfo != null)
 		{
 			// These are cast to uint before formatting, so negative values would wrap around.
-			m_txtAttrs[0].SetText(GameCommon.changeWan((uint)playerInfo.maxhp));
-			m_txtAttrs[1].SetText(GameCommon.changeWan((uint)playerInfo.atk));
-			m_txtAttrs[2].SetText(GameCommon.changeWan((uint)playerInfo.def));
-			m_txtAttrs[3].SetText(GameCommon.changeWan((uint)playerInfo.mdef));
+			m_txtAttrs[0].SetText(GameCommon.changeWan(playerInfo.maxhp));
+			m_txtAttrs[1].SetText(GameCommon.changeWan(playerInfo.atk));
+			m_txtAttrs[2].SetText(GameCommon.changeWan(playerInfo.def));
+			m_txtAttrs[3].SetText(GameCommon.changeWan(playerInfo.mdef));
 			// The rates are fractions. For example, 0.15 is shown as "15%".
 			m_txtOtherAttrs[0].SetText(playerInfo.crichance*100+"%");
 			m_txtOtherAttrs[1].SetText(playerInfo.anticrichance*100+"%");

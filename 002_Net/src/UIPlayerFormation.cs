@@ -140,7 +140,7 @@ internal class UIPlayerFormation : IGameUI<UIPlayerFormation>
                                 OnePartner pPartner = m_listPartners[i];
                                 if (pPartner != null)
                                 {
-                                        uint nPartnerId = (uint)pPartner.defineid;
+                                        uint nPartnerId = pPartner.defineid;
                                         Partner.Config pConfig = Partner.GetPartnerItem(nPartnerId);
                                         if (pConfig != null)
                                         {
@@ -285,7 +285,7 @@ internal class UIPlayerFormation : IGameUI<UIPlayerFormation>
                 if (m_listPartners.Count > partnerIndex)
                 {
                         OnePartner pPartner = m_listPartners[partnerIndex];
-                        uint nPartnerId = (uint)pPartner.defineid;
+                        uint nPartnerId = pPartner.defineid;
                         Partner.Config pConfig = Partner.GetPartnerItem(nPartnerId);
                         if (pConfig != null)
                         {
@@ -306,10 +306,10 @@ internal class UIPlayerFormation : IGameUI<UIPlayerFormation>
                                 m_imageCampType.Load(GetCamp(pConfig.m_uCampType));
                                 m_imageJobTypeBG.Load(GetJobBg(pConfig.m_uJobType));
                                 m_txtRoleType.SetText(GameCommon.GetJobName(pConfig.m_uJobType));
-                                m_txtAttr[0].SetText(GameCommon.changeWan((uint)pPartner.maxhp,100));
-                                m_txtAttr[1].SetText(GameCommon.changeWan((uint)pPartner.atk,100));
-                                m_txtAttr[2].SetText(GameCommon.changeWan((uint)pPartner.def,100));
-                                m_txtAttr[3].SetText(GameCommon.changeWan((uint)pPartner.mdef,100));
+                                m_txtAttr[0].SetText(GameCommon.changeWan(pPartner.maxhp,100));
+                                m_txtAttr[1].SetText(GameCommon.changeWan(pPartner.atk,100));
+                                m_txtAttr[2].SetText(GameCommon.changeWan(pPartner.def,100));
+                                m_txtAttr[3].SetText(GameCommon.changeWan(pPartner.mdef,100));
                                 
                                 List<string> jihuoList = new List<string>();
                                 List<string> unjihuoList = new List<string>();

@@ -37,7 +37,7 @@ class UIPlayerJiBan : IGameUI<UIPlayerJiBan>
         // Cleared first, so a failed partner lookup shows an empty list rather than stale rows.
         m_listJiBan.Clear();
 
-        Partner.Config partner = Partner.GetPartnerItem((uint)playerInfo.defineid);
+        Partner.Config partner = Partner.GetPartnerItem(playerInfo.defineid);
         if (partner != null)
         {
             string[] jibanlist = partner.m_strJiBan.Split('-');

@@ -211,7 +211,7 @@ class UIQiLingMain : IGameUI<UIQiLingMain>
 
 		int totalNum = hadList.Count + unHadList.Count;
 
-		int totalLine = (int)totalNum / 2;
+		int totalLine = totalNum / 2;
 
 		bool isEnd = false;
 		
@@ -365,7 +365,7 @@ class UIQiLingMain : IGameUI<UIQiLingMain>
 					numText1.SetText("(" + item.m_uCount + "/" + unHadData.m_qlspNum + ")");
 					// The fragment fill is a ratio, and it goes above 1 when the player holds more
 					// fragments than the unlock needs.
-					proBar1.SetValue((float)item.m_uCount / (float)unHadData.m_qlspNum);
+					proBar1.SetValue((float)item.m_uCount / unHadData.m_qlspNum);
 					// With enough fragments, clicking the icon sends the activation request
 					// instead of only showing details.
 					if (item.m_uCount >= unHadData.m_qlspNum)
@@ -536,7 +536,7 @@ class UIQiLingMain : IGameUI<UIQiLingMain>
 				else
 				{
 					numText2.SetText("(" + item.m_uCount + "/" + unHadData.m_qlspNum + ")");
-					proBar2.SetValue((float)item.m_uCount / (float)unHadData.m_qlspNum);
+					proBar2.SetValue((float)item.m_uCount / unHadData.m_qlspNum);
 					if (item.m_uCount >= unHadData.m_qlspNum)
 					{
 						actImg2.SetVisible(true);
@@ -865,7 +865,7 @@ class UIQiLingMain : IGameUI<UIQiLingMain>
     void ShowFightImage(uint uPower, float fScale = float.MinValue)
     {
         m_uiPanel.SetObjectVisible("image_zdl_bg", true);
-        uint tmp = (uint)uPower;
+        uint tmp = uPower;
         string str = uPower.ToString();
         // Values from 1,000,000 up to 99,999,999 are shown in units of ten thousand with a "w"
         // suffix. Example: 3,456,789 becomes "345w".

@@ -95,7 +95,7 @@ class UIQimenmain : IGameUI<UIQimenmain>
             uint act_id = QmdjManager.m_monsterId;
             // The boss row is looked up by the current monster id. A missing row would fail on the
             // data fields read next.
-            FormationActConfig.FormationActData data = FormationActConfig.GetData((uint)act_id);
+            FormationActConfig.FormationActData data = FormationActConfig.GetData(act_id);
             m_bossName.SetText(data.m_name);
             m_desc.SetText(data.m_desc1);
             m_desc2.SetText(data.m_desc2);
@@ -148,7 +148,7 @@ class UIQimenmain : IGameUI<UIQimenmain>
             {
                 m_bossModel.SetColorPercent(1.0f);
                 m_deadFlag.SetVisible(false);
-                m_challengeBtn.SetState((int)UIButton.BtnState.BTN_NORMAL);
+                m_challengeBtn.SetState(UIButton.BtnState.BTN_NORMAL);
             }               
             else
             {
@@ -157,7 +157,7 @@ class UIQimenmain : IGameUI<UIQimenmain>
                 m_bossModel.SetColorPercent(0);
                 m_deadFlag.SetVisible(true);
                 m_bossModel.m_pCallBack = null;
-                m_challengeBtn.SetState((int)UIButton.BtnState.BTN_GREY);
+                m_challengeBtn.SetState(UIButton.BtnState.BTN_GREY);
             }
              
 
@@ -199,7 +199,7 @@ class UIQimenmain : IGameUI<UIQimenmain>
             // bar. For example, thresholds of 10, 20 and 30 with 15 draws give a value of 0.5. A
             // zero threshold would divide by zero and give infinity or NaN.
             uint nMaxTime = FormationActConfig.m_LuckyChestList[2].m_nTimes;
-            m_timesPro.SetValue((float)QmdjManager.m_luckyTimes / (float)(nMaxTime));
+            m_timesPro.SetValue((float)QmdjManager.m_luckyTimes / (nMaxTime));
             for (int i = 0; i < 3; i++)
             {
                 // The loop variable is copied so each delegate keeps its own slot index when

@@ -83,7 +83,7 @@ internal class UIQlLook : IGameUI<UIQlLook>
         {
             if (i < allList.Count && allList[i].qlid != 0)
             {
-                QiLingSystemConfig.QlBase qlBase = QiLingSystemConfig.GetQlBase((uint)allList[i].qlid);
+                QiLingSystemConfig.QlBase qlBase = QiLingSystemConfig.GetQlBase(allList[i].qlid);
                 m_qlNames[i].SetText(GameCommon.GetQualityColor(qlBase.m_name, qlBase.m_color));
                 m_qlPosIcons[i].Load("icon_" + qlBase.m_icon.ToString());
                 m_lockTips[i].SetVisible(false);

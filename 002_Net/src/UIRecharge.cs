@@ -274,7 +274,7 @@ class UIRecharge: IGameUI<UIRecharge>
 					
                     // The index and the purchase flag are copied into locals so that each button's
                     // callback keeps its own pack's values.
-                    int tidx = (int)goodList[i*itemNum + j].index;
+                    int tidx = goodList[i*itemNum + j].index;
                     bool canbuy = goodList[i * itemNum + j].canbuy;
 					
                     tabBtn[j].m_pCallBack = () =>

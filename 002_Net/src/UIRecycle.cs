@@ -305,17 +305,17 @@ internal class UIRecycle : IGameUI<UIRecycle>
         {
             ShowRecyclePartner();
             m_btnShop.SetVisible(true);
-            m_btnShop.m_pRender[(int)UIButton.ButtonState.BUTTON_STATE_NORMAL] = UIManager.GetRenderConfig("new_hs_gysd");
-            m_btnShop.m_pRender[(int)UIButton.ButtonState.BUTTON_STATE_PRESSED] = UIManager.GetRenderConfig("new_hs_gysd");
-            m_btnShop.m_pRender[(int)UIButton.ButtonState.BUTTON_STATE_GRAY] = UIManager.GetRenderConfig("new_hs_gysd");
+            m_btnShop.m_pRender[UIButton.ButtonState.BUTTON_STATE_NORMAL] = UIManager.GetRenderConfig("new_hs_gysd");
+            m_btnShop.m_pRender[UIButton.ButtonState.BUTTON_STATE_PRESSED] = UIManager.GetRenderConfig("new_hs_gysd");
+            m_btnShop.m_pRender[UIButton.ButtonState.BUTTON_STATE_GRAY] = UIManager.GetRenderConfig("new_hs_gysd");
         }
         else if (type == ERecycleType.E_RECYCLE_EQUIP)
         {
             ShowRecycleEquip();
             m_btnShop.SetVisible(true);
-            m_btnShop.m_pRender[(int)UIButton.ButtonState.BUTTON_STATE_NORMAL] = UIManager.GetRenderConfig("new_hs_suiluansd");
-            m_btnShop.m_pRender[(int)UIButton.ButtonState.BUTTON_STATE_PRESSED] = UIManager.GetRenderConfig("new_hs_suiluansd");
-            m_btnShop.m_pRender[(int)UIButton.ButtonState.BUTTON_STATE_GRAY] = UIManager.GetRenderConfig("new_hs_suiluansd");
+            m_btnShop.m_pRender[UIButton.ButtonState.BUTTON_STATE_NORMAL] = UIManager.GetRenderConfig("new_hs_suiluansd");
+            m_btnShop.m_pRender[UIButton.ButtonState.BUTTON_STATE_PRESSED] = UIManager.GetRenderConfig("new_hs_suiluansd");
+            m_btnShop.m_pRender[UIButton.ButtonState.BUTTON_STATE_GRAY] = UIManager.GetRenderConfig("new_hs_suiluansd");
         }
         else if (type == ERecycleType.E_INIT_PARTNER)
         {

@@ -73,7 +73,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
     {
         if (m_scaleTime > 0)
         {
-            m_scaleTime -= (float)GameRoot.m_fTimeSinceLastFrame;
+            m_scaleTime -= GameRoot.m_fTimeSinceLastFrame;
             if (m_scaleTime <= 0)
             {
                 m_scaleTime = 0f;
@@ -116,7 +116,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
 
         if (m_scaleDownTime > 0)
         {
-            m_scaleDownTime -= (float)GameRoot.m_fTimeSinceLastFrame;
+            m_scaleDownTime -= GameRoot.m_fTimeSinceLastFrame;
             if (m_scaleDownTime <= 0)
             {
                 m_scaleDownTime = 0f;
@@ -167,7 +167,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
         JudGuide();
         if (m_nextLootTime > 0)
         {
-            m_nextLootTime -= (float)GameRoot.m_fTimeSinceLastFrame;
+            m_nextLootTime -= GameRoot.m_fTimeSinceLastFrame;
             if (m_nextLootTime <= 0)
             {
                 m_nextLootTime = 0f;
@@ -176,7 +176,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
 
         if (m_leftTime > 0)
         {
-            m_leftTime -= (float)GameRoot.m_fTimeSinceLastFrame;
+            m_leftTime -= GameRoot.m_fTimeSinceLastFrame;
             if (m_leftTime <= 0)
             {
                 m_leftTime = 0;
@@ -187,7 +187,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
         // finished, so each step is fully seen before the next one starts.
         if (m_changeTime > 0 && m_leftTime <= 0)
         {
-            m_changeTime -= (float)GameRoot.m_fTimeSinceLastFrame;
+            m_changeTime -= GameRoot.m_fTimeSinceLastFrame;
             if (m_changeTime <= 0)
             {
                 m_changeTime = 0;
@@ -531,7 +531,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
                             CS_RedPacketLoot data = new CS_RedPacketLoot();
                             // The window id is sent as a byte, so ids are expected to fit in
                             // 0–255.
-                            data.id = (byte)(RedEnvelopeManage.m_RedPacketData[i].id);
+                            data.id = (RedEnvelopeManage.m_RedPacketData[i].id);
                             Network.Send(data);
                         }
                         else if (m_curNum == 0)
@@ -669,7 +669,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
         // nextLootTime is a server timestamp, and subtracting the current server time gives the
         // seconds left. Example: next 1000, now 990, gives a 10 s wait. A time already past falls
         // back to 10 s.
-        m_nextLootTime = (float)((long)msg.nextLootTime - serverTime);
+        m_nextLootTime = ((long)msg.nextLootTime - serverTime);
         if (m_nextLootTime < 0)
         {
             m_nextLootTime = 10;

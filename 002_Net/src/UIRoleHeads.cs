@@ -106,7 +106,7 @@ class UIRoleHeads : IGameUI<UIRoleHeads>
 		change.biankuangType = (byte)(type + 1);
 		// Kept for the reply: type 1 picks the VIP background, and anything else picks the other
 		// background.
-		m_nType = (int)(type + 1);
+		m_nType = (type + 1);
 		Network.Send(change);
 	}
 
@@ -151,7 +151,7 @@ class UIRoleHeads : IGameUI<UIRoleHeads>
 		int nCol = 3;
 		// Three cells per row, rounded up. Ten frames give four rows, and the last two cells of
 		// the last row are hidden.
-		int nRow = Mathf.CeilToInt((float)DataList.Count / (float)nCol);
+		int nRow = Mathf.CeilToInt((float)DataList.Count / nCol);
 		for (int i = 0; i < nRow; ++i)
 		{
 			UIList.Element e = m_List.AddLine(type, false, true, -1);

@@ -256,7 +256,7 @@ class UIRoleInformation : IGameUI<UIRoleInformation>
 
         //经验 
         int level_exp = LevelExp.GetLevelExp((int)RoleInfo.m_uLevel + 1, 0);
-        m_proExp.SetValue((float)RoleInfo.m_uExp / (float)level_exp);
+        m_proExp.SetValue((float)RoleInfo.m_uExp / level_exp);
         m_txtexp.SetText(RoleInfo.m_uExp + "/" + level_exp);
     }
     /// <summary>
@@ -322,7 +322,7 @@ class UIRoleInformation : IGameUI<UIRoleInformation>
         
         m_txtprestige.SetText("#cfff600" + StringManager.GetString("PRESTIGE") + ":#C" + RoleInfo.m_uPrestige); 
 
-        m_proExp.SetValue((float)RoleInfo.m_uExp / (float)level_exp);
+        m_proExp.SetValue((float)RoleInfo.m_uExp / level_exp);
         m_vip_image[0] = m_uiPanel.GetObject("vip_level0", UIObject.UIObjectType.Image) as UIImage;
         m_vip_image[1] = m_uiPanel.GetObject("vip_level1", UIObject.UIObjectType.Image) as UIImage;
         // The VIP level is drawn as up to two digit images. For 12, the first shows 1 and the

@@ -410,7 +410,7 @@ internal class UIServiceWar1 : IGameUI<UIServiceWar1>
                     };
 
                     m_txtServerNameTarget.SetText(ServiceWarManager.GetServerName(target.gsid, target.servername));
-                    m_txtNameTarget.SetText(GameCommon.GetQualityColor(target.name, (uint)target.color));
+                    m_txtNameTarget.SetText(GameCommon.GetQualityColor(target.name, target.color));
 
                     stage = ServiceWarConfig.GetStage(target.jifen);
                     m_txtTargetStage.SetText(StringManager.GetString("NUMBER_" + stage) + StringManager.GetString("SERVICE_WAR_STAGE"));

@@ -336,7 +336,7 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
                         if (stKFArenaItem2.playerId == RoleInfo.m_strGuid) {
                             // The offset is moved partway into the row where the player sits, in
                             // proportion to their slot (slot k of 6).
-                            selfOffset += element.m_fSize * ((float)(k + 1) / 6f);
+                            selfOffset += element.m_fSize * ((k + 1) / 6f);
                             bIsSelf = true;
                         }
                     }

@@ -137,7 +137,7 @@ class UIServiceWarEnc2 : IGameUI<UIServiceWarEnc2>
                 txtRank.SetText(pInfo.rank.ToString());
                 txtRank.SetVisible(pInfo.rank > 3);
 
-                txtName.SetText(GameCommon.GetQualityColor(pInfo.name, (uint)pInfo.color));
+                txtName.SetText(GameCommon.GetQualityColor(pInfo.name, pInfo.color));
 
                 txtService.SetText(pInfo.servername);
 

@@ -122,8 +122,8 @@ class UIServiceWarOver1
             {
                 stKFSortFirstItem tmpItem = ServiceWarManager.m_RankPlayerList[i];
                 m_imageCamps[i].Load(GetCampRender(tmpItem.camp));
-                m_iconHeads[i].Load(tmpItem.icon.ToString(), (uint)tmpItem.color, Item.ItemType.Partner, 0);
-                m_txtNames[i].SetText(GameCommon.GetQualityColor(tmpItem.name, (uint)tmpItem.color));
+                m_iconHeads[i].Load(tmpItem.icon.ToString(), tmpItem.color, Item.ItemType.Partner, 0);
+                m_txtNames[i].SetText(GameCommon.GetQualityColor(tmpItem.name, tmpItem.color));
                 m_txtService[i].SetText(ServiceWarManager.GetServerName(tmpItem.gsid, tmpItem.servername));
                 m_txtScores[i].SetText(GameCommon.changeWan(tmpItem.jifen));
             }

@@ -120,12 +120,12 @@ class UIServiceWarRank1 : IGameUI<UIServiceWarRank1>
 				txt_rank.SetText((i + 1).ToString());
 				imgRank.SetVisible(false);
 			}
-			icon_head.Load(item.icon.ToString(), (uint)item.color, Item.ItemType.Partner, 0);
+			icon_head.Load(item.icon.ToString(), item.color, Item.ItemType.Partner, 0);
 			icon_head.m_pCallBack = OnClickPlayer;
 			// The row's item is stored on the icon so OnClickPlayer can read the clicked player's
 			// id and server.
 			icon_head.m_UserData = item;
-			txt_name.SetText(GameCommon.GetQualityColor(item.name, (uint)item.color));
+			txt_name.SetText(GameCommon.GetQualityColor(item.name, item.color));
 			txt_service.SetText(ServiceWarManager.GetServerName(item.gsid, item.servername));
 			txt_power.SetText(StringManager.GetString("ARENA_POWER") + ":" + GameCommon.changeWan(item.zdl));
 			txt_score.SetText(StringManager.GetString("SERVICE_WAR_SCORE") + ":" + GameCommon.changeWan(item.jifen));

@@ -127,13 +127,13 @@ class UIServiceWarRank2 : IGameUI<UIServiceWarRank2>
                     imgRank.SetVisible(false);
                 }
 
-                iconHead.Load(pInfo.icon.ToString(), (uint)pInfo.color, Item.ItemType.Partner, 0);
+                iconHead.Load(pInfo.icon.ToString(), pInfo.color, Item.ItemType.Partner, 0);
                 iconHead.m_pCallBack = OnClickPlayer;
                 // The row data rides on the icon so OnClickPlayer can recover which player was
                 // tapped through UIManager.m_pSender.
                 iconHead.m_UserData = pInfo;
 
-                txtName.SetText(GameCommon.GetQualityColor(pInfo.name, (uint)pInfo.color));
+                txtName.SetText(GameCommon.GetQualityColor(pInfo.name, pInfo.color));
                 txtService.SetText(ServiceWarManager.GetServerName(pInfo.gsid, pInfo.servername));
                 txtPower.SetText(StringManager.GetString("ARENA_POWER") + ":" + GameCommon.changeWan(pInfo.zdl, 100));
                 txtVip.SetText(pInfo.vip.ToString());

@@ -81,7 +81,7 @@ class UIServiceWarStage : IGameUI<UIServiceWarStage>
                 if(null != stageEnc)
                 {
                     m_txtScore[i].SetText(StringManager.GetString("SERVICE_WAR_SCORE") + ":" + stageEnc.m_uMinScore);
-                    m_imgCurState[i].SetVisible(uStageID == (uint)stageEnc.m_uDefineID);
+                    m_imgCurState[i].SetVisible(uStageID == stageEnc.m_uDefineID);
 
                     // The reward string is a ';' list of "type-id-num" entries, and each list line
                     // holds two of them.
@@ -95,7 +95,7 @@ class UIServiceWarStage : IGameUI<UIServiceWarStage>
                     {
                         if((j % 2) == 0)
                         {
-                            ele = m_listStageReward[i].AddLine((int)0, false, true, -1);
+                            ele = m_listStageReward[i].AddLine(0, false, true, -1);
                         }
 
                         UIIcon icon = (UIIcon)ele.m_Collection.GetObject("icon_item_" + (j % 2), UIObject.UIObjectType.Icon);

@@ -185,8 +185,8 @@ internal class UIServiceWarWin : IGameUI<UIServiceWarWin>
         m_uiPanel.SetObjectVisible("txt_rank_cur", false);
 
         m_txtWinTimes.SetText(nWinTimes.ToString());
-        m_txtZhanPai.SetText(GameCommon.changeWan((uint)nZhanPai));
-        m_txtZhanGong.SetText(GameCommon.changeWan((uint)nZhanGong));
+        m_txtZhanPai.SetText(GameCommon.changeWan(nZhanPai));
+        m_txtZhanGong.SetText(GameCommon.changeWan(nZhanGong));
     }
 
     /// <summary>

@@ -159,7 +159,7 @@ class UIShopExchange : IGameUI<UIShopExchange>
                 m_btnTabs[i].SetVisible(true);
                 m_txtTabs[i].SetVisible(true);
                 m_btnTabs[i].SetState(i == m_nTabIndex - 1 ? UIButton.BUTTON_STATE.BUTTON_STATE_PRESSED : UIButton.BUTTON_STATE.BUTTON_STATE_NORMAL);
-                m_txtTabs[i].SetDefaultColor(i == m_nTabIndex - 1 ? (uint)0xFFFFF5DB : 0xFFD6D1CB);
+                m_txtTabs[i].SetDefaultColor(i == m_nTabIndex - 1 ? 0xFFFFF5DB : 0xFFD6D1CB);
                 m_txtTabs[i].SetFontScale(i == m_nTabIndex - 1 ? 1.2f : 1f);
                 // The tab label key joins the shop type number and the 1-based tab number, e.g.
                 // shop type 4, tab 2 gives SHOP_EXCHANGE_TAB42.

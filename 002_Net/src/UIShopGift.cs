@@ -57,7 +57,7 @@ class UIShopGift : IGameUI<UIShopGift>
             UIButton sender = (UIButton)UIManager.m_pSender;
             if (sender != null)
             {
-                sender.SetState((int)UIButton.ButtonState.Disabled);
+                sender.SetState(UIButton.ButtonState.Disabled);
             }
         }
     }
@@ -168,7 +168,7 @@ class UIShopGift : IGameUI<UIShopGift>
             if (RoleInfo.m_uVipLevel >= vipLevel && !ShopManager.GetVipShopState(vipLevel))
                 btnBuy.m_pCallBack = () => { OnClickBuyGift(vipLevel); };
             else
-                btnBuy.SetState((int)UIButton.ButtonState.Disabled);
+                btnBuy.SetState(UIButton.ButtonState.Disabled);
 
             UIText textBtnBuy = (UIText)ele.m_Collection.GetObject("txt_buy", UIObject.UIObjectType.Text);
             textBtnBuy.SetText(ShopManager.GetVipShopState(vipLevel) ? StringManager.GetString("MISSION_GET3") : StringManager.GetString("LEIJIDENGLU_2"));

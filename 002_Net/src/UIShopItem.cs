@@ -340,7 +340,7 @@ class UIShopItem : IGameUI<UIShopItem>
     private bool CheckMoneyEnough(int num)
     {
         bool result = true;
-        if (num > (long)RoleInfo.m_uDiamond)
+        if (num > RoleInfo.m_uDiamond)
         {
             string[] subBtnNames = { StringManager.GetString("OK"), StringManager.GetString("CANCEL") };
             IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(StringManager.GetString("DIAMOND_NOT_ENOUGH"), subBtnNames, CostCallBack);
@@ -355,7 +355,7 @@ class UIShopItem : IGameUI<UIShopItem>
     /// </summary>
     private string GetCostPrice(int num)
     {
-        return ((long)RoleInfo.m_uDiamond >= num) ? "#c00f02a" + num : "#cff0000" + num;
+        return (RoleInfo.m_uDiamond >= num) ? "#c00f02a" + num : "#cff0000" + num;
     }
 
 

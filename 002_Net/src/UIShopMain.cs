@@ -287,7 +287,7 @@ class UIShopMain : IGameUI<UIShopMain> {
 
 			btnType.SetState(v == m_cutShopType ? 2:0);
 
-			textType.SetFontSize(v == m_cutShopType? (uint)30 : (uint)26);
+			textType.SetFontSize(v == m_cutShopType? (uint)30 : 26);
 
 			textType.SetDefaultColor(v == m_cutShopType? 0xFFFFF3E3u : 0xFFD3CCC2u);
 			

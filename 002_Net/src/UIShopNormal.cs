@@ -562,10 +562,10 @@ class UIShopNormal : IGameUI<UIShopNormal>
         string strCamp = "";
         switch (uCamp)
         {
-            case (uint)1:					strCamp = "shop_bei"; break;
-            case (uint)2:					strCamp = "shop_xi"; break;
-            case (uint)3:					strCamp = "shop_hua"; break;
-			case (uint)4:					strCamp = "shop_san"; break;
+            case 1:					strCamp = "shop_bei"; break;
+            case 2:					strCamp = "shop_xi"; break;
+            case 3:					strCamp = "shop_hua"; break;
+			case 4:					strCamp = "shop_san"; break;
 		}
         return strCamp;
     }

@@ -185,7 +185,7 @@ internal class UIShopPartner : IGameUI<UIShopPartner>
 		else
 		{
 			// cd is an absolute server time; the remaining seconds are cd minus server now.
-			m_cdTime[nIndex] = (double)ins.cd - RoleInfo.getServerTimeNow();
+			m_cdTime[nIndex] = ins.cd - RoleInfo.getServerTimeNow();
 		}
 		string strRight = "";
 		if (2 == nIndex && m_ZhanBuLimit != null)
@@ -249,9 +249,9 @@ internal class UIShopPartner : IGameUI<UIShopPartner>
 			UIImage imgNum = (UIImage)element.m_Collection.GetObject("zhaomu_zhekou_num", UIObject.UIObjectType.Image);
 			// The badge shows the price as tenths of the normal cost, e.g. num1 180 at a cost of
 			// 200 gives 9; it is hidden during the super-discount activity.
-			if ((float)ins.num1 < ShopManager.m_fOneZhaoMuCost && !activity)
+			if (ins.num1 < ShopManager.m_fOneZhaoMuCost && !activity)
 			{
-				int numNum = (int)((float)ins.num1 / ShopManager.m_fOneZhaoMuCost * 10f);
+				int numNum = (int)(ins.num1 / ShopManager.m_fOneZhaoMuCost * 10f);
 				imgNum.Load("zhaomu_zhekou_num" + numNum);
 			}
 			else

@@ -637,7 +637,7 @@ class UIShopPartnerGet1 : IGameUI<UIShopPartnerGet1>
                         // Discount digit is the ten-draw price as a fraction of the reference
                         // cost, scaled by m_fTimeAll (10) and truncated: a price of 1800 against
                         // 2000 gives 9, loading image "zhaomu_zhekou_num9".
-                        int nZheKou = (int)((float)m_nCostDiamond10 / ShopManager.m_fTenZhaomuCost * m_fTimeAll);
+                        int nZheKou = (int)(m_nCostDiamond10 / ShopManager.m_fTenZhaomuCost * m_fTimeAll);
                         m_uiPanel.SetObjectVisible("zhaomu_chaozhi", false);
                         m_uiPanel.SetObjectVisible("zhaomu_zhekoudi", true);
                         m_uiPanel.SetObjectVisible("zhaomu_zhekou_num", true);

@@ -134,7 +134,7 @@ class UIShopZhenFa : IGameUI<UIShopZhenFa>
 					// Discount ratio = sale price / original price, e.g. 80 / 100 = 0.8. A badge
 					// is shown only for a real discount, strictly between 0 and 1; a full-price
 					// item (ratio 1) or a free one (ratio 0) shows no badge.
-					m_fZheKou = (float)item.money / (float)item.OldMoney;
+					m_fZheKou = (float)item.money / item.OldMoney;
 					if (m_fZheKou > 0 && m_fZheKou < 1)
 					{
 						dazhe_bg0.SetVisible(true);
@@ -371,7 +371,7 @@ class UIShopZhenFa : IGameUI<UIShopZhenFa>
 	{
 		if (!CheckMoneyEnough(item)) return ;
 		
-		Network.Send(new CS_ShopBuyGoods() { shoptype = 4, pos = (byte)item.pos });
+		Network.Send(new CS_ShopBuyGoods() { shoptype = 4, pos = item.pos });
 	}
 	
 	void GetBuyResult(GaldevioPacket p)
@@ -460,7 +460,7 @@ class UIShopZhenFa : IGameUI<UIShopZhenFa>
 				RolePartner.PartnerItem playerpartner = RolePartner.GetPlayerPartner(formationData.GetPosData(FormationManager.FormationPosType.partner));
 				if (playerpartner != null)
 				{
-					GuWu.GuWuGrowthParameter guwuGrowth = GuWu.GetGuWuGrowth((int)playerpartner.m_Config.m_nGuWuID, (int)playerpartner.jxlevel + 1);
+					GuWu.GuWuGrowthParameter guwuGrowth = GuWu.GetGuWuGrowth((int)playerpartner.m_Config.m_nGuWuID, playerpartner.jxlevel + 1);
 					if (guwuGrowth != null)
 					{
 						string[] needItem = guwuGrowth.m_strCostItems.Split('-');
@@ -475,7 +475,7 @@ class UIShopZhenFa : IGameUI<UIShopZhenFa>
 								uint itemid = System.Convert.ToUInt32(needItem[index]);
 								// Returns true only if a formation partner's matching awakening
 								// slot is still empty (0) and that slot needs this item.
-								if (playerpartner.jxitems[m] == (uint)0 && itemid == nDefineID)
+								if (playerpartner.jxitems[m] == 0 && itemid == nDefineID)
 								{
                                     return true;
 								}

@@ -68,7 +68,7 @@ internal class UIStarFriends : IGameUI<UIStarFriends>
                     UIIcon icon=(UIIcon)ele.m_Collection.GetObject("icon",UIObject.UIObjectType.Icon);
                     if(icon!=null)
                     {
-                        icon.Load(friendInfo.icon.ToString(), (uint)friendInfo.color, Item.ItemType.Partner, 0);
+                        icon.Load(friendInfo.icon.ToString(), friendInfo.color, Item.ItemType.Partner, 0);
                     }
                     UIText txelvel=(UIText)ele.m_Collection.GetObject("level",UIObject.UIObjectType.Text);
                     if(txelvel!=null)
@@ -78,7 +78,7 @@ internal class UIStarFriends : IGameUI<UIStarFriends>
                     UIText txname = (UIText)ele.m_Collection.GetObject("name", UIObject.UIObjectType.Text);
                     if (txname != null)
                     {
-                        txname.SetText( GameCommon.GetQualityColor((uint)friendInfo.color)+ friendInfo.name);
+                        txname.SetText( GameCommon.GetQualityColor(friendInfo.color)+ friendInfo.name);
                     }
                     UIText txtownstar = (UIText)ele.m_Collection.GetObject("yongyoustar", UIObject.UIObjectType.Text);
                     if (txtownstar != null)

@@ -149,16 +149,16 @@ class UIStarKaiCaiYaoQing : IGameUI<UIStarKaiCaiYaoQing>
                 // The button carries its caption text, so the click handlers can change the
                 // caption without searching the row.
                 btn.m_UserData = txt;
-                naem.SetText(GameCommon.GetQualityColor((uint)info.color) + info.name + StringManager.GetString("YAOQINGNIJIARU"));
+                naem.SetText(GameCommon.GetQualityColor(info.color) + info.name + StringManager.GetString("YAOQINGNIJIARU"));
 
-                StarTanSuoInfo starInfo = StarManage.GetTanSuoInfoByIdx((uint)m_resultData.yaoqingList[i].defineid);
+                StarTanSuoInfo starInfo = StarManage.GetTanSuoInfoByIdx(m_resultData.yaoqingList[i].defineid);
                 if (starInfo != null)
                 {
                     // The star's quality colour is offset by 2 from its m_type.
                     naem1.SetText(GameCommon.GetQualityColor(starInfo.m_type + 2) + starInfo.m_name);
                 }
                 JDPU_YaoqingData mydata = m_resultData.yaoqingList[i];
-                StarTanSuoInfo data = StarManage.GetTanSuoInfoByIdx((uint)mydata.defineid);
+                StarTanSuoInfo data = StarManage.GetTanSuoInfoByIdx(mydata.defineid);
                 if (data != null)
                 {
                     UIImage[] icons = new UIImage[6];

@@ -129,14 +129,14 @@ internal class UIStarKaiCaiZhanLingWin : IGameUI<UIStarKaiCaiZhanLingWin> {
         fTime /= 0.5f;
         // A zero reward leaves its text untouched rather than writing a count.
         if (m_uExp != 0) {
-            uint exp = (uint)((float)m_uExp * fTime);
+            uint exp = (uint)(m_uExp * fTime);
             if (exp > m_uExp) {
                 exp = m_uExp;
             }
             m_TextGetExp.SetText(exp.ToString());
         }
         if (m_uCoin != 0) {
-            uint coin = (uint)((float)m_uCoin * fTime);
+            uint coin = (uint)(m_uCoin * fTime);
             if (coin > m_uCoin) {
                 coin = m_uCoin;
             }
@@ -179,7 +179,7 @@ internal class UIStarKaiCaiZhanLingWin : IGameUI<UIStarKaiCaiZhanLingWin> {
             fTime = 1.0f;
         }
         // Walks the bar from the pre-battle exp up to the current exp over one second.
-        uint exp = (uint)((float)m_uProgressExp * fTime);
+        uint exp = (uint)(m_uProgressExp * fTime);
         m_uiProgress.SetVisible(true);
         m_TextProgressLevel.SetVisible(true);
         m_uiPanel.SetObjectVisible("image_level", true);
@@ -200,7 +200,7 @@ internal class UIStarKaiCaiZhanLingWin : IGameUI<UIStarKaiCaiZhanLingWin> {
         // Exp at or above the next level's requirement shows a full bar instead of a ratio above
         // 1.
         if (iExp < nextlevelexp){
-            m_uiProgress.SetValue((float)iExp / (float)nextlevelexp);
+            m_uiProgress.SetValue((float)iExp / nextlevelexp);
         }
         else{
             m_uiProgress.SetValue(1.0f);

@@ -25,7 +25,7 @@ class UIStarMenu : IGameUI<UIStarMenu>
 	/// <summary>
 	/// One open-limit id per slot, indexed by MenuType from eJingji to eAngelStar.
 	/// </summary>
-	int[]	m_nIds = new int[(int)10]{8,10,14,16,20,21,71,56,55,57};
+	int[]	m_nIds = new int[10]{8,10,14,16,20,21,71,56,55,57};
 
 	internal UIPanel m_uiPanelTop = null;
 	private UIList m_scrollTips= null;//滚动条
@@ -671,7 +671,7 @@ class UIStarMenu : IGameUI<UIStarMenu>
 			case "eStarWars":
 				// With no time left the war screen is not opened; the result screen opens only
 				// when the end-time flag is set.
-				if (StarWarsManager.m_LeftTime == ((uint)0))
+				if (StarWarsManager.m_LeftTime == (0))
 				{
 					if(StarWarsManager.m_bEncTime)
 						IGameUI<UIStarWarsOver>.Instance();
@@ -765,8 +765,8 @@ class UIStarMenu : IGameUI<UIStarMenu>
 			// holds every material it needs.
 			for (int j=0; j<iemConfig.Count; j++) {
 				RoleItem.CommodityItem configTemp = new RoleItem.CommodityItem ();
-				configTemp.m_uCount = (uint)0;
-				configTemp.m_uCretime = (uint)0;
+				configTemp.m_uCount = 0;
+				configTemp.m_uCretime = 0;
 				configTemp.m_Config = ItemCommodity.GetCommodity (iemConfig [j]);
 				itemConfig.Add (configTemp);
 			}
@@ -797,8 +797,8 @@ class UIStarMenu : IGameUI<UIStarMenu>
 			}
 			for (int j=0; j<iemConfig.Count; j++) {
 				RoleItem.CommodityItem configTemp = new RoleItem.CommodityItem();
-				configTemp.m_uCount = (uint)0;
-				configTemp.m_uCretime = (uint)0;
+				configTemp.m_uCount = 0;
+				configTemp.m_uCretime = 0;
 				configTemp.m_Config = ItemCommodity.GetCommodity (iemConfig[j]);
 				itemConfig.Add(configTemp);
 			}
@@ -1094,7 +1094,7 @@ class UIStarMenu : IGameUI<UIStarMenu>
 	/// </summary>
 	void checkStarRect ()
 	{
-		double pianyi = (double)m_ScrollStar.m_Scroll.m_fSlider;
+		double pianyi = m_ScrollStar.m_Scroll.m_fSlider;
 		for (int i=0; i<m_MenuInfo.Count; i++) {
 			MenuInfo datas= m_MenuInfo[i];
 			if (datas != null) {

@@ -145,7 +145,7 @@ internal class UIStarOneKeyGet : IGameUI<UIStarOneKeyGet>
 		// and then two slots, so slots 2 and 3 of the second row are hidden.
 		if (n % 4 != 0)
 		{
-			for (int i = (int)n % 4;i < 4; i++)
+			for (int i = n % 4;i < 4; i++)
 			{
 				widName = "icon_" + i;
 				UIIcon awardIcon = (UIIcon)elem.m_Collection.GetObject(widName, UIObject.UIObjectType.Icon);

@@ -592,7 +592,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
             {
                 nameTexts[i].SetText(GameCommon.GetQualityColor(StarManage.m_starSveverData.playerList[i].color) + StarManage.m_starSveverData.playerList[i].name);
                 plays[i].Load(StarManage.m_starSveverData.playerList[i].icon.ToString(), StarManage.m_starSveverData.playerList[i].color, Item.ItemType.Partner);
-                fireTexts[i].SetText(GameCommon.changeWan((uint)StarManage.m_starSveverData.playerList[i].power));
+                fireTexts[i].SetText(GameCommon.changeWan(StarManage.m_starSveverData.playerList[i].power));
                 effectImages[i].Destroy();
 
 
@@ -615,7 +615,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
                         equipYaoji[i].SetVisible(true);
                         // Here a player with the defence boost is shown at 1.5x power, while
                         // RefreshShowYaoJi, which runs just after, rewrites these texts at 1.2x.
-                        fireTexts[i].SetText(GameCommon.changeWan((uint)((float)StarManage.m_starSveverData.playerList[i].power * 1.5f)));
+                        fireTexts[i].SetText(GameCommon.changeWan((uint)(StarManage.m_starSveverData.playerList[i].power * 1.5f)));
                         break;
                     }
                 }
@@ -686,7 +686,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
         UIText fireText = element.m_Collection.GetObject("currfire", UIObject.UIObjectType.Text) as UIText;
         if (StarManage.m_starSveverData.atcBuffCount > 0)
         {
-            fireText.SetText(StringManager.GetString("SUILUAN_BUFF_ZDL") + ": " + GameCommon.changeWan((uint)((float)RoleInfo.m_uFight * 1.15f)));
+            fireText.SetText(StringManager.GetString("SUILUAN_BUFF_ZDL") + ": " + GameCommon.changeWan((uint)(RoleInfo.m_uFight * 1.15f)));
         }
         else
         {
@@ -932,7 +932,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
             }
             // Time until the next mining tick: with myKaicaiTime 250 and m_time 100, 250 % 100 is
             // 50 and 100 - 50 gives 50. An m_time of zero makes the modulo throw.
-            int temp = (int)(StarManage.m_starSveverData.myKaicaiTime % (int)info.m_time);
+            int temp = (StarManage.m_starSveverData.myKaicaiTime % (int)info.m_time);
             temp = (int)info.m_time - temp;
             oneCdTime.SetText(GameCommon.GetTimeStringByNum(temp));
         }
@@ -1052,7 +1052,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
                     {
                         equipYaoji[i].SetVisible(true);
                         // A player holding the defence boost is shown at 1.2x power.
-                        fireTexts[i].SetText(GameCommon.changeWan((uint)((float)StarManage.m_starSveverData.playerList[i].power * 1.2f)));
+                        fireTexts[i].SetText(GameCommon.changeWan((uint)(StarManage.m_starSveverData.playerList[i].power * 1.2f)));
                         break;
                     }
                 }
@@ -1065,7 +1065,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
         // just before, so this value is the one that stays.
         if (StarManage.m_starSveverData.atcBuffCount > 0)
         {
-            fireText.SetText(StringManager.GetString("SUILUAN_BUFF_ZDL") + ": " + GameCommon.changeWan((uint)((float)RoleInfo.m_uFight * 1.2f)));
+            fireText.SetText(StringManager.GetString("SUILUAN_BUFF_ZDL") + ": " + GameCommon.changeWan((uint)(RoleInfo.m_uFight * 1.2f)));
         }
         else
         {

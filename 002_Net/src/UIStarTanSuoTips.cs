@@ -124,7 +124,7 @@ class UIStarTanSuoTips : IGameUI<UIStarTanSuoTips>
                 str = StringManager.GetString("STAR_KEJI_20");
             }
             string[] btn = { StringManager.GetString("STAR_KEJI_7"), StringManager.GetString("CANCEL") };
-            IGameUI<UIMessageBox>.Instance().ShowMessageBox(str, btn, (UIMessageBox.MESSAGEBOXCALLBACK)MessageBoxCallBack, "", false, false, false);
+            IGameUI<UIMessageBox>.Instance().ShowMessageBox(str, btn, MessageBoxCallBack, "", false, false, false);
         }
         else
         {
@@ -226,7 +226,7 @@ class UIStarTanSuoTips : IGameUI<UIStarTanSuoTips>
                     }
 
                     //player info
-                    m_icon[i].Load(m_resultData.playerList[i].icon.ToString(), (uint)m_resultData.playerList[i].color, Item.ItemType.Partner);
+                    m_icon[i].Load(m_resultData.playerList[i].icon.ToString(), m_resultData.playerList[i].color, Item.ItemType.Partner);
 
                     m_zlTxt[i].SetText(GameCommon.changeWan(m_resultData.playerList[i].power));
                     // A copy is taken inside the loop so that each click closure holds its own

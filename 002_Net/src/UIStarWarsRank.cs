@@ -107,12 +107,12 @@ internal class UIStarWarsRank : IGameUI<UIStarWarsRank>
                         OpenPlayerFormation(sortData.playerid);
                     };
 
-                    icon.Load(sortData.icon.ToString(), (uint)sortData.color, Item.ItemType.Partner, 0);
+                    icon.Load(sortData.icon.ToString(), sortData.color, Item.ItemType.Partner, 0);
                     txtLevel.SetText("Lv." + sortData.level.ToString());
                     // Rank is the list position plus one, so it relies on the server sending
                     // entries in rank order.
                     txtRank.SetText(myColor + StringManager.GetString("ARENA_RANK") + ": " + (i + 1));
-                    txtName.SetText(GameCommon.GetQualityColor(sortData.name, (uint)sortData.color));
+                    txtName.SetText(GameCommon.GetQualityColor(sortData.name, sortData.color));
                     txtScore.SetText(StringManager.GetString("STAR_WARS_BOUNTY") + ": " + sortData.value);
                     txtCombat.SetText(StringManager.GetString("ARENA_POWER") + ": " + sortData.power);
                 }

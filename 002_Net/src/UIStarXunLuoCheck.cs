@@ -694,7 +694,7 @@ internal class UIStarXunLuoCheck : IGameUI<UIStarXunLuoCheck>
 			TimeSpan utcSpan = new TimeSpan(0, elapse.Hours, elapse.Minutes, elapse.Seconds, 0);
 
 			string dateTimeString = "#cffff00[" + utcSpan.ToString() + "]";
-			UIList.Element pData = m_awardsTips.AddLine((int)0, false, true);
+			UIList.Element pData = m_awardsTips.AddLine(0, false, true);
 			if (pData != null)
 			{
 				UIText time = (UIText)pData.m_Collection.GetObject("time", UIObject.UIObjectType.Text);
@@ -717,7 +717,7 @@ internal class UIStarXunLuoCheck : IGameUI<UIStarXunLuoCheck>
 		// 下一事件
 		if (m_checkInfo.m_lefttime > 0)
 		{
-			UIList.Element pData = m_awardsTips.AddLine((int)1, false, true);
+			UIList.Element pData = m_awardsTips.AddLine(1, false, true);
 			if (pData != null)
 			{
 				m_nextTime = (UIText)pData.m_Collection.GetObject("tips", UIObject.UIObjectType.Text);
@@ -759,7 +759,7 @@ internal class UIStarXunLuoCheck : IGameUI<UIStarXunLuoCheck>
 
 		for (int n = 0; n < m_awrdsAll.Count; ++n)
 		{
-			UIList.Element pData = m_awards.AddLine((int)0, false, true);
+			UIList.Element pData = m_awards.AddLine(0, false, true);
             Item.Config rewardItem = m_awrdsAll[n];
             if (rewardItem == null)
             {

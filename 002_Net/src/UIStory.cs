@@ -295,7 +295,7 @@ class UIStory : IGameUI<UIStory>
                 tempData = manualData[idx];
                 tempIdx = idx;
             }
-            else if (forceShowId == (long)manualData[i].defineid)
+            else if (forceShowId == manualData[i].defineid)
             {
                 tempData = manualData[idx];
                 tempIdx = idx;
@@ -356,7 +356,7 @@ class UIStory : IGameUI<UIStory>
         // Clicks are ignored while the list is still scrolling.
         if (m_storyList.m_Scroll.m_bRolling)
             return;       
-        if (m_curShowId == (long)manualData.defineid && !forceShow)
+        if (m_curShowId == manualData.defineid && !forceShow)
         {
             return;            
         }
@@ -595,7 +595,7 @@ class UIStory : IGameUI<UIStory>
     void ShowItemInfo(Item.Config rewardItem)
     {
         var uiobject = IGameUI<UIItemInfo>.Instance(true);
-        (uiobject as UIItemInfo).showItemInfoLayer(rewardItem,0,0);
+        uiobject.showItemInfoLayer(rewardItem,0,0);
     }
 
     /// <summary>
@@ -606,7 +606,7 @@ class UIStory : IGameUI<UIStory>
     {
         for(int i = 0;i < m_ManualData.Count;i++)
         {
-            if ((long)m_ManualData[i].defineid == id)
+            if (m_ManualData[i].defineid == id)
                 return m_ManualData[i];
         }
         return null;

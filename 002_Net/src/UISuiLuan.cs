@@ -346,7 +346,7 @@ class UISuiLuan : IGameUI<UISuiLuan>
         // for guide
         if (GuideManager.GetGuideListID() == 30)
         {
-            GuideManager.CompleteGuide((uint)30);
+            GuideManager.CompleteGuide(30);
             GuideManager.StartGuideList(0, false);
         }
 
@@ -403,7 +403,7 @@ class UISuiLuan : IGameUI<UISuiLuan>
         // for guide
         if (GuideManager.GetGuideListID() == 31)
         {
-            GuideManager.CompleteGuide((uint)31);
+            GuideManager.CompleteGuide(31);
             GuideManager.StartGuideList(0, false);
         }
 
@@ -858,7 +858,7 @@ class UISuiLuan : IGameUI<UISuiLuan>
                 // the pass's position inside that window, scaled to the share of the bar given to
                 // the windowed part. For example, at pass 23 the labels read 20 and 30, and the
                 // arrow sits 3/10 of the way up that share.
-                fDeltaY = m_imgProgress.m_fInitY + m_imgProgress.m_fInitHeight - (SuiLuanManager.m_nCurPass % 10) / 10.0f * fTotalHeight * ((float)(SuiLuan.MAX_PASS - uOffset) / (float)SuiLuan.MAX_PASS);
+                fDeltaY = m_imgProgress.m_fInitY + m_imgProgress.m_fInitHeight - (SuiLuanManager.m_nCurPass % 10) / 10.0f * fTotalHeight * ((float)(SuiLuan.MAX_PASS - uOffset) / SuiLuan.MAX_PASS);
             }
             else
             {
@@ -963,11 +963,11 @@ class UISuiLuan : IGameUI<UISuiLuan>
                 else if (uRecentPass0 < m_nPass1)
                     fDeltaY = m_imgProgress.m_fInitY + m_imgProgress.m_fInitHeight -
                         uRecentPass0 % 10f / 10f * fTotalHeight *
-                        ((float)(SuiLuan.MAX_PASS - uRewardOffset) / (float)SuiLuan.MAX_PASS);
+                        ((float)(SuiLuan.MAX_PASS - uRewardOffset) / SuiLuan.MAX_PASS);
                 else if (uRecentPass0 >= m_nPass1)
                     fDeltaY = m_imgProgress.m_fInitY +
-                        (1 - (uRecentPass0 - (float)m_nPass1) / (float)(SuiLuan.MAX_PASS - m_nPass1)) * fTotalHeight *
-                        ((float)(SuiLuan.MAX_PASS - SuiLuan.MAX_PASS) / (float)SuiLuan.MAX_PASS);
+                        (1 - (uRecentPass0 - (float)m_nPass1) / (SuiLuan.MAX_PASS - m_nPass1)) * fTotalHeight *
+                        ((float)(SuiLuan.MAX_PASS - SuiLuan.MAX_PASS) / SuiLuan.MAX_PASS);
             }
 
             m_imgPassState[0].SetPosition(m_imgPassState[0].m_fInitX, fDeltaY - m_imgPassState[0].m_fInitHeight * 0.5f);
@@ -1008,11 +1008,11 @@ class UISuiLuan : IGameUI<UISuiLuan>
                 else if (uRecentPass1 < m_nPass1)
                     fDeltaY = m_imgProgress.m_fInitY + m_imgProgress.m_fInitHeight -
                         uRecentPass1 % 10f / 10f * fTotalHeight *
-                        ((float)(SuiLuan.MAX_PASS - uRewardOffset) / (float)SuiLuan.MAX_PASS);
+                        ((float)(SuiLuan.MAX_PASS - uRewardOffset) / SuiLuan.MAX_PASS);
                 else if (uRecentPass1 >= m_nPass1)
                     fDeltaY = m_imgProgress.m_fInitY +
-                        (1 - (uRecentPass1 - (float)m_nPass1) / (float)(SuiLuan.MAX_PASS - m_nPass1)) * fTotalHeight *
-                        ((float)(SuiLuan.MAX_PASS - SuiLuan.MAX_PASS) / (float)SuiLuan.MAX_PASS);
+                        (1 - (uRecentPass1 - (float)m_nPass1) / (SuiLuan.MAX_PASS - m_nPass1)) * fTotalHeight *
+                        ((float)(SuiLuan.MAX_PASS - SuiLuan.MAX_PASS) / SuiLuan.MAX_PASS);
             }
 
             m_imgPassState[1].SetPosition(m_imgPassState[1].m_fInitX, fDeltaY - m_imgPassState[1].m_fInitHeight * 0.5f);
@@ -1031,7 +1031,7 @@ class UISuiLuan : IGameUI<UISuiLuan>
         {
             m_imgFirstHead.Load(SuiLuanManager.m_FirstInfo.icon + "");
             m_imgFirstColor.Load("zhenrong_headkuang" + SuiLuanManager.m_FirstInfo.color);
-            m_txtFirstName.SetText(GameCommon.GetQualityColor(SuiLuanManager.m_FirstInfo.name, (uint)SuiLuanManager.m_FirstInfo.color));
+            m_txtFirstName.SetText(GameCommon.GetQualityColor(SuiLuanManager.m_FirstInfo.name, SuiLuanManager.m_FirstInfo.color));
             m_txtFirstStarNum.SetText(SuiLuanManager.m_FirstInfo.star + StringManager.GetString("SUILUAN_PASS"));
         }
         else

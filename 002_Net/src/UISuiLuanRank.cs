@@ -125,7 +125,7 @@ class UISuiLuanRank : IGameUI<UISuiLuanRank>
             }
 
             uiR = (UIText)uiaddE.m_Collection.GetObject("playername", UIObject.UIObjectType.Text);
-            uiR.SetText(GameCommon.GetQualityColor(sd.name, (uint)sd.color));
+            uiR.SetText(GameCommon.GetQualityColor(sd.name, sd.color));
             
             uiR = (UIText)uiaddE.m_Collection.GetObject("txt_vip", UIObject.UIObjectType.Text);
             uiR.SetText(sd.vip.ToString());
@@ -133,7 +133,7 @@ class UISuiLuanRank : IGameUI<UISuiLuanRank>
             if (sd.playerid == RoleInfo.m_strGuid)
             {
                 m_txtMyRank.SetText((i + 1).ToString());
-                m_txtMyName.SetText(GameCommon.GetQualityColor(sd.name, (uint)sd.color));
+                m_txtMyName.SetText(GameCommon.GetQualityColor(sd.name, sd.color));
                 m_txtMyStar.SetText(sd.value + StringManager.GetString("SUILUAN_PASS"));
             }
 

@@ -117,17 +117,17 @@ internal static class UITextGenerator
 		{
 			result = null;
 		}
-		else if (UITextGenerator.m_pTextRender[(int)text] != null && UITextGenerator.m_pTextRender[(int)text].m_uUpdateFrame == UITextGenerator.m_uUpdateTextureFrame)
+		else if (UITextGenerator.m_pTextRender[text] != null && UITextGenerator.m_pTextRender[text].m_uUpdateFrame == UITextGenerator.m_uUpdateTextureFrame)
 		{
-			result = UITextGenerator.m_pTextRender[(int)text];
+			result = UITextGenerator.m_pTextRender[text];
 		}
 		else
 		{
-			if (UITextGenerator.m_pTextRender[(int)text] == null)
+			if (UITextGenerator.m_pTextRender[text] == null)
 			{
-				UITextGenerator.m_pTextRender[(int)text] = new UITextGenerator.TextRender();
+				UITextGenerator.m_pTextRender[text] = new UITextGenerator.TextRender();
 			}
-			UITextGenerator.TextRender textRender = UITextGenerator.m_pTextRender[(int)text];
+			UITextGenerator.TextRender textRender = UITextGenerator.m_pTextRender[text];
 			textRender.m_uUpdateFrame = UITextGenerator.m_uUpdateTextureFrame;
 			CharacterInfo characterInfo = default(CharacterInfo);
 			// If the glyph is not yet in the atlas the metrics come back empty.
@@ -240,7 +240,7 @@ internal static class UITextGenerator
 					{
 						// Offset that brings the word's first element back to the left margin,
 						// measured from where it was placed at its own left bearing.
-						shiftX = (float)UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_nPrevSpace].m_Rect.m_fLeft - UITextGenerator.m_nPrevSpaceX;
+						shiftX = UITextGenerator.m_pParseText.m_Render[UITextGenerator.m_nPrevSpace].m_Rect.m_fLeft - UITextGenerator.m_nPrevSpaceX;
 					}
 					float shiftY = UITextGenerator.m_fParseY - fParseY;
 					for (int i = UITextGenerator.m_nPrevSpace; i < UITextGenerator.m_pParseText.m_nRenderCount; i++)
@@ -260,7 +260,7 @@ internal static class UITextGenerator
 		}
 		// Render array grows by doubling; existing elements are reused across parses rather than
 		// reallocated. An empty array would stay empty after doubling.
-		if ((long)UITextGenerator.m_pParseText.m_nRenderCount >= (long)((ulong)UITextGenerator.m_pParseText.m_Render.LongLength))
+		if (UITextGenerator.m_pParseText.m_nRenderCount >= (long)((ulong)UITextGenerator.m_pParseText.m_Render.LongLength))
 		{
 			UIText.TextElementRender[] grownRender = new UIText.TextElementRender[UITextGenerator.m_pParseText.m_Render.Length * 2];
 			for (int j = 0; j < UITextGenerator.m_pParseText.m_Render.Length; j++)
@@ -333,7 +333,7 @@ internal static class UITextGenerator
 				{
 					// Empty line: advance by a font size, since there is no render height to
 					// measure from.
-					UITextGenerator.m_fParseY += (float)UITextGenerator.m_pParseText.m_uFontSize;
+					UITextGenerator.m_fParseY += UITextGenerator.m_pParseText.m_uFontSize;
 				}
 				UITextGenerator.AdjustLine();
 				UITextGenerator.m_fLineHeight = 0f;
@@ -355,11 +355,11 @@ internal static class UITextGenerator
 				if (RoleInfo.m_language == "EN")
 				{
 					// English tab is half a font size; otherwise two font sizes.
-					UITextGenerator.m_fParseX += (float)UITextGenerator.m_pParseText.m_uFontSize / 2f + UITextGenerator.m_pParseText.m_fTextSpace;
+					UITextGenerator.m_fParseX += UITextGenerator.m_pParseText.m_uFontSize / 2f + UITextGenerator.m_pParseText.m_fTextSpace;
 				}
 				else
 				{
-					UITextGenerator.m_fParseX += (float)UITextGenerator.m_pParseText.m_uFontSize * 2f + UITextGenerator.m_pParseText.m_fTextSpace;
+					UITextGenerator.m_fParseX += UITextGenerator.m_pParseText.m_uFontSize * 2f + UITextGenerator.m_pParseText.m_fTextSpace;
 				}
 			}
 			UITextGenerator.m_nPrevSpace = UITextGenerator.m_pParseText.m_nRenderCount;
@@ -373,11 +373,11 @@ internal static class UITextGenerator
 				{
 					// English space is a quarter of a font size; otherwise a full size, the width
 					// of one ideograph.
-					UITextGenerator.m_fParseX += (float)UITextGenerator.m_pParseText.m_uFontSize / 4f + UITextGenerator.m_pParseText.m_fTextSpace;
+					UITextGenerator.m_fParseX += UITextGenerator.m_pParseText.m_uFontSize / 4f + UITextGenerator.m_pParseText.m_fTextSpace;
 				}
 				else
 				{
-					UITextGenerator.m_fParseX += (float)UITextGenerator.m_pParseText.m_uFontSize + UITextGenerator.m_pParseText.m_fTextSpace;
+					UITextGenerator.m_fParseX += UITextGenerator.m_pParseText.m_uFontSize + UITextGenerator.m_pParseText.m_fTextSpace;
 				}
 			}
 			// The next element added becomes the word-wrap point.
@@ -393,15 +393,15 @@ internal static class UITextGenerator
 			float bottom;
 			if (glyph != null)
 			{
-				left = (float)glyph.m_nLeft * UITextGenerator.m_fParseScale;
-				top = (float)glyph.m_nTop * UITextGenerator.m_fParseScale;
-				right = left + (float)glyph.m_nWidth * UITextGenerator.m_fParseScale;
-				bottom = top + (float)glyph.m_nHeight * UITextGenerator.m_fParseScale;
+				left = glyph.m_nLeft * UITextGenerator.m_fParseScale;
+				top = glyph.m_nTop * UITextGenerator.m_fParseScale;
+				right = left + glyph.m_nWidth * UITextGenerator.m_fParseScale;
+				bottom = top + glyph.m_nHeight * UITextGenerator.m_fParseScale;
 				// Rotated text swaps width and height so the box matches the turned glyph.
 				if (UITextGenerator.m_pParseText.m_nRotate != 0)
 				{
-					right = left + (float)glyph.m_nHeight * UITextGenerator.m_fParseScale;
-					bottom = top + (float)glyph.m_nWidth * UITextGenerator.m_fParseScale;
+					right = left + glyph.m_nHeight * UITextGenerator.m_fParseScale;
+					bottom = top + glyph.m_nWidth * UITextGenerator.m_fParseScale;
 				}
 			}
 			else
@@ -409,12 +409,12 @@ internal static class UITextGenerator
 				// Without a cached glyph a blank square of one font size is reserved.
 				left = 0f;
 				top = 0f;
-				right = (float)UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
-				bottom = (float)UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
+				right = UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
+				bottom = UITextGenerator.m_pParseText.m_uFontSize * UITextGenerator.m_fParseScale;
 			}
 			// Line height uses the base font size times the scale, not the glyph's own height, so
 			// every glyph on a line shares a baseline.
-			UITextGenerator.AddRender(glyph, UITextGenerator.m_fParseScale * (float)UITextGenerator.m_uFontSize, left, top, right, bottom);
+			UITextGenerator.AddRender(glyph, UITextGenerator.m_fParseScale * UITextGenerator.m_uFontSize, left, top, right, bottom);
 			result = true;
 		}
 		return result;
@@ -546,7 +546,7 @@ internal static class UITextGenerator
 		{
 			// Scale relative to the atlas font; e.g. size 24 on a 16-point font with scale 1 gives
 			// 1.5.
-			float baseScale = (float)pText.m_uFontSize / (float)UITextGenerator.m_uFontSize * pText.m_fScale;
+			float baseScale = (float)pText.m_uFontSize / UITextGenerator.m_uFontSize * pText.m_fScale;
 			UITextGenerator.m_pParseText = pText;
 			UITextGenerator.m_fParseX = 0f;
 			UITextGenerator.m_fParseY = 0f;
@@ -700,7 +700,7 @@ internal static class UITextGenerator
 							string s3 = strText.Substring(i, 5);
 							float.TryParse(s3, NumberStyles.Float, CultureInfo.InvariantCulture, out UITextGenerator.m_fParseScale);
 							i += 5;
-							if ((double)UITextGenerator.m_fParseScale == 0.0)
+							if (UITextGenerator.m_fParseScale == 0.0)
 							{
 								UITextGenerator.m_fParseScale = baseScale;
 							}
@@ -715,14 +715,14 @@ internal static class UITextGenerator
 					// "#7" or "#12" picks an emoticon; a third digit is drawn as text.
 					if (c >= '0' && c <= '9')
 					{
-						int faceIdx = (int)(c - '0');
+						int faceIdx = (c - '0');
 						if (i < strText.Length)
 						{
 							char c2 = strText[i];
 							if (c2 >= '0' && c2 <= '9')
 							{
 								i++;
-								faceIdx = faceIdx * 10 + (int)(c2 - '0');
+								faceIdx = faceIdx * 10 + (c2 - '0');
 							}
 						}
 						FaceAnim.Config anim = FaceAnim.GetAnim((uint)faceIdx);

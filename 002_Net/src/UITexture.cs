@@ -112,10 +112,10 @@ internal class UITexture
 			uIRender.m_pOwner = this;
 			uIRender.m_strKey = key;
 			// Pixel rects are turned into 0..1 UVs using the size of the sheet.
-			uIRender.m_rcUV.m_fLeft = (float)csv.NextFloat() / (float)m_nWidth;
-			uIRender.m_rcUV.m_fTop = (float)csv.NextFloat() / (float)m_nHeight;
-			uIRender.m_rcUV.m_fRight = (float)csv.NextFloat() / (float)m_nWidth;
-			uIRender.m_rcUV.m_fBottom = (float)csv.NextFloat() / (float)m_nHeight;
+			uIRender.m_rcUV.m_fLeft = (float)csv.NextFloat() / m_nWidth;
+			uIRender.m_rcUV.m_fTop = (float)csv.NextFloat() / m_nHeight;
+			uIRender.m_rcUV.m_fRight = (float)csv.NextFloat() / m_nWidth;
+			uIRender.m_rcUV.m_fBottom = (float)csv.NextFloat() / m_nHeight;
 			uIRender.m_audio = csv.NextString();
 			UIManager.AddRenderConfig(uIRender);
 		}
@@ -156,8 +156,8 @@ internal class UITexture
 		// mask; a mask of 4096 bytes is a 64x64 grid.
 		float u = render.m_rcUV.m_fLeft + (x - rc.m_fLeft) / rc.GetWidth() * render.m_rcUV.GetWidth();
 		float v = render.m_rcUV.m_fTop + (y - rc.m_fTop) / rc.GetHeight() * render.m_rcUV.GetHeight();
-		int cellX = (int)(u * (float)maskSize);
-		int cellY = (int)(v * (float)maskSize);
+		int cellX = (int)(u * maskSize);
+		int cellY = (int)(v * maskSize);
 		// Points whose UV falls outside the sheet miss the mask entirely and are rejected rather
 		// than read out of range.
 		if (cellX < 0 || cellX >= maskSize || cellY < 0 || cellY >= maskSize)
@@ -215,7 +215,7 @@ internal class UITexture
 
 	private void AddColor(Color32 color, float fColorPercent)
 	{
-		Color item = new Color((float)(int)color.r / 255f, (float)(int)color.g / 255f, (float)(int)color.b / 255f, (float)(int)color.a / 255f);
+		Color item = new Color(color.r / 255f, color.g / 255f, color.b / 255f, color.a / 255f);
 		if (fColorPercent != 1f)
 		{
 			item.r = item.r * fColorPercent;
@@ -240,7 +240,7 @@ internal class UITexture
 		m_ListIndex.Add(firstIndex + 2);
 		m_ListIndex.Add(firstIndex + 1);
 		Color32 color = pRect.m_Color;
-		Color item = new Color((float)(int)color.r / 255f, (float)(int)color.g / 255f, (float)(int)color.b / 255f, (float)(int)color.a / 255f);
+		Color item = new Color(color.r / 255f, color.g / 255f, color.b / 255f, color.a / 255f);
 		if (pRect.m_pObject.m_pOwner.m_fColorPercent != 1f)
 		{
 			item.r = item.r * pRect.m_pObject.m_pOwner.m_fColorPercent;
@@ -555,8 +555,8 @@ internal class UITexture
 				if (uIBuildingRenderRect.m_uMask != 0)
 				{
 					float cellSize = 0.25f;
-					float cellU = (float)((uIBuildingRenderRect.m_uMask - 1) % 4) * cellSize;
-					float cellV = (float)((uIBuildingRenderRect.m_uMask - 1) / 4) * cellSize;
+					float cellU = ((uIBuildingRenderRect.m_uMask - 1) % 4) * cellSize;
+					float cellV = ((uIBuildingRenderRect.m_uMask - 1) / 4) * cellSize;
 					// The cell's V rows are listed top then bottom to match the vertex order of
 					// the quad.
 					m_ListUV2.Add(new Vector2(cellU, cellV + cellSize));

@@ -237,7 +237,7 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
                         UIText nameText = (UIText)element.m_Collection.GetObject(str, UIObject.UIObjectType.Text);
                         if (nameText != null)
                         {
-                            nameText.SetText(GameCommon.GetQualityColor((uint)p.color) + p.name);
+                            nameText.SetText(GameCommon.GetQualityColor(p.color) + p.name);
                         }
                     }
                     {
@@ -255,7 +255,7 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
                         UIIcon icon = (UIIcon)element.m_Collection.GetObject(str, UIObject.UIObjectType.Icon);
                         if (icon != null)
                         {
-                            icon.Load(p.icon.ToString(), (uint)p.color, Item.ItemType.Partner, 0);
+                            icon.Load(p.icon.ToString(), p.color, Item.ItemType.Partner, 0);
                             icon.m_UserData = p.playerid;
                             icon.m_pCallBack = OnClickPlayer;
                         }
@@ -365,7 +365,7 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
                         UIText nameText = (UIText)element.m_Collection.GetObject(str, UIObject.UIObjectType.Text);
                         if (nameText != null)
                         {
-                            nameText.SetText(GameCommon.GetQualityColor((uint)p.color) + p.name);
+                            nameText.SetText(GameCommon.GetQualityColor(p.color) + p.name);
                         }
                     }
                     {
@@ -383,7 +383,7 @@ class UIValentineDayPaiHangBang : IGameUI<UIValentineDayPaiHangBang>
                         UIIcon icon = (UIIcon)element.m_Collection.GetObject(str, UIObject.UIObjectType.Icon);
                         if (icon != null)
                         {
-                            icon.Load(p.icon.ToString(), (uint)p.color, Item.ItemType.Partner, 0);
+                            icon.Load(p.icon.ToString(), p.color, Item.ItemType.Partner, 0);
                             // Unlike the top-three rows, this icon gets no m_UserData, so
                             // OnClickPlayer relies on the row's selected element.
                             icon.m_pCallBack = OnClickPlayer;

@@ -250,7 +250,7 @@ class UIWorldBoss : IGameUI<UIWorldBoss>
         m_bRankHide = !m_bRankHide;
         // Toggling resets the timer, so a click during an animation restarts the slide from its
         // end position.
-        m_nHideState = m_bRankHide ? (uint)2 : (uint)1;
+        m_nHideState = m_bRankHide ? (uint)2 : 1;
         m_fAnimRankTime = 0f;
     }
 
@@ -349,7 +349,7 @@ class UIWorldBoss : IGameUI<UIWorldBoss>
                 ulong hurtValue = AnimalsKuaFuBossManage.StringToLong(hurt.hurtvalue);
 
                 img_rank.Load("rank_0" + hurt.rank, false);
-                txt_name.SetText(GameCommon.GetQualityColor("[" + hurt.servername + "]" + hurt.playername, (uint)hurt.color));
+                txt_name.SetText(GameCommon.GetQualityColor("[" + hurt.servername + "]" + hurt.playername, hurt.color));
                 txt_vip.SetText(hurt.vip.ToString());
                 txt_hurt.SetText(GameCommon.changeWan(hurtValue));
 
@@ -412,7 +412,7 @@ class UIWorldBoss : IGameUI<UIWorldBoss>
             m_objBossShow.m_uRenderID = 0;
             if (m_objBoss.m_uRenderID != AnimalsKuaFuBossManage.m_CurBoss.modelid)
                 m_objBoss.Load(AnimalsKuaFuBossManage.m_CurBoss.modelid, true);
-            m_txtBossName.SetText(GameCommon.GetQualityColor(AnimalsKuaFuBossManage.m_CurBoss.bossname + "Lv." + AnimalsKuaFuBossManage.m_nBossLevel, (uint)AnimalsKuaFuBossManage.m_CurBoss.bosscolor));
+            m_txtBossName.SetText(GameCommon.GetQualityColor(AnimalsKuaFuBossManage.m_CurBoss.bossname + "Lv." + AnimalsKuaFuBossManage.m_nBossLevel, AnimalsKuaFuBossManage.m_CurBoss.bosscolor));
             ShowBossHP();
             // Cast to int so that more fights than free ones gives a negative number instead of a
             // uint wrap.
@@ -448,7 +448,7 @@ class UIWorldBoss : IGameUI<UIWorldBoss>
             }
             else
             {
-                m_txtCountDown.SetText(string.Format(StringManager.GetString("WORLD_BOSS_BEGIN_TIME"), GameCommon.GetQualityColor(AnimalsKuaFuBossManage.m_strShowBossName, (uint)AnimalsKuaFuBossManage.m_nShowBossColor)));
+                m_txtCountDown.SetText(string.Format(StringManager.GetString("WORLD_BOSS_BEGIN_TIME"), GameCommon.GetQualityColor(AnimalsKuaFuBossManage.m_strShowBossName, AnimalsKuaFuBossManage.m_nShowBossColor)));
             }
         }
 

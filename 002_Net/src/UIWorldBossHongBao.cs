@@ -157,7 +157,7 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		{
 			if (AnimalsKuaFuBossManage.m_HongBao.beatname != "")
 			{
-				m_txtDesc.SetText(string.Format(StringManager.GetString("WORLD_BOSS_KILLER"), GameCommon.GetQualityColor(GameCommon.ClearColor(ServiceWarManager.GetServerName(AnimalsKuaFuBossManage.m_HongBao.serverid)) + AnimalsKuaFuBossManage.m_HongBao.beatname, (uint)AnimalsKuaFuBossManage.m_HongBao.color)));
+				m_txtDesc.SetText(string.Format(StringManager.GetString("WORLD_BOSS_KILLER"), GameCommon.GetQualityColor(GameCommon.ClearColor(ServiceWarManager.GetServerName(AnimalsKuaFuBossManage.m_HongBao.serverid)) + AnimalsKuaFuBossManage.m_HongBao.beatname, AnimalsKuaFuBossManage.m_HongBao.color)));
 			}
 			else
 			{
@@ -188,7 +188,7 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 					rewardText += GameCommon.GetQualityColor(rewardItem.m_strName + "x" + GameCommon.changeWan(pOneReward.count, 100u), rewardItem.m_uQuality);
 				}
 			}
-			string txt = string.Format(StringManager.GetString("WORLD_HONG_BAO_LOG"), GameCommon.GetQualityColor(rPLogInfo.playername, (uint)rPLogInfo.color), rewardText);
+			string txt = string.Format(StringManager.GetString("WORLD_HONG_BAO_LOG"), GameCommon.GetQualityColor(rPLogInfo.playername, rPLogInfo.color), rewardText);
 			uIText.SetText(txt);
 			uIText.m_pParseCallBack = TextRenderCallBack;
 			uIText.m_UserData = element;
@@ -201,7 +201,7 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		// Line height grows by how far the rendered text exceeds one font line; lengths are then
 		// summed to scroll to the end of the log. The callback clears itself so this runs once per
 		// line.
-		float extraHeight = txtInfo.m_fRenderHeight - (float)txtInfo.m_uFontSize;
+		float extraHeight = txtInfo.m_fRenderHeight - txtInfo.m_uFontSize;
 		element.m_fSize += extraHeight;
 		m_listLog.AdjustSize();
 		float totalSize = 0f;

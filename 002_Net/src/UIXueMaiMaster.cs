@@ -79,7 +79,7 @@ class UIXueMaiMaster : IGameUI<UIXueMaiMaster>
         if (item != null)
         {
             // Levels at or above 10 count as maxed: no next level or condition is shown.
-            int curLv = (int)item.tmlevel;
+            int curLv = item.tmlevel;
 
             m_CurMaster = curLv;
             if (curLv < 10)
@@ -95,8 +95,8 @@ class UIXueMaiMaster : IGameUI<UIXueMaiMaster>
 
             bool bisMax = (curLv >= 10);
 
-            XueMai.XueMaiParameter cur = XueMai.GetPartnerXueMai((int)curLv);
-            XueMai.XueMaiParameter next = XueMai.GetPartnerXueMai((int)nextLv);
+            XueMai.XueMaiParameter cur = XueMai.GetPartnerXueMai(curLv);
+            XueMai.XueMaiParameter next = XueMai.GetPartnerXueMai(nextLv);
 
             string[] curArr = new string[4];
             string[] nextArr = new string[4];
@@ -160,7 +160,7 @@ class UIXueMaiMaster : IGameUI<UIXueMaiMaster>
                     m_txtLevel[i].SetText((int)item.tmlist[i] + "/" + gzNext.m_uItemLevel);
                     // Progress is the slot level over the needed level, for example 5/20 gives
                     // 0.25.
-                    m_proMaster[i].SetValue((float)item.tmlist[i] / (float)gzNext.m_uItemLevel);
+                    m_proMaster[i].SetValue((float)item.tmlist[i] / gzNext.m_uItemLevel);
 
                     //当前等级心法。不存，则表示满级
                     XueMai.XueMaiParameter xmNext = XueMai.GetPartnerXueMai((int)item.tmlist[i] + 1);

@@ -217,7 +217,7 @@ class UIZhenFaAttr : IGameUI<UIZhenFaAttr>
                     uint costDefineID = uint.Parse(costItems[1]);
                     uint costCount = uint.Parse(costItems[2]);
                     Item.Config cItem = RewardManager.GetRewardItem(
-                        (RewardManager.ERewardType)rewardType, costDefineID) as Item.Config;
+                        (RewardManager.ERewardType)rewardType, costDefineID);
                     if (cItem != null)
                     {
                         uint iCount = Item.GetItemCount(cItem);

@@ -347,7 +347,7 @@ internal class UIZhenFaSpecial : IGameUI<UIZhenFaSpecial>
 
                             // Every 10 points of jxlevel light one star, e.g. 37 lights 3 of the
                             // 5.
-                            int raningNum = (int)pInfo.jxlevel / 10;
+                            int raningNum = pInfo.jxlevel / 10;
                             
                             for (int j = 0; j < 5; j++)
                             {

@@ -255,7 +255,7 @@ internal class UIZhuanji : IGameUI<UIZhuanji>
                 firstManual = manualData[idx];
                 firstIndex = idx;
             }
-            else if(forceShowId == (long)manualData[i].defineid)
+            else if(forceShowId == manualData[i].defineid)
             {
                 firstManual = manualData[idx];
                 firstIndex = idx;
@@ -319,7 +319,7 @@ internal class UIZhuanji : IGameUI<UIZhuanji>
         }
         // Reselecting the entry that is already shown does nothing unless forceShow is set. The
         // claim-reward refresh passes true so the right panel redraws with the new show state.
-        if (m_curShowId == (long)manualData.defineid && !forceShow)
+        if (m_curShowId == manualData.defineid && !forceShow)
         {//相当 且不强制
             return;
         }
@@ -549,7 +549,7 @@ internal class UIZhuanji : IGameUI<UIZhuanji>
         for(int i = 0; i < m_ManualData.Count;i++)
         {
             var data = m_ManualData[i];
-            if((long)data.defineid == id)
+            if(data.defineid == id)
             {
                 return data;
             }

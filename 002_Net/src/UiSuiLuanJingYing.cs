@@ -98,7 +98,7 @@ class UiSuiLuanJingYing : IGameUI<UiSuiLuanJingYing>
         }
         // Price rises by 10 for each purchase already made: 30 for the first, 40 for the second,
         // 50 for the third.
-        int commit_diamond = 30 + (int)SuiLuanManager.m_jybuycount * 10;
+        int commit_diamond = 30 + SuiLuanManager.m_jybuycount * 10;
         // Without enough diamonds the shop opens instead of the confirm box.
         if (RoleInfo.m_uDiamond < commit_diamond) { PayManager.RequestItemList(); return; }
         string msgStr = string.Format(StringManager.GetString("SUILUANJINGYING_1"), commit_diamond.ToString(), times.ToString());

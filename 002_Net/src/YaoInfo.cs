@@ -5,8 +5,8 @@ internal class YaoInfo
 
 	internal void Serialize(GaldevioPacket w)
 	{
-		w.Write((string)this.playerid);
-		w.Write((bool)this.UseDef);
+		w.Write(this.playerid);
+		w.Write(this.UseDef);
 	}
 
 	internal void Deserialize(GaldevioPacket r)

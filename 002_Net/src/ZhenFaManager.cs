@@ -302,9 +302,9 @@ static class ZhenFaManager
                 RolePartner.PartnerItem partnerItem = RolePartner.GetPlayerPartner(strReal);
                 if (partnerItem != null)
                 {
-                    curCondition[0] = Math.Min(curCondition[0], (uint)partnerItem.jxlevel);
-                    curCondition[1] = Math.Min(curCondition[1], (uint)partnerItem.tmlevel);
-                    curCondition[2] = Math.Min(curCondition[2], (uint)partnerItem.tplevel);
+                    curCondition[0] = Math.Min(curCondition[0], partnerItem.jxlevel);
+                    curCondition[1] = Math.Min(curCondition[1], partnerItem.tmlevel);
+                    curCondition[2] = Math.Min(curCondition[2], partnerItem.tplevel);
                 }
             }
 

@@ -459,12 +459,12 @@ internal class ActivityFuLiLX : IGameUI<ActivityFuLiLX>
     {
         string timeStr = "";
 
-        int timeMonthNum = (Int32)timeNum / 2419200;
-        int timeWeekNum = (Int32)timeNum / 604800;
-        int timeDayNum = (Int32)timeNum / 86400;
-        int timeHourNum = (Int32)timeNum / 3600 % 24;
-        int timeMinuteNum = (Int32)timeNum % 3600 / 60;
-        int timeSecondNum = (Int32)timeNum % 60;
+        int timeMonthNum = timeNum / 2419200;
+        int timeWeekNum = timeNum / 604800;
+        int timeDayNum = timeNum / 86400;
+        int timeHourNum = timeNum / 3600 % 24;
+        int timeMinuteNum = timeNum % 3600 / 60;
+        int timeSecondNum = timeNum % 60;
 
         timeStr=timeDayNum.ToString() + StringManager.GetString("TIME_DAY")
             + timeHourNum.ToString() + StringManager.GetString("TIME_HOUR")

@@ -191,7 +191,7 @@ class UIQiLingXiangQianBaoAnimation
                 data.m_endIcon= iconEnd;
                 // Starting guess for the end scale; Scale() works it out again at the end of phase
                 // one. m_scale is static, so icons in flight at the same time share it.
-                m_scale = (float)iconEnd.m_fWidth / ((float)iconStart.m_fWidth * 1f);
+                m_scale = iconEnd.m_fWidth / (iconStart.m_fWidth * 1f);
                 data.m_rect = new UIRect ();
                 data.m_rect.m_fLeft = data.m_moveIcon.m_Rect.m_fLeft;
                 data.m_rect.m_fBottom = data.m_moveIcon.m_Rect.m_fBottom;
@@ -267,7 +267,7 @@ class UIQiLingXiangQianBaoAnimation
         // Ease-out cosine on the remaining time: value runs from 1 when this phase starts down to
         // 0 when it ends, e.g. half the time left gives 0.5. So the icon starts at m_start and
         // lands exactly on m_end.
-        float value = -0.5f * ((float)Math.Cos(Math.PI * data.m_jiDuanErTime / (double)m_jiDuanErTime)- 1);
+        float value = -0.5f * ((float)Math.Cos(Math.PI * data.m_jiDuanErTime / m_jiDuanErTime)- 1);
 
         // Size shrinks from the captured width towards width * m_scale as value falls to 0, so the
         // flying icon ends at the target icon's width.
@@ -333,7 +333,7 @@ class UIQiLingXiangQianBaoAnimation
             data.m_start = data.m_moveIcon.GetWorldPosition();
             // Ratio of the target width to the enlarged width, so phase two shrinks from the grown
             // size, not the original one.
-            m_scale = (float)data.m_endIcon.m_fWidth / ((float)data.m_moveIcon.m_Rect.m_fRight - data.m_moveIcon.m_Rect.m_fLeft);
+            m_scale = data.m_endIcon.m_fWidth / (data.m_moveIcon.m_Rect.m_fRight - data.m_moveIcon.m_Rect.m_fLeft);
             data.m_rect = new UIRect();
             data.m_rect.m_fLeft = data.m_moveIcon.m_Rect.m_fLeft;
             data.m_rect.m_fBottom = data.m_moveIcon.m_Rect.m_fBottom;

@@ -4,5 +4,5 @@
 /// </summary>
 internal enum eGaldevioGameSrvPacketDefine
 {
-	FSPKG_GET_LIMITED_TIME_REEBATE_REWARD = (int)TimeLimit_GaldevioPacket.TimeLimit_S2C_GetTimeLimitPreferentialRebateReward,
+	FSPKG_GET_LIMITED_TIME_REEBATE_REWARD = TimeLimit_GaldevioPacket.TimeLimit_S2C_GetTimeLimitPreferentialRebateReward,
 }

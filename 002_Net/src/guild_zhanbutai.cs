@@ -235,7 +235,7 @@ class GuildZhanBuTai : IGameUI<GuildZhanBuTai>
         m_uiPanel.SetText("txt_biaoti", GuildManager.m_strName);
         m_uiPanel.SetText("jt_level", GuildManager.m_uLevel.ToString());
         GuildConfig.GuildBaseData guildBaseData = GuildConfig.GetBaseData(GuildManager.m_uLevel);
-        float barValue = (float)GuildManager.m_uExp / (float)guildBaseData.m_maxExp;
+        float barValue = (float)GuildManager.m_uExp / guildBaseData.m_maxExp;
         m_uiPanel.SetText("jt_jindu", GuildManager.m_uExp + "/" + guildBaseData.m_maxExp);
         m_expProgress.SetValue(barValue);
 
@@ -294,7 +294,7 @@ class GuildZhanBuTai : IGameUI<GuildZhanBuTai>
 
         // Fills the shared-progress bar from prayvalue / m_maxJindu. For example, 30 / 120 gives
         // 0.25.
-        m_jinduBar.SetValue((float)m_msg.prayvalue / (float)m_guildBaseData.m_maxJindu);
+        m_jinduBar.SetValue((float)m_msg.prayvalue / m_guildBaseData.m_maxJindu);
     }
 
 
@@ -314,7 +314,7 @@ class GuildZhanBuTai : IGameUI<GuildZhanBuTai>
         m_uiPanel.SetText("txtzuanshivalue", GameCommon.changeWan(RoleInfo.m_uDiamond));
 
         GuildConfig.GuildBaseData guildBaseData = GuildConfig.GetBaseData(GuildManager.m_uLevel);
-        float barValue = (float)GuildManager.m_uExp / (float)guildBaseData.m_maxExp;
+        float barValue = (float)GuildManager.m_uExp / guildBaseData.m_maxExp;
         m_uiPanel.SetText("jt_jindu", GuildManager.m_uExp + "/" + guildBaseData.m_maxExp);
         m_expProgress.SetValue(barValue);
     }
@@ -654,7 +654,7 @@ class GuildZhanBuTai : IGameUI<GuildZhanBuTai>
         m_curPeopleNum.SetText(m_msg.prayloglist.Count + "/" + GuildManager.m_uMaxMemberCount);
         m_curJindu.SetText(m_msg.prayvalue + "/" + m_guildBaseData.m_maxJindu);
 
-        m_jinduBar.SetValue((float)m_msg.prayvalue / (float)m_guildBaseData.m_maxJindu);
+        m_jinduBar.SetValue((float)m_msg.prayvalue / m_guildBaseData.m_maxJindu);
 
         // The tier's selection effect is removed because no further tier can be chosen.
         if (m_xuanzhongEfc[prayLog.praytype - 1] != null)

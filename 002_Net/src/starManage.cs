@@ -980,7 +980,7 @@ internal static class StarManage
 				JDXL_keji tempData = msg.List[i];
 				// Keys and values are boxed as uint so the lookups and casts elsewhere match. Add
 				// throws if the server sends the same define id twice.
-				m_severKeJiLevelData.Add((uint)tempData.defineid, (uint)tempData.level);
+				m_severKeJiLevelData.Add(tempData.defineid, tempData.level);
 			}
 		}
 	}

@@ -712,7 +712,7 @@ class UIBattleAllFanPai : IGameUI<UIBattleAllFanPai>
                     }
                     float floatBaifenbi = UnityEngine.Random.Range(8000, 15000) / 10000f;
 
-                    number = (uint)((Math.Pow((double)basenuber, 0.95d)) * 28d * (floatBaifenbi) + ((double)basenuber) * 5);
+                    number = (uint)((Math.Pow(basenuber, 0.95d)) * 28d * (floatBaifenbi) + ((double)basenuber) * 5);
                 }
 
                 Item.Config itemconfig = RewardManager.GetRewardItem((RewardManager.ERewardType)type, tableid);

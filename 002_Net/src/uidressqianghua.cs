@@ -178,7 +178,7 @@ class UIDressQiangHua : IGameUI<UIDressQiangHua>
 
                     name.SetText(GameCommon.GetQualityColor(m_dressConfig[i].m_color) + m_dressConfig[i].m_name);
                     ItemCommodity.Config item = ItemCommodity.GetCommodity(m_dressConfig[i].m_comid);
-                    dressIcon.Load((string)item.m_strIcon);
+                    dressIcon.Load(item.m_strIcon);
 
                     // Unowned dresses show a disabled icon and no level badge. Owned ones show
                     // "lv:" and the stored level.

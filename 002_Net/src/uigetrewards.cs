@@ -61,11 +61,11 @@ internal class UIGetRewards
             // count-1, and more items all use template 4.
             if (listItems.Count <= 5)
             {
-                element = ui_list.AddLine((int)(listItems.Count - 1), false, true);
+                element = ui_list.AddLine((listItems.Count - 1), false, true);
             }
             else
             {
-                element = ui_list.AddLine((int)4, false, true);
+                element = ui_list.AddLine(4, false, true);
             }
 
             uint itemtype = listItems[i].itemtype;

@@ -637,7 +637,7 @@ internal class UIMission : IGameUI<UIMission>
                 // must have as many entries as the pairs shown.
                 for (int j = 0; j < missionList[i].Param.Count && j < 3; ++j)
                 {
-                    strProgress += GameCommon.changeWan((uint)missionList[i].Param[j]) + "/" + GameCommon.changeWan((uint)missionInfo.m_nParam[j]);
+                    strProgress += GameCommon.changeWan(missionList[i].Param[j]) + "/" + GameCommon.changeWan(missionInfo.m_nParam[j]);
                 }
                 txtDesc.SetText(strProgress);
             }
@@ -881,7 +881,7 @@ internal class UIMission : IGameUI<UIMission>
                 string strProgress = StringManager.GetString("MISSION_PROGRESS") + ":";
                 for (int j = 0; j < achieveList[i].Param.Count && j < 3; ++j)
                 {
-                    strProgress += GameCommon.changeWan((uint)achieveList[i].Param[j]) + "/" + GameCommon.changeWan((uint)missionInfo.m_nParam[j]);
+                    strProgress += GameCommon.changeWan(achieveList[i].Param[j]) + "/" + GameCommon.changeWan(missionInfo.m_nParam[j]);
                 }
                 txtProgress.SetText(strProgress);
             }

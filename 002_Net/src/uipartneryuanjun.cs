@@ -84,7 +84,7 @@ class UIPartnerYuanJun : IGameUI<UIPartnerYuanJun>
         m_YuanJunAttr = YuanJun.GetYuanJunItemByLevel(minLevel);
         // Next tier is current id + 1, or 1 when no tier is reached yet; e.g. current tier 3 gives
         // next tier 4.
-        uint nextLevel = (uint)(m_YuanJunAttr != null ? m_YuanJunAttr.m_nDefineID + 1 : 1);
+        uint nextLevel = (m_YuanJunAttr != null ? m_YuanJunAttr.m_nDefineID + 1 : 1);
         m_NextYuanJunAttr = YuanJun.GetYuanJunItem(nextLevel);
 
         m_listPartner.Clear();
@@ -123,7 +123,7 @@ class UIPartnerYuanJun : IGameUI<UIPartnerYuanJun>
                     txt_level.SetText(partner.m_nLevel + "/" + m_NextYuanJunAttr.m_nNeedLevel);
                     // Float division gives a fraction, e.g. level 30 of 40 needed gives 0.75; it
                     // goes above 1 when the level passes the requirement.
-                    progress_level.SetValue((float)partner.m_nLevel / (float)m_NextYuanJunAttr.m_nNeedLevel);
+                    progress_level.SetValue((float)partner.m_nLevel / m_NextYuanJunAttr.m_nNeedLevel);
                 }
                 else
                 {

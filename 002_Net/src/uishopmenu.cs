@@ -210,7 +210,7 @@ internal class UIShopMenu : IGameUI<UIShopMenu>
         switch (sType)
         {
             case ShopType.e_partner:
-                return ShopManager.GetNormalShopState((uint)1);
+                return ShopManager.GetNormalShopState(1);
             case ShopType.e_arena:
                 return ShopManager.CheckShopReward(UIShopExchange.ShopType.Arena);
             case ShopType.e_suiluan:
@@ -218,7 +218,7 @@ internal class UIShopMenu : IGameUI<UIShopMenu>
             case ShopType.e_juantuan:
                 return ShopManager.CheckShopReward(UIShopExchange.ShopType.JTSD) || GuildManager.m_redpointShop == 1;
             case ShopType.e_guwu:
-                return ShopManager.GetNormalShopState((uint)2);
+                return ShopManager.GetNormalShopState(2);
             case ShopType.e_qiling:
                 return false;
         }

@@ -119,8 +119,8 @@ internal class UIStarKaiCaiFriends : IGameUI<UIStarKaiCaiFriends>
 				// without looking it up again.
 				uIButton.m_UserData = uIText6;
 				uIIcon.m_pCallBack = OnPartnerClick;
-				uIIcon.Load(friendOne.icon.ToString(), (uint)friendOne.color, Item.ItemType.Partner, 0u);
-				uIText.SetText(GameCommon.GetQualityColor(friendOne.name, (uint)friendOne.color));
+				uIIcon.Load(friendOne.icon.ToString(), friendOne.color, Item.ItemType.Partner, 0u);
+				uIText.SetText(GameCommon.GetQualityColor(friendOne.name, friendOne.color));
 				uIText2.SetText(GameCommon.changeWan(friendOne.battlevar));
 				string strString = ((!(friendOne.factionname == "")) ? friendOne.factionname : StringManager.GetString("GUILD_TIP13"));
 				uIText3.SetText("#cffe53a" + StringManager.GetString("JUNTUAN") + ":#C " + strString);

@@ -216,10 +216,10 @@ class UITipsMessage:IGameUI<UITipsMessage>
         {
             return;
         }
-        UITipsMessageData uitmd = m_data[(int)m_idx];
+        UITipsMessageData uitmd = m_data[m_idx];
         uitmd.m_leftTime = 0;
         uitmd.m_isUp = Move_Type.Move_Type_1;
-        int i = (int)m_idx;
+        int i = m_idx;
         uitmd.m_text.m_UserData = i;
         // The background is sized in the parse callback, once the rendered text width is known.
         uitmd.m_text.m_pParseCallBack = calculateCharAreaContentHight;

@@ -249,7 +249,7 @@ namespace EG
                 m_charge_tips.SetVisible(false);
                 string vipchargeshow = m_vipChargeNum.ToString() + "/" + VipLevelinfo.m_uCoin.ToString();
                 m_loadingprogress_label.SetText(vipchargeshow);//充值_VIP晋级经验值
-                float vipchargeprocess = (float)m_vipChargeNum/(float)VipLevelinfo.m_uCoin;
+                float vipchargeprocess = (float)m_vipChargeNum/VipLevelinfo.m_uCoin;
                 m_loadingprogress.SetValue(vipchargeprocess);//充值_VIP晋级经验值
                 // Over the cap, the effect width is clamped to 1. The bar value itself is not
                 // clamped.
@@ -279,7 +279,7 @@ namespace EG
                 
                 string vipchargeshow = m_vipChargeNum.ToString() + "/" + NextVipLevelinfo.m_uCoin.ToString();
                 m_loadingprogress_label.SetText(vipchargeshow);//充值_VIP晋级经验值               
-                float vipchargeprocess = (float)m_vipChargeNum/(float)NextVipLevelinfo.m_uCoin;
+                float vipchargeprocess = (float)m_vipChargeNum/NextVipLevelinfo.m_uCoin;
                 m_loadingprogress.SetValue(vipchargeprocess);//充值_VIP晋级经验值
                 m_proEfc.SetScale(new Vector3(vipchargeprocess, 1, 1));
 
@@ -529,10 +529,10 @@ namespace EG
         {
             SC_StoreBuyVipEncOk msg = new SC_StoreBuyVipEncOk(p);
             // The level is recorded only once, even if the result arrives twice.
-            if (ShopManager.GetVipShopState((uint)msg.level) == false)
+            if (ShopManager.GetVipShopState(msg.level) == false)
             {
 
-                ShopManager.m_listVipShop.Add((uint)msg.level);
+                ShopManager.m_listVipShop.Add(msg.level);
                 
             }
          

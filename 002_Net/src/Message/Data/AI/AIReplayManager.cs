@@ -370,7 +370,7 @@ namespace Message.Data.AI
             // example, rate 30 with ratio 20 triggers when rand%100 is below 50.
             if (result.m_ResultType == SkillConfig.ResultType.Freeze || result.m_ResultType == SkillConfig.ResultType.DecSP)
             {
-                extra_rate = (uint)attacker.m_controlratio;
+                extra_rate = attacker.m_controlratio;
             }
 
             if (rand % 100 >= result.m_nBuffTriggerRate + extra_rate)
@@ -492,7 +492,7 @@ namespace Message.Data.AI
                 uint extra_rate = 0;
                 if (result.m_ResultType == SkillConfig.ResultType.Freeze || result.m_ResultType == SkillConfig.ResultType.DecSP)
                 {
-                    extra_rate = (uint)attacker.m_controlratio;
+                    extra_rate = attacker.m_controlratio;
                 }
 
                 if (rand % 100 >= result.m_nBuffTriggerRate + extra_rate)
