@@ -1,4 +1,3 @@
-using GameMessage;
 using UnityEngine;
 /// <summary>
 /// Splits a skill result into two paths. ApplyResult changes the real battle state, and

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 /// <summary> 动作: 待机 </summary>
 class ActionIdle : IAction

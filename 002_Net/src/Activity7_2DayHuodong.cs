@@ -1,9 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DataType;
 using Protocol;
-using Logic;
 
 /// <summary>
 /// 7天活动

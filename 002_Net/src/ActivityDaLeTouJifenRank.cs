@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Games.GlobeDefine;
-using GameFramework;
 
 /// <summary>
 /// Ranking screen for the lottery points activity; one player list is shared by the local-server

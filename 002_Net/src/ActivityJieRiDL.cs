@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
-using Cmd;
-using GameFramework;
 
 class ActivityJieRiDL : IGameUI<ActivityJieRiDL>
 {

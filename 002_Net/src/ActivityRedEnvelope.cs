@@ -1,5 +1,4 @@
 using System;
-using GameDll;
 using UnityEngine;
 
 /// <summary>

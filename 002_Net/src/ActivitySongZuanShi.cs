@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using GameDll;
 
 /// <summary>
 /// Panel for the day-based gift event. Rows come from config/FifteenWan.csv, and each row's claim

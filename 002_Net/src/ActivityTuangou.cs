@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuf;
 
 /// <summary>
 /// Group-buy event screen. Products come from config/GroupBuy.csv, and buyer counts come from

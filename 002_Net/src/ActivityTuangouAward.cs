@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DotNetMessage;
-using ResData;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,5 @@
 using Protocol;
-using Engine;
-using Engine.Utility;
 using System.Collections.Generic;
-using GameLogic;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using GameFramework;
 using Protocol;
 
 class Advanced

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using Module.Log;
 
 /// <summary>
 /// Holds all cross-server boss state as static fields, which the network handlers fill and the

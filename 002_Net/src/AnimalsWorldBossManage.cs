@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Pribetec.BattleSimulatorClient;
 
 internal static class AnimalsWorldBossManage
 {

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using DotNetMessage;
-using ResData;
 
 /// <summary>
 /// Static holder for the latest arena battle outcome and rank-change rewards; Init must run before

@@ -1,4 +1,3 @@
-using GameDLL;
 using System.Collections.Generic;
 using UnityEngine;
 

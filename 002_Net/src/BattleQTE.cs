@@ -1,6 +1,4 @@
 using System;
-using fogs.vfs;
-using fogs.proto.msg;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using engine;
 
 /// <summary>
 /// 战斗胜利

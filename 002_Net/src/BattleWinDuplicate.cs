@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using System.Security.Cryptography;
-using Global;
-using AssetBundles;
 
 /// <summary>
 /// 战斗胜利副本

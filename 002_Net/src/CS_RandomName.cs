@@ -1,5 +1,3 @@
-using NetPacket;
-
 internal class CS_RandomName : ISerializePacket
 {
 	/// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Games.GlobeDefine;
 //副本相关消息
 class CS_DupStarRank : ISerializePacket
 {

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Cross;
 
 /// <summary>
 /// Static store for fragment synthesis and milestone reward state; Init must run before any lookup,

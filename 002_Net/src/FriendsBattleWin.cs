@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameDLL;
 
 /// <summary>
 /// Victory screen after a friend battle. The win badge grows in at screen center, shrinks back to

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameFramework;
 
 
 class FubenBottomChapter : IGameUI<FubenBottomChapter>

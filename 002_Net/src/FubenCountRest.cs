@@ -1,7 +1,6 @@
 //爬塔重置等界面
 using System;
 using UnityEngine;
-using Games.Item;
 
 class FubenCountRest : IGameUI<FubenCountRest>
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Logic;
 using UnityEngine;
 using System.Collections;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Protocol;
-using GARSAVOBaseData;
 
 /// <summary>
 /// Guild donation screen: lists open piece requests with countdowns and progress, manages the

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework;
 class GuildDupRank : IGameUI<GuildDupRank>
 {
     UIPanel m_uiPanel = null;

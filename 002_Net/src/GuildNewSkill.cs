@@ -1,4 +1,3 @@
-using Serialize;
 using Protocol;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using Protocol;
-using Serialize;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-using GameFramework;
 using Protocol;
 
 //根据强化等级确定强化所需的金钱

@@ -1,5 +1,3 @@
-using Games.GlobeDefine;
-
 internal static partial class JewelryStoreManage
 {
     internal static void OnUpdateXiuLianBattle(GaldevioPacket p)

@@ -1,6 +1,4 @@
-using Games.GlobeDefine;
 using UnityEngine;
-using Utils;
 
 internal static partial class JewelryStoreManage
 {

@@ -3,8 +3,6 @@ using System.Text;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
-using engine;
-using engine.helper;
 
 /// <summary>
 /// Builds the town NPCs from the server list and runs their idle loop of a special idle with

@@ -1,5 +1,3 @@
-using NetPacket;
-
 internal class Packet_CreatePlayer : ISerializePacket
 {
 	internal string m_PlayerName = ""; // 名字

@@ -1,5 +1,3 @@
-using NetPacket;
-
 internal class Packet_CreatePlayerResult : ISerializePacket
 {
 	/// <summary>

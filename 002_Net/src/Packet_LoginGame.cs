@@ -1,5 +1,3 @@
-using NetPacket;
-
 internal class Packet_LoginGame : ISerializePacket
 {
 	internal uint m_LoginServerId = 0;//登录服务器ID

@@ -1,5 +1,3 @@
-using NetPacket;
-
 internal class Packet_LoginQueue : ISerializePacket
 {
 	/// <summary>

@@ -1,5 +1,3 @@
-using NetPacket;
-
 /// <summary>
 /// The server's answer to a login. The meaning of each result code is defined elsewhere.
 /// </summary>

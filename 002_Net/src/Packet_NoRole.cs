@@ -1,5 +1,3 @@
-using NetPacket;
-
 /// <summary>
 /// Has no body; the packet id alone says the account has no role.
 /// </summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NetPacket;
 
 internal class Packet_PlayerListData : ISerializePacket
 {

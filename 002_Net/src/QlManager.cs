@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using GameClient;
-using ProtoTable;
 
 /// <summary>
 /// Static store of owned spirits (m_qllist) and deployment slots (m_usedqlid). Server replies patch

@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoBuf;
 
 ///Auto generated,do not modify
 ///Auto generated protocol serializer

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoBuf;
 
 ///Auto generated,do not modify
 ///Auto generated protocol serializer

@@ -1,5 +1,3 @@
-using NetPacket;
-
 internal class SC_RandomName : ISerializePacket
 {
 	/// <summary>

@@ -1,5 +1,4 @@
 using System.Collections;
-using GameFramework;
 using Protocol;
 
 class ShenZhu

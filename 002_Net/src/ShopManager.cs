@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DataTable;
 
 /// <summary>
 /// 商店管理类

@@ -1,5 +1,3 @@
-using ErlKingOnline.TCPGSClient;
-
 internal class TitlePanelopenData
 {
 	/// <summary>

@@ -1,6 +1,4 @@
-using Cross;
 using System.Collections.Generic;
-using U3D_Render.CommonView;
 using UnityEngine;
 
 ///<summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Module.Log;
-using GameCmd;
 using UnityEngine;
 
 /// <summary>

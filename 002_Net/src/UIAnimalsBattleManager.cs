@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using U3D_Render.CommonView;
 
 static class UIAnimalsBattleManager
 {

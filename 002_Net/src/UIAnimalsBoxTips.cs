@@ -1,5 +1,4 @@
 using UnityEngine;
-using Phantom;
 
 class UIAnimalsBoxTips: IGameUI<UIAnimalsBoxTips>
 {

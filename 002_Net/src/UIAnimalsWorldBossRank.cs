@@ -1,9 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Engine;
-using Engine.Utility;
-using Process;
 
 /// <summary>
 /// Ranking window for the world boss. Tabs 0 to 3 show the ranking for each camp, and tab 4 shows

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Global;
 using Common;
 /// <summary>
 /// Popup shown after special gear synthesis: hides the bag, plays an effect for 1.3 s, then opens

@@ -1,5 +1,3 @@
-using Games.LogicObj;
-using ProtoTable;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,9 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameFramework;
-using GameFramework.Network;
-using GameLogic.GameCommand;
-using GameLogic.GameConfig;
 using UnityEngine;
 
 internal class UIBuZhen:IGameUI<UIBuZhen>

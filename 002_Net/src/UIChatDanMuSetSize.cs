@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Global;
 using Common;
 /// <summary>
 /// Panel that grows open from its bottom-left corner over 0.4 s, and shrinks back the same way

@@ -1,5 +1,4 @@
 using System;
-using fogs.proto.msg;
 
 class UIChatPlayerEmail : IGameUI<UIChatPlayerEmail>
 {

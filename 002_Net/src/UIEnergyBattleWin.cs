@@ -1,5 +1,3 @@
-using engine;
-using engine.helper;
 using UnityEngine;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using strings;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using StringUtils;
 
 //军团伏击阶段详细信息
 class GuildStageDetail : IGameUI<GuildStageDetail>

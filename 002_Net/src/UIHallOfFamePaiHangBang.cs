@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Text;
 using System.Security.Cryptography;
-using HoneyBeeNS;
 
 /// <summary>
 /// Hall-of-fame screen with two tabs: ranking by combat power and ranking by level. Each tab's list

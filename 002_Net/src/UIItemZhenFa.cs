@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using Module.Log;
 
 /// <summary>
 /// 道具阵法UI

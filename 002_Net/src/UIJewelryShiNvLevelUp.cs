@@ -1,5 +1,4 @@
 using System.Collections;
-using ProtoTable;
 
 class UIJewelryShiNvLevelUp : IGameUI<UIJewelryShiNvLevelUp>
 {

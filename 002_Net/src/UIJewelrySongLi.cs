@@ -2,9 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
-using DashFire;
-using Games.Item;
-using Games.Store;
 
 /// <summary>
 /// Screen for choosing a companion and giving her gifts. m_showId holds the companion on display,

@@ -1,6 +1,5 @@
 using System.Text;
 using UnityEngine;
-using ProtoBuf;
 /// <summary>
 /// Dialog for choosing how many units to exchange for points. Each unit costs 10, and the chosen
 /// count is sent on OK.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Confirmation dialog for buying a shop slot; the request is sent only after OK is pressed.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameFramework;
 using UnityEngine;
 
 class UIMessageListQiangHua : IGameUI<UIMessageListQiangHua>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using U3D_Render.Common;
 
 /// <summary>
 /// Partner equipment compose screen. It walks a trail of recipe targets, composes one step or a

@@ -1,9 +1,7 @@
 using System.IO.Compression;
 using System;
-using mxml;
 using System.Text;
 using System.Collections.Generic;
-using libx;
 using UnityEngine;
 internal class UIPartnerInformation : IGameUI<UIPartnerInformation>
 {

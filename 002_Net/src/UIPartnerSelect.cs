@@ -1,5 +1,4 @@
 using Protocol;
-using ProtoTable;
 using System;
 using System.Collections;
 using System.Collections.Generic;

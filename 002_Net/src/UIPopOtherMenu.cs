@@ -1,6 +1,3 @@
-using ASGame;
-using GameCmd;
-using ProtoTable;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

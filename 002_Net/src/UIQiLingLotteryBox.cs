@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using game_main_connect_protocol;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using GameCore;
-using Module.Log;
-using Table_Reader;
 
 class UIQiLingMain : IGameUI<UIQiLingMain>
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Popup for a gem set into a spirit item. It grows from the tapped icon and has a button to remove

@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Collections.Generic;
-using GameFramework;
 
 /// <summary>
 /// Confirmation dialog for recycling. It lists the rewards, sends the confirmation, and after

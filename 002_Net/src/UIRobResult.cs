@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.UI.Extensions.Tween;
 using System;
 
 

@@ -1,7 +1,6 @@
 using System;
 
 using UnityEngine;
-using game_main_connect_protocol;
 
 /// <summary>
 /// Popup for buying extra attempts: type 1 uses the cross-server battle price table and counters,

@@ -1,5 +1,4 @@
 using System.Text;
-using DataCollect;
 
 /// <summary>
 /// 购物界面

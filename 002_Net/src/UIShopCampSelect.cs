@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Text;
-using GameCmd;
 
 /// <summary>
 /// Faction picker for faction recruitment; factions are numbered 1 to 3 and 0 means none chosen

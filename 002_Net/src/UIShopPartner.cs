@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Text;
-using GameCmd;
 
 /// <summary>
 /// Partner recruitment shop: rows 0, 1 and 3 are recruit types with free-draw countdowns, costs and

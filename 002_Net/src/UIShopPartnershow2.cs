@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using GameFramework;
 
 /// <summary>
 /// Recruit screen for one draw pool. The pool index, item id and diamond costs are static, so they

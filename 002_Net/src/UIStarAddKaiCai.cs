@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Welrovo.Game;
 
 /// <summary>
 /// Territory detail screen. It shows starting-hero and specialty tech rewards, hero and item

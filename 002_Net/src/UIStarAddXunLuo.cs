@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Welrovo.Game;
 
 /// <summary>
 /// Hero picker opened from UIStarAddKaiCai. Lists one copy per base hero and passes the chosen hero

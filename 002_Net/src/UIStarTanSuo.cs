@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Protocol;
 using System.Text;
-using GameClient;
 
 class UIStarTanSuo : IGameUI<UIStarTanSuo>
 {

@@ -1,6 +1,5 @@
 using System.Text;
 using UnityEngine;
-using DataTable;
 
 internal class UIStarXunLuoTimeType : IGameUI<UIStarXunLuoTimeType>
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using GameCmd;
 
 /// <summary>
 /// Companion biography screen. Entries are filtered into pages by faction, and each entry has a

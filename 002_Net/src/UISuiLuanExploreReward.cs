@@ -1,4 +1,3 @@
-using DataTable;
 using UnityEngine;
 
 /// <summary>

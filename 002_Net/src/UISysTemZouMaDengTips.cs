@@ -1,6 +1,4 @@
 using UnityEngine;
-using engine;
-using engine.helper;
 using System.Collections.Generic;
 /// <summary>
 /// Scrolling announcement bar: queued messages run right to left, one at a time, and the UI closes

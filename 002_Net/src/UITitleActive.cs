@@ -1,5 +1,4 @@
 using System.Text;
-using Games.GlobalDefine;
 ///显示称号激活信息
 internal class UITitleActive : IGameUI<UITitleActive>
 {

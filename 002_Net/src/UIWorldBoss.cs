@@ -1,6 +1,3 @@
-using Engine;
-using Engine.Utility;
-using GameLogic;
 using Protocol;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Cross;
 
 /// <summary>
 /// Holds foe invasion config and the latest foe list sent by the server.

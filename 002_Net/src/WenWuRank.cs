@@ -1,5 +1,3 @@
-using ErlKingOnline.TCPGSClient;
-
 internal class WenWuRank
 {
 	internal void Serialize(GaldevioPacket w)

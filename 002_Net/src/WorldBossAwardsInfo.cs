@@ -1,6 +1,3 @@
-using Engine;
-using Engine.Utility;
-
 /// <summary>
 /// One row per rank, with a reward string for each ranking type in the "type-id-count;..." format.
 /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using ErlKingOnline.TCPGSClient;
 
 internal class ZhanBaoInfo
 {

@@ -1,6 +1,4 @@
 using System;
-using GameFramework;
-using ProtoBuf;
 
 /// <summary>
 /// Boss challenge panel for the formation event. It shows the boss for QmdjManager.m_monsterId and

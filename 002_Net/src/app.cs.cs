@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using Cross;
 
 internal class UIRecycleSelectNum : IGameUI<UIRecycleSelectNum>
 {

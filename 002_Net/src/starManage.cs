@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using System;
-using ProtoTable;
 
 internal static class StarManage
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using DataCollect;
 
 /// <summary>
 /// Alchemy screen: trades unbound premium currency for bound currency a limited number of times per

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameFramework;
-using ProtoBuf;
 
 /// <summary>
 /// Per-panel animation state for a reward pop-up. The panel rises m_total_dir units and grows from

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using game_main_connect_protocol;
 using UnityEngine;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using GameFramework;
-using ProtoBuf;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DataTable;
 
 /// <summary>
 /// Divination shop screen: the server sends counts, costs and luck, one or ten draws are requested,
