@@ -9,7 +9,7 @@
 //   --run DIR      the run folder (default <repo>/run/player/): Application.dataPath is DIR/Player_Data,
 //                  pathconfig.txt is DIR/pathconfig.txt, the phone's install folder ("APK assets") DIR/install/
 //   --data DIR     the data path (default DIR/data/ of the run folder)
-//   --gamedll FILE the GameDll.dll to lay out (default: the newest 002_Net/bin/**/GameDll.dll)
+//   --gamedll FILE the GameDll.dll to lay out (default: the newest GameDll/bin/**/GameDll.dll)
 //   --update-port P  the update server's port on 127.0.0.1 (default: environment PLAYER_UPDATE_PORT, else 8080)
 //   --tap-ok       while the launcher is up, the player taps its OK button once a second (mouse 720,154): the answer to
 //                  its message boxes ("New patch available", an error's retry)
@@ -96,7 +96,7 @@ public static class Player
 		return Directory.GetCurrentDirectory();
 	}
 
-	// Lays out the folders and sets Application and the native side. Editor: 002_Net/data and GameDll.dll go into the
+	// Lays out the folders and sets Application and the native side. Editor: GameDll/data and GameDll.dll go into the
 	// data path. Android: they go into the install folder (the APK's assets), and the launcher extracts them on demand.
 	public static void Setup(PlayerOptions o)
 	{
@@ -108,11 +108,11 @@ public static class Player
 		Directory.CreateDirectory(install);
 
 		string target = o.Android ? install : data;
-		string dataSrc = Path.Combine(repo, "002_Net", "data");
+		string dataSrc = Path.Combine(repo, "GameDll", "data");
 		if (Directory.Exists(dataSrc))
 			CopyTree(dataSrc, target);
 		else
-			Debug.Log("Player: no 002_Net/data folder");
+			Debug.Log("Player: no GameDll/data folder");
 		string dll = o.GameDll ?? FindGameDll(repo);
 		if (dll != null && File.Exists(dll))
 		{
@@ -120,7 +120,7 @@ public static class Player
 			Debug.Log("Player: GameDll.dll from " + dll + " into " + target);
 		}
 		else
-			Debug.Log("Player: no GameDll.dll found (build 002_Net/GameDll.csproj, or give --gamedll)");
+			Debug.Log("Player: no GameDll.dll found (build GameDll/GameDll.csproj, or give --gamedll)");
 		// The install's own version and (empty) file list: an update server with a newer version brings every file.
 		if (o.Android && File.Exists(Path.Combine(dataSrc, "version.txt")))
 		{
@@ -155,7 +155,7 @@ public static class Player
 
 	static string FindGameDll(string repo)
 	{
-		string bin = Path.Combine(repo, "002_Net", "bin");
+		string bin = Path.Combine(repo, "GameDll", "bin");
 		if (!Directory.Exists(bin)) return null;
 		return Directory.GetFiles(bin, "GameDll.dll", SearchOption.AllDirectories)
 			.OrderByDescending(File.GetLastWriteTimeUtc).FirstOrDefault();

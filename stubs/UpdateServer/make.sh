@@ -1,10 +1,10 @@
 #!/bin/bash
 # Stand-in for the update server's content (the CDN): builds a folder that any static file server on 127.0.0.1 serves
 # to the launcher's update job (Android mode), from the current build:
-#   version.txt                 the keys of 002_Net/data/version.txt (the version the Player's install ships), with the
+#   version.txt                 the keys of GameDll/data/version.txt (the version the Player's install ships), with the
 #                               version raised by one, cdn:http://127.0.0.1:<port>/ and nordenia:<installer>
 #   filelist_<version>.zip      filelist.txt: one line name:crc:size per file (crc: CRC32 in hex, size in bytes)
-#   <name>_<crc>.zip            each file: GameDll.dll and the files of 002_Net/data; GameDll.dll, .txt, .csv and .xml
+#   <name>_<crc>.zip            each file: GameDll.dll and the files of GameDll/data; GameDll.dll, .txt, .csv and .xml
 #                               zipped (the launcher unzips them), the others as they are (the launcher writes them raw)
 #   with --obb N, the resource bundle (OBB) the launcher takes first, and obbcount:N in version.txt:
 #   _obb/obb_<installer>_<i>.zip  i = 1..N, the same files shared out between them, each at its path (ExtractZipAll)
@@ -13,8 +13,8 @@
 #   bash stubs/UpdateServer/make.sh [--out DIR] [--port P] [--gamedll FILE] [--version V] [--obb N]
 #     --out DIR       the folder to fill (default <repo>/run/update/, emptied first)
 #     --port P        the port the file server listens on (default 8080)
-#     --gamedll FILE  default: the newest 002_Net/bin/**/GameDll.dll
-#     --version V     the server version (default: the version of 002_Net/data/version.txt, last number + 1)
+#     --gamedll FILE  default: the newest GameDll/bin/**/GameDll.dll
+#     --version V     the server version (default: the version of GameDll/data/version.txt, last number + 1)
 #     --obb N         lay out a resource bundle of N OBB files (default 0: none)
 set -e
 REPO="$(cd "$(dirname "$0")/../.." && pwd)"
@@ -30,7 +30,7 @@ while [ $# -gt 0 ]; do
 	esac
 done
 if [ -z "$GAMEDLL" ]; then
-	GAMEDLL="$(ls -t $(find "$REPO/002_Net/bin" -name GameDll.dll 2>/dev/null) 2>/dev/null | head -1)"
+	GAMEDLL="$(ls -t $(find "$REPO/GameDll/bin" -name GameDll.dll 2>/dev/null) 2>/dev/null | head -1)"
 fi
 if [ -z "$GAMEDLL" ] || [ ! -f "$GAMEDLL" ]; then
 	echo "no GameDll.dll: run 'dotnet build Game.sln' first, or give --gamedll" >&2
@@ -41,7 +41,7 @@ python3 - "$REPO" "$OUT" "$PORT" "$GAMEDLL" "$VERSION" "$OBB" <<'EOF'
 import os, re, shutil, sys, zipfile, zlib
 repo, out, port, gamedll, version, obb = sys.argv[1:7]
 obb = int(obb)
-data = os.path.join(repo, "002_Net", "data")
+data = os.path.join(repo, "GameDll", "data")
 installer = "gz1209"          # AndroidClass.s_Installer
 platform = "nordenia"         # AndroidClass.s_PlatformName
 

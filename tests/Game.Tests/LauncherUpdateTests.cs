@@ -191,8 +191,8 @@ public class LauncherUpdateTests : IDisposable
 	[Fact]
 	public void NewerVersionDownloadsTheChangedFilesThenLoadsGameDll()
 	{
-		// The game's own files come from the "APK" (the repo's 002_Net/data) when the game asks for them.
-		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(GameFixture.SourceDir(), "..", "..", "002_Net", "data")) + "/";
+		// The game's own files come from the "APK" (the repo's GameDll/data) when the game asks for them.
+		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(GameFixture.SourceDir(), "..", "..", "GameDll", "data")) + "/";
 		byte[] dll = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "GameDll.dll"));
 		byte[] csv = Encoding.UTF8.GetBytes("id,name\r\n1,a\r\n");
 		LocalInstall("1209-01", "GameDll.dll:a1:100\r\nui/update_same.xml:5:9\r\nmap/update.map:7:3\r\n");
@@ -237,7 +237,7 @@ public class LauncherUpdateTests : IDisposable
 	[Fact]
 	public void ResourceBundleOfTwoOBBFilesIsUnpackedThenTheGameLoads()
 	{
-		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(GameFixture.SourceDir(), "..", "..", "002_Net", "data")) + "/";
+		AndroidClass.s_InstallPath = Path.GetFullPath(Path.Combine(GameFixture.SourceDir(), "..", "..", "GameDll", "data")) + "/";
 		byte[] dll = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "GameDll.dll"));
 		LocalInstall("1209-01", "");
 		string strFileList = "GameDll.dll:b2:" + dll.Length + "\r\nconfig/obb_new.csv:c3:9\r\n";
