@@ -155,10 +155,10 @@ class ActivityLevelAward : IGameUI<ActivityLevelAward>
                 itemIcon[i].LoadItem(rewardItem);
                 // pCallback is declared inside the loop, so each icon's closure shows its own
                 // rewardItem.
-                itemIcon[i].m_pCallBack = pCallback ?? ((() =>
+                itemIcon[i].m_pCallBack = pCallback ?? (() =>
                     {
                         showAwardsInfo(rewardItem);
-                    }));
+                    });
                 itemIconNum[i].SetText("X" + count.ToString());
                 itemIcon[i].SetVisible(true);
                 itemIconNum[i].SetVisible(true);

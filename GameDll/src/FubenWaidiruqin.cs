@@ -365,7 +365,7 @@ class FubenFightJump : IGameUI<FubenFightJump>
         int m1 = (int)(10 * Math.Floor((RoleInfo.m_uLevel * 54 + 325) / (double)10));
         // m_nTili / 5 is integer division before the float floor, so a cost of 6 counts as 1; at
         // level 20 that gives 200 experience.
-        int e2 = (int)((RoleInfo.m_uLevel * 10) * Mathf.Floor((m_Config.m_nTili / 5)));
+        int e2 = (int)((RoleInfo.m_uLevel * 10) * Mathf.Floor(m_Config.m_nTili / 5));
         jingbi.SetText(m1.ToString());
         exp.SetText(e2.ToString());
 

@@ -146,7 +146,7 @@ internal class GuildChosePiece : IGameUI<GuildChosePiece>
             // Highlights only the selected tab. Example: E_XIMENG (2) marks index 1 pressed,
             // enlarges its text by 1.2 and leaves the other two normal.
             m_btnTypes[i].SetState((int)m_curSelType - 1 == i ? (int)ButtonState.E_BUTTON_DOWN : (int)ButtonState.E_BUTTON_NORMAL);
-            m_txtTypes[i].SetDefaultColor(((int)m_curSelType - 1 == i ? 0xFFFFF5DB : 0xFFD6D1CB));
+            m_txtTypes[i].SetDefaultColor((int)m_curSelType - 1 == i ? 0xFFFFF5DB : 0xFFD6D1CB);
             m_txtTypes[i].SetFontScale((int)m_curSelType - 1 == i ? 1.2f : 1f);
         }
 

@@ -91,7 +91,7 @@ class GuildDupRank : IGameUI<GuildDupRank>
             if (i > 2)
             {
                 rankicon.SetVisible(false);
-                rank.SetText(((i + 1)).ToString());
+                rank.SetText((i + 1).ToString());
             }
             else
             {

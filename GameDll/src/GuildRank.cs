@@ -205,7 +205,7 @@ class GuildRank : IGameUI<GuildRank>
             // with the smaller, dimmer label.
             bool state = UIManager.m_pSender != m_Button[i];
             m_Button[i].SetEnable(state);
-            m_txtTabs[i].SetDefaultColor((state ? 0xFFD6D1CB : 0xFFFFF5DB));
+            m_txtTabs[i].SetDefaultColor(state ? 0xFFD6D1CB : 0xFFFFF5DB);
             m_txtTabs[i].SetFontSize(state ? (uint)28 : 32);
         }
 

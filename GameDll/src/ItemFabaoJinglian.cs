@@ -1396,7 +1396,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			else
 			{
 				// Whole-number values are truncated through uint before being formatted.
-				uIText.SetText(GameCommon.changeShuXin(((uint)shownValue)));
+				uIText.SetText(GameCommon.changeShuXin((uint)shownValue));
 			}
 		}
 		float gain1 = newValue1 - oldValue1;
@@ -1411,7 +1411,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			}
 			else
 			{
-				uIText2.SetText(GameCommon.changeShuXin(((uint)shownValue)));
+				uIText2.SetText(GameCommon.changeShuXin((uint)shownValue));
 			}
 		}
 	}

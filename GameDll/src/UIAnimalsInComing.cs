@@ -1209,7 +1209,7 @@ class UIAnimalsInComing : IGameUI<UIAnimalsInComing>
 	            UIText name = (UIText)e.m_Collection.GetObject("name", UIObject.UIObjectType.Text);
 	            if( name != null)
 				{
-	                name.SetText(GameCommon.GetQualityColor((sortInfo.color)) + sortInfo.name);
+	                name.SetText(GameCommon.GetQualityColor(sortInfo.color) + sortInfo.name);
 	            }
 				UIButton buttonCheck = (UIButton)e.m_Collection.GetObject("check", UIObject.UIObjectType.Button);
 				if( buttonCheck != null)

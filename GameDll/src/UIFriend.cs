@@ -325,7 +325,7 @@ class UIFriend : IGameUI<UIFriend>
             // State 2 marks the selected tab, and state 0 marks the others. The selected tab label
             // is also drawn brighter and at 1.2 times scale.
             m_btnTabs[i].SetState(i == (int)m_eCurTab ? 2 : 0);
-            m_txtTabs[i].SetDefaultColor(((i == (int)m_eCurTab) ? 0xffFFF5DB : 0xffD6D1CB));
+            m_txtTabs[i].SetDefaultColor((i == (int)m_eCurTab) ? 0xffFFF5DB : 0xffD6D1CB);
             m_txtTabs[i].SetFontScale(i == (int)m_eCurTab ? 1.2f : 1.0f);
         }
                 

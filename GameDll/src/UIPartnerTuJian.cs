@@ -404,7 +404,7 @@ class UIPartnerTuJian : IGameUI<UIPartnerTuJian>
         {
             // Highlights the selected tab through button state, text colour and a 1.2x font scale.
             m_btnTypes[i].SetState(((int)m_curSelType - 1) == i ? 1 : 0);
-            m_txtTypes[i].SetDefaultColor((((int)m_curSelType - 1) == i ? 0xfffff5db : 0xffd6d1cb));
+            m_txtTypes[i].SetDefaultColor(((int)m_curSelType - 1) == i ? 0xfffff5db : 0xffd6d1cb);
             m_txtTypes[i].SetFontScale(((int)m_curSelType - 1) == i ? 1.2f : 1.0f);
         }
 		

@@ -692,7 +692,7 @@ class UIPartnerXueMai : IGameUI<UIPartnerXueMai>
                         txt.m_UserData = line;
 
                         txt.SetText(strTemp);
-                        txt.SetDefaultColor((i <= pData.tmlevel ? 0xffffe53a : 0x00b4b2b3));
+                        txt.SetDefaultColor(i <= pData.tmlevel ? 0xffffe53a : 0x00b4b2b3);
                     }
                 }
             }
