@@ -2369,12 +2369,12 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
     /// </summary>
     private void sortlistDay7()
     {
-        List<Day14Config> list1 = new List<Day14Config>();
-        List<Day14Config> list2 = new List<Day14Config>();
-        List<Day14Config> list3 = new List<Day14Config>();
-        List<Day14Config> list4 = new List<Day14Config>();
-        List<Day14Config> list5 = new List<Day14Config>();
-        List<Day14Config> list6 = new List<Day14Config>();
+        List<Day14Config> getEncList = new List<Day14Config>();
+        List<Day14Config> jumpList = new List<Day14Config>();
+        List<Day14Config> alreadyList = new List<Day14Config>();
+        List<Day14Config> exchangeList = new List<Day14Config>();
+        List<Day14Config> unVisibleList = new List<Day14Config>();
+        List<Day14Config> sortedList = new List<Day14Config>();
 
         for (int i = 0; i < m_listDay14Config.Count; i++)
         {
@@ -2384,29 +2384,29 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
                 {
                     if (m_ListDay7_2Data[j].show == (int)EncTabShowType.Jump)
                     {
-                        list2.Add(m_listDay14Config[i]);
+                        jumpList.Add(m_listDay14Config[i]);
                     }
                     else if (m_ListDay7_2Data[j].show == (int)EncTabShowType.GetEnc)
                     {
-                        list1.Add(m_listDay14Config[i]);
+                        getEncList.Add(m_listDay14Config[i]);
                     }
                     else if (m_ListDay7_2Data[j].show == (int)EncTabShowType.Already)
                     {
-                        list3.Add(m_listDay14Config[i]);
+                        alreadyList.Add(m_listDay14Config[i]);
                     }
                     else if (m_ListDay7_2Data[j].show == (int)EncTabShowType.Exchange)
                     {
-                        list4.Add(m_listDay14Config[i]);
+                        exchangeList.Add(m_listDay14Config[i]);
                     }
                     else if (m_ListDay7_2Data[j].show == (int)EncTabShowType.UnVisible)
                     {
-                        list5.Add(m_listDay14Config[i]);
+                        unVisibleList.Add(m_listDay14Config[i]);
                     }
                     else
                     {
                         // Show values outside the enum are grouped with claimed entries at the
                         // end.
-                        list3.Add(m_listDay14Config[i]);
+                        alreadyList.Add(m_listDay14Config[i]);
                         continue;
                     }
                 }
@@ -2416,18 +2416,18 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
                 }
             }
         }
-        list6.AddRange(list1);
-        list6.AddRange(list2);
-        list6.AddRange(list5);
-        list6.AddRange(list4);
-        list6.AddRange(list3);
+        sortedList.AddRange(getEncList);
+        sortedList.AddRange(jumpList);
+        sortedList.AddRange(unVisibleList);
+        sortedList.AddRange(exchangeList);
+        sortedList.AddRange(alreadyList);
         if (m_listDay14Config != null)
         {
             m_listDay14Config.Clear();
         }
         // The reordered list replaces the config list. Later lookups by index (for example
         // configOrd in judgeRed) index into this order, not the CSV file order.
-        m_listDay14Config = list6;
+        m_listDay14Config = sortedList;
     }
 
     /// <summary>
@@ -2562,9 +2562,9 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
         // hidden at that point.
         if (iLastDur1 > 0)
         {
-            string str = GetOnlineStringByNum((int)ActivityManage.m_7_2endtime);
-            text_7Day2.SetText("#cfef00d" + str);
-            text_7Day2_Main.SetText("#cfef00d" + str);
+            string endTimeText = GetOnlineStringByNum((int)ActivityManage.m_7_2endtime);
+            text_7Day2.SetText("#cfef00d" + endTimeText);
+            text_7Day2_Main.SetText("#cfef00d" + endTimeText);
 
             // The remaining time is decremented here, once per elapsed second, while this screen
             // is open. The value lives in ActivityManage, so other readers of m_7_2endtime see the
@@ -2580,9 +2580,9 @@ class Activity7_2DayHuodong : IGameUI<Activity7_2DayHuodong>
 
         if (iLastDur2 > 0)
         {
-            string str1 = GetOnlineStringByNum((int)ActivityManage.m_7_2encendtime);
-            text_7Day4.SetText("#cfef00d" + str1);
-            text_7Day4_Main.SetText("#cfef00d" + str1);
+            string encEndTimeText = GetOnlineStringByNum((int)ActivityManage.m_7_2encendtime);
+            text_7Day4.SetText("#cfef00d" + encEndTimeText);
+            text_7Day4_Main.SetText("#cfef00d" + encEndTimeText);
 
             // Same one-second step for the reward-claim deadline, stored back into ActivityManage.
             ActivityManage.m_7_2encendtime = (uint)(iLastDur2 - 1);

@@ -312,9 +312,9 @@ internal class ActivityJieRiDH : IGameUI<ActivityJieRiDH>
         uint max_Buy_Num = 0;
         if (m_Data_List.listitem[index].exchange == 1)
         {
-            Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)m_Data_List.listitem[index].reward[0].RewardType, m_Data_List.listitem[index].reward[0].defineid);
+            Item.Config costItem = RewardManager.GetRewardItem((RewardManager.ERewardType)m_Data_List.listitem[index].reward[0].RewardType, m_Data_List.listitem[index].reward[0].defineid);
 
-            uint have_Num = itemHaveNum(item);
+            uint have_Num = itemHaveNum(costItem);
 
             // The affordable amount is the holdings divided by the cost per exchange, rounded
             // down, then capped by the remaining stock. For example, 25 held at 10 each gives 2;
@@ -332,17 +332,17 @@ internal class ActivityJieRiDH : IGameUI<ActivityJieRiDH>
         }
         else if (m_Data_List.listitem[index].exchange == 2)
         { 
-            Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)m_Data_List.listitem[index].reward[0].RewardType, m_Data_List.listitem[index].reward[0].defineid);
+            Item.Config firstCostItem = RewardManager.GetRewardItem((RewardManager.ERewardType)m_Data_List.listitem[index].reward[0].RewardType, m_Data_List.listitem[index].reward[0].defineid);
 
-            uint have_Num = itemHaveNum(item);
+            uint have_Num = itemHaveNum(firstCostItem);
 
             // Type 2 exchanges consume two inputs, so each input gets its own quotient, as in the
             // type 1 case.
             uint buy_Num = have_Num / m_Data_List.listitem[index].reward[0].count;
 
-            Item.Config item1 = RewardManager.GetRewardItem((RewardManager.ERewardType)m_Data_List.listitem[index].reward[1].RewardType, m_Data_List.listitem[index].reward[1].defineid);
+            Item.Config secondCostItem = RewardManager.GetRewardItem((RewardManager.ERewardType)m_Data_List.listitem[index].reward[1].RewardType, m_Data_List.listitem[index].reward[1].defineid);
 
-            uint have_Num1 = itemHaveNum(item1);
+            uint have_Num1 = itemHaveNum(secondCostItem);
 
             uint buy_Num1 = have_Num1 / m_Data_List.listitem[index].reward[1].count;
             List<uint> sortList = new List<uint>();
@@ -627,9 +627,9 @@ internal class ActivityJieRiDH : IGameUI<ActivityJieRiDH>
                 uint buy_Num = 0;
                 if (listitem[noBtn].exchange == 1)
                 {
-                    Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)listitem[noBtn].reward[0].RewardType, listitem[noBtn].reward[0].defineid);
+                    Item.Config costItem = RewardManager.GetRewardItem((RewardManager.ERewardType)listitem[noBtn].reward[0].RewardType, listitem[noBtn].reward[0].defineid);
 
-                    uint have_Num1 = itemHaveNum(item);
+                    uint have_Num1 = itemHaveNum(costItem);
 
                     uint buy_Num1 = have_Num1 / listitem[noBtn].reward[0].count;
 
@@ -644,15 +644,15 @@ internal class ActivityJieRiDH : IGameUI<ActivityJieRiDH>
                 }
                 else if (listitem[noBtn].exchange == 2)
                 {
-                    Item.Config item = RewardManager.GetRewardItem((RewardManager.ERewardType)listitem[noBtn].reward[0].RewardType, listitem[noBtn].reward[0].defineid);
+                    Item.Config firstCostItem = RewardManager.GetRewardItem((RewardManager.ERewardType)listitem[noBtn].reward[0].RewardType, listitem[noBtn].reward[0].defineid);
 
-                    uint have_Num1 = itemHaveNum(item);
+                    uint have_Num1 = itemHaveNum(firstCostItem);
 
                     uint buy_Num1 = have_Num1 / listitem[noBtn].reward[0].count;
 
-                    Item.Config item1 = RewardManager.GetRewardItem((RewardManager.ERewardType)listitem[noBtn].reward[1].RewardType, listitem[noBtn].reward[1].defineid);
+                    Item.Config secondCostItem = RewardManager.GetRewardItem((RewardManager.ERewardType)listitem[noBtn].reward[1].RewardType, listitem[noBtn].reward[1].defineid);
 
-                    uint have_Num2 = itemHaveNum(item1);
+                    uint have_Num2 = itemHaveNum(secondCostItem);
 
                     uint buy_Num2 = have_Num2 / listitem[noBtn].reward[1].count;
                     List<uint> sortList = new List<uint>();

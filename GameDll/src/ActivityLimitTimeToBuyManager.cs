@@ -239,9 +239,9 @@ internal static class ActivityLimitTimeToBuyManage
 		SC_XSTG_GetEncData sC_XSTG_GetEncData = new SC_XSTG_GetEncData(p);
 		if (sC_XSTG_GetEncData != null)
 		{
-			List<LimitTimeReawardData> list = new List<LimitTimeReawardData>();
-			List<LimitTimeReawardData> list2 = new List<LimitTimeReawardData>();
-			List<LimitTimeReawardData> list3 = new List<LimitTimeReawardData>();
+			List<LimitTimeReawardData> claimedList = new List<LimitTimeReawardData>();
+			List<LimitTimeReawardData> notReachedList = new List<LimitTimeReawardData>();
+			List<LimitTimeReawardData> claimableList = new List<LimitTimeReawardData>();
 		    int i = 0;
 		    while (i < sC_XSTG_GetEncData.List.Count)
 			{
@@ -254,22 +254,22 @@ internal static class ActivityLimitTimeToBuyManage
 				// claimed ones. Order within each group follows the server order.
 				if (limitTimeReawardData.m_Type != 0u)
 				{
-					list.Add(limitTimeReawardData);
+					claimedList.Add(limitTimeReawardData);
 				}
 				else if (ActivityLimitTimeToBuyManage.m_totalJiFen >= limitTimeReawardData.m_needCount)
 				{
-					list3.Add(limitTimeReawardData);
+					claimableList.Add(limitTimeReawardData);
 				}
 				else
 				{
-					list2.Add(limitTimeReawardData);
+					notReachedList.Add(limitTimeReawardData);
 				}
                 i++;
 			}
 			ActivityLimitTimeToBuyManage.m_listReawardData.Clear();
-			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(list3);
-			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(list2);
-			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(list);
+			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(claimableList);
+			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(notReachedList);
+			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(claimedList);
 			if (ActivityLimitTimeToBuyManage.m_openAwardUi == 1u)
 			{
 				IGameUI<UIActivityLimitTimeAward>.Instance(true);
@@ -290,9 +290,9 @@ internal static class ActivityLimitTimeToBuyManage
 		SC_XSTG_GetEnc sC_XSTG_GetEnc = new SC_XSTG_GetEnc(p);
 		if (sC_XSTG_GetEnc != null)
 		{
-			List<LimitTimeReawardData> list = new List<LimitTimeReawardData>();
-			List<LimitTimeReawardData> list2 = new List<LimitTimeReawardData>();
-			List<LimitTimeReawardData> list3 = new List<LimitTimeReawardData>();
+			List<LimitTimeReawardData> claimedList = new List<LimitTimeReawardData>();
+			List<LimitTimeReawardData> notReachedList = new List<LimitTimeReawardData>();
+			List<LimitTimeReawardData> claimableList = new List<LimitTimeReawardData>();
 		int i;
             for (i = 0; i < ActivityLimitTimeToBuyManage.m_listReawardData.Count; i++)
 			{
@@ -301,7 +301,7 @@ internal static class ActivityLimitTimeToBuyManage
 					// Marks the tier as claimed before re-sorting, so it moves to the claimed
 					// group at the end.
 					ActivityLimitTimeToBuyManage.m_listReawardData[i].m_Type = 1u;
-					List<UIGetRewards.RewardInfo> list4 = new List<UIGetRewards.RewardInfo>();
+					List<UIGetRewards.RewardInfo> rewardList = new List<UIGetRewards.RewardInfo>();
 				int j; 
 					for (j = 0; j < ActivityLimitTimeToBuyManage.m_listReawardData[i].m_award.Count; j++)
 					{
@@ -312,9 +312,9 @@ internal static class ActivityLimitTimeToBuyManage
 						item.id = defineid;
 						item.num = count;
 						item.itemtype = (byte)rewardType;
-						list4.Add(item);
+						rewardList.Add(item);
 					}
-					UIGetRewards.ShowResult(list4);
+					UIGetRewards.ShowResult(rewardList);
 					break;
 				}
 			}
@@ -325,21 +325,21 @@ internal static class ActivityLimitTimeToBuyManage
 			{
 				if (ActivityLimitTimeToBuyManage.m_listReawardData[i].m_Type != 0u)
 				{
-					list.Add(ActivityLimitTimeToBuyManage.m_listReawardData[i]);
+					claimedList.Add(ActivityLimitTimeToBuyManage.m_listReawardData[i]);
 				}
 				else if (ActivityLimitTimeToBuyManage.m_totalJiFen >= ActivityLimitTimeToBuyManage.m_listReawardData[i].m_needCount)
 				{
-					list3.Add(ActivityLimitTimeToBuyManage.m_listReawardData[i]);
+					claimableList.Add(ActivityLimitTimeToBuyManage.m_listReawardData[i]);
 				}
 				else
 				{
-					list2.Add(ActivityLimitTimeToBuyManage.m_listReawardData[i]);
+					notReachedList.Add(ActivityLimitTimeToBuyManage.m_listReawardData[i]);
 				}
 			}
 			ActivityLimitTimeToBuyManage.m_listReawardData.Clear();
-			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(list3);
-			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(list2);
-			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(list);
+			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(claimableList);
+			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(notReachedList);
+			ActivityLimitTimeToBuyManage.m_listReawardData.AddRange(claimedList);
 			if (IGameUI<UIActivityLimitTimeAward>.Instance(false) != null)
 			{
 				IGameUI<UIActivityLimitTimeAward>.Instance(false).showAwardListInfo(false);

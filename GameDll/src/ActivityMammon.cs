@@ -199,8 +199,8 @@ class ActivityMammon : IGameUI<ActivityMammon>
 			UIObject3D uIObject3D = (UIObject3D)m_uiPanel.GetObject("title_Effect_GetENC", UIObject.UIObjectType.Object3D);
 			uIObject3D.LoadUIEffect(77u, 0.0f);
 			stGetMammonData mammonData = sC_MammonWorship.MammonData;
-			List<MammonRewardItem> list = new List<MammonRewardItem>();
-			list = sC_MammonWorship.WorshipReward;
+			List<MammonRewardItem> worshipRewards = new List<MammonRewardItem>();
+			worshipRewards = sC_MammonWorship.WorshipReward;
 			if (sC_MammonWorship.MammonData.WorshipTimeCurDay < 3u)
 			{
 				m_buttonBool = true;
@@ -209,18 +209,18 @@ class ActivityMammon : IGameUI<ActivityMammon>
 			{
 				m_buttonBool = false;
 			}
-			List<UIGetRewards.RewardInfo> list2 = new List<UIGetRewards.RewardInfo>();
-			for (int i = 0; i < list.Count; i++)
+			List<UIGetRewards.RewardInfo> rewardList = new List<UIGetRewards.RewardInfo>();
+			for (int i = 0; i < worshipRewards.Count; i++)
 			{
 				UIGetRewards.RewardInfo item = new UIGetRewards.RewardInfo
 				{
-					id = list[i].DefineID,
-					itemtype = list[i].RewardType,
-					num = list[i].Count
+					id = worshipRewards[i].DefineID,
+					itemtype = worshipRewards[i].RewardType,
+					num = worshipRewards[i].Count
 				};
-				list2.Add(item);
+				rewardList.Add(item);
 			}
-			UIGetRewards.ShowResult(list2);
+			UIGetRewards.ShowResult(rewardList);
 			// Asks for fresh activity data so counters, bag and badge are redrawn after this
 			// worship.
 			CS_GetMammonData cS_GetMammonData = new CS_GetMammonData();
@@ -232,29 +232,29 @@ class ActivityMammon : IGameUI<ActivityMammon>
 	{
         Debug.Log("openMoneyBagCallBack");
 		m_uiPanel_Bag = UIManager.CreatePanel("ui/uiMammonBag.xml");
-		UIText uIText = (UIText)m_uiPanel_Bag.GetObject("text_GetNum", UIObject.UIObjectType.Text);
-		uIText.SetText(string.Format(StringManager.GetString("MAMMON_6"), m_WorshipTimeTotal));
-		UIButton uIButton = (UIButton)m_uiPanel_Bag.GetObject("button_GetBag", UIObject.UIObjectType.Button);
+		UIText getNumText = (UIText)m_uiPanel_Bag.GetObject("text_GetNum", UIObject.UIObjectType.Text);
+		getNumText.SetText(string.Format(StringManager.GetString("MAMMON_6"), m_WorshipTimeTotal));
+		UIButton getBagButton = (UIButton)m_uiPanel_Bag.GetObject("button_GetBag", UIObject.UIObjectType.Button);
 		// The claim button is active only for a full bag that has not yet been claimed.
 		if (m_WorshipTimeTotal == 6 && !ActivityManage.m_Mammon_Data.data.GetAccumulateReward)
 		{
-			uIButton.SetState(0);
+			getBagButton.SetState(0);
 		}
 		else
 		{
-			uIButton.SetState(2);
+			getBagButton.SetState(2);
 		}
-		uIButton.m_pCallBack = delegate
+		getBagButton.m_pCallBack = delegate
 		{
 			OnButtonLingquBag();
 		};
-		UIButton uIButton2 = (UIButton)m_uiPanel_Bag.GetObject("btnclose", UIObject.UIObjectType.Button);
-		uIButton2.m_pCallBack = delegate
+		UIButton closeButton = (UIButton)m_uiPanel_Bag.GetObject("btnclose", UIObject.UIObjectType.Button);
+		closeButton.m_pCallBack = delegate
 		{
 			closeBagView();
 		};
 		UIIcon uIIcon = (UIIcon)m_uiPanel_Bag.GetObject("icon_Money", UIObject.UIObjectType.Icon);
-		UIText uIText2 = (UIText)m_uiPanel_Bag.GetObject("text_IconNum", UIObject.UIObjectType.Text);
+		UIText iconNumText = (UIText)m_uiPanel_Bag.GetObject("text_IconNum", UIObject.UIObjectType.Text);
 		uint itemId = 0u;
 		uint rewardCount = 0u;
 		// A bag that was already claimed shows a count of zero, not the last reward amount.
@@ -281,11 +281,11 @@ class ActivityMammon : IGameUI<ActivityMammon>
 		{
 			showAwardsInfo(rewardItem);
 		};
-		uIText2.SetText("X" + rewardCount.ToString());
-		UIText uIText3 = (UIText)m_uiPanel_Bag.GetObject("text_Info", UIObject.UIObjectType.Text);
+		iconNumText.SetText("X" + rewardCount.ToString());
+		UIText infoLabel = (UIText)m_uiPanel_Bag.GetObject("text_Info", UIObject.UIObjectType.Text);
 		string infoText = null;
 		infoText = string.Format(StringManager.GetString("MAMMON_3"), countNumFudai());
-		uIText3.SetText(infoText);
+		infoLabel.SetText(infoText);
 	}
 
 	/// <summary>

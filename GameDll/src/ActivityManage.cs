@@ -1669,10 +1669,10 @@ internal static class ActivityManage
 		SC_FenXiangData sC_FenXiangData = new SC_FenXiangData(p);
 		if (sC_FenXiangData != null)
 		{
-			List<uint> list = new List<uint>();
-			List<uint> list2 = new List<uint>();
-			list = sC_FenXiangData.alreadyget;
-			list2 = sC_FenXiangData.get;
+			List<uint> alreadyGetList = new List<uint>();
+			List<uint> canGetList = new List<uint>();
+			alreadyGetList = sC_FenXiangData.alreadyget;
+			canGetList = sC_FenXiangData.get;
 		}
 	}
 
@@ -2081,38 +2081,38 @@ internal static class ActivityManage
 	/// </summary>
 	internal static List<ActivityOneItem> dealSameTypeAct(List<ActivityOneItem> dealList)
 	{
-		List<ActivityOneItem> list = new List<ActivityOneItem>();
-		List<ActivityOneItem> list2 = new List<ActivityOneItem>();
-		List<ActivityOneItem> list3 = new List<ActivityOneItem>();
+		List<ActivityOneItem> firstGroup = new List<ActivityOneItem>();
+		List<ActivityOneItem> secondGroup = new List<ActivityOneItem>();
+		List<ActivityOneItem> restGroup = new List<ActivityOneItem>();
 		for (int i = 0; i < dealList.Count; i++)
 		{
 			if (dealList[i].avttype == 4 || dealList[i].avttype == 5 || dealList[i].avttype == 6)
 			{
-				list.Add(dealList[i]);
+				firstGroup.Add(dealList[i]);
 			}
 			else if (dealList[i].avttype == 500 || dealList[i].avttype == 600 || dealList[i].avttype == 700 || dealList[i].avttype == 800 || dealList[i].avttype == 900 || dealList[i].avttype == 1000 || dealList[i].avttype == 1200 || dealList[i].avttype == 1300)
 			{
-				list2.Add(dealList[i]);
+				secondGroup.Add(dealList[i]);
 			}
 			else
 			{
-				list3.Add(dealList[i]);
+				restGroup.Add(dealList[i]);
 			}
 		}
-		// The comparer returns 1 for equal ids. A list with duplicate ids keeps a consistent,
+		// The comparer returns 1 for equal ids. A firstGroup with duplicate ids keeps a consistent,
 		// though unspecified, relative order.
-		list.Sort((ActivityOneItem a, ActivityOneItem b) => (a.id > b.id) ? (-1) : 1);
-		list2.Sort((ActivityOneItem a, ActivityOneItem b) => (a.id > b.id) ? (-1) : 1);
+		firstGroup.Sort((ActivityOneItem a, ActivityOneItem b) => (a.id > b.id) ? (-1) : 1);
+		secondGroup.Sort((ActivityOneItem a, ActivityOneItem b) => (a.id > b.id) ? (-1) : 1);
 		dealList.Clear();
-		if (list.Count != 0)
+		if (firstGroup.Count != 0)
 		{
-			dealList.AddRange(list);
+			dealList.AddRange(firstGroup);
 		}
-		if (list2.Count != 0)
+		if (secondGroup.Count != 0)
 		{
-			dealList.AddRange(list2);
+			dealList.AddRange(secondGroup);
 		}
-		dealList.AddRange(list3);
+		dealList.AddRange(restGroup);
 		return dealList;
 	}
 
@@ -2897,7 +2897,7 @@ internal static class ActivityManage
 		}
 		bool result = false;
 		ActivitySort activitySort = new ActivitySort();
-		List<JijinConfig> list = new List<JijinConfig>();
+		List<JijinConfig> jijinList = new List<JijinConfig>();
 		CSVReader cSVReader = new CSVReader("config/fundback.csv");
 		while (cSVReader.NextLine())
 		{
@@ -2905,7 +2905,7 @@ internal static class ActivityManage
 			jijinConfig.m_defineid = cSVReader.NextUInt();
 			jijinConfig.m_needlevel = cSVReader.NextUInt();
 			jijinConfig.m_backunbind = cSVReader.NextUInt();
-			list.Add(jijinConfig);
+			jijinList.Add(jijinConfig);
 		}
 		bool isRed = false;
 		OneComData oneComDataByType = RoleInfo.getOneComDataByType(CommonEnum.COMDATA_ENUM.hadfund);
@@ -2914,7 +2914,7 @@ internal static class ActivityManage
 		{
 			hadFund = true;
 		}
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < jijinList.Count; i++)
 		{
 			if (!hadFund)
 			{
@@ -2923,19 +2923,19 @@ internal static class ActivityManage
 			bool claimed = false;
 			for (int j = 0; j < RoleInfo.m_fundbacklist.Count; j++)
 			{
-				if (list[i].m_defineid == RoleInfo.m_fundbacklist[j])
+				if (jijinList[i].m_defineid == RoleInfo.m_fundbacklist[j])
 				{
 					claimed = true;
 					break;
 				}
 			}
-			if (!claimed && !(RoleInfo.m_uLevel < list[i].m_needlevel))
+			if (!claimed && !(RoleInfo.m_uLevel < jijinList[i].m_needlevel))
 			{
 				isRed = true;
 			}
 		}
 		CSVReader cSVReader2 = new CSVReader("config/fundreward.csv");
-		List<FuliConfig> list2 = new List<FuliConfig>();
+		List<FuliConfig> fuliList = new List<FuliConfig>();
 		while (cSVReader2.NextLine())
 		{
 			FuliConfig fuliConfig = new FuliConfig();
@@ -2943,20 +2943,20 @@ internal static class ActivityManage
 			fuliConfig.m_neednum = cSVReader2.NextUInt();
 			fuliConfig.m_rewarditem = cSVReader2.NextString();
 			fuliConfig.m_levellimit = cSVReader2.NextUInt();
-			list2.Add(fuliConfig);
+			fuliList.Add(fuliConfig);
 		}
-		for (int k = 0; k < list2.Count; k++)
+		for (int k = 0; k < fuliList.Count; k++)
 		{
 			bool notClaimed = true;
 			for (int l = 0; l < RoleInfo.m_fundrewardlist.Count; l++)
 			{
-				if (RoleInfo.m_fundrewardlist[l] == list2[k].m_defineid)
+				if (RoleInfo.m_fundrewardlist[l] == fuliList[k].m_defineid)
 				{
 					notClaimed = false;
 					break;
 				}
 			}
-			if (m_Jijin_Data.buycount >= list2[k].m_neednum && notClaimed && !(RoleInfo.m_uLevel < list2[k].m_levellimit))
+			if (m_Jijin_Data.buycount >= fuliList[k].m_neednum && notClaimed && !(RoleInfo.m_uLevel < fuliList[k].m_levellimit))
 			{
 				isRed = true;
 			}

@@ -306,20 +306,20 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
       Partner.Config partnerItem = Partner.GetPartnerItem(defindID);
       if (partnerItem != null)
       {
-        foreach (string str1 in partnerItem.m_strJiBan.Split('-'))
+        foreach (string jiBanIdText in partnerItem.m_strJiBan.Split('-'))
         {
           // "none" marks an empty bond list and stops the scan.
-          if (str1 == "none")
+          if (jiBanIdText == "none")
             break;
-          JiBan.JiBanItem partnerJiBan = JiBan.GetPartnerJiBan(Convert.ToUInt32(str1));
+          JiBan.JiBanItem partnerJiBan = JiBan.GetPartnerJiBan(Convert.ToUInt32(jiBanIdText));
           if (partnerJiBan == null)
             continue;
           if (partnerJiBan.m_strType == "equip")
           {
             bool bComplete = true;
-            foreach (string str2 in partnerJiBan.m_strIdList.Split('-'))
+            foreach (string memberIdText in partnerJiBan.m_strIdList.Split('-'))
             {
-              uint IdIndex = Convert.ToUInt32(str2);
+              uint IdIndex = Convert.ToUInt32(memberIdText);
               if (!FormationManager.IfEquipOnPos((int) this.m_curChangePartnerPos, IdIndex))
               {
                 bComplete = false;
@@ -332,9 +332,9 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
           else if (partnerJiBan.m_strType == "partner")
           {
             bool bComplete = true;
-            foreach (string str2 in partnerJiBan.m_strIdList.Split('-'))
+            foreach (string memberIdText in partnerJiBan.m_strIdList.Split('-'))
             {
-              uint IdIndex = Convert.ToUInt32(str2);
+              uint IdIndex = Convert.ToUInt32(memberIdText);
               // A partner bond completes only if every other member is in use and not at the slot
               // being replaced; the candidate itself always counts as present.
               if ((int) IdIndex != (int) defindID && (!FormationManager.IfPartnerOnUse(IdIndex) || FormationManager.IfParterOnPos((int) this.m_curChangePartnerPos, IdIndex)))
@@ -349,26 +349,26 @@ internal class ActivitySelectXueMai : IGameUI<ActivitySelectXueMai>
         }
       }
     }
-    foreach (FormationManager.PlayerFormationData current in FormationManager.m_FormationDataList)
+    foreach (FormationManager.PlayerFormationData formationData in FormationManager.m_FormationDataList)
     {
-      if ((int) current.m_nIndex == (int) this.m_curChangePartnerPos)
+      if ((int) formationData.m_nIndex == (int) this.m_curChangePartnerPos)
         continue;
-      RolePartner.PartnerItem playerPartner = RolePartner.GetPlayerPartner(current.GetPosData(FormationManager.FormationPosType.partner));
+      RolePartner.PartnerItem playerPartner = RolePartner.GetPlayerPartner(formationData.GetPosData(FormationManager.FormationPosType.partner));
       if (playerPartner == null)
         continue;
-      foreach (string str1 in playerPartner.m_Config.m_strJiBan.Split('-'))
+      foreach (string jiBanIdText in playerPartner.m_Config.m_strJiBan.Split('-'))
       {
-        if (str1 == "none")
+        if (jiBanIdText == "none")
           break;
-        JiBan.JiBanItem partnerJiBan = JiBan.GetPartnerJiBan(Convert.ToUInt32(str1));
+        JiBan.JiBanItem partnerJiBan = JiBan.GetPartnerJiBan(Convert.ToUInt32(jiBanIdText));
         // The contains test is a substring check, and the exact members are checked again in the
         // loop below.
         if (partnerJiBan != null && partnerJiBan.m_strType == "partner" && partnerJiBan.m_strIdList.Contains(defindID.ToString()))
         {
           bool bComplete = true;
-          foreach (string str2 in partnerJiBan.m_strIdList.Split('-'))
+          foreach (string memberIdText in partnerJiBan.m_strIdList.Split('-'))
           {
-            uint IdIndex = Convert.ToUInt32(str2);
+            uint IdIndex = Convert.ToUInt32(memberIdText);
             if ((int) IdIndex != (int) defindID && (!FormationManager.IfPartnerOnUse(IdIndex) || FormationManager.IfParterOnPos((int) this.m_curChangePartnerPos, IdIndex)))
             {
               bComplete = false;

@@ -78,7 +78,7 @@ class ActivitySuperDiscount : IGameUI<ActivitySuperDiscount>
             if (ActivityManage.m_ActivityDataList[i].id == ActivityButMain.m_Btn_ActivityId)
             {
                 this.m_SuperDiscoutData = ActivityManage.m_ActivityDataList[i];
-                string str = GetOnlineStringByNum();
+                string leftTimeText = GetOnlineStringByNum();
                 TimeSpan ts = RoleInfo.getServerTimeSpan(ActivityManage.m_ActivityDataList[i].endtime);
                 DateTime dt = new DateTime(ts.Ticks);
                 s = GameCommon.ChangeDateTimeToString(dt);
@@ -92,7 +92,7 @@ class ActivitySuperDiscount : IGameUI<ActivitySuperDiscount>
             }
         }
 
-        string str1 = s.ToString();
+        string endTimeText = s.ToString();
 
 
         button_Go.m_pCallBack = () => { OnBtnGuYongGo(); };

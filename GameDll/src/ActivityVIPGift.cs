@@ -398,25 +398,25 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         this.m_icon_Award_week = (UIIcon)element.m_Collection.GetObject("icon_Award_1", UIObject.UIObjectType.Icon);
         this.m_text_Icon_Num = (UIText)element.m_Collection.GetObject("text_Icon_Num_1", UIObject.UIObjectType.Text);
         int VipLv = index;
-        UIImage uIImage = (UIImage)element.m_Collection.GetObject("nh_kuang9", UIObject.UIObjectType.Image);
-        UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("nh_kuang7", UIObject.UIObjectType.Image);
-        UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("nh_kuang8", UIObject.UIObjectType.Image);
-        uIImage.SetVisible(false);
-        uIImage2.SetVisible(false);
-        uIImage3.SetVisible(false);
+        UIImage singleDigitImage = (UIImage)element.m_Collection.GetObject("nh_kuang9", UIObject.UIObjectType.Image);
+        UIImage tensDigitImage = (UIImage)element.m_Collection.GetObject("nh_kuang7", UIObject.UIObjectType.Image);
+        UIImage onesDigitImage = (UIImage)element.m_Collection.GetObject("nh_kuang8", UIObject.UIObjectType.Image);
+        singleDigitImage.SetVisible(false);
+        tensDigitImage.SetVisible(false);
+        onesDigitImage.SetVisible(false);
         // Levels of 10 or more are drawn as two digit images, e.g. 12 gives "viplb_vip1" and
         // "viplb_vip2".
         if (index < 10)
         {
-            uIImage.SetVisible(true);
-            uIImage.Load("viplb_vip" + index, false);
+            singleDigitImage.SetVisible(true);
+            singleDigitImage.Load("viplb_vip" + index, false);
         }
         else
         {
-            uIImage2.SetVisible(true);
-            uIImage3.SetVisible(true);
-            uIImage2.Load("viplb_vip" + index / 10, false);
-            uIImage3.Load("viplb_vip" + index % 10, false);
+            tensDigitImage.SetVisible(true);
+            onesDigitImage.SetVisible(true);
+            tensDigitImage.Load("viplb_vip" + index / 10, false);
+            onesDigitImage.Load("viplb_vip" + index % 10, false);
         }
         // VipLv is a per-call local, so each row's callback captures its own level, not the loop
         // variable.
@@ -425,26 +425,26 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             this.ShowWeekView(VipLv);
         };
         this.ShowWeekView(VipLv);
-        UIText uIText = (UIText)element.m_Collection.GetObject("text_Price_Now", UIObject.UIObjectType.Text);
-        uIText.SetText(this.m_Vip_Config[VipLv].m_weekcost.ToString());
-        UIText uIText2 = (UIText)element.m_Collection.GetObject("text_Price_Old", UIObject.UIObjectType.Text);
+        UIText priceNowText = (UIText)element.m_Collection.GetObject("text_Price_Now", UIObject.UIObjectType.Text);
+        priceNowText.SetText(this.m_Vip_Config[VipLv].m_weekcost.ToString());
+        UIText priceOldText = (UIText)element.m_Collection.GetObject("text_Price_Old", UIObject.UIObjectType.Text);
         // The old price shown is twice the current cost, e.g. cost 300 shows 600.
-        uIText2.SetText(string.Format(StringManager.GetString("ZHEKOUDAOJU_1"), new object[0]) + (this.m_Vip_Config[VipLv].m_weekcost * 2u).ToString());
-        UIButton uIButton = (UIButton)element.m_Collection.GetObject("button_Get", UIObject.UIObjectType.Button);
-        uIButton.m_pCallBack = delegate
+        priceOldText.SetText(string.Format(StringManager.GetString("ZHEKOUDAOJU_1"), new object[0]) + (this.m_Vip_Config[VipLv].m_weekcost * 2u).ToString());
+        UIButton getButton = (UIButton)element.m_Collection.GetObject("button_Get", UIObject.UIObjectType.Button);
+        getButton.m_pCallBack = delegate
         {
             this.GetAward(VipLv, this.m_Vip_Config[VipLv].m_weekcost, 2);
         };
-        UIButton uIButton2 = (UIButton)element.m_Collection.GetObject("button_Go", UIObject.UIObjectType.Button);
-        UIButton uIButton3 = (UIButton)element.m_Collection.GetObject("button_Go_1", UIObject.UIObjectType.Button);
-        UIImage uIImage4 = (UIImage)element.m_Collection.GetObject("image_Get_Over", UIObject.UIObjectType.Image);
-        UIImage uIImage5 = (UIImage)element.m_Collection.GetObject("common_zuanshi1", UIObject.UIObjectType.Image);
-        UIImage uIImage6 = (UIImage)element.m_Collection.GetObject("common_zuanshi0", UIObject.UIObjectType.Image);
-        UIText uIText3 = (UIText)element.m_Collection.GetObject("txt_xian", UIObject.UIObjectType.Text);
-        uIButton.SetVisible(false);
-        uIButton2.SetVisible(false);
-        uIButton3.SetVisible(false);
-        uIImage4.SetVisible(false);
+        UIButton goButton = (UIButton)element.m_Collection.GetObject("button_Go", UIObject.UIObjectType.Button);
+        UIButton goButton1 = (UIButton)element.m_Collection.GetObject("button_Go_1", UIObject.UIObjectType.Button);
+        UIImage getOverImage = (UIImage)element.m_Collection.GetObject("image_Get_Over", UIObject.UIObjectType.Image);
+        UIImage diamondImage1 = (UIImage)element.m_Collection.GetObject("common_zuanshi1", UIObject.UIObjectType.Image);
+        UIImage diamondImage0 = (UIImage)element.m_Collection.GetObject("common_zuanshi0", UIObject.UIObjectType.Image);
+        UIText xianText = (UIText)element.m_Collection.GetObject("txt_xian", UIObject.UIObjectType.Text);
+        getButton.SetVisible(false);
+        goButton.SetVisible(false);
+        goButton1.SetVisible(false);
+        getOverImage.SetVisible(false);
         bool isBought = false;
         for (int i = 0; i < this.m_WeekListGet.Count; i++)
         {
@@ -457,24 +457,24 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         // Bought rows hide the buy button, prices and diamond icons, and show the bought mark.
         if (isBought)
         {
-            uIButton.SetVisible(false);
-            uIImage4.SetVisible(true);
-            uIText.SetVisible(false);
-            uIImage5.SetVisible(false);
-            uIImage6.SetVisible(false);
-            uIText3.SetVisible(false);
-            uIText2.SetVisible(false);
+            getButton.SetVisible(false);
+            getOverImage.SetVisible(true);
+            priceNowText.SetVisible(false);
+            diamondImage1.SetVisible(false);
+            diamondImage0.SetVisible(false);
+            xianText.SetVisible(false);
+            priceOldText.SetVisible(false);
         }
         else
         {
-            uIButton.SetVisible(true);
+            getButton.SetVisible(true);
             // A tier above the player's level returns early; the button stays visible and GetAward
             // shows the level-required tip.
             if ((long)((ulong)RoleInfo.m_uVipLevel) < (long)((ulong)((uint)index)))
             {
                 return;
             }
-            uIButton.SetVisible(true);
+            getButton.SetVisible(true);
         }
     }
 
@@ -555,8 +555,8 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         this.m_list_MeiRi.Clear();
         UIList.Element element = null;
         bool topClaimed = false;
-        List<int> list = new List<int>();
-        List<int> list2 = new List<int>();
+        List<int> rowLevels = new List<int>();
+        List<int> claimedLevels = new List<int>();
         int rowCount = 0;
         // Level 12 on both days with nothing claimed: the count is 0 here and level 12 is added
         // below.
@@ -592,18 +592,18 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             }
             if (isClaimed)
             {
-                list2.Add(ActivityManage.m_VIP_Data.yesterdayvip + i);
+                claimedLevels.Add(ActivityManage.m_VIP_Data.yesterdayvip + i);
             }
             else
             {
-                list.Add(ActivityManage.m_VIP_Data.yesterdayvip + i);
+                rowLevels.Add(ActivityManage.m_VIP_Data.yesterdayvip + i);
             }
         }
         if (ActivityManage.m_VIP_Data.daybuylist.Count == 0 && RoleInfo.m_uVipLevel == 12u && ActivityManage.m_VIP_Data.yesterdayvip == 12)
         {
-            list.Add((int)RoleInfo.m_uVipLevel);
+            rowLevels.Add((int)RoleInfo.m_uVipLevel);
         }
-        list2.Sort();
+        claimedLevels.Sort();
         if (topClaimed)
         {
 
@@ -618,15 +618,15 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
             {
                 // Below the top level, the next level is listed so the player can open the top-up
                 // flow from it.
-                list.Add((int)(RoleInfo.m_uVipLevel + 1u));
+                rowLevels.Add((int)(RoleInfo.m_uVipLevel + 1u));
             }
         }
-        list.AddRange(list2);
+        rowLevels.AddRange(claimedLevels);
         int k = 0;
-        while (k < list.Count)
+        while (k < rowLevels.Count)
         {
             element = this.m_list_MeiRi.AddLine(0, false, true, -1);
-            this.createItemDay(element, list, k);
+            this.createItemDay(element, rowLevels, k);
             k++;
         }
         this.m_list_MeiRi.AdjustSize();
@@ -641,41 +641,41 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
     /// </summary>
     private void createItemDay(UIList.Element element, List<int> day_Get_Lsit, int index)
     {
-        UIImage uIImage = (UIImage)element.m_Collection.GetObject("nh_kuang9", UIObject.UIObjectType.Image);
-        UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("nh_kuang7", UIObject.UIObjectType.Image);
-        UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("nh_kuang8", UIObject.UIObjectType.Image);
-        uIImage.SetVisible(false);
-        uIImage2.SetVisible(false);
-        uIImage3.SetVisible(false);
+        UIImage singleDigitImage = (UIImage)element.m_Collection.GetObject("nh_kuang9", UIObject.UIObjectType.Image);
+        UIImage tensDigitImage = (UIImage)element.m_Collection.GetObject("nh_kuang7", UIObject.UIObjectType.Image);
+        UIImage onesDigitImage = (UIImage)element.m_Collection.GetObject("nh_kuang8", UIObject.UIObjectType.Image);
+        singleDigitImage.SetVisible(false);
+        tensDigitImage.SetVisible(false);
+        onesDigitImage.SetVisible(false);
         if (day_Get_Lsit[index] < 10)
         {
-            uIImage.SetVisible(true);
-            uIImage.Load("viplb_vip" + day_Get_Lsit[index], false);
+            singleDigitImage.SetVisible(true);
+            singleDigitImage.Load("viplb_vip" + day_Get_Lsit[index], false);
         }
         else
         {
-            uIImage2.SetVisible(true);
-            uIImage3.SetVisible(true);
-            uIImage2.Load("viplb_vip" + day_Get_Lsit[index] / 10, false);
-            uIImage3.Load("viplb_vip" + day_Get_Lsit[index] % 10, false);
+            tensDigitImage.SetVisible(true);
+            onesDigitImage.SetVisible(true);
+            tensDigitImage.Load("viplb_vip" + day_Get_Lsit[index] / 10, false);
+            onesDigitImage.Load("viplb_vip" + day_Get_Lsit[index] % 10, false);
         }
-        UIText uIText = (UIText)element.m_Collection.GetObject("text_Item_Title", UIObject.UIObjectType.Text);
-        uIText.SetText(string.Format(StringManager.GetString("VIPGIFT_1"), new object[0]));
+        UIText titleText = (UIText)element.m_Collection.GetObject("text_Item_Title", UIObject.UIObjectType.Text);
+        titleText.SetText(string.Format(StringManager.GetString("VIPGIFT_1"), new object[0]));
         // Level 13 uses the same title key as every other row.
         if (day_Get_Lsit[index] == 13)
         {
-            uIText.SetText(string.Format(StringManager.GetString("VIPGIFT_1"), new object[0]));
+            titleText.SetText(string.Format(StringManager.GetString("VIPGIFT_1"), new object[0]));
         }
-        UIButton uIButton = (UIButton)element.m_Collection.GetObject("button_Get", UIObject.UIObjectType.Button);
+        UIButton getButton = (UIButton)element.m_Collection.GetObject("button_Get", UIObject.UIObjectType.Button);
         UIButton gotoBtn = (UIButton)element.m_Collection.GetObject("button_Get_1", UIObject.UIObjectType.Button);
         UIText get_Text = (UIText)element.m_Collection.GetObject("text_Get", UIObject.UIObjectType.Text);
-        UIButton uIButton2 = (UIButton)element.m_Collection.GetObject("button_Go", UIObject.UIObjectType.Button);
-        UIButton uIButton3 = (UIButton)element.m_Collection.GetObject("button_Go_1", UIObject.UIObjectType.Button);
-        UIText uIText2 = (UIText)element.m_Collection.GetObject("text_Go", UIObject.UIObjectType.Text);
-        UIImage uIImage4 = (UIImage)element.m_Collection.GetObject("image_Get_Over", UIObject.UIObjectType.Image);
-        UIText uIText3 = (UIText)element.m_Collection.GetObject("text_Get_Over", UIObject.UIObjectType.Text);
+        UIButton goButton = (UIButton)element.m_Collection.GetObject("button_Go", UIObject.UIObjectType.Button);
+        UIButton goButton1 = (UIButton)element.m_Collection.GetObject("button_Go_1", UIObject.UIObjectType.Button);
+        UIText goText = (UIText)element.m_Collection.GetObject("text_Go", UIObject.UIObjectType.Text);
+        UIImage getOverImage = (UIImage)element.m_Collection.GetObject("image_Get_Over", UIObject.UIObjectType.Image);
+        UIText getOverText = (UIText)element.m_Collection.GetObject("text_Get_Over", UIObject.UIObjectType.Text);
         int VipLv = day_Get_Lsit[index];
-        uIButton.m_pCallBack = delegate
+        getButton.m_pCallBack = delegate
         {
             this.GetAward(VipLv, 0u, 1);
         };
@@ -683,11 +683,11 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         {
             this.GetAward(VipLv, 0u, 1);
         };
-        uIButton2.m_pCallBack = delegate
+        goButton.m_pCallBack = delegate
         {
             this.OnBtnGoChongzhi();
         };
-        uIButton3.m_pCallBack = delegate
+        goButton1.m_pCallBack = delegate
         {
             this.OnBtnGoChongzhi();
         };
@@ -703,14 +703,14 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                 {
                     if (day_Get_Lsit[index] == ActivityManage.m_VIP_Data.daybuylist[j])
                     {
-                        uIImage4.SetVisible(true);
-                        uIText3.SetVisible(true);
-                        uIButton.SetVisible(false);
+                        getOverImage.SetVisible(true);
+                        getOverText.SetVisible(true);
+                        getButton.SetVisible(false);
                         gotoBtn.SetVisible(false);
                         get_Text.SetVisible(false);
-                        uIButton2.SetVisible(false);
-                        uIButton3.SetVisible(false);
-                        uIText2.SetVisible(false);
+                        goButton.SetVisible(false);
+                        goButton1.SetVisible(false);
+                        goText.SetVisible(false);
                         isClaimed = true;
                         break;
                     }
@@ -726,29 +726,29 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                 // there is no such row.
                 if (day_Get_Lsit[index] == (long)((ulong)(RoleInfo.m_uVipLevel + 1u)) && RoleInfo.m_uVipLevel != 12u)
                 {
-                    uIImage4.SetVisible(false);
-                    uIText3.SetVisible(false);
-                    uIButton.SetVisible(false);
+                    getOverImage.SetVisible(false);
+                    getOverText.SetVisible(false);
+                    getButton.SetVisible(false);
                     gotoBtn.SetVisible(false);
                     get_Text.SetVisible(false);
-                    uIButton2.SetVisible(true);
-                    uIButton3.SetVisible(true);
-                    uIText2.SetVisible(true);
+                    goButton.SetVisible(true);
+                    goButton1.SetVisible(true);
+                    goText.SetVisible(true);
                     break;
                 }
-                uIImage4.SetVisible(false);
-                uIText3.SetVisible(false);
-                uIButton.SetVisible(true);
+                getOverImage.SetVisible(false);
+                getOverText.SetVisible(false);
+                getButton.SetVisible(true);
                 gotoBtn.SetVisible(true);
                 get_Text.SetVisible(true);
-                uIButton2.SetVisible(false);
-                uIButton3.SetVisible(false);
-                uIText2.SetVisible(false);
+                goButton.SetVisible(false);
+                goButton1.SetVisible(false);
+                goText.SetVisible(false);
                 break;
             }
         }
-        List<UIIcon> list = this.setItemIcon(element);
-        List<UIText> list2 = this.setItemIconNum(element);
+        List<UIIcon> rewardIcons = this.setItemIcon(element);
+        List<UIText> rewardNums = this.setItemIconNum(element);
         string rewardText = null;
         // m_dayenc holds reward triples joined by '-': "type-id-count-type-id-count...". Its
         // length / 3 is the number of rewards, and any leftover fields are ignored.
@@ -795,14 +795,14 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
                     // An unknown reward item stops filling the row, so later rewards stay hidden.
                     return;
                 }
-                list[j2].SetVisible(true);
-                list2[j2].SetVisible(true);
-                list[j2].LoadItem(rewardItem, true);
-                list[j2].m_pCallBack = delegate
+                rewardIcons[j2].SetVisible(true);
+                rewardNums[j2].SetVisible(true);
+                rewardIcons[j2].LoadItem(rewardItem, true);
+                rewardIcons[j2].m_pCallBack = delegate
                 {
                     this.showAwardsInfo(rewardItem);
                 };
-                list2[j2].SetText("X" + count.ToString());
+                rewardNums[j2].SetText("X" + count.ToString());
             }
         }
     }
@@ -835,19 +835,19 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
 
     private List<UIText> setItemIconNum(UIList.Element element)
     {
-        UIText uIText = (UIText)element.m_Collection.GetObject("text_Icon_Num_1", UIObject.UIObjectType.Text);
-        UIText uIText2 = (UIText)element.m_Collection.GetObject("text_Icon_Num_2", UIObject.UIObjectType.Text);
-        UIText uIText3 = (UIText)element.m_Collection.GetObject("text_Icon_Num_3", UIObject.UIObjectType.Text);
-        UIText uIText4 = (UIText)element.m_Collection.GetObject("text_Icon_Num_4", UIObject.UIObjectType.Text);
-        UIText uIText5 = (UIText)element.m_Collection.GetObject("text_Icon_Num_5", UIObject.UIObjectType.Text);
-        UIText uIText6 = (UIText)element.m_Collection.GetObject("text_Icon_Num_6", UIObject.UIObjectType.Text);
+        UIText numText1 = (UIText)element.m_Collection.GetObject("text_Icon_Num_1", UIObject.UIObjectType.Text);
+        UIText numText2 = (UIText)element.m_Collection.GetObject("text_Icon_Num_2", UIObject.UIObjectType.Text);
+        UIText numText3 = (UIText)element.m_Collection.GetObject("text_Icon_Num_3", UIObject.UIObjectType.Text);
+        UIText numText4 = (UIText)element.m_Collection.GetObject("text_Icon_Num_4", UIObject.UIObjectType.Text);
+        UIText numText5 = (UIText)element.m_Collection.GetObject("text_Icon_Num_5", UIObject.UIObjectType.Text);
+        UIText numText6 = (UIText)element.m_Collection.GetObject("text_Icon_Num_6", UIObject.UIObjectType.Text);
         List<UIText> list = new List<UIText>();
-        list.Add(uIText);
-        list.Add(uIText2);
-        list.Add(uIText3);
-        list.Add(uIText4);
-        list.Add(uIText5);
-        list.Add(uIText6);
+        list.Add(numText1);
+        list.Add(numText2);
+        list.Add(numText3);
+        list.Add(numText4);
+        list.Add(numText5);
+        list.Add(numText6);
         for (int i = 0; i < 6; i++)
         {
             list[i].SetVisible(false);
@@ -1067,28 +1067,28 @@ internal class ActivityVIPGift : IGameUI<ActivityVIPGift>
         this.m_red_bool = false;
         this.m_red_day_bool = false;
         this.m_red_week_bool = false;
-        UIImage uIImage = (UIImage)this.m_uiPanel.GetObject("image_red_1", UIObject.UIObjectType.Image);
-        UIImage uIImage2 = (UIImage)this.m_uiPanel.GetObject("image_red_2", UIObject.UIObjectType.Image);
-        uIImage.SetVisible(false);
-        uIImage2.SetVisible(false);
+        UIImage dayRedImage = (UIImage)this.m_uiPanel.GetObject("image_red_1", UIObject.UIObjectType.Image);
+        UIImage weekRedImage = (UIImage)this.m_uiPanel.GetObject("image_red_2", UIObject.UIObjectType.Image);
+        dayRedImage.SetVisible(false);
+        weekRedImage.SetVisible(false);
         if (ActivityManage.m_VIP_Data.daybuylist.Count < (long)((ulong)(RoleInfo.m_uVipLevel - ActivityManage.m_VIP_Data.yesterdayvip + 1u)))
         {
             this.m_red_day_bool = true;
             this.m_red_bool = true;
-            uIImage.SetVisible(true);
+            dayRedImage.SetVisible(true);
         }
         if (ActivityManage.m_VIP_Data.weekbuylist.Count < (long)((ulong)(RoleInfo.m_uVipLevel + 1u)))
         {
             if (ActivityManage.m_MZLB_bool)
             {
                 this.m_red_week_bool = false;
-                uIImage2.SetVisible(false);
+                weekRedImage.SetVisible(false);
             }
             else
             {
                 this.m_red_week_bool = true;
                 this.m_red_bool = true;
-                uIImage2.SetVisible(true);
+                weekRedImage.SetVisible(true);
             }
         }
         this.judgeRed(this.m_red_bool);

@@ -393,10 +393,10 @@ class ActivityZhanliDay7:IGameUI<ActivityZhanliDay7>
 			}
 			// A reward string is a list of "type-id-count" entries separated by ';'. Any entry
 			// that does not split into exactly three parts is skipped, and its slot stays hidden.
-			string[] str1 = itemss.Split(';');
-			for ( int j  = 0; j < str1.Length ; j ++ )
+			string[] rewardEntries = itemss.Split(';');
+			for ( int j  = 0; j < rewardEntries.Length ; j ++ )
 			{
-				string pak = str1[j];
+				string pak = rewardEntries[j];
 				string[] pak2 = pak.Split('-');
 				if( pak2.Length == 3 )
 				{

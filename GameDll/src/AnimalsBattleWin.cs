@@ -224,10 +224,10 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
 
     void showPanelInfo()
     {
-        string str1 = "";
-        string str2 = "";
-        string str3 = "";
-        string str4 = "";
+        string gxLabel = "";
+        string gxOldRank = "";
+        string gxBlank = "";
+        string gxNewRank = "";
         // A rank row is shown only when the rank changes. With no old rank (zero) and a new one,
         // the "from" text is a label string instead of a number.
         bool bShow1 = false;
@@ -238,28 +238,28 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
         else if (m_resultData.oldGXrank <= 0u && m_resultData.newGXrank != 0u)
         {
             bShow1 = true;
-            str1 = StringManager.GetString("ANIMATIONISCOMMING_TIPS8");
-            str2 = StringManager.GetString("HALLOFFAME_7");
-            str3 = "";
-            str4 = m_resultData.newGXrank.ToString();
+            gxLabel = StringManager.GetString("ANIMATIONISCOMMING_TIPS8");
+            gxOldRank = StringManager.GetString("HALLOFFAME_7");
+            gxBlank = "";
+            gxNewRank = m_resultData.newGXrank.ToString();
         }
         else if (m_resultData.oldGXrank != m_resultData.newGXrank)
         {
             bShow1 = true;
-            str1 = StringManager.GetString("ANIMATIONISCOMMING_TIPS8");
-            str2 = m_resultData.oldGXrank.ToString();
-            str3 = "";
-            str4 = m_resultData.newGXrank.ToString();
+            gxLabel = StringManager.GetString("ANIMATIONISCOMMING_TIPS8");
+            gxOldRank = m_resultData.oldGXrank.ToString();
+            gxBlank = "";
+            gxNewRank = m_resultData.newGXrank.ToString();
         }
         else
         {
 
         }
 
-        string str5 = "";
-        string str6 = "";
-        string str7 = "";
-        string str8 = "";
+        string shLabel = "";
+        string shOldRank = "";
+        string shBlank = "";
+        string shNewRank = "";
         bool bShow2 = false;
         if (m_resultData.oldSHrank <= 0u && m_resultData.newSHrank == 0u)
         {
@@ -268,18 +268,18 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
         else if (m_resultData.oldSHrank <= 0u && m_resultData.newSHrank != 0u)
         {
             bShow2 = true;
-            str5 = StringManager.GetString("ANIMATIONISCOMMING_TIPS4");
-            str6 = StringManager.GetString("HALLOFFAME_7");
-            str7 = "";
-            str8 = m_resultData.newSHrank.ToString();
+            shLabel = StringManager.GetString("ANIMATIONISCOMMING_TIPS4");
+            shOldRank = StringManager.GetString("HALLOFFAME_7");
+            shBlank = "";
+            shNewRank = m_resultData.newSHrank.ToString();
         }
         else if (m_resultData.oldSHrank != m_resultData.newSHrank)
         {
             bShow2 = true;
-            str5 = StringManager.GetString("ANIMATIONISCOMMING_TIPS4");
-            str6 = m_resultData.oldSHrank.ToString();
-            str7 = "";
-            str8 = m_resultData.newSHrank.ToString();
+            shLabel = StringManager.GetString("ANIMATIONISCOMMING_TIPS4");
+            shOldRank = m_resultData.oldSHrank.ToString();
+            shBlank = "";
+            shNewRank = m_resultData.newSHrank.ToString();
         }
         else
         {
@@ -291,15 +291,15 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
         // uses the first text line, the middle arrow and an image loaded for that rank type.
         if (bShow1 && bShow2)
         {
-            m_upPaiHang2[0].SetText(str1);
-            m_upPaiHang2[1].SetText(str2);
-            m_upPaiHang2[2].SetText(str3);
-            m_upPaiHang2[3].SetText(str4);
+            m_upPaiHang2[0].SetText(gxLabel);
+            m_upPaiHang2[1].SetText(gxOldRank);
+            m_upPaiHang2[2].SetText(gxBlank);
+            m_upPaiHang2[3].SetText(gxNewRank);
 
-            m_upPaiHang3[0].SetText(str5);
-            m_upPaiHang3[1].SetText(str6);
-            m_upPaiHang3[2].SetText(str7);
-            m_upPaiHang3[3].SetText(str8);
+            m_upPaiHang3[0].SetText(shLabel);
+            m_upPaiHang3[1].SetText(shOldRank);
+            m_upPaiHang3[2].SetText(shBlank);
+            m_upPaiHang3[3].SetText(shNewRank);
 
             m_jianTou[0].SetVisible(true);
             m_jianTou[2].SetVisible(true);
@@ -310,10 +310,10 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
         {
             if (bShow1)
             {
-                m_upPaiHang1[0].SetText(str1);
-                m_upPaiHang1[1].SetText(str2);
-                m_upPaiHang1[2].SetText(str3);
-                m_upPaiHang1[3].SetText(str4);
+                m_upPaiHang1[0].SetText(gxLabel);
+                m_upPaiHang1[1].SetText(gxOldRank);
+                m_upPaiHang1[2].SetText(gxBlank);
+                m_upPaiHang1[3].SetText(gxNewRank);
 
                 m_jianTou[1].SetVisible(true);
                 m_upPaiHangImage[1].SetVisible(true);
@@ -321,10 +321,10 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
             }
             else if (bShow2)
             {
-                m_upPaiHang1[0].SetText(str5);
-                m_upPaiHang1[1].SetText(str6);
-                m_upPaiHang1[2].SetText(str7);
-                m_upPaiHang1[3].SetText(str8);
+                m_upPaiHang1[0].SetText(shLabel);
+                m_upPaiHang1[1].SetText(shOldRank);
+                m_upPaiHang1[2].SetText(shBlank);
+                m_upPaiHang1[3].SetText(shNewRank);
 
                 m_jianTou[1].SetVisible(true);
                 m_upPaiHangImage[1].SetVisible(true);

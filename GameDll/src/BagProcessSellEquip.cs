@@ -44,27 +44,27 @@ internal class BagProcessSellEquip : IGameUI<BagProcessSellEquip>
 	{
 		this.m_ListEquipItem.Clear();
 		this.m_ListElement.Clear();
-		List<RoleItem.EquipItem> list = new List<RoleItem.EquipItem>();
-		List<RoleItem.EquipItem> list2 = new List<RoleItem.EquipItem>();
+		List<RoleItem.EquipItem> onFormationList = new List<RoleItem.EquipItem>();
+		List<RoleItem.EquipItem> sellableList = new List<RoleItem.EquipItem>();
 		int count = RoleItem.m_ListEquipItem.Count;
 		int i = 0;
 		while (i < count)
 		{
 			if (RoleItem.m_ListEquipItem[i].m_Config.m_Type == Item.ItemType.Equip && FormationManager.IfEquipOnFormation(RoleItem.m_ListEquipItem[i].m_uuid))
 			{
-				list.Add(RoleItem.m_ListEquipItem[i]);
+				onFormationList.Add(RoleItem.m_ListEquipItem[i]);
 			}
 			else
 			{
-				list2.Add(RoleItem.m_ListEquipItem[i]);
+				sellableList.Add(RoleItem.m_ListEquipItem[i]);
 			}
 			i++;
 		}
 		// Sorts with GameCommon.SortFunction and then reverses, so the grid shows the opposite of
 		// that function's order.
-		list2.Sort(new Comparison<RoleItem.EquipItem>(GameCommon.SortFunction));
-		list2.Reverse();
-		this.m_ListEquipItem.AddRange(list2);
+		sellableList.Sort(new Comparison<RoleItem.EquipItem>(GameCommon.SortFunction));
+		sellableList.Reverse();
+		this.m_ListEquipItem.AddRange(sellableList);
 		this.m_nColCount = 4;
 		this.m_nItemCount = this.m_ListEquipItem.Count;
 		int row = 0;

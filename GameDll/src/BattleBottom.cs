@@ -53,7 +53,7 @@ internal class BattleBottom : IGameUI<BattleBottom>
         this.m_btnAuto.m_pRender[0] = UIManager.GetRenderConfig(strIcon);
         this.m_btnAuto.m_pRender[1] = UIManager.GetRenderConfig(strIcon);
         this.m_btnAuto.m_pRender[2] = UIManager.GetRenderConfig(strIcon);
-        UIButton uIButton = this.m_uiPanel.SetCallBack("tiaoguo", new UIManager.UICallBackDelegate(this.OnButtonSkip), UIObject.UIObjectType.TypeMax, null) as UIButton;
+        UIButton skipButton = this.m_uiPanel.SetCallBack("tiaoguo", new UIManager.UICallBackDelegate(this.OnButtonSkip), UIObject.UIObjectType.TypeMax, null) as UIButton;
         this.m_uiPanel.SetObjectVisible("zidong_suo",false);
         // When auto is not allowed, these battle types show the button with a lock and the "on"
         // icon, other types hide it, and auto is switched off whatever the saved setting was.
@@ -76,11 +76,11 @@ internal class BattleBottom : IGameUI<BattleBottom>
         {
             if (BattleManager.m_BattleType != BattleManager.EBattleType.MonsterUprising)
             {
-                uIButton.SetVisible(false);
+                skipButton.SetVisible(false);
             }
             else
             {
-                uIButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnButtonSkipTips);
+                skipButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnButtonSkipTips);
             }
         }
         // Speed level 0 means only normal speed is allowed, so the button has nothing to switch.

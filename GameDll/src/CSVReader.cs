@@ -117,24 +117,24 @@ internal class CSVReader
 
     public string NextString()
     {
-        string str2;
+        string token;
         char[] separator = new char[] { '_' };
         // No empty check here, so reading past the end throws instead of returning a default.
         string[] strArray = this.data[0].Split(separator);
         if (strArray.Length <= 1)
         {
-            str2 = strArray[0];
+            token = strArray[0];
             this.data.RemoveAt(0);
         }
         else
         {
-            str2 = strArray[0];
+            token = strArray[0];
             this.data[0] = this.data[0].Remove(0, strArray[0].Length + 1);
         }
         // Turns the two-character escapes "\n" and "\t" in config text into real newline and tab
         // characters.
-        str2 = str2.Replace("\\n", "\n");
-        return str2.Replace("\\t", "\t");
+        token = token.Replace("\\n", "\n");
+        return token.Replace("\\t", "\t");
     }
 
     public uint[] NextUIntArray(int iSize)

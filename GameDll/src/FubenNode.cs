@@ -53,17 +53,17 @@ internal static class FubenNode
 		}
 		if (eType == UIObject.UIObjectType.Image)
 		{
-			UIImage uIImage = (UIImage)uIObject;
+			UIImage image = (UIImage)uIObject;
 			// Reused images start with mask 0 again, so a mask set on an earlier draw (such as the
 			// portrait's 2) does not carry over.
-			uIImage.m_uMask = 0u;
+			image.m_uMask = 0u;
 		}
 		else if (eType == UIObject.UIObjectType.Text)
 		{
-			UIText uIText = (UIText)uIObject;
+			UIText text = (UIText)uIObject;
 			// Texts get shadow 2 by default; callers that want another shadow must set it after
 			// this call.
-			uIText.m_fShadow = 2f;
+			text.m_fShadow = 2f;
 		}
 		nIndex++;
 		return uIObject;
@@ -80,10 +80,10 @@ internal static class FubenNode
 		{
 			return null;
 		}
-		UIButton uIButton = (UIButton)FubenNode.AddObject(UIObject.UIObjectType.Button, uiPanel, collection, ref nIndex, 0f);
-		uIButton.InitRenderRect(vPos, renderConfig, fScale);
-		uIButton.m_pRender[0] = (uIButton.m_pRender[1] = (uIButton.m_pRender[2] = renderConfig));
-		return uIButton;
+		UIButton button = (UIButton)FubenNode.AddObject(UIObject.UIObjectType.Button, uiPanel, collection, ref nIndex, 0f);
+		button.InitRenderRect(vPos, renderConfig, fScale);
+		button.m_pRender[0] = (button.m_pRender[1] = (button.m_pRender[2] = renderConfig));
+		return button;
 	}
 
 	internal static UIImage AddImage(Vector2 vPos, string strTex, UIPanel uiPanel, UIObjectCollection collection, float fScale, ref int nIndex)
@@ -93,10 +93,10 @@ internal static class FubenNode
 		{
 			return null;
 		}
-		UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
-		uIImage.InitRenderRect(vPos, renderConfig, fScale);
-		uIImage.m_Render = renderConfig;
-		return uIImage;
+		UIImage image = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
+		image.InitRenderRect(vPos, renderConfig, fScale);
+		image.m_Render = renderConfig;
+		return image;
 	}
 
 	internal static void AddLine(Vector2 vFrom, Vector2 vTarget, UIPanel uiPanel, UIObjectCollection collection, string strTex, ref int nIndex)
@@ -113,10 +113,10 @@ internal static class FubenNode
 		float uVHeight = renderConfig.GetUVHeight();
 		float angle = UIMatrix.CalcRotateTo(vFrom, vTarget);
 		float f = Vector2.Distance(vFrom, vTarget) / uVWidth;
-		UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
-		uIImage.InitRenderRect(vFrom, renderConfig, 1f);
-		uIImage.SetMatrix(angle, f, 1f, 0f, 0f, 0f, 0f);
-		uIImage.m_Render = renderConfig;
+		UIImage lineImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
+		lineImage.InitRenderRect(vFrom, renderConfig, 1f);
+		lineImage.SetMatrix(angle, f, 1f, 0f, 0f, 0f, 0f);
+		lineImage.m_Render = renderConfig;
 	}
 
 	/// <summary>
@@ -135,9 +135,9 @@ internal static class FubenNode
 		}
 		for (int i = 0; i < point.Length; i++)
 		{
-			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
-			uIImage.InitRenderRect(point[i], renderConfig, 1f);
-			uIImage.m_Render = renderConfig;
+			UIImage pointImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nIndex, 0f);
+			pointImage.InitRenderRect(point[i], renderConfig, 1f);
+			pointImage.m_Render = renderConfig;
 		}
 	}
 
@@ -331,13 +331,13 @@ internal static class FubenNode
 		{
 			strTex = "ni_bossyuanpan0";
 		}
-		UIButton uIButton = FubenNode.AddButton(stage.m_vUI, strTex, 1f, uiPanel, collection, ref nButtonIndex);
-		if (uIButton == null)
+		UIButton discButton = FubenNode.AddButton(stage.m_vUI, strTex, 1f, uiPanel, collection, ref nButtonIndex);
+		if (discButton == null)
 		{
 			return null;
 		}
-		uIButton.m_pCallBack = pCallBack;
-		uIButton.m_UserData = stage;
+		discButton.m_pCallBack = pCallBack;
+		discButton.m_UserData = stage;
 		UIRender renderConfig = UIManager.GetRenderConfig(strTex);
 		float uVWidth = renderConfig.GetUVWidth();
 		float uVHeight = renderConfig.GetUVHeight();
@@ -349,43 +349,43 @@ internal static class FubenNode
 			UIRender renderConfig2 = UIManager.GetRenderConfig("fuben_xingxingdi");
 			float uVWidth2 = renderConfig2.GetUVWidth();
 			float uVHeight2 = renderConfig2.GetUVHeight();
-			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage.m_Rect.SetSize(centerX - uVWidth2 / 2f, stage.m_vUI.y + uVHeight - 9f, uVWidth2, uVHeight2);
-			uIImage.InitPosition();
-			uIImage.m_Render = renderConfig2;
+			UIImage starBackImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			starBackImage.m_Rect.SetSize(centerX - uVWidth2 / 2f, stage.m_vUI.y + uVHeight - 9f, uVWidth2, uVHeight2);
+			starBackImage.InitPosition();
+			starBackImage.m_Render = renderConfig2;
 			// Only earned stars are drawn, each 23 units to the right of the last; three stars
 			// start at offsets 2, 25 and 48 from the backing's left edge.
 			for (int i = 0; i < starCount; i++)
 			{
 				UIRender renderConfig3 = UIManager.GetRenderConfig((starCount > i) ? "ni_xingxing" : "ni_xingxing");
-				UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-				uIImage2.m_Rect.SetSize(centerX - uVWidth2 / 2f + (i * 23) + 2f, stage.m_vUI.y + uVHeight - 10f, renderConfig3.GetUVWidth(), renderConfig3.GetUVHeight());
-				uIImage2.InitPosition();
-				uIImage2.m_Render = renderConfig3;
+				UIImage starImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+				starImage.m_Rect.SetSize(centerX - uVWidth2 / 2f + (i * 23) + 2f, stage.m_vUI.y + uVHeight - 10f, renderConfig3.GetUVWidth(), renderConfig3.GetUVHeight());
+				starImage.InitPosition();
+				starImage.m_Render = renderConfig3;
 			}
 		}
-		UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
+		UIText stageText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
 		if (stage.m_StageType == Duplicate.Stage.StageType.Normal)
 		{
-			uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y + 8f, 200f, 200f);
+			stageText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y + 8f, 200f, 200f);
 		}
 		else
 		{
-			uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y + 18f, 200f, 200f);
+			stageText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y + 18f, 200f, 200f);
 		}
-		uIText.InitPosition();
-		uIText.m_uFontSize = 24u;
-		uIText.m_uAlign = 320u;
-		uIText.m_fShadow = 0f;
+		stageText.InitPosition();
+		stageText.m_uFontSize = 24u;
+		stageText.m_uAlign = 320u;
+		stageText.m_fShadow = 0f;
 		if (isValid)
 		{
-			uIText.m_uColor = 0u;
+			stageText.m_uColor = 0u;
 		}
 		else
 		{
-			uIText.m_uColor = 9868950u;
+			stageText.m_uColor = 9868950u;
 		}
-		uIText.SetText(strStageIndex);
+		stageText.SetText(strStageIndex);
 		// Boss stages and every stage of a hard chapter show a 3D model. It is named by stage ID
 		// rather than by a counter, so HideUnused never removes it.
 		if (stage.m_StageType == Duplicate.Stage.StageType.Boss || stage.m_Parent.m_NodeType == Duplicate.NodeType.ChapterHard)
@@ -433,16 +433,16 @@ internal static class FubenNode
 			float uVHeight3 = renderConfig4.GetUVHeight();
 			// The -400 offset sets the plate and its text apart in depth from the other images and
 			// texts of the stage.
-			UIImage uIImage3 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, -400f);
-			uIImage3.m_Rect.SetSize(centerX - uVWidth3 / 2f + 10f, stage.m_vUI.y - nameHeight, uVWidth3, uVHeight3);
-			uIImage3.InitPosition();
-			uIImage3.m_Render = renderConfig4;
-			uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, -400f);
-			uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - nameHeight - 10f, 200f, uVHeight3);
-			uIText.InitPosition();
-			uIText.m_uFontSize = 24u;
-			uIText.m_uAlign = 448u;
-			uIText.SetText(strText);
+			UIImage namePlateImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, -400f);
+			namePlateImage.m_Rect.SetSize(centerX - uVWidth3 / 2f + 10f, stage.m_vUI.y - nameHeight, uVWidth3, uVHeight3);
+			namePlateImage.InitPosition();
+			namePlateImage.m_Render = renderConfig4;
+			stageText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, -400f);
+			stageText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - nameHeight - 10f, 200f, uVHeight3);
+			stageText.InitPosition();
+			stageText.m_uFontSize = 24u;
+			stageText.m_uAlign = 448u;
+			stageText.SetText(strText);
 		}
 		else
 		{
@@ -458,48 +458,48 @@ internal static class FubenNode
 				{
 					float uVWidth5 = renderConfig6.GetUVWidth();
 					float uVHeight5 = renderConfig6.GetUVHeight();
-					UIImage uIImage4 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage4.m_Rect.SetSize(centerX - uVWidth5 / 2f, stage.m_vUI.y, uVWidth5, uVHeight5);
-					uIImage4.InitPosition();
-					uIImage4.m_Render = renderConfig6;
+					UIImage arrowImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+					arrowImage.m_Rect.SetSize(centerX - uVWidth5 / 2f, stage.m_vUI.y, uVWidth5, uVHeight5);
+					arrowImage.InitPosition();
+					arrowImage.m_Render = renderConfig6;
 				}
 				UIRender renderConfig7 = UIManager.GetRenderConfig("common_kuang_p");
 				if (renderConfig7 != null)
 				{
-					UIImage uIImage5 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage5.m_Rect.SetSize(centerX - portraitWidth / 2f - 10f, stage.m_vUI.y - portraitHeight - 15f, portraitWidth + 20f, portraitHeight + 20f);
-					uIImage5.InitPosition();
-					uIImage5.m_Render = renderConfig7;
-					uIImage5.m_pCallBack = pCallBack;
-					uIImage5.m_UserData = stage;
+					UIImage frameImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+					frameImage.m_Rect.SetSize(centerX - portraitWidth / 2f - 10f, stage.m_vUI.y - portraitHeight - 15f, portraitWidth + 20f, portraitHeight + 20f);
+					frameImage.InitPosition();
+					frameImage.m_Render = renderConfig7;
+					frameImage.m_pCallBack = pCallBack;
+					frameImage.m_UserData = stage;
 				}
-				UIImage uIImage6 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-				uIImage6.m_Rect.SetSize(centerX - portraitWidth / 2f, stage.m_vUI.y - portraitHeight - 5f, portraitWidth, portraitHeight);
-				uIImage6.InitPosition();
-				uIImage6.m_Render = renderConfig5;
+				UIImage portraitImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+				portraitImage.m_Rect.SetSize(centerX - portraitWidth / 2f, stage.m_vUI.y - portraitHeight - 5f, portraitWidth, portraitHeight);
+				portraitImage.InitPosition();
+				portraitImage.m_Render = renderConfig5;
 				// The portrait is masked and scales on click, and shares the stage callback with
 				// its frame and the disc.
-				uIImage6.m_uMask = 2u;
-				uIImage6.m_bClickScale = true;
-				uIImage6.m_pCallBack = pCallBack;
-				uIImage6.m_UserData = stage;
+				portraitImage.m_uMask = 2u;
+				portraitImage.m_bClickScale = true;
+				portraitImage.m_pCallBack = pCallBack;
+				portraitImage.m_UserData = stage;
 				UIRender renderConfig8 = UIManager.GetRenderConfig("p_quality" + stage.m_nColorIndex);
 				if (renderConfig8 != null)
 				{
-					UIImage uIImage7 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage7.m_Rect.SetSize(centerX - portraitWidth / 2f - 4f, stage.m_vUI.y - portraitHeight - 9f, portraitWidth + 8f, portraitHeight + 8f);
-					uIImage7.InitPosition();
-					uIImage7.m_Render = renderConfig8;
+					UIImage qualityImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+					qualityImage.m_Rect.SetSize(centerX - portraitWidth / 2f - 4f, stage.m_vUI.y - portraitHeight - 9f, portraitWidth + 8f, portraitHeight + 8f);
+					qualityImage.InitPosition();
+					qualityImage.m_Render = renderConfig8;
 				}
-				uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-				uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - portraitHeight - 40f, 200f, 32f);
-				uIText.InitPosition();
-				uIText.m_uFontSize = 18u;
-				uIText.m_uAlign = 448u;
-				uIText.SetText(stage.m_strName);
+				stageText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
+				stageText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - portraitHeight - 40f, 200f, 32f);
+				stageText.InitPosition();
+				stageText.m_uFontSize = 18u;
+				stageText.m_uAlign = 448u;
+				stageText.SetText(stage.m_strName);
 			}
 		}
-		return uIButton;
+		return discButton;
 	}
 
 	/// <summary>
@@ -515,13 +515,13 @@ internal static class FubenNode
 		{
 			strTex = (canFight ? "ni_bossdayuanpan3" : "ni_bossdayuanpan0");
 		}
-		UIButton uIButton = FubenNode.AddButton(stage.m_vUI, strTex, 1f, uiPanel, collection, ref nButtonIndex);
-		if (uIButton == null)
+		UIButton discButton = FubenNode.AddButton(stage.m_vUI, strTex, 1f, uiPanel, collection, ref nButtonIndex);
+		if (discButton == null)
 		{
 			return null;
 		}
-		uIButton.m_pCallBack = pCallBack;
-		uIButton.m_UserData = stage;
+		discButton.m_pCallBack = pCallBack;
+		discButton.m_UserData = stage;
 		UIRender renderConfig = UIManager.GetRenderConfig(strTex);
 		float uVWidth = renderConfig.GetUVWidth();
 		float uVHeight = renderConfig.GetUVHeight();
@@ -566,22 +566,22 @@ internal static class FubenNode
 		{
 			nameHeight = config.m_fNameHeight * stage.m_fMeshScale * 200f;
 		}
-		UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, -400f);
-		uIText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - nameHeight, 200f, 32f);
-		uIText.InitPosition();
-		uIText.m_uFontSize = 20u;
-		uIText.m_uAlign = 448u;
-		uIText.SetText(stageName);
+		UIText nameText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, -400f);
+		nameText.m_Rect.SetSize(centerX - 100f, stage.m_vUI.y - nameHeight, 200f, 32f);
+		nameText.InitPosition();
+		nameText.m_uFontSize = 20u;
+		nameText.m_uAlign = 448u;
+		nameText.SetText(stageName);
 		RoleDuplicate.StageInfo stageInfo2 = RoleDuplicate.GetStageInfo(stage);
 		// The badge shows only when the used count equals the maximum exactly.
 		if (stageInfo2 != null && stage.m_nMaxFight - (long)((ulong)stageInfo2.m_uUsedCountLimit) == 0L)
 		{
-			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, -450f);
-			uIImage.m_Rect.SetSize(centerX - 50f, stage.m_vUI.y + 20f, 100f, 50f);
-			uIImage.InitPosition();
-			uIImage.m_Render = UIManager.GetRenderConfig("fuben_yitiaozhan");
+			UIImage doneImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, -450f);
+			doneImage.m_Rect.SetSize(centerX - 50f, stage.m_vUI.y + 20f, 100f, 50f);
+			doneImage.InitPosition();
+			doneImage.m_Render = UIManager.GetRenderConfig("fuben_yitiaozhan");
 		}
-		return uIButton;
+		return discButton;
 	}
 
 	/// <summary>
@@ -635,14 +635,14 @@ internal static class FubenNode
 			Vector2 uI = chapter.m_vUI;
 			uI.x += (chapter.m_vTexSize.x - plateWidth) / 2f;
 			uI.y += chapter.m_vTexSize.y - 50f;
-			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, plateHeight);
-			uIImage.InitPosition();
-			uIImage.m_Render = renderConfig;
-			UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage2.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, plateHeight);
-			uIImage2.InitPosition();
-			uIImage2.m_Render = renderConfig2;
+			UIImage plateLeftImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			plateLeftImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, plateHeight);
+			plateLeftImage.InitPosition();
+			plateLeftImage.m_Render = renderConfig;
+			UIImage plateRightImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			plateRightImage.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, plateHeight);
+			plateRightImage.InitPosition();
+			plateRightImage.m_Render = renderConfig2;
 			if (info != null)
 			{
 				// Back to one texture height for the counter row, which is square; its icon is
@@ -651,36 +651,36 @@ internal static class FubenNode
 				UIRender renderConfig3 = UIManager.GetRenderConfig("instance_star0");
 				if (renderConfig3 != null)
 				{
-					UIImage uIImage3 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage3.m_Rect.SetSize(uI.x + uVWidth - plateHeight - 10f, uI.y + 2f, plateHeight, plateHeight);
-					uIImage3.InitPosition();
-					uIImage3.m_Render = renderConfig3;
+					UIImage starImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+					starImage.m_Rect.SetSize(uI.x + uVWidth - plateHeight - 10f, uI.y + 2f, plateHeight, plateHeight);
+					starImage.InitPosition();
+					starImage.m_Render = renderConfig3;
 				}
-				UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-				uIText.m_Rect.SetSize(uI.x + uVWidth - 10f, uI.y, plateWidth, plateHeight);
-				uIText.InitPosition();
-				uIText.m_uFontSize = 18u;
-				uIText.m_uAlign = 256u;
+				UIText starCountText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
+				starCountText.m_Rect.SetSize(uI.x + uVWidth - 10f, uI.y, plateWidth, plateHeight);
+				starCountText.InitPosition();
+				starCountText.m_uFontSize = 18u;
+				starCountText.m_uAlign = 256u;
 				// Three stars are possible per child; 5 children give a total of 15.
 				uint maxStar = Duplicate.GetChapterChildCount(chapter) * 3u;
-				uIText.m_uColor = color;
-				uIText.SetText(string.Concat(new object[]
+				starCountText.m_uColor = color;
+				starCountText.SetText(string.Concat(new object[]
 				{
 					info.m_ReceivedStar,
 					"/",
 					maxStar
 				}));
 			}
-			UIText uIText2 = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
+			UIText titleText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
 			// With a counter the title sits one row above it. The width is widened by 400 using
 			// the node constant, and the box is moved 200 left, which keeps it centred.
-			uIText2.m_Rect.SetSize(uI.x - 200f, (info != null) ? (uI.y + plateHeight) : uI.y, plateWidth + FubenNode.m_fNodeDepth, plateHeight);
-			uIText2.InitPosition();
-			uIText2.m_uFontSize = 18u;
-			uIText2.m_uAlign = 448u;
-			uIText2.m_uColor = color;
-			uIText2.m_fShadow = shadow;
-			uIText2.SetText("[" + chapter.m_strTitle + "]" + chapter.m_strName);
+			titleText.m_Rect.SetSize(uI.x - 200f, (info != null) ? (uI.y + plateHeight) : uI.y, plateWidth + FubenNode.m_fNodeDepth, plateHeight);
+			titleText.InitPosition();
+			titleText.m_uFontSize = 18u;
+			titleText.m_uAlign = 448u;
+			titleText.m_uColor = color;
+			titleText.m_fShadow = shadow;
+			titleText.SetText("[" + chapter.m_strTitle + "]" + chapter.m_strName);
 			// ChapterComplete is called with null info here as well when the chapter is not
 			// opened.
 			if (RoleDuplicate.ChapterComplete(info))
@@ -694,10 +694,10 @@ internal static class FubenNode
 					{
 						float uVWidth3 = renderConfig4.GetUVWidth();
 						float uVHeight = renderConfig4.GetUVHeight();
-						UIImage uIImage4 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-						uIImage4.m_Rect.SetSize(uI.x + uVWidth - uVWidth3 / 2f, uI.y - uVHeight + 10f, uVWidth3, uVHeight);
-						uIImage4.InitPosition();
-						uIImage4.m_Render = renderConfig4;
+						UIImage perfectBadgeImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+						perfectBadgeImage.m_Rect.SetSize(uI.x + uVWidth - uVWidth3 / 2f, uI.y - uVHeight + 10f, uVWidth3, uVHeight);
+						perfectBadgeImage.InitPosition();
+						perfectBadgeImage.m_Render = renderConfig4;
 					}
 				}
 				else
@@ -707,10 +707,10 @@ internal static class FubenNode
 					{
 						float uVWidth4 = renderConfig5.GetUVWidth();
 						float uVHeight2 = renderConfig5.GetUVHeight();
-						UIImage uIImage5 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-						uIImage5.m_Rect.SetSize(uI.x + uVWidth - uVWidth4 / 2f, uI.y - uVHeight2 + 10f, uVWidth4, uVHeight2);
-						uIImage5.InitPosition();
-						uIImage5.m_Render = renderConfig5;
+						UIImage clearBadgeImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+						clearBadgeImage.m_Rect.SetSize(uI.x + uVWidth - uVWidth4 / 2f, uI.y - uVHeight2 + 10f, uVWidth4, uVHeight2);
+						clearBadgeImage.InitPosition();
+						clearBadgeImage.m_Render = renderConfig5;
 					}
 				}
 			}
@@ -776,25 +776,25 @@ internal static class FubenNode
 			Vector2 uI = chapter.m_vUI;
 			uI.x += (chapter.m_vTexSize.x - plateWidth) / 2f;
 			uI.y += chapter.m_vTexSize.y - 50f;
-			UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, plateHeight);
-			uIImage.InitPosition();
-			uIImage.m_Render = renderConfig;
-			UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage2.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, plateHeight);
-			uIImage2.InitPosition();
-			uIImage2.m_Render = renderConfig2;
-			UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-			uIText.m_Rect.SetSize(uI.x - 200f, uI.y, plateWidth + FubenNode.m_fNodeDepth, plateHeight);
-			uIText.InitPosition();
-			uIText.m_uFontSize = 18u;
-			uIText.m_uAlign = 192u;
-			uIText.m_uColor = color;
-			uIText.m_fShadow = shadow;
+			UIImage plateLeftImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			plateLeftImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, plateHeight);
+			plateLeftImage.InitPosition();
+			plateLeftImage.m_Render = renderConfig;
+			UIImage plateRightImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			plateRightImage.m_Rect.SetSize(uI.x + uVWidth, uI.y, uVWidth2, plateHeight);
+			plateRightImage.InitPosition();
+			plateRightImage.m_Render = renderConfig2;
+			UIText titleText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
+			titleText.m_Rect.SetSize(uI.x - 200f, uI.y, plateWidth + FubenNode.m_fNodeDepth, plateHeight);
+			titleText.InitPosition();
+			titleText.m_uFontSize = 18u;
+			titleText.m_uAlign = 192u;
+			titleText.m_uColor = color;
+			titleText.m_fShadow = shadow;
 			string headText = "[" + chapter.m_strHead + "]";
 			if (passCount >= 0)
 			{
-				uIText.SetText(headText + chapter.m_strName);
+				titleText.SetText(headText + chapter.m_strName);
 				if (passCount == 4)
 				{
 					UIRender renderConfig3 = UIManager.GetRenderConfig("instance_tongguan");
@@ -802,10 +802,10 @@ internal static class FubenNode
 					{
 						float uVWidth3 = renderConfig3.GetUVWidth();
 						float uVHeight = renderConfig3.GetUVHeight();
-						UIImage uIImage3 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-						uIImage3.m_Rect.SetSize(uI.x + uVWidth - uVWidth3 / 2f, uI.y - uVHeight + 20f, uVWidth3, uVHeight);
-						uIImage3.InitPosition();
-						uIImage3.m_Render = renderConfig3;
+						UIImage clearBadgeImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+						clearBadgeImage.m_Rect.SetSize(uI.x + uVWidth - uVWidth3 / 2f, uI.y - uVHeight + 20f, uVWidth3, uVHeight);
+						clearBadgeImage.InitPosition();
+						clearBadgeImage.m_Render = renderConfig3;
 					}
 				}
 				else
@@ -815,10 +815,10 @@ internal static class FubenNode
 					float uVHeight2 = renderConfig4.GetUVHeight();
 					float digitX = uI.x + uVWidth - uVWidth4 / 2f;
 					float digitY = uI.y - uVHeight2;
-					UIImage uIImage4 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-					uIImage4.m_Rect.SetSize(digitX, digitY, uVWidth4, uVHeight2);
-					uIImage4.InitPosition();
-					uIImage4.m_Render = renderConfig4;
+					UIImage progressImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+					progressImage.m_Rect.SetSize(digitX, digitY, uVWidth4, uVHeight2);
+					progressImage.InitPosition();
+					progressImage.m_Render = renderConfig4;
 					digitX += 6f;
 					digitY += 5f;
 					// Draws digit images 1 to the count left to right. Each texture
@@ -828,10 +828,10 @@ internal static class FubenNode
 						UIRender renderConfig5 = UIManager.GetRenderConfig("instance_jindushuzi0_" + (i + 1));
 						float uVWidth5 = renderConfig5.GetUVWidth();
 						float uVHeight3 = renderConfig5.GetUVHeight();
-						UIImage uIImage5 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-						uIImage5.m_Rect.SetSize(digitX, digitY, uVWidth5, uVHeight3);
-						uIImage5.InitPosition();
-						uIImage5.m_Render = renderConfig5;
+						UIImage digitImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+						digitImage.m_Rect.SetSize(digitX, digitY, uVWidth5, uVHeight3);
+						digitImage.InitPosition();
+						digitImage.m_Render = renderConfig5;
 						digitX += uVWidth5;
 					}
 				}
@@ -860,7 +860,7 @@ internal static class FubenNode
 				}
 				if (lockTips != null)
 				{
-					uIText.SetText(string.Concat(new string[]
+					titleText.SetText(string.Concat(new string[]
 					{
 						headText,
 						chapter.m_strName,
@@ -870,7 +870,7 @@ internal static class FubenNode
 				}
 				else
 				{
-					uIText.SetText(headText + chapter.m_strName);
+					titleText.SetText(headText + chapter.m_strName);
 				}
 			}
 		}
@@ -893,9 +893,9 @@ internal static class FubenNode
 		Duplicate.Stage stage = (Duplicate.Stage)chapter.m_ListStage[0];
 		Vector2 uI = chapter.m_vUI;
 		uI.y += chapter.m_vTexSize.y + 10f;
-		UIImage uIImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-		uIImage.InitRenderRect(uI, renderConfig, 1f);
-		uIImage.m_Render = renderConfig;
+		UIImage badgeImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+		badgeImage.InitRenderRect(uI, renderConfig, 1f);
+		badgeImage.m_Render = renderConfig;
 		if (pCallBack != null)
 		{
 			UIObject3D uIObject3D = (UIObject3D)collection.GetObject("object3d" + nObject3DIndex, UIObject.UIObjectType.Object3D);
@@ -929,9 +929,9 @@ internal static class FubenNode
 				uI.x += 28f;
 				uI.y -= 15f;
 			}
-			UIImage uIImage2 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage2.InitRenderRect(uI, renderConfig2, 1f);
-			uIImage2.m_Render = renderConfig2;
+			UIImage clearedImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			clearedImage.InitRenderRect(uI, renderConfig2, 1f);
+			clearedImage.m_Render = renderConfig2;
 		}
 		if (info == null || info.m_ReceivedStar == 0u)
 		{
@@ -951,17 +951,17 @@ internal static class FubenNode
 			}
 			float uVWidth = renderConfig3.GetUVWidth();
 			float uVHeight = renderConfig3.GetUVHeight();
-			UIImage uIImage3 = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
-			uIImage3.m_Rect.SetSize(uI.x, uI.y, uVWidth, uVHeight);
-			uIImage3.InitPosition();
-			uIImage3.m_Render = renderConfig3;
-			UIText uIText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
-			uIText.m_Rect.SetSize(uI.x - 200f, uI.y, uVWidth + FubenNode.m_fNodeDepth, uVHeight);
-			uIText.InitPosition();
-			uIText.m_uFontSize = 18u;
-			uIText.m_uAlign = 192u;
-			uIText.m_uColor = color;
-			uIText.m_fShadow = 1f;
+			UIImage namePlateImage = (UIImage)FubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f);
+			namePlateImage.m_Rect.SetSize(uI.x, uI.y, uVWidth, uVHeight);
+			namePlateImage.InitPosition();
+			namePlateImage.m_Render = renderConfig3;
+			UIText nameText = (UIText)FubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f);
+			nameText.m_Rect.SetSize(uI.x - 200f, uI.y, uVWidth + FubenNode.m_fNodeDepth, uVHeight);
+			nameText.InitPosition();
+			nameText.m_uFontSize = 18u;
+			nameText.m_uAlign = 192u;
+			nameText.m_uColor = color;
+			nameText.m_fShadow = 1f;
 			string stageName = stage.m_strName;
 			// The "#c" markup is cut only while the earlier chapter is not complete, the same 8
 			// leading and 2 trailing characters as above.
@@ -970,7 +970,7 @@ internal static class FubenNode
 				stageName = stage.m_strName.Substring(8);
 				stageName = stageName.Substring(0, stageName.Length - 2);
 			}
-			uIText.SetText(stageName);
+			nameText.SetText(stageName);
 		}
 	}
 

@@ -128,12 +128,12 @@ internal class GuildBaoming : IGameUI<GuildBaoming>
 			for (int k = 0; k < msg.list.Count; k++)
 			{
 				uIObjectCollection = m_jtList.AddLine(0, false, true, -1).m_Collection;
-				UIText uIText = (UIText)uIObjectCollection.GetObject("jt_name", UIObject.UIObjectType.Text);
-				UIText uIText2 = (UIText)uIObjectCollection.GetObject("jt_zdltext", UIObject.UIObjectType.Text);
-				UIText uIText3 = (UIText)uIObjectCollection.GetObject("jt_lvtext", UIObject.UIObjectType.Text);
-				uIText.SetText(msg.list[k].facName);
-				uIText2.SetText(msg.list[k].facZdl.ToString());
-				uIText3.SetText(msg.list[k].facLevel.ToString());
+				UIText nameText = (UIText)uIObjectCollection.GetObject("jt_name", UIObject.UIObjectType.Text);
+				UIText powerText = (UIText)uIObjectCollection.GetObject("jt_zdltext", UIObject.UIObjectType.Text);
+				UIText levelText = (UIText)uIObjectCollection.GetObject("jt_lvtext", UIObject.UIObjectType.Text);
+				nameText.SetText(msg.list[k].facName);
+				powerText.SetText(msg.list[k].facZdl.ToString());
+				levelText.SetText(msg.list[k].facLevel.ToString());
 			}
 			m_jtList.AdjustSize();
 		}

@@ -197,14 +197,14 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 			for (int i = 0; i < killRewards.Length; i++)
 			{
 				uIObjectCollection = m_skillRewardList.AddLine().m_Collection;
-				UIIcon uIIcon = (UIIcon)uIObjectCollection.GetObject("eicon", UIObject.UIObjectType.Icon);
-				UIText uIText = (UIText)uIObjectCollection.GetObject("etext", UIObject.UIObjectType.Text);
+				UIIcon killIcon = (UIIcon)uIObjectCollection.GetObject("eicon", UIObject.UIObjectType.Icon);
+				UIText killCountText = (UIText)uIObjectCollection.GetObject("etext", UIObject.UIObjectType.Text);
 				string[] killRewardParts = killRewards[i].Split('-');
 				uint type = Convert.ToUInt32(killRewardParts[0]);
 				uint defineID = Convert.ToUInt32(killRewardParts[1]);
-				global::Item.Config item = global::Item.GetItem(defineID);
-				uIIcon.Load(item.m_strIcon);
-				uIText.SetText("x" + killRewardParts[2]);
+				global::Item.Config killItem = global::Item.GetItem(defineID);
+				killIcon.Load(killItem.m_strIcon);
+				killCountText.SetText("x" + killRewardParts[2]);
 			}
 			m_skillRewardList.AdjustSize();
 		}
@@ -220,14 +220,14 @@ internal class GuildDatiResult : IGameUI<GuildDatiResult>
 		for (; j < fightRewards.Length; j++)
 		{
 			uIObjectCollection2 = m_RewardList.AddLine().m_Collection;
-			UIIcon uIIcon2 = (UIIcon)uIObjectCollection2.GetObject("eicon", UIObject.UIObjectType.Icon);
-			UIText uIText2 = (UIText)uIObjectCollection2.GetObject("etext", UIObject.UIObjectType.Text);
+			UIIcon fightIcon = (UIIcon)uIObjectCollection2.GetObject("eicon", UIObject.UIObjectType.Icon);
+			UIText fightCountText = (UIText)uIObjectCollection2.GetObject("etext", UIObject.UIObjectType.Text);
 			string[] fightRewardParts = fightRewards[j].Split('-');
 			uint type = Convert.ToUInt32(fightRewardParts[0]);
 			uint defineID = Convert.ToUInt32(fightRewardParts[1]);
-			global::Item.Config item2 = global::Item.GetItem(defineID);
-			uIIcon2.Load(item2.m_strIcon);
-			uIText2.SetText("x" + fightRewardParts[2]);
+			global::Item.Config fightItem = global::Item.GetItem(defineID);
+			fightIcon.Load(fightItem.m_strIcon);
+			fightCountText.SetText("x" + fightRewardParts[2]);
 		}
 		m_RewardList.AdjustSize();
 	}

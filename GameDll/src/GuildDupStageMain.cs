@@ -137,25 +137,25 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 			GuildConfig.GuildDupData guildDupData = GuildConfig.m_guildDupConfig[i];
 			MeshConfig.Render config = MeshConfig.GetConfig(guildDupData.m_meshid);
 			this.CloneObject("jf_mingzibeijing0", UIObject.UIObjectType.Image, guildDupData);
-			UIText uIText = (UIText)this.CloneObject("text_title", UIObject.UIObjectType.Text, guildDupData);
-			uIText.SetText(string.Concat(new string[]
+			UIText titleText = (UIText)this.CloneObject("text_title", UIObject.UIObjectType.Text, guildDupData);
+			titleText.SetText(string.Concat(new string[]
 			{
 				"#cffb821",
 				StringManager.GetString("GUILD_DI"),
 				guildDupData.m_defineid.ToString(),
 				StringManager.GetString("GUILD_ZANG")
 			}));
-			UIText uIText2 = (UIText)this.CloneObject("text_title0", UIObject.UIObjectType.Text, guildDupData);
-			uIText2.SetText("#cffb821" + guildDupData.m_cityname);
+			UIText cityNameText = (UIText)this.CloneObject("text_title0", UIObject.UIObjectType.Text, guildDupData);
+			cityNameText.SetText("#cffb821" + guildDupData.m_cityname);
 			if (this.CheckDupIsInAtk(duplist, guildDupData.m_defineid))
 			{
 				OneFactionDupInfo oneFactionDupInfo = this.GetOneFactionDupInfo(dupBaseData.duplist, guildDupData.m_defineid);
 				if (this.CheckIsHavePiece(oneFactionDupInfo))
 				{
-					UIImage uIImage = (UIImage)this.CloneObject("redpoint", UIObject.UIObjectType.Image, guildDupData);
+					UIImage redPointImage = (UIImage)this.CloneObject("redpoint", UIObject.UIObjectType.Image, guildDupData);
 				}
 				UIProgress uIProgress = (UIProgress)this.CloneObject("progress_bar", UIObject.UIObjectType.Progress, guildDupData);
-				UIText uIText3 = (UIText)this.CloneObject("progress_txt", UIObject.UIObjectType.Text, guildDupData);
+				UIText progressText = (UIText)this.CloneObject("progress_txt", UIObject.UIObjectType.Text, guildDupData);
 				float hp = 0f;
 				float maxHp = 0f;
 				OneFactionDupInfo oneFactionDupInfo2 = null;
@@ -188,11 +188,11 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 						maxHp += oneFactionDupInfo2.duplist[j].pos6maxhp;
 					}
 					double percent = Math.Round((double)(1f - hp / maxHp), 2) * 100.0;
-					uIText3.SetText(percent.ToString() + "%");
+					progressText.SetText(percent.ToString() + "%");
 					uIProgress.SetValue(1f - hp / maxHp);
 				}
-				UIImage uIImage2 = (UIImage)this.CloneObject("atk_image", UIObject.UIObjectType.Image, guildDupData);
-				UIText uIText4 = (UIText)this.CloneObject("atk_tip", UIObject.UIObjectType.Text, guildDupData);
+				UIImage atkImage = (UIImage)this.CloneObject("atk_image", UIObject.UIObjectType.Image, guildDupData);
+				UIText atkTipText = (UIText)this.CloneObject("atk_tip", UIObject.UIObjectType.Text, guildDupData);
 				UIObject3D uIObject3D = (UIObject3D)this.CloneObject("image_tzunlock", UIObject.UIObjectType.Object3D, guildDupData);
 				uIObject3D.LoadUIEffect(24u, 0f);
 				GuildStageDetail.StageDetail userData = new GuildStageDetail.StageDetail
@@ -221,9 +221,9 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 			}
 			else if (i < findupid)
 			{
-				UIImage uIImage3 = (UIImage)this.CloneObject("pass_image", UIObject.UIObjectType.Image, guildDupData);
-				UIText uIText5 = (UIText)this.CloneObject("text_tzlocktips", UIObject.UIObjectType.Text, guildDupData);
-				uIText5.SetText(string.Concat(new string[]
+				UIImage passImage = (UIImage)this.CloneObject("pass_image", UIObject.UIObjectType.Image, guildDupData);
+				UIText passTipText = (UIText)this.CloneObject("text_tzlocktips", UIObject.UIObjectType.Text, guildDupData);
+				passTipText.SetText(string.Concat(new string[]
 				{
 					StringManager.GetString("GUILD_YTG"),
 					StringManager.GetString("GUILD_DI"),
@@ -235,7 +235,7 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 				OneFactionDupInfo oneFactionDupInfo3 = this.GetOneFactionDupInfo(dupBaseData.duplist, guildDupData.m_defineid);
 				if (this.CheckIsHavePiece(oneFactionDupInfo3))
 				{
-					UIImage uIImage4 = (UIImage)this.CloneObject("redpoint", UIObject.UIObjectType.Image, guildDupData);
+					UIImage passRedPointImage = (UIImage)this.CloneObject("redpoint", UIObject.UIObjectType.Image, guildDupData);
 				}
 				if (oneFactionDupInfo3 != null)
 				{
@@ -255,16 +255,16 @@ internal class GuildDupStageMain : IGameUI<GuildDupStageMain>
 			{
 				// Remember the locked stage's x position so the slider scrolls to it at the end.
 				nOffsetX = MeshConfig.GetConfig(guildDupData.m_meshid).m_vPosition.x;
-				UIText uIText6 = (UIText)this.CloneObject("text_tzlocktips", UIObject.UIObjectType.Text, guildDupData);
+				UIText lockTipText = (UIText)this.CloneObject("text_tzlocktips", UIObject.UIObjectType.Text, guildDupData);
 				// Shows the guild level the stage needs, or the previous stage to clear. That text
 				// reads index i-1, so it assumes the stage at index 0 is never reached here.
 				if (GuildConfig.m_guildDupConfig[i].m_faclevel > GuildManager.m_uLevel)
 				{
-					uIText6.SetText(StringManager.GetString("GUILD_NEEDLEVELTO") + string.Format(StringManager.GetString("LEVEL_JI"), GuildConfig.m_guildDupConfig[i].m_faclevel.ToString()));
+					lockTipText.SetText(StringManager.GetString("GUILD_NEEDLEVELTO") + string.Format(StringManager.GetString("LEVEL_JI"), GuildConfig.m_guildDupConfig[i].m_faclevel.ToString()));
 				}
 				else
 				{
-					uIText6.SetText(StringManager.GetString("GUILD_NEEDPASS") + GuildConfig.m_guildDupConfig[i - 1].m_cityname);
+					lockTipText.SetText(StringManager.GetString("GUILD_NEEDPASS") + GuildConfig.m_guildDupConfig[i - 1].m_cityname);
 				}
 				IRenderInstance renderInstance = this.m_Scroll.AddObject(null, config.m_strFileName, config.m_vPosition, config.m_vRotate, config.m_vScale, null, 1f, 0f);
 				// Tints the locked stage's model fully black.

@@ -170,37 +170,37 @@ internal static class GuildFubenNode {
         Vector2 vUI = chapter.m_vUI;
         vUI.x += (chapter.m_vTexSize.x - labelWidth) / 2f;
         vUI.y += (chapter.m_vTexSize.y - 50f);
-        UIImage uIImage = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
+        UIImage leftBgImage = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
         float leftHeight = labelHeight;
         // A label carrying a required-stage line is drawn twice as tall to fit the extra line.
         if (needPassName != "")
         {
             leftHeight = 2f * labelHeight;
         }
-        uIImage.m_Rect.SetSize(vUI.x, vUI.y, uVWidth, leftHeight);
-        uIImage.InitPosition();
-        uIImage.m_Render = uIRender;
-        UIImage uIImage2 = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
+        leftBgImage.m_Rect.SetSize(vUI.x, vUI.y, uVWidth, leftHeight);
+        leftBgImage.InitPosition();
+        leftBgImage.m_Render = uIRender;
+        UIImage rightBgImage = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
         float rightHeight = labelHeight;
         if (needPassName != "")
         {
             rightHeight = 2f * labelHeight;
         }
-        uIImage2.m_Rect.SetSize(vUI.x + uVWidth, vUI.y, uVWidth2, rightHeight);
-        uIImage2.InitPosition();
-        uIImage2.m_Render = uIRender2;
+        rightBgImage.m_Rect.SetSize(vUI.x + uVWidth, vUI.y, uVWidth2, rightHeight);
+        rightBgImage.InitPosition();
+        rightBgImage.m_Render = uIRender2;
         // Only reached and unfinished chapters show the tip text and progress bar.
         if (isHaveDupdata && !isComplete)
         {
             // Halved so the tip text and progress bar each take one half of the label height.
             labelHeight /= 2f;
-            UIText uIText = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
-            uIText.m_Rect.SetSize(vUI.x, vUI.y + labelHeight, labelWidth, labelHeight);
-            uIText.InitPosition();
-            uIText.m_uFontSize = 18u;
-            uIText.m_uAlign = 256u;
-            uIText.m_uColor = 4294967295u;
-            uIText.SetText(StringManager.GetString("GUILD_NEWTIP0"));
+            UIText tipText = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
+            tipText.m_Rect.SetSize(vUI.x, vUI.y + labelHeight, labelWidth, labelHeight);
+            tipText.InitPosition();
+            tipText.m_uFontSize = 18u;
+            tipText.m_uAlign = 256u;
+            tipText.m_uColor = 4294967295u;
+            tipText.SetText(StringManager.GetString("GUILD_NEWTIP0"));
             float uICameraDepth = UIObjectRender.GetUICameraDepth(uiPanel.m_fDepth - 400f);
             // Progress bars are added to the panel's own collection, not to the passed collection,
             // under their own counter.
@@ -212,44 +212,44 @@ internal static class GuildFubenNode {
             uIProgress.m_Rect.SetSize(vUI.x, vUI.y - labelHeight, labelWidth, labelHeight);
             uIProgress.InitPosition();
             uIProgress.SetValue(proNum);
-            UIText uIText2 = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
-            uIText2.m_uAlign = 64u;
-            uIText2.m_Rect.SetSize(vUI.x, vUI.y - labelHeight + 3f, labelWidth, labelHeight);
-            uIText2.InitPosition();
-            uIText2.m_uFontSize = 14u;
-            uIText2.m_uColor = 4294967295u;
-            uIText2.SetText(proTxt);
+            UIText progressText = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
+            progressText.m_uAlign = 64u;
+            progressText.m_Rect.SetSize(vUI.x, vUI.y - labelHeight + 3f, labelWidth, labelHeight);
+            progressText.InitPosition();
+            progressText.m_uFontSize = 14u;
+            progressText.m_uColor = 4294967295u;
+            progressText.SetText(proTxt);
         }
         else if (needPassName != "")
         {
             labelHeight /= 2f;
-            UIText uIText3 = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
-            uIText3.m_uAlign = 64u;
-            uIText3.m_Rect.SetSize(vUI.x, vUI.y + labelHeight + 10f, labelWidth, labelHeight);
-            uIText3.InitPosition();
-            uIText3.m_uFontSize = 18u;
-            uIText3.m_uColor = 4283124555u;
-            uIText3.SetText(StringManager.GetString("GUILD_NEWTIP1") + "#cc80000" + needPassName);
-            uIText3.m_fShadow = 1f;
+            UIText needPassText = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
+            needPassText.m_uAlign = 64u;
+            needPassText.m_Rect.SetSize(vUI.x, vUI.y + labelHeight + 10f, labelWidth, labelHeight);
+            needPassText.InitPosition();
+            needPassText.m_uFontSize = 18u;
+            needPassText.m_uColor = 4283124555u;
+            needPassText.SetText(StringManager.GetString("GUILD_NEWTIP1") + "#cc80000" + needPassName);
+            needPassText.m_fShadow = 1f;
         }
-        UIText uIText4 = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
+        UIText titleText = GuildFubenNode.AddObject(UIObject.UIObjectType.Text, uiPanel, collection, ref nTextIndex, 0f) as UIText;
         if (needPassName != "")
         {
-            uIText4.m_Rect.SetSize(vUI.x - 200f, vUI.y + 5f, labelWidth + 400f, labelHeight);
+            titleText.m_Rect.SetSize(vUI.x - 200f, vUI.y + 5f, labelWidth + 400f, labelHeight);
         }
         else
         {
-            uIText4.m_Rect.SetSize(vUI.x - 200f, vUI.y, labelWidth + 400f, labelHeight);
+            titleText.m_Rect.SetSize(vUI.x - 200f, vUI.y, labelWidth + 400f, labelHeight);
         }
-        uIText4.InitPosition();
-        uIText4.m_uFontSize = 18u;
-        uIText4.m_uAlign = 448u;
-        uIText4.m_uColor = uColor;
-        uIText4.SetText("[" + chapter.m_strTitle + "]" + chapter.m_cityname);
+        titleText.InitPosition();
+        titleText.m_uFontSize = 18u;
+        titleText.m_uAlign = 448u;
+        titleText.m_uColor = uColor;
+        titleText.SetText("[" + chapter.m_strTitle + "]" + chapter.m_cityname);
         // The shadow is added only for the grey colour.
         if (uColor == 4283124555u)
         {
-            uIText4.m_fShadow = 1f;
+            titleText.m_fShadow = 1f;
         }
         if (isComplete)
         {
@@ -258,10 +258,10 @@ internal static class GuildFubenNode {
             {
                 float uVWidth3 = renderConfig.GetUVWidth();
                 float uVHeight = renderConfig.GetUVHeight();
-                UIImage uIImage3 = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
-                uIImage3.m_Rect.SetSize(vUI.x + uVWidth - uVWidth3 / 2f, vUI.y - uVHeight + 20f, uVWidth3, uVHeight);
-                uIImage3.InitPosition();
-                uIImage3.m_Render = renderConfig;
+                UIImage passedImage = GuildFubenNode.AddObject(UIObject.UIObjectType.Image, uiPanel, collection, ref nImageIndex, 0f) as UIImage;
+                passedImage.m_Rect.SetSize(vUI.x + uVWidth - uVWidth3 / 2f, vUI.y - uVHeight + 20f, uVWidth3, uVHeight);
+                passedImage.InitPosition();
+                passedImage.m_Render = renderConfig;
             }
         }
     }

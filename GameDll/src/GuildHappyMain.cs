@@ -28,14 +28,14 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
     {
         if (!ModuleManager.GetModuleState(EModule.Juanka))
         {
-            string str = StringManager.GetString("GUILD_JKUNOPEN");
-            TipsManage.ShowTips(str, 2f, false);
+            string closedTip = StringManager.GetString("GUILD_JKUNOPEN");
+            TipsManage.ShowTips(closedTip, 2f, false);
         }
         else if (GuildManager.m_uLevel < GuildManager.m_DonateCfg.limitlv)
         {
-            string str2 = StringManager.GetString("GUILD_NEWTIP5");
-            str2 = string.Format(str2, GuildManager.m_DonateCfg.limitlv);
-            TipsManage.ShowTips(str2, 2f, false);
+            string levelTip = StringManager.GetString("GUILD_NEWTIP5");
+            levelTip = string.Format(levelTip, GuildManager.m_DonateCfg.limitlv);
+            TipsManage.ShowTips(levelTip, 2f, false);
         }
         else
         {
@@ -47,15 +47,15 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
     {
         if (!ModuleManager.GetModuleState(EModule.GUIDEFIGHT))
         {
-            string str = StringManager.GetString("GUILD_JTZUNOPEN");
-            TipsManage.ShowTips(str, 2f, false);
+            string closedTip = StringManager.GetString("GUILD_JTZUNOPEN");
+            TipsManage.ShowTips(closedTip, 2f, false);
         }
         else if (!OpenLimit.GetOpen(0x65))
         {
-            string str2 = StringManager.GetString("GUILD_NEWTIP5");
+            string levelTip = StringManager.GetString("GUILD_NEWTIP5");
             int nOpenLevel = (int)OpenLimit.GetOpenLimit(0x65).m_nOpenLevel;
-            str2 = string.Format(str2, nOpenLevel);
-            TipsManage.ShowTips(str2, 2f, false);
+            levelTip = string.Format(levelTip, nOpenLevel);
+            TipsManage.ShowTips(levelTip, 2f, false);
         }
         else
         {
@@ -67,14 +67,14 @@ internal class GuildHappyMain : IGameUI<GuildHappyMain>
     {
         if (!ModuleManager.GetModuleState(EModule.Wentaowulue))
         {
-            string str = StringManager.GetString("GUILD_WWUNOPEN");
-            TipsManage.ShowTips(str, 2f, false);
+            string closedTip = StringManager.GetString("GUILD_WWUNOPEN");
+            TipsManage.ShowTips(closedTip, 2f, false);
         }
         else if (GuildManager.m_uLevel < GuildHappyGuConfig.m_WenwuBaseConfig[0].m_limitLv)
         {
-            string str2 = StringManager.GetString("GUILD_NEWTIP5");
-            str2 = string.Format(str2, GuildHappyGuConfig.m_WenwuBaseConfig[0].m_limitLv);
-            TipsManage.ShowTips(str2, 2f, false);
+            string levelTip = StringManager.GetString("GUILD_NEWTIP5");
+            levelTip = string.Format(levelTip, GuildHappyGuConfig.m_WenwuBaseConfig[0].m_limitLv);
+            TipsManage.ShowTips(levelTip, 2f, false);
         }
         else
         {

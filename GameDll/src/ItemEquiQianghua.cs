@@ -143,10 +143,10 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			this.m_starSanImage[i] = new UIImage[5];
 		}
 		this.m_uiPanel = UIManager.CreatePanel("ui/uiequipgaizao.xml");
-		UIButton uIButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
-		if (uIButton != null)
+		UIButton closeButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
+		if (closeButton != null)
 		{
-			uIButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickClose);
+			closeButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickClose);
 		}
 		this.m_gaiZao = (UIButton)this.m_uiPanel.SetCallBack("btngaizao", new UIManager.UICallBackDelegate(this.OnButtonQianghua), UIObject.UIObjectType.Button, 1u);
 		this.m_gaiZao5 = (UIButton)this.m_uiPanel.SetCallBack("btngaizao5", new UIManager.UICallBackDelegate(this.OnButtonQianghua), UIObject.UIObjectType.Button, 5u);
@@ -575,12 +575,12 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 				}
 				if (!found)
 				{
-					AttrShuXing item = new AttrShuXing
+					AttrShuXing mergedAttr = new AttrShuXing
 					{
 						m_strAttrName = this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp[j].m_strAttrName,
 						m_fValue = this.m_ItemEquiQianghuaShuXing[i].m_AttrTemp[j].m_fValue
 					};
-					itemEquiQianghuaShuXing.m_AttrTemp.Add(item);
+					itemEquiQianghuaShuXing.m_AttrTemp.Add(mergedAttr);
 				}
 			}
 		}
@@ -600,20 +600,20 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			if (itemEquiQianghuaShuXing.m_bjtimes > 0)
 			{
 				this.m_strAttr.Add("#pgaizao_baoji#P");
-				Vector2 item2 = Vector2.zero;
-				this.listPos.Add(item2);
+				Vector2 linePos = Vector2.zero;
+				this.listPos.Add(linePos);
 			}
 			if (itemEquiQianghuaShuXing.m_uplevel > 0)
 			{
 				this.m_strAttr.Add(StringManager.GetString("GAIZAOSUCCESS") + " " + StringManager.GetString("DAZAOLEVEL") + StringManager.GetString("UPGRADE") + itemEquiQianghuaShuXing.m_uplevel);
-				Vector2 item2 = Vector2.zero;
-				this.listPos.Add(item2);
+				Vector2 linePos = Vector2.zero;
+				this.listPos.Add(linePos);
 			}
 			else
 			{
 				this.m_strAttr.Add(StringManager.GetString("GAIZAOSUCCESS"));
-				Vector2 item2 = Vector2.zero;
-				this.listPos.Add(item2);
+				Vector2 linePos = Vector2.zero;
+				this.listPos.Add(linePos);
 			}
 			if (itemEquiQianghuaShuXing.m_bjtimes > 0)
 			{
@@ -624,8 +624,8 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					"x",
 					itemEquiQianghuaShuXing.m_bjtimes
 				}));
-				Vector2 item2 = Vector2.zero;
-				this.listPos.Add(item2);
+				Vector2 linePos = Vector2.zero;
+				this.listPos.Add(linePos);
 			}
 		}
 		for (int l = 0; l < itemEquiQianghuaShuXing.m_AttrTemp.Count; l++)
@@ -633,8 +633,8 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			this.m_strAttr.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(itemEquiQianghuaShuXing.m_AttrTemp[l].m_strAttrName.ToUpper()) + "+" + GameCommon.changeShuXin(itemEquiQianghuaShuXing.m_AttrTemp[l].m_fValue));
 			// Attribute lines get a position next to the stat title (set in showEuipInfo). Every
 			// other line uses Vector2.zero.
-			Vector2 item2 = new Vector2(this.xPos, this.yPos);
-			this.listPos.Add(item2);
+			Vector2 linePos = new Vector2(this.xPos, this.yPos);
+			this.listPos.Add(linePos);
 		}
 		// Emptied so the same results are not shown again by the next reply.
 		this.m_ItemEquiQianghuaShuXing.Clear();
@@ -695,30 +695,30 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		UIObject3D uIObject3D2 = (UIObject3D)this.m_uiPanel.GetObject("intensify_shengjijiantou1", UIObject.UIObjectType.Object3D);
 		uIObject3D.SetVisible(true);
 		uIObject3D2.SetVisible(true);
-		UIImage uIImage = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
-		uIImage.SetVisible(true);
-		UIImage uIImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
-		uIImage2.SetVisible(true);
-		UIImage uIImage3 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
-		uIImage3.SetVisible(true);
-		UIImage uIImage4 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
-		uIImage4.SetVisible(true);
+		UIImage infoBgImage0 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
+		infoBgImage0.SetVisible(true);
+		UIImage infoBgImage1 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
+		infoBgImage1.SetVisible(true);
+		UIImage infoBgImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
+		infoBgImage2.SetVisible(true);
+		UIImage infoBgImageZs = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
+		infoBgImageZs.SetVisible(true);
 		if (this.m_obj != null)
 		{
 			this.m_obj.Destroy();
 			this.m_obj = null;
 		}
 		string shuXingText = "";
-		string str = this.m_Item.m_Config.m_strEquipPos;
-		if (str != null)
+		string equipPos = this.m_Item.m_Config.m_strEquipPos;
+		if (equipPos != null)
 		{
-			if (!(str == "weapon"))
+			if (!(equipPos == "weapon"))
 			{
-				if (!(str == "body"))
+				if (!(equipPos == "body"))
 				{
-					if (!(str == "head"))
+					if (!(equipPos == "head"))
 					{
-						if (str == "gridle")
+						if (equipPos == "gridle")
 						{
 							shuXingText = StringManager.GetString("BAG_SHUXING4");
 						}
@@ -767,11 +767,11 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 				this.m_equipIcon.m_pCallBack = new UIManager.UICallBackDelegate(this.iconOnClick);
 			}
 		}
-		string str2 = "";
+		string attrText = "";
 		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, this.m_Item.m_uLevel - 1u, null, 0u);
 		if (attributeListDesc.Count > 0)
 		{
-			str2 = GameCommon.changeShuXin(attributeListDesc[0].m_fValue);
+			attrText = GameCommon.changeShuXin(attributeListDesc[0].m_fValue);
 			this.m_txtAttrName.SetText("#ce9e6bb" + StringManager.GetString(attributeListDesc[0].m_strAttrName.ToUpper()));
 		}
 		this.m_uiPanel.SetText("attrlvTips2MAX", "");
@@ -802,7 +802,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 			List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(this.m_Item.m_Config.m_AttrBase, this.m_Item.m_Config.m_AttrQH, this.m_Item.m_uLevel, null, 0u);
 			if (attributeListDesc2.Count > 0)
 			{
-				str2 = str2 + "#c66cd00+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue - attributeListDesc[0].m_fValue);
+				attrText = attrText + "#c66cd00+" + GameCommon.changeShuXin(attributeListDesc2[0].m_fValue - attributeListDesc[0].m_fValue);
 			}
 			string moneyColor = (money <= RoleInfo.m_uMoney) ? Item.GetColor(Item.ColorType.Green) : Item.GetColor(Item.ColorType.Red);
 			this.m_uiPanel.SetText("txtusemoney", "#" + moneyColor + money);
@@ -810,7 +810,7 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		this.m_SuoFangTime = 0f;
 		if (!this.m_chargeItemShuXing)
 		{
-			this.m_txtattrTitle.SetText(str2);
+			this.m_txtattrTitle.SetText(attrText);
 			this.m_txtattrTitle.m_UserData = 0u;
 			this.m_txtattrTitle.SetFontScale(1f);
 		}
@@ -849,19 +849,19 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 
 	internal void ShowOrHideList(bool visible)
 	{
-		UIImage uIImage = (UIImage)this.m_uiPanel.GetObject("youcelist_bg", UIObject.UIObjectType.Image);
-		UIButton uIButton = (UIButton)this.m_uiPanel.GetObject("btnUp", UIObject.UIObjectType.Button);
-		UIButton uIButton2 = (UIButton)this.m_uiPanel.GetObject("btnDown", UIObject.UIObjectType.Button);
-		uIImage.SetVisible(visible);
-		uIButton.SetVisible(visible);
-		uIButton2.SetVisible(visible);
+		UIImage listBgImage = (UIImage)this.m_uiPanel.GetObject("youcelist_bg", UIObject.UIObjectType.Image);
+		UIButton upButton = (UIButton)this.m_uiPanel.GetObject("btnUp", UIObject.UIObjectType.Button);
+		UIButton downButton = (UIButton)this.m_uiPanel.GetObject("btnDown", UIObject.UIObjectType.Button);
+		listBgImage.SetVisible(visible);
+		upButton.SetVisible(visible);
+		downButton.SetVisible(visible);
 		if (visible)
 		{
-			uIButton.m_pCallBack = delegate
+			upButton.m_pCallBack = delegate
 			{
 				this.UpOnclick();
 			};
-			uIButton2.m_pCallBack = delegate
+			downButton.m_pCallBack = delegate
 			{
 				this.DownOnclick();
 			};
@@ -997,14 +997,14 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 		this.m_uiPanel.SetText("txtusemoney", "0");
 		this.m_uiPanel.SetText("attrlv2", "");
 		this.m_equipShuXing.SetText("");
-		UIImage uIImage = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
-		uIImage.SetVisible(false);
-		UIImage uIImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
-		uIImage2.SetVisible(false);
-		UIImage uIImage3 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
-		uIImage3.SetVisible(false);
-		UIImage uIImage4 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
-		uIImage4.SetVisible(false);
+		UIImage infoBgImage0 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
+		infoBgImage0.SetVisible(false);
+		UIImage infoBgImage1 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
+		infoBgImage1.SetVisible(false);
+		UIImage infoBgImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
+		infoBgImage2.SetVisible(false);
+		UIImage infoBgImageZs = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
+		infoBgImageZs.SetVisible(false);
 		if (this.m_obj != null)
 		{
 			this.m_obj.Destroy();
@@ -1051,25 +1051,25 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 	private void SortEquip()
 	{
 		this.m_equiplist.Clear();
-		List<RoleItem.EquipItem> list = new List<RoleItem.EquipItem>();
-		List<RoleItem.EquipItem> list2 = new List<RoleItem.EquipItem>();
-		foreach (RoleItem.EquipItem current in RoleItem.m_ListEquipItem)
+		List<RoleItem.EquipItem> unwornEquips = new List<RoleItem.EquipItem>();
+		List<RoleItem.EquipItem> wornEquips = new List<RoleItem.EquipItem>();
+		foreach (RoleItem.EquipItem equip in RoleItem.m_ListEquipItem)
 		{
-			if (!FormationManager.IfEquipOnFormation(current.m_uuid))
+			if (!FormationManager.IfEquipOnFormation(equip.m_uuid))
 			{
-				list.Add(current);
+				unwornEquips.Add(equip);
 			}
 			else
 			{
-				list2.Add(current);
+				wornEquips.Add(equip);
 			}
 		}
-		list.Sort(new Comparison<RoleItem.EquipItem>(GameCommon.SortFunction));
-		list2.Sort(new Comparison<RoleItem.EquipItem>(GameCommon.SortFunction));
+		unwornEquips.Sort(new Comparison<RoleItem.EquipItem>(GameCommon.SortFunction));
+		wornEquips.Sort(new Comparison<RoleItem.EquipItem>(GameCommon.SortFunction));
 		// Equipment worn in the formation comes first, then unworn items, each group in
 		// GameCommon.SortFunction order. The left and right arrows step through this order.
-		this.m_equiplist.AddRange(list2);
-		this.m_equiplist.AddRange(list);
+		this.m_equiplist.AddRange(wornEquips);
+		this.m_equiplist.AddRange(unwornEquips);
 	}
 
 	private void zouButtonOnclick()
@@ -1399,8 +1399,8 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 				levelTexts[i].SetText("");
 				redDots[i].SetVisible(false);
 			}
-			UIImage uIImage = (UIImage)element.m_Collection.GetObject("role_0", UIObject.UIObjectType.Image);
-			UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("select_role_0", UIObject.UIObjectType.Image);
+			UIImage roleImage = (UIImage)element.m_Collection.GetObject("role_0", UIObject.UIObjectType.Image);
+			UIImage roleFrameImage = (UIImage)element.m_Collection.GetObject("select_role_0", UIObject.UIObjectType.Image);
 			for (int k = 0; k < playerFormationData.m_PosDataList.Count; k++)
 			{
 				FormationManager.FormationPosData posData = playerFormationData.m_PosDataList[k];
@@ -1412,8 +1412,8 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 					RolePartner.PartnerItem playerPartner = RolePartner.GetPlayerPartner(posData.m_uuid);
 					if (playerPartner != null)
 					{
-						uIImage.Load(playerPartner.m_Config.m_strIcon, false);
-						uIImage2.Load("zhenrong_headkuang" + playerPartner.m_Config.m_uQuality, false);
+						roleImage.Load(playerPartner.m_Config.m_strIcon, false);
+						roleFrameImage.Load("zhenrong_headkuang" + playerPartner.m_Config.m_uQuality, false);
 					}
 					break;
 				}
@@ -1699,18 +1699,18 @@ internal class ItemEquiQianghua : IGameUI<ItemEquiQianghua>
 
 	private void checkLastOrFirst()
 	{
-		UIButton uIButton = (UIButton)this.m_uiPanel.GetObject("btnUp", UIObject.UIObjectType.Button);
-		UIButton uIButton2 = (UIButton)this.m_uiPanel.GetObject("btnDown", UIObject.UIObjectType.Button);
+		UIButton upButton = (UIButton)this.m_uiPanel.GetObject("btnUp", UIObject.UIObjectType.Button);
+		UIButton downButton = (UIButton)this.m_uiPanel.GetObject("btnDown", UIObject.UIObjectType.Button);
 		// Hides the up and down arrows when there is no formation entry next to the current index.
 		FormationManager.PlayerFormationData formationPosData = FormationManager.GetFormationPosData(this.m_nIndex + 1);
 		if (formationPosData == null)
 		{
-			uIButton.SetVisible(false);
+			upButton.SetVisible(false);
 		}
 		formationPosData = FormationManager.GetFormationPosData(this.m_nIndex - 1);
 		if (formationPosData == null)
 		{
-			uIButton2.SetVisible(false);
+			downButton.SetVisible(false);
 		}
 	}
 

@@ -126,9 +126,9 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 			return;
 		}
 		this.m_uiPanel.SetText("txttitle", GameCommon.GetQualityColor(item.m_uQuality) + item.m_strName);
-		UIIcon uIIcon = (UIIcon)this.m_uiPanel.GetObject("equip", UIObject.UIObjectType.Icon);
+		UIIcon equipIcon = (UIIcon)this.m_uiPanel.GetObject("equip", UIObject.UIObjectType.Icon);
 		string path = item.m_strIcon + "_Big";
-		uIIcon.Load(path);
+		equipIcon.Load(path);
 		// Stays empty for slots other than weapon, body, head or gridle, which clears the slot
 		// label.
 		string text = string.Empty;
@@ -190,34 +190,34 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 				// AdjustSize runs.
 				return;
 			}
-			UIText uIText = (UIText)element3.m_Collection.GetObject("txt_taozhuang", UIObject.UIObjectType.Text);
-			if (uIText != null)
+			UIText suitNameText = (UIText)element3.m_Collection.GetObject("txt_taozhuang", UIObject.UIObjectType.Text);
+			if (suitNameText != null)
 			{
-				uIText.SetText(GameCommon.GetQualityColor(this.m_Item.m_uQuality) + taozhuang.m_strName);
+				suitNameText.SetText(GameCommon.GetQualityColor(this.m_Item.m_uQuality) + taozhuang.m_strName);
 			}
 			// Four part slots; slots past the set's part count or with an unknown part ID are
 			// hidden.
 			for (int i = 0; i < 4; i++)
 			{
-				UIIcon uIIcon2 = (UIIcon)element3.m_Collection.GetObject("iconitem" + i, UIObject.UIObjectType.Icon);
+				UIIcon suitPartIcon = (UIIcon)element3.m_Collection.GetObject("iconitem" + i, UIObject.UIObjectType.Icon);
 				if (i >= taozhuang.m_PartID.Length)
 				{
-					uIIcon2.SetVisible(false);
+					suitPartIcon.SetVisible(false);
 				}
 				else
 				{
 					ItemEquip.Config equip = ItemEquip.GetEquip(taozhuang.m_PartID[i]);
 					if (equip == null)
 					{
-						uIIcon2.SetVisible(false);
+						suitPartIcon.SetVisible(false);
 					}
 					else
 					{
-						uIIcon2.LoadItem(equip, true);
-						UIText uIText2 = (UIText)element3.m_Collection.GetObject("name" + i, UIObject.UIObjectType.Text);
-						if (uIText2 != null)
+						suitPartIcon.LoadItem(equip, true);
+						UIText suitPartNameText = (UIText)element3.m_Collection.GetObject("name" + i, UIObject.UIObjectType.Text);
+						if (suitPartNameText != null)
 						{
-							uIText2.SetText(GameCommon.GetQualityColor(equip.m_uQuality) + equip.m_strName);
+							suitPartNameText.SetText(GameCommon.GetQualityColor(equip.m_uQuality) + equip.m_strName);
 						}
 					}
 				}
@@ -225,8 +225,8 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 			// Colour prefix added in front of each set line; the following digit is the first
 			// character of the line.
 			string colorPrefix = "#C";
-			UIText uIText3 = (UIText)element3.m_Collection.GetObject("txttao0", UIObject.UIObjectType.Text);
-			if (uIText3 != null && taozhuang.m_Attr.Length >= 1)
+			UIText suitLineText1 = (UIText)element3.m_Collection.GetObject("txttao0", UIObject.UIObjectType.Text);
+			if (suitLineText1 != null && taozhuang.m_Attr.Length >= 1)
 			{
 				text = string.Concat(new object[]
 				{
@@ -237,10 +237,10 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 					"+",
 					GameCommon.changeShuXin(taozhuang.m_Attr[0].m_fValue)
 				});
-				uIText3.SetText(colorPrefix + text);
+				suitLineText1.SetText(colorPrefix + text);
 			}
-			UIText uIText4 = (UIText)element3.m_Collection.GetObject("txttao1", UIObject.UIObjectType.Text);
-			if (uIText4 != null && taozhuang.m_Attr.Length >= 2)
+			UIText suitLineText2 = (UIText)element3.m_Collection.GetObject("txttao1", UIObject.UIObjectType.Text);
+			if (suitLineText2 != null && taozhuang.m_Attr.Length >= 2)
 			{
 				text = string.Concat(new object[]
 				{
@@ -251,12 +251,12 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 					"+",
 					GameCommon.changeShuXin(taozhuang.m_Attr[1].m_fValue)
 				});
-				uIText4.SetText(colorPrefix + text);
+				suitLineText2.SetText(colorPrefix + text);
 			}
-			UIText uIText5 = (UIText)element3.m_Collection.GetObject("txttao2", UIObject.UIObjectType.Text);
+			UIText suitLineText3 = (UIText)element3.m_Collection.GetObject("txttao2", UIObject.UIObjectType.Text);
 			// The third line holds the three-piece bonus and appends the fourth attribute when
 			// present; with fewer than three attributes it stays empty.
-			if (uIText5 != null)
+			if (suitLineText3 != null)
 			{
 				text = string.Empty;
 				if (taozhuang.m_Attr.Length >= 3)
@@ -283,7 +283,7 @@ internal class ItemEquipConfigDetail2 : IGameUI<ItemEquipConfigDetail2>
 						GameCommon.changeShuXin(taozhuang.m_Attr[3].m_fValue)
 					});
 				}
-				uIText5.SetText((text.Length > 0) ? (colorPrefix + text) : text);
+				suitLineText3.SetText((text.Length > 0) ? (colorPrefix + text) : text);
 			}
 			// Also fills a combined description of all set attributes.
 			element3.m_Collection.SetText("txttao", Item.GetAttributeDesc(taozhuang.m_Attr));

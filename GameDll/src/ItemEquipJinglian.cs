@@ -1041,16 +1041,16 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                     if (index == 1)
                     {
                         strKey = "txtattr1";
-                        string str = GameCommon.changeShuXin(attrList[1].m_fValue);
-                        if (str.Contains("%"))
+                        string attrValue = GameCommon.changeShuXin(attrList[1].m_fValue);
+                        if (attrValue.Contains("%"))
                         {
-                            str = "0%";
+                            attrValue = "0%";
                         }
                         else
                         {
-                            str = "0";
+                            attrValue = "0";
                         }
-                        m_uiPanel.SetText(strKey, str);
+                        m_uiPanel.SetText(strKey, attrValue);
 
                         strKey = "txtattrname1";
                         m_uiPanel.SetText(strKey, "#ce9e6bb" + StringManager.GetString(attrList[1].m_strAttrName.ToUpper()) + ":");
@@ -1129,8 +1129,8 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 };
                 icon1.m_UserData = partItem.m_Config.m_uID;
 
-                string str = "txtjingliannum" + i;
-                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                string countKey = "txtjingliannum" + i;
+                UIText countText = (UIText)m_uiPanel.GetObject(countKey, UIObject.UIObjectType.Text);
                 // Each count text resizes its background once after layout. The index tells the
                 // callback which background to move.
                 countText.m_pParseCallBack = calculateCharAreaContentHight;
@@ -1178,16 +1178,16 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                     }
                 }
 
-                string str = "txtjingliannum" + i;
-                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                string countKey = "txtjingliannum" + i;
+                UIText countText = (UIText)m_uiPanel.GetObject(countKey, UIObject.UIObjectType.Text);
                 countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
                 countText.m_UserData = m_index;
                 countText.SetText("0");
             }
-            string str1 = "txtjinglianadd" + i;
+            string addKey = "txtjinglianadd" + i;
 
-            m_uiPanel.SetText(str1, StringManager.GetString("JINGLIAN_COLOR" + i));
+            m_uiPanel.SetText(addKey, StringManager.GetString("JINGLIAN_COLOR" + i));
         }
 
         if (m_Item.m_Config.m_uQuality >= 6)
@@ -1518,8 +1518,8 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                 };
                 icon1.m_UserData = partItem.m_Config.m_uID;
 
-                string str = "txtjingliannum" + i;
-                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                string countKey = "txtjingliannum" + i;
+                UIText countText = (UIText)m_uiPanel.GetObject(countKey, UIObject.UIObjectType.Text);
                 countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
                 countText.m_UserData = m_index;
@@ -1565,16 +1565,16 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
                     }
                 }
 
-                string str = "txtjingliannum" + i;
-                UIText countText = (UIText)m_uiPanel.GetObject(str, UIObject.UIObjectType.Text);
+                string countKey = "txtjingliannum" + i;
+                UIText countText = (UIText)m_uiPanel.GetObject(countKey, UIObject.UIObjectType.Text);
                 countText.m_pParseCallBack = calculateCharAreaContentHight;
                 uint m_index = i;
                 countText.m_UserData = m_index;
                 countText.SetText("0");
             }
-            string str1 = "txtjinglianadd" + i;
+            string addKey = "txtjinglianadd" + i;
 
-            m_uiPanel.SetText(str1, StringManager.GetString("JINGLIAN_COLOR" + i));
+            m_uiPanel.SetText(addKey, StringManager.GetString("JINGLIAN_COLOR" + i));
         }
 
         ShowPartnerEquip();
@@ -1595,22 +1595,22 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
     private void SortEquip()
     {
         m_equiplist.Clear();
-        List<RoleItem.EquipItem> list0 = new List<RoleItem.EquipItem>();
-        List<RoleItem.EquipItem> list1 = new List<RoleItem.EquipItem>();
-        foreach (RoleItem.EquipItem item in RoleItem.m_ListEquipItem)
+        List<RoleItem.EquipItem> unwornEquips = new List<RoleItem.EquipItem>();
+        List<RoleItem.EquipItem> wornEquips = new List<RoleItem.EquipItem>();
+        foreach (RoleItem.EquipItem equip in RoleItem.m_ListEquipItem)
         {
-            if (!FormationManager.IfEquipOnFormation(item.m_uuid))
+            if (!FormationManager.IfEquipOnFormation(equip.m_uuid))
             {
-                list0.Add(item);
+                unwornEquips.Add(equip);
             }
-            else list1.Add(item);
+            else wornEquips.Add(equip);
         }
 
-        list0.Sort(GameCommon.SortFunction);
-        list1.Sort(GameCommon.SortFunction);
+        unwornEquips.Sort(GameCommon.SortFunction);
+        wornEquips.Sort(GameCommon.SortFunction);
 
-        m_equiplist.AddRange(list1);
-        m_equiplist.AddRange(list0);
+        m_equiplist.AddRange(wornEquips);
+        m_equiplist.AddRange(unwornEquips);
     }
 
     /// <summary>

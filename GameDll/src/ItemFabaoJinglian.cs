@@ -65,10 +65,10 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 	{
 		GameUIManager.skipByEquipAndEnergyExcludeMain(ESkipType.ESkipType_2, true);
 		this.m_uiPanel = UIManager.CreatePanel("ui/uifabaojinglian.xml");
-		UIButton uIButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
-		if (uIButton != null)
+		UIButton closeButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
+		if (closeButton != null)
 		{
-			uIButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickClose);
+			closeButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickClose);
 		}
 		this.m_uiPanel.SetCallBack("btnjl", new UIManager.UICallBackDelegate(this.OnClickJL), UIObject.UIObjectType.TypeMax, null);
 		this.m_IconFabao_1 = (UIIcon)this.m_uiPanel.GetObject("iconitem1", UIObject.UIObjectType.Icon);
@@ -329,8 +329,8 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		// appears only when m_uJLlevel rose above the level stored when the request was sent.
 		if (this.m_Item.m_uJLlevel > this.m_JingLianLevel)
 		{
-			List<string> list = new List<string>();
-			List<Vector2> list2 = new List<Vector2>();
+			List<string> lines = new List<string>();
+			List<Vector2> positions = new List<Vector2>();
 			for (int i = 0; i < ItemAllUpManage.m_jingLianLevel1.Length; i++)
 			{
 				// Finds the position of the new level in the skill-unlock table. The same index
@@ -343,17 +343,17 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 						ItemEquipJingLianSkillInfo dataFormConfig = ItemAllUpManage.getDataFormConfig(this.m_Item.m_Config.m_jlskills[i]);
 						if (dataFormConfig != null)
 						{
-							list.Add(GameCommon.GetQualityColor(5u) + dataFormConfig.m_JingLianSkillInfoName);
-							list2.Add(Vector2.zero);
-							list.Add(GameCommon.GetQualityColor(1u) + dataFormConfig.m_JingLianSkillInfoDes);
-							list2.Add(Vector2.zero);
+							lines.Add(GameCommon.GetQualityColor(5u) + dataFormConfig.m_JingLianSkillInfoName);
+							positions.Add(Vector2.zero);
+							lines.Add(GameCommon.GetQualityColor(1u) + dataFormConfig.m_JingLianSkillInfoDes);
+							positions.Add(Vector2.zero);
 						}
 					}
 					break;
 				}
 			}
-			list.Add(StringManager.GetString("JINGLIAN") + StringManager.GetString("LEVEL") + StringManager.GetString("UPGRADE") + (this.m_Item.m_uJLlevel - this.m_JingLianLevel));
-			list2.Add(Vector2.zero);
+			lines.Add(StringManager.GetString("JINGLIAN") + StringManager.GetString("LEVEL") + StringManager.GetString("UPGRADE") + (this.m_Item.m_uJLlevel - this.m_JingLianLevel));
+			positions.Add(Vector2.zero);
 			List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, this.m_Item.m_uJLlevel, null, 0u);
 			List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, this.m_JingLianLevel, null, 0u);
 			int j;
@@ -364,19 +364,19 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 				{
 					if (attributeListDesc2[k].m_strAttrName == attributeListDesc[j].m_strAttrName)
 					{
-						list.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(attributeListDesc[j].m_strAttrName.ToUpper()) + GameCommon.changeShuXin(attributeListDesc[j].m_fValue - attributeListDesc2[k].m_fValue));
+						lines.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(attributeListDesc[j].m_strAttrName.ToUpper()) + GameCommon.changeShuXin(attributeListDesc[j].m_fValue - attributeListDesc2[k].m_fValue));
 						found = true;
 						// Only the first attribute floats toward the first add-text position.
 						// Every later attribute uses the second one.
 						if (j < 1)
 						{
 							Vector2 item = new Vector2(this.xPos, this.yPos);
-							list2.Add(item);
+							positions.Add(item);
 						}
 						else
 						{
 							Vector2 item = new Vector2(this.xPos1, this.yPos1);
-							list2.Add(item);
+							positions.Add(item);
 						}
 						break;
 					}
@@ -384,31 +384,31 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 				// An attribute absent at the old level is shown with its full value as the gain.
 				if (!found)
 				{
-					list.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(attributeListDesc[j].m_strAttrName.ToUpper()) + GameCommon.changeShuXin(attributeListDesc[j].m_fValue));
+					lines.Add(GameCommon.GetQualityColor(2u) + StringManager.GetString(attributeListDesc[j].m_strAttrName.ToUpper()) + GameCommon.changeShuXin(attributeListDesc[j].m_fValue));
 					Vector2 item = new Vector2(this.xPos, this.yPos);
-					list2.Add(item);
+					positions.Add(item);
 				}
 			}
-			List<UIManager.UICallBackDelegate> list3 = new List<UIManager.UICallBackDelegate>();
-			for (j = 0; j < list.Count; j++)
+			List<UIManager.UICallBackDelegate> callbacks = new List<UIManager.UICallBackDelegate>();
+			for (j = 0; j < lines.Count; j++)
 			{
 				// Only the last popup line gets a callback. Its completion starts the
 				// number-growing effect, bound to the uuid that was current when the popup was
 				// built.
-				if (j == list.Count - 1)
+				if (j == lines.Count - 1)
 				{
 					string uuid = this.m_Item.m_uuid;
-					list3.Add(delegate
+					callbacks.Add(delegate
 					{
 						this.ShuXingMoveOver(uuid);
 					});
 				}
 				else
 				{
-					list3.Add(null);
+					callbacks.Add(null);
 				}
 			}
-			IGameUI<UIMessageList>.Instance(true).ShowList(list, list2, list3);
+			IGameUI<UIMessageList>.Instance(true).ShowList(lines, positions, callbacks);
 			// Tells the following showFabaoInfo to leave the old numbers on screen and hand the
 			// new level to the scaling animation.
 			this.m_chargeItemShuXing = true;
@@ -514,26 +514,26 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		this.m_diBan_3.SetVisible(true);
 		this.m_name_2.SetVisible(true);
 		this.m_name_3.SetVisible(true);
-		UIImage uIImage = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
-		uIImage.SetVisible(true);
-		UIImage uIImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
-		uIImage2.SetVisible(true);
-		UIImage uIImage3 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
-		uIImage3.SetVisible(true);
-		UIImage uIImage4 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
-		uIImage4.SetVisible(true);
+		UIImage infoBgImage0 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
+		infoBgImage0.SetVisible(true);
+		UIImage infoBgImage1 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
+		infoBgImage1.SetVisible(true);
+		UIImage infoBgImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
+		infoBgImage2.SetVisible(true);
+		UIImage infoBgZsImage = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
+		infoBgZsImage.SetVisible(true);
 		UIObject3D uIObject3D = (UIObject3D)this.m_uiPanel.GetObject("intensify_shengjijiantou0", UIObject.UIObjectType.Object3D);
 		UIObject3D uIObject3D2 = (UIObject3D)this.m_uiPanel.GetObject("intensify_shengjijiantou1", UIObject.UIObjectType.Object3D);
 		UIObject3D uIObject3D3 = (UIObject3D)this.m_uiPanel.GetObject("intensify_shengjijiantou2", UIObject.UIObjectType.Object3D);
 		uIObject3D.SetVisible(false);
 		uIObject3D2.SetVisible(false);
 		uIObject3D3.SetVisible(false);
-		UIImage uIImage5 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage0", UIObject.UIObjectType.Image);
-		UIImage uIImage6 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage1", UIObject.UIObjectType.Image);
-		UIImage uIImage7 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage2", UIObject.UIObjectType.Image);
-		uIImage5.SetVisible(false);
-		uIImage6.SetVisible(false);
-		uIImage7.SetVisible(false);
+		UIImage arrowImage0 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage0", UIObject.UIObjectType.Image);
+		UIImage arrowImage1 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage1", UIObject.UIObjectType.Image);
+		UIImage arrowImage2 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage2", UIObject.UIObjectType.Image);
+		arrowImage0.SetVisible(false);
+		arrowImage1.SetVisible(false);
+		arrowImage2.SetVisible(false);
 		this.m_bStoneOK = true;
 		this.m_bFabaoOK = true;
 		this.m_bMoneyOK = true;
@@ -549,17 +549,17 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			fabaoCost = exp.m_Fabao[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
 			moneyCost = exp.m_Money[(int)(this.m_Item.m_Config.m_uQuality - 2u)];
 		}
-		string str = "#" + Item.GetColor(Item.ColorType.Green);
+		string colorCode = "#" + Item.GetColor(Item.ColorType.Green);
 		uint stoneCount = RoleItem.GetPlayerCommodityCount(40017u);
 		if (stoneCount < stoneCost)
 		{
 			this.m_bStoneOK = false;
-			str = "#" + Item.GetColor(Item.ColorType.Red);
+			colorCode = "#" + Item.GetColor(Item.ColorType.Red);
 		}
-		UIText uIText = this.m_uiPanel.SetText("num2", str + stoneCount + "/" + stoneCost);
-		UIText uIText2 = this.m_uiPanel.SetText("num3", str + stoneCount + "/" + stoneCost);
-		str = "#" + Item.GetColor(Item.ColorType.Green);
-		UIText uIText3 = (UIText)this.m_uiPanel.GetObject("icon_name0", UIObject.UIObjectType.Text);
+		UIText stoneNumText2 = this.m_uiPanel.SetText("num2", colorCode + stoneCount + "/" + stoneCost);
+		UIText stoneNumText3 = this.m_uiPanel.SetText("num3", colorCode + stoneCount + "/" + stoneCost);
+		colorCode = "#" + Item.GetColor(Item.ColorType.Green);
+		UIText fabaoNameText = (UIText)this.m_uiPanel.GetObject("icon_name0", UIObject.UIObjectType.Text);
 		uint fabaoCount = 0u;
 		// From quality 6 upward, the duplicates to be fed are the artifact whose ID is 1000 lower.
 		// They are counted and displayed by that ID.
@@ -569,9 +569,9 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			if (fabao != null)
 			{
 				this.m_IconFabao_1.LoadItem(fabao, true);
-				if (uIText3 != null)
+				if (fabaoNameText != null)
 				{
-					uIText3.SetText(GameCommon.GetQualityColor(fabao.m_uQuality) + fabao.m_strName);
+					fabaoNameText.SetText(GameCommon.GetQualityColor(fabao.m_uQuality) + fabao.m_strName);
 				}
 			}
 			fabaoCount = RoleItem.GetPlayerFabaoCount(this.m_Item.m_Config.m_uID - 1000u);
@@ -581,27 +581,27 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			// Below quality 6 the duplicates are counted by this artifact's own uuid.
 			fabaoCount = RoleItem.GetPlayerFabaoCount(this.m_Item.m_uuid);
 			this.m_IconFabao_1.LoadItem(this.m_Item.m_Config, true);
-			if (uIText3 != null)
+			if (fabaoNameText != null)
 			{
-				uIText3.SetText(GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + this.m_Item.m_Config.m_strName);
+				fabaoNameText.SetText(GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + this.m_Item.m_Config.m_strName);
 			}
 		}
 		if (fabaoCount < fabaoCost)
 		{
 			this.m_bFabaoOK = false;
-			str = "#" + Item.GetColor(Item.ColorType.Red);
+			colorCode = "#" + Item.GetColor(Item.ColorType.Red);
 		}
-		UIText fabaoNumText = this.m_uiPanel.SetText("num1", str + fabaoCount + "/" + fabaoCost);
+		UIText fabaoNumText = this.m_uiPanel.SetText("num1", colorCode + fabaoCount + "/" + fabaoCost);
 		if (RoleInfo.m_uMoney < moneyCost)
 		{
 			this.m_bMoneyOK = false;
-			str = "#" + Item.GetColor(Item.ColorType.Red);
+			colorCode = "#" + Item.GetColor(Item.ColorType.Red);
 		}
 		else
 		{
-			str = "#" + Item.GetColor(Item.ColorType.Green);
+			colorCode = "#" + Item.GetColor(Item.ColorType.Green);
 		}
-		this.m_uiPanel.SetText("txtusemoney", str + moneyCost);
+		this.m_uiPanel.SetText("txtusemoney", colorCode + moneyCost);
 		// m_bMaxLevel is recomputed here on every redraw. OnClickJL and showItemShuXing read this
 		// value.
 		this.m_bMaxLevel = (this.m_Item.m_uJLlevel >= ItemFabaoJLExp.GetJLMaxLevel());
@@ -624,10 +624,10 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		});
 		this.m_FaBaoShuXing.SetText(ziZhiText);
 		this.m_uiPanel.SetText("txttitle", GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + this.m_Item.m_Config.m_strName + "(" + GameCommon.GetQualityColor(this.m_Item.m_Config.m_uQuality) + StringManager.GetString("PINGZHI_" + this.m_Item.m_Config.m_uQuality) + ")");
-		UIText uIText4 = (UIText)this.m_uiPanel.GetObject("txtgaizao_jie", UIObject.UIObjectType.Text);
-		if (uIText4 != null)
+		UIText refineLevelText = (UIText)this.m_uiPanel.GetObject("txtgaizao_jie", UIObject.UIObjectType.Text);
+		if (refineLevelText != null)
 		{
-			uIText4.SetText("#cffd700" + this.m_Item.m_uJLlevel + StringManager.GetString("JINGLIANJIE"));
+			refineLevelText.SetText("#cffd700" + this.m_Item.m_uJLlevel + StringManager.GetString("JINGLIANJIE"));
 		}
 		this.m_uiPanel.SetText("attrlvTips2MAX", "");
 		int shownAttrCount = 0;
@@ -671,15 +671,15 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		}
 		else
 		{
-			UIText uIText5 = this.m_uiPanel.SetText("attrlvTips2", "#cffd700" + (this.m_Item.m_uJLlevel + 1u) + StringManager.GetString("JINGLIANJIE"));
+			UIText nextLevelText = this.m_uiPanel.SetText("attrlvTips2", "#cffd700" + (this.m_Item.m_uJLlevel + 1u) + StringManager.GetString("JINGLIANJIE"));
 			if (!this.m_chargeItemShuXing)
 			{
 				uIObject3D.SetVisible(true);
 				uIObject3D2.SetVisible(true);
 				uIObject3D3.SetVisible(true);
-				uIImage5.SetVisible(true);
-				uIImage6.SetVisible(true);
-				uIImage7.SetVisible(true);
+				arrowImage0.SetVisible(true);
+				arrowImage1.SetVisible(true);
+				arrowImage2.SetVisible(true);
 				List<Item.AttrTemp> attributeListDesc2 = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, this.m_Item.m_uJLlevel + 1u, null, 0u);
 				if (attributeListDesc2.Count >= 2)
 				{
@@ -767,9 +767,9 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			uIObject3D.SetVisible(false);
 			uIObject3D2.SetVisible(false);
 			uIObject3D3.SetVisible(false);
-			uIImage5.SetVisible(false);
-			uIImage6.SetVisible(false);
-			uIImage7.SetVisible(false);
+			arrowImage0.SetVisible(false);
+			arrowImage1.SetVisible(false);
+			arrowImage2.SetVisible(false);
 			// Stores the new level on the name label. showItemShuXing and ShuXingScale read it
 			// later, and 0 means no animation is pending.
 			this.m_name0.m_UserData = this.m_Item.m_uJLlevel;
@@ -784,9 +784,9 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			this.m_IconFabao_2.SetVisible(false);
 			this.m_diBan_2.SetVisible(false);
 			this.m_name_2.SetVisible(false);
-			uIText3.SetVisible(false);
+			fabaoNameText.SetVisible(false);
 			fabaoNumText.SetVisible(false);
-			uIText.SetVisible(false);
+			stoneNumText2.SetVisible(false);
 			UIImage bgImage1 = (UIImage)this.m_uiPanel.GetObject("iconitembg1", UIObject.UIObjectType.Image);
 			if (bgImage1 != null)
 			{
@@ -800,7 +800,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			this.m_IconFabao_3.SetVisible(true);
 			this.m_diBan_3.SetVisible(true);
 			this.m_name_3.SetVisible(true);
-			uIText2.SetVisible(true);
+			stoneNumText3.SetVisible(true);
 			UIImage bgImage3 = (UIImage)this.m_uiPanel.GetObject("iconitembg3", UIObject.UIObjectType.Image);
 			if (bgImage3 != null)
 			{
@@ -812,7 +812,7 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			this.m_IconFabao_3.SetVisible(false);
 			this.m_diBan_3.SetVisible(false);
 			this.m_name_3.SetVisible(false);
-			uIText2.SetVisible(false);
+			stoneNumText3.SetVisible(false);
 			UIImage bgImage3 = (UIImage)this.m_uiPanel.GetObject("iconitembg3", UIObject.UIObjectType.Image);
 			if (bgImage3 != null)
 			{
@@ -823,9 +823,9 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			this.m_IconFabao_2.SetVisible(true);
 			this.m_diBan_2.SetVisible(true);
 			this.m_name_2.SetVisible(true);
-			uIText3.SetVisible(true);
+			fabaoNameText.SetVisible(true);
 			fabaoNumText.SetVisible(true);
-			uIText.SetVisible(true);
+			stoneNumText2.SetVisible(true);
 			UIImage bgImage1 = (UIImage)this.m_uiPanel.GetObject("iconitembg1", UIObject.UIObjectType.Image);
 			if (bgImage1 != null)
 			{
@@ -947,21 +947,21 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		uIObject3D.SetVisible(false);
 		uIObject3D2.SetVisible(false);
 		uIObject3D3.SetVisible(false);
-		UIImage uIImage = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage0", UIObject.UIObjectType.Image);
-		UIImage uIImage2 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage1", UIObject.UIObjectType.Image);
-		UIImage uIImage3 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage2", UIObject.UIObjectType.Image);
-		uIImage.SetVisible(false);
-		uIImage2.SetVisible(false);
-		uIImage3.SetVisible(false);
+		UIImage arrowImage0 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage0", UIObject.UIObjectType.Image);
+		UIImage arrowImage1 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage1", UIObject.UIObjectType.Image);
+		UIImage arrowImage2 = (UIImage)this.m_uiPanel.GetObject("intensify_shengjijiantouimage2", UIObject.UIObjectType.Image);
+		arrowImage0.SetVisible(false);
+		arrowImage1.SetVisible(false);
+		arrowImage2.SetVisible(false);
 		this.m_uiPanel.SetText("txtusemoney", "#" + Item.GetColor(Item.ColorType.Green) + 0);
-		UIImage uIImage4 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
-		uIImage4.SetVisible(false);
-		UIImage uIImage5 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
-		uIImage5.SetVisible(false);
-		UIImage uIImage6 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
-		uIImage6.SetVisible(false);
-		UIImage uIImage7 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
-		uIImage7.SetVisible(false);
+		UIImage infoBgImage0 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg0", UIObject.UIObjectType.Image);
+		infoBgImage0.SetVisible(false);
+		UIImage infoBgImage1 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg1", UIObject.UIObjectType.Image);
+		infoBgImage1.SetVisible(false);
+		UIImage infoBgImage2 = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibg2", UIObject.UIObjectType.Image);
+		infoBgImage2.SetVisible(false);
+		UIImage infoBgZsImage = (UIImage)this.m_uiPanel.GetObject("new_hs_xinxibgzs", UIObject.UIObjectType.Image);
+		infoBgZsImage.SetVisible(false);
 		this.judgeShowBtn();
 	}
 	private void OnButtonMain()
@@ -977,26 +977,26 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 	private void SortFabao()
 	{
 		this.m_fabaolist.Clear();
-		List<RoleItem.FabaoItem> list = new List<RoleItem.FabaoItem>();
-		List<RoleItem.FabaoItem> list2 = new List<RoleItem.FabaoItem>();
-		foreach (RoleItem.FabaoItem current in RoleItem.m_ListFabaoItem)
+		List<RoleItem.FabaoItem> freeList = new List<RoleItem.FabaoItem>();
+		List<RoleItem.FabaoItem> formationList = new List<RoleItem.FabaoItem>();
+		foreach (RoleItem.FabaoItem fabao in RoleItem.m_ListFabaoItem)
 		{
-			if (!(current.m_Config.m_strEquipPos == "expfabao"))
+			if (!(fabao.m_Config.m_strEquipPos == "expfabao"))
 			{
-				if (!FormationManager.IfFaBaoOnFormation(current.m_uuid))
+				if (!FormationManager.IfFaBaoOnFormation(fabao.m_uuid))
 				{
-					list.Add(current);
+					freeList.Add(fabao);
 				}
 				else
 				{
-					list2.Add(current);
+					formationList.Add(fabao);
 				}
 			}
 		}
-		list.Sort(new Comparison<RoleItem.FabaoItem>(GameCommon.SortFunction));
-		list2.Sort(new Comparison<RoleItem.FabaoItem>(GameCommon.SortFunction));
-		this.m_fabaolist.AddRange(list2);
-		this.m_fabaolist.AddRange(list);
+		freeList.Sort(new Comparison<RoleItem.FabaoItem>(GameCommon.SortFunction));
+		formationList.Sort(new Comparison<RoleItem.FabaoItem>(GameCommon.SortFunction));
+		this.m_fabaolist.AddRange(formationList);
+		this.m_fabaolist.AddRange(freeList);
 	}
 	private void zouButtonOnclick()
 	{
@@ -1349,12 +1349,12 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 		}
 		float oldValue0 = 0f;
 		float newValue0 = 0f;
-		UIText uIText = null;
+		UIText attrText0 = null;
 		float oldValue1 = 0f;
 		float newValue1 = 0f;
-		UIText uIText2 = null;
-		uIText = (UIText)this.m_uiPanel.GetObject("txtattr0", UIObject.UIObjectType.Text);
-		uIText2 = (UIText)this.m_uiPanel.GetObject("txtattr1", UIObject.UIObjectType.Text);
+		UIText attrText1 = null;
+		attrText0 = (UIText)this.m_uiPanel.GetObject("txtattr0", UIObject.UIObjectType.Text);
+		attrText1 = (UIText)this.m_uiPanel.GetObject("txtattr1", UIObject.UIObjectType.Text);
 		// Compares the attribute values at the level before and the level after, so only
 		// attributes that increased are animated.
 		List<Item.AttrTemp> attributeListDesc = Item.GetAttributeListDesc(null, this.m_Item.m_Config.m_AttrJL, newLevel - 1u, null, 0u);
@@ -1387,31 +1387,31 @@ internal class ItemFabaoJinglian : IGameUI<ItemFabaoJinglian>
 			// s left, the text shows 100 + 0.5 * 100 = 150. Percentage values skip the count-up
 			// and show the final value.
 			shownValue = oldValue0 + (1f - this.m_SuoFangTime / 0.3f) * gain0;
-			uIText.SetFontScale(fontScale);
+			attrText0.SetFontScale(fontScale);
 			string strText = GameCommon.changeShuXin(newValue0);
 			if (strText.Contains("%"))
 			{
-				uIText.SetText(GameCommon.changeShuXin(newValue0));
+				attrText0.SetText(GameCommon.changeShuXin(newValue0));
 			}
 			else
 			{
 				// Whole-number values are truncated through uint before being formatted.
-				uIText.SetText(GameCommon.changeShuXin((uint)shownValue));
+				attrText0.SetText(GameCommon.changeShuXin((uint)shownValue));
 			}
 		}
 		float gain1 = newValue1 - oldValue1;
 		if (gain1 > 0f)
 		{
 			shownValue = oldValue1 + (1f - this.m_SuoFangTime / 0.3f) * gain1;
-			uIText2.SetFontScale(fontScale);
+			attrText1.SetFontScale(fontScale);
 			string strText2 = GameCommon.changeShuXin(newValue1);
 			if (strText2.Contains("%"))
 			{
-				uIText2.SetText(GameCommon.changeShuXin(newValue1));
+				attrText1.SetText(GameCommon.changeShuXin(newValue1));
 			}
 			else
 			{
-				uIText2.SetText(GameCommon.changeShuXin((uint)shownValue));
+				attrText1.SetText(GameCommon.changeShuXin((uint)shownValue));
 			}
 		}
 	}

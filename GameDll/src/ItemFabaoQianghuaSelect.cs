@@ -61,8 +61,8 @@ class ItemFabaoQianghuaSelect : IGameUI<ItemFabaoQianghuaSelect>
             if (m_Select[i] != null && m_Select[i].m_Config.m_uQuality >= 4)
             {
                 nCount++;
-                string[] str = {StringManager.GetString("OK"), StringManager.GetString("CANCEL")};
-                IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(StringManager.GetString("FABAO_QIANGHUATIPS"), str, CallBackSelect, "", false, false, true);
+                string[] qualityTipButtons = {StringManager.GetString("OK"), StringManager.GetString("CANCEL")};
+                IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(StringManager.GetString("FABAO_QIANGHUATIPS"), qualityTipButtons, CallBackSelect, "", false, false, true);
                 return;
             }
             if (m_Select[i] != null)
@@ -79,8 +79,8 @@ class ItemFabaoQianghuaSelect : IGameUI<ItemFabaoQianghuaSelect>
         }
         else
         {
-            string[] str1 = { StringManager.GetString("OK"), StringManager.GetString("CANCEL") };
-            IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(StringManager.GetString("FABAO_QIANGHUATIPS1"), str1, CallBackNoSelect, "", false, false, true);
+            string[] emptyTipButtons = { StringManager.GetString("OK"), StringManager.GetString("CANCEL") };
+            IGameUI<UIMessageBox>.Instance(true).ShowMessageBox(StringManager.GetString("FABAO_QIANGHUATIPS1"), emptyTipButtons, CallBackNoSelect, "", false, false, true);
         }
     }
     void jingLian()

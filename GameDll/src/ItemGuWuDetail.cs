@@ -5,10 +5,10 @@ internal class ItemGuWuDetail : IGameUI<ItemGuWuDetail>
 	protected override void OnCreate()
 	{
 		this.m_uiPanel = UIManager.CreatePanel("ui/uiguwu.xml");
-		UIButton uIButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
-		if (uIButton != null)
+		UIButton closeButton = this.m_uiPanel.GetObject("btnclose", UIObject.UIObjectType.Button) as UIButton;
+		if (closeButton != null)
 		{
-			uIButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickClose);
+			closeButton.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickClose);
 		}
 		this.m_uiPanel.SetCallBack("btn_get", new UIManager.UICallBackDelegate(this.OnClickGet), UIObject.UIObjectType.TypeMax, null);
 		this.m_uiPanel.SetCallBack("btn_compose", new UIManager.UICallBackDelegate(this.OnClickCompose), UIObject.UIObjectType.TypeMax, null);
@@ -54,18 +54,18 @@ internal class ItemGuWuDetail : IGameUI<ItemGuWuDetail>
 		{
 			UIIcon uIIcon = (UIIcon)this.m_uiPanel.GetObject("icon_item", UIObject.UIObjectType.Icon);
 			uIIcon.LoadItem(commodity, true);
-			UIText uIText = (UIText)this.m_uiPanel.GetObject("txt_item_name", UIObject.UIObjectType.Text);
-			uIText.SetText(GameCommon.GetQualityColor(commodity.m_strName, commodity.m_uQuality));
-			uIText = (UIText)this.m_uiPanel.GetObject("txt_item_info", UIObject.UIObjectType.Text);
-			uIText.SetText(commodity.m_strDesc);
-			uIText = (UIText)this.m_uiPanel.GetObject("txt_item_num", UIObject.UIObjectType.Text);
+			UIText itemText = (UIText)this.m_uiPanel.GetObject("txt_item_name", UIObject.UIObjectType.Text);
+			itemText.SetText(GameCommon.GetQualityColor(commodity.m_strName, commodity.m_uQuality));
+			itemText = (UIText)this.m_uiPanel.GetObject("txt_item_info", UIObject.UIObjectType.Text);
+			itemText.SetText(commodity.m_strDesc);
+			itemText = (UIText)this.m_uiPanel.GetObject("txt_item_num", UIObject.UIObjectType.Text);
 			// Owned count is passed through changeWan with 100 as its second argument before
 			// display.
-			uIText.SetText(StringManager.GetString("HAS_WORD") + ":" + GameCommon.changeWan(RoleItem.GetPlayerCommodityCount(commodity.m_uID), 100u));
-			UIText uIText2 = (UIText)this.m_uiPanel.GetObject("txt_item_hp", UIObject.UIObjectType.Text);
-			UIText uIText3 = (UIText)this.m_uiPanel.GetObject("txt_item_atk", UIObject.UIObjectType.Text);
-			UIText uIText4 = (UIText)this.m_uiPanel.GetObject("txt_item_def", UIObject.UIObjectType.Text);
-			UIText uIText5 = (UIText)this.m_uiPanel.GetObject("txt_item_mdef", UIObject.UIObjectType.Text);
+			itemText.SetText(StringManager.GetString("HAS_WORD") + ":" + GameCommon.changeWan(RoleItem.GetPlayerCommodityCount(commodity.m_uID), 100u));
+			UIText hpText = (UIText)this.m_uiPanel.GetObject("txt_item_hp", UIObject.UIObjectType.Text);
+			UIText atkText = (UIText)this.m_uiPanel.GetObject("txt_item_atk", UIObject.UIObjectType.Text);
+			UIText defText = (UIText)this.m_uiPanel.GetObject("txt_item_def", UIObject.UIObjectType.Text);
+			UIText mdefText = (UIText)this.m_uiPanel.GetObject("txt_item_mdef", UIObject.UIObjectType.Text);
 			// An attribute string of "none" leaves the four stat lines as the layout sets them.
 			if (commodity.m_strAttr != "none")
 			{
@@ -79,7 +79,7 @@ internal class ItemGuWuDetail : IGameUI<ItemGuWuDetail>
 				if (array.Length == 4)
 				{
 					uint num = Convert.ToUInt32(array[0]);
-					uIText2.SetText(string.Concat(new object[]
+					hpText.SetText(string.Concat(new object[]
 					{
 						"#ce9e6bb",
 						StringManager.GetString("CUR_HP"),
@@ -87,7 +87,7 @@ internal class ItemGuWuDetail : IGameUI<ItemGuWuDetail>
 						num
 					}));
 					num = Convert.ToUInt32(array[1]);
-					uIText3.SetText(string.Concat(new object[]
+					atkText.SetText(string.Concat(new object[]
 					{
 						"#ce9e6bb",
 						StringManager.GetString("CUR_ATTC"),
@@ -95,7 +95,7 @@ internal class ItemGuWuDetail : IGameUI<ItemGuWuDetail>
 						num
 					}));
 					num = Convert.ToUInt32(array[2]);
-					uIText4.SetText(string.Concat(new object[]
+					defText.SetText(string.Concat(new object[]
 					{
 						"#ce9e6bb",
 						StringManager.GetString("CUR_PDEF"),
@@ -103,7 +103,7 @@ internal class ItemGuWuDetail : IGameUI<ItemGuWuDetail>
 						num
 					}));
 					num = Convert.ToUInt32(array[3]);
-					uIText5.SetText(string.Concat(new object[]
+					mdefText.SetText(string.Concat(new object[]
 					{
 						"#ce9e6bb",
 						StringManager.GetString("CUR_MDEF"),

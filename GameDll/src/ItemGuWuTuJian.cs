@@ -42,12 +42,12 @@ class ItemGuWuTuJian : IGameUI<ItemGuWuTuJian>
 
     internal void ShowItems()
     {
-        var list1 = new System.Collections.Generic.List<ItemCommodity.Config>();
-        var list2 = new System.Collections.Generic.List<ItemCommodity.Config>();
-        var list3 = new System.Collections.Generic.List<ItemCommodity.Config>();
-        var list4 = new System.Collections.Generic.List<ItemCommodity.Config>();
-        var list5 = new System.Collections.Generic.List<ItemCommodity.Config>();
-        var list6 = new System.Collections.Generic.List<ItemCommodity.Config>();
+        var quality1List = new System.Collections.Generic.List<ItemCommodity.Config>();
+        var quality2List = new System.Collections.Generic.List<ItemCommodity.Config>();
+        var quality3List = new System.Collections.Generic.List<ItemCommodity.Config>();
+        var quality4List = new System.Collections.Generic.List<ItemCommodity.Config>();
+        var quality5List = new System.Collections.Generic.List<ItemCommodity.Config>();
+        var quality6List = new System.Collections.Generic.List<ItemCommodity.Config>();
 
         ItemCommodity.Config itemConfig = null;
         for (int i = 0, iMax = ItemCommodity.m_Commodity.Count; i < iMax; ++i)
@@ -59,22 +59,22 @@ class ItemGuWuTuJian : IGameUI<ItemGuWuTuJian>
                 switch (itemConfig.m_uQuality)
                 { 
                     case 1:
-                        list1.Add(itemConfig);
+                        quality1List.Add(itemConfig);
                         break;
                     case 2:
-                        list2.Add(itemConfig);
+                        quality2List.Add(itemConfig);
                         break;
                     case 3:
-                        list3.Add(itemConfig);
+                        quality3List.Add(itemConfig);
                         break;
                     case 4:
-                        list4.Add(itemConfig);
+                        quality4List.Add(itemConfig);
                         break;
                     case 5:
-                        list5.Add(itemConfig);
+                        quality5List.Add(itemConfig);
                         break;
                     case 6:
-                        list6.Add(itemConfig);
+                        quality6List.Add(itemConfig);
                         break;
                 }
             }
@@ -83,12 +83,12 @@ class ItemGuWuTuJian : IGameUI<ItemGuWuTuJian>
         m_PartnerList.Clear();
         // A section is added for every quality, even one with no items, so empty sections still
         // show their title.
-        ShowItemByQuality(list1, 1);
-        ShowItemByQuality(list2, 2);
-        ShowItemByQuality(list3, 3);
-        ShowItemByQuality(list4, 4);
-        ShowItemByQuality(list5, 5);
-        ShowItemByQuality(list6, 6);
+        ShowItemByQuality(quality1List, 1);
+        ShowItemByQuality(quality2List, 2);
+        ShowItemByQuality(quality3List, 3);
+        ShowItemByQuality(quality4List, 4);
+        ShowItemByQuality(quality5List, 5);
+        ShowItemByQuality(quality6List, 6);
         m_PartnerList.AdjustSize();
     }
 

@@ -910,15 +910,15 @@ internal static partial class JewelryStoreManage
     /// </summary>
     internal static List<string> GetXiuLianKeyStep(uint id)
     {
-        List<string> list = new List<string>();
+        List<string> tipLines = new List<string>();
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryXiuLianData.Keys);
         arrayList.Sort();
         if (arrayList.Count <= 0)
         {
-            return list;
+            return tipLines;
         }
         int stepsAhead = 0;
-        List<string> list2 = new List<string>();
+        List<string> fallbackLines = new List<string>();
         foreach (uint crystalLevel in arrayList)
         {
             if (crystalLevel > id)
@@ -929,39 +929,39 @@ internal static partial class JewelryStoreManage
                 {
                     // The first described level always fills the first slot. After that, only a
                     // described level with a color change goes straight into the list.
-                    if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && list.Count < 1)
+                    if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && tipLines.Count < 1)
                     {
                         string tipLine = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + stepsAhead + "#C", jewelryXiuLianConfig.m_tipsDes);
-                        list.Add(tipLine);
+                        tipLines.Add(tipLine);
                     }
                     else if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && jewelryXiuLianConfig.m_awardAddTimes != 0u)
                     {
                         string tipLine = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + stepsAhead + "#C", jewelryXiuLianConfig.m_tipsDes);
-                        list2.Add(tipLine);
+                        fallbackLines.Add(tipLine);
                     }
                     else if (!jewelryXiuLianConfig.m_tipsDes.Contains("none") && jewelryXiuLianConfig.m_tipsDes.Length > 0 && jewelryXiuLianConfig.m_sgzColor != 0u)
                     {
                         string tipLine = string.Format(StringManager.GetString("JEWELRY_XIULIAN3"), GameCommon.GetQualityColor(2u) + stepsAhead + "#C", jewelryXiuLianConfig.m_tipsDes);
-                        list.Add(tipLine);
+                        tipLines.Add(tipLine);
                     }
                 }
-                if (list.Count >= 2)
+                if (tipLines.Count >= 2)
                 {
                     break;
                 }
             }
         }
-        if (list.Count < 2 && list2.Count > 0)
+        if (tipLines.Count < 2 && fallbackLines.Count > 0)
         {
-            for (int i = 0; i < list2.Count; i++)
+            for (int i = 0; i < fallbackLines.Count; i++)
             {
-                list.Add(list2[i]);
-                if (list.Count >= 2)
+                tipLines.Add(fallbackLines[i]);
+                if (tipLines.Count >= 2)
                 {
                     break;
                 }
             }
         }
-        return list;
+        return tipLines;
     }
 }

@@ -216,7 +216,7 @@ internal static class MissionManager
 		// Group 2 rewards use the action-style reward window; every other group uses UIGetRewards.
 		if (group == 2u)
 		{
-			List<UIGetRewardsForAction.RewardInfo> list = new List<UIGetRewardsForAction.RewardInfo>();
+			List<UIGetRewardsForAction.RewardInfo> actionRewards = new List<UIGetRewardsForAction.RewardInfo>();
 			for (int k = 0; k < sC_GetMissionCDReward.Reward.Count; k++)
 			{
 				// Reward type 6 is never listed in either popup.
@@ -226,14 +226,14 @@ internal static class MissionManager
 					rewardInfo.id = sC_GetMissionCDReward.Reward[k].DefineID;
 					rewardInfo.itemtype = (byte)sC_GetMissionCDReward.Reward[k].RewardType;
 					rewardInfo.num = sC_GetMissionCDReward.Reward[k].Count;
-					list.Add(rewardInfo);
+					actionRewards.Add(rewardInfo);
 				}
 			}
-			IGameUI<UIGetRewardsForAction>.Instance(true).ShowResult(list);
+			IGameUI<UIGetRewardsForAction>.Instance(true).ShowResult(actionRewards);
 		}
 		else
 		{
-			List<UIGetRewards.RewardInfo> list2 = new List<UIGetRewards.RewardInfo>();
+			List<UIGetRewards.RewardInfo> rewardList = new List<UIGetRewards.RewardInfo>();
 			for (int l = 0; l < sC_GetMissionCDReward.Reward.Count; l++)
 			{
 				if (sC_GetMissionCDReward.Reward[l].RewardType != 6u)
@@ -242,10 +242,10 @@ internal static class MissionManager
 					rewardInfo2.id = sC_GetMissionCDReward.Reward[l].DefineID;
 					rewardInfo2.itemtype = (byte)sC_GetMissionCDReward.Reward[l].RewardType;
 					rewardInfo2.num = sC_GetMissionCDReward.Reward[l].Count;
-					list2.Add(rewardInfo2);
+					rewardList.Add(rewardInfo2);
 				}
 			}
-			UIGetRewards.ShowResult(list2);
+			UIGetRewards.ShowResult(rewardList);
 		}
 		// Requests the whole mission list again so local state 3 is replaced by the server's view.
 		MissionManager.UpdateMission();
@@ -416,16 +416,16 @@ internal static class MissionManager
 	/// </summary>
 	internal static bool GetCompleteState(uint nGroupType)
 	{
-		foreach (MissionCDGroupData current in MissionManager.m_MissionData.Container)
+		foreach (MissionCDGroupData groupData in MissionManager.m_MissionData.Container)
 		{
-			if (nGroupType == current.Group)
+			if (nGroupType == groupData.Group)
 			{
-				using (List<stMissionCDInfo>.Enumerator enumerator2 = current.List.GetEnumerator())
+				using (List<stMissionCDInfo>.Enumerator missionEnumerator = groupData.List.GetEnumerator())
 				{
-					while (enumerator2.MoveNext())
+					while (missionEnumerator.MoveNext())
 					{
-						stMissionCDInfo current2 = enumerator2.Current;
-						if (current2.State == 2)
+						stMissionCDInfo missionInfo = missionEnumerator.Current;
+						if (missionInfo.State == 2)
 						{
 							return true;
 						}

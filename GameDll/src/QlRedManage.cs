@@ -131,10 +131,10 @@ internal static class QlRedManage
                     QiLingSystemConfig.QlBaseCl cast = QiLingSystemConfig.GetClBase(id * 1000 + info.cllevel);
                     QiLingSystemConfig.QlBaseCl clBase = QiLingSystemConfig.GetClBase(id * 1000 + info.cllevel + 1);
 
-                    RoleItem.CommodityItem item0 = RoleItem.GetPlayerCommodity(40311);
-                    RoleItem.CommodityItem item1 = RoleItem.GetPlayerCommodity(baseData.m_qlspId);
+                    RoleItem.CommodityItem refineItem = RoleItem.GetPlayerCommodity(40311);
+                    RoleItem.CommodityItem shardItem = RoleItem.GetPlayerCommodity(baseData.m_qlspId);
 
-                    if (clBase != null && item0 != null && item0.m_uCount >= cast.m_countss && item1 != null && item1.m_uCount >= cast.m_countsp && RoleInfo.m_uMoney >= cast.m_bind)
+                    if (clBase != null && refineItem != null && refineItem.m_uCount >= cast.m_countss && shardItem != null && shardItem.m_uCount >= cast.m_countsp && RoleInfo.m_uMoney >= cast.m_bind)
                     {
                         return true;
                     }
@@ -228,13 +228,13 @@ internal static class QlRedManage
                     QiLingSystemConfig.QlBaseCl cast = QiLingSystemConfig.GetClBase(nId * 1000 + info.cllevel);
                     QiLingSystemConfig.QlBaseCl clBase = QiLingSystemConfig.GetClBase(nId * 1000 + info.cllevel + 1);
 
-                    RoleItem.CommodityItem item0 = RoleItem.GetPlayerCommodity(40311);
-                    RoleItem.CommodityItem item1 = RoleItem.GetPlayerCommodity(baseData.m_qlspId);
+                    RoleItem.CommodityItem refineItem = RoleItem.GetPlayerCommodity(40311);
+                    RoleItem.CommodityItem shardItem = RoleItem.GetPlayerCommodity(baseData.m_qlspId);
                     if (clBase != null &&
-                        item0 != null && 
-                        item0.m_uCount >= cast.m_countss && 
-                        item1 != null && 
-                        item1.m_uCount >= cast.m_countsp && 
+                        refineItem != null && 
+                        refineItem.m_uCount >= cast.m_countss && 
+                        shardItem != null && 
+                        shardItem.m_uCount >= cast.m_countsp && 
                         RoleInfo.m_uMoney >= cast.m_bind)
                     {
                         return true;

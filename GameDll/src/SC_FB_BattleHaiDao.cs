@@ -20,16 +20,16 @@ class SC_FB_BattleHaiDao : ISerializePacket
 			w.Write(this.haidaoId);
 			w.Write(this.win);
 			w.Write((uint)this.BaseReward.Count);
-			foreach (OneReward current in this.BaseReward)
+			foreach (OneReward baseItem in this.BaseReward)
 			{
-				current.Serialize(w);
+				baseItem.Serialize(w);
 			}
 			// ExReward must follow BaseReward; the two lists have the same element type, so
 			// swapping them would go undetected.
 			w.Write((uint)this.ExReward.Count);
-			foreach (OneReward current2 in this.ExReward)
+			foreach (OneReward exItem in this.ExReward)
 			{
-				current2.Serialize(w);
+				exItem.Serialize(w);
 			}
 		}
 

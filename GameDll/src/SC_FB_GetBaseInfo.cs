@@ -33,14 +33,14 @@ class SC_FB_GetBaseInfo : ISerializePacket
 			w.Write(this.isTomorrow);
 			// Each list is preceded by its own uint count, so an empty list costs four bytes.
 			w.Write((uint)this.RuqingData.Count);
-			foreach (FB_Ruqing current in this.RuqingData)
+			foreach (FB_Ruqing ruqing in this.RuqingData)
 			{
-				current.Serialize(w);
+				ruqing.Serialize(w);
 			}
 			w.Write((uint)this.list.Count);
-			foreach (FB_StarBase current2 in this.list)
+			foreach (FB_StarBase starBase in this.list)
 			{
-				current2.Serialize(w);
+				starBase.Serialize(w);
 			}
 		}
 

@@ -32,24 +32,24 @@ class SC_FB_GetFightInfo : ISerializePacket
 			// Every list carries its own uint count ahead of its entries, so an empty side writes
 			// a zero count and no entries.
 			w.Write((uint)this.leftList.Count);
-			foreach (FB_PlayerBattleInfo current in this.leftList)
+			foreach (FB_PlayerBattleInfo leftInfo in this.leftList)
 			{
-				current.Serialize(w);
+				leftInfo.Serialize(w);
 			}
 			w.Write((uint)this.RightList.Count);
-			foreach (FB_PlayerBattleInfo current2 in this.RightList)
+			foreach (FB_PlayerBattleInfo rightInfo in this.RightList)
 			{
-				current2.Serialize(w);
+				rightInfo.Serialize(w);
 			}
 			w.Write((uint)this.zhaobaoList.Count);
-			foreach (ZhanBaoInfo current3 in this.zhaobaoList)
+			foreach (ZhanBaoInfo zhanBao in this.zhaobaoList)
 			{
-				current3.Serialize(w);
+				zhanBao.Serialize(w);
 			}
 			w.Write((uint)this.winSort.Count);
-			foreach (FB_winSortData current4 in this.winSort)
+			foreach (FB_winSortData winSortData in this.winSort)
 			{
-				current4.Serialize(w);
+				winSortData.Serialize(w);
 			}
 		}
 

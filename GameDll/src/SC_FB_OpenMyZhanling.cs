@@ -25,14 +25,14 @@ class SC_FB_OpenMyZhanling : ISerializePacket
 			w.Write(this.nextHour);
 			w.Write(this.isTomorrow);
 			w.Write((uint)this.leijiReward.Count);
-			foreach (OneReward current in this.leijiReward)
+			foreach (OneReward oneReward in this.leijiReward)
 			{
-				current.Serialize(w);
+				oneReward.Serialize(w);
 			}
 			w.Write((uint)this.HaiDaoList.Count);
-			foreach (FB_HaiDao current2 in this.HaiDaoList)
+			foreach (FB_HaiDao haiDao in this.HaiDaoList)
 			{
-				current2.Serialize(w);
+				haiDao.Serialize(w);
 			}
 		}
 

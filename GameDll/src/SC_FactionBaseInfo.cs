@@ -93,30 +93,30 @@ internal class SC_FactionBaseInfo : ISerializePacket
 		// Three counted skill lists end the message, open first, then study, then the new study
 		// list.
 		w.Write((uint)this.openSkills.Count);
-		using (List<OneFactionSkill>.Enumerator enumerator = this.openSkills.GetEnumerator())
+		using (List<OneFactionSkill>.Enumerator openEnumerator = this.openSkills.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (openEnumerator.MoveNext())
 			{
-				OneFactionSkill current = enumerator.Current;
-				current.Serialize(w);
+				OneFactionSkill openSkill = openEnumerator.Current;
+				openSkill.Serialize(w);
 			}
 		}
 		w.Write((uint)this.studySkills.Count);
-		using (List<OneFactionSkill>.Enumerator enumerator2 = this.studySkills.GetEnumerator())
+		using (List<OneFactionSkill>.Enumerator studyEnumerator = this.studySkills.GetEnumerator())
 		{
-			while (enumerator2.MoveNext())
+			while (studyEnumerator.MoveNext())
 			{
-				OneFactionSkill current2 = enumerator2.Current;
-				current2.Serialize(w);
+				OneFactionSkill studySkill = studyEnumerator.Current;
+				studySkill.Serialize(w);
 			}
 		}
 		w.Write((uint)this.NewstudySkills.Count);
-		using (List<OneFactionSkill>.Enumerator enumerator3 = this.NewstudySkills.GetEnumerator())
+		using (List<OneFactionSkill>.Enumerator newStudyEnumerator = this.NewstudySkills.GetEnumerator())
 		{
-			while (enumerator3.MoveNext())
+			while (newStudyEnumerator.MoveNext())
 			{
-				OneFactionSkill current3 = enumerator3.Current;
-				current3.Serialize(w);
+				OneFactionSkill newStudySkill = newStudyEnumerator.Current;
+				newStudySkill.Serialize(w);
 			}
 		}
 	}

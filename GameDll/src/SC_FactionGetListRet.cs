@@ -27,16 +27,16 @@ internal class SC_FactionGetListRet : ISerializePacket
 	{
 		w.Write(this.errorcode);
 		w.Write((uint)this.faclist.Count);
-		foreach (OneFaction current in this.faclist)
+		foreach (OneFaction faction in this.faclist)
 		{
-			current.Serialize(w);
+			faction.Serialize(w);
 		}
 		// The second count follows the last entry of the first list, so the two lists must stay in
 		// this order.
 		w.Write((uint)this.fachadlist.Count);
-		foreach (OneFaction current2 in this.fachadlist)
+		foreach (OneFaction hadFaction in this.fachadlist)
 		{
-			current2.Serialize(w);
+			hadFaction.Serialize(w);
 		}
 	}
 

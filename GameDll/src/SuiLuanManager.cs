@@ -270,22 +270,22 @@ internal static class SuiLuanManager
                     // fewer than three parts or a part is not numeric.
                     string[] reward = pAttr.m_passreward.Split('-');
                     List<DupResultItems> resultList = new List<DupResultItems>();
-                    DupResultItems item = new DupResultItems();
-                    item.RewardType = System.Convert.ToUInt32(reward[0]);
-                    item.DefineID = System.Convert.ToUInt32(reward[1]);
-                    item.Count = System.Convert.ToUInt32(reward[2]);
-                    resultList.Add(item);
+                    DupResultItems passReward = new DupResultItems();
+                    passReward.RewardType = System.Convert.ToUInt32(reward[0]);
+                    passReward.DefineID = System.Convert.ToUInt32(reward[1]);
+                    passReward.Count = System.Convert.ToUInt32(reward[2]);
+                    resultList.Add(passReward);
 
                     // A win value of 1 is a normal clear. Any higher value also grants the
                     // first-clear reward.
                     if (result.win > 1)// 首次奖励
                     {
                         reward = pAttr.m_firstreward.Split('-');
-                        DupResultItems item1 = new DupResultItems();
-                        item1.RewardType = System.Convert.ToUInt32(reward[0]);
-                        item1.DefineID = System.Convert.ToUInt32(reward[1]);
-                        item1.Count = System.Convert.ToUInt32(reward[2]);
-                        resultList.Add(item1);
+                        DupResultItems firstReward = new DupResultItems();
+                        firstReward.RewardType = System.Convert.ToUInt32(reward[0]);
+                        firstReward.DefineID = System.Convert.ToUInt32(reward[1]);
+                        firstReward.Count = System.Convert.ToUInt32(reward[2]);
+                        resultList.Add(firstReward);
                     }
                     IGameUI<BattleWinDailyDup>.Instance().ShowBattleResult(0, 0, 0, resultList, 0);
                 }

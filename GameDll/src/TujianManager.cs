@@ -91,15 +91,15 @@ internal static class TujianManager
         int quality3Owned = 0;
         int quality4Owned = 0;
         int quality5Owned = 0;
-        List<Partner.Config> list = new List<Partner.Config>();
-        List<Partner.Config> list2 = new List<Partner.Config>();
-        List<Partner.Config> list3 = new List<Partner.Config>();
-        List<Partner.Config> list4 = new List<Partner.Config>();
-        ArrayList list5 = new ArrayList(Partner.m_PartnerItem.Keys);
-        int count = list5.Count;
+        List<Partner.Config> quality2List = new List<Partner.Config>();
+        List<Partner.Config> quality3List = new List<Partner.Config>();
+        List<Partner.Config> quality4List = new List<Partner.Config>();
+        List<Partner.Config> quality5List = new List<Partner.Config>();
+        ArrayList partnerIds = new ArrayList(Partner.m_PartnerItem.Keys);
+        int count = partnerIds.Count;
         for (int i = 0; i < count; i++)
         {
-            uint id = Convert.ToUInt32(list5[i]);
+            uint id = Convert.ToUInt32(partnerIds[i]);
             Partner.Config partnerItem = Partner.GetPartnerItem(id);
             if ((partnerItem == null) || partnerItem.m_bExpType)
             {
@@ -110,7 +110,7 @@ internal static class TujianManager
                 switch (partnerItem.m_uQuality)
                 {
                     case 2:
-                        list.Add(partnerItem);
+                        quality2List.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
                             quality2Owned++;
@@ -118,7 +118,7 @@ internal static class TujianManager
                         break;
 
                     case 3:
-                        list2.Add(partnerItem);
+                        quality3List.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
                             quality3Owned++;
@@ -126,7 +126,7 @@ internal static class TujianManager
                         break;
 
                     case 4:
-                        list3.Add(partnerItem);
+                        quality4List.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
                             quality4Owned++;
@@ -134,7 +134,7 @@ internal static class TujianManager
                         break;
 
                     case 5:
-                        list4.Add(partnerItem);
+                        quality5List.Add(partnerItem);
                         if (RolePartner.m_listRecord.Contains(id))
                         {
                             quality5Owned++;
@@ -143,7 +143,7 @@ internal static class TujianManager
                 }
             }
         }
-        int nCampCount = ((list.Count + list2.Count) + list3.Count) + list4.Count;
+        int nCampCount = ((quality2List.Count + quality3List.Count) + quality4List.Count) + quality5List.Count;
         int nHas = (quality2Owned + quality3Owned) + quality4Owned;
         nHas += quality5Owned;
         return IsCanGet(nCampCount, nHas, type);
@@ -193,9 +193,9 @@ internal static class TujianManager
         {
             int neededCount;
             int boxCount;
-            string str2 = strArray[i];
+            string levelEntry = strArray[i];
             separator = new char[] { '-' };
-            string[] strArray2 = str2.Split(separator);
+            string[] strArray2 = levelEntry.Split(separator);
             neededCount = Convert.ToInt32(strArray2[1]);
             boxCount = Convert.ToInt32(strArray2[0]);
             if (nCampCount < neededCount)

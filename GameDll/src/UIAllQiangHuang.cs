@@ -636,38 +636,38 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
 
     void OnButtoHuoBanType(ALLQIANGHUANGMOVETYPE_HUOBAN type)
     {
-        List<RolePartner.PartnerItem> list = new List<RolePartner.PartnerItem>();
-        List<RolePartner.PartnerItem> list1 = new List<RolePartner.PartnerItem>();
-        List<RolePartner.PartnerItem> list2 = new List<RolePartner.PartnerItem>();
-        List<RolePartner.PartnerItem> list3 = new List<RolePartner.PartnerItem>();
-        foreach (RolePartner.PartnerItem item in RolePartner.m_ListPartners)
+        List<RolePartner.PartnerItem> orderedPartners = new List<RolePartner.PartnerItem>();
+        List<RolePartner.PartnerItem> formationPartners = new List<RolePartner.PartnerItem>();
+        List<RolePartner.PartnerItem> helperPartners = new List<RolePartner.PartnerItem>();
+        List<RolePartner.PartnerItem> otherPartners = new List<RolePartner.PartnerItem>();
+        foreach (RolePartner.PartnerItem listedPartner in RolePartner.m_ListPartners)
         {
-            RolePartner.PartnerItem partner = item;
+            RolePartner.PartnerItem partner = listedPartner;
             // Order handed to the partner page: the "first" partner first, then partners in the
             // formation, then helpers, then the rest. Each group except the first is sorted with
             // the partner list's comparer.
             if (partner.m_Config.m_strPos == "first")
             {
-                list.Add(partner);
+                orderedPartners.Add(partner);
             }
             else if (FormationManager.IfPartnerOnFormation(partner.uuid))
             {
-                list1.Add(partner);
+                formationPartners.Add(partner);
             }
             else if (FormationManager.IfPartnerOnHelp(partner.uuid))
             {
-                list2.Add(partner);
+                helperPartners.Add(partner);
             }
             else
-                list3.Add(partner);
+                otherPartners.Add(partner);
         }
         UIPartnerList.PartnerComparer comparer = new UIPartnerList.PartnerComparer();
-        list1.Sort(comparer);
-        list2.Sort(comparer);
-        list3.Sort(comparer);		
-        list.AddRange(list1);
-        list.AddRange(list2);
-        list.AddRange(list3);
+        formationPartners.Sort(comparer);
+        helperPartners.Sort(comparer);
+        otherPartners.Sort(comparer);		
+        orderedPartners.AddRange(formationPartners);
+        orderedPartners.AddRange(helperPartners);
+        orderedPartners.AddRange(otherPartners);
         string strPartner = "";
         FormationManager.PlayerFormationData fData = FormationManager.GetFormationPosData(m_uCurSelPartnerIndex);
         if (fData != null)
@@ -696,7 +696,7 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 {	
                     if (strPartner != "")
                     {
-                        IGameUI<UIPartnerMain>.Instance().ShowPartner(list, strPartner, UIPartnerMain.PageType.E_LEVEL_UP);
+                        IGameUI<UIPartnerMain>.Instance().ShowPartner(orderedPartners, strPartner, UIPartnerMain.PageType.E_LEVEL_UP);
                         IGameUI<UIPartnerMain>.Instance(false).m_pCloseCallback = () => IGameUI<UIAllQiangHuang>.Instance().UpdateHeadSelectedState(nCurSelIndex);
                     }
                 }
@@ -705,7 +705,7 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 {					
                     if (strPartner != "")
                     {
-                        IGameUI<UIPartnerMain>.Instance().ShowPartner(list, strPartner, UIPartnerMain.PageType.E_ADVANCE);
+                        IGameUI<UIPartnerMain>.Instance().ShowPartner(orderedPartners, strPartner, UIPartnerMain.PageType.E_ADVANCE);
                         IGameUI<UIPartnerMain>.Instance(false).m_pCloseCallback = () => IGameUI<UIAllQiangHuang>.Instance().UpdateHeadSelectedState(nCurSelIndex);
                     }
                 }
@@ -714,7 +714,7 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 {					
                     if (strPartner != "")
                     {
-                        IGameUI<UIPartnerMain>.Instance().ShowPartner(list, strPartner, UIPartnerMain.PageType.E_PRACTICE);
+                        IGameUI<UIPartnerMain>.Instance().ShowPartner(orderedPartners, strPartner, UIPartnerMain.PageType.E_PRACTICE);
                         IGameUI<UIPartnerMain>.Instance(false).m_pCloseCallback = () => IGameUI<UIAllQiangHuang>.Instance().UpdateHeadSelectedState(nCurSelIndex);
                     }
                 }
@@ -723,7 +723,7 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 {	
                     if (strPartner != "")
                     {
-                        IGameUI<UIPartnerMain>.Instance().ShowPartner(list, strPartner, UIPartnerMain.PageType.E_XUEMAI);
+                        IGameUI<UIPartnerMain>.Instance().ShowPartner(orderedPartners, strPartner, UIPartnerMain.PageType.E_XUEMAI);
                         IGameUI<UIPartnerMain>.Instance(false).m_pCloseCallback = () => IGameUI<UIAllQiangHuang>.Instance().UpdateHeadSelectedState(nCurSelIndex);
                     }
                 }
@@ -732,29 +732,29 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 {
                     if (strPartner != "")
                     {
-                        RolePartner.PartnerItem item1 = RolePartner.GetPlayerPartner(strPartner);
-                        if (item1 != null)
+                        RolePartner.PartnerItem selectedPartner = RolePartner.GetPlayerPartner(strPartner);
+                        if (selectedPartner != null)
                         {
                             // Index 5 of m_nOpenUse is checked here as the partner's permission
                             // for this page. When it is 0, a tip is shown and the page does not
                             // open.
-                            if (item1.m_Config.m_nOpenUse[5] == 0)
+                            if (selectedPartner.m_Config.m_nOpenUse[5] == 0)
                             {
                                 TipsManage.ShowTips(StringManager.GetString("PARTNER_NO_FUN"), 2);
                                 break;
                             }
 
-                            OpenLimit.LimitItem item = OpenLimit.GetOpenLimit(26);
+                            OpenLimit.LimitItem limitItem = OpenLimit.GetOpenLimit(26);
                             // Here the gate compares against the partner's own level, not the
                             // player's. Open-limit 26 also gates the button itself against the
                             // player level.
-                            if (item != null && item.m_nOpenLevel > item1.m_nLevel)
+                            if (limitItem != null && limitItem.m_nOpenLevel > selectedPartner.m_nLevel)
                             {
-                                TipsManage.ShowTips(string.Format(StringManager.GetString("PARTNER_LEVEL_LIMIT"), item.m_nOpenLevel), 2);
+                                TipsManage.ShowTips(string.Format(StringManager.GetString("PARTNER_LEVEL_LIMIT"), limitItem.m_nOpenLevel), 2);
                                 break;
                             }
                         }
-                        IGameUI<UIPartnerMain>.Instance().ShowPartner(list, strPartner, UIPartnerMain.PageType.E_GUWU);
+                        IGameUI<UIPartnerMain>.Instance().ShowPartner(orderedPartners, strPartner, UIPartnerMain.PageType.E_GUWU);
                         IGameUI<UIPartnerMain>.Instance(false).m_pCloseCallback = () => IGameUI<UIAllQiangHuang>.Instance().UpdateHeadSelectedState(nCurSelIndex);
                     }
                 }

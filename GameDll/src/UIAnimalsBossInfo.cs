@@ -210,11 +210,11 @@ class UIAnimalsBossInfo : IGameUI<UIAnimalsBossInfo>
         // otherwise. It must match the hour ranges in showBossInfo.
         uint zt = 1;
         DateTime dtn = RoleInfo.getServerDateTimeNow();//加载服务器时间
-        string str1 = dtn.ToString("H:m:s");
-        string[] str0 = str1.Split(new char[] { ':' });
+        string timeText = dtn.ToString("H:m:s");
+        string[] timeParts = timeText.Split(new char[] { ':' });
         // The hour is taken from the "H:m:s" text; with no padding, 9 AM gives "9" and parses as
         // 9.
-        int time = Convert.ToInt32(str0[0]);
+        int time = Convert.ToInt32(timeParts[0]);
         if ( (12 <= time && time < 14 ) || ( 18 <= time && time < 22 ) || ( 0 <= time && time < 2 ) )
         {
             zt = 1;
@@ -249,9 +249,9 @@ class UIAnimalsBossInfo : IGameUI<UIAnimalsBossInfo>
         {
             #region 显示时间双倍时间，根据系统时间显示
             DateTime dtn = RoleInfo.getServerDateTimeNow();//加载服务器时间
-            string str1 = dtn.ToString("H:m:s");
-            string[] str0 = str1.Split(new char[] { ':' });
-            int time = Convert.ToInt32(str0[0]);
+            string timeText = dtn.ToString("H:m:s");
+            string[] timeParts = timeText.Split(new char[] { ':' });
+            int time = Convert.ToInt32(timeParts[0]);
             if ( (12 <= time && time < 14) || (18 <= time && time < 22) || (0 <= time && time < 2))
             {
                 m_castNum_1.SetText("X1");

@@ -540,8 +540,8 @@ class UIBuyItem : IGameUI<UIBuyItem>
                 {
                     costNum = 0;
                     UIBuyItem.Close();
-                    string[] str1 = { StringManager.GetString("GAIZAO_BAG"), StringManager.GetString("SELL") };
-                    IGameUI<UIMessageBox>.Instance().ShowMessageBox(StringManager.GetString("ENERGY_CAPACITY_ENOUGH"), str1, CostEnergyCallBack, "", true);
+                    string[] buttonLabels = { StringManager.GetString("GAIZAO_BAG"), StringManager.GetString("SELL") };
+                    IGameUI<UIMessageBox>.Instance().ShowMessageBox(StringManager.GetString("ENERGY_CAPACITY_ENOUGH"), buttonLabels, CostEnergyCallBack, "", true);
                     return;
                 }
                 else 
@@ -558,8 +558,8 @@ class UIBuyItem : IGameUI<UIBuyItem>
                 {
                     costNum = 0;
                     UIBuyItem.Close();
-                    string[] str1 = { StringManager.GetString("FENJIE"), StringManager.GetString("SELL") };
-                    IGameUI<UIMessageBox>.Instance().ShowMessageBox(StringManager.GetString("PARTNER_CAPACITY_ENOUGH"), str1, CostPartnerCallBack, "", true);
+                    string[] buttonLabels = { StringManager.GetString("FENJIE"), StringManager.GetString("SELL") };
+                    IGameUI<UIMessageBox>.Instance().ShowMessageBox(StringManager.GetString("PARTNER_CAPACITY_ENOUGH"), buttonLabels, CostPartnerCallBack, "", true);
                     return;
                 }
                 else
@@ -576,8 +576,8 @@ class UIBuyItem : IGameUI<UIBuyItem>
                 {
                     costNum = 0;
                     UIBuyItem.Close();
-                    string[] str1 = { StringManager.GetString("SELL"), StringManager.GetString("CANCEL") };
-                    IGameUI<UIMessageBox>.Instance().ShowMessageBox(StringManager.GetString("EQUIP_CAPACITY_ENOUGH"), str1, CostEquipCallBack, "", true);
+                    string[] buttonLabels = { StringManager.GetString("SELL"), StringManager.GetString("CANCEL") };
+                    IGameUI<UIMessageBox>.Instance().ShowMessageBox(StringManager.GetString("EQUIP_CAPACITY_ENOUGH"), buttonLabels, CostEquipCallBack, "", true);
                     return;
                 }
                 else

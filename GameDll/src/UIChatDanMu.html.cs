@@ -556,8 +556,8 @@ internal class BagProcessFabao : IBagProcess
             SC_InvertoryItemDel msg = (SC_InvertoryItemDel)msg1;
             if (msg != null)
             {
-                RoleItem.FabaoItem item = RoleItem.GetPlayerFaBao(msg.itemuuid);
-                if (item == null)
+                RoleItem.FabaoItem fabaoItem = RoleItem.GetPlayerFaBao(msg.itemuuid);
+                if (fabaoItem == null)
                 {
                     // Elements are keyed by uuid, so the row data of an item already gone from the
                     // role can still be found.
@@ -592,9 +592,9 @@ internal class BagProcessFabao : IBagProcess
             SC_InventoryFabaoList msg = (SC_InventoryFabaoList)msg1;
             if (msg.operate == "updateone")
             {
-                InventoryFabao item1 = msg.items[0];
-                RoleItem.FabaoItem item = RoleItem.GetPlayerFaBao(item1.uuid);
-                if (item != null)
+                InventoryFabao changedFabao = msg.items[0];
+                RoleItem.FabaoItem fabaoItem = RoleItem.GetPlayerFaBao(changedFabao.uuid);
+                if (fabaoItem != null)
                 {
                     OnCreateIconList();
                 }
@@ -617,11 +617,11 @@ internal class BagProcessFabao : IBagProcess
                 }
                 else if (removedCount > 0)
                 {
-                    InventoryFabao item1 = msg.items[0];
-                    RoleItem.FabaoItem item = RoleItem.GetPlayerFaBao(item1.uuid);
-                    if (item == null)
+                    InventoryFabao changedFabao = msg.items[0];
+                    RoleItem.FabaoItem fabaoItem = RoleItem.GetPlayerFaBao(changedFabao.uuid);
+                    if (fabaoItem == null)
                     {
-                        ListElementData pEleData = (ListElementData)m_ListElement[item1.uuid];
+                        ListElementData pEleData = (ListElementData)m_ListElement[changedFabao.uuid];
                         if (pEleData != null)
                         {
                             int nElemIndex = pEleData.m_x;

@@ -36,13 +36,13 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 				{
 					UIRect uirect = new UIRect();
 					uirect.SetRect(uiimage.m_Rect);
-					UIChatDanMuSetColor.AnimationColorData item = new UIChatDanMuSetColor.AnimationColorData
+					UIChatDanMuSetColor.AnimationColorData markAnimData = new UIChatDanMuSetColor.AnimationColorData
 					{
 						m_image = uiimage,
 						m_rect = uirect,
 						m_vec = new Vector2(uiimage.m_fInitX, uiimage.m_fInitY)
 					};
-					this.m_ChatImageSize.Add(item);
+					this.m_ChatImageSize.Add(markAnimData);
 					// The uint key is widened to compare with the stored long colour id. Only the
 					// matching entry's selection mark is shown.
 					if (ConfigManager.m_UserData.m_danMuColorId == (long)((ulong)colorId))
@@ -71,13 +71,13 @@ internal class UIChatDanMuSetColor : IGameUI<UIChatDanMuSetColor>
 					uiimage2.Load(chatDanMuColorData.m_icon, false);
 					UIRect uirect2 = new UIRect();
 					uirect2.SetRect(uiimage2.m_Rect);
-					UIChatDanMuSetColor.AnimationColorData item2 = new UIChatDanMuSetColor.AnimationColorData
+					UIChatDanMuSetColor.AnimationColorData iconAnimData = new UIChatDanMuSetColor.AnimationColorData
 					{
 						m_image = uiimage2,
 						m_rect = uirect2,
 						m_vec = new Vector2(uiimage2.m_fInitX, uiimage2.m_fInitY)
 					};
-					this.m_ChatImageSize.Add(item2);
+					this.m_ChatImageSize.Add(iconAnimData);
 				}
 			}
 		}

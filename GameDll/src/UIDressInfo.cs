@@ -86,8 +86,8 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
     private void ShowListInfo()
     {
         UIList.Element element = this.m_infoList.AddLine(0, false, true, -1);
-        UIText uIText = (UIText)element.m_Collection.GetObject("txtdamadd", UIObject.UIObjectType.Text);
-        UIText uIText2 = (UIText)element.m_Collection.GetObject("txtdamdec", UIObject.UIObjectType.Text);
+        UIText damAddText = (UIText)element.m_Collection.GetObject("txtdamadd", UIObject.UIObjectType.Text);
+        UIText damDecText = (UIText)element.m_Collection.GetObject("txtdamdec", UIObject.UIObjectType.Text);
         string addValue = this.m_curDressData.m_addValue;
         string addValueText = addValue;
         // m_addValue is "key+value" pairs separated by '|'. For example, "damadd+0.05|atk+30"
@@ -146,13 +146,13 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
             }
             statLine += statText;
         }
-        uIText.SetText(statLine);
+        damAddText.SetText(statLine);
         UIList.Element element2 = this.m_infoList.AddLine(1, false, true, -1);
-        UIText uIText3 = (UIText)element2.m_Collection.GetObject("txtattc", UIObject.UIObjectType.Text);
-        UIText uIText4 = (UIText)element2.m_Collection.GetObject("txthp", UIObject.UIObjectType.Text);
-        UIText uIText5 = (UIText)element2.m_Collection.GetObject("txtphysdef", UIObject.UIObjectType.Text);
-        UIText uIText6 = (UIText)element2.m_Collection.GetObject("txtmgicdef", UIObject.UIObjectType.Text);
-        UIText uIText7 = (UIText)element2.m_Collection.GetObject("txtlevelcur", UIObject.UIObjectType.Text);
+        UIText attackText = (UIText)element2.m_Collection.GetObject("txtattc", UIObject.UIObjectType.Text);
+        UIText hpText = (UIText)element2.m_Collection.GetObject("txthp", UIObject.UIObjectType.Text);
+        UIText physDefText = (UIText)element2.m_Collection.GetObject("txtphysdef", UIObject.UIObjectType.Text);
+        UIText magicDefText = (UIText)element2.m_Collection.GetObject("txtmgicdef", UIObject.UIObjectType.Text);
+        UIText levelText = (UIText)element2.m_Collection.GetObject("txtlevelcur", UIObject.UIObjectType.Text);
         string qhAttr = this.m_curDressData.m_qhAttr;
         // m_qhAttr must have at least two '|' sections. The second holds four '-' separated
         // per-level gains: attack, hp, physical defense, magic defense.
@@ -161,23 +161,23 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
         RoleItem.ShizhuangItem shizhuangItem = this.GetShizhuangItem(this.m_curDressData);
         if (shizhuangItem.m_Config == null)
         {
-            uIText3.SetText("0");
-            uIText4.SetText("0");
-            uIText5.SetText("0");
-            uIText6.SetText("0");
+            attackText.SetText("0");
+            hpText.SetText("0");
+            physDefText.SetText("0");
+            magicDefText.SetText("0");
         }
         else
         {
             // A bonus is the per-level gain times (level - 1), so level 1 shows 0 and level 5 with
             // a gain of 12 shows 48. Because level is uint, the product is a long, so 0 cannot
             // wrap here.
-            uIText3.SetText((System.Convert.ToInt32(levelGains[0]) * (shizhuangItem.m_level - 1u)).ToString());
-            uIText4.SetText((System.Convert.ToInt32(levelGains[1]) * (shizhuangItem.m_level - 1u)).ToString());
-            uIText5.SetText((System.Convert.ToInt32(levelGains[2]) * (shizhuangItem.m_level - 1u)).ToString());
-            uIText6.SetText((System.Convert.ToInt32(levelGains[3]) * (shizhuangItem.m_level - 1u)).ToString());
+            attackText.SetText((System.Convert.ToInt32(levelGains[0]) * (shizhuangItem.m_level - 1u)).ToString());
+            hpText.SetText((System.Convert.ToInt32(levelGains[1]) * (shizhuangItem.m_level - 1u)).ToString());
+            physDefText.SetText((System.Convert.ToInt32(levelGains[2]) * (shizhuangItem.m_level - 1u)).ToString());
+            magicDefText.SetText((System.Convert.ToInt32(levelGains[3]) * (shizhuangItem.m_level - 1u)).ToString());
         }
         // The shown cap of 150 is fixed here and not read from config.
-        uIText7.SetText(shizhuangItem.m_level.ToString() + "/150");
+        levelText.SetText(shizhuangItem.m_level.ToString() + "/150");
         UIList.Element element3 = this.m_infoList.AddLine(2, false, true, -1);
         UIImage[] skillImages = new UIImage[3];
         for (int i = 0; i < skillImages.Length; i++)
@@ -221,12 +221,12 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
         skillTexts[1].SetText(skillDesc3.m_strDesc);
 
         UIList.Element element4 = this.m_infoList.AddLine(3, false, true, -1);
-        UIText uIText8 = (UIText)element4.m_Collection.GetObject("txt_info", UIObject.UIObjectType.Text);
+        UIText setNameText = (UIText)element4.m_Collection.GetObject("txt_info", UIObject.UIObjectType.Text);
         UIIcon uIIcon = (UIIcon)element4.m_Collection.GetObject("dressicon_left", UIObject.UIObjectType.Icon);
         UIIcon uIIcon2 = (UIIcon)element4.m_Collection.GetObject("dressicon_right", UIObject.UIObjectType.Icon);
-        UIText uIText9 = (UIText)element4.m_Collection.GetObject("dressname_left", UIObject.UIObjectType.Text);
-        UIText uIText10 = (UIText)element4.m_Collection.GetObject("dressname_right", UIObject.UIObjectType.Text);
-        UIText uIText11 = (UIText)element4.m_Collection.GetObject("pvpdesc", UIObject.UIObjectType.Text);
+        UIText leftNameText = (UIText)element4.m_Collection.GetObject("dressname_left", UIObject.UIObjectType.Text);
+        UIText rightNameText = (UIText)element4.m_Collection.GetObject("dressname_right", UIObject.UIObjectType.Text);
+        UIText pvpDescText = (UIText)element4.m_Collection.GetObject("pvpdesc", UIObject.UIObjectType.Text);
         DressZhuHe.DressZhuheConfig singleTaozhuangData = DressZhuHe.GetSingleTaozhuangData(this.m_curDressData.m_taozhuang);
         // The set partner outfit. When none is found, the current outfit is shown on both sides.
         FashionDress.DressConfig dressConfig = FashionDress.GetComDressData(this.m_curDressData.m_taozhuang, this.m_curDressData.m_name);
@@ -245,9 +245,9 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
             uIIcon.Load(this.m_curDressData.m_faceID1, this.m_curDressData.m_color);
             uIIcon2.Load(dressConfig.m_faceID1, this.m_curDressData.m_color);
         }
-        uIText9.SetText(this.m_curDressData.m_name);
-        uIText10.SetText(dressConfig.m_name);
-        uIText8.SetText(singleTaozhuangData.m_name);
+        leftNameText.SetText(this.m_curDressData.m_name);
+        rightNameText.SetText(dressConfig.m_name);
+        setNameText.SetText(singleTaozhuangData.m_name);
         string setDesc = "";
         // An m_addType outside 1 to 3 leaves the prefix empty.
         switch (singleTaozhuangData.m_addType)
@@ -299,10 +299,10 @@ internal class UIDressInfo : IGameUI<UIDressInfo>
             }
         }
         setDesc += setBonus;
-        uIText11.SetText(setDesc);
+        pvpDescText.SetText(setDesc);
         UIList.Element element5 = this.m_infoList.AddLine(4, false, true, -1);
-        UIText uIText12 = (UIText)element5.m_Collection.GetObject("txt_info0", UIObject.UIObjectType.Text);
-        uIText12.SetText(this.m_curDressData.m_desc);
+        UIText descText = (UIText)element5.m_Collection.GetObject("txt_info0", UIObject.UIObjectType.Text);
+        descText.SetText(this.m_curDressData.m_desc);
         this.m_infoList.AdjustSize();
     }
 

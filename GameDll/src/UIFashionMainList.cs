@@ -47,14 +47,14 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
         this.m_Num = FashionManager.m_FashionList.Count;
         this.m_b = new float[this.m_Num];
         this.m_c = new float[this.m_Num];
-        List<UIObject> list = new List<UIObject>();
+        List<UIObject> templateList = new List<UIObject>();
         // Objects whose name contains "fakelist_" are templates. Each card gets its own copy of
         // them, and the originals are hidden afterwards.
         for (int i = 0; i < this.m_uiPanel.m_ObjectCollection.m_ListObject.Count; i++)
         {
             if (this.m_uiPanel.m_ObjectCollection.m_ListObject[i].m_strName.Contains("fakelist_"))
             {
-                list.Add(this.m_uiPanel.m_ObjectCollection.m_ListObject[i]);
+                templateList.Add(this.m_uiPanel.m_ObjectCollection.m_ListObject[i]);
             }
         }
         this.m_sprite = (this.m_uiPanel.GetObject("eimage", UIObject.UIObjectType.Image) as UIImage);
@@ -67,82 +67,82 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
             NewFashionConfig.FashionBase otherSexData = NewFashionConfig.GetOtherSexData(FashionManager.m_FashionList[j].defineid);
             // Clones the eimage template once per card, and the clone keeps its index in m_myId.
             // The names "test"+j must stay unique, because GetFakeElement matches cards by name.
-            UIImage uIImage = this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Image, "test" + j, this.m_sprite.m_pOwner, this.m_sprite.m_fDepth) as UIImage;
-            uIImage.m_fInitX = this.m_sprite.m_fInitX;
-            uIImage.m_fInitY = this.m_sprite.m_fInitY;
-            uIImage.m_fWidth = this.m_sprite.m_fWidth;
-            uIImage.m_fHeight = this.m_sprite.m_fHeight;
-            uIImage.m_fDepth = this.m_sprite.m_fDepth;
-            uIImage.m_fAnimLength = this.m_sprite.m_fAnimLength;
-            uIImage.m_fAnimAccel = this.m_sprite.m_fAnimAccel;
-            uIImage.m_fAnimX = this.m_sprite.m_fAnimX;
-            uIImage.m_fAnimY = this.m_sprite.m_fAnimY;
-            uIImage.m_Rect.SetRect(this.m_sprite.m_Rect);
-            uIImage.CloneFrom(this.m_sprite);
-            uIImage.Initialize();
+            UIImage cardImage = this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Image, "test" + j, this.m_sprite.m_pOwner, this.m_sprite.m_fDepth) as UIImage;
+            cardImage.m_fInitX = this.m_sprite.m_fInitX;
+            cardImage.m_fInitY = this.m_sprite.m_fInitY;
+            cardImage.m_fWidth = this.m_sprite.m_fWidth;
+            cardImage.m_fHeight = this.m_sprite.m_fHeight;
+            cardImage.m_fDepth = this.m_sprite.m_fDepth;
+            cardImage.m_fAnimLength = this.m_sprite.m_fAnimLength;
+            cardImage.m_fAnimAccel = this.m_sprite.m_fAnimAccel;
+            cardImage.m_fAnimX = this.m_sprite.m_fAnimX;
+            cardImage.m_fAnimY = this.m_sprite.m_fAnimY;
+            cardImage.m_Rect.SetRect(this.m_sprite.m_Rect);
+            cardImage.CloneFrom(this.m_sprite);
+            cardImage.Initialize();
             if (RoleInfo.m_uSex == 0u)
             {
-                uIImage.Load("sz_shizhuangkuangnv", false);
+                cardImage.Load("sz_shizhuangkuangnv", false);
             }
             else
             {
-                uIImage.Load("sz_shizhuangkuangnan", false);
+                cardImage.Load("sz_shizhuangkuangnan", false);
             }
-            uIImage.m_myId = tidx;
+            cardImage.m_myId = tidx;
             Vector2 vector = default(Vector2);
             // Initial x uses the slot table and clamps extra cards to the last slot. BeginMove(0,
             // true) at the end then snaps them to their real slots.
             vector.x = this.m_BasePosX[Mathf.Min(j, this.m_BasePosX.Length - 1)];
             vector.y = this.GetY(vector.x);
-            uIImage.SetWorldPosition(vector.x, vector.y);
-            this.m_listSprite.Add(uIImage);
-            this.SetBasePos(uIImage);
+            cardImage.SetWorldPosition(vector.x, vector.y);
+            this.m_listSprite.Add(cardImage);
+            this.SetBasePos(cardImage);
             UIFashionMainList.BaseElement baseElement = new UIFashionMainList.BaseElement();
-            baseElement.m_baseImg = uIImage;
-            List<UIObject> list2 = new List<UIObject>();
-            for (int k = 0; k < list.Count; k++)
+            baseElement.m_baseImg = cardImage;
+            List<UIObject> cloneList = new List<UIObject>();
+            for (int k = 0; k < templateList.Count; k++)
             {
                 UIObject uIObject = null;
-                string strName = list[k].m_strName;
-                UIObject.UIObjectType eType = list[k].m_eType;
+                string strName = templateList[k].m_strName;
+                UIObject.UIObjectType eType = templateList[k].m_eType;
                 switch (eType)
                 {
                     case UIObject.UIObjectType.Image:
                         // Clone names append the template index k, so the names repeat across
                         // cards. Children are found through BaseElement, not by name.
-                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Image, strName + k, list[k].m_pOwner, 0.1f + this.m_baseDepth) as UIImage);
+                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Image, strName + k, templateList[k].m_pOwner, 0.1f + this.m_baseDepth) as UIImage);
                         break;
                     case UIObject.UIObjectType.Button:
-                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Button, strName + k, list[k].m_pOwner, 0f) as UIButton);
+                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Button, strName + k, templateList[k].m_pOwner, 0f) as UIButton);
                         break;
                     case UIObject.UIObjectType.Text:
-                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Text, strName + k, list[k].m_pOwner, 0.1f + this.m_baseDepth) as UIText);
+                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Text, strName + k, templateList[k].m_pOwner, 0.1f + this.m_baseDepth) as UIText);
                         break;
                     case UIObject.UIObjectType.Object3D:
-                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Object3D, strName + k, list[k].m_pOwner, 0f) as UIObject3D);
+                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Object3D, strName + k, templateList[k].m_pOwner, 0f) as UIObject3D);
                         break;
                     case UIObject.UIObjectType.Icon:
-                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Icon, strName + k, list[k].m_pOwner, 0.1f + this.m_baseDepth) as UIIcon);
+                        uIObject = (this.m_uiPanel.m_ObjectCollection.AddObject(UIObject.UIObjectType.Icon, strName + k, templateList[k].m_pOwner, 0.1f + this.m_baseDepth) as UIIcon);
                         break;
                 }
                 if (uIObject != null)
                 {
-                    uIObject.m_fInitX = list[k].m_fInitX;
-                    uIObject.m_fInitY = list[k].m_fInitY;
-                    uIObject.m_fWidth = list[k].m_fWidth;
-                    uIObject.m_fHeight = list[k].m_fHeight;
-                    uIObject.m_fDepth = list[k].m_fDepth;
-                    uIObject.m_fAnimLength = list[k].m_fAnimLength;
-                    uIObject.m_fAnimAccel = list[k].m_fAnimAccel;
-                    uIObject.m_fAnimX = list[k].m_fAnimX;
-                    uIObject.m_fAnimY = list[k].m_fAnimY;
-                    uIObject.m_Rect.SetRect(list[k].m_Rect);
-                    uIObject.CloneFrom(list[k]);
+                    uIObject.m_fInitX = templateList[k].m_fInitX;
+                    uIObject.m_fInitY = templateList[k].m_fInitY;
+                    uIObject.m_fWidth = templateList[k].m_fWidth;
+                    uIObject.m_fHeight = templateList[k].m_fHeight;
+                    uIObject.m_fDepth = templateList[k].m_fDepth;
+                    uIObject.m_fAnimLength = templateList[k].m_fAnimLength;
+                    uIObject.m_fAnimAccel = templateList[k].m_fAnimAccel;
+                    uIObject.m_fAnimX = templateList[k].m_fAnimX;
+                    uIObject.m_fAnimY = templateList[k].m_fAnimY;
+                    uIObject.m_Rect.SetRect(templateList[k].m_Rect);
+                    uIObject.CloneFrom(templateList[k]);
                     uIObject.Initialize();
-                    list2.Add(uIObject);
+                    cloneList.Add(uIObject);
                     this.SetBasePos(uIObject);
                     // Parent link used by AdjustPos to place this child relative to its card.
-                    uIObject.m_uFatherObj = uIImage;
+                    uIObject.m_uFatherObj = cardImage;
                     if (uIObject.m_uOppositeType != 0u)
                     {
                         this.SetOppositeDistance(uIObject, this.m_sprite);
@@ -206,12 +206,12 @@ internal class UIFashionMainList : IGameUI<UIFashionMainList>
                     }
                 }
             }
-            baseElement.m_baseObj = list2;
+            baseElement.m_baseObj = cloneList;
             this.m_baseElement.Add(baseElement);
         }
-        for (int l = 0; l < list.Count; l++)
+        for (int l = 0; l < templateList.Count; l++)
         {
-            list[l].SetVisible(false);
+            templateList[l].SetVisible(false);
         }
         // The template is emptied, hidden and released after cloning. From here on only the
         // per-card clones are used.

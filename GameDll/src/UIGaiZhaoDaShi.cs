@@ -22,7 +22,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
     /// </summary>
     private GaiZhao.GaiZhaoItem GetCurGaiZhaoData(FormationManager.PlayerFormationData posData, PageType type, bool bNext = false)
     {
-        GaiZhao.GaiZhaoItem item = null;
+        GaiZhao.GaiZhaoItem gaiZhaoItem = null;
         // Stays 0 when a required item is missing, so a slot with an empty weapon position, or
         // either artifact position empty, is looked up as level 0.
         uint minItemLevel = 0;
@@ -64,18 +64,18 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
         }
         else if ((type == PageType.fabaoQH) || (type == PageType.fabaoJL))
         {
-            string str2 = posData.GetPosData(FormationManager.FormationPosType.atkfabao);
-            string str3 = posData.GetPosData(FormationManager.FormationPosType.deffabao);
+            string atkFabaoUUID = posData.GetPosData(FormationManager.FormationPosType.atkfabao);
+            string defFabaoUUID = posData.GetPosData(FormationManager.FormationPosType.deffabao);
             // Both artifacts must be equipped. With only one equipped the minimum stays 0 instead
             // of taking the single item's level.
-            if ((str2 != "") && (str3 != ""))
+            if ((atkFabaoUUID != "") && (defFabaoUUID != ""))
             {
-                RoleItem.FabaoItem item2 = RoleItem.GetPlayerFaBao(str2);
-                RoleItem.FabaoItem item3 = RoleItem.GetPlayerFaBao(str3);
-                if ((item2 != null) && (item3 != null))
+                RoleItem.FabaoItem atkFabao = RoleItem.GetPlayerFaBao(atkFabaoUUID);
+                RoleItem.FabaoItem defFabao = RoleItem.GetPlayerFaBao(defFabaoUUID);
+                if ((atkFabao != null) && (defFabao != null))
                 {
-                    uint atkFabaoLevel = (type == PageType.fabaoQH) ? item2.m_uLevel : item2.m_uJLlevel;
-                    uint defFabaoLevel = (type == PageType.fabaoQH) ? item3.m_uLevel : item3.m_uJLlevel;
+                    uint atkFabaoLevel = (type == PageType.fabaoQH) ? atkFabao.m_uLevel : atkFabao.m_uJLlevel;
+                    uint defFabaoLevel = (type == PageType.fabaoQH) ? defFabao.m_uLevel : defFabao.m_uJLlevel;
                     minItemLevel = (defFabaoLevel < atkFabaoLevel) ? defFabaoLevel : atkFabaoLevel;
                 }
             }
@@ -95,13 +95,13 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
             }
             // The tier table is keyed by the enum name, so renaming a PageType member changes
             // which rows are found.
-            item = GaiZhao.GetNextGaiZhaoByItemLevel(type.ToString(), minItemLevel);
+            gaiZhaoItem = GaiZhao.GetNextGaiZhaoByItemLevel(type.ToString(), minItemLevel);
         }
         else
         {
-            item = GaiZhao.GetGaiZhaoByItemLevel(type.ToString(), minItemLevel);
+            gaiZhaoItem = GaiZhao.GetGaiZhaoByItemLevel(type.ToString(), minItemLevel);
         }
-        return item;
+        return gaiZhaoItem;
     }
 
     protected override void OnCreate()
@@ -276,7 +276,7 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
             // The current tier shows the bonus already gained, and the next tier supplies the
             // target level shown under each item.
             GaiZhao.GaiZhaoItem curGaiZhaoData = this.GetCurGaiZhaoData(posData, this.m_curSelType, false);
-            GaiZhao.GaiZhaoItem item2 = this.GetCurGaiZhaoData(posData, this.m_curSelType, true);
+            GaiZhao.GaiZhaoItem nextGaiZhaoData = this.GetCurGaiZhaoData(posData, this.m_curSelType, true);
             for (i = 0; i < 4; i++)
             {
                 UIManager.UICallBackDelegate delegate2 = null;
@@ -333,13 +333,13 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                             image2.m_pCallBack = icon.m_pCallBack;
                             nameText.SetText(GameCommon.GetQualityColor(equip.m_Config.m_strName, equip.m_Config.m_uQuality));
                             uint equipLevel = (this.m_curSelType == PageType.equipJL) ? equip.m_uJLlevel : equip.m_uLevel;
-                            if (item2 != null)
+                            if (nextGaiZhaoData != null)
                             {
                                 // Progress is the item's own level over the next tier's required
                                 // level. For example, 30 against 50 gives 0.6. This can go above 1
                                 // when a single item is ahead of the slot minimum.
-                                progress.SetValue((float) equipLevel / item2.m_uItemLevel);
-                                levelText.SetText(equipLevel + "/" + item2.m_uItemLevel);
+                                progress.SetValue((float) equipLevel / nextGaiZhaoData.m_uItemLevel);
+                                levelText.SetText(equipLevel + "/" + nextGaiZhaoData.m_uItemLevel);
                             }
                             else
                             {
@@ -365,10 +365,10 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                             image2.m_pCallBack = icon.m_pCallBack;
                             nameText.SetText(GameCommon.GetQualityColor(fabao.m_Config.m_strName, fabao.m_Config.m_uQuality));
                             uint fabaoLevel = (this.m_curSelType == PageType.fabaoJL) ? fabao.m_uJLlevel : fabao.m_uLevel;
-                            if (item2 != null)
+                            if (nextGaiZhaoData != null)
                             {
-                                progress.SetValue((float) fabaoLevel / item2.m_uItemLevel);
-                                levelText.SetText(fabaoLevel + "/" + item2.m_uItemLevel);
+                                progress.SetValue((float) fabaoLevel / nextGaiZhaoData.m_uItemLevel);
+                                levelText.SetText(fabaoLevel + "/" + nextGaiZhaoData.m_uItemLevel);
                             }
                             else
                             {
@@ -427,39 +427,39 @@ internal class UIGaiZhaoDaShi : IGameUI<UIGaiZhaoDaShi>
                 // call drops the trailing newline, so it needs at least one entry, which Split
                 // always yields.
                 string[] strArray = curGaiZhaoData.m_strValue.Split(new char[] { '|' });
-                string str3 = "";
+                string curAttrText = "";
                 for (i = 0; i < strArray.Length; i++)
                 {
-                    str3 = str3 + this.ChangeValue(strArray[i]) + "\n";
+                    curAttrText = curAttrText + this.ChangeValue(strArray[i]) + "\n";
                 }
                 text5 = (UIText) ele.m_Collection.GetObject("txt_cur_attr", UIObject.UIObjectType.Text);
-                text5.SetText(str3.Remove(str3.Length - 1));
+                text5.SetText(curAttrText.Remove(curAttrText.Length - 1));
             }
             else
             {
                 UIText zeroTipsText = (UIText) ele.m_Collection.GetObject("txt_zero_tips", UIObject.UIObjectType.Text);
-                // This branch assumes item2 is non-null whenever no tier has been reached. The
+                // This branch assumes nextGaiZhaoData is non-null whenever no tier has been reached. The
                 // message key is chosen by the numeric page type, 1 to 4.
-                zeroTipsText.SetText(string.Format(StringManager.GetString("GAIZHAO_NEED_CONDITION" + ((int) this.m_curSelType)), item2.m_uItemLevel, item2.m_uGaiZhaoLevel));
+                zeroTipsText.SetText(string.Format(StringManager.GetString("GAIZHAO_NEED_CONDITION" + ((int) this.m_curSelType)), nextGaiZhaoData.m_uItemLevel, nextGaiZhaoData.m_uGaiZhaoLevel));
                 text5 = (UIText) ele.m_Collection.GetObject("txt_cur_level", UIObject.UIObjectType.Text);
                 text5.SetText(string.Format(StringManager.GetString("LEVEL_JI"), 0));
                 text5 = (UIText) ele.m_Collection.GetObject("txt_cur_attr", UIObject.UIObjectType.Text);
                 text5.SetText("");
             }
-            if (item2 != null)
+            if (nextGaiZhaoData != null)
             {
                 UIText nextTipsText = (UIText) ele.m_Collection.GetObject("txt_next_tips", UIObject.UIObjectType.Text);
-                nextTipsText.SetText("[" + string.Format(StringManager.GetString("GAIZHAO_NEXT_CONDITION" + ((int) this.m_curSelType)), item2.m_uItemLevel, item2.m_uGaiZhaoLevel) + "]");
+                nextTipsText.SetText("[" + string.Format(StringManager.GetString("GAIZHAO_NEXT_CONDITION" + ((int) this.m_curSelType)), nextGaiZhaoData.m_uItemLevel, nextGaiZhaoData.m_uGaiZhaoLevel) + "]");
                 text5 = (UIText) ele.m_Collection.GetObject("txt_next_level", UIObject.UIObjectType.Text);
-                text5.SetText(string.Format(StringManager.GetString("LEVEL_JI"), item2.m_uGaiZhaoLevel));
-                string[] strArray2 = item2.m_strValue.Split(new char[] { '|' });
-                string str4 = "";
+                text5.SetText(string.Format(StringManager.GetString("LEVEL_JI"), nextGaiZhaoData.m_uGaiZhaoLevel));
+                string[] strArray2 = nextGaiZhaoData.m_strValue.Split(new char[] { '|' });
+                string nextAttrText = "";
                 for (i = 0; i < strArray2.Length; i++)
                 {
-                    str4 = str4 + this.ChangeValue(strArray2[i]) + "\n";
+                    nextAttrText = nextAttrText + this.ChangeValue(strArray2[i]) + "\n";
                 }
                 text5 = (UIText) ele.m_Collection.GetObject("txt_next_attr", UIObject.UIObjectType.Text);
-                text5.SetText(str4.Remove(str4.Length - 1));
+                text5.SetText(nextAttrText.Remove(nextAttrText.Length - 1));
             }
             else
             {

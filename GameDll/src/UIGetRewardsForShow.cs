@@ -73,29 +73,29 @@ class UIGetRewardsForShow : IGameUI<UIGetRewardsForShow>
             if (rewardItem != null) {
                 UIIcon uIIcon = (UIIcon)element.m_Collection.GetObject("icon_Award", UIObject.UIObjectType.Icon);
                 uIIcon.LoadItem(rewardItem, true);
-                UIImage uIImage = (UIImage)element.m_Collection.GetObject("uibag_suipian", UIObject.UIObjectType.Image);
-                if (uIImage != null) {
+                UIImage fragmentImage = (UIImage)element.m_Collection.GetObject("uibag_suipian", UIObject.UIObjectType.Image);
+                if (fragmentImage != null) {
                     ItemCommodity.Config commodity = ItemCommodity.GetCommodity(id);
                     if (commodity != null) {
                         if (commodity.m_ComPos.Contains("fabaosp")) {
-                            uIImage.Load("ronglian_suipian", false);
+                            fragmentImage.Load("ronglian_suipian", false);
                             // The fragment image is loaded for "fabaosp" commodities, but it stays
                             // hidden on every path.
-                            uIImage.SetVisible(false);
+                            fragmentImage.SetVisible(false);
                         }
                         else {
-                            uIImage.SetVisible(false);
+                            fragmentImage.SetVisible(false);
                         }
                     }
                     else {
-                        uIImage.SetVisible(false);
+                        fragmentImage.SetVisible(false);
                     }
                 }
-                UIText uIText = (UIText)element.m_Collection.GetObject("text_Award_Num", UIObject.UIObjectType.Text);
-                uIText.SetText("x" + GameCommon.changeShiWan(count));
-                UIText uIText2 = (UIText)element.m_Collection.GetObject("text_Award_Name", UIObject.UIObjectType.Text);
+                UIText countText = (UIText)element.m_Collection.GetObject("text_Award_Num", UIObject.UIObjectType.Text);
+                countText.SetText("x" + GameCommon.changeShiWan(count));
+                UIText nameText = (UIText)element.m_Collection.GetObject("text_Award_Name", UIObject.UIObjectType.Text);
                 string strContent = rewardItem.m_strName;
-                uIText2.SetText(GameCommon.GetQualityColor(rewardItem.m_uQuality) + strContent);
+                nameText.SetText(GameCommon.GetQualityColor(rewardItem.m_uQuality) + strContent);
             }
         }
         uIList.AdjustSize();

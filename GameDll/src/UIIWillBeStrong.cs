@@ -1213,21 +1213,21 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         List<RolePartner.PartnerItem> listHave = new List<RolePartner.PartnerItem>();              //拥有伙伴
         foreach (RolePartner.PartnerItem itemPartner in RolePartner.m_ListPartners)
         {
-            RolePartner.PartnerItem item2 = itemPartner;
-            if (item2.m_Config.m_strPos == "first")
+            RolePartner.PartnerItem curPartner = itemPartner;
+            if (curPartner.m_Config.m_strPos == "first")
             {
-                showPartnerData.Add(item2);//主角放在最前面
+                showPartnerData.Add(curPartner);//主角放在最前面
             }
-            else if (FormationManager.IfPartnerOnFormation(item2.uuid))
+            else if (FormationManager.IfPartnerOnFormation(curPartner.uuid))
             {
-                listOnFr.Add(item2);
+                listOnFr.Add(curPartner);
             }
-            else if (FormationManager.IfPartnerOnHelp(item2.uuid))
+            else if (FormationManager.IfPartnerOnHelp(curPartner.uuid))
             {
-                listOnHelp.Add(item2);
+                listOnHelp.Add(curPartner);
             }
             else
-                listHave.Add(item2);
+                listHave.Add(curPartner);
         }
         UIPartnerList.PartnerComparer cmp = new UIPartnerList.PartnerComparer();
         listOnFr.Sort(cmp);

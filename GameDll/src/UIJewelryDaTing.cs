@@ -63,35 +63,35 @@ internal class UIJewelryDaTing : IGameUI<UIJewelryDaTing> {
         this.m_listShiNv.Clear();
         UIList.Element uIElement = null;
         UIIcon uIIcon = null;
-        UIImage uIImage = null;
-        UIImage uIImage2 = null;
+        UIImage frameImage = null;
+        UIImage redDotImage = null;
         ArrayList arrayList = new ArrayList(JewelryStoreManage.m_JewelryShiNvData.Keys);
         if (arrayList.Count <= 0) {
             return;
         }
-        var enumerator = (arrayList).GetEnumerator();
-        while (enumerator.MoveNext()) {
-            uint shiNvId = (uint)enumerator.Current;
+        var keyEnumerator = (arrayList).GetEnumerator();
+        while (keyEnumerator.MoveNext()) {
+            uint shiNvId = (uint)keyEnumerator.Current;
             JewelryShiNvConfig jewelryShiNvConfig = (JewelryShiNvConfig)JewelryStoreManage.m_JewelryShiNvData[shiNvId];
             // A key with no config adds no line, which would shift the index pairing used by
             // SetSelectBag.
             if (jewelryShiNvConfig != null) {
                 uIElement = this.m_listShiNv.AddLine(0,  false, true, -1);
                 uIElement.m_UserData = shiNvId;
-                uIImage2 = (uIElement.m_Collection.GetObject("image_reddot", UIObject.UIObjectType.Image) as UIImage);
-                uIImage2.SetVisible(false);
+                redDotImage = (uIElement.m_Collection.GetObject("image_reddot", UIObject.UIObjectType.Image) as UIImage);
+                redDotImage.SetVisible(false);
                 uIIcon = (uIElement.m_Collection.GetObject("image_head", UIObject.UIObjectType.Icon) as UIIcon);
-                uIImage = (uIElement.m_Collection.GetObject("image_color", UIObject.UIObjectType.Image) as UIImage);
+                frameImage = (uIElement.m_Collection.GetObject("image_color", UIObject.UIObjectType.Image) as UIImage);
                 // Copied into a local so each click handler keeps its own id rather than sharing
                 // the loop variable.
                 uint temId = shiNvId;
-                uIImage.m_pCallBack = delegate {
+                frameImage.m_pCallBack = delegate {
                     this.OnButtonShiNvClick(temId);
                 };
                 // The base frame is loaded before the quality frame, so the quality frame
                 // overrides it.
-                uIImage.Load("zhenrong_headkuang0",  false);
-                uIImage.Load("zhenrong_headkuang" + jewelryShiNvConfig.m_Quality,  false);
+                frameImage.Load("zhenrong_headkuang0",  false);
+                frameImage.Load("zhenrong_headkuang" + jewelryShiNvConfig.m_Quality,  false);
                 uIIcon.Load(jewelryShiNvConfig.m_headIcon);
                 JewelryShiNvAllData jewelryShiNvSeverData = JewelryStoreManage.getJewelryShiNvSeverData(jewelryShiNvConfig.m_id);
                 // Companions without server data are shown greyed out but stay clickable.
@@ -184,9 +184,9 @@ internal class UIJewelryDaTing : IGameUI<UIJewelryDaTing> {
         }
         // Assumes list lines were added in key order, one per key, as ShowHeadAndModel does.
         int lineIdx = 0;
-        var enumerator = (arrayList).GetEnumerator();
-        while (enumerator.MoveNext()) {
-            uint shiNvId = (uint)enumerator.Current;
+        var keyEnumerator = (arrayList).GetEnumerator();
+        while (keyEnumerator.MoveNext()) {
+            uint shiNvId = (uint)keyEnumerator.Current;
             UIList.Element element = this.m_listShiNv.m_ListElement[lineIdx];
             element.m_Collection.GetObject("shinvstate", UIObject.UIObjectType.Image).SetVisible(shiNvId == id);
             element.SetScale((shiNvId == id) ? 1.1f : 1f);

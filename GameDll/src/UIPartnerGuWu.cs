@@ -223,44 +223,44 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
                 if (commodity != null) {
                     UIIcon uIIcon = (UIIcon)m_uiEquipPanel.GetObject("icon_item",UIObject.UIObjectType.Icon);
                     uIIcon.Load(commodity.m_strIcon,commodity.m_uQuality,commodity.m_Type);
-                    UIText uIText = (UIText)m_uiEquipPanel.GetObject("txt_item_name",UIObject.UIObjectType.Text);
-                    uIText.SetText(GameCommon.GetQualityColor(commodity.m_strName,commodity.m_uQuality));
-                    uIText = (UIText)m_uiEquipPanel.GetObject("txt_item_info",UIObject.UIObjectType.Text);
-                    uIText.SetText(commodity.m_strDesc);
-                    uIText = (UIText)m_uiEquipPanel.GetObject("txt_item_num",UIObject.UIObjectType.Text);
-                    uIText.SetText(StringManager.GetString("HAS_WORD") + ":" + GameCommon.changeWan(RoleItem.GetPlayerCommodityCount(commodity.m_uID)));
-                    UIText uIText2 = (UIText)m_uiEquipPanel.GetObject("txt_item_hp",UIObject.UIObjectType.Text);
-                    UIText uIText3 = (UIText)m_uiEquipPanel.GetObject("txt_item_atk",UIObject.UIObjectType.Text);
-                    UIText uIText4 = (UIText)m_uiEquipPanel.GetObject("txt_item_def",UIObject.UIObjectType.Text);
-                    UIText uIText5 = (UIText)m_uiEquipPanel.GetObject("txt_item_mdef",UIObject.UIObjectType.Text);
+                    UIText itemText = (UIText)m_uiEquipPanel.GetObject("txt_item_name",UIObject.UIObjectType.Text);
+                    itemText.SetText(GameCommon.GetQualityColor(commodity.m_strName,commodity.m_uQuality));
+                    itemText = (UIText)m_uiEquipPanel.GetObject("txt_item_info",UIObject.UIObjectType.Text);
+                    itemText.SetText(commodity.m_strDesc);
+                    itemText = (UIText)m_uiEquipPanel.GetObject("txt_item_num",UIObject.UIObjectType.Text);
+                    itemText.SetText(StringManager.GetString("HAS_WORD") + ":" + GameCommon.changeWan(RoleItem.GetPlayerCommodityCount(commodity.m_uID)));
+                    UIText hpText = (UIText)m_uiEquipPanel.GetObject("txt_item_hp",UIObject.UIObjectType.Text);
+                    UIText atkText = (UIText)m_uiEquipPanel.GetObject("txt_item_atk",UIObject.UIObjectType.Text);
+                    UIText defText = (UIText)m_uiEquipPanel.GetObject("txt_item_def",UIObject.UIObjectType.Text);
+                    UIText mdefText = (UIText)m_uiEquipPanel.GetObject("txt_item_mdef",UIObject.UIObjectType.Text);
                     // The attribute string holds exactly four dash-separated numbers: hp, attack,
                     // defence and magic defence. Any other shape leaves the stat texts untouched.
                     if (commodity.m_strAttr != "none") {
                         string[] attrs = commodity.m_strAttr.Split('-');
                         if (attrs.Length == 4) {
                             uint attrValue = Convert.ToUInt32(attrs[0]);
-                            uIText2.SetText("#ce9e6bb" + StringManager.GetString("CUR_HP") + ": #c00f02a+" + attrValue);
+                            hpText.SetText("#ce9e6bb" + StringManager.GetString("CUR_HP") + ": #c00f02a+" + attrValue);
                             attrValue = Convert.ToUInt32(attrs[1]);
-                            uIText3.SetText("#ce9e6bb" + StringManager.GetString("CUR_ATTC") + ": #c00f02a+" + attrValue);
+                            atkText.SetText("#ce9e6bb" + StringManager.GetString("CUR_ATTC") + ": #c00f02a+" + attrValue);
                             attrValue = Convert.ToUInt32(attrs[2]);
-                            uIText4.SetText("#ce9e6bb" + StringManager.GetString("CUR_PDEF") + ": #c00f02a+" + attrValue);
+                            defText.SetText("#ce9e6bb" + StringManager.GetString("CUR_PDEF") + ": #c00f02a+" + attrValue);
                             attrValue = Convert.ToUInt32(attrs[3]);
-                            uIText5.SetText("#ce9e6bb" + StringManager.GetString("CUR_MDEF") + ": #c00f02a+" + attrValue);
+                            mdefText.SetText("#ce9e6bb" + StringManager.GetString("CUR_MDEF") + ": #c00f02a+" + attrValue);
                         }
                     }
                 }
-                UIText uIText6 = (UIText)m_uiEquipPanel.GetObject("txt_ok",UIObject.UIObjectType.Text);
+                UIText okText = (UIText)m_uiEquipPanel.GetObject("txt_ok",UIObject.UIObjectType.Text);
                 if (m_eEquipType == EquipPanelType.E_EQUIP_INFO) {
-                    uIText6.SetText(StringManager.GetString("OK"));
+                    okText.SetText(StringManager.GetString("OK"));
                 }
                 else if (m_eEquipType == EquipPanelType.E_EQUIP_GET) {
-                    uIText6.SetText(StringManager.GetString("ITEMUSETYPE3"));
+                    okText.SetText(StringManager.GetString("ITEMUSETYPE3"));
                 }
                 else if (m_eEquipType == EquipPanelType.E_EQUIP_WAER) {
-                    uIText6.SetText(StringManager.GetString("ITEMUSETYPE4"));
+                    okText.SetText(StringManager.GetString("ITEMUSETYPE4"));
                 }
                 else if (m_eEquipType == EquipPanelType.E_EQUIP_COMPOSE) {
-                    uIText6.SetText(StringManager.GetString("ITEMUSETYPE2"));
+                    okText.SetText(StringManager.GetString("ITEMUSETYPE2"));
                 }
             }
         }
@@ -841,12 +841,12 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
         string empty = string.Empty;
         string empty2 = string.Empty;
         string empty3 = string.Empty;
-        List<string> list = new List<string>();
-        List<Vector2> list2 = new List<Vector2>();
-        List<UIManager.UICallBackDelegate> list3 = new List<UIManager.UICallBackDelegate>();
+        List<string> tipTexts = new List<string>();
+        List<Vector2> tipPositions = new List<Vector2>();
+        List<UIManager.UICallBackDelegate> tipCallbacks = new List<UIManager.UICallBackDelegate>();
         int nIndex = nType;
-        list2.Add(GameCommon.GetTextPos(m_txtAttr[nIndex]));
-        list3.Add(delegate {
+        tipPositions.Add(GameCommon.GetTextPos(m_txtAttr[nIndex]));
+        tipCallbacks.Add(delegate {
             AddChangeTips(nIndex);
         });
         switch (nIndex) {
@@ -869,9 +869,9 @@ internal class UIPartnerGuWu : IGameUI<UIPartnerGuWu> {
         if (diff != 0) {
             empty = ((diff <= 0) ? "#cff0000" : "#c66cd00");
             empty2 = ((diff <= 0) ? "" : "+");
-            list.Add(string.Format("{0}" + empty3 + "{1}" + diff,empty,empty2));
+            tipTexts.Add(string.Format("{0}" + empty3 + "{1}" + diff,empty,empty2));
         }
-        IGameUI<UIMessageList>.Instance(true).ShowList(list,list2,list3);
+        IGameUI<UIMessageList>.Instance(true).ShowList(tipTexts,tipPositions,tipCallbacks);
     }
     private void AddChangeTips(int nIndex) {
         ChangeTips changeTips = new ChangeTips();

@@ -390,30 +390,30 @@ class UIServiceWar2 : IGameUI<UIServiceWar2>
             uIObject3D.m_pCallBack = new UIManager.UICallBackDelegate(this.OnClickPlayer);
             uIObject3D.m_UserData = pInfo.playerId;
             uIObject3D.m_strSpecialAnimName = "jjc";
-            UIText uIText = (UIText)element.m_Collection.GetObject("txt_name_" + nIndex, UIObject.UIObjectType.Text);
-            UIText uIText2 = (UIText)element.m_Collection.GetObject("txt_rank_" + nIndex, UIObject.UIObjectType.Text);
-            UIText uIText3 = (UIText)element.m_Collection.GetObject("txt_atk_" + nIndex, UIObject.UIObjectType.Text);
-            UIText uIText4 = (UIText)element.m_Collection.GetObject("txt_service_" + nIndex, UIObject.UIObjectType.Text);
-            uIText.SetText(pInfo.name);
+            UIText nameText = (UIText)element.m_Collection.GetObject("txt_name_" + nIndex, UIObject.UIObjectType.Text);
+            UIText rankText = (UIText)element.m_Collection.GetObject("txt_rank_" + nIndex, UIObject.UIObjectType.Text);
+            UIText powerText = (UIText)element.m_Collection.GetObject("txt_atk_" + nIndex, UIObject.UIObjectType.Text);
+            UIText serverText = (UIText)element.m_Collection.GetObject("txt_service_" + nIndex, UIObject.UIObjectType.Text);
+            nameText.SetText(pInfo.name);
             // The player's own name gets a distinct colour. Everyone else uses 0xFFFFFFFF.
-            uIText.SetDefaultColor((pInfo.playerId != RoleInfo.m_strGuid) ? uint.MaxValue : 4281001510u);
-            uIText2.SetText(pInfo.rank.ToString());
-            uIText3.SetText(GameCommon.changeWan(pInfo.zdl, 100u));
-            uIText4.SetText(ServiceWarManager.GetServerName(pInfo.gsid, pInfo.servername));
-            UIImage uIImage = (UIImage)element.m_Collection.GetObject("item_bg_" + nIndex + "1", UIObject.UIObjectType.Image);
-            UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("item_bg_" + nIndex + "2", UIObject.UIObjectType.Image);
-            UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("item_bg_" + nIndex + "3", UIObject.UIObjectType.Image);
+            nameText.SetDefaultColor((pInfo.playerId != RoleInfo.m_strGuid) ? uint.MaxValue : 4281001510u);
+            rankText.SetText(pInfo.rank.ToString());
+            powerText.SetText(GameCommon.changeWan(pInfo.zdl, 100u));
+            serverText.SetText(ServiceWarManager.GetServerName(pInfo.gsid, pInfo.servername));
+            UIImage topBgImage = (UIImage)element.m_Collection.GetObject("item_bg_" + nIndex + "1", UIObject.UIObjectType.Image);
+            UIImage middleBgImage = (UIImage)element.m_Collection.GetObject("item_bg_" + nIndex + "2", UIObject.UIObjectType.Image);
+            UIImage bottomBgImage = (UIImage)element.m_Collection.GetObject("item_bg_" + nIndex + "3", UIObject.UIObjectType.Image);
             // The player's own background takes priority over the top-3 background when both
             // apply.
             if (pInfo.playerId == RoleInfo.m_strGuid) {
-                uIImage.Load("zjjc_wanjiadiban0", false);
-                uIImage2.Load("zjjc_wanjiadiban1", false);
-                uIImage3.Load("zjjc_wanjiadiban2", false);
+                topBgImage.Load("zjjc_wanjiadiban0", false);
+                middleBgImage.Load("zjjc_wanjiadiban1", false);
+                bottomBgImage.Load("zjjc_wanjiadiban2", false);
             }
             else if (pInfo.rank <= 3u) {
-                uIImage.Load("zjjc_kaoqiandiban", false);
-                uIImage2.Load("zjjc_kaoqiandibanzhong", false);
-                uIImage3.Load("zjjc_kaoqiandibanxia", false);
+                topBgImage.Load("zjjc_kaoqiandiban", false);
+                middleBgImage.Load("zjjc_kaoqiandibanzhong", false);
+                bottomBgImage.Load("zjjc_kaoqiandibanxia", false);
             }
         }
         else {

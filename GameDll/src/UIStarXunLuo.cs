@@ -89,7 +89,7 @@ internal class UIStarXunLuo : IGameUI<UIStarXunLuo>
 
         m_xunLuoInfo = xunLuoInfo;
 
-        string str = "";
+        string desc = "";
 
         m_title.SetText(StringManager.GetString("STAR_NAME_" + m_landInfo.m_landid.ToString()));
 
@@ -97,8 +97,8 @@ internal class UIStarXunLuo : IGameUI<UIStarXunLuo>
 
         m_chat.SetText(StringManager.GetString("STAR_ADDXUNLUO_6"));
 
-        str = string.Format(StringManager.GetString("STAR_ADDXUNLUO_7"), GameCommon.GetQualityColor(xunLuoInfo.m_Config.m_uQuality) + xunLuoInfo.m_Config.m_strName, GameCommon.GetQualityColor(xunLuoInfo.m_Config.m_uQuality) + xunLuoInfo.m_Config.m_strName);
-        m_des.SetText(str);
+        desc = string.Format(StringManager.GetString("STAR_ADDXUNLUO_7"), GameCommon.GetQualityColor(xunLuoInfo.m_Config.m_uQuality) + xunLuoInfo.m_Config.m_strName, GameCommon.GetQualityColor(xunLuoInfo.m_Config.m_uQuality) + xunLuoInfo.m_Config.m_strName);
+        m_des.SetText(desc);
 
         m_renWu.Load(xunLuoInfo.m_Config.m_uModelID, false, 0);
         m_renWu.m_pCallBack = reSelectWJ;
@@ -307,16 +307,16 @@ internal class UIStarXunLuo : IGameUI<UIStarXunLuo>
         // count to the first entry, e.g. 100 and then 50 of the same id shows one line of 150.
         List<Item.Config> rewardItemList = new List<Item.Config>();
 
-        string[] str1 = m_starExploitInfo.m_upLimit_awards.Split(';');
+        string[] upLimitAwards = m_starExploitInfo.m_upLimit_awards.Split(';');
 
-        for (int i = 0; i < str1.Length; i++)
+        for (int i = 0; i < upLimitAwards.Length; i++)
         {
-            string[] str2 = str1[i].Split('-');
-            if (str2.Length >= 3)
+            string[] upLimitParts = upLimitAwards[i].Split('-');
+            if (upLimitParts.Length >= 3)
             {
-                uint rewardType = Convert.ToUInt32(str2[0]);
-                uint rewardId = Convert.ToUInt32(str2[1]);
-                uint rewardCount = Convert.ToUInt32(str2[2]);
+                uint rewardType = Convert.ToUInt32(upLimitParts[0]);
+                uint rewardId = Convert.ToUInt32(upLimitParts[1]);
+                uint rewardCount = Convert.ToUInt32(upLimitParts[2]);
                 Item.Config rewardItem2 = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, rewardId);
                 if (rewardItem2 != null)
                 {
@@ -341,16 +341,16 @@ internal class UIStarXunLuo : IGameUI<UIStarXunLuo>
             }
         }
 
-        string[] str3 = m_starExploitInfo.m_wujiang_awards.Split(';');
+        string[] wujiangAwards = m_starExploitInfo.m_wujiang_awards.Split(';');
 
-        for (int i = 0; i < str3.Length; i++)
+        for (int i = 0; i < wujiangAwards.Length; i++)
         {
-            string[] str4 = str3[i].Split('-');
-            if (str4.Length >= 3)
+            string[] wujiangParts = wujiangAwards[i].Split('-');
+            if (wujiangParts.Length >= 3)
             {
-                uint rewardType = Convert.ToUInt32(str4[0]);
-                uint rewardId = Convert.ToUInt32(str4[1]);
-                uint rewardCount = Convert.ToUInt32(str4[2]);
+                uint rewardType = Convert.ToUInt32(wujiangParts[0]);
+                uint rewardId = Convert.ToUInt32(wujiangParts[1]);
+                uint rewardCount = Convert.ToUInt32(wujiangParts[2]);
                 Item.Config rewardItem2 = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, rewardId);
                 if (rewardItem2 != null)
                 {
@@ -373,16 +373,16 @@ internal class UIStarXunLuo : IGameUI<UIStarXunLuo>
             }
         }
 
-        string[] str5 = m_starExploitInfo.m_item_awards.Split(';');
+        string[] itemAwards = m_starExploitInfo.m_item_awards.Split(';');
 
-        for (int i = 0; i < str5.Length; i++)
+        for (int i = 0; i < itemAwards.Length; i++)
         {
-            string[] str6 = str5[i].Split('-');
-            if (str6.Length >= 3)
+            string[] itemParts = itemAwards[i].Split('-');
+            if (itemParts.Length >= 3)
             {
-                uint rewardType = Convert.ToUInt32(str6[0]);
-                uint rewardId = Convert.ToUInt32(str6[1]);
-                uint rewardCount = Convert.ToUInt32(str6[2]);
+                uint rewardType = Convert.ToUInt32(itemParts[0]);
+                uint rewardId = Convert.ToUInt32(itemParts[1]);
+                uint rewardCount = Convert.ToUInt32(itemParts[2]);
                 Item.Config rewardItem2 = RewardManager.GetRewardItem((RewardManager.ERewardType)rewardType, rewardId);
                 // Only the first four entries of the item awards (i below 4) are counted; later
                 // entries are dropped even when valid.

@@ -463,8 +463,8 @@ internal class UITexture
 			}
 			if (m_bFontTexture)
 			{
-				UIText uIText = (UIText)uIBuildingRenderRect.m_pObject;
-				float shadowOffset = uIText.m_fShadow;
+				UIText textObject = (UIText)uIBuildingRenderRect.m_pObject;
+				float shadowOffset = textObject.m_fShadow;
 				float z = uIBuildingRenderRect.m_pObject.m_fDepth;
 				if (isFlipped)
 				{
@@ -494,41 +494,41 @@ internal class UITexture
 					AddVertex(uIBuildingRenderRect.m_pObject.m_Matrix, right, bottom, z, uRight, vBottom);
 					AddIndex();
 				}
-				if (uIText.m_nRotate != 0)
+				if (textObject.m_nRotate != 0)
 				{
 					// The last eight UVs are the shadow quad and the text quad; rotation 1 and 2
 					// shift the UVs of both quads a quarter turn in opposite directions, so the
 					// two stay aligned.
 					int vertexCount = m_ListVertex.Count;
-					Vector2 vector = m_ListUV[vertexCount - 8];
-					Vector2 vector2 = m_ListUV[vertexCount - 7];
-					Vector2 vector3 = m_ListUV[vertexCount - 6];
-					Vector2 vector4 = m_ListUV[vertexCount - 5];
-					Vector2 vector5 = m_ListUV[vertexCount - 4];
-					Vector2 vector6 = m_ListUV[vertexCount - 3];
-					Vector2 vector7 = m_ListUV[vertexCount - 2];
-					Vector2 vector8 = m_ListUV[vertexCount - 1];
-					if (uIText.m_nRotate == 1)
+					Vector2 shadowUv0 = m_ListUV[vertexCount - 8];
+					Vector2 shadowUv1 = m_ListUV[vertexCount - 7];
+					Vector2 shadowUv2 = m_ListUV[vertexCount - 6];
+					Vector2 shadowUv3 = m_ListUV[vertexCount - 5];
+					Vector2 textUv0 = m_ListUV[vertexCount - 4];
+					Vector2 textUv1 = m_ListUV[vertexCount - 3];
+					Vector2 textUv2 = m_ListUV[vertexCount - 2];
+					Vector2 textUv3 = m_ListUV[vertexCount - 1];
+					if (textObject.m_nRotate == 1)
 					{
-						m_ListUV[vertexCount - 8] = vector3;
-						m_ListUV[vertexCount - 7] = vector;
-						m_ListUV[vertexCount - 6] = vector4;
-						m_ListUV[vertexCount - 5] = vector2;
-						m_ListUV[vertexCount - 4] = vector7;
-						m_ListUV[vertexCount - 3] = vector5;
-						m_ListUV[vertexCount - 2] = vector8;
-						m_ListUV[vertexCount - 1] = vector6;
+						m_ListUV[vertexCount - 8] = shadowUv2;
+						m_ListUV[vertexCount - 7] = shadowUv0;
+						m_ListUV[vertexCount - 6] = shadowUv3;
+						m_ListUV[vertexCount - 5] = shadowUv1;
+						m_ListUV[vertexCount - 4] = textUv2;
+						m_ListUV[vertexCount - 3] = textUv0;
+						m_ListUV[vertexCount - 2] = textUv3;
+						m_ListUV[vertexCount - 1] = textUv1;
 					}
-					else if (uIText.m_nRotate == 2)
+					else if (textObject.m_nRotate == 2)
 					{
-						m_ListUV[vertexCount - 8] = vector2;
-						m_ListUV[vertexCount - 7] = vector4;
-						m_ListUV[vertexCount - 6] = vector;
-						m_ListUV[vertexCount - 5] = vector3;
-						m_ListUV[vertexCount - 4] = vector6;
-						m_ListUV[vertexCount - 3] = vector8;
-						m_ListUV[vertexCount - 2] = vector5;
-						m_ListUV[vertexCount - 1] = vector7;
+						m_ListUV[vertexCount - 8] = shadowUv1;
+						m_ListUV[vertexCount - 7] = shadowUv3;
+						m_ListUV[vertexCount - 6] = shadowUv0;
+						m_ListUV[vertexCount - 5] = shadowUv2;
+						m_ListUV[vertexCount - 4] = textUv1;
+						m_ListUV[vertexCount - 3] = textUv3;
+						m_ListUV[vertexCount - 2] = textUv0;
+						m_ListUV[vertexCount - 1] = textUv2;
 					}
 				}
 				// Shadow keeps the text's alpha but is drawn in black, and the colours are added

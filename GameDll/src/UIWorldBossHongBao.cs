@@ -46,8 +46,8 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 			// Each digit list starts with a single 0 so the first real count can roll from it.
 			m_listNum[i].m_bRollEnable = false;
 			UIList.Element element = m_listNum[i].AddLine();
-			UIImage uIImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
-			uIImage.Load("hongbao_shuzi0", false);
+			UIImage digitImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
+			digitImage.Load("hongbao_shuzi0", false);
 			m_listNum[i].AdjustSize();
 			m_listNum[i].m_Scroll.SetSlider(element.m_fSize, 0f);
 		}
@@ -173,7 +173,7 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 		for (int i = 0; i < AnimalsKuaFuBossManage.m_listHBLog.Count; i++)
 		{
 			UIList.Element element = m_listLog.AddLine();
-			UIText uIText = (UIText)element.m_Collection.GetObject("txt_log", UIObject.UIObjectType.Text);
+			UIText logText = (UIText)element.m_Collection.GetObject("txt_log", UIObject.UIObjectType.Text);
 			RPLogInfo rPLogInfo = AnimalsKuaFuBossManage.m_listHBLog[i];
 			string rewardText = "";
 			int j = 0;
@@ -188,9 +188,9 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 				}
 			}
 			string txt = string.Format(StringManager.GetString("WORLD_HONG_BAO_LOG"), GameCommon.GetQualityColor(rPLogInfo.playername, rPLogInfo.color), rewardText);
-			uIText.SetText(txt);
-			uIText.m_pParseCallBack = TextRenderCallBack;
-			uIText.m_UserData = element;
+			logText.SetText(txt);
+			logText.m_pParseCallBack = TextRenderCallBack;
+			logText.m_UserData = element;
 		}
 	}
 
@@ -232,11 +232,11 @@ internal class UIWorldBossHongBao : IGameUI<UIWorldBossHongBao>
 				{
 					m_listNum[i].Clear();
 					UIList.Element element = m_listNum[i].AddLine();
-					UIImage uIImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
-					uIImage.Load("hongbao_shuzi" + oldDigits[i], false);
+					UIImage digitImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
+					digitImage.Load("hongbao_shuzi" + oldDigits[i], false);
 					element = m_listNum[i].AddLine();
-					uIImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
-					uIImage.Load("hongbao_shuzi" + newDigits[i], false);
+					digitImage = (UIImage)element.m_Collection.GetObject("img_num", UIObject.UIObjectType.Image);
+					digitImage.Load("hongbao_shuzi" + newDigits[i], false);
 					m_listNum[i].AdjustSize();
 					m_listNum[i].m_Scroll.SetSlider(element.m_fSize, fStepTime);
 				}

@@ -159,7 +159,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	internal void dealTaskInfo(XSTaskInfo taskInfo)
 	{
-		UIText uIText = (UIText)m_uiPanel.GetObject("text_xuanshangRW_Info", UIObject.UIObjectType.Text);
+		UIText descText = (UIText)m_uiPanel.GetObject("text_xuanshangRW_Info", UIObject.UIObjectType.Text);
 		int leftSeconds = 0;
 		for (int i = 0; i < MissionManager.m_XuanShangData.tasklist.Count; i++)
 		{
@@ -178,7 +178,7 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				leftSeconds = (int)MissionManager.m_listXuanShangConfig[j].m_sec;
 				baseRate = MissionManager.m_listXuanShangConfig[j].m_baserate;
-				uIText.SetText(MissionManager.m_listXuanShangConfig[j].m_des);
+				descText.SetText(MissionManager.m_listXuanShangConfig[j].m_des);
 				break;
 			}
 		}
@@ -307,53 +307,53 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			// Everything in the row is hidden first, so unused cells in a partial last row stay
 			// blank.
 			setChoseVisible(element, false);
-			UIIcon uIIcon = (UIIcon)element.m_Collection.GetObject("image_Partner_1", UIObject.UIObjectType.Icon);
-			UIIcon uIIcon2 = (UIIcon)element.m_Collection.GetObject("image_Partner_2", UIObject.UIObjectType.Icon);
-			UIIcon uIIcon3 = (UIIcon)element.m_Collection.GetObject("image_Partner_3", UIObject.UIObjectType.Icon);
-			UIText uIText = (UIText)element.m_Collection.GetObject("text_PartnerJB_1", UIObject.UIObjectType.Text);
-			UIText uIText2 = (UIText)element.m_Collection.GetObject("text_PartnerJB_2", UIObject.UIObjectType.Text);
-			UIText uIText3 = (UIText)element.m_Collection.GetObject("text_PartnerJB_3", UIObject.UIObjectType.Text);
-			UIImage uIImage = (UIImage)element.m_Collection.GetObject("image_PartnerJB_1", UIObject.UIObjectType.Image);
-			UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("image_PartnerJB_2", UIObject.UIObjectType.Image);
-			UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("image_PartnerJB_3", UIObject.UIObjectType.Image);
-			uIImage.SetVisible(false);
-			uIImage2.SetVisible(false);
-			uIImage3.SetVisible(false);
+			UIIcon partnerIcon1 = (UIIcon)element.m_Collection.GetObject("image_Partner_1", UIObject.UIObjectType.Icon);
+			UIIcon partnerIcon2 = (UIIcon)element.m_Collection.GetObject("image_Partner_2", UIObject.UIObjectType.Icon);
+			UIIcon partnerIcon3 = (UIIcon)element.m_Collection.GetObject("image_Partner_3", UIObject.UIObjectType.Icon);
+			UIText bondText1 = (UIText)element.m_Collection.GetObject("text_PartnerJB_1", UIObject.UIObjectType.Text);
+			UIText bondText2 = (UIText)element.m_Collection.GetObject("text_PartnerJB_2", UIObject.UIObjectType.Text);
+			UIText bondText3 = (UIText)element.m_Collection.GetObject("text_PartnerJB_3", UIObject.UIObjectType.Text);
+			UIImage bondImage1 = (UIImage)element.m_Collection.GetObject("image_PartnerJB_1", UIObject.UIObjectType.Image);
+			UIImage bondImage2 = (UIImage)element.m_Collection.GetObject("image_PartnerJB_2", UIObject.UIObjectType.Image);
+			UIImage bondImage3 = (UIImage)element.m_Collection.GetObject("image_PartnerJB_3", UIObject.UIObjectType.Image);
+			bondImage1.SetVisible(false);
+			bondImage2.SetVisible(false);
+			bondImage3.SetVisible(false);
 			UIImage image_ChoseBg_ = (UIImage)element.m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
 			UIImage image_ChoseBg_2 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
 			UIImage image_ChoseBg_3 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
-			UIImage uIImage4 = (UIImage)element.m_Collection.GetObject("image_Bg_1", UIObject.UIObjectType.Image);
-			UIImage uIImage5 = (UIImage)element.m_Collection.GetObject("image_Bg_2", UIObject.UIObjectType.Image);
-			UIImage uIImage6 = (UIImage)element.m_Collection.GetObject("image_Bg_3", UIObject.UIObjectType.Image);
+			UIImage bgImage1 = (UIImage)element.m_Collection.GetObject("image_Bg_1", UIObject.UIObjectType.Image);
+			UIImage bgImage2 = (UIImage)element.m_Collection.GetObject("image_Bg_2", UIObject.UIObjectType.Image);
+			UIImage bgImage3 = (UIImage)element.m_Collection.GetObject("image_Bg_3", UIObject.UIObjectType.Image);
 			UIImage image_ChoseGou_ = (UIImage)element.m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
 			UIImage image_ChoseGou_2 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
 			UIImage image_ChoseGou_3 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
-			UIText uIText4 = (UIText)element.m_Collection.GetObject("text_PartnerName_1", UIObject.UIObjectType.Text);
-			UIText uIText5 = (UIText)element.m_Collection.GetObject("text_PartnerName_2", UIObject.UIObjectType.Text);
-			UIText uIText6 = (UIText)element.m_Collection.GetObject("text_PartnerName_3", UIObject.UIObjectType.Text);
-			uIIcon.LoadItem(m_ListShowPartners[row * 3].m_Config);
-			uIIcon.SetVisible(true);
-			uIImage4.SetVisible(true);
-			uIText4.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3].m_Config.m_uQuality) + m_ListShowPartners[row * 3].m_Config.m_strName);
-			uIText4.SetVisible(true);
+			UIText nameText1 = (UIText)element.m_Collection.GetObject("text_PartnerName_1", UIObject.UIObjectType.Text);
+			UIText nameText2 = (UIText)element.m_Collection.GetObject("text_PartnerName_2", UIObject.UIObjectType.Text);
+			UIText nameText3 = (UIText)element.m_Collection.GetObject("text_PartnerName_3", UIObject.UIObjectType.Text);
+			partnerIcon1.LoadItem(m_ListShowPartners[row * 3].m_Config);
+			partnerIcon1.SetVisible(true);
+			bgImage1.SetVisible(true);
+			nameText1.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3].m_Config.m_uQuality) + m_ListShowPartners[row * 3].m_Config.m_strName);
+			nameText1.SetVisible(true);
 			int count = RolePartner.GetPartnerAllJiBan(partnerItem2).Count;
-			uIText.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), count));
+			bondText1.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), count));
 			// The bond badge and text are shown only when the companion has at least one bond.
 			if (count == 0)
 			{
-				uIImage.SetVisible(false);
-				uIText.SetVisible(false);
+				bondImage1.SetVisible(false);
+				bondText1.SetVisible(false);
 			}
 			else
 			{
-				uIImage.SetVisible(true);
-				uIText.SetVisible(true);
+				bondImage1.SetVisible(true);
+				bondText1.SetVisible(true);
 			}
 			// Per-row copies are taken so that each click callback keeps its own element and
 			// companion rather than the loop variables.
 			UIList.Element elementTmp = element;
 			RolePartner.PartnerItem partnerItem1 = m_ListShowPartners[row * 3];
-			uIIcon.m_pCallBack = delegate
+			partnerIcon1.m_pCallBack = delegate
 			{
 				partnerOnTask(elementTmp, partnerItem1, 1);
 			};
@@ -363,24 +363,24 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				continue;
 			}
-			uIIcon2.LoadItem(m_ListShowPartners[row * 3 + 1].m_Config);
-			uIIcon2.SetVisible(true);
-			uIImage5.SetVisible(true);
-			uIText5.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3 + 1].m_Config.m_uQuality) + m_ListShowPartners[row * 3 + 1].m_Config.m_strName);
-			uIText5.SetVisible(true);
-			uIText2.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 1]).Count));
+			partnerIcon2.LoadItem(m_ListShowPartners[row * 3 + 1].m_Config);
+			partnerIcon2.SetVisible(true);
+			bgImage2.SetVisible(true);
+			nameText2.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3 + 1].m_Config.m_uQuality) + m_ListShowPartners[row * 3 + 1].m_Config.m_strName);
+			nameText2.SetVisible(true);
+			bondText2.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 1]).Count));
 			if (RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 1]).Count == 0)
 			{
-				uIImage2.SetVisible(false);
-				uIText2.SetVisible(false);
+				bondImage2.SetVisible(false);
+				bondText2.SetVisible(false);
 			}
 			else
 			{
-				uIImage2.SetVisible(true);
-				uIText2.SetVisible(true);
+				bondImage2.SetVisible(true);
+				bondText2.SetVisible(true);
 			}
 			RolePartner.PartnerItem partnerItem3 = m_ListShowPartners[row * 3 + 1];
-			uIIcon2.m_pCallBack = delegate
+			partnerIcon2.m_pCallBack = delegate
 			{
 				partnerOnTask(elementTmp, partnerItem3, 2);
 			};
@@ -388,24 +388,24 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 			{
 				continue;
 			}
-			uIIcon3.LoadItem(m_ListShowPartners[row * 3 + 2].m_Config);
-			uIIcon3.SetVisible(true);
-			uIImage6.SetVisible(true);
-			uIText6.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3 + 2].m_Config.m_uQuality) + m_ListShowPartners[row * 3 + 2].m_Config.m_strName);
-			uIText6.SetVisible(true);
-			uIText3.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 2]).Count));
+			partnerIcon3.LoadItem(m_ListShowPartners[row * 3 + 2].m_Config);
+			partnerIcon3.SetVisible(true);
+			bgImage3.SetVisible(true);
+			nameText3.SetText(GameCommon.GetQualityColor(m_ListShowPartners[row * 3 + 2].m_Config.m_uQuality) + m_ListShowPartners[row * 3 + 2].m_Config.m_strName);
+			nameText3.SetVisible(true);
+			bondText3.SetText(string.Format(StringManager.GetString("XuanShangRW_1"), RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 2]).Count));
 			if (RolePartner.GetPartnerAllJiBan(m_ListShowPartners[row * 3 + 2]).Count == 0)
 			{
-				uIImage3.SetVisible(false);
-				uIText3.SetVisible(false);
+				bondImage3.SetVisible(false);
+				bondText3.SetVisible(false);
 			}
 			else
 			{
-				uIImage3.SetVisible(true);
-				uIText3.SetVisible(true);
+				bondImage3.SetVisible(true);
+				bondText3.SetVisible(true);
 			}
 			RolePartner.PartnerItem partnerItem4 = m_ListShowPartners[row * 3 + 2];
-			uIIcon3.m_pCallBack = delegate
+			partnerIcon3.m_pCallBack = delegate
 			{
 				partnerOnTask(elementTmp, partnerItem4, 3);
 			};
@@ -419,42 +419,42 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 	/// </summary>
 	internal void setChoseVisible(UIList.Element element, bool visibleBool)
 	{
-		UIIcon uIIcon = (UIIcon)element.m_Collection.GetObject("image_Partner_1", UIObject.UIObjectType.Icon);
-		UIIcon uIIcon2 = (UIIcon)element.m_Collection.GetObject("image_Partner_2", UIObject.UIObjectType.Icon);
-		UIIcon uIIcon3 = (UIIcon)element.m_Collection.GetObject("image_Partner_3", UIObject.UIObjectType.Icon);
-		UIImage uIImage = (UIImage)element.m_Collection.GetObject("image_Bg_1", UIObject.UIObjectType.Image);
-		UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("image_Bg_2", UIObject.UIObjectType.Image);
-		UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("image_Bg_3", UIObject.UIObjectType.Image);
-		uIIcon.SetVisible(false);
-		uIIcon2.SetVisible(false);
-		uIIcon3.SetVisible(false);
-		uIImage.SetVisible(false);
-		uIImage2.SetVisible(false);
-		uIImage3.SetVisible(false);
-		UIText uIText = (UIText)element.m_Collection.GetObject("text_PartnerJB_1", UIObject.UIObjectType.Text);
-		UIText uIText2 = (UIText)element.m_Collection.GetObject("text_PartnerJB_2", UIObject.UIObjectType.Text);
-		UIText uIText3 = (UIText)element.m_Collection.GetObject("text_PartnerJB_3", UIObject.UIObjectType.Text);
-		uIText.SetVisible(false);
-		uIText2.SetVisible(false);
-		uIText3.SetVisible(false);
-		UIImage uIImage4 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
-		UIImage uIImage5 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
-		UIImage uIImage6 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
-		uIImage4.SetVisible(false);
-		uIImage5.SetVisible(false);
-		uIImage6.SetVisible(false);
-		UIImage uIImage7 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
-		UIImage uIImage8 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
-		UIImage uIImage9 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
-		uIImage7.SetVisible(false);
-		uIImage8.SetVisible(false);
-		uIImage9.SetVisible(false);
-		UIText uIText4 = (UIText)element.m_Collection.GetObject("text_PartnerName_1", UIObject.UIObjectType.Text);
-		UIText uIText5 = (UIText)element.m_Collection.GetObject("text_PartnerName_2", UIObject.UIObjectType.Text);
-		UIText uIText6 = (UIText)element.m_Collection.GetObject("text_PartnerName_3", UIObject.UIObjectType.Text);
-		uIText4.SetVisible(false);
-		uIText5.SetVisible(false);
-		uIText6.SetVisible(false);
+		UIIcon partnerIcon1 = (UIIcon)element.m_Collection.GetObject("image_Partner_1", UIObject.UIObjectType.Icon);
+		UIIcon partnerIcon2 = (UIIcon)element.m_Collection.GetObject("image_Partner_2", UIObject.UIObjectType.Icon);
+		UIIcon partnerIcon3 = (UIIcon)element.m_Collection.GetObject("image_Partner_3", UIObject.UIObjectType.Icon);
+		UIImage bgImage1 = (UIImage)element.m_Collection.GetObject("image_Bg_1", UIObject.UIObjectType.Image);
+		UIImage bgImage2 = (UIImage)element.m_Collection.GetObject("image_Bg_2", UIObject.UIObjectType.Image);
+		UIImage bgImage3 = (UIImage)element.m_Collection.GetObject("image_Bg_3", UIObject.UIObjectType.Image);
+		partnerIcon1.SetVisible(false);
+		partnerIcon2.SetVisible(false);
+		partnerIcon3.SetVisible(false);
+		bgImage1.SetVisible(false);
+		bgImage2.SetVisible(false);
+		bgImage3.SetVisible(false);
+		UIText bondText1 = (UIText)element.m_Collection.GetObject("text_PartnerJB_1", UIObject.UIObjectType.Text);
+		UIText bondText2 = (UIText)element.m_Collection.GetObject("text_PartnerJB_2", UIObject.UIObjectType.Text);
+		UIText bondText3 = (UIText)element.m_Collection.GetObject("text_PartnerJB_3", UIObject.UIObjectType.Text);
+		bondText1.SetVisible(false);
+		bondText2.SetVisible(false);
+		bondText3.SetVisible(false);
+		UIImage choseBgImage1 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
+		UIImage choseBgImage2 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
+		UIImage choseBgImage3 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
+		choseBgImage1.SetVisible(false);
+		choseBgImage2.SetVisible(false);
+		choseBgImage3.SetVisible(false);
+		UIImage choseMarkImage1 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
+		UIImage choseMarkImage2 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
+		UIImage choseMarkImage3 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
+		choseMarkImage1.SetVisible(false);
+		choseMarkImage2.SetVisible(false);
+		choseMarkImage3.SetVisible(false);
+		UIText nameText1 = (UIText)element.m_Collection.GetObject("text_PartnerName_1", UIObject.UIObjectType.Text);
+		UIText nameText2 = (UIText)element.m_Collection.GetObject("text_PartnerName_2", UIObject.UIObjectType.Text);
+		UIText nameText3 = (UIText)element.m_Collection.GetObject("text_PartnerName_3", UIObject.UIObjectType.Text);
+		nameText1.SetVisible(false);
+		nameText2.SetVisible(false);
+		nameText3.SetVisible(false);
 	}
 
 	/// <summary>
@@ -507,24 +507,24 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 		}
 		if (index == 1)
 		{
-			UIImage uIImage = (UIImage)element.m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
-			UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
-			uIImage.SetVisible(markVisible);
-			uIImage2.SetVisible(markVisible);
+			UIImage choseBgImage1 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
+			UIImage choseMarkImage1 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
+			choseBgImage1.SetVisible(markVisible);
+			choseMarkImage1.SetVisible(markVisible);
 		}
 		else if (index == 2)
 		{
-			UIImage uIImage3 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
-			UIImage uIImage4 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
-			uIImage3.SetVisible(markVisible);
-			uIImage4.SetVisible(markVisible);
+			UIImage choseBgImage2 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
+			UIImage choseMarkImage2 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
+			choseBgImage2.SetVisible(markVisible);
+			choseMarkImage2.SetVisible(markVisible);
 		}
 		else if (index == 3)
 		{
-			UIImage uIImage5 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
-			UIImage uIImage6 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
-			uIImage5.SetVisible(markVisible);
-			uIImage6.SetVisible(markVisible);
+			UIImage choseBgImage3 = (UIImage)element.m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
+			UIImage choseMarkImage3 = (UIImage)element.m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
+			choseBgImage3.SetVisible(markVisible);
+			choseMarkImage3.SetVisible(markVisible);
 		}
 	}
 
@@ -660,24 +660,24 @@ internal class uiXuanShangRWDeal : IGameUI<uiXuanShangRWDeal>
 				{
 					if (column == 1)
 					{
-						UIImage uIImage = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
-						UIImage uIImage2 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
-						uIImage.SetVisible(false);
-						uIImage2.SetVisible(false);
+						UIImage choseBgImage1 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_1", UIObject.UIObjectType.Image);
+						UIImage choseMarkImage1 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_1", UIObject.UIObjectType.Image);
+						choseBgImage1.SetVisible(false);
+						choseMarkImage1.SetVisible(false);
 					}
 					else if (column == 2)
 					{
-						UIImage uIImage3 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
-						UIImage uIImage4 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
-						uIImage3.SetVisible(false);
-						uIImage4.SetVisible(false);
+						UIImage choseBgImage2 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_2", UIObject.UIObjectType.Image);
+						UIImage choseMarkImage2 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_2", UIObject.UIObjectType.Image);
+						choseBgImage2.SetVisible(false);
+						choseMarkImage2.SetVisible(false);
 					}
 					else if (column == 3)
 					{
-						UIImage uIImage5 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
-						UIImage uIImage6 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
-						uIImage5.SetVisible(false);
-						uIImage6.SetVisible(false);
+						UIImage choseBgImage3 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseBg_3", UIObject.UIObjectType.Image);
+						UIImage choseMarkImage3 = (UIImage)m_list_Partner.m_ListElement[j].m_Collection.GetObject("image_ChoseGou_3", UIObject.UIObjectType.Image);
+						choseBgImage3.SetVisible(false);
+						choseMarkImage3.SetVisible(false);
 					}
 					break;
 				}

@@ -192,20 +192,20 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 		m_dir += (int)element.m_fSize;
 		RoleItem.CommodityItem playerCommodity = RoleItem.GetPlayerCommodity(robRivalResultInfo.m_spID);
 		string strName = "robTimes";
-		UIText uIText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText != null)
+		UIText robTimesText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (robTimesText != null)
 		{
 			strName = string.Format(StringManager.GetString("TIME_DI"), m_swaping);
-			uIText.SetText(strName);
+			robTimesText.SetText(strName);
 		}
 		strName = "getExpTips";
-		UIText uIText2 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText2 != null)
+		UIText expTipsText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (expTipsText != null)
 		{
-			uIText2.SetText(StringManager.GetString("ENERGY_ROBRIVAL_EXPTIPS"));
+			expTipsText.SetText(StringManager.GetString("ENERGY_ROBRIVAL_EXPTIPS"));
 		}
 		strName = "expImage";
-		UIImage uIImage = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
+		UIImage expImg = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
 		string bonusExpText;
 		// Bonus experience is appended in brackets only when it is nonzero.
 		if (robRivalResultInfo.m_funExp > 0)
@@ -217,32 +217,32 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 			bonusExpText = "";
 		}
 		strName = "expNumLabel";
-		UIText uIText3 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText3 != null)
+		UIText expNumText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (expNumText != null)
 		{
 			// The total experience already includes the bonus, so the base part is shown as total
 			// minus bonus. With 120 total and 20 bonus the text shows 100 followed by the
 			// bracketed 20. The subtraction is unsigned, so a bonus larger than the total wraps
 			// around.
-			uIText3.SetText((robRivalResultInfo.m_robExpCount - robRivalResultInfo.m_funExp).ToString() + bonusExpText);
+			expNumText.SetText((robRivalResultInfo.m_robExpCount - robRivalResultInfo.m_funExp).ToString() + bonusExpText);
 		}
 		strName = "getGoldTips";
-		UIText uIText4 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText4 != null)
+		UIText goldTipsText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (goldTipsText != null)
 		{
-			uIText4.SetText(StringManager.GetString("ENERGY_ROBRIVAL_GOLDTIPS"));
+			goldTipsText.SetText(StringManager.GetString("ENERGY_ROBRIVAL_GOLDTIPS"));
 		}
 		strName = "goldImage";
-		UIImage uIImage2 = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
+		UIImage goldImg = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
 		strName = "goldNumLabel";
-		UIText uIText5 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText5 != null)
+		UIText goldNumText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (goldNumText != null)
 		{
-			uIText5.SetText(robRivalResultInfo.m_robGoldCount.ToString());
+			goldNumText.SetText(robRivalResultInfo.m_robGoldCount.ToString());
 		}
 		strName = "huodongdiaoluoLabel";
-		UIText uIText6 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText6 != null)
+		UIText dropLabel = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (dropLabel != null)
 		{
 			// Each drop is added as quality colour, name and count followed by a space. Drops with
 			// no commodity config are skipped, and the label is cleared when none resolve.
@@ -259,16 +259,16 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 			}
 			if (hasDrop)
 			{
-				uIText6.SetText("#cffe53a" + StringManager.GetString("SHOP_ZHANBU_GET") + ":" + dropText);
+				dropLabel.SetText("#cffe53a" + StringManager.GetString("SHOP_ZHANBU_GET") + ":" + dropText);
 			}
 			else
 			{
-				uIText6.SetText("");
+				dropLabel.SetText("");
 			}
 		}
 		strName = "robResultTips";
-		UIText uIText7 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-		if (uIText7 != null)
+		UIText resultTipsText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+		if (resultTipsText != null)
 		{
 			if (robRivalResultInfo.m_isRobSuccess)
 			{
@@ -281,7 +281,7 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 			{
 				strName = StringManager.GetString("ENERGY_ROB_FAILURE");
 			}
-			uIText7.SetText(strName);
+			resultTipsText.SetText(strName);
 		}
 		// Only the first card reward whose config resolves is shown, because the loop breaks after
 		// filling the line. An entry that returns an empty string clears and hides the card slots.
@@ -307,16 +307,16 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 					if (rewardItem != null)
 					{
 						strName = "fanpainame";
-						UIText uIText8 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-						if (uIText8 != null)
+						UIText cardNameText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+						if (cardNameText != null)
 						{
-							uIText8.SetText(GameCommon.GetQualityColor(rewardItem.m_uQuality) + rewardItem.m_strName);
+							cardNameText.SetText(GameCommon.GetQualityColor(rewardItem.m_uQuality) + rewardItem.m_strName);
 						}
 						strName = "fanpainum";
-						UIText uIText9 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-						if (uIText9 != null)
+						UIText cardNumText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+						if (cardNumText != null)
 						{
-							uIText9.SetText("x" + GameCommon.changeWan(count));
+							cardNumText.SetText("x" + GameCommon.changeWan(count));
 						}
 						strName = "award";
 						UIIcon uIIcon = (UIIcon)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Icon);
@@ -329,16 +329,16 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 					continue;
 				}
 				strName = "fanpainame";
-				UIText uIText10 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-				if (uIText10 != null)
+				UIText clearNameText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+				if (clearNameText != null)
 				{
-					uIText10.SetText("");
+					clearNameText.SetText("");
 				}
 				strName = "fanpainum";
-				UIText uIText11 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-				if (uIText11 != null)
+				UIText clearNumText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+				if (clearNumText != null)
 				{
-					uIText11.SetText("");
+					clearNumText.SetText("");
 				}
 				strName = "award";
 				UIIcon uIIcon2 = (UIIcon)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Icon);
@@ -347,26 +347,26 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 					uIIcon2.SetVisible(false);
 				}
 				strName = "fanpaiback";
-				UIImage uIImage3 = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
-				if (uIImage3 != null)
+				UIImage cardBackImage = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
+				if (cardBackImage != null)
 				{
-					uIImage3.SetVisible(false);
+					cardBackImage.SetVisible(false);
 				}
 			}
 		}
 		else
 		{
 			strName = "fanpainame";
-			UIText uIText10 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-			if (uIText10 != null)
+			UIText clearNameText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+			if (clearNameText != null)
 			{
-				uIText10.SetText("");
+				clearNameText.SetText("");
 			}
 			strName = "fanpainum";
-			UIText uIText11 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-			if (uIText11 != null)
+			UIText clearNumText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+			if (clearNumText != null)
 			{
-				uIText11.SetText("");
+				clearNumText.SetText("");
 			}
 			strName = "award";
 			UIIcon uIIcon2 = (UIIcon)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Icon);
@@ -375,10 +375,10 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 				uIIcon2.SetVisible(false);
 			}
 			strName = "fanpaiback";
-			UIImage uIImage3 = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
-			if (uIImage3 != null)
+			UIImage cardBackImage = (UIImage)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Image);
+			if (cardBackImage != null)
 			{
-				uIImage3.SetVisible(false);
+				cardBackImage.SetVisible(false);
 			}
 		}
 		if (robRivalResultInfo.m_isEnegeyBuZu)
@@ -386,11 +386,11 @@ internal class UIRobEnergySpResult : IGameUI<UIRobEnergySpResult>
 			element = m_resultList.AddLine(1);
 			m_dir += (int)element.m_fSize;
 			strName = "nopower";
-			UIText uIText12 = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
-			if (uIText12 != null)
+			UIText noPowerText = (UIText)element.m_Collection.GetObject(strName, UIObject.UIObjectType.Text);
+			if (noPowerText != null)
 			{
 				strName = string.Format(StringManager.GetString("ARENA_ADDTIMES_TIPS"));
-				uIText12.SetText(StringManager.GetString(strName));
+				noPowerText.SetText(StringManager.GetString(strName));
 			}
 		}
 		m_resultList.AdjustSize();

@@ -103,39 +103,39 @@ internal class UIStarKaiCaiFriends : IGameUI<UIStarKaiCaiFriends>
 			{
 				UIList.Element element = m_listFriend.AddLine(1);
 				FriendOne friendOne = list[i];
-				UIText uIText = (UIText)element.m_Collection.GetObject("txt_name", UIObject.UIObjectType.Text);
-				UIText uIText2 = (UIText)element.m_Collection.GetObject("txt_power", UIObject.UIObjectType.Text);
-				UIText uIText3 = (UIText)element.m_Collection.GetObject("txt_juntuan", UIObject.UIObjectType.Text);
-				UIText uIText4 = (UIText)element.m_Collection.GetObject("txt_level", UIObject.UIObjectType.Text);
-				UIText uIText5 = (UIText)element.m_Collection.GetObject("txt_vip", UIObject.UIObjectType.Text);
-				UIImage uIImage = (UIImage)element.m_Collection.GetObject("nc_vipheadkuang", UIObject.UIObjectType.Image);
-				UIImage uIImage2 = (UIImage)element.m_Collection.GetObject("image_vip", UIObject.UIObjectType.Image);
+				UIText nameText = (UIText)element.m_Collection.GetObject("txt_name", UIObject.UIObjectType.Text);
+				UIText powerText = (UIText)element.m_Collection.GetObject("txt_power", UIObject.UIObjectType.Text);
+				UIText guildText = (UIText)element.m_Collection.GetObject("txt_juntuan", UIObject.UIObjectType.Text);
+				UIText levelText = (UIText)element.m_Collection.GetObject("txt_level", UIObject.UIObjectType.Text);
+				UIText vipText = (UIText)element.m_Collection.GetObject("txt_vip", UIObject.UIObjectType.Text);
+				UIImage headFrameImage = (UIImage)element.m_Collection.GetObject("nc_vipheadkuang", UIObject.UIObjectType.Image);
+				UIImage vipImage = (UIImage)element.m_Collection.GetObject("image_vip", UIObject.UIObjectType.Image);
 				UIIcon uIIcon = (UIIcon)element.m_Collection.GetObject("icon_partner", UIObject.UIObjectType.Icon);
-				UIButton uIButton = (UIButton)element.m_Collection.GetObject("yaoqing", UIObject.UIObjectType.Button);
-				UIText uIText6 = (UIText)element.m_Collection.GetObject("yaoqingtxt", UIObject.UIObjectType.Text);
-				uIText6.SetText(StringManager.GetString("STAR_KEJI_13"));
-				uIButton.m_pCallBack = OnClickYaoQing;
+				UIButton inviteButton = (UIButton)element.m_Collection.GetObject("yaoqing", UIObject.UIObjectType.Button);
+				UIText inviteText = (UIText)element.m_Collection.GetObject("yaoqingtxt", UIObject.UIObjectType.Text);
+				inviteText.SetText(StringManager.GetString("STAR_KEJI_13"));
+				inviteButton.m_pCallBack = OnClickYaoQing;
 				// The label is stored on the button so the click handler can change its text
 				// without looking it up again.
-				uIButton.m_UserData = uIText6;
+				inviteButton.m_UserData = inviteText;
 				uIIcon.m_pCallBack = OnPartnerClick;
 				uIIcon.Load(friendOne.icon.ToString(), friendOne.color, Item.ItemType.Partner, 0u);
-				uIText.SetText(GameCommon.GetQualityColor(friendOne.name, friendOne.color));
-				uIText2.SetText(GameCommon.changeWan(friendOne.battlevar));
+				nameText.SetText(GameCommon.GetQualityColor(friendOne.name, friendOne.color));
+				powerText.SetText(GameCommon.changeWan(friendOne.battlevar));
 				string strString = ((!(friendOne.factionname == "")) ? friendOne.factionname : StringManager.GetString("GUILD_TIP13"));
-				uIText3.SetText("#cffe53a" + StringManager.GetString("JUNTUAN") + ":#C " + strString);
-				uIText4.SetText("Lv." + friendOne.level);
+				guildText.SetText("#cffe53a" + StringManager.GetString("JUNTUAN") + ":#C " + strString);
+				levelText.SetText("Lv." + friendOne.level);
 				if (friendOne.vip > 0)
 				{
-					uIImage2.Load("nc_vipkuang1", false);
-					uIImage.Load("nc_vipheadkuang1", false);
+					vipImage.Load("nc_vipkuang1", false);
+					headFrameImage.Load("nc_vipheadkuang1", false);
 				}
 				else
 				{
-					uIImage2.Load("nc_vipkuang0", false);
-					uIImage.Load("nc_vipheadkuang0", false);
+					vipImage.Load("nc_vipkuang0", false);
+					headFrameImage.Load("nc_vipheadkuang0", false);
 				}
-				uIText5.SetText(friendOne.vip.ToString());
+				vipText.SetText(friendOne.vip.ToString());
 				// The player id is stored on the line for the invite and partner-click handlers,
 				// which read it from the selected element.
 				element.m_UserData = friendOne.playerid;
@@ -144,8 +144,8 @@ internal class UIStarKaiCaiFriends : IGameUI<UIStarKaiCaiFriends>
 		else
 		{
 			UIList.Element element2 = m_listFriend.AddLine(0);
-			UIButton uIButton2 = (UIButton)element2.m_Collection.GetObject("friends", UIObject.UIObjectType.Button);
-			uIButton2.m_pCallBack = OnFirendClick;
+			UIButton friendsButton = (UIButton)element2.m_Collection.GetObject("friends", UIObject.UIObjectType.Button);
+			friendsButton.m_pCallBack = OnFirendClick;
 		}
 		m_listFriend.AdjustSize();
 	}

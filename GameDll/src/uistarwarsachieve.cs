@@ -47,9 +47,9 @@ internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
 			// both reward slots.
 			StarWarsConfig.AchieveReward achieveReward = (StarWarsConfig.AchieveReward)StarWarsConfig.m_listAchieveRewards[submitArenaAchievementItem.Bounty];
 			UIList.Element element = m_listReward.AddLine(0);
-			UIText uIText = (UIText)element.m_Collection.GetObject("txt_desc", UIObject.UIObjectType.Text);
-			UIText uIText2 = (UIText)element.m_Collection.GetObject("txt_get", UIObject.UIObjectType.Text);
-			UIButton uIButton = (UIButton)element.m_Collection.GetObject("btn_get", UIObject.UIObjectType.Button);
+			UIText descText = (UIText)element.m_Collection.GetObject("txt_desc", UIObject.UIObjectType.Text);
+			UIText statusText = (UIText)element.m_Collection.GetObject("txt_get", UIObject.UIObjectType.Text);
+			UIButton getButton = (UIButton)element.m_Collection.GetObject("btn_get", UIObject.UIObjectType.Button);
 			UIIcon[] itemIcons = new UIIcon[2]
 			{
 				(UIIcon)element.m_Collection.GetObject("icon_item0", UIObject.UIObjectType.Icon),
@@ -60,30 +60,30 @@ internal class UIStarWarsAchieve : IGameUI<UIStarWarsAchieve>
 				(UIText)element.m_Collection.GetObject("txt_count0", UIObject.UIObjectType.Text),
 				(UIText)element.m_Collection.GetObject("txt_count1", UIObject.UIObjectType.Text)
 			};
-			uIText.SetText(string.Format(StringManager.GetString("STAR_WARS_ACHIEVE_DESC"), "(" + StarWarsManager.m_HighestBounty + "/" + submitArenaAchievementItem.Bounty + ")"));
+			descText.SetText(string.Format(StringManager.GetString("STAR_WARS_ACHIEVE_DESC"), "(" + StarWarsManager.m_HighestBounty + "/" + submitArenaAchievementItem.Bounty + ")"));
 			// A reward that is already received takes priority over one that is claimable; a row
 			// that is neither hides its button.
 			bool isReached = StarWarsManager.m_HighestBounty >= submitArenaAchievementItem.Bounty;
 			if (submitArenaAchievementItem.Receive)
 			{
-				uIText2.SetText(StringManager.GetString("MISSION_GET3"));
-				uIButton.SetState(2);
+				statusText.SetText(StringManager.GetString("MISSION_GET3"));
+				getButton.SetState(2);
 			}
 			else if (isReached)
 			{
 				// The bounty is copied into a local so each button's delegate keeps its own
 				// threshold.
 				uint uBounty = submitArenaAchievementItem.Bounty;
-				uIText2.SetText(StringManager.GetString("MISSION_GET2"));
-				uIButton.m_pCallBack = delegate
+				statusText.SetText(StringManager.GetString("MISSION_GET2"));
+				getButton.m_pCallBack = delegate
 				{
 					OnGetAchieveReward(uBounty);
 				};
 			}
 			else
 			{
-				uIText2.SetText(StringManager.GetString("SINGIN_8"));
-				uIButton.SetVisible(false);
+				statusText.SetText(StringManager.GetString("SINGIN_8"));
+				getButton.SetVisible(false);
 			}
 			if (achieveReward != null)
 			{
