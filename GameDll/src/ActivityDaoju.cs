@@ -133,7 +133,7 @@ class ActivityDaoju : IGameUI<ActivityDaoju>
                 m_dazhe_Text.SetText(StringManager.GetString(ActivityButMain.m_Activity_Config[i].descstrid.ToString()));
                 // The rate is cached here because createItem reads it for every row's discount
                 // badge. A rate of 0 shows no badge at all.
-                m_rate = (ActivityButMain.m_Activity_Config[i].rate);
+                m_rate = ActivityButMain.m_Activity_Config[i].rate;
                 break;
             }
         }

@@ -394,10 +394,10 @@ class ActivitySongZuanShi : IGameUI<ActivitySongZuanShi>
         int m_second = 0;
 
         // Splits seconds into d/h/m/s. For example, 90061 gives 1 day, 1 hour, 1 minute, 1 second.
-        m_day = (timeNum / (3600 * 24));
+        m_day = timeNum / (3600 * 24);
         m_hour = (timeNum / 3600) % 24;
         m_minute = (timeNum % 3600) / 60;
-        m_second = (timeNum % 60);
+        m_second = timeNum % 60;
 
         m_string = m_day.ToString() + StringManager.GetString("TIME_DAY")
             + m_hour.ToString() + StringManager.GetString("TIME_HOUR")

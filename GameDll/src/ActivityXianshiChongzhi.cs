@@ -245,7 +245,7 @@ class ActivityXianshiChongzhi : IGameUI<ActivityXianshiChongzhi>
                 for (int i = 0; i < s2cGift.ChargeData.ExtraReward.Count; i++)
                 {
                     UIGetRewards.RewardInfo rewardInfo = new UIGetRewards.RewardInfo();
-                    rewardInfo.itemtype = (s2cGift.ChargeData.ExtraReward[i].RewardType);
+                    rewardInfo.itemtype = s2cGift.ChargeData.ExtraReward[i].RewardType;
                     rewardInfo.id = s2cGift.ChargeData.ExtraReward[i].DefineID;
                     rewardInfo.num = s2cGift.ChargeData.ExtraReward[i].Count;
                     infoList.Add(rewardInfo);

@@ -219,7 +219,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 
 			if(yuanjianTemp >= 100000)
 			{
-				uint yxjcountTemp = (yuanjianTemp/10000);
+				uint yxjcountTemp = yuanjianTemp/10000;
 
 				string strTemp = String.Format(StringManager.GetString("WAN"));
 
@@ -248,7 +248,7 @@ class ActivityXianshiDaoju : IGameUI<ActivityXianshiDaoju>
 
 			if(XianshiManage.m_ShopData.Goods[i].Price[0].Count >= 100000)
 			{
-				uint costTemp = (XianshiManage.m_ShopData.Goods[i].Price[0].Count/10000);
+				uint costTemp = XianshiManage.m_ShopData.Goods[i].Price[0].Count/10000;
 				
 				string strTemp = String.Format(StringManager.GetString("WAN"));
 				

@@ -390,7 +390,7 @@ static class AnimalsKuaFuBossManage
             if (localtime < m_listTodayBoss[i].opentime)
             {
                 if (time == -1)
-                    time = (m_listTodayBoss[i].opentime);
+                    time = m_listTodayBoss[i].opentime;
                 else
                     time = Math.Min(time, (m_listTodayBoss[i].opentime));
             }

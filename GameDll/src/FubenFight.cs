@@ -109,7 +109,7 @@ class FubenFight : IGameUI<FubenFight>
             chapterInfo = RoleDuplicate.GetChapterInfo(chapter.m_uID);
             // A special chapter counts as complete at 3 stars per child stage. When every star has
             // been collected, only the second challenge button is shown and sweeping is hidden.
-            chapterStar = (chapterInfo != null ? chapterInfo.m_ReceivedStar : 0);
+            chapterStar = chapterInfo != null ? chapterInfo.m_ReceivedStar : 0;
             chapterStarMax = Duplicate.GetChapterChildCount(chapter) * 3;
             if (chapterStar == chapterStarMax)
             {

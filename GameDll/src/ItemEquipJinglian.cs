@@ -1738,7 +1738,7 @@ class ItemEquipJinglian : IGameUI<ItemEquipJinglian>
             if ((temp > totalExp + m_Item.m_uJLexp - tempNum))
             {
                 max1 = (uint)(i - 1);
-                use = (tempNum - m_Item.m_uJLexp);
+                use = tempNum - m_Item.m_uJLexp;
                 break;
             }
             else if (i == max && temp <= totalExp + m_Item.m_uJLexp - tempNum)

@@ -406,7 +406,7 @@ internal class CS_ShouChongGetEnc : ISerializePacket
 }
 internal class CS_LiPinMaGetEnc : ISerializePacket
 {
-    internal String code = ("");
+    internal String code = "";
     internal CS_LiPinMaGetEnc() : base((ushort)BPNetDefine.CS_LiPinMaGetEnc) { }
     internal CS_LiPinMaGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_LiPinMaGetEnc)
@@ -519,7 +519,7 @@ internal class CS_FenXiangData : ISerializePacket
 internal class CS_FenXiangGetEnc : ISerializePacket
 {
     internal UInt32 id = 0;
-    internal String code = ("");
+    internal String code = "";
     internal CS_FenXiangGetEnc() : base((ushort)BPNetDefine.CS_FenXiangGetEnc) { }
     internal CS_FenXiangGetEnc(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_FenXiangGetEnc)
@@ -981,7 +981,7 @@ internal class CS_XueMaiActSeclect : ISerializePacket
     /// <summary>
     /// Sent as a string, unlike the numeric ids in the other requests.
     /// </summary>
-    internal String uuid = ("");
+    internal String uuid = "";
     internal CS_XueMaiActSeclect() : base((ushort)BPNetDefine.CS_XueMaiActSeclect) { }
     internal CS_XueMaiActSeclect(GaldevioPacket r)
         : base((ushort)BPNetDefine.CS_XueMaiActSeclect)

@@ -309,7 +309,7 @@ class QiLingSystemConfig
             {
                 // For levels below 1000, id % (owner * 1000) is the level. For example, 12005 %
                 // 12000 = 5.
-                uint tarLv = (m_QlSjList[i].m_nDefineID % (id * 1000));
+                uint tarLv = m_QlSjList[i].m_nDefineID % (id * 1000);
                 if (tarLv > maxLv)
                     maxLv = tarLv;
             }

@@ -790,7 +790,7 @@ internal static class RoleInfo
 	{
 		DateTime now = DateTime.Now;
 		TimeSpan timeSpan = new TimeSpan(now.Ticks);
-		return ((long)timeSpan.TotalSeconds - RoleInfo.m_serveDeviation);
+		return (long)timeSpan.TotalSeconds - RoleInfo.m_serveDeviation;
 	}
 
 	internal static DateTime getServerDateTimeNow()

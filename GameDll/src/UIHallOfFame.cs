@@ -357,7 +357,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 					// The start delays are staggered by 4 s per slot, so slot 0 speaks at 1 s,
 					// slot 1 at 5 s and slot 2 at 9 s. Because each bubble lasts 1.75 s, two
 					// bubbles never overlap.
-					info.m_leftTime = (i * 4 + 1);
+					info.m_leftTime = i * 4 + 1;
 					info.m_id = (uint)i;
 					info.m_isRemove = false;
 					info.m_isVisible = 0;
@@ -373,7 +373,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 					info.m_image = m_messageBack[i];
 					info.m_text = m_messageText[i];
 					m_messageText[i].SetText(UIHallOfFameManage.m_LevelList[i].Message);
-					info.m_leftTime = (i * 4 + 1);
+					info.m_leftTime = i * 4 + 1;
 					info.m_id = (uint)i;
 					info.m_isRemove = false;
 					info.m_isVisible = 0;
@@ -486,7 +486,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 				info.m_image = m_messageBack [i];
 				info.m_text = m_messageText [i];
 				m_messageText [i].SetText (UIHallOfFameManage.m_PowerList [i].Message);
-				info.m_leftTime = (i * 4 + 1);
+				info.m_leftTime = i * 4 + 1;
 				info.m_id = (uint)i;
 				info.m_isRemove = false;
 				info.m_isVisible = 0;
@@ -538,7 +538,7 @@ class UIHallOfFame : IGameUI<UIHallOfFame>
 			info.m_image = m_messageBack[i];
 			info.m_text = m_messageText[i];
 			m_messageText[i].SetText(UIHallOfFameManage.m_LevelList[i].Message);
-			info.m_leftTime = (i * 4 + 1);
+			info.m_leftTime = i * 4 + 1;
 			info.m_id = (uint)i;
 			info.m_isRemove = false;
 			info.m_isVisible = 0;

@@ -694,7 +694,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
             case 6://装备精炼
                 {
                     // The cap is twice the player level, e.g. level 40 gives 80.
-                    float jingLiangMaxLevel = (RoleInfo.m_uLevel * 2);
+                    float jingLiangMaxLevel = RoleInfo.m_uLevel * 2;
                     float equipLevelGoal = 0;
                     if (m_roleEquipInfo.m_weapon != null) { equipLevelGoal += m_roleEquipInfo.m_weapon.m_uLevel; }
                     if (m_roleEquipInfo.m_body != null) { equipLevelGoal += m_roleEquipInfo.m_body.m_uLevel; }

@@ -99,7 +99,7 @@ class UIIcon : UIObject
             pRender.m_rc.SetRect(m_Rect);
             // A zero mask from config falls back to 2, so the main picture never builds with mask
             // 0 even when "mask" is absent from the node.
-            pRender.m_uMask = (m_uMask > 0 ? m_uMask : 2);
+            pRender.m_uMask = m_uMask > 0 ? m_uMask : 2;
             if(m_RenderQuality != null)
             {
                 //收集整个Air的Mesh

@@ -531,7 +531,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
                             CS_RedPacketLoot data = new CS_RedPacketLoot();
                             // The window id is sent as a byte, so ids are expected to fit in
                             // 0–255.
-                            data.id = (RedEnvelopeManage.m_RedPacketData[i].id);
+                            data.id = RedEnvelopeManage.m_RedPacketData[i].id;
                             Network.Send(data);
                         }
                         else if (m_curNum == 0)
@@ -669,7 +669,7 @@ class UIRedEnvelope : IGameUI<UIRedEnvelope>
         // nextLootTime is a server timestamp, and subtracting the current server time gives the
         // seconds left. Example: next 1000, now 990, gives a 10 s wait. A time already past falls
         // back to 10 s.
-        m_nextLootTime = ((long)msg.nextLootTime - serverTime);
+        m_nextLootTime = (long)msg.nextLootTime - serverTime;
         if (m_nextLootTime < 0)
         {
             m_nextLootTime = 10;

@@ -105,7 +105,7 @@ class UIRoleHeads : IGameUI<UIRoleHeads>
 		change.biankuangType = (byte)(type + 1);
 		// Kept for the reply: type 1 picks the VIP background, and anything else picks the other
 		// background.
-		m_nType = (type + 1);
+		m_nType = type + 1;
 		Network.Send(change);
 	}
 

@@ -91,13 +91,13 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
                 // Lowers the amount to what the first currency covers. The flat path has no
                 // buy-limit cap here, only the 1 to 999 clamp.
                 if (count < m_nPrice1 * m_nNum) {
-                    m_nNum = (count / m_nPrice1);
+                    m_nNum = count / m_nPrice1;
                 }
                 uint count2 = 0;
                 if (m_nPrice2 != 0) {
                     count2 = RoleInfo.GetMoneyCount(m_MoneyType2, m_nMoneyID2);
                     if (count2 < m_nPrice2 * m_nNum)
-                        m_nNum = (count2 / m_nPrice2);
+                        m_nNum = count2 / m_nPrice2;
                 }
                 // Clamps to at least 1 even when money runs out, so a cost above the balance is
                 // shown in red rather than a zero amount.
@@ -116,13 +116,13 @@ internal class UIShopSelectNum : IGameUI<UIShopSelectNum>
             }
         } else {
             if (count < m_nPrice1 * m_nNum) {
-                m_nNum = (count / m_nPrice1);
+                m_nNum = count / m_nPrice1;
             }
             uint count2 = 0;
             if (m_nPrice2 != 0) {
                 count2 = RoleInfo.GetMoneyCount(m_MoneyType2, m_nMoneyID2);
                 if (count2 < m_nPrice2 * m_nNum)
-                    m_nNum = (count2 / m_nPrice2);
+                    m_nNum = count2 / m_nPrice2;
             }
             m_nNum = Math.Max(1u, m_nNum);
             if (m_nNum > 999)

@@ -931,7 +931,7 @@ class UIStarTanSuo : IGameUI<UIStarTanSuo>
             }
             // Time until the next mining tick: with myKaicaiTime 250 and m_time 100, 250 % 100 is
             // 50 and 100 - 50 gives 50. An m_time of zero makes the modulo throw.
-            int temp = (StarManage.m_starSveverData.myKaicaiTime % (int)info.m_time);
+            int temp = StarManage.m_starSveverData.myKaicaiTime % (int)info.m_time;
             temp = (int)info.m_time - temp;
             oneCdTime.SetText(GameCommon.GetTimeStringByNum(temp));
         }

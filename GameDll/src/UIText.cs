@@ -54,7 +54,7 @@ internal class UIText : UIObject
 	internal int m_nRotate = 0;
 
 	internal uint m_uColor = 0xffffffff;
-	internal uint m_uAlign = (DT_LEFT | DT_TOP);
+	internal uint m_uAlign = DT_LEFT | DT_TOP;
 	internal uint m_uFontSize = 32;
 
 	internal string m_strText = null;

@@ -714,7 +714,7 @@ internal static class UITextGenerator
 					// "#7" or "#12" picks an emoticon; a third digit is drawn as text.
 					if (c >= '0' && c <= '9')
 					{
-						int faceIdx = (c - '0');
+						int faceIdx = c - '0';
 						if (i < strText.Length)
 						{
 							char c2 = strText[i];

@@ -236,7 +236,7 @@ internal class UIZhenFaLevelUp : IGameUI<UIZhenFaLevelUp>
 
                 if (bChangeName)
                 {
-                    int curS = ((zhenfaData.zflevel % 100) / 10);
+                    int curS = (zhenfaData.zflevel % 100) / 10;
                     if(curS == 0)
                         m_txtLevel.SetText(GameCommon.GetQualityColor(zhenfaBase.m_uColor) + zhenfaBase.m_strName);
                     else

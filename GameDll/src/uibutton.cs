@@ -219,7 +219,7 @@ class UIButton : UIObject
             UIManager.SetUIEvent(this, m_pCallBack);
             // With the "loading" flag the UI manager waits until the next game frame; otherwise
             // the wait is cleared.
-            UIManager.m_uWaitFrame = (m_bDelayCallBack ? (GameRoot.m_uGameFrame + 1) : 0);
+            UIManager.m_uWaitFrame = m_bDelayCallBack ? (GameRoot.m_uGameFrame + 1) : 0;
         }
     }
     internal override void OnMouseMove(InputManager.InputState state)

@@ -84,7 +84,7 @@ class UIPartnerYuanJun : IGameUI<UIPartnerYuanJun>
         m_YuanJunAttr = YuanJun.GetYuanJunItemByLevel(minLevel);
         // Next tier is current id + 1, or 1 when no tier is reached yet; e.g. current tier 3 gives
         // next tier 4.
-        uint nextLevel = (m_YuanJunAttr != null ? m_YuanJunAttr.m_nDefineID + 1 : 1);
+        uint nextLevel = m_YuanJunAttr != null ? m_YuanJunAttr.m_nDefineID + 1 : 1;
         m_NextYuanJunAttr = YuanJun.GetYuanJunItem(nextLevel);
 
         m_listPartner.Clear();
