@@ -77,7 +77,7 @@ class ActivityFortuneCat : IGameUI<ActivityFortuneCat>
             IGameUI<MainTop>.Instance(false).SetFortuneCatState();
         }
 
-        EventManager.RegisterEvent(EventManager.EventType.MoneyChange, OnMoneyChange);
+        RegEvent(EventManager.EventType.MoneyChange, OnMoneyChange);
     }
 
     protected override void OnDestroy()

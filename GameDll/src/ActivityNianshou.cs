@@ -95,6 +95,14 @@ class ActivityNianshou:IGameUI<ActivityNianshou>
             button_Fight = (UIButton)m_uiPanel.GetObject("button_Fight", UIObject.UIObjectType.Button);
             button_Fight.SetState(2);
         }
+        else
+        {
+            button_Fight = (UIButton)m_uiPanel.GetObject("button_Fight", UIObject.UIObjectType.Button);
+            if (button_Fight.GetState() == 2)
+            {
+                button_Fight.SetState(0);
+            }
+        }
 
         UIText text_Time_1 = (UIText)m_uiPanel.GetObject("text_Time_1", UIObject.UIObjectType.Text);
         UIText text_Time_2 = (UIText)m_uiPanel.GetObject("text_Time_2", UIObject.UIObjectType.Text);

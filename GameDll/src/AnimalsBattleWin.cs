@@ -286,7 +286,6 @@ internal class AnimalsBattleWin : IGameUI<AnimalsBattleWin>
 
         }
 
-        bShow1 = false;
         // Two rank rows use the second and third text lines with the outer arrows. A single row
         // uses the first text line, the middle arrow and an image loaded for that rank type.
         if (bShow1 && bShow2)

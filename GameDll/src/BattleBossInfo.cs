@@ -228,8 +228,8 @@ class BattleBossInfo : IGameUI<BattleBossInfo>
             }
         }
 
-        // These values are declared once outside the loop and passed by ref. Any channel a track
-        // leaves unchanged carries over from the previous object.
+        // These values are declared once outside the loop and passed by ref. GetFrame sets every
+        // channel on each call, so nothing carries over from the previous object.
         float fAlpha = 1;
         float fX = 0;
         float fY = 0;

@@ -47,8 +47,8 @@ internal class GameUIPreview : IGameUI<GameUIPreview>
         float fScaleX = 1;
         float fScaleY = 1;
         float fRotation = 0;
-        // The pose values are not reset inside the loop. Each object's GetFrame starts from
-        // whatever the previous object left behind.
+        // The pose values are not reset inside the loop. Each object's GetFrame first resets them
+        // to the defaults, so nothing carries over from the previous object.
         for (int i = m_ListKeyFrame.Count - 1; i >= 0; --i)
         {
             UIObject obj = m_ListKeyFrame[i];

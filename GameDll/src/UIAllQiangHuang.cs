@@ -530,10 +530,10 @@ class UIAllQiangHuang : IGameUI<UIAllQiangHuang>
                 bool bSuccess = false;
                 for (int i = 0; i < fData.m_PosDataList.Count; i++)
                 {
-                    // Only formation slots whose type lies strictly between weapon and faBao are
+                    // Only formation slots whose type runs from weapon to just before faBao are
                     // considered. The first one that resolves to an owned equipment item is opened
                     // on the upgrade or refine page.
-                    if (fData.m_PosDataList[i] != null && (int)fData.m_PosDataList[i].m_type < (int)FormationManager.FormationPosType.atkfabao && (int)fData.m_PosDataList[i].m_type > (int)FormationManager.FormationPosType.weapon)
+                    if (fData.m_PosDataList[i] != null && (int)fData.m_PosDataList[i].m_type < (int)FormationManager.FormationPosType.atkfabao && (int)fData.m_PosDataList[i].m_type >= (int)FormationManager.FormationPosType.weapon)
                     {
                         RoleItem.EquipItem equip = RoleItem.GetPlayerEquip(fData.m_PosDataList[i].m_uuid);
                         if (equip != null)

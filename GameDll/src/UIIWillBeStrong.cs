@@ -176,6 +176,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
             }
 
         }
+        EventManager.UnregisterEvent(EventManager.EventType.Update, OnUpdate);
         EventManager.RegisterEvent(EventManager.EventType.Update, OnUpdate);
     }
 
@@ -238,6 +239,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
 
     protected override void OnDestroy()
     {
+        EventManager.UnregisterEvent(EventManager.EventType.Update, OnUpdate);
         m_uiPanel.Destroy();
     }
 
@@ -273,9 +275,9 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
 
             uint zhangliZhi = 0;
             //战力信息以及请求
-            if (BeStrongManager.m_zdllist.Count != 0)
+            if (idx < BeStrongManager.m_zdllist.Count)
             {
-                // The power list is indexed by slot; an empty list shows 0.
+                // The power list is indexed by slot; a slot past its end shows 0.
                 zhangliZhi = BeStrongManager.m_zdllist[idx];
             }
             m_curPower.SetText(GameCommon.changeWan(zhangliZhi, 100));
@@ -313,7 +315,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
         RolePartner.PartnerItem job_other = RolePartner.GetPlayerPartner(uuid_other);
         uint zhangliZhi = 0;
         //战力信息以及请求
-        if (BeStrongManager.m_zdllist.Count != 0)
+        if (m_curIdx < BeStrongManager.m_zdllist.Count)
         {
             zhangliZhi = BeStrongManager.m_zdllist[m_curIdx];
         }

@@ -307,8 +307,8 @@ class UINewChat : IGameUI<UINewChat>
                     float _x = InputManager.m_InputState[0].m_fX - m_uiPanel.m_fX;
                     float _y = InputManager.m_InputState[0].m_fY - m_uiPanel.m_fY;
 
-                    // Releasing over the button sends. Releasing elsewhere cancels, and nothing
-                    // reaches the SDK stop call.
+                    // Releasing over the button sends. Releasing elsewhere cancels: the SDK
+                    // recording is stopped and its clip dropped.
                     if (m_recordingBtn.PointInObject(_x, _y) == true && m_recordingBtn.m_bVisible == true)
                     {
                         if (UnityEngine.Application.platform != UnityEngine.RuntimePlatform.WindowsEditor)
@@ -328,6 +328,10 @@ class UINewChat : IGameUI<UINewChat>
                     {
                         // A cancelled recording does not start the cooldown.
                         m_waittingRecordTime = 0;
+                        if (UnityEngine.Application.platform != UnityEngine.RuntimePlatform.WindowsEditor)
+                        {
+                            MonoSingleton<YunVaImSDK>.instance.RecordStopRequest(delegate(ImRecordStopResp data) { });
+                        }
                     }
                     m_leftResumeAudio = 0.5f;
                 }

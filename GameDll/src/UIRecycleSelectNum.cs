@@ -382,7 +382,7 @@ internal class UIPartnerAutoLevelUp : IGameUI<UIPartnerAutoLevelUp>
         }
 
         // The owned-stone label follows inventory changes while the dialog is open.
-        EventManager.RegisterEvent(EventManager.EventType.RefreshCommodity, OnStoneChange);
+        RegEvent(EventManager.EventType.RefreshCommodity, OnStoneChange);
     }
 
     protected override void OnDestroy()

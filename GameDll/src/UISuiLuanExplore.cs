@@ -369,10 +369,11 @@ class UISuiLuanExplore : IGameUI<UISuiLuanExplore>
 
     /// <summary>
     /// Picks a random point in the circle around the background centre. It rolls again whenever the
-    /// point lies within one event width of an icon already placed in this pass. The distance is
-    /// measured between top-left corners, since icons are positioned by their corner.
+    /// point lies within one event width of an icon already placed in this pass, up to 50 times;
+    /// after that the last point is kept even if it overlaps. The distance is measured between
+    /// top-left corners, since icons are positioned by their corner.
     /// </summary>
-    Vector2 RandEventPos()
+    Vector2 RandEventPos(int nTry = 0)
     {
         Vector2 v = Random.insideUnitCircle * m_fRadius;
         v.x += m_imgBanYuan.m_Rect.m_fLeft + m_imgBanYuan.m_fInitWidth * 0.5f;
@@ -380,9 +381,9 @@ class UISuiLuanExplore : IGameUI<UISuiLuanExplore>
         for (int iobj = 0; iobj < m_imgEvents.Count; iobj++)
         {
             Vector2 v1 = new Vector2(m_imgEvents[iobj].m_Rect.m_fLeft, m_imgEvents[iobj].m_Rect.m_fTop);
-            if (Vector2.Distance(v, v1) < m_fEventWidth)
+            if (Vector2.Distance(v, v1) < m_fEventWidth && nTry < 50)
             {
-                return RandEventPos();
+                return RandEventPos(nTry + 1);
             }
         }
         return v;

@@ -473,6 +473,28 @@ public class ActivityTests
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCat>.Instance(false) == null), "closed");
 	}
 
+	// The fortune cat closed: a later change of the diamonds no longer reaches its price text.
+	[Fact]
+	public void FortuneCatClosedIgnoresMoneyChange()
+	{
+		m_Game.Server.Push("SC_Zhaocaimao_SendData actid=7 startTime=0 endTime=4000000000 endEncTime=4000000000 maximum=500 demand=150 total=1000 viplv=0 List=[]\n  SC_PlayerMoney list=[ {mtype=51 change=100} ]");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_nCatCost == 150 && RoleInfo.m_uDiamond == 100), "fortune cat event");
+		ReturnToMainCity();
+		m_Game.Click(GameFixture.Panel("ui/main_top.xml"), "btnOnzhaocaimao");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCat>.Instance(false) != null), "fortune cat screen");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityFortuneCat.xml");
+		UIText cost = (UIText)panel.GetObject("txt_cost", UIObject.UIObjectType.Text);
+		string strCost = cost.m_strText;
+		m_Game.Click(panel, "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityFortuneCat>.Instance(false) == null), "closed");
+
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=51 change=200} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uDiamond == 200), "diamonds");
+		Assert.Equal(strCost, cost.m_strText);
+		m_Game.Server.Push("SC_PlayerMoney list=[ {mtype=51 change=100} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uDiamond == 100), "diamonds back");
+	}
+
 	// A6: offline experience (push 836): back in the main city its screen offers the experience;
 	// taking it for diamonds asks first, then exchanges it (837 → 838), closes and clears it.
 	[Fact]
@@ -965,6 +987,37 @@ public class ActivityTests
 		// its result (5705) shows the damage and goes on a tap
 		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouResult>.Instance(false) != null), "fight result");
 		Assert.Equal("500", GameFixture.Text(GameFixture.Panel("ui/uiActivityNianshouFightResult.xml"), "damage_num"));
+		m_Game.TapUntil(() => IGameUI<ActivityNianshouResult>.Instance(false) == null, "result closed");
+		CloseCentre();
+		m_Game.Server.Push("SC_NianShou_Close");
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData == null), "event over");
+	}
+	// The New-Year beast with every fight used: its fight button is greyed; once the new day's
+	// fights are pushed, the next redraw of the tab (a firecracker bought) makes it usable again.
+	[Fact]
+	public void NewYearBeastFightButtonBackWithNewFights()
+	{
+		const string State = "SC_NianShou_SendData TodayFightCount={0} FreeFightCount=3 TodayBuyFightCount=0 TodayBuyFightMax=5 TodayBuyFightCost=20 addAttr=0 TodayBuyAttrCount=0 TodayBuyAttrMax=5 TodayBuyAttrCost=10 BossHP=5000 BossName=Nian BossLevel=2 FightPlayerName=\"\" BattleReward=[] KillReward=[] AvtStatTime=0 AvtEndTime=4000000000 BossStarTime=0 BossEndTime=4000000000 NextBossStarTime=0 timeStrList=[]";
+		m_Game.Server.Push(string.Format(State, 3));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData != null && ActivityManage.m_NianShouSendData.TodayFightCount == 3), "beast state");
+		OpenCentre(ActivityType.NianShou);
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshou>.Instance(false) != null), "beast tab");
+		UIPanel panel = GameFixture.Panel("ui/uiActivityNianshou.xml");
+		UIButton fight = (UIButton)panel.GetObject("button_Fight", UIObject.UIObjectType.Button);
+		Assert.False(fight.IsEnable());
+
+		m_Game.Server.Push(string.Format(State, 0));
+		Assert.True(m_Game.RunUntil(() => ActivityManage.m_NianShouSendData.TodayFightCount == 0), "new day");
+		m_Game.Server.Replies.Add("on 5710\n  SC_NianShou_BuyAttr TodayBuyAttrCount=1 TodayBuyAttrCost=20 addAttr=5");
+		m_Game.Click(panel, "button_Bianpao");
+		m_Game.Click(GameFixture.Panel("ui/uiActivityNianShouTips.xml"), "button_OK");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiActivityNianShouTips.xml") == null), "firecracker bought");
+		Assert.True(fight.IsEnable());
+		int from = m_Game.Server.Received.Count;
+		m_Game.Server.Replies.Add("on 5704\n  SC_NianShou_Battle oldrank=3 nowrank=2 hurtNum=500 BattleReward=[] KillReward=[]");
+		m_Game.Click(fight);
+		Assert.NotNull(m_Game.Server.WaitFor(5704, 3000, from));
+		Assert.True(m_Game.RunUntil(() => IGameUI<ActivityNianshouResult>.Instance(false) != null), "fight result");
 		m_Game.TapUntil(() => IGameUI<ActivityNianshouResult>.Instance(false) == null, "result closed");
 		CloseCentre();
 		m_Game.Server.Push("SC_NianShou_Close");

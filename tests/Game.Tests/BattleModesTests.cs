@@ -292,7 +292,7 @@ on 2048
 	// The beast list shows the player's own beast with its name, level and HP, and a
 	// rival's beast beside it; a tap on the rival's beast opens it; attacking without a token
 	// sends nothing (the token purchase is offered instead), with tokens it sends the attack
-	// (5893), whose damage shows.
+	// (5893), whose damage shows with both ranks risen, each on its own row.
 	[Fact]
 	public void BeastsListOwnBeast()
 	{
@@ -303,7 +303,7 @@ on 5891
     {upid=1 ownerid=p2 shared=1 maxhp=2000 curhp=1500 ownername=Rival cretime=$TIME monsterlevel=14 onwerdefid=20001}
   ]
 on 5893
-  SC_MonsterUpRequestPkRet errorcode=0 ownerid=$req.ownerid hurthp=700 getmoney=10 getgx=5 getzg=3 oldGXrank=0 newGXrank=0 oldSHrank=0 newSHrank=0 win=true
+  SC_MonsterUpRequestPkRet errorcode=0 ownerid=$req.ownerid hurthp=700 getmoney=10 getgx=5 getzg=3 oldGXrank=5 newGXrank=3 oldSHrank=4 newSHrank=2 win=true
 ");
 		int from = m_Game.Server.Received.Count;
 		OpenMenu(m_Game, UIStarMenu.MenuType.eYushou);
@@ -337,6 +337,7 @@ on 5893
 			Assert.True(m_Game.RunUntil(() => IGameUI<AnimalsBattleWin>.Instance(false) != null, 200), "result");
 			UIPanel win = GameFixture.Panel("ui/battleAnimalswin.xml");
 			Assert.True(m_Game.RunUntil(() => GameFixture.Text(win, "shanghai_num") == "700", 300), "damage counted up");
+			Assert.Equal(new[] { "5", "3", "4", "2" }, new[] { GameFixture.Text(win, "paihang2_1"), GameFixture.Text(win, "paihang2_3"), GameFixture.Text(win, "paihang3_1"), GameFixture.Text(win, "paihang3_3") });
 			m_Game.TapUntil(() => IGameUI<AnimalsBattleWin>.Instance(false) == null, "result closed");
 		}
 		finally
@@ -593,6 +594,30 @@ on 6428
 		Assert.Contains("id=8", m_Game.Server.WaitFor(6428, 5000, from).Fields);
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExploreReward>.Instance(false) == null && GameFixture.Panel("ui/uigetrewards.xml") != null, 200), "find's reward shown");
 		Assert.Null(explore.GetObject("img_event_enc_0"));
+		m_Game.Click(explore, "btn_close");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExplore>.Instance(false) == null, 30), "secret realm closed");
+		LeaveChronicles(suiluan);
+	}
+
+	// A scan that finds more fights than the radar holds apart still shows every one of them.
+	[Fact]
+	public void SecretRealmScanPlacesCrowdedEvents()
+	{
+		string fights = string.Join(" ", Enumerable.Range(1, 60).Select(i => "{id=" + i + " zdl=3000 Type=2 AlreadyGet=false Name=Pirate mouleId=20001 buff={key=atk value=5} reward=[]}"));
+		m_Game.Server.Replies.Add(@"
+on 6422
+  SC_TSXY_SendData isScan=false count=3 buycount=0 buyuse=20 ftevent=[] encevent=[] bufflist=[]
+on 6424
+  SC_TSXY_SendData isScan=true count=2 buycount=0 buyuse=20 bufflist=[] encevent=[] ftevent=[ " + fights + @" ]
+");
+		UIPanel suiluan = EnterChronicles();
+		int from = m_Game.Server.Received.Count;
+		m_Game.Click(suiluan, "btn_explore");
+		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExplore>.Instance(false) != null && SuiLuanManager.m_nTSXYCount == 3, 200), "secret realm");
+		UIPanel explore = GameFixture.Panel("ui/uisuiluan_explore.xml");
+		m_Game.Click(explore, "btn_explore");
+		Assert.NotNull(m_Game.Server.WaitFor(6424, 5000, from));
+		Assert.True(m_Game.RunUntil(() => explore.GetObject("img_event_battle_59") != null && explore.GetObject("img_event_battle_59").m_bVisible && UIManager.m_bUIClickEnable, 1500), "sixty fights after the scan");
 		m_Game.Click(explore, "btn_close");
 		Assert.True(m_Game.RunUntil(() => IGameUI<UISuiLuanExplore>.Instance(false) == null, 30), "secret realm closed");
 		LeaveChronicles(suiluan);

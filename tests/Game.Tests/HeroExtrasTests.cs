@@ -513,6 +513,51 @@ on 1314
 		BackToMainCity();
 	}
 
+	// The frame handlers the become-stronger screen has registered with EventManager.
+	static int BeStrongFrameHandlers()
+	{
+		System.Collections.IDictionary events = (System.Collections.IDictionary)typeof(EventManager).GetField("m_Events", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null);
+		Delegate update = (Delegate)events[EventManager.EventType.Update];
+		return update == null ? 0 : update.GetInvocationList().Count(d => d.Target is UIIWillBeStrong);
+	}
+
+	// Become-stronger keeps one frame handler while open, also after a hero joins the lineup
+	// from it (its power not yet in the list, which is asked for again), and none once it is closed.
+	[Fact]
+	public void BeStrongLetsGoOfFramesOnClose()
+	{
+		string modules = string.Concat(ModuleManager.m_listModule.Where(m => m.moduleEnum != (int)EModule.Strong).Select(m => "{moduleEnum=" + m.moduleEnum + " isopen=" + m.isopen.ToString().ToLower() + "} "));
+		m_Game.Server.Push("SC_ModouleOpenStatue ModuleStatueList=[ " + modules + "{moduleEnum=" + (int)EModule.Strong + " isopen=true} ]");
+		Assert.True(m_Game.RunUntil(() => ModuleManager.GetModuleState(EModule.Strong)), "module opened");
+		UIPanel buzhen = OpenOther(UIPopOtherMenu.MenuType.eZhenFa, "ui/uibuzhen.xml");
+		m_Game.Click(buzhen, "btn_backmain");
+		BackToMainCity();
+
+		m_Game.Server.Replies.Add("on 831\n  SC_ApplyZDLList zdllist=[1200]\non 1797\n  SC_PlayerFormationOneChange partnerpos=$req.partnerpos mtype=1 uuid=$req.uuid operate=$req.operate\non 1797");
+		m_Game.Server.Push("SC_InventoryPartnerList operate=updateone items=[ {uuid=a7bh2 defineid=22001 level=1 curexp=0 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] jxitems=[0 0 0 0 0 0] attrData={maxhp=800 atk=90 def=40 mdef=40}} ]");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a7bh2") != null), "spare hero pushed");
+		m_Game.Click(GameFixture.Panel("ui/main_head.xml"), "btnbestrong");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/iwillbestrong.xml") != null), "become stronger opens");
+		Assert.Equal(1, BeStrongFrameHandlers());
+		m_Game.Click(GameFixture.Panel("ui/iwillbestrong.xml"), "kuangimg1");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uichangepartner.xml") != null), "hero picker");
+		UIList heroes = (UIList)GameFixture.Panel("ui/uichangepartner.xml").GetObject("listpartner", UIObject.UIObjectType.List);
+		int nRow, nCol;
+		m_Game.FindCell(heroes, "txt_name", "Dragon Knight", out nRow, out nCol);
+		int from = m_Game.Server.Received.Count;
+		m_Game.ClickRow(heroes, nRow, "head" + nCol);
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfPartnerOnFormation("a7bh2") && GameFixture.Panel("ui/uipartner_heti_show.xml") != null), "hero joined (the combined skill shown)");
+		Assert.NotNull(m_Game.Server.WaitFor(831, 3000, from));
+		Assert.Equal(1, BeStrongFrameHandlers());
+		m_Game.TapAt(640f, 700f);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_heti_show.xml") == null), "combined skill closes");
+		m_Game.CloseAllTo("ui/uibestrong.xml");
+		Assert.Equal(0, BeStrongFrameHandlers());
+		// the lineup as at login (slot 2 without an entry) and the hero out of the roster
+		m_Game.Server.Push("SC_PlayerFormation sgz=0 usedress=0 partners=[ {pos=1 uuidlist=[ {mtype=1 uuid=r10001} ]} ] backpartners=[\"\" \"\" \"\" \"\" \"\" \"\"] dresslist=[] buzhen=[1 2 3 4 5 6] fightpet=\"\"\nSC_InvertoryItemDel bagtype=1 itemuuid=a7bh2");
+		Assert.True(m_Game.RunUntil(() => RolePartner.GetPlayerPartner("a7bh2") == null && FormationManager.GetFormationPosData(1) == null), "hero gone");
+	}
+
 	// The strategy guide. Its Other-menu entry is hidden by the code, so the guide opens from
 	// the code path that exists (UIStrategyMain); a question opens its detail page, a battle
 	// question the battle rules, and each closes back to the guide.

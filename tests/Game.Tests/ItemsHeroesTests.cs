@@ -197,6 +197,49 @@ SC_ModouleOpenStatue ModuleStatueList=[ {moduleEnum=13 isopen=true} ]");
 		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e9") == null && !FormationManager.IfEquipOnFormation("a78e9") && !FormationManager.IfPartnerOnFormation(HERO)), "armour and hero gone");
 	}
 
+	// With only a sword worn, the strengthen-all hub's equipment strengthen opens on the sword.
+	[Fact]
+	public void StrengthenAllOpensOnWeapon()
+	{
+		m_Game.Server.Push("SC_InventoryEquipmentList operate=updateall items=[ {uuid=a78e4 defineid=31001 level=1 jllevel=0 jlexp=0 exdata=[]} ]\nSC_PlayerFormationOneChange partnerpos=1 mtype=2 uuid=a78e4 operate=up");
+		Assert.True(m_Game.RunUntil(() => FormationManager.IfEquipOnFormation("a78e4")), "sword worn");
+		m_Game.Click(GameFixture.Panel("ui/main_bottom.xml"), "qianghua");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiAllQingHuang.xml") != null), "strengthen-all opens");
+		UIObject button = GameFixture.Panel("ui/uiAllQingHuang.xml").GetObject("zhuangBei_0", UIObject.UIObjectType.Button);
+		Assert.True(m_Game.RunUntil(() => button.m_bVisible), "equipment buttons");
+		m_Game.Frames(60);
+		m_Game.Click(button);
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uiequipgaizao.xml") != null), "equipment strengthen opens");
+		Assert.Equal("a78e4", IGameUI<ItemEquiQianghua>.Instance(false).m_Item?.m_uuid);
+		m_Game.CloseAllTo("ui/uiequipgaizao.xml", "ui/uiAllQingHuang.xml");
+		m_Game.Server.Push("SC_PlayerFormationOneChange partnerpos=1 mtype=2 uuid=\"\" operate=down\nSC_InvertoryItemDel bagtype=2 itemuuid=a78e4");
+		Assert.True(m_Game.RunUntil(() => RoleItem.GetPlayerEquip("a78e4") == null && !FormationManager.IfEquipOnFormation("a78e4")), "sword gone");
+	}
+
+	// With the role at level 5 (one-key shown) and stones held, the level-up page's one-key opens
+	// the auto level-up dialog on the stones held; once it is closed, a new stone count no longer
+	// reaches it.
+	[Fact]
+	public void AutoLevelUpLetsGoOnClose()
+	{
+		const string ROLE = "SC_InventoryPartnerList operate=updateone items=[ {uuid=r10001 defineid=20001 level=LEVEL curexp=0 tmskilllevel=1 tmlist=[0 0 0 0] tmexplist=[0 0 0 0] attrData={maxhp=1000 atk=100 def=50 mdef=50}} ]";
+		m_Game.Server.Push(ROLE.Replace("LEVEL", "5") + "\nSC_InventoryList operate=updateone items=[ {defineid=40067 count=5 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uLevel == 5 && Item.GetItemCount(40067) == 5), "role level and stones");
+		OpenHero("btnlevelup");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartnerlevelup.xml") != null), "level-up page");
+		m_Game.ClickRow((UIList)GameFixture.Panel("ui/uipartnerlevelup.xml").GetObject("list_content", UIObject.UIObjectType.List), 0, "btn_onekey");
+		Assert.True(m_Game.RunUntil(() => GameFixture.Panel("ui/uipartner_auto_levelup.xml") != null), "auto level-up dialog");
+		UIText has = (UIText)GameFixture.Panel("ui/uipartner_auto_levelup.xml").GetObject("txt_has_count", UIObject.UIObjectType.Text);
+		Assert.Equal(GameCommon.changeWan(5, 100), has.m_strText);
+		CloseTo("ui/uipartner_auto_levelup.xml", "btnclose");
+		m_Game.Server.Push("SC_InventoryList operate=updateone items=[ {defineid=40067 count=4 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => Item.GetItemCount(40067) == 4), "stone count changed");
+		Assert.Equal(GameCommon.changeWan(5, 100), has.m_strText);
+		CloseHero();
+		m_Game.Server.Push(ROLE.Replace("LEVEL", "1") + "\nSC_InventoryList operate=updateone items=[ {defineid=40067 count=0 cretime=0} ]");
+		Assert.True(m_Game.RunUntil(() => RoleInfo.m_uLevel == 1 && Item.GetItemCount(40067) == 0), "role level and stones back");
+	}
+
 	// Other → recycling opens UIRecycle on its hero page; OK with no hero picked is refused
 	// with its tip; auto-add picks the spare quality-3 hero, OK sends it (1024) and the reply's
 	// returns show in the result dialog.

@@ -533,8 +533,8 @@ on 4096
 		Assert.True(m_Game.RunUntil(() => IGameUI<UINewChat>.Instance(false) == null), "closed");
 	}
 
-	// A press held on a control for some seconds, then released.
-	void Hold(UIObject obj, double fSeconds)
+	// A press held on a control for some seconds, then released, or dragged off it and released there.
+	void Hold(UIObject obj, double fSeconds, bool bDragOff = false)
 	{
 		float fX = (obj.m_pOwner.m_fX + (obj.m_Rect.m_fLeft + obj.m_Rect.m_fRight) / 2f) * UIManager.m_fUIToPixel;
 		float fY = (obj.m_pOwner.m_fY + (obj.m_Rect.m_fTop + obj.m_Rect.m_fBottom) / 2f) * UIManager.m_fUIToPixel;
@@ -547,13 +547,19 @@ on 4096
 			UnityEngine.FrameLoop.RunFrame();
 			System.Threading.Thread.Sleep(10);
 		}
+		if (bDragOff)
+		{
+			UnityEngine.Input.mousePosition = new UnityEngine.Vector3(fX, UnityEngine.Screen.height / 2f, 0f);
+			UnityEngine.FrameLoop.RunFrame();
+		}
 		UnityEngine.Input.SetMouseButton(0, false);
 		UnityEngine.FrameLoop.RunFrame();
 		UnityEngine.FrameLoop.RunFrame();
 	}
 
 	// ---- 43 chat, voice: on the phone a held voice key records a clip through the voice SDK, its
-	// speech-to-text answer comes back, and the clip goes out as a world chat line.
+	// speech-to-text answer comes back, and the clip goes out as a world chat line. A hold dragged
+	// off the key and let go there first cancels: the SDK recording is stopped and nothing is sent.
 	[Fact]
 	public void ChatVoiceMessageSent()
 	{
@@ -569,6 +575,14 @@ on 4096
 			UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;
 			ChatManage.InitYaYaSdk();
 			Assert.Equal(0, ChatManage.m_initYaYaSuccess);
+			YunvaIM.ImRecordStopResp stopped = null;
+			YunvaIM.Callback<object> onStop = delegate(object data) { stopped = (YunvaIM.ImRecordStopResp)data; };
+			YunvaIM.EventListenerManager.AddListener(YunvaIM.ProtocolEnum.IM_RECORD_STOP_RESP, onStop);
+			Hold(GameFixture.RowObject(chat, "chatsendlist", 0, "lt_yuying"), 1.5, true);
+			m_Game.Frames(10);
+			YunvaIM.EventListenerManager.RemoveListener(YunvaIM.ProtocolEnum.IM_RECORD_STOP_RESP, onStop);
+			Assert.NotNull(stopped);
+			Assert.DoesNotContain(m_Game.Server.Received.Skip(n), r => r.Id == 4096);
 			Hold(GameFixture.RowObject(chat, "chatsendlist", 0, "lt_yuying"), 2.5);
 			ReceivedRequest req = Sent(4096, n);
 			Assert.NotNull(req);
