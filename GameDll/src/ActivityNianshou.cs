@@ -89,19 +89,14 @@ class ActivityNianshou:IGameUI<ActivityNianshou>
         // greys the button.
         uint TimesSurplus = ActivityManage.m_NianShouSendData.FreeFightCount + ActivityManage.m_NianShouSendData.TodayBuyFightCount - ActivityManage.m_NianShouSendData.TodayFightCount;
         uint TimesTotal = ActivityManage.m_NianShouSendData.FreeFightCount + ActivityManage.m_NianShouSendData.TodayBuyFightCount;
-        UIButton button_Fight;
+        UIButton button_Fight = (UIButton)m_uiPanel.GetObject("button_Fight", UIObject.UIObjectType.Button);
         if(TimesSurplus == 0)
         {
-            button_Fight = (UIButton)m_uiPanel.GetObject("button_Fight", UIObject.UIObjectType.Button);
             button_Fight.SetState(2);
         }
-        else
+        else if (button_Fight.GetState() == 2)
         {
-            button_Fight = (UIButton)m_uiPanel.GetObject("button_Fight", UIObject.UIObjectType.Button);
-            if (button_Fight.GetState() == 2)
-            {
-                button_Fight.SetState(0);
-            }
+            button_Fight.SetState(0);
         }
 
         UIText text_Time_1 = (UIText)m_uiPanel.GetObject("text_Time_1", UIObject.UIObjectType.Text);

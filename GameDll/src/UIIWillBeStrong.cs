@@ -177,7 +177,7 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
 
         }
         EventManager.UnregisterEvent(EventManager.EventType.Update, OnUpdate);
-        EventManager.RegisterEvent(EventManager.EventType.Update, OnUpdate);
+        RegEvent(EventManager.EventType.Update, OnUpdate);
     }
 
     internal void OnShangzZhenBack()
@@ -239,7 +239,6 @@ internal class UIIWillBeStrong : IGameUI<UIIWillBeStrong>
 
     protected override void OnDestroy()
     {
-        EventManager.UnregisterEvent(EventManager.EventType.Update, OnUpdate);
         m_uiPanel.Destroy();
     }
 
